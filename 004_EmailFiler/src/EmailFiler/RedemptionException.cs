@@ -1,0 +1,14 @@
+using System;
+
+namespace EmailFiler
+{
+    /// <summary>
+    /// Only a parameterless constructor, so instances carry the default exception message.
+    /// </summary>
+    public class RedemptionException : Exception
+    {
+        public RedemptionException()
+        {
+        }
+    }
+}

@@ -1,0 +1,3 @@
+namespace weldaVo.Worksite.Common.EmailAssist
+{
+}

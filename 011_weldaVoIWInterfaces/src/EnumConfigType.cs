@@ -1,0 +1,20 @@
+using System.Runtime.InteropServices;
+
+namespace weldaVo.IWInterfaces
+{
+    /// <summary>
+    /// Configuration types.
+    /// </summary>
+    [ComVisible(true)]
+    public enum EnumConfigType
+    {
+        /// <summary>
+        /// COM-visible values; keep the numbers stable, because COM clients pass them as integers.
+        /// </summary>
+        EnumCaption = 0,
+        EnumSysConfig = 1,
+        EnumTypeMapping = 2,
+        EnumbOfficeIntegration = 3,
+        EnumEmailTemplate = 4
+    }
+}

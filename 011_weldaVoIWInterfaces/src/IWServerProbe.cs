@@ -1,0 +1,12 @@
+namespace weldaVo.IWInterfaces
+{
+#if INTERNAL
+    internal interface IWServerProbe
+#else
+    public interface IWServerProbe
+#endif
+    {
+        bool Execute();
+        IWOptions WOptions { set; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Com.Jaldenex.Worksite.iIntegrationDlg
+{
+    using System.Runtime.InteropServices;
+
+    /// <summary>
+    /// Handler for DispId 3 of the import-links events; not COM-visible, so it is only used from
+    /// .NET.
+    /// </summary>
+    [ComVisible(false)]
+    public delegate void _IImportLinksDlgEvents_OnInitDialogEventHandler([MarshalAs(UnmanagedType.IDispatch)] object pMyInterface);
+}

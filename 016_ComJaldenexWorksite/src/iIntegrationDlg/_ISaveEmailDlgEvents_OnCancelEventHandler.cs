@@ -1,0 +1,11 @@
+namespace Com.Jaldenex.Worksite.iIntegrationDlg
+{
+    using System.Runtime.InteropServices;
+
+    /// <summary>
+    /// Handler for DispId 2 of the save-email events; not COM-visible, so it is only used from
+    /// .NET.
+    /// </summary>
+    [ComVisible(false)]
+    public delegate void _ISaveEmailDlgEvents_OnCancelEventHandler([MarshalAs(UnmanagedType.IDispatch)] object pMyInterface);
+}

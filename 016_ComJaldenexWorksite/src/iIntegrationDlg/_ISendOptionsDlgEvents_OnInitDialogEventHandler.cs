@@ -1,0 +1,11 @@
+namespace Com.Jaldenex.Worksite.iIntegrationDlg
+{
+    using System.Runtime.InteropServices;
+
+    /// <summary>
+    /// Handler for DispId 3 of the send-options events; not COM-visible, so it is only used from
+    /// .NET.
+    /// </summary>
+    [ComVisible(false)]
+    public delegate void _ISendOptionsDlgEvents_OnInitDialogEventHandler([MarshalAs(UnmanagedType.IDispatch)] object pMyInterface);
+}

@@ -1,0 +1,37 @@
+namespace Com.Jaldenex.Worksite.iManExt
+{
+    using System;
+    using System.Runtime.InteropServices;
+    using Com.Jaldenex.WorkSite.weldaVo;
+
+    /// <summary>
+    /// COM import of the creatable quick view command; the runtime creates it from this GUID. Its
+    /// events are exposed through _ICommandEvents.
+    /// </summary>
+    [Guid("A91E7B69-A4C1-11D2-A6E8-0060083A942D")]
+    [ClassInterface(ClassInterfaceType.None)]
+    [TypeLibType(TypeLibTypeFlags.FCanCreate)]
+    [ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
+    [ComImport]
+    public class QuickViewCmdClass : ICommand, QuickViewCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
+    {
+        /// <summary>
+        /// DispIds 15 to 17 have to match the type library, since late-bound callers dispatch by
+        /// these numbers.
+        /// </summary>
+        [DispId(15)]
+        public virtual extern void Initialize([In, MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] ContextItems Context);
+        [DispId(16)]
+        public virtual extern void Update();
+        [DispId(17)]
+        public virtual extern void Execute();
+
+        /// <summary>
+        /// Sink callbacks pass the dialog as an IDispatch object, which callers reach through late
+        /// binding or a cast.
+        /// </summary>
+        public virtual extern void OnOK([MarshalAs(UnmanagedType.IDispatch)] Object pMyInterface);
+        public virtual extern void OnCancel([MarshalAs(UnmanagedType.IDispatch)] Object pMyInterface);
+        public virtual extern void OnInitDialog([MarshalAs(UnmanagedType.IDispatch)] Object pMyInterface);
+    }
+}

@@ -1,0 +1,36 @@
+namespace Com.Jaldenex.Worksite.iManExt
+{
+    using System;
+    using System.Runtime.InteropServices;
+    using Com.Jaldenex.WorkSite.weldaVo;
+
+    /// <summary>
+    /// COM import of the creatable related documents command; the GUID selects the native class.
+    /// Its events arrive through _ICommandEvents.
+    /// </summary>
+    [Guid("5AECD702-7FE5-11D2-A6E4-0060083A942D")]
+    [ClassInterface(ClassInterfaceType.None)]
+    [ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
+    [TypeLibType(TypeLibTypeFlags.FCanCreate)]
+    [ComImport]
+    public class RelatedDocsCmdClass : ICommand, RelatedDocsCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
+    {
+        /// <summary>
+        /// DispIds 15 to 17 have to match the type library used by late-bound callers.
+        /// </summary>
+        [DispId(15)]
+        public virtual extern void Initialize([In, MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] ContextItems Context);
+        [DispId(16)]
+        public virtual extern void Update();
+        [DispId(17)]
+        public virtual extern void Execute();
+
+        /// <summary>
+        /// Sink callbacks pass the dialog as an IDispatch object, so callers need late binding or a
+        /// cast.
+        /// </summary>
+        public virtual extern void OnOK([MarshalAs(UnmanagedType.IDispatch)] Object pMyInterface);
+        public virtual extern void OnCancel([MarshalAs(UnmanagedType.IDispatch)] Object pMyInterface);
+        public virtual extern void OnInitDialog([MarshalAs(UnmanagedType.IDispatch)] Object pMyInterface);
+    }
+}

@@ -1,0 +1,16 @@
+namespace Com.Jaldenex.Worksite.iManExt
+{
+    /// <summary>
+    /// The numeric values cross the COM boundary, so they must not be renumbered. Cancel is
+    /// negative, and Local is 9, not the next value.
+    /// </summary>
+    public enum SaveAsDisposition
+    {
+        imCancel = -1,
+        imNewVersion = 0,
+        imNewDocument = 1,
+        imReplaceOriginal = 2,
+        imReplaceDocumentOnly = 3,
+        imLocal = 9
+    }
+}

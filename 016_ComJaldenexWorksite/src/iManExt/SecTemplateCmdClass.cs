@@ -1,0 +1,37 @@
+namespace Com.Jaldenex.Worksite.iManExt
+{
+    using System;
+    using System.Runtime.InteropServices;
+    using Com.Jaldenex.WorkSite.weldaVo;
+
+    /// <summary>
+    /// COM import of the creatable security template command; the GUID selects the native class.
+    /// Its events arrive through _ICommandEvents.
+    /// </summary>
+    [Guid("A81AC2D6-F286-11D2-AD21-00C04F6803D0")]
+    [ClassInterface(ClassInterfaceType.None)]
+    [ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
+    [TypeLibType(TypeLibTypeFlags.FCanCreate)]
+    [ComImport]
+    public class SecTemplateCmdClass : ICommand, SecTemplateCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
+    {
+
+        /// <summary>
+        /// DispIds 15 to 17 have to match the type library values.
+        /// </summary>
+        [DispId(15)]
+        public virtual extern void Initialize([In, MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] ContextItems Context);
+        [DispId(16)]
+        public virtual extern void Update();
+        [DispId(17)]
+        public virtual extern void Execute();
+
+        /// <summary>
+        /// Sink callbacks pass the dialog as an IDispatch object, so callers need late binding or a
+        /// cast to reach its members.
+        /// </summary>
+        public virtual extern void OnOK([MarshalAs(UnmanagedType.IDispatch)] Object pMyInterface);
+        public virtual extern void OnCancel([MarshalAs(UnmanagedType.IDispatch)] Object pMyInterface);
+        public virtual extern void OnInitDialog([MarshalAs(UnmanagedType.IDispatch)] Object pMyInterface);
+    }
+}

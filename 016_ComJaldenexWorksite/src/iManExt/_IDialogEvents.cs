@@ -1,0 +1,400 @@
+namespace Com.Jaldenex.Worksite.iManExt
+{
+    
+    
+    /// <summary>
+    /// Delegate _IDialogEvents_OnOKEventHandler
+    /// </summary>
+    internal delegate void _IDialogEvents_OnOKEventHandler(IiManDialog Cur);
+    
+    /// <summary>
+    /// Delegate _IDialogEvents_OnCancelEventHandler
+    /// </summary>
+    internal delegate void _IDialogEvents_OnCancelEventHandler(IiManDialog Cur);
+    
+    /// <summary>
+    /// Delegate _IDialogEvents_OnInitDialogEventHandler
+    /// </summary>
+    internal delegate int _IDialogEvents_OnInitDialogEventHandler(IiManDialog Cur);
+    
+    /// <summary>
+    /// Delegate _IDialogEvents_OnChangeEventHandler
+    /// </summary>
+    internal delegate void _IDialogEvents_OnChangeEventHandler(IiManDialog Cur, object ctrl_id);
+    
+    /// <summary>
+    /// Interface _IDialogEvents
+    /// </summary>
+    [System.Runtime.InteropServices.TypeLibTypeAttribute(((System.Runtime.InteropServices.TypeLibTypeFlags.FHidden | System.Runtime.InteropServices.TypeLibTypeFlags.FNonExtensible)))]
+    [System.Runtime.InteropServices.ComEventInterfaceAttribute(typeof(_IDialogEvents), typeof(_IDialogEvents_EventProvider))]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.InteropServices", "4.0.0.0")]
+    internal interface _IDialogEvents_Event
+    {
+        /// <summary>
+        /// Method add_OnOK
+        /// </summary>
+        void add_OnOK(_IDialogEvents_OnOKEventHandler A_1);
+        
+        /// <summary>
+        /// Method remove_OnOK
+        /// </summary>
+        void remove_OnOK(_IDialogEvents_OnOKEventHandler A_1);
+        
+        /// <summary>
+        /// Method add_OnCancel
+        /// </summary>
+        void add_OnCancel(_IDialogEvents_OnCancelEventHandler A_1);
+        
+        /// <summary>
+        /// Method remove_OnCancel
+        /// </summary>
+        void remove_OnCancel(_IDialogEvents_OnCancelEventHandler A_1);
+        
+        /// <summary>
+        /// Method add_OnInitDialog
+        /// </summary>
+        void add_OnInitDialog(_IDialogEvents_OnInitDialogEventHandler A_1);
+        
+        /// <summary>
+        /// Method remove_OnInitDialog
+        /// </summary>
+        void remove_OnInitDialog(_IDialogEvents_OnInitDialogEventHandler A_1);
+        
+        /// <summary>
+        /// Method add_OnChange
+        /// </summary>
+        void add_OnChange(_IDialogEvents_OnChangeEventHandler A_1);
+        
+        /// <summary>
+        /// Method remove_OnChange
+        /// </summary>
+        void remove_OnChange(_IDialogEvents_OnChangeEventHandler A_1);
+    }
+    
+    /// <summary>
+    /// EventProvider for Event Interface _IDialogEvents_Event
+    /// </summary>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.InteropServices", "4.0.0.0")]
+    internal sealed partial class _IDialogEvents_EventProvider : _IDialogEvents_Event, System.IDisposable
+    {
+        /// <summary>
+        /// Weak Reference for ConnectionPointContainer
+        /// </summary>
+        private System.WeakReference m_wkConnectionPointContainer;
+        
+        /// <summary>
+        /// List of EventSinkHelpers.
+        /// </summary>
+        private System.Collections.ArrayList m_aEventSinkHelpers;
+        
+        /// <summary>
+        /// Connection Point
+        /// </summary>
+        private System.Runtime.InteropServices.ComTypes.IConnectionPoint m_ConnectionPoint;
+        
+        private void  Init()
+        {
+            System.Runtime.InteropServices.ComTypes.IConnectionPoint pIConnectionPoint = null;
+            byte[] iid = new byte[] {
+                    116,
+                    82,
+                    176,
+                    250,
+                    81,
+                    236,
+                    210,
+                    17,
+                    173,
+                    32,
+                    0,
+                    192,
+                    79,
+                    104,
+                    3,
+                    208};
+            System.Guid g = new System.Guid(iid);
+            ((System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)(m_wkConnectionPointContainer.Target)).FindConnectionPoint(ref g, out pIConnectionPoint);
+            m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint)(pIConnectionPoint));
+            m_aEventSinkHelpers = new System.Collections.ArrayList();
+        }
+        
+        // 
+        // Event add_OnOK delegate member
+        // 
+        public void  add_OnOK(_IDialogEvents_OnOKEventHandler A_1)
+        {
+            bool acquiredLock = false;
+          
+            try
+            {
+                System.Threading.Monitor.Enter(this, ref acquiredLock);
+                if ((m_ConnectionPoint == null))
+                {
+                    this.Init();
+                }
+                _IDialogEvents_SinkHelper sinkHelper = new _IDialogEvents_SinkHelper();
+                int cookie = 0;
+                m_ConnectionPoint.Advise(sinkHelper, out cookie);
+                sinkHelper.m_dwCookie = cookie;
+                sinkHelper.m_OnOKDelegate = A_1;
+                m_aEventSinkHelpers.Add(sinkHelper);
+            }
+            finally
+            {
+                if (acquiredLock) System.Threading.Monitor.Exit(this);
+            }
+        }
+        
+        // 
+        // Event remove_OnOK delegate member
+        // 
+        public void  remove_OnOK(_IDialogEvents_OnOKEventHandler A_1)
+        {
+            bool acquiredLock = false;
+          
+            try
+            {
+                System.Threading.Monitor.Enter(this, ref acquiredLock);
+                if ((m_aEventSinkHelpers != null))
+                {
+                    int count = m_aEventSinkHelpers.Count;
+                    for (int i = 0; (i < count); i = (i + 1))
+                    {
+                        _IDialogEvents_SinkHelper sinkHelper = ((_IDialogEvents_SinkHelper)(m_aEventSinkHelpers[i]));
+                        if ((((sinkHelper.m_OnOKDelegate != null) 
+                                    && (sinkHelper.m_OnOKDelegate.Equals(A_1) == true)) 
+                                    == true))
+                        {
+                            m_aEventSinkHelpers.RemoveAt(i);
+                            m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
+                            if ((count <= 1))
+                            {
+                                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                                break;
+                            }
+                            break;
+                        }
+                    }
+                }
+            }
+            finally
+            {
+                if (acquiredLock) System.Threading.Monitor.Exit(this);
+            }
+        }
+        
+        // 
+        // Event add_OnCancel delegate member
+        // 
+        public void  add_OnCancel(_IDialogEvents_OnCancelEventHandler A_1)
+        {
+            bool acquiredLock = false;
+          
+            try
+            {
+                System.Threading.Monitor.Enter(this, ref acquiredLock);
+                if ((m_ConnectionPoint == null))
+                {
+                    this.Init();
+                }
+                _IDialogEvents_SinkHelper sinkHelper = new _IDialogEvents_SinkHelper();
+                int cookie = 0;
+                m_ConnectionPoint.Advise(sinkHelper, out cookie);
+                sinkHelper.m_dwCookie = cookie;
+                sinkHelper.m_OnCancelDelegate = A_1;
+                m_aEventSinkHelpers.Add(sinkHelper);
+            }
+            finally
+            {
+                if (acquiredLock) System.Threading.Monitor.Exit(this);
+            }
+        }
+        
+        // 
+        // Event remove_OnCancel delegate member
+        // 
+        public void  remove_OnCancel(_IDialogEvents_OnCancelEventHandler A_1)
+        {
+            bool acquiredLock = false;
+          
+            try
+            {
+                System.Threading.Monitor.Enter(this, ref acquiredLock);
+                if ((m_aEventSinkHelpers != null))
+                {
+                    int count = m_aEventSinkHelpers.Count;
+                    for (int i = 0; (i < count); i = (i + 1))
+                    {
+                        _IDialogEvents_SinkHelper sinkHelper = ((_IDialogEvents_SinkHelper)(m_aEventSinkHelpers[i]));
+                        if ((((sinkHelper.m_OnCancelDelegate != null) 
+                                    && (sinkHelper.m_OnCancelDelegate.Equals(A_1) == true)) 
+                                    == true))
+                        {
+                            m_aEventSinkHelpers.RemoveAt(i);
+                            m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
+                            if ((count <= 1))
+                            {
+                                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                                break;
+                            }
+                            break;
+                        }
+                    }
+                }
+            }
+            finally
+            {
+                if (acquiredLock) System.Threading.Monitor.Exit(this);
+            }
+        }
+        
+        // 
+        // Event add_OnInitDialog delegate member
+        // 
+        public void  add_OnInitDialog(_IDialogEvents_OnInitDialogEventHandler A_1)
+        {
+            bool acquiredLock = false;
+          
+            try
+            {
+                System.Threading.Monitor.Enter(this, ref acquiredLock);
+                if ((m_ConnectionPoint == null))
+                {
+                    this.Init();
+                }
+                _IDialogEvents_SinkHelper sinkHelper = new _IDialogEvents_SinkHelper();
+                int cookie = 0;
+                m_ConnectionPoint.Advise(sinkHelper, out cookie);
+                sinkHelper.m_dwCookie = cookie;
+                sinkHelper.m_OnInitDialogDelegate = A_1;
+                m_aEventSinkHelpers.Add(sinkHelper);
+            }
+            finally
+            {
+                if (acquiredLock) System.Threading.Monitor.Exit(this);
+            }
+        }
+        
+        // 
+        // Event remove_OnInitDialog delegate member
+        // 
+        public void  remove_OnInitDialog(_IDialogEvents_OnInitDialogEventHandler A_1)
+        {
+            bool acquiredLock = false;
+          
+            try
+            {
+                System.Threading.Monitor.Enter(this, ref acquiredLock);
+                if ((m_aEventSinkHelpers != null))
+                {
+                    int count = m_aEventSinkHelpers.Count;
+                    for (int i = 0; (i < count); i = (i + 1))
+                    {
+                        _IDialogEvents_SinkHelper sinkHelper = ((_IDialogEvents_SinkHelper)(m_aEventSinkHelpers[i]));
+                        if ((((sinkHelper.m_OnInitDialogDelegate != null) 
+                                    && (sinkHelper.m_OnInitDialogDelegate.Equals(A_1) == true)) 
+                                    == true))
+                        {
+                            m_aEventSinkHelpers.RemoveAt(i);
+                            m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
+                            if ((count <= 1))
+                            {
+                                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                                break;
+                            }
+                            break;
+                        }
+                    }
+                }
+            }
+            finally
+            {
+                if (acquiredLock) System.Threading.Monitor.Exit(this);
+            }
+        }
+        
+        // 
+        // Event add_OnChange delegate member
+        // 
+        public void  add_OnChange(_IDialogEvents_OnChangeEventHandler A_1)
+        {
+            bool acquiredLock = false;
+          
+            try
+            {
+                System.Threading.Monitor.Enter(this, ref acquiredLock);
+                if ((m_ConnectionPoint == null))
+                {
+                    this.Init();
+                }
+                _IDialogEvents_SinkHelper sinkHelper = new _IDialogEvents_SinkHelper();
+                int cookie = 0;
+                m_ConnectionPoint.Advise(sinkHelper, out cookie);
+                sinkHelper.m_dwCookie = cookie;
+                sinkHelper.m_OnChangeDelegate = A_1;
+                m_aEventSinkHelpers.Add(sinkHelper);
+            }
+            finally
+            {
+                if (acquiredLock) System.Threading.Monitor.Exit(this);
+            }
+        }
+        
+        // 
+        // Event remove_OnChange delegate member
+        // 
+        public void  remove_OnChange(_IDialogEvents_OnChangeEventHandler A_1)
+        {
+            bool acquiredLock = false;
+          
+            try
+            {
+                System.Threading.Monitor.Enter(this, ref acquiredLock);
+                if ((m_aEventSinkHelpers != null))
+                {
+                    int count = m_aEventSinkHelpers.Count;
+                    for (int i = 0; (i < count); i = (i + 1))
+                    {
+                        _IDialogEvents_SinkHelper sinkHelper = ((_IDialogEvents_SinkHelper)(m_aEventSinkHelpers[i]));
+                        if ((((sinkHelper.m_OnChangeDelegate != null) 
+                                    && (sinkHelper.m_OnChangeDelegate.Equals(A_1) == true)) 
+                                    == true))
+                        {
+                            m_aEventSinkHelpers.RemoveAt(i);
+                            m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
+                            if ((count <= 1))
+                            {
+                                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                                break;
+                            }
+                            break;
+                        }
+                    }
+                }
+            }
+            finally
+            {
+                if (acquiredLock) System.Threading.Monitor.Exit(this);
+            }
+        }
+        
+        public _IDialogEvents_EventProvider(object A_1)
+        {
+            this.m_wkConnectionPointContainer = new System.WeakReference(((System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)(A_1)), false);
+        }
+        
+        public void  Dispose()
+        {
+            this.Finalize();
+            System.GC.SuppressFinalize(this);
+        }
+    }
+}

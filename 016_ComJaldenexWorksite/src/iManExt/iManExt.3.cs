@@ -1,0 +1,62 @@
+namespace Com.Jaldenex.Worksite.iManExt
+{
+    using System.Runtime.InteropServices;
+
+    [ComVisible(false)]
+    public delegate void _IUsrGrpSecurityDlgEvents_OnInitDialogEventHandler([MarshalAs(UnmanagedType.IDispatch)] object pMyInterface);
+
+    [ComVisible(false)]
+    public delegate void _IUsrGrpSecurityDlgEvents_OnOKEventHandler([MarshalAs(UnmanagedType.IDispatch)] object pMyInterface);
+
+    public enum enumAppMode
+    {
+        /// <summary>
+        /// Members take their values from declaration order starting at zero, so reordering or
+        /// inserting here changes what the COM side receives.
+        /// </summary>
+        nrDontCare,
+        nrOnline,
+        nrOffline,
+        nrOffSite
+    }
+
+    public enum enumAppModeExec
+    {
+        nrQueryAppMode,
+        nrCreateOnlineAppModeWindow,
+        nrCreateOfflineAppModeWindow,
+        nrDestroyAppModeWindow
+    }
+
+    public enum enumNWConnectionStatus
+    {
+        imNWNotConnected,
+        imNWConnected,
+        imNWUnknown
+    }
+
+    public enum imSynchronizeOption
+    {
+        imQuickSynch,
+        imFullSynch,
+        imSynchItem
+    }
+
+    public enum tagSaveAsDisposition
+    {
+        /// <summary>
+        /// Cancel is -1 so that every real disposition is zero or greater and a cancelled save can
+        /// be told apart with a sign test.
+        /// </summary>
+        imCancel = -1,
+        imNewVersion,
+        imNewDocument,
+        imReplaceOriginal,
+        imReplaceDocumentOnly,
+        /// <summary>
+        /// The value 9 is set explicitly, so the values are not contiguous; code that range-checks
+        /// or indexes by this enum has to allow for the gap after imReplaceDocumentOnly.
+        /// </summary>
+        imLocal = 9
+    }
+}

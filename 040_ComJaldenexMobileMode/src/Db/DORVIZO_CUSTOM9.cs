@@ -1,0 +1,110 @@
+namespace Com.Jaldenex.MobileMode.Db
+{
+	using System.Data.Linq;
+	using System.Data.Linq.Mapping;
+	using System.Data;
+	using System.Linq.Expressions;
+	using System.ComponentModel;
+	using System;
+
+	/// <summary>
+	/// Row of DORVIZO_CUSTOM9 with CUSTOM_ALIAS as its one key column.
+	/// </summary>
+	[global::System.Data.Linq.Mapping.TableAttribute(Name="DORVIZO_CUSTOM9")]
+	public class DORVIZO_CUSTOM9 : INotifyPropertyChanging, INotifyPropertyChanged
+	{
+		private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(String.Empty);
+		
+		private string _CUSTOM_ALIAS;
+		
+		private string _C_DESCRIPT;
+		
+		private string _ENABLED;
+		
+		public DORVIZO_CUSTOM9()
+		{
+		}
+		
+		/// <summary>
+		/// Key member. LINQ to SQL treats a changed key on a tracked row as an error at submit.
+		/// </summary>
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CUSTOM_ALIAS", DbType="nVarChar(32) NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public string CUSTOM_ALIAS
+		{
+			get
+			{
+				return this._CUSTOM_ALIAS;
+			}
+			set
+			{
+				if ((this._CUSTOM_ALIAS != value))
+				{
+					this.SendPropertyChanging();
+					this._CUSTOM_ALIAS = value;
+					this.SendPropertyChanged("CUSTOM_ALIAS");
+				}
+			}
+		}
+		
+		/// <summary>
+		/// Optional column: null is allowed, and up to 254 characters are stored.
+		/// </summary>
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_C_DESCRIPT", DbType="nVarChar(254)")]
+		public string C_DESCRIPT
+		{
+			get
+			{
+				return this._C_DESCRIPT;
+			}
+			set
+			{
+				if ((this._C_DESCRIPT != value))
+				{
+					this.SendPropertyChanging();
+					this._C_DESCRIPT = value;
+					this.SendPropertyChanged("C_DESCRIPT");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ENABLED", DbType="nChar(1)")]
+		public string ENABLED
+		{
+			get
+			{
+				return this._ENABLED;
+			}
+			set
+			{
+				if ((this._ENABLED != value))
+				{
+					this.SendPropertyChanging();
+					this._ENABLED = value;
+					this.SendPropertyChanged("ENABLED");
+				}
+			}
+		}
+		
+		public event PropertyChangingEventHandler PropertyChanging;
+		
+		public event PropertyChangedEventHandler PropertyChanged;
+		
+		protected virtual void SendPropertyChanging()
+		{
+			// With no subscribers the field is null. This check keeps a plain property set from
+			// throwing.
+			if ((this.PropertyChanging != null))
+			{
+				this.PropertyChanging(this, emptyChangingEventArgs);
+			}
+		}
+		
+		protected virtual void SendPropertyChanged(String propertyName)
+		{
+			if ((this.PropertyChanged != null))
+			{
+				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+			}
+		}
+	}
+}

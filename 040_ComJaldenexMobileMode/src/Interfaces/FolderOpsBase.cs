@@ -1,0 +1,16 @@
+using Com.Jaldenex.MobileMode.Db;
+using Com.Jaldenex.WorkSite.weldaVo;
+using Com.Jaldenex.Exceptions;
+
+namespace Com.Jaldenex.MobileMode.Interfaces {
+  /// <summary>
+  /// Strategy a folder delegates to for reloading and for building its subfolder collections, so
+  /// each folder kind supplies its own lookup.
+  /// </summary>
+  abstract class FolderOpsBase {
+
+    public abstract void Refresh();
+    public abstract FoldersBase GetFolders();
+    public abstract FoldersBase GetDocumentFolders();
+  }
+}

@@ -1,0 +1,8 @@
+namespace Com.weldaVo.WorkSiteOfficeAddinExt
+{
+    using System.Windows.Forms;
+
+    public partial class HyperLinkForm
+    {
+    }
+}

@@ -1,0 +1,13 @@
+namespace Com.weldaVo.WorkSiteOfficeAddins
+{
+    /// <summary>
+    /// Values are implicit (0, 1, 2 in declaration order), so reordering or inserting members
+    /// changes any stored or compared numbers.
+    /// </summary>
+    internal enum EnumIntegrationMode
+    {
+        wsActiveMode,
+        wsPassiveMode,
+        wsMixedMode
+    }
+}

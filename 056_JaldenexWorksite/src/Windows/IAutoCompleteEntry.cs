@@ -1,0 +1,14 @@
+namespace Jaldenex.Worksite.Windows
+{
+    public interface IAutoCompleteEntry
+    {
+        /// <summary>
+        /// An array, so one entry can match on several strings.
+        /// </summary>
+        string[] MatchStrings
+        {
+            get;
+        }
+
+    }
+}
