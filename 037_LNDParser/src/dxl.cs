@@ -266,11 +266,11 @@ namespace LNDParser
                     int length = 1000;
                     byte[] data = new byte[length];
                     int reads = f.Read(data, 0, length);
-                    string s = UTF8Encoding.UTF8.GetString(data);
+                    string s = UTF8Encoding.UTF8.GetString(data, 0, reads);
                     int nPos = s.IndexOf(startNode);
                     if (nPos < 0)
                     {
-                        t.Write(data, 0, length);
+                        t.Write(data, 0, reads);
                     }
                     else
                     {
