@@ -3,7 +3,7 @@ using System.IO;
 using System.Threading;
 namespace zalneLio
 {
-    class DbAccessLog
+    partial class DbAccessLog
     {
         private TextWriter _writer;
         private string _logPath;

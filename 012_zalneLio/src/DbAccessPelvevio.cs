@@ -3224,7 +3224,7 @@ namespace zalneLio
                 _dbAccessLog.WriteLog(4, "UpdateLocation: Updating with Client = " + strClient +
                     ", Matter = " + strMatter +
                     ", WorkSpaceName = " + strWorkspaceName + ", FolderName = " + strFolderName);
-                string cmdText = string.Format("UPDATE WS_LOCATION SET Client = '{0}', Matter = '{1}', WSName = '{2}', FolderName = '{3}', FolderPath = '{4}' WHERE (WSLoc_ID = '{5}')",
+                string cmdText = string.Format("UPDATE LOCATIONS SET Client = '{0}', Matter = '{1}', WSName = '{2}', FolderName = '{3}', FolderPath = '{4}' WHERE (SID = '{5}')",
                     strClient, strMatter, strWorkspaceName, strFolderName, strFolderPath, wslocid);
                 cmd = _sqlceConnectionObject.CreateCommand();
                 cmd.CommandText = cmdText;

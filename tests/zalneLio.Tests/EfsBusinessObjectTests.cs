@@ -1,0 +1,132 @@
+using System;
+using System.Collections;
+using System.IO;
+using Xunit;
+using zalneLio;
+
+namespace zalneLio.Tests
+{
+    // One class, so the tests run one after another: each points the application-data folder
+    // (where efsBusinessObject keeps its database when the registry names none) at its own
+    // temp folder before the object's first database call.
+    public class EfsBusinessObjectTests
+    {
+        private static efsBusinessObject NewObjectOverTempDatabase()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "zalneLio-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", dir);
+            return new efsBusinessObject();
+        }
+
+        private static Hashtable Mail(string folderId, string folderName, string luggage, string conv, string actors)
+        {
+            return new Hashtable
+            {
+                { "LuggageTag", luggage }, { "ConversationThread", conv }, { "Actors", actors },
+                { "Subject", "Quarterly report" }, { "FolderID", folderId }, { "FolderName", folderName },
+                { "Moniker", "!nrtdms:0:!session:S1:!database:DB1:!folder:ordinary," + folderId + ":" },
+                { "FolderPath", @"WS\" + folderName }, { "WorkspaceName", "Workspace " + folderId },
+                { "Client", "C" + folderId }, { "Matter", "M" + folderId }, { "Database", "DB1" }
+            };
+        }
+
+        [Fact]
+        public void CachedMailIsSuggestedByConversationAndSender()
+        {
+            efsBusinessObject bo = NewObjectOverTempDatabase();
+            bo.CacheEmailMetaData(new[] { Mail("11", "Contracts", "LT-11", "conv-a", "alice@example.com") });
+
+            Hashtable[] byConv = bo.GetHistoricalSuggestions(new Hashtable { { "ConversationThread", "conv-a" } });
+            Hashtable[] bySender = bo.GetHistoricalSuggestions(new Hashtable { { "Actors", "ALICE@example.com" } });
+
+            Assert.Equal("Contracts", byConv[0]["FolderName"]);
+            Assert.Equal("Contracts", bySender[0]["FolderName"]);
+        }
+
+        [Fact]
+        public void LastFrequentLocationsAreNewestFirstAndLimited()
+        {
+            efsBusinessObject bo = NewObjectOverTempDatabase();
+            bo.CacheEmailMetaData(new[] { Mail("21", "First", "LT-21", "conv-1", "a@example.com") });
+            System.Threading.Thread.Sleep(20);
+            bo.CacheEmailMetaData(new[] { Mail("22", "Second", "LT-22", "conv-2", "b@example.com") });
+
+            Hashtable[] last = bo.GetLastFrequentLocations(1);
+
+            Assert.Single(last);
+            Assert.Equal("Second", last[0]["FolderName"]);
+            Assert.Null(bo.GetLastFrequentLocations(0));
+        }
+
+        [Fact]
+        public void FilingTheSameFolderAgainCountsItInsteadOfAddingIt()
+        {
+            efsBusinessObject bo = NewObjectOverTempDatabase();
+            bo.CacheEmailMetaData(new[] { Mail("31", "Tax", "LT-31", "conv-3", "c@example.com") });
+            bo.CacheEmailMetaData(new[] { Mail("31", "Tax", "LT-31", "conv-3", "c@example.com") });
+
+            Hashtable[] last = bo.GetLastFrequentLocations(10);
+
+            Assert.Single(last);
+            Assert.Equal("2", last[0]["Frequency"]);
+        }
+
+        [Fact]
+        public void UpdateLocationRenamesTheFiledFolder()
+        {
+            efsBusinessObject bo = NewObjectOverTempDatabase();
+            Hashtable mail = Mail("41", "Old name", "LT-41", "conv-4", "d@example.com");
+            bo.CacheEmailMetaData(new[] { mail });
+
+            int rc = bo.UpdateLocation(new Hashtable
+            {
+                { "Moniker", mail["Moniker"] }, { "Client", "C2" }, { "Matter", "M2" },
+                { "WorkspaceName", "Workspace 2" }, { "FolderName", "New name" }, { "FolderPath", @"WS\New name" }
+            });
+
+            Assert.Equal(0, rc);
+            Hashtable loc = bo.GetLastFrequentLocations(1)[0];
+            Assert.Equal("New name", loc["FolderName"]);
+            Assert.Equal("C2", loc["Client"]);
+        }
+
+        [Fact]
+        public void RemovedSuggestionIsNoLongerSuggested()
+        {
+            efsBusinessObject bo = NewObjectOverTempDatabase();
+            Hashtable mail = Mail("51", "Drafts", "LT-51", "conv-5", "e@example.com");
+            bo.CacheEmailMetaData(new[] { mail });
+
+            bo.RemoveSuggestion(new Hashtable { { "ConversationThread", "conv-5" }, { "Moniker", mail["Moniker"] }, { "Actors", "e@example.com" } });
+
+            Assert.Null(bo.GetHistoricalSuggestions(new Hashtable { { "ConversationThread", "conv-5" } }));
+        }
+
+        [Fact]
+        public void DeleteLocationTakesTheFolderOutOfTheHistory()
+        {
+            efsBusinessObject bo = NewObjectOverTempDatabase();
+            bo.CacheEmailMetaData(new[] { Mail("61", "Archive", "LT-61", "conv-6", "f@example.com") });
+            bo.CacheEmailMetaData(new[] { Mail("62", "Keep", "LT-62", "conv-7", "g@example.com") });
+
+            bo.DeleteLocation("Archive", "Workspace 61", "DB1");
+
+            Hashtable[] left = bo.GetLastFrequentLocations(10);
+            Assert.Single(left);
+            Assert.Equal("Keep", left[0]["FolderName"]);
+            Assert.Null(bo.GetHistoricalSuggestions(new Hashtable { { "ConversationThread", "conv-6" } }));
+        }
+
+        [Fact]
+        public void ResetFullHistoryEmptiesTheDatabase()
+        {
+            efsBusinessObject bo = NewObjectOverTempDatabase();
+            bo.CacheEmailMetaData(new[] { Mail("71", "Misc", "LT-71", "conv-8", "h@example.com") });
+
+            bo.ResetFullHistory();
+
+            Assert.Null(bo.GetLastFrequentLocations(10));
+        }
+    }
+}
