@@ -15,6 +15,10 @@ namespace weldaVo.IWInterfaces
         EnumSysConfig = 1,
         EnumTypeMapping = 2,
         EnumbOfficeIntegration = 3,
-        EnumEmailTemplate = 4
+        EnumEmailTemplate = 4,
+        // Names the configuration download callers use.
+        CONFIG_CAPTIONS = EnumCaption,
+        CONFIG_SYSTGEM = EnumSysConfig,
+        CONFIG_TYPEMAPPING = EnumTypeMapping
     }
 }

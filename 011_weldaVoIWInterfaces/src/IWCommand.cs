@@ -68,7 +68,8 @@ namespace weldaVo.IWInterfaces
         iwSucceeded,
         // Unrecoverable Failure
         iwFailed,
-        iwCanceled
+        iwCanceled,
+        UserCancelled = iwCanceled
     }
 
     /// <summary>

@@ -12,6 +12,15 @@ namespace weldaVo.IWInterfaces
         iwUnknownMode,
         iwConnected,
         iwNotConnected,
-        iwLoginAttemptCanceled
+        iwLoginAttemptCanceled,
+        // Names the server callers use; a logon with a valid token is the connected mode.
+        WCM_TokenLogon = iwConnected,
+        eIWConnectionModeOnLine = iwConnected,
+        iwConnectionMode = iwConnected,
+        wsmOnlineMode = iwConnected,
+        WCM_NotConnected = iwNotConnected,
+        WCM_Canceled = iwLoginAttemptCanceled,
+        // Server not reachable, or its token expired.
+        WCM_Disconnect
     }
 }

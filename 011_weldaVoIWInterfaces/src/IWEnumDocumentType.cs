@@ -14,6 +14,14 @@ namespace weldaVo.IWInterfaces
         iwLocalDocument,
         iwOnlineDocument,
         iwPartialDocument,
-        iwVirtualDocument
+        iwVirtualDocument,
+        // Names the document callers use.
+        eIWUnknownDocumentType = iwUnknown,
+        IWEnumDocInvalidType = iwUnknown,
+        eIWOfflineDocument = iwLocalDocument,
+        eIWCompleteOnlineDocument = iwOnlineDocument,
+        // Online, but the profile was read only in part.
+        eIWOnlineVersionDocument = iwPartialDocument,
+        IWEnumNRCDocument = iwPartialDocument
     }
 }

@@ -23,6 +23,7 @@ namespace weldaVo.IWInterfaces
         imUndeclare,
         imUnFreeze,
         imUnlock,
-        imUpdate
+        imUpdate,
+        eWSFileCheckin
     }
 }

@@ -13,6 +13,11 @@ namespace weldaVo.IWInterfaces
         SAML,
         kerberos,
         worksite,
-        oauth2
+        oauth2,
+        // Names the server callers use.
+        LoginType_UnKnown = unknown,
+        LoginType_UserNamePassword = network,
+        LoginType_SSO = SAML,
+        LoginType_solleNix = worksite
     }
 }

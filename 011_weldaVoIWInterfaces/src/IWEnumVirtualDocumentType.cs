@@ -14,6 +14,12 @@ namespace weldaVo.IWInterfaces
         iwOnlineNewDocument,
         iwOnlineNewVersion,
         iwOfflineNewDocument,
-        iwOfflineNewVersion
+        iwOfflineNewVersion,
+        // Names the document callers use.
+        eIWDocID_None = iwUnknown,
+        eIWDocID_OnlineProfile = iwOnlineNewDocument,
+        eIWDocID_OnlineVersion = iwOnlineNewVersion,
+        eIWDocID_OfflineNew = iwOfflineNewDocument,
+        eIWDocID_OfflineProfiled = iwOfflineNewVersion
     }
 }

@@ -49,7 +49,8 @@ namespace weldaVo.IWInterfaces
         ClientMobilityServer = 6,
         ClientWeb = 7,
         ClientIPhone = 8,
-        ClientCommunicationServer = 9
+        ClientCommunicationServer = 9,
+        WEMClientTAP = 10
     };
     #endregion
     #region App Function

@@ -459,6 +459,14 @@ namespace weldaVo.Utilities
         }
 
         /// <summary>
+        /// Publishes the caught exception with its own message as the log message.
+        /// </summary>
+        public static void PublishException(ExceptionType logType, Exception exception)
+        {
+            PublishException(logType, exception, exception?.Message, 1);
+        }
+
+        /// <summary>
         ///  <para>publish the exception that caught</para>
         /// <param name="logType">log's type:fatal, error, info, warn, debug</param>
         /// <param name="exception">the caught exception</param>

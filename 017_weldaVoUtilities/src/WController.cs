@@ -25,6 +25,16 @@ namespace weldaVo.Utilities
         Information = 2,
         Warnings = 3,
         Errors = 4,
-        Fatal = 5
+        Fatal = 5,
+        // Names the callers use for caught exceptions; each is logged at the level it names.
+        Error = Errors,
+        Exception = Errors,
+        ApplicationExc = Errors,
+        WorkGeneric = Errors,
+        NET_REST = Errors,
+        WEBEXCEPTION = Errors,
+        SPECIFIED_EXCEPTION = Errors,
+        UNEXPECTED = Errors,
+        ExceptionFatalNoRetry = Fatal
     }
 }

@@ -1,0 +1,117 @@
+// Stand-in support shared by the Office and Outlook host stand-ins: an object whose properties keep the values
+// the host or the add-in set, collections of host objects, and a proxy that answers casts by interface GUID the way
+// COM's QueryInterface does (so code holding its own embedded copy of an interop interface reaches the stand-in).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+
+namespace OfficeStandIn
+{
+    /// <summary>Base of every stand-in host object: property values are kept in memory.</summary>
+    public class StandInObject
+    {
+        readonly Dictionary<string, object> values = new Dictionary<string, object>();
+
+        public T Get<T>(string name) => values.TryGetValue(name, out var v) && v is T t ? t : default(T);
+
+        public void Set(string name, object value) => values[name] = value;
+
+        public bool Has(string name) => values.ContainsKey(name);
+    }
+
+    /// <summary>An ordered collection of host objects, 1-based like the host's collections.</summary>
+    public class StandInList<T> : StandInObject, IEnumerable where T : class
+    {
+        protected readonly List<T> items = new List<T>();
+        readonly Func<T, string> nameOf;
+
+        public StandInList(Func<T, string> nameOf = null) { this.nameOf = nameOf; }
+
+        public int Count => items.Count;
+
+        public IEnumerator GetEnumerator() => items.ToList().GetEnumerator();
+
+        public void AddItem(T item) { if (!items.Contains(item)) items.Add(item); }
+
+        public bool RemoveItem(T item) => items.Remove(item);
+
+        public IList<T> List => items;
+
+        /// <summary>Index by 1-based number or by name; throws like the host when nothing matches.</summary>
+        public T ItemAt(object index)
+        {
+            if (index is int || index is short || index is long || index is double)
+            {
+                int i = Convert.ToInt32(index);
+                if (i < 1 || i > items.Count) throw new COMException("The requested member of the collection does not exist.", unchecked((int)0x800A16BC));
+                return items[i - 1];
+            }
+            string key = Convert.ToString(index);
+            var found = nameOf == null ? null : items.FirstOrDefault(x => string.Equals(nameOf(x), key, StringComparison.OrdinalIgnoreCase));
+            if (found == null) throw new COMException("The requested member of the collection does not exist: " + key, unchecked((int)0x800A16BC));
+            return found;
+        }
+    }
+
+    /// <summary>
+    /// Hands a stand-in object out so that a cast to any interface with the same [Guid] as one the object implements
+    /// succeeds (what QueryInterface gives COM callers); calls are passed on by member name.
+    /// </summary>
+    public class GuidProxy : RealProxy, IRemotingTypeInfo
+    {
+        readonly object target;
+
+        GuidProxy(object target, Type type) : base(type) { this.target = target; }
+
+        public static T Wrap<T>(object target) where T : class
+        {
+            if (target == null || RemotingServices.IsTransparentProxy(target)) return (T)target;
+            return (T)new GuidProxy(target, typeof(T)).GetTransparentProxy();
+        }
+
+        public string TypeName { get => target.GetType().FullName; set { } }
+
+        public bool CanCastTo(Type fromType, object o)
+        {
+            if (fromType.IsInstanceOfType(target)) return true;
+            if (!fromType.IsInterface) return false;
+            var g = fromType.GetCustomAttribute<GuidAttribute>();
+            if (g == null) return false;
+            return target.GetType().GetInterfaces().Any(i => string.Equals(i.GetCustomAttribute<GuidAttribute>()?.Value, g.Value, StringComparison.OrdinalIgnoreCase))
+                || (fromType.Name == "IEnumerable" && target is IEnumerable);
+        }
+
+        public override IMessage Invoke(IMessage msg)
+        {
+            var call = (IMethodCallMessage)msg;
+            var wanted = (MethodInfo)call.MethodBase;
+            MethodInfo method = wanted.DeclaringType.IsInstanceOfType(target) ? wanted : FindMethod(wanted, call.ArgCount);
+            if (method == null)
+                return new ReturnMessage(new MissingMethodException(target.GetType().FullName, wanted.Name), call);
+            try
+            {
+                object[] args = call.Args;
+                object result = method.Invoke(target, args);
+                return new ReturnMessage(result, args, args.Length, call.LogicalCallContext, call);
+            }
+            catch (TargetInvocationException e)
+            {
+                return new ReturnMessage(e.InnerException, call);
+            }
+        }
+
+        MethodInfo FindMethod(MethodInfo wanted, int argCount)
+        {
+            var candidates = target.GetType().GetInterfaces().SelectMany(i => i.GetMethods())
+                .Concat(target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance));
+            return candidates.FirstOrDefault(m => m.Name == wanted.Name && m.GetParameters().Length == argCount)
+                ?? candidates.FirstOrDefault(m => m.Name.EndsWith("." + wanted.Name) && m.GetParameters().Length == argCount);
+        }
+    }
+}

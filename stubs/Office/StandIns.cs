@@ -1,0 +1,240 @@
+// Stand-ins for the Office shared objects: the ribbon control the host passes to callbacks, the ribbon, custom task
+// panes (the host creates the pane's control from its ProgId), command bars and their buttons, COM add-ins.
+using System;
+using System.Collections;
+using System.Linq;
+using System.Runtime.InteropServices;
+using OfficeStandIn;
+
+namespace Microsoft.Office.Core
+{
+    /// <summary>The ribbon control a host passes to an add-in callback: the Id and Tag of the clicked control and the window it sits in.</summary>
+    public partial class RibbonControl
+    {
+        public RibbonControl(string id, string tag = null, object context = null)
+        {
+            Set("Id", id);
+            Set("Tag", tag);
+            Set("Context", context);
+        }
+    }
+
+    /// <summary>The ribbon handed to the add-in's onLoad callback; counts what the add-in asks it to redraw.</summary>
+    public partial class RibbonUI
+    {
+        public System.Collections.Generic.List<string> Invalidated { get; } = new System.Collections.Generic.List<string>();
+        public void Invalidate() => Invalidated.Add("*");
+        public void InvalidateControl(string ControlID) => Invalidated.Add(ControlID);
+        public void InvalidateControlMso(string ControlID) => Invalidated.Add(ControlID);
+        public void ActivateTab(string ControlID) => Set("ActiveTab", ControlID);
+    }
+
+    /// <summary>Creates task panes; the pane's control is the managed class that carries the ProgId asked for.</summary>
+    public partial class CTPFactory
+    {
+        readonly object application;
+        public System.Collections.Generic.List<CustomTaskPane> Panes { get; } = new System.Collections.Generic.List<CustomTaskPane>();
+
+        public CTPFactory(object application) { this.application = application; }
+
+        public CustomTaskPane CreateCTP(string CTPAxID, string CTPTitle, object CTPParentWindow)
+        {
+            Type type = AppDomain.CurrentDomain.GetAssemblies()
+                .SelectMany(a => { try { return a.GetTypes(); } catch (System.Reflection.ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); } })
+                .FirstOrDefault(t => string.Equals((Attribute.GetCustomAttribute(t, typeof(ProgIdAttribute)) as ProgIdAttribute)?.Value, CTPAxID, StringComparison.OrdinalIgnoreCase));
+            if (type == null) throw new COMException("Class not registered: " + CTPAxID, unchecked((int)0x80040154));
+            var pane = new CustomTaskPaneClass(CTPTitle, application, CTPParentWindow, Activator.CreateInstance(type));
+            Panes.Add(pane);
+            return pane;
+        }
+    }
+
+    public partial class CustomTaskPaneClass
+    {
+        public CustomTaskPaneClass(string title, object application, object window, object content)
+        {
+            Set("Title", title); Set("Application", application); Set("Window", window); Set("ContentControl", content);
+            Set("DockPosition", MsoCTPDockPosition.msoCTPDockPositionRight);
+        }
+
+        public bool Visible
+        {
+            get => Get<bool>("Visible");
+            set { bool changed = Get<bool>("Visible") != value; Set("Visible", value); if (changed) VisibleStateChange?.Invoke(this); }
+        }
+
+        public MsoCTPDockPosition DockPosition
+        {
+            get => Get<MsoCTPDockPosition>("DockPosition");
+            set { bool changed = Get<MsoCTPDockPosition>("DockPosition") != value; Set("DockPosition", value); if (changed) DockPositionStateChange?.Invoke(this); }
+        }
+
+        public void Delete() { Set("Deleted", true); (ContentControl as IDisposable)?.Dispose(); }
+    }
+
+    public partial class COMAddInClass
+    {
+        public COMAddInClass(string progId, string description, object addIn)
+        {
+            Set("ProgId", progId); Set("Description", description); Set("Object", addIn); Set("Connect", addIn != null);
+            Set("Guid", "{" + System.Guid.NewGuid().ToString().ToUpperInvariant() + "}");
+        }
+    }
+
+    public partial class COMAddInsClass
+    {
+        readonly StandInList<COMAddIn> list = new StandInList<COMAddIn>(a => a.ProgId);
+        public void Add(COMAddIn addIn) => list.AddItem(addIn);
+        public int Count => list.Count;
+        public IEnumerator GetEnumerator() => list.GetEnumerator();
+        public COMAddIn Item(ref object Index) => list.ItemAt(Index);
+    }
+
+    public partial class CommandBarsClass
+    {
+        readonly StandInList<CommandBar> list = new StandInList<CommandBar>(b => b.Name);
+        public CommandBarsClass(object application) { Set("Application", application); }
+        public int Count => list.Count;
+        public IEnumerator GetEnumerator() => list.GetEnumerator();
+        public CommandBar this[object Index] => list.ItemAt(Index);
+
+        public CommandBar Add(object Name, object Position, object MenuBar, object Temporary)
+        {
+            var bar = new CommandBarClass();
+            bar.Name = Name is string s ? s : "Custom " + (list.Count + 1);
+            if (Position is MsoBarPosition p) bar.Position = p;
+            list.AddItem(bar);
+            bar.Removed += () => list.RemoveItem(bar);
+            return bar;
+        }
+
+        public CommandBarControl FindControl(object Type, object Id, object Tag, object Visible)
+            => list.List.Select(b => b.FindControl(Type, Id, Tag, Visible, true)).FirstOrDefault(c => c != null);
+    }
+
+    public partial class CommandBarClass
+    {
+        internal event Action Removed;
+        public CommandBarControls Controls => Get<CommandBarControls>("Controls") ?? Init();
+        CommandBarControls Init() { var c = new CommandBarControlsClass(this); Set("Controls", c); return c; }
+
+        public CommandBarControl FindControl(object Type, object Id, object Tag, object Visible, object Recursive)
+            => ((CommandBarControlsClass)Controls).Find(Type, Id, Tag, Visible, Recursive is bool r && r);
+
+        public void Delete() => Removed?.Invoke();
+    }
+
+    public partial class CommandBarControlsClass
+    {
+        internal readonly StandInList<CommandBarControl> list = new StandInList<CommandBarControl>(c => c.Caption);
+        readonly CommandBar parent;
+        public CommandBarControlsClass(CommandBar parent) { this.parent = parent; }
+        public int Count => list.Count;
+        public IEnumerator GetEnumerator() => list.GetEnumerator();
+        public CommandBarControl this[object Index] => list.ItemAt(Index);
+
+        public CommandBarControl Add(object Type, object Id, object Parameter, object Before, object Temporary)
+        {
+            var type = Type is MsoControlType t ? t : MsoControlType.msoControlButton;
+            CommandBarControl c = type == MsoControlType.msoControlPopup ? (CommandBarControl)new CommandBarPopupClass() : new CommandBarButtonClass();
+            c.Parameter = Parameter as string;
+            ((StandInObject)c).Set("Type", type);
+            ((StandInObject)c).Set("Parent", parent);
+            ((StandInObject)c).Set("Id", Id is int id ? id : 1);
+            ((StandInObject)c).Set("Visible", true);
+            ((StandInObject)c).Set("Enabled", true);
+            if (Before is int b && b >= 1 && b <= list.Count) list.List.Insert(b - 1, c); else list.AddItem(c);
+            ((StandInObject)c).Set("Owner", this);
+            return c;
+        }
+
+        internal CommandBarControl Find(object type, object id, object tag, object visible, bool recursive)
+        {
+            foreach (CommandBarControl c in list.List)
+            {
+                bool match = (!(type is MsoControlType t) || c.Type == t) && (!(id is int i) || c.Id == i)
+                    && (!(tag is string s) || c.Tag == s) && (!(visible is bool v) || !v || c.Visible);
+                if (match) return c;
+                if (recursive && c is CommandBarPopup p && ((CommandBarControlsClass)p.Controls).Find(type, id, tag, visible, true) is CommandBarControl inner) return inner;
+            }
+            return null;
+        }
+    }
+
+    public partial class CommandBarControlClass
+    {
+        public int Index => (Get<CommandBarControlsClass>("Owner")?.list.List.IndexOf(this) ?? -1) + 1;
+        public void Delete(object Temporary) => Get<CommandBarControlsClass>("Owner")?.list.RemoveItem(this);
+        public void Execute() { }
+    }
+
+    public partial class CommandBarButtonClass
+    {
+        public int Index => (Get<CommandBarControlsClass>("Owner")?.list.List.IndexOf(this) ?? -1) + 1;
+        public void Delete(object Temporary) => Get<CommandBarControlsClass>("Owner")?.list.RemoveItem(this);
+
+        /// <summary>Clicking the button: the host raises Click.</summary>
+        public void Execute()
+        {
+            bool cancel = false;
+            Click?.Invoke(this, ref cancel);
+        }
+    }
+
+    public partial class CommandBarPopupClass
+    {
+        public int Index => (Get<CommandBarControlsClass>("Owner")?.list.List.IndexOf(this) ?? -1) + 1;
+        public void Delete(object Temporary) => Get<CommandBarControlsClass>("Owner")?.list.RemoveItem(this);
+        public void Execute() { }
+        public CommandBarControls Controls => Get<CommandBarControls>("Controls") ?? Init();
+        CommandBarControls Init() { var bar = new CommandBarClass(); Set("CommandBar", bar); var c = new CommandBarControlsClass(bar); Set("Controls", c); return c; }
+        public CommandBar CommandBar { get { var _ = Controls; return Get<CommandBar>("CommandBar"); } }
+    }
+
+    public partial class FileDialogSelectedItemsClass
+    {
+        readonly System.Collections.Generic.List<string> files = new System.Collections.Generic.List<string>();
+        public void Add(string file) => files.Add(file);
+        public int Count => files.Count;
+        public string Item(int Index) => files[Index - 1];
+        public IEnumerator GetEnumerator() => files.GetEnumerator();
+    }
+
+    /// <summary>The host's file dialog: with no one at the screen, Show returns 0 (cancelled) unless the host example preset the chosen files.</summary>
+    public partial class FileDialogClass
+    {
+        public FileDialogClass(MsoFileDialogType type) { Set("DialogType", type); Set("SelectedItems", new FileDialogSelectedItemsClass()); }
+        public int Show() => SelectedItems.Count > 0 ? -1 : 0;
+    }
+
+    public partial class DocumentPropertiesClass
+    {
+        readonly StandInList<DocumentProperty> list = new StandInList<DocumentProperty>(p => p.Name);
+        public int Count => list.Count;
+        public IEnumerator GetEnumerator() => list.GetEnumerator();
+        public DocumentProperty this[object Index] => list.ItemAt(Index);
+
+        public DocumentProperty Add(string Name, bool LinkToContent, object Type, object Value, object LinkSource)
+        {
+            var p = new DocumentPropertyClass(() => list.RemoveItem(null));
+            p.Name = Name; p.Value = Value; if (Type is MsoDocProperties t) p.Type = t;
+            p.Removed = () => list.RemoveItem(p);
+            list.AddItem(p);
+            return p;
+        }
+    }
+
+    public partial class DocumentPropertyClass
+    {
+        internal Action Removed;
+        internal DocumentPropertyClass(Action removed) { Removed = removed; }
+        public void Delete() => Removed?.Invoke();
+    }
+
+    public partial class LanguageSettingsClass
+    {
+        public int this[MsoAppLanguageID Id] => get_LanguageID(Id);
+        /// <summary>The language ids of this machine's culture.</summary>
+        public int get_LanguageID(MsoAppLanguageID Id) => (Id == MsoAppLanguageID.msoLanguageIDUI ? System.Globalization.CultureInfo.CurrentUICulture : System.Globalization.CultureInfo.CurrentCulture).LCID;
+    }
+}

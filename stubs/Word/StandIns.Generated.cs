@@ -1,0 +1,309 @@
+// Generated stand-in members (property values kept in memory; methods the stand-in does not model throw NotSupportedException).
+// Stands in for the host program objects named by the interfaces they implement.
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using Microsoft.Office.Core;
+using OfficeStandIn;
+
+namespace Microsoft.Office.Interop.Word
+{
+    public partial class ApplicationClass : StandInObject, Application
+    {
+        public string Name { get => Get<string>("Name"); }
+        public string Version { get => Get<string>("Version"); }
+        public string Build { get => Get<string>("Build"); }
+        public string Path { get => Get<string>("Path"); }
+        public string Caption { get => Get<string>("Caption"); set => Set("Caption", value); }
+        public bool Visible { get => Get<bool>("Visible"); set => Set("Visible", value); }
+        public bool ScreenUpdating { get => Get<bool>("ScreenUpdating"); set => Set("ScreenUpdating", value); }
+        public WdAlertLevel DisplayAlerts { get => Get<WdAlertLevel>("DisplayAlerts"); set => Set("DisplayAlerts", value); }
+        public Window ActiveWindow { get => Get<Window>("ActiveWindow"); }
+        public Windows Windows { get => Get<Windows>("Windows"); }
+        public Selection Selection { get => Get<Selection>("Selection"); }
+        public CommandBars CommandBars { get => Get<CommandBars>("CommandBars"); }
+        public COMAddIns COMAddIns { get => Get<COMAddIns>("COMAddIns"); }
+        public AddIns AddIns { get => Get<AddIns>("AddIns"); }
+        public RecentFiles RecentFiles { get => Get<RecentFiles>("RecentFiles"); }
+        public Dialogs Dialogs { get => Get<Dialogs>("Dialogs"); }
+        public Template NormalTemplate { get => Get<Template>("NormalTemplate"); }
+        public Options Options { get => Get<Options>("Options"); }
+        public LanguageSettings LanguageSettings { get => Get<LanguageSettings>("LanguageSettings"); }
+        public string UserName { get => Get<string>("UserName"); set => Set("UserName", value); }
+        public string StatusBar { get => Get<string>("StatusBar"); set => Set("StatusBar", value); }
+        public FileDialog get_FileDialog(MsoFileDialogType FileDialogType) { throw new NotSupportedException("ApplicationClass.get_FileDialog"); }
+        public void Activate() { }
+        public void ScreenRefresh() { }
+        public Document CompareDocuments(Document OriginalDocument, Document RevisedDocument, WdCompareDestination Destination = WdCompareDestination.wdCompareDestinationNew, WdGranularity Granularity = WdGranularity.wdGranularityWordLevel, bool CompareFormatting = true, bool CompareCaseChanges = true, bool CompareWhitespace = true, bool CompareTables = true, bool CompareHeaders = true, bool CompareFootnotes = true, bool CompareTextboxes = true, bool CompareFields = true, bool CompareComments = true, bool CompareMoves = true, string RevisedAuthor = "", bool IgnoreAllComparisonWarnings = false) { throw new NotSupportedException("ApplicationClass.CompareDocuments"); }
+        public Document MergeDocuments(Document OriginalDocument, Document RevisedDocument, WdCompareDestination Destination = WdCompareDestination.wdCompareDestinationNew, WdGranularity Granularity = WdGranularity.wdGranularityWordLevel, bool CompareFormatting = true, bool CompareCaseChanges = true, bool CompareWhitespace = true, bool CompareTables = true, bool CompareHeaders = true, bool CompareFootnotes = true, bool CompareTextboxes = true, bool CompareFields = true, bool CompareComments = true, bool CompareMoves = true, string OriginalAuthor = "", string RevisedAuthor = "", WdMergeFormatFrom FormatFrom = WdMergeFormatFrom.wdMergeFormatFromPrompt) { throw new NotSupportedException("ApplicationClass.MergeDocuments"); }
+        public event ApplicationEvents4_DocumentBeforeCloseEventHandler DocumentBeforeClose;
+        public event ApplicationEvents4_DocumentBeforeSaveEventHandler DocumentBeforeSave;
+        public event ApplicationEvents4_DocumentBeforePrintEventHandler DocumentBeforePrint;
+        public event ApplicationEvents4_DocumentOpenEventHandler DocumentOpen;
+        public event ApplicationEvents4_NewDocumentEventHandler NewDocument;
+        public event ApplicationEvents4_DocumentChangeEventHandler DocumentChange;
+        public event ApplicationEvents4_WindowActivateEventHandler WindowActivate;
+        public event ApplicationEvents4_WindowDeactivateEventHandler WindowDeactivate;
+        public event ApplicationEvents4_WindowSelectionChangeEventHandler WindowSelectionChange;
+    }
+
+    public partial class DocumentsClass : StandInObject, Documents
+    {
+
+    }
+
+    public partial class DocumentClass : StandInObject, Document
+    {
+        public bool Saved { get => Get<bool>("Saved"); set => Set("Saved", value); }
+        public bool ReadOnly { get => Get<bool>("ReadOnly"); }
+        public Range Content { get => Get<Range>("Content"); }
+        public Window ActiveWindow { get => Get<Window>("ActiveWindow"); }
+        public Windows Windows { get => Get<Windows>("Windows"); }
+        public Fields Fields { get => Get<Fields>("Fields"); }
+        public InlineShapes InlineShapes { get => Get<InlineShapes>("InlineShapes"); }
+        public Shapes Shapes { get => Get<Shapes>("Shapes"); }
+        public Sections Sections { get => Get<Sections>("Sections"); }
+        public Paragraphs Paragraphs { get => Get<Paragraphs>("Paragraphs"); }
+        public Hyperlinks Hyperlinks { get => Get<Hyperlinks>("Hyperlinks"); }
+        public TablesOfContents TablesOfContents { get => Get<TablesOfContents>("TablesOfContents"); }
+        public Variables Variables { get => Get<Variables>("Variables"); }
+        public Bookmarks Bookmarks { get => Get<Bookmarks>("Bookmarks"); }
+        public MailMerge MailMerge { get => Get<MailMerge>("MailMerge"); }
+        public object BuiltInDocumentProperties { get => Get<object>("BuiltInDocumentProperties"); }
+        public object CustomDocumentProperties { get => Get<object>("CustomDocumentProperties"); }
+        public object AttachedTemplate { get => Get<object>("AttachedTemplate"); set => Set("AttachedTemplate", value); }
+        public WdProtectionType ProtectionType { get => Get<WdProtectionType>("ProtectionType"); }
+        public bool TrackRevisions { get => Get<bool>("TrackRevisions"); set => Set("TrackRevisions", value); }
+        public int SaveFormat { get => Get<int>("SaveFormat"); }
+        public int CompatibilityMode { get => Get<int>("CompatibilityMode"); }
+        public bool IsInAutosave { get => Get<bool>("IsInAutosave"); }
+        public Range Range([Optional] ref object Start, [Optional] ref object End) { throw new NotSupportedException("DocumentClass.Range"); }
+        public void PrintOut([Optional] ref object Background, [Optional] ref object Append, [Optional] ref object Range, [Optional] ref object OutputFileName, [Optional] ref object From, [Optional] ref object To, [Optional] ref object Item, [Optional] ref object Copies, [Optional] ref object Pages, [Optional] ref object PageType, [Optional] ref object PrintToFile, [Optional] ref object Collate, [Optional] ref object ActivePrinter, [Optional] ref object ManualDuplexPrint, [Optional] ref object PrintZoomColumn, [Optional] ref object PrintZoomRow, [Optional] ref object PrintZoomPaperWidth, [Optional] ref object PrintZoomPaperHeight) { }
+        public void ExportAsFixedFormat(string OutputFileName, WdExportFormat ExportFormat, bool OpenAfterExport = false, WdExportOptimizeFor OptimizeFor = WdExportOptimizeFor.wdExportOptimizeForPrint, WdExportRange Range = WdExportRange.wdExportAllDocument, int From = 1, int To = 1, WdExportItem Item = WdExportItem.wdExportDocumentContent, bool IncludeDocProps = false, bool KeepIRM = true, WdExportCreateBookmarks CreateBookmarks = WdExportCreateBookmarks.wdExportCreateNoBookmarks, bool DocStructureTags = true, bool BitmapMissingFonts = true, bool UseISO19005_1 = false) { }
+        public int ComputeStatistics(WdStatistic Statistic, [Optional] ref object IncludeFootnotesAndEndnotes) { throw new NotSupportedException("DocumentClass.ComputeStatistics"); }
+        public void Unprotect([Optional] ref object Password) { }
+        public event DocumentEvents2_OpenEventHandler Open;
+        public event DocumentEvents2_NewEventHandler New;
+    }
+
+    public partial class AddInClass : StandInObject, AddIn
+    {
+
+    }
+
+    public partial class AddInsClass : StandInObject, AddIns
+    {
+
+    }
+
+    public partial class DialogClass : StandInObject, Dialog
+    {
+
+    }
+
+    public partial class DialogsClass : StandInObject, Dialogs
+    {
+
+    }
+
+    public partial class FieldClass : StandInObject, Field
+    {
+
+    }
+
+    public partial class FieldsClass : StandInObject, Fields
+    {
+
+    }
+
+    public partial class FontClass : StandInObject, Font
+    {
+
+    }
+
+    public partial class HeaderFooterClass : StandInObject, HeaderFooter
+    {
+
+    }
+
+    public partial class HeadersFootersClass : StandInObject, HeadersFooters
+    {
+
+    }
+
+    public partial class HyperlinkClass : StandInObject, Hyperlink
+    {
+
+    }
+
+    public partial class HyperlinksClass : StandInObject, Hyperlinks
+    {
+
+    }
+
+    public partial class InlineShapeClass : StandInObject, InlineShape
+    {
+
+    }
+
+    public partial class InlineShapesClass : StandInObject, InlineShapes
+    {
+
+    }
+
+    public partial class OLEFormatClass : StandInObject, OLEFormat
+    {
+
+    }
+
+    public partial class LinkFormatClass : StandInObject, LinkFormat
+    {
+
+    }
+
+    public partial class ParagraphClass : StandInObject, Paragraph
+    {
+
+    }
+
+    public partial class ParagraphsClass : StandInObject, Paragraphs
+    {
+
+    }
+
+    public partial class ProtectedViewWindowClass : StandInObject, ProtectedViewWindow
+    {
+
+    }
+
+    public partial class ProtectedViewWindowsClass : StandInObject, ProtectedViewWindows
+    {
+
+    }
+
+    public partial class RangeClass : StandInObject, Range
+    {
+
+    }
+
+    public partial class RecentFileClass : StandInObject, RecentFile
+    {
+
+    }
+
+    public partial class RecentFilesClass : StandInObject, RecentFiles
+    {
+
+    }
+
+    public partial class SectionClass : StandInObject, Section
+    {
+
+    }
+
+    public partial class SectionsClass : StandInObject, Sections
+    {
+
+    }
+
+    public partial class SelectionClass : StandInObject, Selection
+    {
+
+    }
+
+    public partial class ShapeClass : StandInObject, Shape
+    {
+
+    }
+
+    public partial class ShapesClass : StandInObject, Shapes
+    {
+
+    }
+
+    public partial class TableOfContentsClass : StandInObject, TableOfContents
+    {
+
+    }
+
+    public partial class TablesOfContentsClass : StandInObject, TablesOfContents
+    {
+
+    }
+
+    public partial class TemplateClass : StandInObject, Template
+    {
+
+    }
+
+    public partial class WindowClass : StandInObject, Window
+    {
+
+    }
+
+    public partial class WindowsClass : StandInObject, Windows
+    {
+
+    }
+
+    public partial class XMLNodeClass : StandInObject, XMLNode
+    {
+
+    }
+
+    public partial class XMLNodesClass : StandInObject, XMLNodes
+    {
+
+    }
+
+    public partial class OptionsClass : StandInObject, Options
+    {
+
+    }
+
+    public partial class VariablesClass : StandInObject, Variables
+    {
+
+    }
+
+    public partial class VariableClass : StandInObject, Variable
+    {
+
+    }
+
+    public partial class BookmarksClass : StandInObject, Bookmarks
+    {
+
+    }
+
+    public partial class BookmarkClass : StandInObject, Bookmark
+    {
+
+    }
+
+    public partial class MailMergeClass : StandInObject, MailMerge
+    {
+
+    }
+
+    public partial class MailMergeDataSourceClass : StandInObject, MailMergeDataSource
+    {
+
+    }
+
+    public partial class ViewClass : StandInObject, View
+    {
+
+    }
+
+    public partial class PaneClass : StandInObject, Pane
+    {
+
+    }
+
+    public partial class PanesClass : StandInObject, Panes
+    {
+
+    }
+
+}

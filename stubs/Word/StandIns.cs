@@ -1,0 +1,214 @@
+// Stand-in for Microsoft Word as host program: the application keeps its open documents in memory; Documents.Open
+// reads the file from disk, SaveAs writes it, Close removes the document and raises DocumentBeforeClose.
+using System;
+using System.Collections;
+using System.IO;
+using System.Runtime.InteropServices;
+using Microsoft.Office.Core;
+using System.Linq;
+using System.Reflection;
+using OfficeStandIn;
+
+namespace Microsoft.Office.Interop.Word
+{
+    public partial class ApplicationClass : System.Runtime.InteropServices.ComTypes.IConnectionPointContainer
+    {
+        /// <summary>Add-ins that advise a sink on the application's event interface get the events through it.</summary>
+        public readonly SinkList Sinks = new SinkList();
+        readonly DocumentsClass documents;
+
+        public ApplicationClass()
+        {
+            documents = new DocumentsClass(this);
+            Set("Name", "Microsoft Word");
+            Set("Version", "16.0");
+            Set("Visible", true);
+            Set("CommandBars", new CommandBarsClass(this));
+            Set("COMAddIns", new COMAddInsClass());
+            Set("LanguageSettings", new LanguageSettingsClass());
+        }
+
+        public Application Application => this;
+        public Documents Documents => GuidProxy.Wrap<Documents>(documents);
+        public Document ActiveDocument
+        {
+            get
+            {
+                if (documents.Count == 0) throw new COMException("This command is not available because no document is open.", unchecked((int)0x800A1098));
+                return documents.List[documents.Count - 1];
+            }
+        }
+
+        /// <summary>This stand-in opens no document in protected view: the collection is empty and there is no active one.</summary>
+        public ProtectedViewWindows ProtectedViewWindows => GuidProxy.Wrap<ProtectedViewWindows>(new ProtectedViewWindowsClass());
+        public ProtectedViewWindow ActiveProtectedViewWindow => null;
+
+        public void FindConnectionPoint(ref Guid riid, out System.Runtime.InteropServices.ComTypes.IConnectionPoint ppCP) => Sinks.FindConnectionPoint(ref riid, out ppCP);
+        public void EnumConnectionPoints(out System.Runtime.InteropServices.ComTypes.IEnumConnectionPoints ppEnum) => Sinks.EnumConnectionPoints(out ppEnum);
+
+        internal void RaiseDocumentOpen(Document doc)
+        {
+            DocumentOpen?.Invoke(doc);
+            Sinks.Fire("DocumentOpen", doc);
+            DocumentChange?.Invoke();
+        }
+
+        internal void RaiseNewDocument(Document doc)
+        {
+            NewDocument?.Invoke(doc);
+            Sinks.Fire("NewDocument", doc);
+            DocumentChange?.Invoke();
+        }
+
+        internal bool RaiseDocumentBeforeClose(Document doc)
+        {
+            bool cancel = false;
+            DocumentBeforeClose?.Invoke(doc, ref cancel);
+            var args = Sinks.Fire("DocumentBeforeClose", doc, cancel);
+            return cancel || (bool)args[1];
+        }
+
+        internal bool RaiseDocumentBeforeSave(Document doc, bool saveAsUI)
+        {
+            bool cancel = false;
+            DocumentBeforeSave?.Invoke(doc, ref saveAsUI, ref cancel);
+            var args = Sinks.Fire("DocumentBeforeSave", doc, saveAsUI, cancel);
+            return cancel || (bool)args[2];
+        }
+
+        internal void Closed(Document doc)
+        {
+            documents.RemoveItem(doc);
+            DocumentChange?.Invoke();
+        }
+
+        public void Quit(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument)
+        {
+            foreach (Document d in documents.List.ToArray()) d.Close(ref SaveChanges, ref OriginalFormat, ref RouteDocument);
+            Quit_?.Invoke();
+            Sinks.Fire("Quit");
+        }
+
+        event ApplicationEvents4_QuitEventHandler Quit_;
+        event ApplicationEvents4_QuitEventHandler ApplicationEvents4_Event.Quit { add => Quit_ += value; remove => Quit_ -= value; }
+    }
+
+    public partial class ProtectedViewWindowsClass
+    {
+        public int Count => 0;
+        public IEnumerator GetEnumerator() => new object[0].GetEnumerator();
+    }
+
+    public partial class DocumentsClass
+    {
+        readonly ApplicationClass app;
+        readonly StandInList<Document> list = new StandInList<Document>(d => d.Name);
+
+        public DocumentsClass(ApplicationClass app) { this.app = app; }
+
+        internal System.Collections.Generic.IList<Document> List => list.List;
+        internal void RemoveItem(Document d) => list.RemoveItem(d);
+        public int Count => list.Count;
+        public IEnumerator GetEnumerator() => list.GetEnumerator();
+
+        public Document Item(ref object Index)
+        {
+            if (Index is string path)
+                foreach (Document d in list.List)
+                    if (string.Equals(d.FullName, path, StringComparison.OrdinalIgnoreCase)) return d;
+            return list.ItemAt(Index);
+        }
+
+        /// <summary>Opens the file from disk (the document keeps its bytes in memory until saved or closed).</summary>
+        public Document Open(ref object FileName, ref object ConfirmConversions, ref object ReadOnly, ref object AddToRecentFiles, ref object PasswordDocument, ref object PasswordTemplate, ref object Revert, ref object WritePasswordDocument, ref object WritePasswordTemplate, ref object Format, ref object Encoding, ref object Visible, ref object OpenAndRepair, ref object DocumentDirection, ref object NoEncodingDialog, ref object XMLTransform)
+        {
+            string path = Path.GetFullPath(Convert.ToString(FileName));
+            foreach (Document open in list.List)
+                if (string.Equals(open.FullName, path, StringComparison.OrdinalIgnoreCase)) return open;
+            if (!File.Exists(path)) throw new COMException("Sorry, we couldn't find your file: " + path, unchecked((int)0x800A1436));
+            var doc = new DocumentClass(app, path, File.ReadAllBytes(path), ReadOnly is bool ro && ro);
+            list.AddItem(doc);
+            app.RaiseDocumentOpen(doc);
+            return doc;
+        }
+
+        public Document Add(ref object Template, ref object NewTemplate, ref object DocumentType, ref object Visible)
+        {
+            var doc = new DocumentClass(app, null, new byte[0], false);
+            list.AddItem(doc);
+            app.RaiseNewDocument(doc);
+            return doc;
+        }
+
+        public void Close(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument)
+        {
+            foreach (Document d in list.List.ToArray()) d.Close(ref SaveChanges, ref OriginalFormat, ref RouteDocument);
+        }
+    }
+
+    public partial class DocumentClass
+    {
+        static int untitled;
+        readonly ApplicationClass app;
+        byte[] content;
+
+        public DocumentClass() : this(null, null, new byte[0], false) { }
+
+        internal DocumentClass(ApplicationClass app, string path, byte[] content, bool readOnly)
+        {
+            this.app = app;
+            this.content = content;
+            Set("FullName", path ?? "Document" + (++untitled));
+            Set("ReadOnly", readOnly);
+            Set("Saved", true);
+        }
+
+        public Application Application => app;
+        public string FullName => Get<string>("FullName");
+        public string Name => System.IO.Path.GetFileName(FullName);
+        public string Path => System.IO.Path.IsPathRooted(FullName) ? System.IO.Path.GetDirectoryName(FullName) : "";
+
+        /// <summary>The document's bytes as the stand-in holds them (the host example can change them and clear Saved).</summary>
+        public byte[] Content_Bytes { get => content; set { content = value; Set("Saved", false); } }
+
+        public void Activate() { app?.Set("ActiveDocumentName", FullName); }
+
+        public void Save()
+        {
+            if (Path == "") throw new COMException("The document has never been saved; use SaveAs.", unchecked((int)0x800A11FD));
+            if (app != null && app.RaiseDocumentBeforeSave(this, false)) return;
+            File.WriteAllBytes(FullName, content);
+            Set("Saved", true);
+        }
+
+        public void SaveAs(ref object FileName, ref object FileFormat, ref object LockComments, ref object Password, ref object AddToRecentFiles, ref object WritePassword, ref object ReadOnlyRecommended, ref object EmbedTrueTypeFonts, ref object SaveNativePictureFormat, ref object SaveFormsData, ref object SaveAsAOCELetter, ref object Encoding, ref object InsertLineBreaks, ref object AllowSubstitutions, ref object LineEnding, ref object AddBiDiMarks)
+        {
+            object mode = null;
+            SaveAs2(ref FileName, ref FileFormat, ref LockComments, ref Password, ref AddToRecentFiles, ref WritePassword, ref ReadOnlyRecommended, ref EmbedTrueTypeFonts, ref SaveNativePictureFormat, ref SaveFormsData, ref SaveAsAOCELetter, ref Encoding, ref InsertLineBreaks, ref AllowSubstitutions, ref LineEnding, ref AddBiDiMarks, ref mode);
+        }
+
+        /// <summary>Writes the document's bytes to the new path; the document then carries that name.</summary>
+        public void SaveAs2(ref object FileName, ref object FileFormat, ref object LockComments, ref object Password, ref object AddToRecentFiles, ref object WritePassword, ref object ReadOnlyRecommended, ref object EmbedTrueTypeFonts, ref object SaveNativePictureFormat, ref object SaveFormsData, ref object SaveAsAOCELetter, ref object Encoding, ref object InsertLineBreaks, ref object AllowSubstitutions, ref object LineEnding, ref object AddBiDiMarks, ref object CompatibilityMode)
+        {
+            if (app != null && app.RaiseDocumentBeforeSave(this, true)) return;
+            string path = FileName is string s && s.Length > 0 ? System.IO.Path.GetFullPath(s) : FullName;
+            File.WriteAllBytes(path, content);
+            Set("FullName", path);
+            Set("ReadOnly", false);
+            Set("Saved", true);
+            if (FileFormat != null && !(FileFormat is Missing) && FileFormat != Type.Missing) Set("SaveFormat", Convert.ToInt32(FileFormat));
+        }
+
+        /// <summary>Raises DocumentBeforeClose; unless cancelled, saves when asked and the document has changes, then closes it.</summary>
+        public void Close(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument)
+        {
+            if (app != null && app.RaiseDocumentBeforeClose(this)) return;
+            if (SaveChanges is WdSaveOptions o && o == WdSaveOptions.wdSaveChanges && !Saved && Path != "") Save();
+            Close_?.Invoke();
+            app?.Closed(this);
+        }
+
+        event DocumentEvents2_CloseEventHandler Close_;
+        event DocumentEvents2_CloseEventHandler DocumentEvents2_Event.Close { add => Close_ += value; remove => Close_ -= value; }
+    }
+}
