@@ -7,7 +7,7 @@ using System.Text;
 
 namespace Lorrono.API.Export
 {
-    public class HtmlExport : Export, IDisposable
+    public partial class HtmlExport : Export, IDisposable
     {
         #region Interface Struct Definition
         /// <summary>

@@ -1,0 +1,19 @@
+// Native record of Lorrono.API.Export; layout shared with stubs/ExportEngine.
+using System;
+using System.Runtime.InteropServices;
+
+namespace Lorrono.API.Export
+{
+    /// <summary>
+    /// Table-of-contents options. Each of the six heading levels points to its own
+    /// KVXMLHeadingInfo block, or is zero when the level is not set.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    internal class KVXMLTOCOptions
+    {
+        internal int eHeadingCreateType;
+        internal bool bAllowHeadingsInTables;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = XmlTOCOptionInfo.HeadingLevels)]
+        internal IntPtr[] pHeadingInfo = new IntPtr[XmlTOCOptionInfo.HeadingLevels];
+    }
+}
