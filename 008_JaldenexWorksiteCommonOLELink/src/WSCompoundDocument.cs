@@ -226,7 +226,7 @@ namespace Jaldenex.Worksite.Common.OLELink
 				if ( ((mLinks != null) && (mLinks.Count > 0)) || ((mLinkStream != null) && (mLinkStream.Length > 0)) )
 				{
 					//add a custom xml part
-					CustomXmlPart wsCustomXml = mOpenXmlMainPart.AddNewPart<CustomXmlPart>(WORKSITELINKS_REL_ID);
+					CustomXmlPart wsCustomXml = mOpenXmlMainPart.AddNewPart<CustomXmlPart>("application/xml", WORKSITELINKS_REL_ID);
 
 					using (System.IO.Stream stream = wsCustomXml.GetStream())
 					{
@@ -242,7 +242,7 @@ namespace Jaldenex.Worksite.Common.OLELink
 							if (mLinks.Count > 0)
 							{
 								//write the value
-								xw.WriteValue(mLinks.ToString());
+								xw.WriteRaw(mLinks.ToString());
 							}
 							xw.WriteEndElement();
 						}
@@ -319,7 +319,7 @@ namespace Jaldenex.Worksite.Common.OLELink
 						xnm.AddNamespace(PREFIX, NAMESPACE);
 					
 						//get the worksite links
-						foreach(XmlNode n in xd.SelectNodes(@"/links/link", xnm))
+						foreach(XmlNode n in xd.SelectNodes(@"/im:links/link | /links/link", xnm))
 						{
 							bool version = true;
 			
