@@ -179,7 +179,7 @@ namespace Com.Jaldenex.Worksite.IManSyncCheckin
     [System.Runtime.InteropServices.GuidAttribute("4CB0A0B0-9B7D-11D3-80CA-00C04F610DBB")]
     [System.Runtime.InteropServices.ClassInterfaceAttribute(System.Runtime.InteropServices.ClassInterfaceType.None)]
     [System.Runtime.InteropServices.ComImportAttribute()]
-    public class SynchCheckinCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, SynchCheckinCmd, ISynchCheckinCmd
+    public partial class SynchCheckinCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, SynchCheckinCmd, ISynchCheckinCmd
     {
         
         /// <summary>

@@ -9,7 +9,7 @@ namespace Com.Jaldenex.Worksite.iManExt
     /// interfaces, and events are raised through _ICommandEvents.
     /// </summary>
     [ComImport, Guid("1D346DD3-54A5-11D7-BBE7-00C04F610D7A"), TypeLibType(TypeLibTypeFlags.FCanCreate), ComSourceInterfaces(typeof(_ICommandEvents)), ClassInterface(ClassInterfaceType.None)]
-    public class AddEmailToContactsCmdClass : ICommand, AddEmailToContactsCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
+    public partial class AddEmailToContactsCmdClass : ICommand, AddEmailToContactsCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
     {
         /// <summary>
         /// Initialize (DispId 15) passes the context items; the ids 15, 16 and 17 must match the

@@ -9,7 +9,7 @@ namespace Com.Jaldenex.Worksite.iManExt
     /// Its events come from _ICommandEvents.
     /// </summary>
     [ComSourceInterfaces(typeof(_ICommandEvents)), ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FCanCreate), ComImport, Guid("930A18D5-575D-4F07-A70D-4951E694EE40")]
-    public class AddToFolderCmdClass : ICommand, AddToFolderCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
+    public partial class AddToFolderCmdClass : ICommand, AddToFolderCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
     {
         /// <summary>
         /// DispIds 15, 16 and 17 bind Initialize, Update and Execute in the host's type library;

@@ -9,7 +9,7 @@ namespace Com.Jaldenex.Worksite.iManExt
     /// interfaces, and events are raised via _ICommandEvents.
     /// </summary>
     [Guid("AE1BD8E1-24E2-11D3-8163-00C04F81E113"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces(typeof(_ICommandEvents)), ComImport]
-    public class AppLookupCmdClass : ICommand, AppLookupCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
+    public partial class AppLookupCmdClass : ICommand, AppLookupCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
     {
         /// <summary>
         /// Initialize takes the context items as a COM interface pointer; DispId 15 must match the

@@ -14,7 +14,7 @@ namespace Com.Jaldenex.Worksite.iManExt {
 	    ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents"), 
 	    TypeLibType(TypeLibTypeFlags.FCanCreate)
     ]
-    public class ImportLinksCmdClass : ICommand, ImportLinksCmd, _ICommandEvents_Event, 
+    public partial class ImportLinksCmdClass : ICommand, ImportLinksCmd, _ICommandEvents_Event, 
                                      ICommand2, ICommand3, ICommandCPSink  {
     
         

@@ -15,7 +15,7 @@ namespace Com.Jaldenex.Worksite.iManExt {
 		ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents"), 
 		TypeLibType(TypeLibTypeFlags.FCanCreate)
 	]
-	public class ImportNewVersionCmdClass : ICommand, ImportNewVersionCmd, _ICommandEvents_Event, 
+	public partial class ImportNewVersionCmdClass : ICommand, ImportNewVersionCmd, _ICommandEvents_Event, 
 							                ICommand2, ICommand3, ICommandCPSink  {
     
         

@@ -14,7 +14,7 @@ namespace Com.Jaldenex.Worksite.iManExt {
 	    ClassInterface(ClassInterfaceType.None), 
 	    ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents")
     ]
-    public class LastUserLookupCmdClass : ICommand, LastUserLookupCmd, _ICommandEvents_Event, 
+    public partial class LastUserLookupCmdClass : ICommand, LastUserLookupCmd, _ICommandEvents_Event, 
     			                          ICommand2, ICommand3, ICommandCPSink  {
     
         

@@ -15,7 +15,7 @@ namespace Com.Jaldenex.Worksite.iManExt {
 	    ComSourceInterfaces(
         "Com.Jaldenex.Worksite.iManExt._ICommandEvents")
     ]
-    public class LocalAppCmdClass : ICommand, LocalAppCmd,
+    public partial class LocalAppCmdClass : ICommand, LocalAppCmd,
 							        _ICommandEvents_Event, ICommand2, ICommand3, 
 							        ICommandCPSink {
 

@@ -14,7 +14,7 @@ namespace Com.Jaldenex.Worksite.iManExt
     [ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
     [TypeLibType(TypeLibTypeFlags.FCanCreate)]
     [ComImport]
-    public class PropertiesCmdClass : ICommand, PropertiesCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
+    public partial class PropertiesCmdClass : ICommand, PropertiesCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
     {
         
         /// <summary>

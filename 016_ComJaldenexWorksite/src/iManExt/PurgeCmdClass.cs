@@ -13,7 +13,7 @@ namespace Com.Jaldenex.Worksite.iManExt
     [ClassInterface(ClassInterfaceType.None)]
     [TypeLibType(TypeLibTypeFlags.FCanCreate)]
     [ComImport]
-    public class PurgeCmdClass : ICommand, PurgeCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
+    public partial class PurgeCmdClass : ICommand, PurgeCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
     {
 
         /// <summary>

@@ -13,7 +13,7 @@ namespace Com.Jaldenex.Worksite.iManExt
     [TypeLibType(TypeLibTypeFlags.FCanCreate)]
     [ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
     [ComImport]
-    public class QuickViewCmdClass : ICommand, QuickViewCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
+    public partial class QuickViewCmdClass : ICommand, QuickViewCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
     {
         /// <summary>
         /// DispIds 15 to 17 have to match the type library, since late-bound callers dispatch by

@@ -12,7 +12,7 @@ namespace Com.Jaldenex.Worksite.iManExt
     [TypeLibType(TypeLibTypeFlags.FCanCreate)]
     [ClassInterface(ClassInterfaceType.None)]
     [ComImport]
-    public class RSDMSCmdClass : ICommand, RSDMSCmd, ICommand2, ICommand3
+    public partial class RSDMSCmdClass : ICommand, RSDMSCmd, ICommand2, ICommand3
     {
         /// <summary>
         /// DispIds 15 to 17 must match the type library values used by dispatch callers.

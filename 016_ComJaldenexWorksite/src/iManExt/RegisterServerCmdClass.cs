@@ -13,7 +13,7 @@ namespace Com.Jaldenex.Worksite.iManExt
     [ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._IRegisterServerDlgEvents\0")]
     [TypeLibType(TypeLibTypeFlags.FCanCreate)]
     [ComImport]
-    public class RegisterServerCmdClass : ICommand, RegisterServerCmd, _IRegisterServerDlgEvents_Event, ICommand2, ICommand3, IRegisterServerDlgCPSink
+    public partial class RegisterServerCmdClass : ICommand, RegisterServerCmd, _IRegisterServerDlgEvents_Event, ICommand2, ICommand3, IRegisterServerDlgCPSink
     {
 
         /// <summary>

@@ -13,7 +13,7 @@ namespace Com.Jaldenex.Worksite.iManExt
     [ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
     [TypeLibType(TypeLibTypeFlags.FCanCreate)]
     [ComImport]
-    public class RelatedDocsCmdClass : ICommand, RelatedDocsCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
+    public partial class RelatedDocsCmdClass : ICommand, RelatedDocsCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
     {
         /// <summary>
         /// DispIds 15 to 17 have to match the type library used by late-bound callers.

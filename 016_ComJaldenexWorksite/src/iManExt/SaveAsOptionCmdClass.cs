@@ -13,7 +13,7 @@ namespace Com.Jaldenex.Worksite.iManExt
     [TypeLibType(TypeLibTypeFlags.FCanCreate)]
     [ClassInterface(ClassInterfaceType.None)]
     [ComImport]
-    public class SaveAsOptionCmdClass : ICommand, SaveAsOptionCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
+    public partial class SaveAsOptionCmdClass : ICommand, SaveAsOptionCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
     {
 
         /// <summary>

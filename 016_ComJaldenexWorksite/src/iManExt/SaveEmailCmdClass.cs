@@ -13,7 +13,7 @@ namespace Com.Jaldenex.Worksite.iManExt
     [TypeLibType(TypeLibTypeFlags.FCanCreate)]
     [ClassInterface(ClassInterfaceType.None)]
     [ComImport]
-    public class SaveEmailCmdClass : ICommand, SaveEmailCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
+    public partial class SaveEmailCmdClass : ICommand, SaveEmailCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
     {
         /// <summary>
         /// DispIds 15 to 17 have to match the type library values used by dispatch callers.

@@ -13,7 +13,7 @@ namespace Com.Jaldenex.Worksite.iManExt
     [ComImport]
     [ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
     [TypeLibType(TypeLibTypeFlags.FCanCreate)]
-    public class SearchCmdClass : ICommand, SearchCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
+    public partial class SearchCmdClass : ICommand, SearchCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
     {
         /// <summary>
         /// DispIds 15 to 17 must equal the type library values, since late-bound callers dispatch

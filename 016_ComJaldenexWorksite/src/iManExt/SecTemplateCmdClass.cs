@@ -13,7 +13,7 @@ namespace Com.Jaldenex.Worksite.iManExt
     [ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
     [TypeLibType(TypeLibTypeFlags.FCanCreate)]
     [ComImport]
-    public class SecTemplateCmdClass : ICommand, SecTemplateCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
+    public partial class SecTemplateCmdClass : ICommand, SecTemplateCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
     {
 
         /// <summary>

@@ -13,7 +13,7 @@ namespace Com.Jaldenex.Worksite.iManExt
     [ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ISecTemplateDlgEvents\0")]
     [TypeLibType(TypeLibTypeFlags.FCanCreate)]
     [ComImport]
-    public class SecTemplateDlgClass : ISecTemplateDlg, SecTemplateDlg, _ISecTemplateDlgEvents_Event, INRTHelp
+    public partial class SecTemplateDlgClass : ISecTemplateDlg, SecTemplateDlg, _ISecTemplateDlgEvents_Event, INRTHelp
     {
         /// <summary>
         /// ParentWindow is a window handle passed as a 32-bit int.

@@ -3,26 +3,6 @@ namespace Com.Jaldenex.Worksite.iManExt
     
     
     /// <summary>
-    /// Delegate _IDialogEvents_OnOKEventHandler
-    /// </summary>
-    internal delegate void _IDialogEvents_OnOKEventHandler(IiManDialog Cur);
-    
-    /// <summary>
-    /// Delegate _IDialogEvents_OnCancelEventHandler
-    /// </summary>
-    internal delegate void _IDialogEvents_OnCancelEventHandler(IiManDialog Cur);
-    
-    /// <summary>
-    /// Delegate _IDialogEvents_OnInitDialogEventHandler
-    /// </summary>
-    internal delegate int _IDialogEvents_OnInitDialogEventHandler(IiManDialog Cur);
-    
-    /// <summary>
-    /// Delegate _IDialogEvents_OnChangeEventHandler
-    /// </summary>
-    internal delegate void _IDialogEvents_OnChangeEventHandler(IiManDialog Cur, object ctrl_id);
-    
-    /// <summary>
     /// Interface _IDialogEvents
     /// </summary>
     [System.Runtime.InteropServices.TypeLibTypeAttribute(((System.Runtime.InteropServices.TypeLibTypeFlags.FHidden | System.Runtime.InteropServices.TypeLibTypeFlags.FNonExtensible)))]

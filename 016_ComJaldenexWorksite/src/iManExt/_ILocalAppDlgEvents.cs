@@ -3,21 +3,6 @@ namespace Com.Jaldenex.Worksite.iManExt
     
     
     /// <summary>
-    /// Delegate _ILocalAppDlgEvents_OnOKEventHandler
-    /// </summary>
-    internal delegate void _ILocalAppDlgEvents_OnOKEventHandler(ILocalAppDlg Cur);
-    
-    /// <summary>
-    /// Delegate _ILocalAppDlgEvents_OnCancelEventHandler
-    /// </summary>
-    internal delegate void _ILocalAppDlgEvents_OnCancelEventHandler();
-    
-    /// <summary>
-    /// Delegate _ILocalAppDlgEvents_OnInitDialogEventHandler
-    /// </summary>
-    internal delegate int _ILocalAppDlgEvents_OnInitDialogEventHandler(ILocalAppDlg Cur);
-    
-    /// <summary>
     /// Interface _ILocalAppDlgEvents
     /// </summary>
     [System.Runtime.InteropServices.TypeLibTypeAttribute(((System.Runtime.InteropServices.TypeLibTypeFlags.FHidden | System.Runtime.InteropServices.TypeLibTypeFlags.FNonExtensible)))]

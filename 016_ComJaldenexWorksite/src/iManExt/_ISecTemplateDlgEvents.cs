@@ -3,21 +3,6 @@ namespace Com.Jaldenex.Worksite.iManExt
     
     
     /// <summary>
-    /// Delegate _ISecTemplateDlgEvents_OnOKEventHandler
-    /// </summary>
-    internal delegate void _ISecTemplateDlgEvents_OnOKEventHandler(ISecTemplateDlg Cur);
-    
-    /// <summary>
-    /// Delegate _ISecTemplateDlgEvents_OnCancelEventHandler
-    /// </summary>
-    internal delegate void _ISecTemplateDlgEvents_OnCancelEventHandler();
-    
-    /// <summary>
-    /// Delegate _ISecTemplateDlgEvents_OnInitDialogEventHandler
-    /// </summary>
-    internal delegate int _ISecTemplateDlgEvents_OnInitDialogEventHandler(ISecTemplateDlg Cur);
-    
-    /// <summary>
     /// Interface _ISecTemplateDlgEvents
     /// </summary>
     [System.Runtime.InteropServices.TypeLibTypeAttribute(((System.Runtime.InteropServices.TypeLibTypeFlags.FHidden | System.Runtime.InteropServices.TypeLibTypeFlags.FNonExtensible)))]

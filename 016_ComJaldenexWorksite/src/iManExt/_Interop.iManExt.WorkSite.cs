@@ -12,7 +12,7 @@ namespace Com.Jaldenex.Worksite.iManExt
     /// COMException. ClassInterface.None means calls go only through the listed interfaces.
     /// </summary>
     [ComImport, Guid("5BBA3693-44FE-11D7-BBE1-00C04F610D7A"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
-    public class GenerateEmailCmdClass : ICommand, GenerateEmailCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
+    public partial class GenerateEmailCmdClass : ICommand, GenerateEmailCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
     {
         /// <summary>
         /// InternalCall externs have no managed body. The runtime routes each call through the COM
@@ -51,7 +51,7 @@ namespace Com.Jaldenex.Worksite.iManExt
     /// ComSourceInterfaces.
     /// </summary>
     [ComImport, TypeLibType(TypeLibTypeFlags.FCanCreate), Guid("FAB05276-EC51-11D2-AD20-00C04F6803D0"), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
-    public class ExportCmdClass : ICommand, ExportCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
+    public partial class ExportCmdClass : ICommand, ExportCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
     {
         [DispId(15), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] ContextItems Context);
@@ -75,7 +75,7 @@ namespace Com.Jaldenex.Worksite.iManExt
     /// string is a NUL-terminated list of type names, so the trailing \0 must stay.
     /// </summary>
     [Guid("FAB05275-EC51-11D2-AD20-00C04F6803D0"), ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._IDialogEvents\0"), ComImport, TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
-    public class ExportDlgClass : IExportDlg, ExportDlg, _IDialogEvents_Event, INRTHelp
+    public partial class ExportDlgClass : IExportDlg, ExportDlg, _IDialogEvents_Event, INRTHelp
     {
         /// <summary>
         /// ParentWindow is a 32-bit window handle passed as int. A 64-bit HWND would be truncated
@@ -90,7 +90,7 @@ namespace Com.Jaldenex.Worksite.iManExt
     /// Execute order as the other commands.
     /// </summary>
     [ComImport, ClassInterface(ClassInterfaceType.None), Guid("0AC2DF63-23F8-11D3-AD2F-00C04F6803D0"), TypeLibType(TypeLibTypeFlags.FCanCreate), ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
-    public class EditSearchParamCmdClass : ICommand, EditSearchParamCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
+    public partial class EditSearchParamCmdClass : ICommand, EditSearchParamCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
     {
         [DispId(15), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] ContextItems Context);
@@ -145,7 +145,7 @@ namespace Com.Jaldenex.Worksite.iManExt
     /// commands.
     /// </summary>
     [Guid("1CB4BA3C-53EE-11D2-A6E2-0060083A942D"), ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0"), ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FCanCreate), ComImport]
-    public class FindListCmdClass : ICommand, FindListCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
+    public partial class FindListCmdClass : ICommand, FindListCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
     {
         [MethodImpl(MethodImplOptions.InternalCall), DispId(15)]
         public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] ContextItems Context);
@@ -191,7 +191,7 @@ namespace Com.Jaldenex.Worksite.iManExt
     /// Command wrapper for external user lookup.
     /// </summary>
     [Guid("65EC5E4C-870F-11D3-80D3-00C04F610E2C"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0"), ComImport]
-    public class ExternalUserLookupCmdClass : ICommand, ExternalUserLookupCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
+    public partial class ExternalUserLookupCmdClass : ICommand, ExternalUserLookupCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
     {
         [DispId(15), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] ContextItems Context);
@@ -214,7 +214,7 @@ namespace Com.Jaldenex.Worksite.iManExt
     /// Command wrapper for group lookup.
     /// </summary>
     [ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FCanCreate), ComImport, ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0"), Guid("72BE67DF-7124-11D3-AA29-00C04F6803D1")]
-    public class GroupLookupCmdClass : ICommand, GroupLookupCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
+    public partial class GroupLookupCmdClass : ICommand, GroupLookupCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
     {
         [MethodImpl(MethodImplOptions.InternalCall), DispId(15)]
         public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] ContextItems Context);
@@ -237,7 +237,7 @@ namespace Com.Jaldenex.Worksite.iManExt
     /// Command wrapper for history. Its dialog counterpart is HistoryDlgClass.
     /// </summary>
     [ClassInterface(ClassInterfaceType.None), Guid("8B1D59EA-4F14-11D2-A6E1-0060083A942D"), ComImport, TypeLibType(TypeLibTypeFlags.FCanCreate), ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
-    public class HistoryCmdClass : ICommand, HistoryCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
+    public partial class HistoryCmdClass : ICommand, HistoryCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
     {
         [MethodImpl(MethodImplOptions.InternalCall), DispId(15)]
         public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] ContextItems Context);
@@ -281,7 +281,7 @@ namespace Com.Jaldenex.Worksite.iManExt
     /// Command wrapper for folder access rights.
     /// </summary>
     [ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FCanCreate), ComImport, ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0"), Guid("A91E7B60-A4C1-11D2-A6E8-0060083A942D")]
-    public class FolderACLCmdClass : ICommand, FolderACLCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
+    public partial class FolderACLCmdClass : ICommand, FolderACLCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
     {
         [DispId(15), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] ContextItems Context);
@@ -304,7 +304,7 @@ namespace Com.Jaldenex.Worksite.iManExt
     /// Command wrapper for external group lookup.
     /// </summary>
     [TypeLibType(TypeLibTypeFlags.FCanCreate), Guid("F11825AE-CAA5-11D3-80E5-00C04F610E2C"), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0"), ComImport]
-    public class ExternalGroupLookupCmdClass : ICommand, ExternalGroupLookupCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
+    public partial class ExternalGroupLookupCmdClass : ICommand, ExternalGroupLookupCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
     {
         [MethodImpl(MethodImplOptions.InternalCall), DispId(15)]
         public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] ContextItems Context);

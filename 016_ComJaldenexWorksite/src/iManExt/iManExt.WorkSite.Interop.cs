@@ -16,7 +16,7 @@ namespace Com.Jaldenex.Worksite.iManExt {
     [System.Runtime.InteropServices.ComSourceInterfacesAttribute("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
     [System.Runtime.InteropServices.ClassInterfaceAttribute(System.Runtime.InteropServices.ClassInterfaceType.None)]
     [System.Runtime.InteropServices.ComImportAttribute()]
-    public class ViewCmdClass : ICommand, ViewCmd, _ICommandEvents_Event, ICommand2, ICommand3 {
+    public partial class ViewCmdClass : ICommand, ViewCmd, _ICommandEvents_Event, ICommand2, ICommand3 {
         
         /// <summary>
         /// InternalCall with extern means the runtime routes the call to the COM object, so these
@@ -246,7 +246,7 @@ namespace Com.Jaldenex.Worksite.iManExt {
     [System.Runtime.InteropServices.ComSourceInterfacesAttribute("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
     [System.Runtime.InteropServices.ClassInterfaceAttribute(System.Runtime.InteropServices.ClassInterfaceType.None)]
     [System.Runtime.InteropServices.ComImportAttribute()]
-    public class VersionsCmdClass : ICommand, VersionsCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink {
+    public partial class VersionsCmdClass : ICommand, VersionsCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink {
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [System.Runtime.InteropServices.DispIdAttribute(15)]
@@ -450,7 +450,7 @@ namespace Com.Jaldenex.Worksite.iManExt {
     [System.Runtime.InteropServices.ComSourceInterfacesAttribute("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
     [System.Runtime.InteropServices.ClassInterfaceAttribute(System.Runtime.InteropServices.ClassInterfaceType.None)]
     [System.Runtime.InteropServices.ComImportAttribute()]
-    public class UsrGrpSecurityCmdClass : ICommand, UsrGrpSecurityCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink {
+    public partial class UsrGrpSecurityCmdClass : ICommand, UsrGrpSecurityCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink {
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [System.Runtime.InteropServices.DispIdAttribute(15)]

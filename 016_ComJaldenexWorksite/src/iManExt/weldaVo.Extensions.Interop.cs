@@ -69,7 +69,7 @@ namespace Com.Jaldenex.Worksite.iManExt
     /// through _ICommandEvents.
     /// </summary>
     [ComImport, Guid("701450F7-610F-464F-BB2D-75B59639884A"), ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FCanCreate), ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
-    public class OpenNewFileCmdClass : ICommand, OpenNewFileCmd, _ICommandEvents_Event, ICommand2, ICommand3
+    public partial class OpenNewFileCmdClass : ICommand, OpenNewFileCmd, _ICommandEvents_Event, ICommand2, ICommand3
     {
         /// <summary>
         /// The DispIds 15, 16 and 17 (0x10, 0x11) match across every command class here. Late-bound
@@ -89,7 +89,7 @@ namespace Com.Jaldenex.Worksite.iManExt
     /// _ICommandEvents, so handlers written for the generic event interface do not attach to it.
     /// </summary>
     [Guid("E7A3DADC-521E-11D2-A6E1-0060083A942D"), ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._IOpenCommandEvents\0"), ClassInterface(ClassInterfaceType.None), ComImport, TypeLibType(TypeLibTypeFlags.FCanCreate)]
-    public class OpenCmdClass : ICommand, OpenCmd, _IOpenCommandEvents_Event, ICommand2, ICommand3
+    public partial class OpenCmdClass : ICommand, OpenCmd, _IOpenCommandEvents_Event, ICommand2, ICommand3
     {
         [MethodImpl(MethodImplOptions.InternalCall), DispId(15)]
         public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] ContextItems Context);
@@ -104,7 +104,7 @@ namespace Com.Jaldenex.Worksite.iManExt
     /// receives dialog callbacks through OnOK, OnCancel and OnInitDialog.
     /// </summary>
     [ClassInterface(ClassInterfaceType.None), Guid("7DBAB451-F905-11D2-A6F6-0060083A942D"), ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0"), TypeLibType(TypeLibTypeFlags.FCanCreate), ComImport]
-    public class OpenROCmdClass : ICommand, OpenROCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
+    public partial class OpenROCmdClass : ICommand, OpenROCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
     {
         [MethodImpl(MethodImplOptions.InternalCall), DispId(15)]
         public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] ContextItems Context);
@@ -129,7 +129,7 @@ namespace Com.Jaldenex.Worksite.iManExt
     /// ICommandCPSink dialog callbacks as the read-only open command.
     /// </summary>
     [ClassInterface(ClassInterfaceType.None), Guid("C985EC2C-7A82-11D2-A6E4-0060083A942D"), TypeLibType(TypeLibTypeFlags.FCanCreate), ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0"), ComImport]
-    public class OperatorLookupCmdClass : ICommand, OperatorLookupCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
+    public partial class OperatorLookupCmdClass : ICommand, OperatorLookupCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
     {
         [MethodImpl(MethodImplOptions.InternalCall), DispId(15)]
         public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] ContextItems Context);
@@ -150,7 +150,7 @@ namespace Com.Jaldenex.Worksite.iManExt
     /// operator lookup.
     /// </summary>
     [Guid("1F20A1C7-E6C5-11D2-A6EF-0060083A942D"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0"), ComImport]
-    public class PasswordChangeCmdClass : ICommand, PasswordChangeCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
+    public partial class PasswordChangeCmdClass : ICommand, PasswordChangeCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
     {
         [MethodImpl(MethodImplOptions.InternalCall), DispId(15)]
         public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] ContextItems Context);
@@ -285,7 +285,7 @@ namespace Com.Jaldenex.Worksite.iManExt
     /// without the dialog callback sink.
     /// </summary>
     [ClassInterface(ClassInterfaceType.None), Guid("64EE6948-4F1E-11D2-A6E1-0060083A942D"), TypeLibType(TypeLibTypeFlags.FCanCreate), ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0"), ComImport]
-    public class PrintCmdClass : ICommand, PrintCmd, _ICommandEvents_Event, ICommand2, ICommand3
+    public partial class PrintCmdClass : ICommand, PrintCmd, _ICommandEvents_Event, ICommand2, ICommand3
     {
         [MethodImpl(MethodImplOptions.InternalCall), DispId(15)]
         public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] ContextItems Context);

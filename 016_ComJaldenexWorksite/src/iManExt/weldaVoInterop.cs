@@ -13,7 +13,7 @@ namespace Com.Jaldenex.Worksite.iManExt {
     [ComSourceInterfacesAttribute("Com.Jaldenex.Worksite.iManExt._ILocalAppDlgEvents\0")]
     [ClassInterfaceAttribute(ClassInterfaceType.None)]
     [TypeLibTypeAttribute(TypeLibTypeFlags.FCanCreate)]
-    public class LocalAppDlgClass : ILocalAppDlg, LocalAppDlg, _ILocalAppDlgEvents_Event, INRTHelp {
+    public partial class LocalAppDlgClass : ILocalAppDlg, LocalAppDlg, _ILocalAppDlgEvents_Event, INRTHelp {
         
         [DispIdAttribute(1)]
         [MethodImplAttribute(MethodImplOptions.InternalCall)]
@@ -30,7 +30,7 @@ namespace Com.Jaldenex.Worksite.iManExt {
     [ComSourceInterfacesAttribute("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
     [ClassInterfaceAttribute(ClassInterfaceType.None)]
     [GuidAttribute("F11825B1-CAA5-11D3-80E5-00C04F610E2C")]
-    public class LocalGroupLookupCmdClass : ICommand, LocalGroupLookupCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink {
+    public partial class LocalGroupLookupCmdClass : ICommand, LocalGroupLookupCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink {
         
         [DispIdAttribute(15)]
         [MethodImplAttribute(MethodImplOptions.InternalCall)]
@@ -63,7 +63,7 @@ namespace Com.Jaldenex.Worksite.iManExt {
     [GuidAttribute("65EC5E4F-870F-11D3-80D3-00C04F610E2C")]
     [ComSourceInterfacesAttribute("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
     [TypeLibTypeAttribute(TypeLibTypeFlags.FCanCreate)]
-    public class LocalUserLookupCmdClass : ICommand, LocalUserLookupCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink {
+    public partial class LocalUserLookupCmdClass : ICommand, LocalUserLookupCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink {
         
         [DispIdAttribute(15)]
         [MethodImplAttribute(MethodImplOptions.InternalCall)]
@@ -96,7 +96,7 @@ namespace Com.Jaldenex.Worksite.iManExt {
     [ComSourceInterfacesAttribute("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
     [TypeLibTypeAttribute(TypeLibTypeFlags.FCanCreate)]
     [GuidAttribute("A2FDCBFF-3DB2-11D5-813B-00C04F610E2C")]
-    public class LogRuleEventsCmdClass : ICommand, LogRuleEventsCmd, _ICommandEvents_Event, ICommand2, ICommand3 {
+    public partial class LogRuleEventsCmdClass : ICommand, LogRuleEventsCmd, _ICommandEvents_Event, ICommand2, ICommand3 {
         
         [MethodImplAttribute(MethodImplOptions.InternalCall)]
         [DispIdAttribute(15)]
@@ -116,7 +116,7 @@ namespace Com.Jaldenex.Worksite.iManExt {
     [TypeLibTypeAttribute(TypeLibTypeFlags.FCanCreate)]
     [ClassInterfaceAttribute(ClassInterfaceType.None)]
     [ComSourceInterfacesAttribute("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
-    public class LoginCmdClass : ICommand, LoginCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink {
+    public partial class LoginCmdClass : ICommand, LoginCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink {
         
         [DispIdAttribute(15)]
         [MethodImplAttribute(MethodImplOptions.InternalCall)]
@@ -160,7 +160,7 @@ namespace Com.Jaldenex.Worksite.iManExt {
     [ClassInterfaceAttribute(ClassInterfaceType.None)]
     [GuidAttribute("87106975-DB20-11D3-AA9E-00C04F6803D1")]
     [TypeLibTypeAttribute(TypeLibTypeFlags.FCanCreate)]
-    public class LogoffCmdClass : ICommand, LogoffCmd, ICommand2, ICommand3 {
+    public partial class LogoffCmdClass : ICommand, LogoffCmd, ICommand2, ICommand3 {
         
         [DispIdAttribute(15)]
         [MethodImplAttribute(MethodImplOptions.InternalCall)]
@@ -314,7 +314,7 @@ namespace Com.Jaldenex.Worksite.iManExt {
     [GuidAttribute("7D585357-3973-4533-9764-9E0286D0ABE9")]
     [ComSourceInterfacesAttribute("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
     [TypeLibTypeAttribute(TypeLibTypeFlags.FCanCreate)]
-    public class NewMessageCmdClass : ICommand, NewMessageCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink {
+    public partial class NewMessageCmdClass : ICommand, NewMessageCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink {
         
         [DispIdAttribute(15)]
         [MethodImplAttribute(MethodImplOptions.InternalCall)]
@@ -343,7 +343,7 @@ namespace Com.Jaldenex.Worksite.iManExt {
     [TypeLibTypeAttribute(TypeLibTypeFlags.FCanCreate)]
     [ClassInterfaceAttribute(ClassInterfaceType.None)]
     [ComSourceInterfacesAttribute("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
-    public class NewProfileCmdClass : ICommand, NewProfileCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink {
+    public partial class NewProfileCmdClass : ICommand, NewProfileCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink {
         
         [DispIdAttribute(15)]
         [MethodImplAttribute(MethodImplOptions.InternalCall)]
@@ -410,7 +410,7 @@ namespace Com.Jaldenex.Worksite.iManExt {
     [GuidAttribute("1E6A8848-54C8-11D2-A6E2-0060083A942D")]
     [ClassInterfaceAttribute(ClassInterfaceType.None)]
     [TypeLibTypeAttribute(TypeLibTypeFlags.FCanCreate)]
-    public class NewVersionCmdClass : ICommand, NewVersionCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink {
+    public partial class NewVersionCmdClass : ICommand, NewVersionCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink {
         
         [DispIdAttribute(15)]
         [MethodImplAttribute(MethodImplOptions.InternalCall)]
@@ -467,7 +467,7 @@ namespace Com.Jaldenex.Worksite.iManExt {
     [GuidAttribute("A88DB6A5-67BB-11D3-80B6-00C04F610DBB")]
     [TypeLibTypeAttribute(TypeLibTypeFlags.FCanCreate)]
     [ClassInterfaceAttribute(ClassInterfaceType.None)]
-    public class O2KModeCmdClass : ICommand, O2KModeCmd, ICommand2, ICommand3 {
+    public partial class O2KModeCmdClass : ICommand, O2KModeCmd, ICommand2, ICommand3 {
         
         [DispIdAttribute(15)]
         [MethodImplAttribute(MethodImplOptions.InternalCall)]

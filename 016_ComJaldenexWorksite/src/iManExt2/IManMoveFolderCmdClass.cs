@@ -21,7 +21,7 @@ namespace Com.Jaldenex.Worksite.iManExt2
     [SuppressMessage("StyleCop.CSharp.MaintainabilityRules", "SA1119:StatementMustNotUseUnnecessaryParenthesis", Justification = "Generated Code")]
     [SuppressMessage("StyleCop.CSharp.MaintainabilityRules", "SA1121:UseBuiltInTypeAlias", Justification = "Generated Code")]
     [SuppressMessage("StyleCop.CSharp.DocumentationRules", "SA1648:InheritDocMustBeUsedWithInheritingClass", Justification = "Generated Code")]
-    public class IManMoveFolderCmdClass : ICommand, IManMoveFolderCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink
+    public partial class IManMoveFolderCmdClass : ICommand, IManMoveFolderCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink
     {
         /// <summary>
         /// DispId 15 must match the type library. Late-bound callers dispatch by this number, not

@@ -20,7 +20,7 @@ namespace Com.Jaldenex.Worksite.iManExt2
     [SuppressMessage("StyleCop.CSharp.DocumentationRules", "SA1648:InheritDocMustBeUsedWithInheritingClass", Justification = "Generated Code")]
     [SuppressMessage("StyleCop.CSharp.OrderingRules", "SA1201:ElementsMustAppearInTheCorrectOrder", Justification = "Generated Code")]
     [SuppressMessage("StyleCop.CSharp.MaintainabilityRules", "SA1121:UseBuiltInTypeAlias", Justification = "Generated Code")]
-    public class IManNewWorkspaceCmdClass : ICommand, IManNewWorkspaceCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink
+    public partial class IManNewWorkspaceCmdClass : ICommand, IManNewWorkspaceCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink
     {
         /// <summary>
         /// DispId 15 must match the type library; the context items passed here are what Execute

@@ -20,7 +20,7 @@ namespace Com.Jaldenex.Worksite.iManExt2
     [SuppressMessage("StyleCop.CSharp.MaintainabilityRules", "SA1119:StatementMustNotUseUnnecessaryParenthesis", Justification = "Generated Code")]
     [SuppressMessage("StyleCop.CSharp.MaintainabilityRules", "SA1121:UseBuiltInTypeAlias", Justification = "Generated Code")]
     [SuppressMessage("StyleCop.CSharp.DocumentationRules", "SA1648:InheritDocMustBeUsedWithInheritingClass", Justification = "Generated Code")]
-    public class IManPropertiesCmdClass : ICommand, IManPropertiesCmd, _ICommandEvents_Event, ICommand2
+    public partial class IManPropertiesCmdClass : ICommand, IManPropertiesCmd, _ICommandEvents_Event, ICommand2
     {
         /// <summary>
         /// DispId 15 must match the type library, because late-bound callers dispatch by this

@@ -20,7 +20,7 @@ namespace Com.Jaldenex.Worksite.iManExt2
     [SuppressMessage("StyleCop.CSharp.OrderingRules", "SA1201:ElementsMustAppearInTheCorrectOrder", Justification = "Generated Code")]
     [SuppressMessage("StyleCop.CSharp.DocumentationRules", "SA1648:InheritDocMustBeUsedWithInheritingClass", Justification = "Generated Code")]
     [SuppressMessage("StyleCop.CSharp.MaintainabilityRules", "SA1119:StatementMustNotUseUnnecessaryParenthesis", Justification = "Generated Code")]
-    public class IManRefileCmdClass : ICommand, IManRefileCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink
+    public partial class IManRefileCmdClass : ICommand, IManRefileCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink
     {
         /// <summary>
         /// DispId 15 must match the type library; the context given here feeds Execute.

@@ -20,7 +20,7 @@ namespace Com.Jaldenex.Worksite.iManExt2
     [SuppressMessage("StyleCop.CSharp.OrderingRules", "SA1201:ElementsMustAppearInTheCorrectOrder", Justification = "Generated Code")]
     [SuppressMessage("StyleCop.CSharp.MaintainabilityRules", "SA1121:UseBuiltInTypeAlias", Justification = "Generated Code")]
     [SuppressMessage("StyleCop.CSharp.MaintainabilityRules", "SA1119:StatementMustNotUseUnnecessaryParenthesis", Justification = "Generated Code")]
-    public class IManSaveSearchCmdClass : ICommand, IManSaveSearchCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink
+    public partial class IManSaveSearchCmdClass : ICommand, IManSaveSearchCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink
     {
         /// <summary>
         /// DispId 15 must match the type library, because late-bound callers dispatch by this

@@ -20,7 +20,7 @@ namespace Com.Jaldenex.Worksite.iManExt2
     [SuppressMessage("StyleCop.CSharp.MaintainabilityRules", "SA1119:StatementMustNotUseUnnecessaryParenthesis", Justification = "Generated Code")]
     [SuppressMessage("StyleCop.CSharp.DocumentationRules", "SA1648:InheritDocMustBeUsedWithInheritingClass", Justification = "Generated Code")]
     [SuppressMessage("StyleCop.CSharp.MaintainabilityRules", "SA1121:UseBuiltInTypeAlias", Justification = "Generated Code")]
-    public class NewIManCategoryCmdClass : ICommand, NewIManCategoryCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink
+    public partial class NewIManCategoryCmdClass : ICommand, NewIManCategoryCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink
     {
         /// <summary>
         /// DispId 15 must match the type library; the context passed here feeds Execute.

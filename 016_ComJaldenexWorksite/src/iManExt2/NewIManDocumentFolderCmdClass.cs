@@ -11,7 +11,7 @@ namespace Com.Jaldenex.Worksite.iManExt2
     /// Raises events through the command source interface named in ComSourceInterfaces.
     /// </summary>
     [ComImport, ClassInterface(ClassInterfaceType.None), Guid("16B1CFAC-B4C3-4059-B303-01901742864D"), ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt2._ICommandEvents\0"), TypeLibType(TypeLibTypeFlags.FCanCreate)]
-    public class NewIManDocumentFolderCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, NewIManDocumentFolderCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink
+    public partial class NewIManDocumentFolderCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, NewIManDocumentFolderCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink
     {
         // Methods
         [MethodImpl(MethodImplOptions.InternalCall), DispId(15)]

@@ -10,7 +10,7 @@ namespace Com.Jaldenex.Worksite.iManExt2
     /// different order than in the folder command, but the dispatch IDs are the same.
     /// </summary>
     [ComImport, ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt2._ICommandEvents\0"), Guid("85630BD7-F9DA-4A27-8441-210857357552"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
-    public class NewIManDocumentSearchFolderCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, NewIManDocumentSearchFolderCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink
+    public partial class NewIManDocumentSearchFolderCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, NewIManDocumentSearchFolderCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink
     {
         // Methods
         [MethodImpl(MethodImplOptions.InternalCall), DispId(15)]

@@ -10,7 +10,7 @@ namespace Com.Jaldenex.Worksite.iManExt2
     /// commands, including the callback sink.
     /// </summary>
     [ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt2._ICommandEvents\0"), Guid("FAD88C56-7F0A-4D8D-AEE2-A08F7F334812"), ClassInterface(ClassInterfaceType.None), ComImport, TypeLibType(TypeLibTypeFlags.FCanCreate)]
-    public class NewIManTabCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, NewIManTabCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink
+    public partial class NewIManTabCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, NewIManTabCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink
     {
         // Methods
         [DispId(15), MethodImpl(MethodImplOptions.InternalCall)]

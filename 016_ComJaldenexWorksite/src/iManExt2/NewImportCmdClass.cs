@@ -10,7 +10,7 @@ namespace Com.Jaldenex.Worksite.iManExt2
     /// as the folder and tab commands.
     /// </summary>
     [ComImport, ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt2._ICommandEvents\0"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None), Guid("6E3C43D8-84B8-4660-BF88-A2F72BF0E704")]
-    public class NewImportCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, NewImportCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink
+    public partial class NewImportCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, NewImportCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink
     {
         // Methods
         [DispId(15), MethodImpl(MethodImplOptions.InternalCall)]

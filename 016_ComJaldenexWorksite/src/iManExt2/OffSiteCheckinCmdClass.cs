@@ -10,7 +10,7 @@ namespace Com.Jaldenex.Worksite.iManExt2
     /// OnInitDialog callbacks.
     /// </summary>
     [ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt2._ICommandEvents\0"), ComImport, Guid("C725C071-2C58-4565-A15D-8D282DACE8B9"), ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FCanCreate)]
-    public class OffSiteCheckinCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, OffSiteCheckinCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2
+    public partial class OffSiteCheckinCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, OffSiteCheckinCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2
     {
         // Methods
         [MethodImpl(MethodImplOptions.InternalCall), DispId(15)]

@@ -9,7 +9,7 @@ namespace Com.Jaldenex.Worksite.iManExt2
     /// COM details command wrapper; like check-in, it has no dialog sink callbacks.
     /// </summary>
     [ComImport, Guid("4FAB29A8-5F8E-467A-B399-920683851FAA"), ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt2._ICommandEvents\0"), ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FCanCreate)]
-    public class OffSiteDetailsCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, OffSiteDetailsCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2
+    public partial class OffSiteDetailsCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, OffSiteDetailsCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2
     {
         // Methods
         [DispId(15), MethodImpl(MethodImplOptions.InternalCall)]

@@ -10,7 +10,7 @@ namespace Com.Jaldenex.Worksite.iManExt2
     /// sink.
     /// </summary>
     [ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt2._ICommandEvents\0"), ComImport, TypeLibType(TypeLibTypeFlags.FCanCreate), Guid("DB03DCCC-A7C4-4D42-BE43-FBDD4A358018")]
-    public class OffSitePurgeCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, OffSitePurgeCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink
+    public partial class OffSitePurgeCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, OffSitePurgeCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink
     {
         // Methods
         [MethodImpl(MethodImplOptions.InternalCall), DispId(15)]

@@ -10,7 +10,7 @@ namespace Com.Jaldenex.Worksite.iManExt2
     /// command and sink interfaces.
     /// </summary>
     [ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt2._ICommandEvents\0"), Guid("1F6ED4F3-CCCF-47F8-AAAE-AF6FC95C6EE2"), ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FCanCreate), ComImport]
-    public class OffsiteImportCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, OffsiteImportCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink, _IImportCmdExtraEvents
+    public partial class OffsiteImportCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, OffsiteImportCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink, _IImportCmdExtraEvents
     {
         // Methods
         [DispId(15), MethodImpl(MethodImplOptions.InternalCall)]

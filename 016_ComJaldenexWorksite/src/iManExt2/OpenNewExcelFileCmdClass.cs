@@ -9,7 +9,7 @@ namespace Com.Jaldenex.Worksite.iManExt2
     /// COM wrapper for the command that opens a new spreadsheet; it has no dialog sink callbacks.
     /// </summary>
     [TypeLibType(TypeLibTypeFlags.FCanCreate), Guid("30984682-CD9C-44BD-B836-E1AF22A4377D"), ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt2._ICommandEvents\0"), ClassInterface(ClassInterfaceType.None), ComImport]
-    public class OpenNewExcelFileCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, OpenNewExcelFileCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2
+    public partial class OpenNewExcelFileCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, OpenNewExcelFileCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2
     {
         // Methods
         [MethodImpl(MethodImplOptions.InternalCall), DispId(15)]

@@ -8,7 +8,7 @@ namespace Com.Jaldenex.Worksite.iManExt2 {
 	/// five event kinds share one connection point and one sink list. Every add and remove runs
 	/// under a lock on this instance so those two stay consistent.
 	/// </summary>
-	internal sealed class _INewProfileDlgEvents_EventProvider : _INewProfileDlgEvents_Event, System.IDisposable {
+	internal sealed partial class _INewProfileDlgEvents_EventProvider : _INewProfileDlgEvents_Event, System.IDisposable {
 		
 		/// <summary>
 		/// Held weakly so this provider does not keep the COM source alive. Init works only while

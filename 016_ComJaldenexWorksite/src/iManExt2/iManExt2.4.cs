@@ -10,7 +10,7 @@ namespace Com.Jaldenex.Worksite.iManExt2
     /// runtime rather than at compile time.
     /// </summary>
     [ComImport, Guid("68D0AB74-0F7B-4428-97FA-3C49D408FF54"), ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FCanCreate), ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt2._ICommandEvents\0")]
-    public class AddShortcutsCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, AddShortcutsCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink
+    public partial class AddShortcutsCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, AddShortcutsCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink
     {
         /// <summary>
         /// Every member is an extern with InternalCall, so calls go straight to the COM object; the
@@ -36,7 +36,7 @@ namespace Com.Jaldenex.Worksite.iManExt2
     }
 
     [ComImport, ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt2._ICommandEvents\0"), Guid("65C93665-1BD7-4516-96A4-6AD9F2F88A43"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
-    public class AddToFavoritesCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, AddToFavoritesCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink
+    public partial class AddToFavoritesCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, AddToFavoritesCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink
     {
         [MethodImpl(MethodImplOptions.InternalCall), DispId(15)]
         public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] Com.Jaldenex.Worksite.iManExt.ContextItems Context);
@@ -53,7 +53,7 @@ namespace Com.Jaldenex.Worksite.iManExt2
     }
 
     [ComImport, Guid("C1A9E3B5-04F7-468F-A56C-23100589768C"), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt2._ICommandEvents\0"), TypeLibType(TypeLibTypeFlags.FCanCreate)]
-    public class AddToSubscriptionFolderCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, AddToSubscriptionFolderCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink
+    public partial class AddToSubscriptionFolderCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, AddToSubscriptionFolderCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink
     {
         [DispId(15), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] Com.Jaldenex.Worksite.iManExt.ContextItems Context);
@@ -74,7 +74,7 @@ namespace Com.Jaldenex.Worksite.iManExt2
     /// it exposes no OnOK, OnCancel or OnInitDialog members.
     /// </summary>
     [ComImport, ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt2._ICommandEvents\0"), Guid("77871445-D09A-4062-9406-8FDC650241E0"), ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FCanCreate)]
-    public class DbSelectionCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, DbSelectionCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2
+    public partial class DbSelectionCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, DbSelectionCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2
     {
         [MethodImpl(MethodImplOptions.InternalCall), DispId(15)]
         public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] Com.Jaldenex.Worksite.iManExt.ContextItems Context);
@@ -100,7 +100,7 @@ namespace Com.Jaldenex.Worksite.iManExt2
     }
 
     [ComImport, Guid("B9F5E4EC-E81C-422B-B051-459CC16577D4"), ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FCanCreate), ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt2._ICommandEvents\0")]
-    public class FavoritesCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, FavoritesCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink
+    public partial class FavoritesCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, FavoritesCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink
     {
         [MethodImpl(MethodImplOptions.InternalCall), DispId(15)]
         public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] Com.Jaldenex.Worksite.iManExt.ContextItems Context);
@@ -121,7 +121,7 @@ namespace Com.Jaldenex.Worksite.iManExt2
     /// client can subscribe to.
     /// </summary>
     [ComImport, Guid("1ED9F99C-1372-4AD2-B812-CC12B361EA77"), ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FCanCreate)]
-    public class FolderPathCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, FolderPathCmd, Com.Jaldenex.Worksite.iManExt.ICommand2
+    public partial class FolderPathCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, FolderPathCmd, Com.Jaldenex.Worksite.iManExt.ICommand2
     {
         [MethodImpl(MethodImplOptions.InternalCall), DispId(15)]
         public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] Com.Jaldenex.Worksite.iManExt.ContextItems Context);
@@ -132,7 +132,7 @@ namespace Com.Jaldenex.Worksite.iManExt2
     }
 
     [ComImport, TypeLibType(TypeLibTypeFlags.FCanCreate), Guid("5FE36E93-864C-488D-ABAD-553F4FC5DB6F"), ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt2._ICommandEvents\0"), ClassInterface(ClassInterfaceType.None)]
-    public class FolderSearchCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, FolderSearchCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink
+    public partial class FolderSearchCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, FolderSearchCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink
     {
         [DispId(15), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] Com.Jaldenex.Worksite.iManExt.ContextItems Context);

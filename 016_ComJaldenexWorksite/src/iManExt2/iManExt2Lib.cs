@@ -14,7 +14,7 @@ namespace Com.Jaldenex.Worksite.iManExt2 {
     [TypeLibTypeAttribute(TypeLibTypeFlags.FCanCreate)]
     [ClassInterfaceAttribute(ClassInterfaceType.None)]
     [ComSourceInterfacesAttribute(typeof(Com.Jaldenex.Worksite.iManExt2._ICommandEvents))]
-    public class IManBrowseCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, IManBrowseCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink {
+    public partial class IManBrowseCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, IManBrowseCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink {
         
         /// <summary>
         /// DispIds 15, 16 and 17 must stay as they are, because late-bound callers reach these
@@ -97,7 +97,7 @@ namespace Com.Jaldenex.Worksite.iManExt2 {
     [TypeLibTypeAttribute(TypeLibTypeFlags.FCanCreate)]
     [ClassInterfaceAttribute(ClassInterfaceType.None)]
     [ComSourceInterfacesAttribute(typeof(Com.Jaldenex.Worksite.iManExt2._ICommandEvents))]
-    public class IManCreateShortcutsCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, IManCreateShortcutsCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink {
+    public partial class IManCreateShortcutsCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, IManCreateShortcutsCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink {
         
         [MethodImplAttribute(MethodImplOptions.InternalCall)]
         [DispIdAttribute(15)]
@@ -152,7 +152,7 @@ namespace Com.Jaldenex.Worksite.iManExt2 {
     [TypeLibTypeAttribute(TypeLibTypeFlags.FCanCreate)]
     [ClassInterfaceAttribute(ClassInterfaceType.None)]
     [ComSourceInterfacesAttribute(typeof(Com.Jaldenex.Worksite.iManExt2._ICommandEvents))]
-    public class IManDocumentSearchFolderCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, IManDocumentSearchFolderCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink {
+    public partial class IManDocumentSearchFolderCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, IManDocumentSearchFolderCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink {
         
         [MethodImplAttribute(MethodImplOptions.InternalCall)]
         [DispIdAttribute(15)]
@@ -181,7 +181,7 @@ namespace Com.Jaldenex.Worksite.iManExt2 {
     [TypeLibTypeAttribute(TypeLibTypeFlags.FCanCreate)]
     [ClassInterfaceAttribute(ClassInterfaceType.None)]
     [ComSourceInterfacesAttribute(typeof(Com.Jaldenex.Worksite.iManExt2._ICommandEvents))]
-    public class IManEditWorkspaceCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, IManEditWorkspaceCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink {
+    public partial class IManEditWorkspaceCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, IManEditWorkspaceCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink {
         
         [MethodImplAttribute(MethodImplOptions.InternalCall)]
         [DispIdAttribute(15)]
@@ -256,7 +256,7 @@ namespace Com.Jaldenex.Worksite.iManExt2 {
     [TypeLibTypeAttribute(TypeLibTypeFlags.FCanCreate)]
     [ClassInterfaceAttribute(ClassInterfaceType.None)]
     [ComSourceInterfacesAttribute(typeof(Com.Jaldenex.Worksite.iManExt2._ICommandEvents))]
-    public class IManEmailDuplicateDetectCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, IManEmailDuplicateDetectCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2 {
+    public partial class IManEmailDuplicateDetectCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, IManEmailDuplicateDetectCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2 {
         
         [MethodImplAttribute(MethodImplOptions.InternalCall)]
         [DispIdAttribute(15)]
@@ -276,7 +276,7 @@ namespace Com.Jaldenex.Worksite.iManExt2 {
     [TypeLibTypeAttribute(TypeLibTypeFlags.FCanCreate)]
     [ClassInterfaceAttribute(ClassInterfaceType.None)]
     [ComSourceInterfacesAttribute(typeof(Com.Jaldenex.Worksite.iManExt2._ICommandEvents))]
-    public class IManFileOpenCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, IManFileOpenCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink {
+    public partial class IManFileOpenCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, IManFileOpenCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink {
         
         [MethodImplAttribute(MethodImplOptions.InternalCall)]
         [DispIdAttribute(15)]
@@ -321,7 +321,7 @@ namespace Com.Jaldenex.Worksite.iManExt2 {
     [TypeLibTypeAttribute(TypeLibTypeFlags.FCanCreate)]
     [ClassInterfaceAttribute(ClassInterfaceType.None)]
     [ComSourceInterfacesAttribute(typeof(Com.Jaldenex.Worksite.iManExt2._ICommandEvents))]
-    public class IManFileSaveCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, IManFileSaveCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink {
+    public partial class IManFileSaveCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, IManFileSaveCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink {
         
         [MethodImplAttribute(MethodImplOptions.InternalCall)]
         [DispIdAttribute(15)]
@@ -419,7 +419,7 @@ namespace Com.Jaldenex.Worksite.iManExt2 {
     [TypeLibTypeAttribute(TypeLibTypeFlags.FCanCreate)]
     [ClassInterfaceAttribute(ClassInterfaceType.None)]
     [ComSourceInterfacesAttribute(typeof(Com.Jaldenex.Worksite.iManExt2._ICommandEvents))]
-    public class IManMoveContentsCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, IManMoveContentsCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink {
+    public partial class IManMoveContentsCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, IManMoveContentsCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink {
         
         [MethodImplAttribute(MethodImplOptions.InternalCall)]
         [DispIdAttribute(15)]

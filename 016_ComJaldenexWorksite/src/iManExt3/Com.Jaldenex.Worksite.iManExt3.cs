@@ -11,7 +11,7 @@ namespace Com.Jaldenex.Worksite.iManExt3
     /// the listed interfaces.
     /// </summary>
     [ComImport, Guid("1AF220C5-8F11-4AA0-8D1E-3CF15E39D084"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
-    public class CommonLoginCmdClass : ICommand, CommonLoginCmd, ICommand2
+    public partial class CommonLoginCmdClass : ICommand, CommonLoginCmd, ICommand2
     {
         /// <summary>
         /// InternalCall externs have no managed body; the runtime forwards each call to the COM
@@ -31,7 +31,7 @@ namespace Com.Jaldenex.Worksite.iManExt3
     /// events.
     /// </summary>
     [ComImport, ClassInterface(ClassInterfaceType.None), Guid("B5D4510C-BF3D-46F8-B171-51106B8D7CCC"), TypeLibType(TypeLibTypeFlags.FCanCreate)]
-    public class ConnectServersCmdClass : ICommand, ConnectServersCmd, ICommand2
+    public partial class ConnectServersCmdClass : ICommand, ConnectServersCmd, ICommand2
     {
         [DispId(15), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] ContextItems Context);
@@ -64,7 +64,7 @@ namespace Com.Jaldenex.Worksite.iManExt3
     /// connection-point hookup for the class's events fails.
     /// </summary>
     [ComImport, Guid("C4592770-841D-46E9-A68F-3B6F64568D67"), TypeLibType(TypeLibTypeFlags.FCanCreate), ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt3._ICommandEvents\0"), ClassInterface(ClassInterfaceType.None)]
-    public class FixShortcutCmdClass : ICommand, FixShortcutCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink
+    public partial class FixShortcutCmdClass : ICommand, FixShortcutCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink
     {
         [DispId(15), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] ContextItems Context);
@@ -90,7 +90,7 @@ namespace Com.Jaldenex.Worksite.iManExt3
     /// _ICommandEvents and receives the dialog callbacks.
     /// </summary>
     [ComImport, Guid("7E2AE126-3926-42E4-B5E6-978DD54F3DD8"), ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FCanCreate), ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt3._ICommandEvents\0")]
-    public class FreezeDocumentCmdClass : ICommand, FreezeDocumentCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink
+    public partial class FreezeDocumentCmdClass : ICommand, FreezeDocumentCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink
     {
         [DispId(15), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] ContextItems Context);
@@ -154,7 +154,7 @@ namespace Com.Jaldenex.Worksite.iManExt3
     /// handlers written for the other commands do not attach to this one.
     /// </summary>
     [ComImport, Guid("F4081D27-444B-45F7-B250-B2F685365380"), ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FCanCreate), ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt3._INewOpenCommandEvents\0")]
-    public class NewOpenCmdClass : ICommand, NewOpenCmd, _INewOpenCommandEvents_Event, ICommand2
+    public partial class NewOpenCmdClass : ICommand, NewOpenCmd, _INewOpenCommandEvents_Event, ICommand2
     {
         [DispId(15), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] ContextItems Context);
@@ -174,7 +174,7 @@ namespace Com.Jaldenex.Worksite.iManExt3
     /// across these classes.
     /// </summary>
     [ComImport, ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FCanCreate), ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt3._ICommandEvents\0"), Guid("49E23456-184C-40F5-B5D1-492FD36722D9")]
-    public class NonIntegratedCheckInCmdClass : ICommand, NonIntegratedCheckInCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink
+    public partial class NonIntegratedCheckInCmdClass : ICommand, NonIntegratedCheckInCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink
     {
         [MethodImpl(MethodImplOptions.InternalCall), DispId(15)]
         public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] ContextItems Context);
@@ -195,7 +195,7 @@ namespace Com.Jaldenex.Worksite.iManExt3
     /// callers of this class.
     /// </summary>
     [ComImport, ClassInterface(ClassInterfaceType.None), Guid("CBB1E569-E1B2-46EE-BC0F-415138FDB40E"), TypeLibType(TypeLibTypeFlags.FCanCreate), ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt3._ICommandEvents\0")]
-    public class OffSiteExportCmdClass : ICommand, OffSiteExportCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink
+    public partial class OffSiteExportCmdClass : ICommand, OffSiteExportCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink
     {
         [MethodImpl(MethodImplOptions.InternalCall), DispId(15)]
         public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] ContextItems Context);
@@ -216,7 +216,7 @@ namespace Com.Jaldenex.Worksite.iManExt3
     /// each must be created by its own type.
     /// </summary>
     [ComImport, ClassInterface(ClassInterfaceType.None), Guid("EDFB4B06-CF24-4D72-9309-FA022F0F2D68"), TypeLibType(TypeLibTypeFlags.FCanCreate), ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt3._ICommandEvents\0")]
-    public class OffSiteSyncCmd2Class : ICommand, OffSiteSyncCmd2, _ICommandEvents_Event, ICommand2, ICommandCPSink
+    public partial class OffSiteSyncCmd2Class : ICommand, OffSiteSyncCmd2, _ICommandEvents_Event, ICommand2, ICommandCPSink
     {
         [DispId(15), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] ContextItems Context);
@@ -248,7 +248,7 @@ namespace Com.Jaldenex.Worksite.iManExt3
     /// cannot receive dialog callbacks.
     /// </summary>
     [ComImport, Guid("6FADB428-E1F3-4B72-BDC1-64B86E4AA8C0"), ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FCanCreate)]
-    public class OffsiteSyncOptionsCmdClass : ICommand, OffsiteSyncOptionsCmd, ICommand2
+    public partial class OffsiteSyncOptionsCmdClass : ICommand, OffsiteSyncOptionsCmd, ICommand2
     {
         [DispId(15), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] ContextItems Context);
@@ -270,7 +270,7 @@ namespace Com.Jaldenex.Worksite.iManExt3
     /// never receives OnOK, OnCancel or OnInitDialog.
     /// </summary>
     [ComImport, ClassInterface(ClassInterfaceType.None), Guid("A3F8C45F-5593-4F8F-8304-DD1823EF436B"), TypeLibType(TypeLibTypeFlags.FCanCreate), ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt3._IProtectedOpenCommandEvents\0")]
-    public class ProtectedOpenCmdClass : ICommand, ProtectedOpenCmd, _IProtectedOpenCommandEvents_Event, ICommand2
+    public partial class ProtectedOpenCmdClass : ICommand, ProtectedOpenCmd, _IProtectedOpenCommandEvents_Event, ICommand2
     {
         [MethodImpl(MethodImplOptions.InternalCall), DispId(15)]
         public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] ContextItems Context);
@@ -284,7 +284,7 @@ namespace Com.Jaldenex.Worksite.iManExt3
     /// Event source and sink layout matches the other sink-based commands.
     /// </summary>
     [ComImport, ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt3._ICommandEvents\0"), ClassInterface(ClassInterfaceType.None), Guid("53CBC093-F7B6-4656-9AF1-666349C1513A"), TypeLibType(TypeLibTypeFlags.FCanCreate)]
-    public class ResolveLinkCmdClass : ICommand, ResolveLinkCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink
+    public partial class ResolveLinkCmdClass : ICommand, ResolveLinkCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink
     {
         [DispId(15), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] ContextItems Context);
@@ -304,7 +304,7 @@ namespace Com.Jaldenex.Worksite.iManExt3
     /// Event source and sink layout matches the other sink-based commands.
     /// </summary>
     [ComImport, ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt3._ICommandEvents\0"), Guid("1D32E47F-1EDA-48A7-80F4-170F7A69353D"), TypeLibType(TypeLibTypeFlags.FCanCreate)]
-    public class SendLatestVerCmdClass : ICommand, SendLatestVerCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink
+    public partial class SendLatestVerCmdClass : ICommand, SendLatestVerCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink
     {
         [DispId(15), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] ContextItems Context);

@@ -7,7 +7,7 @@ namespace Com.Jaldenex.Worksite.iManExt3 {
 	/// Same scheme as the new-profile provider, for the general dialog's event interface. All five
 	/// event kinds share one connection point, one sink list and the lock on this instance.
 	/// </summary>
-	internal sealed class _IDialogEvents_EventProvider : _IDialogEvents_Event, System.IDisposable {
+	internal sealed partial class _IDialogEvents_EventProvider : _IDialogEvents_Event, System.IDisposable {
 		
 		/// <summary>
 		/// Weak, so the COM source is not kept alive by this provider. Init needs the container

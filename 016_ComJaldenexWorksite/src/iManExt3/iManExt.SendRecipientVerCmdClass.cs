@@ -14,7 +14,7 @@ namespace Com.Jaldenex.Worksite.iManExt3 {
     [TypeLibTypeAttribute(TypeLibTypeFlags.FCanCreate)]
     [ClassInterfaceAttribute(ClassInterfaceType.None)]
     [ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt3._ICommandEvents\0")]
-    public class SendRecipientVerCmdClass : ICommand, SendRecipientVerCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink {
+    public partial class SendRecipientVerCmdClass : ICommand, SendRecipientVerCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink {
         
         /// <summary>
         /// Dispatch IDs 15 to 17 must match the type library, since late-bound callers invoke by ID

@@ -13,7 +13,7 @@ namespace Com.Jaldenex.Worksite.iManExt3 {
     [TypeLibTypeAttribute(TypeLibTypeFlags.FCanCreate)]
     [ClassInterfaceAttribute(ClassInterfaceType.None)]
     [ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt3._ICommandEvents\0")]
-    public class SendThisVerCmdClass : ICommand, SendThisVerCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink {
+    public partial class SendThisVerCmdClass : ICommand, SendThisVerCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink {
         
         /// <summary>
         /// Initialize hands over the context collection; call it before Update or Execute.

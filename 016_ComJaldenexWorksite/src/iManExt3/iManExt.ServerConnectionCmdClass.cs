@@ -13,7 +13,7 @@ namespace Com.Jaldenex.Worksite.iManExt3 {
     [TypeLibTypeAttribute(TypeLibTypeFlags.FCanCreate)]
     [ClassInterfaceAttribute(ClassInterfaceType.None)]
     [ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt3._ICommandEvents\0")]
-    public class ServerConnectionCmdClass : ICommand, ServerConnectionCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink {
+    public partial class ServerConnectionCmdClass : ICommand, ServerConnectionCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink {
         
         /// <summary>
         /// DispIds 15, 16 and 17 mirror the type library and must stay unchanged.

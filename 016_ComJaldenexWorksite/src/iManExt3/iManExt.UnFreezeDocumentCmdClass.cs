@@ -13,7 +13,7 @@ namespace Com.Jaldenex.Worksite.iManExt3 {
     [TypeLibTypeAttribute(TypeLibTypeFlags.FCanCreate)]
     [ClassInterfaceAttribute(ClassInterfaceType.None)]
     [ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt3._ICommandEvents\0")]
-    public class UnFreezeDocumentCmdClass : ICommand, UnFreezeDocumentCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink {
+    public partial class UnFreezeDocumentCmdClass : ICommand, UnFreezeDocumentCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink {
         
         /// <summary>
         /// Context must arrive through Initialize before the command can Update or Execute.

@@ -1,7 +1,7 @@
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
-namespace Com.Jaldenex.Worksite.lanleBex;
+namespace Com.Jaldenex.Worksite.iManExt;
 
 [ComImport]
 [TypeLibType(TypeLibTypeFlags.FCanCreate)]
@@ -38,7 +38,7 @@ public partial class AppModeCmdClass : ICommand, AppModeCmd, ICommand2, ICommand
 
 [ComImport]
 [TypeLibType(TypeLibTypeFlags.FCanCreate)]
-[ComSourceInterfaces("Com.Jaldenex.Worksite.lanleBex._ICommandEvents\0")]
+[ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
 [ClassInterface(ClassInterfaceType.None)]
 [Guid("3BE31C58-7293-11D3-AA2B-00C04F6803D1")]
 public partial class AttachDocCmdClass : ICommand, AttachDocCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
@@ -83,7 +83,7 @@ public partial class AttachDocCmdClass : ICommand, AttachDocCmd, _ICommandEvents
 }
 
 [ComImport]
-[ComSourceInterfaces("Com.Jaldenex.Worksite.lanleBex._ICommandEvents\0")]
+[ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
 [TypeLibType(TypeLibTypeFlags.FCanCreate)]
 [Guid("C985EC2A-7A82-11D2-A6E4-0060083A942D")]
 [ClassInterface(ClassInterfaceType.None)]
@@ -124,7 +124,7 @@ public partial class AuthorLookupCmdClass : ICommand, AuthorLookupCmd, _ICommand
 [Guid("53C371BC-88ED-11D4-8105-00C04F610E2C")]
 [ClassInterface(ClassInterfaceType.None)]
 [TypeLibType(TypeLibTypeFlags.FCanCreate)]
-[ComSourceInterfaces("Com.Jaldenex.Worksite.lanleBex._ICommandEvents\0")]
+[ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
 public partial class BrowseFoldersCmdClass : ICommand, BrowseFoldersCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
 {
     /// <summary>
@@ -159,7 +159,7 @@ public partial class BrowseFoldersCmdClass : ICommand, BrowseFoldersCmd, _IComma
 [ComImport]
 [Guid("714A4B94-1849-11D3-AD2D-00C04F6803D0")]
 [ClassInterface(ClassInterfaceType.None)]
-[ComSourceInterfaces("Com.Jaldenex.Worksite.lanleBex._ICommandEvents\0")]
+[ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
 [TypeLibType(TypeLibTypeFlags.FCanCreate)]
 public partial class CheckedoutInfoCmdClass : ICommand, CheckedoutInfoCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
 {
@@ -195,7 +195,7 @@ public partial class CheckedoutInfoCmdClass : ICommand, CheckedoutInfoCmd, _ICom
 [ComImport]
 [TypeLibType(TypeLibTypeFlags.FCanCreate)]
 [ClassInterface(ClassInterfaceType.None)]
-[ComSourceInterfaces("Com.Jaldenex.Worksite.lanleBex._ICommandEvents\0")]
+[ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
 [Guid("740C51C0-4837-11D2-A6DD-0060083A942D")]
 public partial class CheckinCmdClass : ICommand, CheckinCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
 {
@@ -228,7 +228,7 @@ public partial class CheckinCmdClass : ICommand, CheckinCmd, _ICommandEvents_Eve
 }
 
 [ComImport]
-[ComSourceInterfaces("Com.Jaldenex.Worksite.lanleBex._ICommandEvents\0")]
+[ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
 [ClassInterface(ClassInterfaceType.None)]
 [TypeLibType(TypeLibTypeFlags.FCanCreate)]
 [Guid("66835EC1-EB8C-11D2-BFF6-00C04F6803E0")]
@@ -265,7 +265,7 @@ public partial class CheckinPortableCmdClass : ICommand, CheckinPortableCmd, _IC
 
 [ComImport]
 [Guid("740C51B8-4837-11D2-A6DD-0060083A942D")]
-[ComSourceInterfaces("Com.Jaldenex.Worksite.lanleBex._ICommandEvents\0")]
+[ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
 [ClassInterface(ClassInterfaceType.None)]
 [TypeLibType(TypeLibTypeFlags.FCanCreate)]
 public partial class CheckoutCmdClass : ICommand, CheckoutCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
@@ -301,7 +301,7 @@ public partial class CheckoutCmdClass : ICommand, CheckoutCmd, _ICommandEvents_E
 [ComImport]
 [Guid("C985EC30-7A82-11D2-A6E4-0060083A942D")]
 [TypeLibType(TypeLibTypeFlags.FCanCreate)]
-[ComSourceInterfaces("Com.Jaldenex.Worksite.lanleBex._ICommandEvents\0")]
+[ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
 [ClassInterface(ClassInterfaceType.None)]
 public partial class ClassLookupCmdClass : ICommand, ClassLookupCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
 {

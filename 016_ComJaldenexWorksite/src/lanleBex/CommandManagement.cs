@@ -3,7 +3,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
-namespace Com.Jaldenex.Worksite.lanleBex;
+namespace Com.Jaldenex.Worksite.iManExt;
 
 [ComImport]
 [TypeLibType(TypeLibTypeFlags.FCanCreate)]
@@ -46,6 +46,25 @@ public enum CommandStatus
     /// </summary>
     [TypeLibVar(TypeLibVarFlags.FHidden)]
     nrCommandStatusMask = 201227,
+    // Names other client libraries give the same states.
+    cmdEnabled = nrActiveCommand,
+    cmdDisabled = nrDisabledCommand,
+    cmdStatusEnabled = nrActiveCommand,
+    cmdStatusInvalidSingleSelect = nrGrayedCommand,
+    cmdStatusDisabled = nrDisabledCommand,
+    cmdStatusChecked = nrCheckedCommand,
+    cmdStatusUnchecked = nrUnCheckedCommand,
+    cmdStatusHidden = nrInactiveCommand,
+    ciCommandStatusEnabled = nrActiveCommand,
+    ciCommandStatusDisabled = nrDisabledCommand,
+    ENABLED = nrActiveCommand,
+    NO_PERMISSION = nrGrayedCommand,
+    DISABLED = nrDisabledCommand,
+    NOT_ON_DOC = 4,
+    CHECKED = nrCheckedCommand,
+    UNCHECKED = nrUnCheckedCommand,
+    HIDDEN = nrInactiveCommand,
+    UNINSTALLED = 131072,
 }
 
 /// <summary>
@@ -68,6 +87,24 @@ public enum CommandType
     /// </summary>
     [TypeLibVar(TypeLibVarFlags.FHidden)]
     nrLastCommandType = 9,
+    // Names other client libraries give the same types.
+    ctCommand = nrStandardCommand,
+    cmdMenuItem = nrStandardCommand,
+    cmdPopup = nrSubmenuCommand,
+    cmdTypeExternal = nrNullCommand,
+    cmdTypeExe = nrStandardCommand,
+    cmdTypeSeparator = nrSeparatorCommand,
+    cmdTypePopup = nrSubmenuCommand,
+    cmdtSingleDocType = nrStandardCommand,
+    ciCommandTypeSingleDocument = nrStandardCommand,
+    ibpCommandType_NoContext = nrStandardCommand,
+    COMMAND_TYPE_MENUITEM = nrStandardCommand,
+    SINGLE_LEVEL = nrStandardCommand,
+    SEPARATOR = nrSeparatorCommand,
+    MULTI_LEVEL = nrSubmenuCommand,
+    EM_BUTTON = nrStandardCommand,
+    EM_SEPARATOR = nrSeparatorCommand,
+    IX_CMD_TYPE_POPUP = nrSubmenuCommand,
 }
 
 [ComImport]

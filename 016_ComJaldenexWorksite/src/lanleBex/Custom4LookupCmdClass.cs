@@ -2,17 +2,17 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
-namespace Com.Jaldenex.Worksite.lanleBex
+namespace Com.Jaldenex.Worksite.iManExt
 {
 	/// <summary>
 	///    A dialog based command.
 	/// </summary>
 	[Guid("C985EC3C-7A82-11D2-A6E4-0060083A942D")]
 	[ClassInterface(ClassInterfaceType.None)]
-	[ComSourceInterfaces("Com.Jaldenex.Worksite.lanleBex._ICommandEvents\0")]
+	[ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
 	[TypeLibType(TypeLibTypeFlags.FCanCreate)]
 	[ComImport]
-	public class Custom4LookupCmdClass : ICommand, Custom4LookupCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink
+	public partial class Custom4LookupCmdClass : ICommand, Custom4LookupCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink
 	{
 		// Stub for method Execute
 		[MethodImpl(MethodImplOptions.InternalCall)]

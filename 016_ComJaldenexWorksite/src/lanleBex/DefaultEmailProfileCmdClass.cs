@@ -2,17 +2,17 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
-namespace Com.Jaldenex.Worksite.lanleBex
+namespace Com.Jaldenex.Worksite.iManExt
 {
 	/// <summary>
 	///    A dialog based command.
 	/// </summary>
 	[Guid("6131106F-B9EE-11D6-ABF9-00C04F6803D1")]
 	[ClassInterface(ClassInterfaceType.None)]
-	[ComSourceInterfaces("Com.Jaldenex.Worksite.lanleBex._ICommandEvents\0")]
+	[ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
 	[TypeLibType(TypeLibTypeFlags.FCanCreate)]
 	[ComImport]
-	public class DefaultEmailProfileCmdClass : ICommand, DefaultEmailProfileCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
+	public partial class DefaultEmailProfileCmdClass : ICommand, DefaultEmailProfileCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
 	{
 		// Stub for method Execute
 		[MethodImpl(MethodImplOptions.InternalCall)]

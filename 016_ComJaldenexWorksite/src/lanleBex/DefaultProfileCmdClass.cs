@@ -2,17 +2,17 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
-namespace Com.Jaldenex.Worksite.lanleBex
+namespace Com.Jaldenex.Worksite.iManExt
 {
 	/// <summary>
 	///    A dialog based command.
 	/// </summary>
 	[Guid("7DBAB453-F905-11D2-A6F6-0060083A942D")]
 	[ClassInterface(ClassInterfaceType.None)]
-	[ComSourceInterfaces("Com.Jaldenex.Worksite.lanleBex._ICommandEvents\0")]
+	[ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
 	[TypeLibType(TypeLibTypeFlags.FCanCreate)]
 	[ComImport]
-	public class DefaultProfileCmdClass : ICommand, DefaultProfileCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
+	public partial class DefaultProfileCmdClass : ICommand, DefaultProfileCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
 	{
 		// Stub for method Execute
 		[MethodImpl(MethodImplOptions.InternalCall)]

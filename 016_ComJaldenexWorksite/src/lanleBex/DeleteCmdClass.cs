@@ -2,7 +2,7 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
-namespace Com.Jaldenex.Worksite.lanleBex
+namespace Com.Jaldenex.Worksite.iManExt
 {
 	/// <summary>
 	/// Declares no OnOK, OnInitDialog or OnCancel and does not implement ICommandCPSink, so unlike
@@ -11,10 +11,10 @@ namespace Com.Jaldenex.Worksite.lanleBex
 	/// </summary>
 	[Guid("69C5CC66-4E76-11D2-A6E1-0060083A942D")]
 	[ClassInterface(ClassInterfaceType.None)]
-	[ComSourceInterfaces("Com.Jaldenex.Worksite.lanleBex._ICommandEvents\0")]
+	[ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
 	[TypeLibType(TypeLibTypeFlags.FCanCreate)]
 	[ComImport]
-	public class DeleteCmdClass : ICommand, DeleteCmd, _ICommandEvents_Event, ICommand2, ICommand3
+	public partial class DeleteCmdClass : ICommand, DeleteCmd, _ICommandEvents_Event, ICommand2, ICommand3
 	{
 		// Stub for method Execute
 		[MethodImpl(MethodImplOptions.InternalCall)]

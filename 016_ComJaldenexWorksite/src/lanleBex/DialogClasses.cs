@@ -1,7 +1,7 @@
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
-namespace Com.Jaldenex.Worksite.lanleBex;
+namespace Com.Jaldenex.Worksite.iManExt;
 
 [ComImport]
 [ClassInterface(ClassInterfaceType.None)]
@@ -28,7 +28,7 @@ public partial class CancelableClass : ICancelable, Cancelable
 [ComImport]
 [TypeLibType(TypeLibTypeFlags.FCanCreate)]
 [ClassInterface(ClassInterfaceType.None)]
-[ComSourceInterfaces("Com.Jaldenex.Worksite.lanleBex._ICheckedoutInfoDlgEvents\0")]
+[ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICheckedoutInfoDlgEvents\0")]
 [Guid("714A4B93-1849-11D3-AD2D-00C04F6803D0")]
 public partial class CheckedoutInfoDlgClass : ICheckedoutInfoDlg, CheckedoutInfoDlg, _ICheckedoutInfoDlgEvents_Event, INRTHelp
 {
@@ -43,7 +43,7 @@ public partial class CheckedoutInfoDlgClass : ICheckedoutInfoDlg, CheckedoutInfo
 
 [ComImport]
 [Guid("740C51BE-4837-11D2-A6DD-0060083A942D")]
-[ComSourceInterfaces("Com.Jaldenex.Worksite.lanleBex._ICheckinDlgEvents\0")]
+[ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICheckinDlgEvents\0")]
 [TypeLibType(TypeLibTypeFlags.FCanCreate)]
 [ClassInterface(ClassInterfaceType.None)]
 public partial class CheckinDlgClass : ICheckinDlg, CheckinDlg, _ICheckinDlgEvents_Event, INRTHelp, ICheckinDlgSaveAsFormat
@@ -60,7 +60,7 @@ public partial class CheckinDlgClass : ICheckinDlg, CheckinDlg, _ICheckinDlgEven
 [ClassInterface(ClassInterfaceType.None)]
 [TypeLibType(TypeLibTypeFlags.FCanCreate)]
 [Guid("740C51B6-4837-11D2-A6DD-0060083A942D")]
-[ComSourceInterfaces("Com.Jaldenex.Worksite.lanleBex._ICheckoutDlgEvents\0")]
+[ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICheckoutDlgEvents\0")]
 public partial class CheckoutDlgClass : ICheckoutDlg, CheckoutDlg, _ICheckoutDlgEvents_Event, INRTHelp
 {
     /// <summary>

@@ -2,17 +2,17 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
-namespace Com.Jaldenex.Worksite.lanleBex
+namespace Com.Jaldenex.Worksite.iManExt
 {
 	/// <summary>
 	///    A dialog based command.
 	/// </summary>
 	[Guid("A55B3FE3-11E9-11D6-BBA5-00C04F610D7A")]
 	[ClassInterface(ClassInterfaceType.None)]
-	[ComSourceInterfaces("Com.Jaldenex.Worksite.lanleBex._ICommandEvents\0")]
+	[ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
 	[TypeLibType(TypeLibTypeFlags.FCanCreate)]
 	[ComImport]
-	public class DocListCmdClass : ICommand, DocListCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
+	public partial class DocListCmdClass : ICommand, DocListCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
 	{
 		// Stub for method Execute
 		[MethodImpl(MethodImplOptions.InternalCall)]

@@ -2,17 +2,17 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
-namespace Com.Jaldenex.Worksite.lanleBex
+namespace Com.Jaldenex.Worksite.iManExt
 {
 	/// <summary>
 	///    A dialog based command.
 	/// </summary>
 	[Guid("1E6A8840-54C8-11D2-A6E2-0060083A942D")]
 	[ClassInterface(ClassInterfaceType.None)]
-	[ComSourceInterfaces("Com.Jaldenex.Worksite.lanleBex._ICommandEvents\0")]
+	[ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt._ICommandEvents\0")]
 	[TypeLibType(TypeLibTypeFlags.FCanCreate)]
 	[ComImport]
-	public class EditProfileCmdClass : ICommand, EditProfileCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
+	public partial class EditProfileCmdClass : ICommand, EditProfileCmd, _ICommandEvents_Event, ICommand2, ICommand3, ICommandCPSink
 	{
 		// Stub for method Execute
 		[MethodImpl(MethodImplOptions.InternalCall)]

@@ -1,4 +1,4 @@
-namespace Com.Jaldenex.Worksite.lanleBex {
+namespace Com.Jaldenex.Worksite.iManExt {
 
   /// <summary>
   /// Hidden from type library browsers. ClassInterfaceType.None means COM sees no generated class

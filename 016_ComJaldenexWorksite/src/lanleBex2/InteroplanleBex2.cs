@@ -2,10 +2,10 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using Com.Jaldenex.WorkSite.weldaVo;
-using Com.Jaldenex.Worksite.lanleBex;
+using Com.Jaldenex.Worksite.iManExt;
 using stdole;
 
-namespace Com.Jaldenex.Worksite.lanleBex2 {
+namespace Com.Jaldenex.Worksite.iManExt2 {
 	/// <summary>
 	/// COM coclass wrapper: "new OpenNewPptFileCmdClass()" activates the native object by this
 	/// GUID, so the GUID must match the registered class exactly or creation fails with a
@@ -13,10 +13,10 @@ namespace Com.Jaldenex.Worksite.lanleBex2 {
 	/// </summary>
 	[ComImport]
 	[Guid("F2A12DE2-A27F-4FCF-A025-8C822A5CACA9")]
-	[ComSourceInterfaces("Com.Jaldenex.Worksite.lanleBex2._ICommandEvents\0")]
+	[ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt2._ICommandEvents\0")]
 	[TypeLibType(TypeLibTypeFlags.FCanCreate)]
 	[ClassInterface(ClassInterfaceType.None)]
-	public class OpenNewPptFileCmdClass : ICommand, OpenNewPptFileCmd, _ICommandEvents_Event, ICommand2 {
+	public partial class OpenNewPptFileCmdClass : ICommand, OpenNewPptFileCmd, _ICommandEvents_Event, ICommand2 {
 		/// <summary>
 		/// The DispId must equal the dispatch identifier in the type library; late-bound callers
 		/// invoke by this number, so changing it routes calls to the wrong member.
@@ -38,11 +38,11 @@ namespace Com.Jaldenex.Worksite.lanleBex2 {
 		public virtual extern void Execute();
 	}
 	[ComImport]
-	[ComSourceInterfaces("Com.Jaldenex.Worksite.lanleBex2._ICommandEvents\0")]
+	[ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt2._ICommandEvents\0")]
 	[Guid("F2FEB46B-157C-40B8-A081-2F999592545E")]
 	[TypeLibType(TypeLibTypeFlags.FCanCreate)]
 	[ClassInterface(ClassInterfaceType.None)]
-	public class OpenNewWordFileCmdClass : ICommand, OpenNewWordFileCmd, _ICommandEvents_Event, ICommand2 {
+	public partial class OpenNewWordFileCmdClass : ICommand, OpenNewWordFileCmd, _ICommandEvents_Event, ICommand2 {
 		[DispId(15)]
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		public virtual extern void Initialize([In][MarshalAs(UnmanagedType.Interface)] ContextItems Context);
@@ -56,11 +56,11 @@ namespace Com.Jaldenex.Worksite.lanleBex2 {
 		public virtual extern void Execute();
 	}
 	[ComImport]
-	[ComSourceInterfaces("Com.Jaldenex.Worksite.lanleBex2._ICommandEvents\0")]
+	[ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt2._ICommandEvents\0")]
 	[TypeLibType(TypeLibTypeFlags.FCanCreate)]
 	[Guid("DDCA7C7E-F6D8-4A86-B67F-371D0B2D027E")]
 	[ClassInterface(ClassInterfaceType.None)]
-	public class OpenURLCmdClass : ICommand, OpenURLCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink {
+	public partial class OpenURLCmdClass : ICommand, OpenURLCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink {
 		[DispId(15)]
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		public virtual extern void Initialize([In][MarshalAs(UnmanagedType.Interface)] ContextItems Context);
@@ -87,7 +87,7 @@ namespace Com.Jaldenex.Worksite.lanleBex2 {
 		public virtual extern void OnInitDialog([MarshalAs(UnmanagedType.IDispatch)] object pMyInterface);
 	}
 	[ComImport]
-	[ComSourceInterfaces("Com.Jaldenex.Worksite.lanleBex2._IPickOneDateDlgEvents\0")]
+	[ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt2._IPickOneDateDlgEvents\0")]
 	[ClassInterface(ClassInterfaceType.None)]
 	[TypeLibType(TypeLibTypeFlags.FCanCreate)]
 	[Guid("83A4AD99-4D3B-4109-9237-49B7451BBF79")]
@@ -104,7 +104,7 @@ namespace Com.Jaldenex.Worksite.lanleBex2 {
 	[TypeLibType(TypeLibTypeFlags.FCanCreate)]
 	[Guid("8EE8A115-347C-4805-B839-F8168D7F653C")]
 	[ClassInterface(ClassInterfaceType.None)]
-	[ComSourceInterfaces("Com.Jaldenex.Worksite.lanleBex2._IPickTwoDatesDlgEvents\0")]
+	[ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt2._IPickTwoDatesDlgEvents\0")]
 	public class PickTwoDatesDlgClass : IPickTwoDatesDlg, PickTwoDatesDlg, _IPickTwoDatesDlgEvents_Event {
 		[DispId(1)]
 		[MethodImpl(MethodImplOptions.InternalCall)]
@@ -112,10 +112,10 @@ namespace Com.Jaldenex.Worksite.lanleBex2 {
 	}
 	[ComImport]
 	[ClassInterface(ClassInterfaceType.None)]
-	[ComSourceInterfaces("Com.Jaldenex.Worksite.lanleBex2._ICommandEvents\0")]
+	[ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt2._ICommandEvents\0")]
 	[Guid("3F4E9E46-2355-4C26-847B-91C6E87E9C4B")]
 	[TypeLibType(TypeLibTypeFlags.FCanCreate)]
-	public class PortableDbSelCmdClass : ICommand, PortableDbSelCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink {
+	public partial class PortableDbSelCmdClass : ICommand, PortableDbSelCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink {
 		[DispId(15)]
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		public virtual extern void Initialize([In][MarshalAs(UnmanagedType.Interface)] ContextItems Context);
@@ -141,7 +141,7 @@ namespace Com.Jaldenex.Worksite.lanleBex2 {
 	[Guid("4EA09651-CB99-4E52-ABEE-6174BFA28E85")]
 	[TypeLibType(TypeLibTypeFlags.FCanCreate)]
 	[ClassInterface(ClassInterfaceType.None)]
-	[ComSourceInterfaces("Com.Jaldenex.Worksite.lanleBex2._IPortableDbSelDlgEvents\0")]
+	[ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt2._IPortableDbSelDlgEvents\0")]
 	public class PortableDbSelDlgClass : IPortableDbSelDlg, PortableDbSelDlg, _IPortableDbSelDlgEvents_Event {
 		[DispId(1)]
 		[MethodImpl(MethodImplOptions.InternalCall)]
@@ -155,7 +155,7 @@ namespace Com.Jaldenex.Worksite.lanleBex2 {
 	[ClassInterface(ClassInterfaceType.None)]
 	[TypeLibType(TypeLibTypeFlags.FCanCreate)]
 	[Guid("4B557B9F-9354-4D68-A187-E308776E0497")]
-	public class RelatedDocListCmdClass : ICommand, RelatedDocListCmd {
+	public partial class RelatedDocListCmdClass : ICommand, RelatedDocListCmd {
 		[DispId(15)]
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		public virtual extern void Initialize([In][MarshalAs(UnmanagedType.Interface)] ContextItems Context);
@@ -207,9 +207,9 @@ namespace Com.Jaldenex.Worksite.lanleBex2 {
 	[ComImport]
 	[TypeLibType(TypeLibTypeFlags.FCanCreate)]
 	[ClassInterface(ClassInterfaceType.None)]
-	[ComSourceInterfaces("Com.Jaldenex.Worksite.lanleBex2._ICommandEvents\0")]
+	[ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt2._ICommandEvents\0")]
 	[Guid("953C6CB7-1AA8-4769-8C94-B5D9E79F68F5")]
-	public class ServerSelectionCmdClass : ICommand, ServerSelectionCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink {
+	public partial class ServerSelectionCmdClass : ICommand, ServerSelectionCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink {
 		[DispId(15)]
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		public virtual extern void Initialize([In][MarshalAs(UnmanagedType.Interface)] ContextItems Context);
@@ -235,18 +235,18 @@ namespace Com.Jaldenex.Worksite.lanleBex2 {
 	[TypeLibType(TypeLibTypeFlags.FCanCreate)]
 	[Guid("4E1AEE0A-FD8F-4916-ACD7-D56D9A6D83B9")]
 	[ComImport]
-	[ComSourceInterfaces("Com.Jaldenex.Worksite.lanleBex2._IServerSelectionDlgEvents\0")]
+	[ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt2._IServerSelectionDlgEvents\0")]
 	public class ServerSelectionDlgClass : IServerSelectionDlg, ServerSelectionDlg, _IServerSelectionDlgEvents_Event {
 		[DispId(1)]
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		public virtual extern void Show([In] int ParentWindow);
 	}
 	[ComImport]
-	[ComSourceInterfaces("Com.Jaldenex.Worksite.lanleBex2._ICommandEvents\0")]
+	[ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt2._ICommandEvents\0")]
 	[TypeLibType(TypeLibTypeFlags.FCanCreate)]
 	[ClassInterface(ClassInterfaceType.None)]
 	[Guid("2E2F9015-B73D-4978-9626-391235951311")]
-	public class ShortcutPropertiesCmdClass : ICommand, ShortcutPropertiesCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink {
+	public partial class ShortcutPropertiesCmdClass : ICommand, ShortcutPropertiesCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink {
 		[DispId(15)]
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		public virtual extern void Initialize([In][MarshalAs(UnmanagedType.Interface)] ContextItems Context);
@@ -281,7 +281,7 @@ namespace Com.Jaldenex.Worksite.lanleBex2 {
 		[DispId(1)]
 		public virtual extern void Show(int hwndParent);
 	}
-	[ComSourceInterfaces("Com.Jaldenex.Worksite.lanleBex2._ISimpleDocListDlgEvents\0")]
+	[ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt2._ISimpleDocListDlgEvents\0")]
 	[Guid("4BCE4F34-EB3E-4F04-A7A3-ADA50E20AADE")]
 	[ClassInterface(ClassInterfaceType.None)]
 	[ComImport]
@@ -295,12 +295,12 @@ namespace Com.Jaldenex.Worksite.lanleBex2 {
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		public virtual extern void Show([In] int ParentWindow);
 	}
-	[ComSourceInterfaces("Com.Jaldenex.Worksite.lanleBex2._ICommandEvents\0")]
+	[ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt2._ICommandEvents\0")]
 	[ComImport]
 	[ClassInterface(ClassInterfaceType.None)]
 	[TypeLibType(TypeLibTypeFlags.FCanCreate)]
 	[Guid("E46A889E-6FBA-4680-A2D7-2E1410B6699C")]
-	public class SubscribeCmdClass : ICommand, SubscribeCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink {
+	public partial class SubscribeCmdClass : ICommand, SubscribeCmd, _ICommandEvents_Event, ICommand2, ICommandCPSink {
 		[DispId(15)]
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		public virtual extern void Initialize([In][MarshalAs(UnmanagedType.Interface)] ContextItems Context);

@@ -1,7 +1,7 @@
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 
-namespace Com.Jaldenex.Worksite.lanleBex2
+namespace Com.Jaldenex.Worksite.iManExt2
 {
 	/// <summary>
 	/// Creating this with new activates the COM coclass under this CLSID, so the server must be
@@ -10,12 +10,12 @@ namespace Com.Jaldenex.Worksite.lanleBex2
 	/// </summary>
 	[Guid("22B831B6-A744-4AAF-9BB7-80F946CE9A2E"), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces(typeof(_ICommandEvents)), TypeLibType(TypeLibTypeFlags.FCanCreate)]
     [ComImport]
-	public class UserPreferencesCmdClass : Com.Jaldenex.Worksite.lanleBex.ICommand, UserPreferencesCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.lanleBex.ICommand2, Com.Jaldenex.Worksite.lanleBex.ICommandCPSink
+	public partial class UserPreferencesCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, UserPreferencesCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink
 	{
 		
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		[DispId(15)]
-		public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] Com.Jaldenex.Worksite.lanleBex.ContextItems Context);
+		public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] Com.Jaldenex.Worksite.iManExt.ContextItems Context);
 		
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		[DispId(16)]

@@ -1,7 +1,7 @@
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 
-namespace Com.Jaldenex.Worksite.lanleBex2
+namespace Com.Jaldenex.Worksite.iManExt2
 {
 	/// <summary>
 	/// No ComSourceInterfaces here, so this class exposes no managed events, unlike the other
@@ -9,7 +9,7 @@ namespace Com.Jaldenex.Worksite.lanleBex2
 	/// </summary>
 	[Guid("8A1C1805-74A5-46CB-8741-A8432523F38B"), ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FCanCreate)]
     [ComImport]
-	public class VersionListCmdClass : Com.Jaldenex.Worksite.lanleBex.ICommand, VersionListCmd
+	public partial class VersionListCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, VersionListCmd
 	{
 		
 		/// <summary>
@@ -17,7 +17,7 @@ namespace Com.Jaldenex.Worksite.lanleBex2
 		/// </summary>
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		[DispId(15)]
-		public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] Com.Jaldenex.Worksite.lanleBex.ContextItems Context);
+		public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] Com.Jaldenex.Worksite.iManExt.ContextItems Context);
 		
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		[DispId(16)]

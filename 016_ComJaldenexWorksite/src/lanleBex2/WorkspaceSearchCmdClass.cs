@@ -1,7 +1,7 @@
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 
-namespace Com.Jaldenex.Worksite.lanleBex2
+namespace Com.Jaldenex.Worksite.iManExt2
 {
 	/// <summary>
 	/// new activates the coclass registered under this CLSID. Handlers added through
@@ -9,7 +9,7 @@ namespace Com.Jaldenex.Worksite.lanleBex2
 	/// </summary>
 	[Guid("EBA1D1D6-4F33-4BBF-A7E8-97F1ACF81059"), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces(typeof(_ICommandEvents)), TypeLibType(TypeLibTypeFlags.FCanCreate)]
     [ComImport]
-	public class WorkspaceSearchCmdClass : Com.Jaldenex.Worksite.lanleBex.ICommand, WorkspaceSearchCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.lanleBex.ICommand2, Com.Jaldenex.Worksite.lanleBex.ICommandCPSink
+	public partial class WorkspaceSearchCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, WorkspaceSearchCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink
 	{
 		
 		/// <summary>
@@ -17,7 +17,7 @@ namespace Com.Jaldenex.Worksite.lanleBex2
 		/// </summary>
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		[DispId(15)]
-		public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] Com.Jaldenex.Worksite.lanleBex.ContextItems Context);
+		public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] Com.Jaldenex.Worksite.iManExt.ContextItems Context);
 		
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		[DispId(16)]

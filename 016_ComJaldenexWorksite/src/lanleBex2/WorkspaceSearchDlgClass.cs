@@ -1,14 +1,14 @@
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 
-namespace Com.Jaldenex.Worksite.lanleBex2
+namespace Com.Jaldenex.Worksite.iManExt2
 {
 	/// <summary>
 	/// Raises _IDialogEvents, so managed handlers subscribe through _IDialogEvents_Event.
 	/// </summary>
 	[Guid("E4850457-2FF0-420B-B2E6-89F7491A53EC"), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces(typeof(_IDialogEvents)), TypeLibType(TypeLibTypeFlags.FCanCreate)]
     [ComImport]
-	public class WorkspaceSearchDlgClass : IWorkspaceSearchDlg, WorkspaceSearchDlg, _IDialogEvents_Event, Com.Jaldenex.Worksite.lanleBex.INRTHelp
+	public class WorkspaceSearchDlgClass : IWorkspaceSearchDlg, WorkspaceSearchDlg, _IDialogEvents_Event, Com.Jaldenex.Worksite.iManExt.INRTHelp
 	{
 		
 		[MethodImpl(MethodImplOptions.InternalCall)]

@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 
-namespace Com.Jaldenex.Worksite.lanleBex2
+namespace Com.Jaldenex.Worksite.iManExt2
 {
     /// <summary>
     /// ComVisible(false) keeps these handler delegates out of the exported type library. Each

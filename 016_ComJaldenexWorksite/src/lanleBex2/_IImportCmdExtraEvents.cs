@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 
-namespace Com.Jaldenex.Worksite.lanleBex2
+namespace Com.Jaldenex.Worksite.iManExt2
 {
     /// <summary>
     /// This dispinterface has a single member. A sink receives PostOnInitDialog by DispId 1.

@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 
-namespace Com.Jaldenex.Worksite.lanleBex2
+namespace Com.Jaldenex.Worksite.iManExt2
 {
 	/// <summary>
 	/// The delegate shapes match the other selection dialogs. At the COM level, only the IID below

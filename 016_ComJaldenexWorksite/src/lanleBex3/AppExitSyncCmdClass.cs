@@ -1,7 +1,7 @@
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 
-namespace Com.Jaldenex.Worksite.lanleBex3
+namespace Com.Jaldenex.Worksite.iManExt3
 {
 	/// <summary>
 	/// This has the same members and DispIds as the other ICommandCPSink command classes. new
@@ -9,12 +9,12 @@ namespace Com.Jaldenex.Worksite.lanleBex3
 	/// </summary>
 	[Guid("EBF70984-09D8-47B4-9D35-8D2F5D73B6B9"), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces(typeof(_ICommandEvents)), TypeLibType(TypeLibTypeFlags.FCanCreate)]
     [ComImport]
-	public class AppExitSyncCmdClass : Com.Jaldenex.Worksite.lanleBex.ICommand, AppExitSyncCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.lanleBex.ICommand2, Com.Jaldenex.Worksite.lanleBex.ICommandCPSink
+	public partial class AppExitSyncCmdClass : Com.Jaldenex.Worksite.iManExt.ICommand, AppExitSyncCmd, _ICommandEvents_Event, Com.Jaldenex.Worksite.iManExt.ICommand2, Com.Jaldenex.Worksite.iManExt.ICommandCPSink
 	{
 		
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		[DispId(15)]
-		public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] Com.Jaldenex.Worksite.lanleBex.ContextItems Context);
+		public virtual extern void Initialize([In, MarshalAs(UnmanagedType.Interface)] Com.Jaldenex.Worksite.iManExt.ContextItems Context);
 		
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		[DispId(16)]

@@ -1,4 +1,4 @@
-namespace Com.Jaldenex.Worksite.lanleBex3
+namespace Com.Jaldenex.Worksite.iManExt3
 {
 
     #region _IServerConnectionDlgEvents_EventProvider class

@@ -1,0 +1,84 @@
+// Stand-ins for the DMS desktop client's built-in commands that the project's code creates with
+// `new` (the [ComImport] classes of the command-host type library, part 016).
+using System;
+using System.Runtime.InteropServices;
+using Com.Jaldenex.Worksite.iManExt;
+
+namespace ComActivation
+{
+    public static class BuiltInCommands
+    {
+        /// <summary>Installs COM activation and registers every built-in stand-in.</summary>
+        public static void Register()
+        {
+            ComFactory.Install();
+            ComFactory.Register(typeof(AppModeCmdClass), () => new AppModeCmdStandIn());
+        }
+    }
+
+    /// <summary>What every built-in command does as an ICommand: keeps its context and its menu state.</summary>
+    [ComVisible(true), ClassInterface(ClassInterfaceType.None)]
+    public abstract class CommandStandIn : ICommand, ICommand2, ICommand3
+    {
+        protected CommandStandIn(string name)
+        {
+            Name = name;
+            Title = name;
+            MenuText = name;
+            HelpText = name;
+            Type = CommandType.nrStandardCommand;
+            Status = (int)CommandStatus.nrDisabledCommand;
+        }
+
+        public string Name { get; set; }
+        public string Title { get; set; }
+        public CommandType Type { get; set; }
+        public string MenuText { get; set; }
+        public int Status { get; set; }
+        public string HelpText { get; set; }
+        public string HelpFile { get; set; }
+        public int HelpID { get; set; }
+        public object Bitmap { get; set; }
+        public int Accelerator { get; set; }
+        public int Options { get; set; }
+        public Commands SubCommands { get; set; }
+        public ContextItems Context { get; private set; }
+        public object SmallIcon => null;
+
+        public virtual void Initialize(ContextItems Context)
+        {
+            this.Context = Context;
+        }
+
+        /// <summary>A built-in command can run once the host has given it a context.</summary>
+        public virtual void Update()
+        {
+            Status = (int)(Context != null ? CommandStatus.nrActiveCommand : CommandStatus.nrDisabledCommand);
+        }
+
+        public abstract void Execute();
+    }
+
+    /// <summary>
+    /// The host's AppModeCmd: reports the mode the host runs in as "IManExt.AppMode" in the
+    /// context. The mode is the host's setting IManExt.AppMode; without one nothing is reported.
+    /// </summary>
+    [ComVisible(true), ClassInterface(ClassInterfaceType.None)]
+    public class AppModeCmdStandIn : CommandStandIn, AppModeCmd
+    {
+        public const string AppModeItem = "IManExt.AppMode";
+
+        public AppModeCmdStandIn() : base("IManExt.AppModeCmd")
+        {
+        }
+
+        public override void Execute()
+        {
+            if (Context == null)
+                throw new InvalidOperationException("Initialize was not called.");
+            string mode = HostSettings.Get(AppModeItem);
+            if (mode != null)
+                Context.Add(AppModeItem, int.Parse(mode));
+        }
+    }
+}
