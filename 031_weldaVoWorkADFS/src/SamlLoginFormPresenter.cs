@@ -8,6 +8,7 @@ using DotNetBrowser;
 using System.Diagnostics.CodeAnalysis;
 using DotNetBrowser.Net;
 using System.Security.Cryptography.X509Certificates;
+using weldaVo.Utilities;
 
 namespace weldaVo.Work.ADFS
 {

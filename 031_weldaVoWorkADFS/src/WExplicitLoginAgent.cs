@@ -1,9 +1,6 @@
 using log4net;
 using log4net.Repository.Hierarchy;
 using weldaVo.Utilities;
-using RESTServices.Contracts;
-using RESTServices.JsonObjects;
-using RESTServices.Telemetry;
 using System;
 using System.Linq;
 using System.Runtime.InteropServices;

@@ -10,7 +10,7 @@ namespace weldaVo.iwObjects
     [ClassInterface(ClassInterfaceType.None)]
     [Guid("868CB454-13D5-4054-872B-C072353CA117")]
     [ComVisible(true)]
-    public class WObject : WObjectBase, IWObject
+    public partial class WObject : WObjectBase, IWObject
     {
         /// <summary>
         /// The id may be given in any of the formats ParsingObjectID accepts; db may be null and

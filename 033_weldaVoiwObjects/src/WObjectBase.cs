@@ -1,6 +1,7 @@
 using System;
 using System.Text.RegularExpressions;
 using weldaVo.Utilities;
+using weldaVo.IWInterfaces;
 using System.Runtime.InteropServices;
 
 

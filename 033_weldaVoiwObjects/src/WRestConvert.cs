@@ -1,7 +1,7 @@
 using weldaVo.IWInterfaces;
 using weldaVo.Utilities;
 using weldaVo.Work.RestServices;
-using weldaVo.Work.RestServices.WRestResponseContracts;
+using static weldaVo.Work.RestServices.WRestResponseContracts;
 using System;
 using static weldaVo.Work.RestServices.WRestDocumentSecurity;
 
@@ -17,7 +17,7 @@ namespace weldaVo.iwObjects
         /// <summary>
         /// Null input yields null rather than an empty user.
         /// </summary>
-        public static IWUser ToWUser(Work.RestServices.WRestResponseContracts.UserDetails input)
+        public static IWUser ToWUser(this Work.RestServices.WRestResponseContracts.UserDetails input)
         {
             if (input == null)
             {
@@ -46,7 +46,7 @@ namespace weldaVo.iwObjects
         /// Maps only description, size and type to REST field names; any other attribute throws
         /// NotImplementedException.
         /// </summary>
-        public static string From(WSProfileAttributeID input)
+        public static string From(this WSProfileAttributeID input)
         {
             string output = string.Empty;
             switch (input)
@@ -70,7 +70,7 @@ namespace weldaVo.iwObjects
         /// Case-insensitive match of public, private or view; null or any other value throws
         /// ArgumentOutOfRangeException.
         /// </summary>
-        public static WSecurityType ToWSecurityType(string input)
+        public static WSecurityType ToWSecurityType(this string input)
         {
             if (string.Compare(input, "public", true) == 0)
             {
@@ -87,7 +87,7 @@ namespace weldaVo.iwObjects
             throw new ArgumentOutOfRangeException(string.Format("not supported default security value {0}", input));
         }
 
-        public static IWACL ToWAcl(DocSecurity input)
+        public static IWACL ToWAcl(this DocSecurity input)
         {
             if (input == null)
             {
@@ -105,7 +105,7 @@ namespace weldaVo.iwObjects
             };
         }
 
-        public static IWDocument ToWDocument(DocProfile input)
+        public static IWDocument ToWDocument(this DocProfile input)
         {
             if (input == null)
             {
@@ -117,7 +117,7 @@ namespace weldaVo.iwObjects
             return new WDocument(WJsonConvert.ToJsonString(input));
         }
 
-        public static IWCheckoutInfo ToWCheckoutInfo(Work.RestServices.WRestResponseContracts.CheckoutInfo input)
+        public static IWCheckoutInfo ToWCheckoutInfo(this Work.RestServices.WRestResponseContracts.CheckoutInfo input)
         {
             if (input == null)
             {
@@ -149,7 +149,7 @@ namespace weldaVo.iwObjects
         /// Null or blank input maps to unknown, document and email match case-insensitively, and
         /// any other value throws.
         /// </summary>
-        public static WSTypes ToWSTypes(string input)
+        public static WSTypes ToWSTypes(this string input)
         {
             if (string.IsNullOrWhiteSpace(input))
             {
@@ -166,7 +166,7 @@ namespace weldaVo.iwObjects
             throw new ArgumentOutOfRangeException(string.Format("not supported worksite type value {0}", input));
         }
 
-        public static IWFolder ToWFolder(FolderNode input)
+        public static IWFolder ToWFolder(this FolderNode input)
         {
             if (input == null)
             {

@@ -110,7 +110,7 @@ namespace weldaVo.iwObjects
 					if (string.Compare(_restService.RestUrl, base.RestUrl, StringComparison.OrdinalIgnoreCase) != 0 ||
 						string.Compare(_restService.ServerUrl, base.Url, StringComparison.OrdinalIgnoreCase) != 0)
 					{
-						_restService.Initialize(base.RestUrl, base.Url);
+						_restService.Initialize(base.RestUrl, base.Url, null, null);
 					}
 				}
 			}
