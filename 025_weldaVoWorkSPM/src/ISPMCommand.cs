@@ -3,6 +3,7 @@ using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 using System.Media;
+using System.Reflection;
 
 namespace weldaVo.Work.SPM
 {
@@ -61,7 +62,7 @@ namespace weldaVo.Work.SPM
             Log.Debug("Enter", "ISPMCommand.OnCancel");
             // An explicit false tells the host not to refresh after a cancel.
             _contextItems.Add(Constants.Refresh, false);
-            Log.Debug("Exit", "ISPMCommand.Execute");
+            Log.Debug("Exit", "ISPMCommand.OnCancel");
         }
 
         private void OnSaveChanges(SPMDialogEventArgs e)
