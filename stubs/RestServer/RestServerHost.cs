@@ -196,7 +196,10 @@ namespace RestServer
     {
       string[] s = c.Segments;
 
+      if (s.Length == 0) return Page(200, "Work server", "<p>Work REST server stand-in.</p>");
       if (Is(s, 0, "api")) return Api(c);
+      if (Is(s, 0, "login", "network.html")) return NetworkLoginPage(c);
+      if (Is(s, 0, "login", "saml.html")) return SamlLoginPage(c);
       if (s.Length == 4 && Is(s, 0, "api", "v1", "session", null))
       {
         switch (s[3].ToLowerInvariant())
@@ -206,6 +209,8 @@ namespace RestServer
             return c.Method == "PUT" || c.Method == "POST" ? ExplicitLogin(c) : Error(405, "method_not_allowed", c.Method);
           case "application-login":
             return ApplicationLogin(c);
+          case "saml-login":
+            return SamlLogin(c);
           case "logout":
             return Logout(c);
         }
@@ -262,6 +267,7 @@ namespace RestServer
       if (Is(s, i, "customs", null, "search")) return CustomSearch(c, lib, s[i + 1], null);
       if (Is(s, i, "customs", null, null, null, "search")) return CustomSearch(c, lib, s[i + 3], s[i + 2]);
       if (Is(s, i, "captions")) return Captions(c, lib);
+      if (Is(s, i, "workspaces", null) && c.Method == "GET") return Workspace(lib, s[i + 1]);
       return Error(404, "not_found", string.Join("/", s));
     }
 
@@ -420,6 +426,79 @@ namespace RestServer
       }
       sb.Append("<input name=\"username\"/><input name=\"password\" type=\"password\"/><input type=\"submit\"/></form></body></html>");
       return new Reply { Status = status, Body = Encoding.UTF8.GetBytes(sb.ToString()), ContentType = "text/html" };
+    }
+
+    private static Reply Page(int status, string title, string body)
+    {
+      string html = "<html><head><title>" + HttpUtility.HtmlEncode(title) + "</title></head><body>" + body + "</body></html>";
+      return new Reply { Status = status, Body = Encoding.UTF8.GetBytes(html), ContentType = "text/html; charset=utf-8" };
+    }
+
+    private static string SignInForm(string action, string message)
+    {
+      var sb = new StringBuilder();
+      if (message != null) sb.Append("<p>").Append(HttpUtility.HtmlEncode(message)).Append("</p>");
+      sb.AppendFormat("<form method=\"post\" action=\"{0}\">", action);
+      sb.Append("<label>User ID <input name=\"userid\"/></label><label>Password <input name=\"password\" type=\"password\"/></label>");
+      sb.Append("<input type=\"submit\" value=\"Sign in\"/></form>");
+      return sb.ToString();
+    }
+
+    /// <summary>
+    /// Explicit sign-in page: a form posting userid and password back to this page; the client
+    /// takes the credentials from the post, the page only says whether they are right.
+    /// </summary>
+    private Reply NetworkLoginPage(Call c)
+    {
+      const string action = "/login/network.html";
+      if (c.Method != "POST") return Page(200, "Sign in", SignInForm(action, null));
+      var f = c.Form;
+      if (Store.CheckPassword(f["userid"], f["password"]) == null) return Page(200, "Sign in", SignInForm(action, "Invalid user name or password."));
+      return Page(200, "Signed in", "<p>Signed in as " + HttpUtility.HtmlEncode(f["userid"]) + ".</p>");
+    }
+
+    /// <summary>
+    /// SAML sign-in: the identity provider's form; right credentials give a page posting a
+    /// SAMLResponse (one assertion whose ID is a one-time token) back here, where it is taken.
+    /// </summary>
+    private Reply SamlLoginPage(Call c)
+    {
+      const string action = "/login/saml.html";
+      if (c.Method != "POST") return Page(200, "Sign in", SignInForm(action, null));
+      var f = c.Form;
+      if (f["SAMLResponse"] != null) return Page(200, "Signed in", "<p>Signed in.</p>");
+      var user = Store.CheckPassword(f["userid"], f["password"]);
+      if (user == null) return Page(200, "Sign in", SignInForm(action, "Invalid user name or password."));
+
+      string userId = (string)user["user_id"];
+      string xml = string.Format(
+        "<samlp:Response xmlns:samlp=\"urn:oasis:names:tc:SAML:2.0:protocol\" ID=\"_r{0}\"><saml:Assertion xmlns:saml=\"urn:oasis:names:tc:SAML:2.0:assertion\" ID=\"_{0}\"><saml:Subject><saml:NameID>{1}</saml:NameID></saml:Subject></saml:Assertion></samlp:Response>",
+        Store.IssueToken(userId, "saml"), System.Security.SecurityElement.Escape(userId));
+      string saml = Convert.ToBase64String(Encoding.UTF8.GetBytes(xml));
+      return Page(200, "Signing in", string.Format(
+        "<form method=\"post\" action=\"{0}\"><input type=\"hidden\" name=\"SAMLResponse\" value=\"{1}\"/><input type=\"submit\" value=\"Continue\"/></form><script>document.forms[0].submit();</script>",
+        action, saml));
+    }
+
+    /// <summary>
+    /// PUT {saml_token}: the base64 assertion issued by the SAML page, good once.
+    /// </summary>
+    private Reply SamlLogin(Call c)
+    {
+      string user = null;
+      try
+      {
+        string xml = Encoding.UTF8.GetString(Convert.FromBase64String((string)c.JsonBody?["saml_token"] ?? ""));
+        string id = (string)System.Xml.Linq.XElement.Parse(xml).Attribute("ID");
+        string token = id != null && id.StartsWith("_") ? id.Substring(1) : null;
+        user = Store.CheckToken(token, "saml");
+        Store.RevokeToken(token);
+      }
+      catch (Exception ex) when (ex is FormatException || ex is System.Xml.XmlException)
+      {
+      }
+      if (user == null) return Error(401, "invalid_token", "SAML token invalid");
+      return LoginReply(Store.IssueToken(user, "login"));
     }
 
     private JObject UserJson(JObject u)
@@ -710,6 +789,19 @@ namespace RestServer
         return Data(folder["name_value_pairs"] ?? new JObject());
       }
       return Error(404, "not_found", sub);
+    }
+
+    /// <summary>
+    /// A workspace (a stored folder of wstype workspace) by its id or "LIB!id".
+    /// </summary>
+    private Reply Workspace(string lib, string id)
+    {
+      JObject ws = Store.FindFolder(lib, id) ?? (id.Contains("!") ? Store.FindFolder(lib, id.Substring(id.LastIndexOf('!') + 1)) : null);
+      if (ws == null || !string.Equals((string)ws["wstype"], "workspace", StringComparison.OrdinalIgnoreCase)) return Error(404, "not_found", "no such workspace: " + id);
+      var p = (JObject)ws.DeepClone();
+      foreach (var k in InternalKeys) p.Remove(k);
+      if (p["database"] == null) p["database"] = lib;
+      return Data(p);
     }
 
     #endregion
