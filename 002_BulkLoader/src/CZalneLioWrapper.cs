@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using zalneLio;
 using System.Collections;
-using Com.Jaldenex.WorkSite.iManExt;
+using Com.Jaldenex.Worksite.iManExt;
 using Com.Jaldenex.WorkSite.weldaVo;
 
 namespace BulkLoader

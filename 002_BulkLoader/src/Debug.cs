@@ -13,7 +13,7 @@ namespace BulkLoader
     /// Process-wide log writer. All settings are static, so every instance shares one file name,
     /// level and retention count.
     /// </summary>
-    public class Debug
+    public partial class Debug
     {
         public static string    s_sLogName;
         public static bool      s_bShowDate;

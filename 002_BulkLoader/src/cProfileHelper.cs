@@ -10,7 +10,7 @@ namespace BulkLoader
     /// Works out profile defaults for a mail being filed, from a template document, the folder
     /// profile, the e-mail profiling options or a user lookup by address.
     /// </summary>
-    class cProfileHelper
+    partial class cProfileHelper
     {
         /// <summary>
         /// Uses the destination's user when there is one; otherwise takes the first session of the

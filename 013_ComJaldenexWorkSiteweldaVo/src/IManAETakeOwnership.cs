@@ -510,6 +510,8 @@ namespace Com.Jaldenex.WorkSite.weldaVo
 
         IM_LINKSITE = 5,
 
+        imFolderViewLinkSite = 5,
+
         IM_LINKSITE_SHARED = 6,
 
         IM_LINKSITE_SHORTCUT = 7,

@@ -1,5 +1,4 @@
 using System;
-using IManExt;
 using Com.Jaldenex.WorkSite.weldaVo;
 using Microsoft.Win32;
 namespace Jaldenex.Worksite.Common

@@ -28,7 +28,9 @@ namespace Lorrono.weldaVo.WorkSite.Windows
         {
             DocView,
             EmailView,
-            WorkSpaceView
+            WorkSpaceView,
+            Search,
+            UniversalSearch
         }
 
         private Com.Jaldenex.WorkSite.weldaVo.IManDatabase _iManDB;

@@ -1285,6 +1285,7 @@ namespace Lorrono.weldaVo.WorkSite.Windows
             QueryBuilder = 3,
             None = 4,
             GroupBy = 5,
+            Document_iWS9 = Document,
         }
     }
 }

@@ -427,10 +427,10 @@ namespace Lorrono.weldaVo.WorkSite.Windows
 
                         // Apostrophes are doubled so the moniker stays a single literal inside the
                         // filter expression.
-                        DataRow[] rows = table.Select("moniker LIKE '" + strMonikerDoesNotEnd.Replace("'", "''") + "'");
+                        System.Data.DataRow[] rows = table.Select("moniker LIKE '" + strMonikerDoesNotEnd.Replace("'", "''") + "'");
                         if (rows != null)
                         {
-                            foreach (DataRow row in rows)
+                            foreach (System.Data.DataRow row in rows)
                             {
                                 table.Rows.Remove(row);
                             }
@@ -894,7 +894,7 @@ namespace Lorrono.weldaVo.WorkSite.Windows
                 {
                     // Every IManObject must match a row's moniker exactly. Entries of other types
                     // are ignored, and an empty array counts as all present.
-                    DataRow[] rows = table.Select("moniker = '" + item.ObjectID.Replace("'", "''") + "'");
+                    System.Data.DataRow[] rows = table.Select("moniker = '" + item.ObjectID.Replace("'", "''") + "'");
                     if (rows.Length == 0)
                     {
                         return false;

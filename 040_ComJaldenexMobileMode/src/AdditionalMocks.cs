@@ -100,7 +100,11 @@ namespace Com.Jaldenex.MobileMode
 
         ProfileOnlyChanged, // doc version and modification date are the same but profile changed
 
-        FolderModificationsOnly // will be returned from OnUpdated() only
+        FolderModificationsOnly, // will be returned from OnUpdated() only
+
+        // other names callers use for the kinds above
+        DocumentEdited = DocumentChanged,
+        PropertyEdited = ProfileOnlyChanged
     }
 
     [Guid("422DFC5F-277D-43de-B2E2-4E4573D06CBA")]
@@ -138,7 +142,20 @@ namespace Com.Jaldenex.MobileMode
         OnlineFolderContentRemoved, // When trying to add a document to a folder but the whole folder process failed.
 
 
-        OnUpdatedCallFailed
+        OnUpdatedCallFailed,
+
+        // kinds the callers name that the list above lacked
+        FileserverChangeOnly,
+        OfflineDocumentDeleted,
+        CheckedInBadProfileOnly,
+        CheckedOnlineBadProfileOnly,
+        OnlineFolderCheckDocumentRemoved,
+        CONFLICT_INTO_RO_FOLDER,
+
+        // other names callers use for kinds above
+        OnUpdatedErrorOccured = OnUpdatedCallFailed,
+        OnlineSecurityChangedOnly = OnlineSecurityChangeOnly,
+        OnlineDocumentEdited = OnlineDocumentModified
     }
 
 
@@ -150,7 +167,13 @@ namespace Com.Jaldenex.MobileMode
 
         BadProfile,
 
-        Generic
+        Generic,
+
+        conflicts,
+
+        // other names callers use for the kinds above
+        OnUpdateErrorBadProfile = BadProfile,
+        gn_general = Generic
     }
 
     /// <summary>

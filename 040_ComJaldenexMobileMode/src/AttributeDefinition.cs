@@ -148,7 +148,7 @@ namespace Com.Jaldenex.MobileMode
             get
             {
                AssertInitialized();
-                return this.m_AttrID;
+                return (AttributeID)this.m_AttrID;
             }
         }
 
@@ -199,7 +199,7 @@ namespace Com.Jaldenex.MobileMode
             get
             {
                 AssertInitialized();
-                return this.m_AttrType;
+                return (AttributeType)this.m_AttrType;
             }
         }
         #endregion
@@ -331,7 +331,7 @@ namespace Com.Jaldenex.MobileMode
             }
             else if (attrid is AttributeID)
             {
-                return (InternalItemByID((AttributeID)attrid));
+                return (InternalItemByID((imProfileAttributeID)(AttributeID)attrid));
             }
             else if (attrid is int )
             {

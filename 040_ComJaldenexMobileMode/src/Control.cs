@@ -189,7 +189,7 @@ namespace Com.Jaldenex.MobileMode
 
         public ControlType Type
         {
-            get { return (InternalControlType); }
+            get { return ((ControlType)InternalControlType); }
         }
 
         #endregion

@@ -28,7 +28,7 @@ namespace Com.Jaldenex.MobileMode
     [ProgId("Com.Jaldenex.MobileMode.DMS.1")]
     [ClassInterface(ClassInterfaceType.AutoDispatch)]
     [DefaultMember("Sessions")]
-    public partial class DMS : IManObjectBase, IOSDMS, IOSDMS2, IOSDMS3, IOSDMS4		
+    public partial class DMS : IManObjectBase, IOSDMS, IOSDMS2, IOSDMS3, IOSDMS4, IManDMS		
     {
         /// <summary>
         /// An empty remainder resolves to the DMS itself; anything else is parsed relative to it.

@@ -13,7 +13,7 @@ namespace Com.Jaldenex.MobileMode
     [ComVisible(true)]
     [ClassInterface(ClassInterfaceType.None)]
     public partial class DMSAdditionalProperties : IManObjectBase,
-    IOSAdditionalProperties,INRTAdditionalProperties
+    IOSAdditionalProperties,INRTAdditionalProperties, IManAdditionalProperties
     {
         #region ctor / GetFor
 

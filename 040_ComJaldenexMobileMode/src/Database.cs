@@ -333,8 +333,8 @@ namespace Com.Jaldenex.MobileMode
                 // is, when it is some other value. A missing database entry raises
                 // CollectionException and keeps the default.
                 SessionSettings settings = InternalSession.InternalConfigurationData;
-                AdditionalPropertySettingCollection sessionProperties = settings.AdditionalProperties;
-                AdditionalPropertySettingCollection databaseProperties = settings.Databases.ItemByName(Name).AdditionalProperties;
+                AdditionalPropertiesSettings sessionProperties = settings.AdditionalProperties;
+                AdditionalPropertiesSettings databaseProperties = settings.Databases.ItemByName(Name).AdditionalProperties;
                 AdditionalPropertySettings ls = databaseProperties.ItemByName("Allow Flatspace Documents");
                 if (ls != null)
                 {
@@ -476,7 +476,7 @@ namespace Com.Jaldenex.MobileMode
 
         public INRTFolder Root
         {
-            get { AssertInitialized(); return InternalRoot; }
+            get { AssertInitialized(); return (INRTFolder)InternalRoot; }
         }
 
         public NRTRuleEventTypes RuleEventTypes
@@ -578,18 +578,18 @@ namespace Com.Jaldenex.MobileMode
         public void DeleteWorkspace(int WorkspaceID) { throw new System.NotImplementedException(); }
         public IManFolders FavoritesFolders { get { throw new System.NotImplementedException(); } }
         IManForms IManDatabase.Forms { get { return InternalForms; } }
-        public IManFolder GetFolder(int FolderID) { return OSFolder.GetFor(this, FolderID); }
+        public IManFolder GetFolder(int FolderID) { return (IManFolder)OSFolder.GetFor(this, FolderID); }
         IManUser IManDatabase.GetUser(string userName) { return User.GetFor(this, userName); }
         IManLaunchMethods IManDatabase.NonPrimaryApplications { get { return InternalNonPrimaryApplications; } }
         IManLaunchMethods IManDatabase.PrimaryApplications { get { return InternalPrimaryApplications; } }
         IManRoles IManDatabase.Roles { get { throw new System.NotImplementedException(); } }
-        IManFolder IManDatabase.Root { get { AssertInitialized(); return InternalRoot; } }
+        IManFolder IManDatabase.Root { get { AssertInitialized(); return (IManFolder)InternalRoot; } }
         IManRuleEventTypes IManDatabase.RuleEventTypes { get { throw new System.NotImplementedException(); } }
         public IManRuleHandlers RuleHandlers { get { throw new System.NotImplementedException(); } }
         public IManCustomAttributes SearchCustomAttributes(string SearchCriteria, imProfileAttributeID tableType, imSearchAttributeType searchType, imSearchEnabledDisabled EnabledOrDisabled, bool SearchAtBegin) { throw new System.NotImplementedException(); }
         public IManDocumentClasses SearchDocumentClasses(string SearchCriteria, imSearchAttributeType searchType, bool SearchAtBegin) { throw new System.NotImplementedException(); }
         internal DocumentTypes InternalSearchDocumentTypes(string SearchCriteria, imSearchAttributeType searchType ) { return DocumentTypes.GetForSearch(this,SearchCriteria, searchType); }
-        public NRTDocumentTypes SearchDocumentTypes(string SearchCriteria, SearchAttributeType searchType, bool SearchAtBegin, ref object oflow) { return InternalSearchDocumentTypes(SearchCriteria, searchType); }
+        public NRTDocumentTypes SearchDocumentTypes(string SearchCriteria, SearchAttributeType searchType, bool SearchAtBegin, ref object oflow) { return InternalSearchDocumentTypes(SearchCriteria, (imSearchAttributeType)searchType); }
         public IManDocumentTypes SearchDocumentTypes(string SearchCriteria, imSearchAttributeType searchType, bool SearchAtBegin) { return InternalSearchDocumentTypes(SearchCriteria, searchType); }
         public IManContents SearchDocuments(IManProfileSearchParameters profparams, bool searchtree)
         {
@@ -598,7 +598,7 @@ namespace Com.Jaldenex.MobileMode
             dbnames.Add(Name);
             // The search is limited to this database by passing only its name.
             SearchParameters sp = SearchParameters.GetFor(Sessioned.DMS, profparams);
-            return m_Session.Session.InternalWorkArea.InternalSearchDocuments(dbnames, sp);
+            return (IManContents)m_Session.Session.InternalWorkArea.InternalSearchDocuments(dbnames, sp);
         }
         public IManEvents SearchEvents(IManEventSearchParameters profparams, bool searchtree) { throw new System.NotImplementedException(); }
         public IManGroups SearchGroups(string SearchCriteria, imSearchAttributeType searchType, bool SearchAtBegin) { throw new System.NotImplementedException(); }
@@ -650,7 +650,7 @@ namespace Com.Jaldenex.MobileMode
             dbnames.Add(Name);
             // The caller must pass a SearchParameters instance, or the cast throws.
             SearchParameters sp = (SearchParameters)sps;
-            return m_Session.Session.InternalWorkArea.InternalSearchDocuments(dbnames, sp);
+            return (IOSContents)m_Session.Session.InternalWorkArea.InternalSearchDocuments(dbnames, sp);
         }
         IOSContents IOSDatabase.CheckedOutList { get { throw new System.NotImplementedException(); } }
         IOSFolder IOSDatabase.Root { get { AssertInitialized(); return (IOSFolder)InternalRoot; } }

@@ -13,7 +13,7 @@ namespace Com.Jaldenex.MobileMode
     [ComVisible(true)]
     [ClassInterface(ClassInterfaceType.None)]
     public partial class DatabaseAdditionalProperties : IManObjectBase,
-    IOSAdditionalProperties, INRTAdditionalProperties
+    IOSAdditionalProperties, INRTAdditionalProperties, NRTAdditionalProperties, IManAdditionalProperties
     {
         #region ctor / GetFor
 

@@ -12,7 +12,7 @@ namespace Com.Jaldenex.MobileMode
     [ComVisible(true)]
     [ClassInterface(ClassInterfaceType.None)]
     public partial class DatabaseAdditionalProperty : IManObjectBase,
-    IOSAdditionalProperty, INRTAdditionalProperty
+    IOSAdditionalProperty, INRTAdditionalProperty, NRTAdditionalProperty
     {
         #region ctor
 
@@ -36,7 +36,7 @@ namespace Com.Jaldenex.MobileMode
             // object for this SID later.
             m_Databased.DMS.Cache.Add(this.Monikered, this);
 
-            // m_SID is not set here, so Number does not reflect the sid passed in.
+            m_SID = sid;
             Initialize(name, val);
         }
 
@@ -155,7 +155,7 @@ namespace Com.Jaldenex.MobileMode
         #region Number
 
         /// <summary>
-        /// Returns m_SID, which is never assigned by the code shown.
+        /// Returns the SID the property was built with.
         /// </summary>
         public int Number
         {

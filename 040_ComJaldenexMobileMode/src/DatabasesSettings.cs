@@ -110,7 +110,7 @@ namespace Com.Jaldenex.MobileMode
             // Clearing first means a load replaces the previous contents instead of adding to
             // them.
             InternalClear();
-            List<string> databaseNames = OffSiteMainDbUtils.getDatabaseNamesOfServer(sessionName);
+            IList<string> databaseNames = OffSiteMainDbUtils.getDatabaseNamesOfServer(sessionName);
              foreach( string n in databaseNames)
              {
                 DatabaseSettings ds = new DatabaseSettings(n);          

@@ -25,7 +25,7 @@ namespace Com.Jaldenex.MobileMode
         {
             // All doctypes are loaded once here, so changes in the offline store after
             // construction are not seen by this instance.
-            foreach (Databases db in DBManager.GetMainData<Databases>(m => m.Databases))
+            foreach (Db.Databases db in DBManager.GetMainData<Db.Databases>(m => m.Databases))
             {
                 // Names are upper-cased on the way in, so callers of getDocType must pass
                 // upper-case database names to get a match.

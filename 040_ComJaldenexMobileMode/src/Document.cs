@@ -20,13 +20,13 @@ namespace Com.Jaldenex.MobileMode
     [ComVisible(true)]
     [ClassInterface(ClassInterfaceType.AutoDispatch)]
     [DefaultMemberAttribute("Number")]
-    public class Document : Content, INRTDocument, IManContent, IManObject, IManProfiledContent, IManDocument, IOSDocument, IOSContent, IOSObject, NRTDocument, IManDocument3
+    public partial class Document : Content, INRTDocument, IManContent, IManObject, IManProfiledContent, IManDocument, IOSDocument, IOSContent, IOSObject, NRTDocument, IManDocument3
     {
         #region Declarations
 
         static readonly ILog log = LogManager.GetLogger(typeof(Document));
 
-        static IManObjectType s_Type;
+        static IManObjectTypeClass s_Type;
         static GetObjectByIDHelper[] s_OIDHelpers;
 
         protected Databased m_Databased;
@@ -1114,7 +1114,7 @@ namespace Com.Jaldenex.MobileMode
         {
             get
             {
-                return this.m_Profile.EffectiveAccess;
+                return (AccessRight)this.m_Profile.EffectiveAccess;
             }
         }
 
@@ -1129,7 +1129,7 @@ namespace Com.Jaldenex.MobileMode
 
         public object GetAttributeByID(AttributeID AttributeNumber)
         {
-            return Profile.GetAttributeByID(AttributeNumber);
+            return Profile.GetAttributeByID((imProfileAttributeID)AttributeNumber);
         }
 
         public NRTHistoryList HistoryList { get { return null; } }
@@ -1358,7 +1358,7 @@ namespace Com.Jaldenex.MobileMode
 
         public void SetAttributeValueByID(AttributeID AttributeNumber, object NewValue)
         {
-            Profile.SetAttributeByID(AttributeNumber, NewValue);
+            Profile.SetAttributeByID((imProfileAttributeID)AttributeNumber, NewValue);
         }
 
         public NRTDocumentClass SubClass
@@ -1624,7 +1624,7 @@ namespace Com.Jaldenex.MobileMode
 
         public imAccessRight EffectiveAccess
         {
-            get { return m_Profile.EffectiveAccess; }
+            get { return (imAccessRight)m_Profile.EffectiveAccess; }
         }
 
         public bool HasAttachments

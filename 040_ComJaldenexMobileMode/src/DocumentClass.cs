@@ -12,7 +12,7 @@ namespace Com.Jaldenex.MobileMode
     /// each name maps to one instance per database.
     /// </summary>
     [ComVisible(true), ClassInterface(ClassInterfaceType.AutoDispatch), DefaultMember("Name"), Serializable]
-    public class DocumentClass : IManObjectBase, INRTDocumentClass, IManDocumentClass, IManObject, NRTDocumentClass
+    public partial class DocumentClass : IManObjectBase, INRTDocumentClass, IManDocumentClass, IManObject, NRTDocumentClass
     {
         private string m_Name;
         static IManObjectTypeClass s_Type;

@@ -77,8 +77,8 @@ namespace Com.Jaldenex.MobileMode
                 database.Sessioned.DMS.Cache.Remove(mk);
             }
 
-            IManSession internalSession = database.InternalSession;
-            IManManager internalDMS     = internalSession.InternalDMS;
+            Session internalSession = database.InternalSession;
+            DMS internalDMS     = internalSession.InternalDMS;
 
             DocumentFolder MyObject = (DocumentFolder)database.Sessioned.DMS.Cache.Request(mk);
 

@@ -56,8 +56,8 @@ namespace Com.Jaldenex.MobileMode
             {
                 database.Sessioned.DMS.Cache.Remove(mk);
             }
-            IManSession internalSession = database.InternalSession;
-            IManManager internalDMS = internalSession.InternalDMS;
+            Session internalSession = database.InternalSession;
+            DMS internalDMS = internalSession.InternalDMS;
             DocumentSearchFolder MyObject = (DocumentSearchFolder)database.Sessioned.DMS.Cache.Request(mk);
 
             if (MyObject == null)

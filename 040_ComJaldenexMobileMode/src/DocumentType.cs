@@ -14,7 +14,7 @@ namespace Com.Jaldenex.MobileMode
     /// row up, or from a row already loaded.
     /// </summary>
     [ComVisible(true), ClassInterface(ClassInterfaceType.AutoDispatch), DefaultMember("Name"), Serializable]
-    public class DocumentType : IManObjectBase, INRTDocumentType, IManDocumentType, IManObject, NRTDocumentType
+    public partial class DocumentType : IManObjectBase, INRTDocumentType, IManDocumentType, IManObject, NRTDocumentType
     {
         private string m_AppExtension;
         private string m_AutoDetect;

@@ -266,7 +266,7 @@ namespace Com.Jaldenex.MobileMode
 	[System.Runtime.InteropServices.ComVisible(true)]
 	// ------------------------------------------------------------------------------
 	// 20060302 - New, internal use for FavoritesFolders
-	public class Documents
+	public partial class Documents
 		:
 		// Derived
 
@@ -367,7 +367,7 @@ namespace Com.Jaldenex.MobileMode
 	// to the Client: we run out of padding in the VTable
 	// Derive this class directly from ContentsBase and add
 	// all the IManContents operators from Documents
-	public class EmptyContents
+	public partial class EmptyContents
 		: ContentsBase, INRTDocuments, NRTDocuments, IManContents, IManDocuments, IOSDocuments 
 	{
 		static EmptyContents()
@@ -553,7 +553,7 @@ namespace Com.Jaldenex.MobileMode
 				db.Sessioned.DMS.Cache.Remove( mk );
 			}
 
-			JaldenexSession session = db.InternalSession.InternalDMS;
+			DMS session = db.InternalSession.InternalDMS;
 
 			FavoritesFolder  this_one = (FavoritesFolder) db.Sessioned.DMS.Cache.Request( mk );
 			if ( this_one == null )
@@ -826,7 +826,7 @@ namespace Com.Jaldenex.MobileMode
 	// The SubscriptionFolders collection has the interesting
 	// property that the contained objectss all move
 	// in syncronization
-	public class FavoritesSubfolders
+	public partial class FavoritesSubfolders
 		:
 			// Derived
 

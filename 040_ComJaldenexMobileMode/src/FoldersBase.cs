@@ -41,7 +41,7 @@ namespace Com.Jaldenex.MobileMode
 		{
 			switch (f.InternalType)
 			{
-				case imObjectType.imSubscriptionFolder: // that is, type is zero
+				case (int)imObjectType.imSubscriptionFolder: // that is, type is zero
 					switch (f.InternalSubtype)
 					{
 						case "S":
@@ -61,7 +61,7 @@ namespace Com.Jaldenex.MobileMode
 					}
 					break;
 
-				case imObjectType.imWorkspace:
+				case (int)imObjectType.imWorkspace:
 					return WorkspaceSubfolders.GetFor (f);
 
 				default:

@@ -112,12 +112,12 @@ namespace Com.Jaldenex.MobileMode
 		IOSFolder IOSFolders.ItemByIndex(int OneBasedIndex)
 		{
 			AssertInitialized();
-			return InternalItemByIndex(OneBasedIndex);
+			return (IOSFolder)InternalItemByIndex(OneBasedIndex);
 		}
 		public IManFolder ItemByIndex(int OneBasedIndex)
 		{
 			AssertInitialized();
-			return InternalItemByIndex(OneBasedIndex);
+			return (IManFolder)InternalItemByIndex(OneBasedIndex);
 		}
 
 
@@ -137,7 +137,7 @@ namespace Com.Jaldenex.MobileMode
 		public INRTFolder Item(object index)
 		{
 			AssertInitialized();
-			return InternalItem(index);
+			return (INRTFolder)InternalItem(index);
 		}
 
 

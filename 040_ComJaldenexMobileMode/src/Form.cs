@@ -12,7 +12,7 @@ namespace Com.Jaldenex.MobileMode
 		[ComVisible(true)]
 		[DefaultMemberAttribute("Caption")]
 		[Serializable]
-		public partial class Form : IManObjectBase, NRTForm, IOSForm
+		public partial class Form : IManObjectBase, NRTForm, IOSForm, IManForm
 	{
 		public static string GetMonikerFor(Database db, int formid)
 		{
@@ -168,7 +168,7 @@ namespace Com.Jaldenex.MobileMode
 		{
 			get
 			{
-				return InternalFormType;
+				return (FormType)InternalFormType;
 			}
 		}
 		public int Width

@@ -13,7 +13,7 @@ namespace Com.Jaldenex.MobileMode
 		[ComVisible(true)]
 		[System.Reflection.DefaultMember("Item")]
 		[System.Serializable]
-		public class FoundFolders : FoldersBase, NRTFolders, IOSFolders
+		public partial class FoundFolders : FoldersBase, NRTFolders, IOSFolders
 	{
 		/// <summary>
 		/// The search runs at once in the constructor, so constructing the collection already holds

@@ -14,7 +14,7 @@ namespace Com.Jaldenex.MobileMode
 	[ClassInterface (ClassInterfaceType.AutoDispatch)]
 	// COM SUPPORT
 	[Serializable]
-	public class IManObjectBase : MarshalByRefObject, IManObject, Interfaces.INRTPortableMode, Interfaces.IOSPortable
+	public partial class IManObjectBase : MarshalByRefObject, IManObject, Interfaces.INRTPortableMode, Interfaces.IOSPortable
 	{
 		/// <summary>
 		/// Helpers are tried in order, and the first non-null result wins.

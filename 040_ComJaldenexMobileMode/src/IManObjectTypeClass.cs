@@ -11,7 +11,7 @@ namespace Com.Jaldenex.MobileMode
 	public class IManObjectTypeClass : IManObjectType
 	{
 		private readonly IManObjectTypesClass m_ObjectTypesClass;
-		public IManObjectTypeClass(imObjectType DefaultType, imObjectType[] OtherTypes)
+		public IManObjectTypeClass(imObjectType DefaultType, params imObjectType[] OtherTypes)
 		{
 			m_ObjectTypesClass = new IManObjectTypesClass(DefaultType, OtherTypes);
 		}

@@ -8,6 +8,7 @@ using Com.Jaldenex.Utilities;
 using Com.Jaldenex.Exceptions;
 using Com.Jaldenex.MobileMode.Ops;
 using System.Collections;
+using System.Reflection;
 
 namespace Com.Jaldenex.MobileMode
 {

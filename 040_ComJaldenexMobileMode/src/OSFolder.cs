@@ -663,10 +663,10 @@ namespace Com.Jaldenex.MobileMode {
       set { throw new PermissionException(PermissionException.PermissionErrors.ReadOnly); }
     }
 
-    public imAccessRight EffectiveAccess {
+    public AccessRight EffectiveAccess {
       get {
         AssertInitialized();
-        return InternalEffectAccessAsAccessRight;
+        return (AccessRight)InternalEffectAccessAsAccessRight;
       }
     }
 

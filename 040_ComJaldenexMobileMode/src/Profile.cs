@@ -624,7 +624,7 @@ namespace Com.Jaldenex.MobileMode
             m_OffsiteDocument.CHECKEDOUT = docCheckedOut ? "Y" : "N";
             m_OffsiteDocument.DOCLOC = StringifyString(InternalGetValueByID(imProfileAttributeID.imPALocation));
             m_OffsiteDocument.INUSEBY = StringifyString(InternalGetValueByID(imProfileAttributeID.imPAInUseBy)).ToUpper();
-            m_OffsiteDocument.EFFECTIVE_SECURITY = CrackEffectiveSecurity(m_EffectiveAccess);
+            m_OffsiteDocument.EFFECTIVE_SECURITY = CrackEffectiveSecurity((imAccessRight)m_EffectiveAccess);
             m_OffsiteDocument.DOCNUM = Convert.ToDouble(InternalGetValueByID(imProfileAttributeID.imPADocID));
             m_OffsiteDocument.VERSION = Convert.ToInt32(InternalGetValueByID(imProfileAttributeID.imPAVersion));
 

@@ -14,7 +14,7 @@ namespace Com.Jaldenex.MobileMode
 	[Serializable]
     [System.Runtime.InteropServices.ComVisible(true)]
 	[System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.AutoDispatch)]
-    public class ProfileUpdateResult: IManObjectBase, IManProfileUpdateResult
+    public partial class ProfileUpdateResult: IManObjectBase, IManProfileUpdateResult
 	{
         static ProfileUpdateResult() { s_Type = new IManObjectTypeClass(imObjectType.imObjectTypeProfileUpdateResult); }
 

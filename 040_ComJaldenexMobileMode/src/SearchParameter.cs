@@ -56,7 +56,7 @@ namespace Com.Jaldenex.MobileMode
         /// </summary>
         AttributeID INRTSearchParameter.Attribute
         {
-            get { AssertInitialized(); return m_AttributeID; }
+            get { AssertInitialized(); return (AttributeID)m_AttributeID; }
         }
         #endregion
         #region Interface - IOSProfileSearchParameter

@@ -71,7 +71,7 @@ namespace Com.Jaldenex.MobileMode
         NRTSearchParameter INRTSearchParameters.Add(AttributeID Attribute, string fieldValue)
         {
             AssertInitialized();
-            return InternalAdd(Attribute, fieldValue);
+            return InternalAdd((imProfileAttributeID)Attribute, fieldValue);
         }
         #endregion
         #region Interface - IManProfileSearchParameters

@@ -734,7 +734,7 @@ namespace Com.Jaldenex.MobileMode
             throw new System.NotImplementedException();
         }
 
-        public IManFolders SearchWorkspaces(ManStrings dblist, IManProfileSearchParameters profparams,
+        public IManFolders SearchWorkspaces(IManStrings dblist, IManProfileSearchParameters profparams,
                                             IManWorkspaceSearchParameters parameters)
         {
             // Any workspace-specific criteria are refused before initialization is checked. Only

@@ -10,7 +10,7 @@ namespace Com.Jaldenex.MobileMode
 {
 	[ClassInterface(ClassInterfaceType.None)]
 	[ComVisible(true)]
-	public class SessionAdditionalProperty : IManObjectBase, INRTAdditionalProperty, IManAdditionalProperty, IOSAdditionalProperty, NRTAdditionalProperty
+	public partial class SessionAdditionalProperty : IManObjectBase, INRTAdditionalProperty, IManAdditionalProperty, IOSAdditionalProperty, NRTAdditionalProperty
 	{
 		internal string InternalName
 		{

@@ -14,7 +14,7 @@ namespace Com.Jaldenex.MobileMode {
     [System.Reflection.DefaultMember("Name")]
 
     [Serializable]
-    public class ShortcutFolder : OSFolder, IOSFolder, IManFolderShortcut {
+    public partial class ShortcutFolder : OSFolder, IOSFolder, IManFolderShortcut, INRTFolder, INRTFolder2, INRTFolder3 {
         public new static IManObjectTypeClass ObjectTypeClass { get { return s_Type; } }
 
         static ShortcutFolder() {

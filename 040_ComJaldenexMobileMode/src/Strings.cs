@@ -14,7 +14,7 @@ namespace Com.Jaldenex.MobileMode {
     [Serializable]
     [Guid( "54763E6F-18C0-4dbe-8D29-56DB2285E54D" )]
     [ProgId( "Com.Jaldenex.MobileMode.Strings.1" )]
-    public class Strings : IManObjectBase, ManStrings, IOSStrings {
+    public partial class Strings : IManObjectBase, ManStrings, IOSStrings {
         static Strings() {
             s_Type = new IManObjectTypeClass( imObjectType.imStrings );
         }

@@ -15,7 +15,7 @@ namespace Com.Jaldenex.MobileMode {
     [DefaultMember("Name")]
 
     [Serializable]
-    public class SubscriptionFolder : OSFolder, IOSFolder, IManSubscriptionFolder {
+    public partial class SubscriptionFolder : OSFolder, IOSFolder, IManSubscriptionFolder, INRTFolder2 {
         public new static IManObjectTypeClass ObjectTypeClass { get { return s_Type; } }
 
         static SubscriptionFolder() {
@@ -48,7 +48,7 @@ namespace Com.Jaldenex.MobileMode {
                 db.Sessioned.DMS.Cache.Remove( moniker );
             }
 
-            NRTSession session = db.InternalSession.InternalDMS;
+            DMS session = db.InternalSession.InternalDMS;
             // On a cache hit the folder is returned unchanged: offsiteProject and the search flag
             // are only applied to newly built folders.
             SubscriptionFolder folder = (SubscriptionFolder) db.Sessioned.DMS.Cache.Request( moniker );

@@ -14,7 +14,7 @@ namespace Com.Jaldenex.MobileMode {
     [DefaultMember("Item")]
 
     [Serializable]
-    public class SubscriptionSubfolders : FoldersBase, IOSFolders, IManSubscriptionFolders {
+    public partial class SubscriptionSubfolders : FoldersBase, IOSFolders, IManSubscriptionFolders {
         static SubscriptionSubfolders() {
             s_Type = new IManObjectTypeClass( imObjectType.imSubscriptionFolders, imObjectType.imFolders, imObjectType.imNRTFolders );
         }

@@ -107,10 +107,10 @@ namespace Com.Jaldenex.MobileMode
 		{
 			this.InternalClear();
 			
-			List<UserPreferences> UPT = OffSiteMainDbUtils.getUserPreferences(sessionName);
+			IList<Db.UserPreferences> UPT = OffSiteMainDbUtils.getUserPreferences(sessionName);
 			
 			UserPreferenceSettings MyUserPreferenceSettings;
-			foreach (UserPreferences db in UPT)
+			foreach (Db.UserPreferences db in UPT)
 			{
 				MyUserPreferenceSettings = new UserPreferenceSettings();
 				MyUserPreferenceSettings.LoadFromOffline(db);
@@ -127,11 +127,11 @@ namespace Com.Jaldenex.MobileMode
 		/// </summary>
 		internal void SaveToOffline(string sessionName)
 		{			
-			List<UserPreferences> UPT = new List<UserPreferences>();
-			UserPreferences upData;
+			List<Db.UserPreferences> UPT = new List<Db.UserPreferences>();
+			Db.UserPreferences upData;
 			foreach (UserPreferenceSettings UPS in this.m_UserPreferences)
 			{
-				upData = new UserPreferences();				
+				upData = new Db.UserPreferences();				
 				UPS.SaveToOffline(upData);
 				upData.Name = ConvertEnumToString(UPS.CaptionID);
 				UPT.Add(upData);
@@ -457,7 +457,7 @@ namespace Com.Jaldenex.MobileMode
 			InternalClear();
 		
 
-			List<SessionDatabaseMapAdditionalProperties> AP = OffSiteMainDbUtils.getDatabaseAdditionalProperties(sessionName, dbName);
+			IList<SessionDatabaseMapAdditionalProperties> AP = OffSiteMainDbUtils.getDatabaseAdditionalProperties(sessionName, dbName);
 			foreach (SessionDatabaseMapAdditionalProperties db in AP)
 			{
 				AdditionalPropertySettings MyAdditionalPropertySettings = new AdditionalPropertySettings();
@@ -492,7 +492,7 @@ namespace Com.Jaldenex.MobileMode
 			InternalClear();
 		
 
-			List<Db.SessionAdditionalProperties> AP = OffSiteMainDbUtils.getSessionAdditionalProperties(sessionName);
+			IList<Db.SessionAdditionalProperties> AP = OffSiteMainDbUtils.getSessionAdditionalProperties(sessionName);
 			foreach (Db.SessionAdditionalProperties db in AP)
 			{
 				AdditionalPropertySettings MyAdditionalPropertySettings = new AdditionalPropertySettings();
@@ -524,7 +524,7 @@ namespace Com.Jaldenex.MobileMode
 			InternalClear();
 		
 
-			List<AdditionalProperties> AP = OffSiteMainDbUtils.getAdditionalProperties();
+			IList<AdditionalProperties> AP = OffSiteMainDbUtils.getAdditionalProperties();
 			foreach (AdditionalProperties db in AP)
 			{
 				AdditionalPropertySettings MyAdditionalPropertySettings = new AdditionalPropertySettings();

@@ -144,7 +144,7 @@ namespace Com.Jaldenex.MobileMode
         {
             InternalClear();
             // Only sessions marked as fully synced are loaded from the offline store.
-            List<string> fullySyncedSessionNames = OffSiteMainDbUtils.getFullySyncedSessionNames();
+            IList<string> fullySyncedSessionNames = OffSiteMainDbUtils.getFullySyncedSessionNames();
              foreach( string n in fullySyncedSessionNames)
              {
                  SessionSettings ss = new SessionSettings(n);

@@ -14,7 +14,7 @@ namespace Com.Jaldenex.MobileMode
     [Serializable()]
     [System.Runtime.InteropServices.ComVisible(true)]
     [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.AutoDispatch)]
-    public class WorkArea : IManObjectBase, IOSWorkArea, IOSWorkArea2, IManWorkArea
+    public partial class WorkArea : IManObjectBase, IOSWorkArea, IOSWorkArea2, IManWorkArea
     {
         /// <summary>
         /// Moniker resolver for the worklist. An empty remainder means the worklist itself;

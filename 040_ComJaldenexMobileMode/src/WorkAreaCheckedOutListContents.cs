@@ -17,7 +17,7 @@ namespace Com.Jaldenex.MobileMode
     [Serializable()]
     [System.Runtime.InteropServices.ComVisible(true)]
     [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.AutoDispatch)]
-    public class WorkAreaCheckedOutListContents : ContentsBase, INRTDocuments, IManContents, IOSContents
+    public partial class WorkAreaCheckedOutListContents : ContentsBase, INRTDocuments, IManContents, IOSContents
     {
         /// <summary>
         /// The moniker is fixed from the work area, so each work area has one checked-out list

@@ -17,7 +17,7 @@ namespace Com.Jaldenex.MobileMode
     [Serializable()]
     [System.Runtime.InteropServices.ComVisible(true)]
     [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.AutoDispatch)]
-    public class WorkAreaModifiedDocuments : ContentsBase, INRTDocuments, IManContents, IOSContents
+    public partial class WorkAreaModifiedDocuments : ContentsBase, INRTDocuments, IManContents, IOSContents
     {
 
         /// <summary>

@@ -17,7 +17,7 @@ namespace Com.Jaldenex.MobileMode
     [Serializable()]
     [System.Runtime.InteropServices.ComVisible(true)]
     [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.AutoDispatch)]
-    public class WorkAreaWorklistContents : ContentsBase, IOSDocuments, IManDocuments, IManContents, INRTDocuments
+    public partial class WorkAreaWorklistContents : ContentsBase, IOSDocuments, IManDocuments, IManContents, INRTDocuments
     {
         /// <summary>
         /// Identity is derived from the work area moniker.

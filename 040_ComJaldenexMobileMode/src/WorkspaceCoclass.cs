@@ -11,7 +11,7 @@ using Com.Jaldenex.MobileMode.Db;
 namespace Com.Jaldenex.MobileMode
 {
     [ComVisible(true), ClassInterface(ClassInterfaceType.AutoDispatch), DefaultMember("Name"), Serializable()]
-    public class WorkspaceCoclass : OSFolder, IOSFolder, IOSWorkspace, NRTFolder, INRTFolder2, INRTPage, INRTPage2, INRTFolder3
+    public partial class WorkspaceCoclass : OSFolder, IOSFolder, IOSWorkspace, NRTFolder, INRTFolder2, INRTPage, INRTPage2, INRTFolder3, IManWorkspace, IManTab, IManProfiledFolder
     {
         #region COCLASS Specific Methods
 
@@ -62,7 +62,7 @@ namespace Com.Jaldenex.MobileMode
                 // clear client cache entry, if requested
                 database.Sessioned.DMS.Cache.Remove(Moniker);
             }
-            DmsWrapper imanDms = database.InternalSession.InternalDMS;
+            DMS imanDms = database.InternalSession.InternalDMS;
 
             // Bypassing the Session-bound Moniker resolution should save round trips to the cache/server as we're not validating this
             // implicitly in any way
@@ -87,7 +87,7 @@ namespace Com.Jaldenex.MobileMode
         public static WorkspaceCoclass GetFor(Database database, DORVIZO_DOCMASTER offsiteProfile, DORVIZO_PROJECTS offsiteProject)
         {
             string Moniker = WorkspaceCoclass.GetMonikerFor(database, Int32.Parse( offsiteProject.PRJ_ID.ToString()));
-            DmsWrapper imanDms = database.InternalSession.InternalDMS;
+            DMS imanDms = database.InternalSession.InternalDMS;
 
             // Bypassing the Session-bound Moniker resolution should save round trips to the cache/server as we're not validating this
             // implicitly in any way
@@ -462,7 +462,7 @@ namespace Com.Jaldenex.MobileMode
         public IManNoteFolders NoteFolders { get { return (IManNoteFolders)InternalNoteFolders; } }
         string IOSFolder.View { get { return InternalView; } }
         EffectiveAccess IOSFolder.EffectiveAccess { get { return InternalEffectiveAccess; } }
-        public AccessRight EffectiveRights { get { return InternalEffectAccessAsAccessRight; } }
+        public AccessRight EffectiveRights { get { return (AccessRight)InternalEffectAccessAsAccessRight; } }
         bool IOSFolder.Hidden { get { return InternalHidden; } }
         string IOSFolder.Path { get { return InternalPath; } }
         /// <summary>
@@ -538,7 +538,7 @@ namespace Com.Jaldenex.MobileMode
         /// </summary>
         public void SetAttributeValueByID(AttributeID idx, object newVal)
         {
-            InternalSetAttributeByID(idx, newVal);
+            InternalSetAttributeByID((imProfileAttributeID)idx, newVal);
         }
         public imWorkspaceSubtype SubTypeEnum
         {
@@ -622,7 +622,7 @@ namespace Com.Jaldenex.MobileMode
         /// </summary>
         object INRTPage.GetAttributeByID(AttributeID idx)
         {
-            return InternalGetAttributeByID(idx);
+            return InternalGetAttributeByID((imProfileAttributeID)idx);
         }
         /// <summary>
         /// INRTPage2 returns the attribute value and has no Owner special case, so the two
@@ -630,7 +630,7 @@ namespace Com.Jaldenex.MobileMode
         /// </summary>
         object INRTPage2.GetAttributeByID(AttributeID idx)
         {
-            return this.InternalGetAttributeValueByID(idx);
+            return this.InternalGetAttributeValueByID((imProfileAttributeID)idx);
         }
         #endregion
         public INRTReferenceFolders ReferenceFolders { get { throw new NotImplementedException(); } }

@@ -18,7 +18,7 @@ namespace Com.Jaldenex.MobileMode
     [ComVisible(true)]
     [ClassInterface(ClassInterfaceType.AutoDispatch)]
     [DefaultMember("Item")]
-    public class WorkspaceSubfolders : FoldersBase,IOSFolders,INRTFolders
+    public partial class WorkspaceSubfolders : FoldersBase,IOSFolders,INRTFolders
     {
 
         #region ctor

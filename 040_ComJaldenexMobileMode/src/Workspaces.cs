@@ -18,7 +18,7 @@ namespace Com.Jaldenex.MobileMode
     [ComVisible(true)]
     [ClassInterface(ClassInterfaceType.AutoDispatch)]
     [DefaultMember("Item")]
-    public class Workspaces : FoldersBase,INRTFolders,IOSWorkspaces
+    public partial class Workspaces : FoldersBase,INRTFolders,IOSWorkspaces
     {
         #region ctor
 
@@ -59,7 +59,7 @@ namespace Com.Jaldenex.MobileMode
         IOSFolder IOSFolders.ItemByIndex(int OneBasedIndex)
         {
             AssertInitialized();
-            return InternalItemByIndex(OneBasedIndex);
+            return (IOSFolder)InternalItemByIndex(OneBasedIndex);
 
         }
         /// <summary>

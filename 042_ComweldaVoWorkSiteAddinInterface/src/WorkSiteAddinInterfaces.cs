@@ -204,7 +204,15 @@ namespace Com.weldaVo.WorkSiteAddinInterfaces
         /// <summary>
         /// WorkSite save action in Save menu
         /// </summary>
-        Save
+        Save,
+
+        // Names the callers (parts 050, 051) use.
+        Edit,
+        ManageDocument,
+        WSBV_INVALIDATE,
+        OpenDocument = Open,
+        WSBackstageViewActions_None = Unknown,
+        WS_BV_NONE = Unknown,
     }
 
     /// <summary>

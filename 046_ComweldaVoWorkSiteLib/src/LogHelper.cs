@@ -9,7 +9,7 @@ namespace Com.weldaVo.WorkSiteLib
 	/// Publish to various loggers (Windws Event Viewer, Log4Net etc) is encapsulated in this class. 
 	/// Additional loggers can be added to this class
 	/// </summary>
-	public static class LogHelper
+	public static partial class LogHelper
 	{
 		private static readonly IiManMsgLog log;
 

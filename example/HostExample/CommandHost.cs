@@ -6,26 +6,32 @@ using System.IO;
 using System.Reflection;
 using ComActivation;
 using Com.Jaldenex.Worksite.iManExt;
+using Com.Jaldenex.WorkSite.weldaVo;
 
 namespace HostExample
 {
-    public static class CommandHost
+    public static partial class CommandHost
     {
         private const string HostPrefix = "host.";
+        // Arguments naming the objects the user selected before choosing the command.
+        private const string DocumentArgument = "doc";
+        private const string FolderArgument = "folder";
+        // The DMS folder the user filed into (e.g. dropped mails on).
+        private const string DestinationArgument = "dest";
 
         public static int Run(string[] args, int start, TextWriter output)
         {
             if (args.Length < start + 2)
             {
-                output.WriteLine("usage: HostExample command <assembly> <class> [name=value ...]");
+                output.WriteLine("usage: HostExample command <assembly> <class> [doc=number[,version] ...] [folder=id] [dest=folder id] [name=value ...]");
                 return 2;
             }
             string assemblyName = args[start];
             string className = args[start + 1];
 
             ContextItems context = new ContextItemsClass();
-            // TODO (DMS stand-in): add the logged-in DMS session ("IManDMS"/"NRTDMS") here once the
-            // DMS stub offers a login.
+            IManSession session = Login(context);
+            var selectedDocuments = new List<object>();
             for (int i = start + 2; i < args.Length; i++)
             {
                 int eq = args[i].IndexOf('=');
@@ -38,9 +44,42 @@ namespace HostExample
                 string value = args[i].Substring(eq + 1);
                 if (name.StartsWith(HostPrefix, StringComparison.OrdinalIgnoreCase))
                     HostSettings.Values[name.Substring(HostPrefix.Length)] = value;
+                else if (name == DestinationArgument)
+                {
+                    object destination = Select(session, FolderArgument, value);
+                    if (destination == null)
+                    {
+                        output.WriteLine("no such folder in " + session.PreferredDatabase.Name + ": " + value);
+                        return 2;
+                    }
+                    context.Add("DestinationObject", destination);
+                    context.Add("IManDestinationObject", destination);
+                }
+                else if (AddHostObject(name, value, context))
+                {
+                }
+                else if (name == DocumentArgument || name == FolderArgument)
+                {
+                    object selected = Select(session, name, value);
+                    if (selected == null)
+                    {
+                        output.WriteLine("no such " + name + " in " + session.PreferredDatabase.Name + ": " + value);
+                        return 2;
+                    }
+                    if (name == DocumentArgument)
+                        selectedDocuments.Add(selected);
+                    else
+                    {
+                        context.Add("SelectedNRTFolder", selected);
+                        context.Add("SelectedFolderObject", selected);
+                    }
+                }
                 else
                     context.Add(name, ParseValue(value));
             }
+            if (selectedDocuments.Count > 0)
+                context.Add("SelectedNRTDocuments", selectedDocuments.ToArray());
+            HostSettings.Output = output;
             BuiltInCommands.Register();
 
             Dictionary<string, object> before = Snapshot(context);
@@ -61,7 +100,50 @@ namespace HostExample
                 if (context.Item(name) == null)
                     output.WriteLine("removed " + name);
             }
+            ReportHostObjects(output);
             return 0;
+        }
+
+        /// <summary>
+        /// Host objects a later part of this example adds for an argument (e.g. a stand-in Outlook
+        /// with mails for mails=n, in OutlookMails.cs); true when the argument was one of them.
+        /// </summary>
+        private static bool AddHostObject(string name, string value, ContextItems context)
+        {
+            bool handled = false;
+            AddHostObject(name, value, context, ref handled);
+            return handled;
+        }
+
+        static partial void AddHostObject(string name, string value, ContextItems context, ref bool handled);
+
+        /// <summary>What those host objects hold after the command ran.</summary>
+        static partial void ReportHostObjects(TextWriter output);
+
+        /// <summary>
+        /// What the client holds once the user has logged in: the DMS with a session to the server
+        /// (DMS_STANDIN_SERVER, default 127.0.0.1) logged in as the user running this program.
+        /// </summary>
+        private static IManSession Login(ContextItems context)
+        {
+            IManDMS dms = new ManDMSClass();
+            IManSession session = dms.Sessions.Add(DmsStore.DefaultServer);
+            session.TrustedLogin();
+            context.Add("NRTDMS", dms);
+            context.Add("IMANDMS", dms);
+            context.Add("SelectedNRTSessions", new object[] { session });
+            context.Add("SelectedIManSession", session);
+            return session;
+        }
+
+        /// <summary>doc=number[,version] or folder=id: an object of the session's preferred database.</summary>
+        private static object Select(IManSession session, string kind, string value)
+        {
+            IManDatabase database = session.PreferredDatabase;
+            string[] parts = value.Split(',');
+            if (kind == FolderArgument)
+                return database.GetFolder(int.Parse(parts[0]));
+            return database.GetDocument(int.Parse(parts[0]), parts.Length > 1 ? int.Parse(parts[1]) : 0);
         }
 
         /// <summary>The command class from an assembly beside the example (by name) or from a path.</summary>

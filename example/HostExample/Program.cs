@@ -1,8 +1,10 @@
 // The host's part for hosted code: what the DMS desktop client (and later Office/Outlook) does
 // when it loads a plug-in. Usage:
-//   HostExample command <assembly> <class> [name=value ...]
-// name=value goes into the ContextItems; host.name=value is a setting of the host's built-in
-// commands and dialogs (e.g. host.IManExt.AppMode=1).
+//   HostExample command <assembly> <class> [doc=number[,version] ...] [folder=id] [dest=folder id] [name=value ...]
+// The ContextItems carry the DMS stand-in logged in as the user running this program; doc= and
+// folder= select objects of its preferred database, dest= the folder filed into; name=value goes
+// into the ContextItems; host.name=value is a setting of the host's built-in commands and dialogs
+// (e.g. host.IManExt.AppMode=1).
 using System;
 using System.IO;
 
@@ -19,7 +21,7 @@ namespace HostExample
         {
             if (args.Length > 0 && args[0] == "command")
                 return CommandHost.Run(args, 1, output);
-            output.WriteLine("usage: HostExample command <assembly> <class> [name=value ...]");
+            output.WriteLine("usage: HostExample command <assembly> <class> [doc=number[,version] ...] [folder=id] [dest=folder id] [name=value ...]");
             return 2;
         }
     }

@@ -13,6 +13,21 @@ namespace ComActivation
         {
             ComFactory.Install();
             ComFactory.Register(typeof(AppModeCmdClass), () => new AppModeCmdStandIn());
+            ComFactory.Register(typeof(LoginCmdClass), () => new LoginCmdStandIn());
+            ComFactory.Register(typeof(RegisterServerCmdClass), () => new RegisterServerCmdStandIn());
+            ComFactory.Register(typeof(RSDMSCmdClass), () => new RSDMSCmdStandIn());
+            ComFactory.Register(typeof(OpenCmdClass), () => new OpenCmdStandIn());
+            ComFactory.Register(typeof(CheckinCmdClass), () => new CheckinCmdStandIn());
+            ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManExt2.NewImportCmdClass), () => new ImportCmdStandIn("IManExt2.NewImportCmd"));
+            ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManExt2.OffsiteImportCmdClass), () => new ImportCmdStandIn("IManExt2.OffsiteImportCmd"));
+            ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManExt2.IManBrowseCmdClass), () => new BrowseCmdStandIn());
+            ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManExt2.IManFileSaveDlgClass), () => new FileSaveDlgStandIn());
+            ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManExt2.OffSiteFileSaveDlgClass), () => new FileSaveDlgStandIn());
+            ComFactory.Register(typeof(MessageDlgClass), () => new MessageDlgStandIn());
+            ComFactory.Register(typeof(RenreDex.ReadRegCustomClass), () => new ReadRegCustomStandIn());
+            ComFactory.Register(typeof(RenreDex.IDOLLanguageKeysClass), () => new IDOLLanguageKeysStandIn());
+            ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManExt3.PortableDirClass), () => new PortableDirStandIn());
+            ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManLog.iManMsgLogClass), () => new iManMsgLogStandIn());
         }
     }
 

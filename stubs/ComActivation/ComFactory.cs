@@ -114,6 +114,9 @@ namespace ComActivation
     {
         public static readonly Dictionary<string, string> Values = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
+        /// <summary>Where the host's dialogs write what they would show.</summary>
+        public static TextWriter Output = Console.Out;
+
         public static string Get(string name)
         {
             string value;

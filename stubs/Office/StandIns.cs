@@ -110,6 +110,15 @@ namespace Microsoft.Office.Core
 
         public CommandBarControl FindControl(object Type, object Id, object Tag, object Visible)
             => list.List.Select(b => b.FindControl(Type, Id, Tag, Visible, true)).FirstOrDefault(c => c != null);
+
+        /// <summary>Every control of every bar (popups included) that matches; null when none does, as the host returns.</summary>
+        public dynamic FindControls(object Type, object Id, object Tag, object Visible)
+        {
+            var found = new CommandBarControlsClass(null);
+            foreach (CommandBar bar in list.List)
+                ((CommandBarControlsClass)bar.Controls).FindAll(Type, Id, Tag, Visible, found);
+            return found.Count == 0 ? null : GuidProxy.Wrap<CommandBarControls>(found);
+        }
     }
 
     public partial class CommandBarClass
@@ -146,6 +155,17 @@ namespace Microsoft.Office.Core
             if (Before is int b && b >= 1 && b <= list.Count) list.List.Insert(b - 1, c); else list.AddItem(c);
             ((StandInObject)c).Set("Owner", this);
             return c;
+        }
+
+        internal void FindAll(object type, object id, object tag, object visible, CommandBarControlsClass found)
+        {
+            foreach (CommandBarControl c in list.List)
+            {
+                bool match = (type == null || !type.GetType().IsEnum || (int)c.Type == Convert.ToInt32(type)) && (!(id is int i) || c.Id == i)
+                    && (!(tag is string s) || c.Tag == s) && (!(visible is bool v) || !v || c.Visible);
+                if (match) found.list.AddItem(c);
+                if (c is CommandBarPopup p) ((CommandBarControlsClass)p.Controls).FindAll(type, id, tag, visible, found);
+            }
         }
 
         internal CommandBarControl Find(object type, object id, object tag, object visible, bool recursive)

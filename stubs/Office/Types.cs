@@ -123,6 +123,8 @@ namespace Microsoft.Office.Core
         CommandBar this[object Index] { get; }
         CommandBar Add(object Name, object Position, object MenuBar, object Temporary);
         CommandBarControl FindControl(object Type, object Id, object Tag, object Visible);
+        // dynamic: callers assign the result to their own embedded copy of CommandBarControls (the stand-in's proxy casts by GUID).
+        dynamic FindControls(object Type, object Id, object Tag, object Visible);
     }
 }
 namespace Microsoft.Office.Core

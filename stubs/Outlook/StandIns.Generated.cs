@@ -8,70 +8,531 @@ using OfficeStandIn;
 
 namespace Microsoft.Office.Interop.Outlook
 {
-    public partial class AddressEntryClass : StandInObject, AddressEntry
+    public partial class MailItemClass : StandInObject, MailItem
     {
-
-    }
-
-    public partial class ApplicationClass : StandInObject, Application
-    {
-        public event ApplicationEvents_11_ItemSendEventHandler ItemSend;
-        public event ApplicationEvents_11_NewMailExEventHandler NewMailEx;
-        public event ApplicationEvents_11_StartupEventHandler Startup;
-        public event ApplicationEvents_11_QuitEventHandler Quit;
+        public Account SendUsingAccount { get => Get<Account>("SendUsingAccount"); set => Set("SendUsingAccount", value); }
+        public string SenderName { get => Get<string>("SenderName"); }
+        public string SenderEmailAddress { get => Get<string>("SenderEmailAddress"); }
+        public string SenderEmailType { get => Get<string>("SenderEmailType"); }
+        public AddressEntry Sender { get => Get<AddressEntry>("Sender"); set => Set("Sender", value); }
+        public bool Sent { get => Get<bool>("Sent"); }
+        public bool Submitted { get => Get<bool>("Submitted"); }
+        public string HTMLBody { get => Get<string>("HTMLBody"); set => Set("HTMLBody", value); }
+        public OlBodyFormat BodyFormat { get => Get<OlBodyFormat>("BodyFormat"); set => Set("BodyFormat", value); }
+        public DateTime ReceivedTime { get => Get<DateTime>("ReceivedTime"); }
+        public DateTime SentOn { get => Get<DateTime>("SentOn"); }
+        public bool UnRead { get => Get<bool>("UnRead"); set => Set("UnRead", value); }
+        public string ReceivedByName { get => Get<string>("ReceivedByName"); }
+        public string SentOnBehalfOfName { get => Get<string>("SentOnBehalfOfName"); set => Set("SentOnBehalfOfName", value); }
+        public OlFlagIcon FlagIcon { get => Get<OlFlagIcon>("FlagIcon"); set => Set("FlagIcon", value); }
+        public string Categories { get => Get<string>("Categories"); set => Set("Categories", value); }
+        public event ItemEvents_10_WriteEventHandler Write;
     }
 
     public partial class AppointmentItemClass : StandInObject, AppointmentItem
     {
-
-    }
-
-    public partial class AttachmentClass : StandInObject, Attachment
-    {
-
-    }
-
-    public partial class AttachmentsClass : StandInObject, Attachments
-    {
-
+        public Application Application { get => Get<Application>("Application"); }
+        public OlObjectClass Class { get => Get<OlObjectClass>("Class"); }
+        public NameSpace Session { get => Get<NameSpace>("Session"); }
+        public object Parent { get => Get<object>("Parent"); }
+        public string EntryID { get => Get<string>("EntryID"); }
+        public string MessageClass { get => Get<string>("MessageClass"); set => Set("MessageClass", value); }
+        public string ConversationIndex { get => Get<string>("ConversationIndex"); }
+        public string Subject { get => Get<string>("Subject"); set => Set("Subject", value); }
+        public string Body { get => Get<string>("Body"); set => Set("Body", value); }
+        public string Categories { get => Get<string>("Categories"); set => Set("Categories", value); }
+        public DateTime CreationTime { get => Get<DateTime>("CreationTime"); }
+        public bool Saved { get => Get<bool>("Saved"); }
+        public int Size { get => Get<int>("Size"); }
+        public PropertyAccessor PropertyAccessor { get => Get<PropertyAccessor>("PropertyAccessor"); }
+        public UserProperties UserProperties { get => Get<UserProperties>("UserProperties"); }
+        public Attachments Attachments { get => Get<Attachments>("Attachments"); }
+        public object MAPIOBJECT { get => Get<object>("MAPIOBJECT"); }
+        public Inspector GetInspector { get => Get<Inspector>("GetInspector"); }
+        public void Save() { }
+        public void SaveAs(string Path, object Type = null) { }
+        public void Close(OlInspectorClose SaveMode) { }
+        public void PrintOut() { }
+        public void Delete() { }
+        public object Move(MAPIFolder DestFldr) { throw new NotSupportedException("AppointmentItemClass.Move"); }
+        public object Copy() { throw new NotSupportedException("AppointmentItemClass.Copy"); }
+        public void Display(object Modal = null) { }
     }
 
     public partial class ContactItemClass : StandInObject, ContactItem
     {
-
+        public Application Application { get => Get<Application>("Application"); }
+        public OlObjectClass Class { get => Get<OlObjectClass>("Class"); }
+        public NameSpace Session { get => Get<NameSpace>("Session"); }
+        public object Parent { get => Get<object>("Parent"); }
+        public string EntryID { get => Get<string>("EntryID"); }
+        public string MessageClass { get => Get<string>("MessageClass"); set => Set("MessageClass", value); }
+        public string ConversationIndex { get => Get<string>("ConversationIndex"); }
+        public string Subject { get => Get<string>("Subject"); set => Set("Subject", value); }
+        public string Body { get => Get<string>("Body"); set => Set("Body", value); }
+        public string Categories { get => Get<string>("Categories"); set => Set("Categories", value); }
+        public DateTime CreationTime { get => Get<DateTime>("CreationTime"); }
+        public bool Saved { get => Get<bool>("Saved"); }
+        public int Size { get => Get<int>("Size"); }
+        public PropertyAccessor PropertyAccessor { get => Get<PropertyAccessor>("PropertyAccessor"); }
+        public UserProperties UserProperties { get => Get<UserProperties>("UserProperties"); }
+        public Attachments Attachments { get => Get<Attachments>("Attachments"); }
+        public object MAPIOBJECT { get => Get<object>("MAPIOBJECT"); }
+        public Inspector GetInspector { get => Get<Inspector>("GetInspector"); }
+        public void Save() { }
+        public void SaveAs(string Path, object Type = null) { }
+        public void Close(OlInspectorClose SaveMode) { }
+        public void PrintOut() { }
+        public void Delete() { }
+        public object Move(MAPIFolder DestFldr) { throw new NotSupportedException("ContactItemClass.Move"); }
+        public object Copy() { throw new NotSupportedException("ContactItemClass.Copy"); }
+        public void Display(object Modal = null) { }
     }
 
     public partial class DistListItemClass : StandInObject, DistListItem
     {
-
+        public Application Application { get => Get<Application>("Application"); }
+        public OlObjectClass Class { get => Get<OlObjectClass>("Class"); }
+        public NameSpace Session { get => Get<NameSpace>("Session"); }
+        public object Parent { get => Get<object>("Parent"); }
+        public string EntryID { get => Get<string>("EntryID"); }
+        public string MessageClass { get => Get<string>("MessageClass"); set => Set("MessageClass", value); }
+        public string ConversationIndex { get => Get<string>("ConversationIndex"); }
+        public string Subject { get => Get<string>("Subject"); set => Set("Subject", value); }
+        public string Body { get => Get<string>("Body"); set => Set("Body", value); }
+        public string Categories { get => Get<string>("Categories"); set => Set("Categories", value); }
+        public DateTime CreationTime { get => Get<DateTime>("CreationTime"); }
+        public bool Saved { get => Get<bool>("Saved"); }
+        public int Size { get => Get<int>("Size"); }
+        public PropertyAccessor PropertyAccessor { get => Get<PropertyAccessor>("PropertyAccessor"); }
+        public UserProperties UserProperties { get => Get<UserProperties>("UserProperties"); }
+        public Attachments Attachments { get => Get<Attachments>("Attachments"); }
+        public object MAPIOBJECT { get => Get<object>("MAPIOBJECT"); }
+        public Inspector GetInspector { get => Get<Inspector>("GetInspector"); }
+        public void Save() { }
+        public void SaveAs(string Path, object Type = null) { }
+        public void Close(OlInspectorClose SaveMode) { }
+        public void PrintOut() { }
+        public void Delete() { }
+        public object Move(MAPIFolder DestFldr) { throw new NotSupportedException("DistListItemClass.Move"); }
+        public object Copy() { throw new NotSupportedException("DistListItemClass.Copy"); }
+        public void Display(object Modal = null) { }
     }
 
     public partial class DocumentItemClass : StandInObject, DocumentItem
     {
-
+        public Application Application { get => Get<Application>("Application"); }
+        public OlObjectClass Class { get => Get<OlObjectClass>("Class"); }
+        public NameSpace Session { get => Get<NameSpace>("Session"); }
+        public object Parent { get => Get<object>("Parent"); }
+        public string EntryID { get => Get<string>("EntryID"); }
+        public string MessageClass { get => Get<string>("MessageClass"); set => Set("MessageClass", value); }
+        public string ConversationIndex { get => Get<string>("ConversationIndex"); }
+        public string Subject { get => Get<string>("Subject"); set => Set("Subject", value); }
+        public string Body { get => Get<string>("Body"); set => Set("Body", value); }
+        public string Categories { get => Get<string>("Categories"); set => Set("Categories", value); }
+        public DateTime CreationTime { get => Get<DateTime>("CreationTime"); }
+        public bool Saved { get => Get<bool>("Saved"); }
+        public int Size { get => Get<int>("Size"); }
+        public PropertyAccessor PropertyAccessor { get => Get<PropertyAccessor>("PropertyAccessor"); }
+        public UserProperties UserProperties { get => Get<UserProperties>("UserProperties"); }
+        public Attachments Attachments { get => Get<Attachments>("Attachments"); }
+        public object MAPIOBJECT { get => Get<object>("MAPIOBJECT"); }
+        public Inspector GetInspector { get => Get<Inspector>("GetInspector"); }
+        public void Save() { }
+        public void SaveAs(string Path, object Type = null) { }
+        public void Close(OlInspectorClose SaveMode) { }
+        public void PrintOut() { }
+        public void Delete() { }
+        public object Move(MAPIFolder DestFldr) { throw new NotSupportedException("DocumentItemClass.Move"); }
+        public object Copy() { throw new NotSupportedException("DocumentItemClass.Copy"); }
+        public void Display(object Modal = null) { }
     }
 
-    public partial class ExchangeUserClass : StandInObject, ExchangeUser
+    public partial class JournalItemClass : StandInObject, JournalItem
     {
-
+        public Application Application { get => Get<Application>("Application"); }
+        public OlObjectClass Class { get => Get<OlObjectClass>("Class"); }
+        public NameSpace Session { get => Get<NameSpace>("Session"); }
+        public object Parent { get => Get<object>("Parent"); }
+        public string EntryID { get => Get<string>("EntryID"); }
+        public string MessageClass { get => Get<string>("MessageClass"); set => Set("MessageClass", value); }
+        public string ConversationIndex { get => Get<string>("ConversationIndex"); }
+        public string Subject { get => Get<string>("Subject"); set => Set("Subject", value); }
+        public string Body { get => Get<string>("Body"); set => Set("Body", value); }
+        public string Categories { get => Get<string>("Categories"); set => Set("Categories", value); }
+        public DateTime CreationTime { get => Get<DateTime>("CreationTime"); }
+        public bool Saved { get => Get<bool>("Saved"); }
+        public int Size { get => Get<int>("Size"); }
+        public PropertyAccessor PropertyAccessor { get => Get<PropertyAccessor>("PropertyAccessor"); }
+        public UserProperties UserProperties { get => Get<UserProperties>("UserProperties"); }
+        public Attachments Attachments { get => Get<Attachments>("Attachments"); }
+        public object MAPIOBJECT { get => Get<object>("MAPIOBJECT"); }
+        public Inspector GetInspector { get => Get<Inspector>("GetInspector"); }
+        public void Save() { }
+        public void SaveAs(string Path, object Type = null) { }
+        public void Close(OlInspectorClose SaveMode) { }
+        public void PrintOut() { }
+        public void Delete() { }
+        public object Move(MAPIFolder DestFldr) { throw new NotSupportedException("JournalItemClass.Move"); }
+        public object Copy() { throw new NotSupportedException("JournalItemClass.Copy"); }
+        public void Display(object Modal = null) { }
     }
 
-    public partial class ExplorerClass : StandInObject, Explorer
+    public partial class MeetingItemClass : StandInObject, MeetingItem
     {
-        public event ExplorerEvents_10_SelectionChangeEventHandler SelectionChange;
-        public event ExplorerEvents_10_FolderSwitchEventHandler FolderSwitch;
-        public event ExplorerEvents_10_CloseEventHandler Close;
-        public event ExplorerEvents_10_ActivateEventHandler Activate;
+        public Application Application { get => Get<Application>("Application"); }
+        public OlObjectClass Class { get => Get<OlObjectClass>("Class"); }
+        public NameSpace Session { get => Get<NameSpace>("Session"); }
+        public object Parent { get => Get<object>("Parent"); }
+        public string EntryID { get => Get<string>("EntryID"); }
+        public string MessageClass { get => Get<string>("MessageClass"); set => Set("MessageClass", value); }
+        public string ConversationIndex { get => Get<string>("ConversationIndex"); }
+        public string Subject { get => Get<string>("Subject"); set => Set("Subject", value); }
+        public string Body { get => Get<string>("Body"); set => Set("Body", value); }
+        public string Categories { get => Get<string>("Categories"); set => Set("Categories", value); }
+        public DateTime CreationTime { get => Get<DateTime>("CreationTime"); }
+        public bool Saved { get => Get<bool>("Saved"); }
+        public int Size { get => Get<int>("Size"); }
+        public PropertyAccessor PropertyAccessor { get => Get<PropertyAccessor>("PropertyAccessor"); }
+        public UserProperties UserProperties { get => Get<UserProperties>("UserProperties"); }
+        public Attachments Attachments { get => Get<Attachments>("Attachments"); }
+        public object MAPIOBJECT { get => Get<object>("MAPIOBJECT"); }
+        public Inspector GetInspector { get => Get<Inspector>("GetInspector"); }
+        public void Save() { }
+        public void SaveAs(string Path, object Type = null) { }
+        public void Close(OlInspectorClose SaveMode) { }
+        public void PrintOut() { }
+        public void Delete() { }
+        public object Move(MAPIFolder DestFldr) { throw new NotSupportedException("MeetingItemClass.Move"); }
+        public object Copy() { throw new NotSupportedException("MeetingItemClass.Copy"); }
+        public void Display(object Modal = null) { }
     }
 
-    public partial class ExplorersClass : StandInObject, Explorers
+    public partial class NoteItemClass : StandInObject, NoteItem
     {
-        public event ExplorersEvents_NewExplorerEventHandler NewExplorer;
+        public Application Application { get => Get<Application>("Application"); }
+        public OlObjectClass Class { get => Get<OlObjectClass>("Class"); }
+        public NameSpace Session { get => Get<NameSpace>("Session"); }
+        public object Parent { get => Get<object>("Parent"); }
+        public string EntryID { get => Get<string>("EntryID"); }
+        public string MessageClass { get => Get<string>("MessageClass"); set => Set("MessageClass", value); }
+        public string ConversationIndex { get => Get<string>("ConversationIndex"); }
+        public string Subject { get => Get<string>("Subject"); set => Set("Subject", value); }
+        public string Body { get => Get<string>("Body"); set => Set("Body", value); }
+        public string Categories { get => Get<string>("Categories"); set => Set("Categories", value); }
+        public DateTime CreationTime { get => Get<DateTime>("CreationTime"); }
+        public bool Saved { get => Get<bool>("Saved"); }
+        public int Size { get => Get<int>("Size"); }
+        public PropertyAccessor PropertyAccessor { get => Get<PropertyAccessor>("PropertyAccessor"); }
+        public UserProperties UserProperties { get => Get<UserProperties>("UserProperties"); }
+        public Attachments Attachments { get => Get<Attachments>("Attachments"); }
+        public object MAPIOBJECT { get => Get<object>("MAPIOBJECT"); }
+        public Inspector GetInspector { get => Get<Inspector>("GetInspector"); }
+        public void Save() { }
+        public void SaveAs(string Path, object Type = null) { }
+        public void Close(OlInspectorClose SaveMode) { }
+        public void PrintOut() { }
+        public void Delete() { }
+        public object Move(MAPIFolder DestFldr) { throw new NotSupportedException("NoteItemClass.Move"); }
+        public object Copy() { throw new NotSupportedException("NoteItemClass.Copy"); }
+        public void Display(object Modal = null) { }
+    }
+
+    public partial class PostItemClass : StandInObject, PostItem
+    {
+        public Application Application { get => Get<Application>("Application"); }
+        public OlObjectClass Class { get => Get<OlObjectClass>("Class"); }
+        public NameSpace Session { get => Get<NameSpace>("Session"); }
+        public object Parent { get => Get<object>("Parent"); }
+        public string EntryID { get => Get<string>("EntryID"); }
+        public string MessageClass { get => Get<string>("MessageClass"); set => Set("MessageClass", value); }
+        public string ConversationIndex { get => Get<string>("ConversationIndex"); }
+        public string Subject { get => Get<string>("Subject"); set => Set("Subject", value); }
+        public string Body { get => Get<string>("Body"); set => Set("Body", value); }
+        public string Categories { get => Get<string>("Categories"); set => Set("Categories", value); }
+        public DateTime CreationTime { get => Get<DateTime>("CreationTime"); }
+        public bool Saved { get => Get<bool>("Saved"); }
+        public int Size { get => Get<int>("Size"); }
+        public PropertyAccessor PropertyAccessor { get => Get<PropertyAccessor>("PropertyAccessor"); }
+        public UserProperties UserProperties { get => Get<UserProperties>("UserProperties"); }
+        public Attachments Attachments { get => Get<Attachments>("Attachments"); }
+        public object MAPIOBJECT { get => Get<object>("MAPIOBJECT"); }
+        public Inspector GetInspector { get => Get<Inspector>("GetInspector"); }
+        public void Save() { }
+        public void SaveAs(string Path, object Type = null) { }
+        public void Close(OlInspectorClose SaveMode) { }
+        public void PrintOut() { }
+        public void Delete() { }
+        public object Move(MAPIFolder DestFldr) { throw new NotSupportedException("PostItemClass.Move"); }
+        public object Copy() { throw new NotSupportedException("PostItemClass.Copy"); }
+        public void Display(object Modal = null) { }
+    }
+
+    public partial class RemoteItemClass : StandInObject, RemoteItem
+    {
+        public Application Application { get => Get<Application>("Application"); }
+        public OlObjectClass Class { get => Get<OlObjectClass>("Class"); }
+        public NameSpace Session { get => Get<NameSpace>("Session"); }
+        public object Parent { get => Get<object>("Parent"); }
+        public string EntryID { get => Get<string>("EntryID"); }
+        public string MessageClass { get => Get<string>("MessageClass"); set => Set("MessageClass", value); }
+        public string ConversationIndex { get => Get<string>("ConversationIndex"); }
+        public string Subject { get => Get<string>("Subject"); set => Set("Subject", value); }
+        public string Body { get => Get<string>("Body"); set => Set("Body", value); }
+        public string Categories { get => Get<string>("Categories"); set => Set("Categories", value); }
+        public DateTime CreationTime { get => Get<DateTime>("CreationTime"); }
+        public bool Saved { get => Get<bool>("Saved"); }
+        public int Size { get => Get<int>("Size"); }
+        public PropertyAccessor PropertyAccessor { get => Get<PropertyAccessor>("PropertyAccessor"); }
+        public UserProperties UserProperties { get => Get<UserProperties>("UserProperties"); }
+        public Attachments Attachments { get => Get<Attachments>("Attachments"); }
+        public object MAPIOBJECT { get => Get<object>("MAPIOBJECT"); }
+        public Inspector GetInspector { get => Get<Inspector>("GetInspector"); }
+        public void Save() { }
+        public void SaveAs(string Path, object Type = null) { }
+        public void Close(OlInspectorClose SaveMode) { }
+        public void PrintOut() { }
+        public void Delete() { }
+        public object Move(MAPIFolder DestFldr) { throw new NotSupportedException("RemoteItemClass.Move"); }
+        public object Copy() { throw new NotSupportedException("RemoteItemClass.Copy"); }
+        public void Display(object Modal = null) { }
+    }
+
+    public partial class ReportItemClass : StandInObject, ReportItem
+    {
+        public Application Application { get => Get<Application>("Application"); }
+        public OlObjectClass Class { get => Get<OlObjectClass>("Class"); }
+        public NameSpace Session { get => Get<NameSpace>("Session"); }
+        public object Parent { get => Get<object>("Parent"); }
+        public string EntryID { get => Get<string>("EntryID"); }
+        public string MessageClass { get => Get<string>("MessageClass"); set => Set("MessageClass", value); }
+        public string ConversationIndex { get => Get<string>("ConversationIndex"); }
+        public string Subject { get => Get<string>("Subject"); set => Set("Subject", value); }
+        public string Body { get => Get<string>("Body"); set => Set("Body", value); }
+        public string Categories { get => Get<string>("Categories"); set => Set("Categories", value); }
+        public DateTime CreationTime { get => Get<DateTime>("CreationTime"); }
+        public bool Saved { get => Get<bool>("Saved"); }
+        public int Size { get => Get<int>("Size"); }
+        public PropertyAccessor PropertyAccessor { get => Get<PropertyAccessor>("PropertyAccessor"); }
+        public UserProperties UserProperties { get => Get<UserProperties>("UserProperties"); }
+        public Attachments Attachments { get => Get<Attachments>("Attachments"); }
+        public object MAPIOBJECT { get => Get<object>("MAPIOBJECT"); }
+        public Inspector GetInspector { get => Get<Inspector>("GetInspector"); }
+        public void Save() { }
+        public void SaveAs(string Path, object Type = null) { }
+        public void Close(OlInspectorClose SaveMode) { }
+        public void PrintOut() { }
+        public void Delete() { }
+        public object Move(MAPIFolder DestFldr) { throw new NotSupportedException("ReportItemClass.Move"); }
+        public object Copy() { throw new NotSupportedException("ReportItemClass.Copy"); }
+        public void Display(object Modal = null) { }
+    }
+
+    public partial class SharingItemClass : StandInObject, SharingItem
+    {
+        public Application Application { get => Get<Application>("Application"); }
+        public OlObjectClass Class { get => Get<OlObjectClass>("Class"); }
+        public NameSpace Session { get => Get<NameSpace>("Session"); }
+        public object Parent { get => Get<object>("Parent"); }
+        public string EntryID { get => Get<string>("EntryID"); }
+        public string MessageClass { get => Get<string>("MessageClass"); set => Set("MessageClass", value); }
+        public string ConversationIndex { get => Get<string>("ConversationIndex"); }
+        public string Subject { get => Get<string>("Subject"); set => Set("Subject", value); }
+        public string Body { get => Get<string>("Body"); set => Set("Body", value); }
+        public string Categories { get => Get<string>("Categories"); set => Set("Categories", value); }
+        public DateTime CreationTime { get => Get<DateTime>("CreationTime"); }
+        public bool Saved { get => Get<bool>("Saved"); }
+        public int Size { get => Get<int>("Size"); }
+        public PropertyAccessor PropertyAccessor { get => Get<PropertyAccessor>("PropertyAccessor"); }
+        public UserProperties UserProperties { get => Get<UserProperties>("UserProperties"); }
+        public Attachments Attachments { get => Get<Attachments>("Attachments"); }
+        public object MAPIOBJECT { get => Get<object>("MAPIOBJECT"); }
+        public Inspector GetInspector { get => Get<Inspector>("GetInspector"); }
+        public void Save() { }
+        public void SaveAs(string Path, object Type = null) { }
+        public void Close(OlInspectorClose SaveMode) { }
+        public void PrintOut() { }
+        public void Delete() { }
+        public object Move(MAPIFolder DestFldr) { throw new NotSupportedException("SharingItemClass.Move"); }
+        public object Copy() { throw new NotSupportedException("SharingItemClass.Copy"); }
+        public void Display(object Modal = null) { }
+    }
+
+    public partial class TaskItemClass : StandInObject, TaskItem
+    {
+        public Application Application { get => Get<Application>("Application"); }
+        public OlObjectClass Class { get => Get<OlObjectClass>("Class"); }
+        public NameSpace Session { get => Get<NameSpace>("Session"); }
+        public object Parent { get => Get<object>("Parent"); }
+        public string EntryID { get => Get<string>("EntryID"); }
+        public string MessageClass { get => Get<string>("MessageClass"); set => Set("MessageClass", value); }
+        public string ConversationIndex { get => Get<string>("ConversationIndex"); }
+        public string Subject { get => Get<string>("Subject"); set => Set("Subject", value); }
+        public string Body { get => Get<string>("Body"); set => Set("Body", value); }
+        public string Categories { get => Get<string>("Categories"); set => Set("Categories", value); }
+        public DateTime CreationTime { get => Get<DateTime>("CreationTime"); }
+        public bool Saved { get => Get<bool>("Saved"); }
+        public int Size { get => Get<int>("Size"); }
+        public PropertyAccessor PropertyAccessor { get => Get<PropertyAccessor>("PropertyAccessor"); }
+        public UserProperties UserProperties { get => Get<UserProperties>("UserProperties"); }
+        public Attachments Attachments { get => Get<Attachments>("Attachments"); }
+        public object MAPIOBJECT { get => Get<object>("MAPIOBJECT"); }
+        public Inspector GetInspector { get => Get<Inspector>("GetInspector"); }
+        public void Save() { }
+        public void SaveAs(string Path, object Type = null) { }
+        public void Close(OlInspectorClose SaveMode) { }
+        public void PrintOut() { }
+        public void Delete() { }
+        public object Move(MAPIFolder DestFldr) { throw new NotSupportedException("TaskItemClass.Move"); }
+        public object Copy() { throw new NotSupportedException("TaskItemClass.Copy"); }
+        public void Display(object Modal = null) { }
+    }
+
+    public partial class TaskRequestAcceptItemClass : StandInObject, TaskRequestAcceptItem
+    {
+        public Application Application { get => Get<Application>("Application"); }
+        public OlObjectClass Class { get => Get<OlObjectClass>("Class"); }
+        public NameSpace Session { get => Get<NameSpace>("Session"); }
+        public object Parent { get => Get<object>("Parent"); }
+        public string EntryID { get => Get<string>("EntryID"); }
+        public string MessageClass { get => Get<string>("MessageClass"); set => Set("MessageClass", value); }
+        public string ConversationIndex { get => Get<string>("ConversationIndex"); }
+        public string Subject { get => Get<string>("Subject"); set => Set("Subject", value); }
+        public string Body { get => Get<string>("Body"); set => Set("Body", value); }
+        public string Categories { get => Get<string>("Categories"); set => Set("Categories", value); }
+        public DateTime CreationTime { get => Get<DateTime>("CreationTime"); }
+        public bool Saved { get => Get<bool>("Saved"); }
+        public int Size { get => Get<int>("Size"); }
+        public PropertyAccessor PropertyAccessor { get => Get<PropertyAccessor>("PropertyAccessor"); }
+        public UserProperties UserProperties { get => Get<UserProperties>("UserProperties"); }
+        public Attachments Attachments { get => Get<Attachments>("Attachments"); }
+        public object MAPIOBJECT { get => Get<object>("MAPIOBJECT"); }
+        public Inspector GetInspector { get => Get<Inspector>("GetInspector"); }
+        public void Save() { }
+        public void SaveAs(string Path, object Type = null) { }
+        public void Close(OlInspectorClose SaveMode) { }
+        public void PrintOut() { }
+        public void Delete() { }
+        public object Move(MAPIFolder DestFldr) { throw new NotSupportedException("TaskRequestAcceptItemClass.Move"); }
+        public object Copy() { throw new NotSupportedException("TaskRequestAcceptItemClass.Copy"); }
+        public void Display(object Modal = null) { }
+    }
+
+    public partial class TaskRequestDeclineItemClass : StandInObject, TaskRequestDeclineItem
+    {
+        public Application Application { get => Get<Application>("Application"); }
+        public OlObjectClass Class { get => Get<OlObjectClass>("Class"); }
+        public NameSpace Session { get => Get<NameSpace>("Session"); }
+        public object Parent { get => Get<object>("Parent"); }
+        public string EntryID { get => Get<string>("EntryID"); }
+        public string MessageClass { get => Get<string>("MessageClass"); set => Set("MessageClass", value); }
+        public string ConversationIndex { get => Get<string>("ConversationIndex"); }
+        public string Subject { get => Get<string>("Subject"); set => Set("Subject", value); }
+        public string Body { get => Get<string>("Body"); set => Set("Body", value); }
+        public string Categories { get => Get<string>("Categories"); set => Set("Categories", value); }
+        public DateTime CreationTime { get => Get<DateTime>("CreationTime"); }
+        public bool Saved { get => Get<bool>("Saved"); }
+        public int Size { get => Get<int>("Size"); }
+        public PropertyAccessor PropertyAccessor { get => Get<PropertyAccessor>("PropertyAccessor"); }
+        public UserProperties UserProperties { get => Get<UserProperties>("UserProperties"); }
+        public Attachments Attachments { get => Get<Attachments>("Attachments"); }
+        public object MAPIOBJECT { get => Get<object>("MAPIOBJECT"); }
+        public Inspector GetInspector { get => Get<Inspector>("GetInspector"); }
+        public void Save() { }
+        public void SaveAs(string Path, object Type = null) { }
+        public void Close(OlInspectorClose SaveMode) { }
+        public void PrintOut() { }
+        public void Delete() { }
+        public object Move(MAPIFolder DestFldr) { throw new NotSupportedException("TaskRequestDeclineItemClass.Move"); }
+        public object Copy() { throw new NotSupportedException("TaskRequestDeclineItemClass.Copy"); }
+        public void Display(object Modal = null) { }
+    }
+
+    public partial class TaskRequestItemClass : StandInObject, TaskRequestItem
+    {
+        public Application Application { get => Get<Application>("Application"); }
+        public OlObjectClass Class { get => Get<OlObjectClass>("Class"); }
+        public NameSpace Session { get => Get<NameSpace>("Session"); }
+        public object Parent { get => Get<object>("Parent"); }
+        public string EntryID { get => Get<string>("EntryID"); }
+        public string MessageClass { get => Get<string>("MessageClass"); set => Set("MessageClass", value); }
+        public string ConversationIndex { get => Get<string>("ConversationIndex"); }
+        public string Subject { get => Get<string>("Subject"); set => Set("Subject", value); }
+        public string Body { get => Get<string>("Body"); set => Set("Body", value); }
+        public string Categories { get => Get<string>("Categories"); set => Set("Categories", value); }
+        public DateTime CreationTime { get => Get<DateTime>("CreationTime"); }
+        public bool Saved { get => Get<bool>("Saved"); }
+        public int Size { get => Get<int>("Size"); }
+        public PropertyAccessor PropertyAccessor { get => Get<PropertyAccessor>("PropertyAccessor"); }
+        public UserProperties UserProperties { get => Get<UserProperties>("UserProperties"); }
+        public Attachments Attachments { get => Get<Attachments>("Attachments"); }
+        public object MAPIOBJECT { get => Get<object>("MAPIOBJECT"); }
+        public Inspector GetInspector { get => Get<Inspector>("GetInspector"); }
+        public void Save() { }
+        public void SaveAs(string Path, object Type = null) { }
+        public void Close(OlInspectorClose SaveMode) { }
+        public void PrintOut() { }
+        public void Delete() { }
+        public object Move(MAPIFolder DestFldr) { throw new NotSupportedException("TaskRequestItemClass.Move"); }
+        public object Copy() { throw new NotSupportedException("TaskRequestItemClass.Copy"); }
+        public void Display(object Modal = null) { }
+    }
+
+    public partial class TaskRequestUpdateItemClass : StandInObject, TaskRequestUpdateItem
+    {
+        public Application Application { get => Get<Application>("Application"); }
+        public OlObjectClass Class { get => Get<OlObjectClass>("Class"); }
+        public NameSpace Session { get => Get<NameSpace>("Session"); }
+        public object Parent { get => Get<object>("Parent"); }
+        public string EntryID { get => Get<string>("EntryID"); }
+        public string MessageClass { get => Get<string>("MessageClass"); set => Set("MessageClass", value); }
+        public string ConversationIndex { get => Get<string>("ConversationIndex"); }
+        public string Subject { get => Get<string>("Subject"); set => Set("Subject", value); }
+        public string Body { get => Get<string>("Body"); set => Set("Body", value); }
+        public string Categories { get => Get<string>("Categories"); set => Set("Categories", value); }
+        public DateTime CreationTime { get => Get<DateTime>("CreationTime"); }
+        public bool Saved { get => Get<bool>("Saved"); }
+        public int Size { get => Get<int>("Size"); }
+        public PropertyAccessor PropertyAccessor { get => Get<PropertyAccessor>("PropertyAccessor"); }
+        public UserProperties UserProperties { get => Get<UserProperties>("UserProperties"); }
+        public Attachments Attachments { get => Get<Attachments>("Attachments"); }
+        public object MAPIOBJECT { get => Get<object>("MAPIOBJECT"); }
+        public Inspector GetInspector { get => Get<Inspector>("GetInspector"); }
+        public void Save() { }
+        public void SaveAs(string Path, object Type = null) { }
+        public void Close(OlInspectorClose SaveMode) { }
+        public void PrintOut() { }
+        public void Delete() { }
+        public object Move(MAPIFolder DestFldr) { throw new NotSupportedException("TaskRequestUpdateItemClass.Move"); }
+        public object Copy() { throw new NotSupportedException("TaskRequestUpdateItemClass.Copy"); }
+        public void Display(object Modal = null) { }
+    }
+
+    public partial class ApplicationClass : StandInObject, Application
+    {
+        public string Name { get => Get<string>("Name"); }
+        public string Version { get => Get<string>("Version"); }
+        public event ApplicationEvents_11_ItemSendEventHandler ItemSend;
+        public event ApplicationEvents_11_NewMailExEventHandler NewMailEx;
+        public event ApplicationEvents_11_StartupEventHandler Startup;
+    }
+
+    public partial class NameSpaceClass : StandInObject, NameSpace
+    {
+        public string Type { get => Get<string>("Type"); }
+        public string CurrentProfileName { get => Get<string>("CurrentProfileName"); }
+        public OlExchangeConnectionMode ExchangeConnectionMode { get => Get<OlExchangeConnectionMode>("ExchangeConnectionMode"); }
+        public Accounts Accounts { get => Get<Accounts>("Accounts"); }
     }
 
     public partial class FolderClass : StandInObject, Folder
     {
-
+        public string Name { get => Get<string>("Name"); set => Set("Name", value); }
+        public string Description { get => Get<string>("Description"); set => Set("Description", value); }
+        public string EntryID { get => Get<string>("EntryID"); }
+        public OlItemType DefaultItemType { get => Get<OlItemType>("DefaultItemType"); }
+        public bool InAppFolderSyncObject { get => Get<bool>("InAppFolderSyncObject"); set => Set("InAppFolderSyncObject", value); }
     }
 
     public partial class FoldersClass : StandInObject, Folders
@@ -79,9 +540,40 @@ namespace Microsoft.Office.Interop.Outlook
 
     }
 
+    public partial class ItemsClass : StandInObject, Items
+    {
+        public event ItemsEvents_ItemAddEventHandler ItemAdd;
+    }
+
+    public partial class StoreClass : StandInObject, Store
+    {
+        public string DisplayName { get => Get<string>("DisplayName"); }
+        public string StoreID { get => Get<string>("StoreID"); }
+        public string FilePath { get => Get<string>("FilePath"); }
+        public bool IsDataFileStore { get => Get<bool>("IsDataFileStore"); }
+        public OlExchangeStoreType ExchangeStoreType { get => Get<OlExchangeStoreType>("ExchangeStoreType"); }
+    }
+
+    public partial class StoresClass : StandInObject, Stores
+    {
+
+    }
+
+    public partial class ExplorerClass : StandInObject, Explorer
+    {
+        public OlWindowState WindowState { get => Get<OlWindowState>("WindowState"); set => Set("WindowState", value); }
+        public event ExplorerEvents_10_SelectionChangeEventHandler SelectionChange;
+        public event ExplorerEvents_10_FolderSwitchEventHandler FolderSwitch;
+    }
+
+    public partial class ExplorersClass : StandInObject, Explorers
+    {
+        public event ExplorersEvents_NewExplorerEventHandler NewExplorer;
+    }
+
     public partial class InspectorClass : StandInObject, Inspector
     {
-        public event InspectorEvents_10_CloseEventHandler Close;
+        public OlWindowState WindowState { get => Get<OlWindowState>("WindowState"); set => Set("WindowState", value); }
     }
 
     public partial class InspectorsClass : StandInObject, Inspectors
@@ -89,44 +581,101 @@ namespace Microsoft.Office.Interop.Outlook
         public event InspectorsEvents_NewInspectorEventHandler NewInspector;
     }
 
-    public partial class ItemsClass : StandInObject, Items
-    {
-        public event ItemsEvents_ItemAddEventHandler ItemAdd;
-    }
-
-    public partial class JournalItemClass : StandInObject, JournalItem
+    public partial class SelectionClass : StandInObject, Selection
     {
 
     }
 
-    public partial class MAPIFolderClass : StandInObject, MAPIFolder
+    public partial class RecipientClass : StandInObject, Recipient
+    {
+        public string Name { get => Get<string>("Name"); }
+        public string Address { get => Get<string>("Address"); }
+        public int Type { get => Get<int>("Type"); set => Set("Type", value); }
+        public bool Resolved { get => Get<bool>("Resolved"); }
+        public AddressEntry AddressEntry { get => Get<AddressEntry>("AddressEntry"); set => Set("AddressEntry", value); }
+        public string EntryID { get => Get<string>("EntryID"); }
+        public PropertyAccessor PropertyAccessor { get => Get<PropertyAccessor>("PropertyAccessor"); }
+    }
+
+    public partial class RecipientsClass : StandInObject, Recipients
     {
 
     }
 
-    public partial class MailItemClass : StandInObject, MailItem
+    public partial class AddressEntryClass : StandInObject, AddressEntry
     {
-        public event ItemEvents_10_SendEventHandler Send;
-        public event ItemEvents_10_CloseEventHandler Close;
-        public event ItemEvents_10_WriteEventHandler Write;
+        public string Name { get => Get<string>("Name"); set => Set("Name", value); }
+        public string Address { get => Get<string>("Address"); set => Set("Address", value); }
+        public string Type { get => Get<string>("Type"); set => Set("Type", value); }
+        public OlDisplayType DisplayType { get => Get<OlDisplayType>("DisplayType"); }
+        public OlAddressEntryUserType AddressEntryUserType { get => Get<OlAddressEntryUserType>("AddressEntryUserType"); }
     }
 
-    public partial class MeetingItemClass : StandInObject, MeetingItem
+    public partial class ExchangeUserClass : StandInObject, ExchangeUser
+    {
+        public string PrimarySmtpAddress { get => Get<string>("PrimarySmtpAddress"); }
+        public string Alias { get => Get<string>("Alias"); }
+        public string Name { get => Get<string>("Name"); set => Set("Name", value); }
+        public string Address { get => Get<string>("Address"); set => Set("Address", value); }
+        public string Type { get => Get<string>("Type"); set => Set("Type", value); }
+        public string ID { get => Get<string>("ID"); }
+        public OlDisplayType DisplayType { get => Get<OlDisplayType>("DisplayType"); }
+        public OlAddressEntryUserType AddressEntryUserType { get => Get<OlAddressEntryUserType>("AddressEntryUserType"); }
+        public PropertyAccessor PropertyAccessor { get => Get<PropertyAccessor>("PropertyAccessor"); }
+        public ExchangeUser GetExchangeUser() { throw new NotSupportedException("ExchangeUserClass.GetExchangeUser"); }
+        public ExchangeDistributionList GetExchangeDistributionList() { throw new NotSupportedException("ExchangeUserClass.GetExchangeDistributionList"); }
+    }
+
+    public partial class ExchangeDistributionListClass : StandInObject, ExchangeDistributionList
+    {
+        public string PrimarySmtpAddress { get => Get<string>("PrimarySmtpAddress"); }
+        public string Alias { get => Get<string>("Alias"); }
+        public string Name { get => Get<string>("Name"); set => Set("Name", value); }
+        public string Address { get => Get<string>("Address"); set => Set("Address", value); }
+        public string Type { get => Get<string>("Type"); set => Set("Type", value); }
+        public string ID { get => Get<string>("ID"); }
+        public OlDisplayType DisplayType { get => Get<OlDisplayType>("DisplayType"); }
+        public OlAddressEntryUserType AddressEntryUserType { get => Get<OlAddressEntryUserType>("AddressEntryUserType"); }
+        public PropertyAccessor PropertyAccessor { get => Get<PropertyAccessor>("PropertyAccessor"); }
+        public ExchangeUser GetExchangeUser() { throw new NotSupportedException("ExchangeDistributionListClass.GetExchangeUser"); }
+        public ExchangeDistributionList GetExchangeDistributionList() { throw new NotSupportedException("ExchangeDistributionListClass.GetExchangeDistributionList"); }
+    }
+
+    public partial class AccountClass : StandInObject, Account
+    {
+        public string DisplayName { get => Get<string>("DisplayName"); }
+        public string SmtpAddress { get => Get<string>("SmtpAddress"); }
+        public string UserName { get => Get<string>("UserName"); }
+        public OlAccountType AccountType { get => Get<OlAccountType>("AccountType"); }
+        public Store DeliveryStore { get => Get<Store>("DeliveryStore"); }
+    }
+
+    public partial class AccountsClass : StandInObject, Accounts
     {
 
     }
 
-    public partial class NameSpaceClass : StandInObject, NameSpace
+    public partial class AttachmentClass : StandInObject, Attachment
+    {
+        public string DisplayName { get => Get<string>("DisplayName"); set => Set("DisplayName", value); }
+        public string FileName { get => Get<string>("FileName"); }
+        public int Index { get => Get<int>("Index"); }
+        public OlAttachmentType Type { get => Get<OlAttachmentType>("Type"); }
+    }
+
+    public partial class AttachmentsClass : StandInObject, Attachments
     {
 
     }
 
-    public partial class NoteItemClass : StandInObject, NoteItem
+    public partial class UserPropertyClass : StandInObject, UserProperty
     {
-
+        public string Name { get => Get<string>("Name"); }
+        public OlUserPropertyType Type { get => Get<OlUserPropertyType>("Type"); }
+        public object Value { get => Get<object>("Value"); set => Set("Value", value); }
     }
 
-    public partial class PostItemClass : StandInObject, PostItem
+    public partial class UserPropertiesClass : StandInObject, UserProperties
     {
 
     }
@@ -134,6 +683,16 @@ namespace Microsoft.Office.Interop.Outlook
     public partial class PropertyAccessorClass : StandInObject, PropertyAccessor
     {
 
+    }
+
+    public partial class SyncObjectsClass : StandInObject, SyncObjects
+    {
+
+    }
+
+    public partial class SyncObjectClass : StandInObject, SyncObject
+    {
+        public string Name { get => Get<string>("Name"); }
     }
 
     public partial class PropertyPageClass : StandInObject, PropertyPage
@@ -147,121 +706,6 @@ namespace Microsoft.Office.Interop.Outlook
     }
 
     public partial class PropertyPagesClass : StandInObject, PropertyPages
-    {
-
-    }
-
-    public partial class RecipientClass : StandInObject, Recipient
-    {
-
-    }
-
-    public partial class RecipientsClass : StandInObject, Recipients
-    {
-
-    }
-
-    public partial class RemoteItemClass : StandInObject, RemoteItem
-    {
-
-    }
-
-    public partial class ReportItemClass : StandInObject, ReportItem
-    {
-
-    }
-
-    public partial class SelectionClass : StandInObject, Selection
-    {
-
-    }
-
-    public partial class SharingItemClass : StandInObject, SharingItem
-    {
-
-    }
-
-    public partial class StoreClass : StandInObject, Store
-    {
-
-    }
-
-    public partial class StoresClass : StandInObject, Stores
-    {
-
-    }
-
-    public partial class TaskItemClass : StandInObject, TaskItem
-    {
-
-    }
-
-    public partial class TaskRequestAcceptItemClass : StandInObject, TaskRequestAcceptItem
-    {
-
-    }
-
-    public partial class TaskRequestDeclineItemClass : StandInObject, TaskRequestDeclineItem
-    {
-
-    }
-
-    public partial class TaskRequestItemClass : StandInObject, TaskRequestItem
-    {
-
-    }
-
-    public partial class TaskRequestUpdateItemClass : StandInObject, TaskRequestUpdateItem
-    {
-
-    }
-
-    public partial class UserPropertiesClass : StandInObject, UserProperties
-    {
-
-    }
-
-    public partial class UserPropertyClass : StandInObject, UserProperty
-    {
-
-    }
-
-    public partial class ApplicationClass : StandInObject, _Application
-    {
-
-    }
-
-    public partial class ExplorerClass : StandInObject, _Explorer
-    {
-
-    }
-
-    public partial class ExplorersClass : StandInObject, _Explorers
-    {
-
-    }
-
-    public partial class FolderClass : StandInObject, _Folder
-    {
-
-    }
-
-    public partial class MailItemClass : StandInObject, _MailItem
-    {
-
-    }
-
-    public partial class NameSpaceClass : StandInObject, _NameSpace
-    {
-
-    }
-
-    public partial class AccountClass : StandInObject, Account
-    {
-
-    }
-
-    public partial class AccountsClass : StandInObject, Accounts
     {
 
     }

@@ -1,4 +1,4 @@
-// Stands in for further Microsoft.Office.Interop.Outlook types the callers use (members filled in from the callers).
+// Stands in for the Microsoft.Office.Interop.Outlook types the callers use (members filled in from the callers).
 using System;
 using System.Collections;
 using System.Runtime.InteropServices;
@@ -6,12 +6,229 @@ using Microsoft.Office.Core;
 
 [assembly: Guid("00062FFF-0000-0000-C000-000000000046")]
 [assembly: ImportedFromTypeLib("Outlook")]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Interop.Redemption")]
 
 namespace Microsoft.Office.Interop.Outlook
 {
-    // standin: AddressEntryClass
-    public partial interface AddressEntry
+    /// <summary>What every Outlook item offers (the stand-in's shared base of the item interfaces).</summary>
+    public partial interface _OutlookItem
     {
+        Application Application { get; }
+        OlObjectClass Class { get; }
+        NameSpace Session { get; }
+        object Parent { get; }
+        string EntryID { get; }
+        string MessageClass { get; set; }
+        string ConversationIndex { get; }
+        string Subject { get; set; }
+        string Body { get; set; }
+        string Categories { get; set; }
+        DateTime CreationTime { get; }
+        bool Saved { get; }
+        int Size { get; }
+        PropertyAccessor PropertyAccessor { get; }
+        UserProperties UserProperties { get; }
+        Attachments Attachments { get; }
+        object MAPIOBJECT { get; }
+        Inspector GetInspector { get; }
+        void Save();
+        void SaveAs(string Path, object Type = null);
+        void Close(OlInspectorClose SaveMode);
+        void PrintOut();
+        void Delete();
+        object Move(MAPIFolder DestFldr);
+        object Copy();
+        void Display(object Modal = null);
+    }
+
+    public partial interface _MailItem : _OutlookItem
+    {
+        Recipients Recipients { get; }
+        Account SendUsingAccount { get; set; }
+        string SenderName { get; }
+        string SenderEmailAddress { get; }
+        string SenderEmailType { get; }
+        AddressEntry Sender { get; set; }
+        bool Sent { get; }
+        bool Submitted { get; }
+        string To { get; set; }
+        string CC { get; set; }
+        string BCC { get; set; }
+        string HTMLBody { get; set; }
+        OlBodyFormat BodyFormat { get; set; }
+        DateTime ReceivedTime { get; }
+        DateTime SentOn { get; }
+        OlSensitivity Sensitivity { get; set; }
+        bool UnRead { get; set; }
+        string ReceivedByName { get; }
+        string SentOnBehalfOfName { get; set; }
+        OlFlagIcon FlagIcon { get; set; }
+        void Send();
+    }
+
+    // standin: MailItemClass
+    [ComImport, Guid("00063034-0000-0000-C000-000000000046")]
+    public partial interface MailItem : _MailItem, ItemEvents_10_Event
+    {
+    }
+
+    public partial interface _AppointmentItem : _OutlookItem
+    {
+    }
+
+    // standin: AppointmentItemClass
+    public partial interface AppointmentItem : _AppointmentItem
+    {
+    }
+
+    public partial interface _ContactItem : _OutlookItem
+    {
+    }
+
+    // standin: ContactItemClass
+    public partial interface ContactItem : _ContactItem
+    {
+    }
+
+    public partial interface _DistListItem : _OutlookItem
+    {
+    }
+
+    // standin: DistListItemClass
+    public partial interface DistListItem : _DistListItem
+    {
+    }
+
+    public partial interface _DocumentItem : _OutlookItem
+    {
+    }
+
+    // standin: DocumentItemClass
+    public partial interface DocumentItem : _DocumentItem
+    {
+    }
+
+    public partial interface _JournalItem : _OutlookItem
+    {
+    }
+
+    // standin: JournalItemClass
+    public partial interface JournalItem : _JournalItem
+    {
+    }
+
+    public partial interface _MeetingItem : _OutlookItem
+    {
+    }
+
+    // standin: MeetingItemClass
+    public partial interface MeetingItem : _MeetingItem
+    {
+    }
+
+    public partial interface _NoteItem : _OutlookItem
+    {
+    }
+
+    // standin: NoteItemClass
+    public partial interface NoteItem : _NoteItem
+    {
+    }
+
+    public partial interface _PostItem : _OutlookItem
+    {
+    }
+
+    // standin: PostItemClass
+    public partial interface PostItem : _PostItem
+    {
+    }
+
+    public partial interface _RemoteItem : _OutlookItem
+    {
+    }
+
+    // standin: RemoteItemClass
+    public partial interface RemoteItem : _RemoteItem
+    {
+    }
+
+    public partial interface _ReportItem : _OutlookItem
+    {
+    }
+
+    // standin: ReportItemClass
+    public partial interface ReportItem : _ReportItem
+    {
+    }
+
+    public partial interface _SharingItem : _OutlookItem
+    {
+    }
+
+    // standin: SharingItemClass
+    public partial interface SharingItem : _SharingItem
+    {
+    }
+
+    public partial interface _TaskItem : _OutlookItem
+    {
+    }
+
+    // standin: TaskItemClass
+    public partial interface TaskItem : _TaskItem
+    {
+    }
+
+    public partial interface _TaskRequestAcceptItem : _OutlookItem
+    {
+    }
+
+    // standin: TaskRequestAcceptItemClass
+    public partial interface TaskRequestAcceptItem : _TaskRequestAcceptItem
+    {
+    }
+
+    public partial interface _TaskRequestDeclineItem : _OutlookItem
+    {
+    }
+
+    // standin: TaskRequestDeclineItemClass
+    public partial interface TaskRequestDeclineItem : _TaskRequestDeclineItem
+    {
+    }
+
+    public partial interface _TaskRequestItem : _OutlookItem
+    {
+    }
+
+    // standin: TaskRequestItemClass
+    public partial interface TaskRequestItem : _TaskRequestItem
+    {
+    }
+
+    public partial interface _TaskRequestUpdateItem : _OutlookItem
+    {
+    }
+
+    // standin: TaskRequestUpdateItemClass
+    public partial interface TaskRequestUpdateItem : _TaskRequestUpdateItem
+    {
+    }
+
+    public partial interface _Application
+    {
+        Application Application { get; }
+        string Name { get; }
+        string Version { get; }
+        NameSpace Session { get; }
+        Explorers Explorers { get; }
+        Inspectors Inspectors { get; }
+        Explorer ActiveExplorer();
+        Inspector ActiveInspector();
+        NameSpace GetNamespace(string Type);
+        object CreateItem(OlItemType ItemType);
+        void Quit();
     }
 
     // standin: ApplicationClass
@@ -20,94 +237,23 @@ namespace Microsoft.Office.Interop.Outlook
     {
     }
 
-    // standin: AppointmentItemClass
-    public partial interface AppointmentItem
+    public partial interface _NameSpace
     {
-    }
-
-    // standin: AttachmentClass
-    public partial interface Attachment
-    {
-    }
-
-    // standin: AttachmentsClass
-    public partial interface Attachments
-    {
-    }
-
-    // standin: ContactItemClass
-    public partial interface ContactItem
-    {
-    }
-
-    // standin: DistListItemClass
-    public partial interface DistListItem
-    {
-    }
-
-    // standin: DocumentItemClass
-    public partial interface DocumentItem
-    {
-    }
-
-    // standin: ExchangeUserClass
-    public partial interface ExchangeUser
-    {
-    }
-
-    // standin: ExplorerClass
-    public partial interface Explorer : _Explorer, ExplorerEvents_10_Event
-    {
-    }
-
-    // standin: ExplorersClass
-    public partial interface Explorers : _Explorers, ExplorersEvents_Event
-    {
-    }
-
-    // standin: FolderClass
-    public partial interface Folder : MAPIFolder
-    {
-    }
-
-    // standin: FoldersClass
-    public partial interface Folders
-    {
-    }
-
-    // standin: InspectorClass
-    public partial interface Inspector : InspectorEvents_10_Event
-    {
-    }
-
-    // standin: InspectorsClass
-    public partial interface Inspectors : InspectorsEvents_Event
-    {
-    }
-
-    // standin: ItemsClass
-    public partial interface Items : ItemsEvents_Event
-    {
-    }
-
-    // standin: JournalItemClass
-    public partial interface JournalItem
-    {
-    }
-
-    // standin: MAPIFolderClass
-    public partial interface MAPIFolder
-    {
-    }
-
-    // standin: MailItemClass
-    public partial interface MailItem : _MailItem, ItemEvents_10_Event
-    {
-    }
-
-    // standin: MeetingItemClass
-    public partial interface MeetingItem
-    {
+        Application Application { get; }
+        string Type { get; }
+        Recipient CurrentUser { get; }
+        string CurrentProfileName { get; }
+        OlExchangeConnectionMode ExchangeConnectionMode { get; }
+        object MAPIOBJECT { get; }
+        Stores Stores { get; }
+        Store DefaultStore { get; }
+        Folders Folders { get; }
+        Accounts Accounts { get; }
+        SyncObjects SyncObjects { get; }
+        MAPIFolder GetDefaultFolder(OlDefaultFolders FolderType);
+        object GetItemFromID(string EntryIDItem, object EntryIDStore = null);
+        MAPIFolder GetFolderFromID(string EntryIDFolder, object EntryIDStore = null);
+        Recipient CreateRecipient(string RecipientName);
     }
 
     // standin: NameSpaceClass
@@ -115,19 +261,314 @@ namespace Microsoft.Office.Interop.Outlook
     {
     }
 
-    // standin: NoteItemClass
-    public partial interface NoteItem
+    public partial interface MAPIFolder
+    {
+        Application Application { get; }
+        NameSpace Session { get; }
+        object Parent { get; }
+        string Name { get; set; }
+        string Description { get; set; }
+        string EntryID { get; }
+        string StoreID { get; }
+        Store Store { get; }
+        string FolderPath { get; }
+        Items Items { get; }
+        Folders Folders { get; }
+        OlItemType DefaultItemType { get; }
+        bool InAppFolderSyncObject { get; set; }
+        object MAPIOBJECT { get; }
+        PropertyAccessor PropertyAccessor { get; }
+        int UnReadItemCount { get; }
+        void Delete();
+        MAPIFolder CopyTo(MAPIFolder DestinationFolder);
+        void MoveTo(MAPIFolder DestinationFolder);
+        void Display();
+    }
+
+    public partial interface _Folder : MAPIFolder
     {
     }
 
-    // standin: PostItemClass
-    public partial interface PostItem
+    // standin: FolderClass
+    public partial interface Folder : _Folder
     {
+    }
+
+    public partial interface _Folders : IEnumerable
+    {
+        int Count { get; }
+        object Parent { get; }
+        [System.Runtime.CompilerServices.IndexerName("_Index")] MAPIFolder this[object Index] { get; }
+        MAPIFolder Item(object Index);
+        MAPIFolder Add(string Name, object Type = null);
+        void Remove(int Index);
+    }
+
+    // standin: FoldersClass
+    public partial interface Folders : _Folders
+    {
+    }
+
+    public partial interface _Items : IEnumerable
+    {
+        int Count { get; }
+        object Parent { get; }
+        [System.Runtime.CompilerServices.IndexerName("_Index")] object this[object Index] { get; }
+        object Item(object Index);
+        object Add(object Type = null);
+        void Remove(int Index);
+    }
+
+    // standin: ItemsClass
+    public partial interface Items : _Items, ItemsEvents_Event
+    {
+    }
+
+    public partial interface _Store
+    {
+        string DisplayName { get; }
+        string StoreID { get; }
+        string FilePath { get; }
+        bool IsDataFileStore { get; }
+        OlExchangeStoreType ExchangeStoreType { get; }
+        NameSpace Session { get; }
+        PropertyAccessor PropertyAccessor { get; }
+        MAPIFolder GetRootFolder();
+        MAPIFolder GetDefaultFolder(OlDefaultFolders FolderType);
+    }
+
+    // standin: StoreClass
+    public partial interface Store : _Store
+    {
+    }
+
+    public partial interface _Stores : IEnumerable
+    {
+        int Count { get; }
+        [System.Runtime.CompilerServices.IndexerName("_Index")] Store this[object Index] { get; }
+        Store Item(object Index);
+    }
+
+    // standin: StoresClass
+    public partial interface Stores : _Stores
+    {
+    }
+
+    public partial interface _Explorer
+    {
+        Application Application { get; }
+        NameSpace Session { get; }
+        string Caption { get; }
+        MAPIFolder CurrentFolder { get; set; }
+        Selection Selection { get; }
+        CommandBars CommandBars { get; }
+        OlWindowState WindowState { get; set; }
+        void Activate();
+        void Close();
+        void Display();
+    }
+
+    // standin: ExplorerClass
+    public partial interface Explorer : _Explorer, ExplorerEvents_10_Event
+    {
+    }
+
+    public partial interface _Explorers : IEnumerable
+    {
+        int Count { get; }
+        [System.Runtime.CompilerServices.IndexerName("_Index")] Explorer this[object Index] { get; }
+        Explorer Item(object Index);
+        Explorer Add(object Folder, OlFolderDisplayMode DisplayMode = OlFolderDisplayMode.olFolderDisplayNormal);
+    }
+
+    // standin: ExplorersClass
+    public partial interface Explorers : _Explorers, ExplorersEvents_Event
+    {
+    }
+
+    public partial interface _Inspector
+    {
+        Application Application { get; }
+        NameSpace Session { get; }
+        string Caption { get; }
+        object CurrentItem { get; }
+        CommandBars CommandBars { get; }
+        OlWindowState WindowState { get; set; }
+        void Activate();
+        void Close(OlInspectorClose SaveMode);
+        void Display(object Modal = null);
+    }
+
+    // standin: InspectorClass
+    public partial interface Inspector : _Inspector, InspectorEvents_10_Event
+    {
+    }
+
+    public partial interface _Inspectors : IEnumerable
+    {
+        int Count { get; }
+        [System.Runtime.CompilerServices.IndexerName("_Index")] Inspector this[object Index] { get; }
+        Inspector Item(object Index);
+    }
+
+    // standin: InspectorsClass
+    public partial interface Inspectors : _Inspectors, InspectorsEvents_Event
+    {
+    }
+
+    // standin: SelectionClass
+    public partial interface Selection : IEnumerable
+    {
+        int Count { get; }
+        [System.Runtime.CompilerServices.IndexerName("_Index")] object this[object Index] { get; }
+        object Item(object Index);
+    }
+
+    // standin: RecipientClass
+    public partial interface Recipient
+    {
+        string Name { get; }
+        string Address { get; }
+        int Type { get; set; }
+        bool Resolved { get; }
+        AddressEntry AddressEntry { get; set; }
+        string EntryID { get; }
+        PropertyAccessor PropertyAccessor { get; }
+        bool Resolve();
+    }
+
+    // standin: RecipientsClass
+    public partial interface Recipients : IEnumerable
+    {
+        int Count { get; }
+        [System.Runtime.CompilerServices.IndexerName("_Index")] Recipient this[object Index] { get; }
+        Recipient Item(object Index);
+        Recipient Add(string Name);
+        void Remove(int Index);
+        bool ResolveAll();
+    }
+
+    // standin: AddressEntryClass
+    public partial interface AddressEntry
+    {
+        string Name { get; set; }
+        string Address { get; set; }
+        string Type { get; set; }
+        string ID { get; }
+        OlDisplayType DisplayType { get; }
+        OlAddressEntryUserType AddressEntryUserType { get; }
+        PropertyAccessor PropertyAccessor { get; }
+        ExchangeUser GetExchangeUser();
+        ExchangeDistributionList GetExchangeDistributionList();
+    }
+
+    // standin: ExchangeUserClass
+    public partial interface ExchangeUser : AddressEntry
+    {
+        string PrimarySmtpAddress { get; }
+        string Alias { get; }
+    }
+
+    // standin: ExchangeDistributionListClass
+    public partial interface ExchangeDistributionList : AddressEntry
+    {
+        string PrimarySmtpAddress { get; }
+        string Alias { get; }
+    }
+
+    // standin: AccountClass
+    public partial interface Account
+    {
+        string DisplayName { get; }
+        string SmtpAddress { get; }
+        string UserName { get; }
+        OlAccountType AccountType { get; }
+        Store DeliveryStore { get; }
+    }
+
+    // standin: AccountsClass
+    public partial interface Accounts : IEnumerable
+    {
+        int Count { get; }
+        [System.Runtime.CompilerServices.IndexerName("_Index")] Account this[object Index] { get; }
+        Account Item(object Index);
+    }
+
+    // standin: AttachmentClass
+    public partial interface Attachment
+    {
+        string DisplayName { get; set; }
+        string FileName { get; }
+        string PathName { get; }
+        int Index { get; }
+        int Size { get; }
+        OlAttachmentType Type { get; }
+        object Parent { get; }
+        PropertyAccessor PropertyAccessor { get; }
+        void SaveAsFile(string Path);
+        void Delete();
+    }
+
+    // standin: AttachmentsClass
+    public partial interface Attachments : IEnumerable
+    {
+        int Count { get; }
+        object Parent { get; }
+        [System.Runtime.CompilerServices.IndexerName("_Index")] Attachment this[object Index] { get; }
+        Attachment Item(object Index);
+        Attachment Add(object Source, object Type = null, object Position = null, object DisplayName = null);
+        void Remove(int Index);
+    }
+
+    // standin: UserPropertyClass
+    public partial interface UserProperty
+    {
+        string Name { get; }
+        OlUserPropertyType Type { get; }
+        object Value { get; set; }
+        void Delete();
+    }
+
+    // standin: UserPropertiesClass
+    public partial interface UserProperties : IEnumerable
+    {
+        int Count { get; }
+        [System.Runtime.CompilerServices.IndexerName("_Index")] UserProperty this[object Index] { get; }
+        UserProperty Item(object Index);
+        UserProperty Add(string Name, OlUserPropertyType Type, object AddToFolderFields = null, object DisplayFormat = null);
+        UserProperty Find(string Name, object Custom = null);
+        void Remove(int Index);
+    }
+
+    public partial interface _PropertyAccessor
+    {
+        object GetProperty(string SchemaName);
+        void SetProperty(string SchemaName, object Value);
+        void DeleteProperty(string SchemaName);
+        object GetProperties(object SchemaNames);
+        object BinaryToString(object Value);
+        object StringToBinary(string Value);
     }
 
     // standin: PropertyAccessorClass
-    public partial interface PropertyAccessor
+    public partial interface PropertyAccessor : _PropertyAccessor
     {
+    }
+
+    // standin: SyncObjectsClass
+    public partial interface SyncObjects : IEnumerable
+    {
+        int Count { get; }
+        SyncObject AppFolders { get; }
+        SyncObject Item(object Index);
+    }
+
+    // standin: SyncObjectClass
+    public partial interface SyncObject
+    {
+        string Name { get; }
+        void Start();
+        void Stop();
     }
 
     // standin: PropertyPageClass
@@ -145,120 +586,6 @@ namespace Microsoft.Office.Interop.Outlook
     {
     }
 
-    // standin: RecipientClass
-    public partial interface Recipient
-    {
-    }
-
-    // standin: RecipientsClass
-    public partial interface Recipients
-    {
-    }
-
-    // standin: RemoteItemClass
-    public partial interface RemoteItem
-    {
-    }
-
-    // standin: ReportItemClass
-    public partial interface ReportItem
-    {
-    }
-
-    // standin: SelectionClass
-    public partial interface Selection
-    {
-    }
-
-    // standin: SharingItemClass
-    public partial interface SharingItem
-    {
-    }
-
-    // standin: StoreClass
-    public partial interface Store
-    {
-    }
-
-    // standin: StoresClass
-    public partial interface Stores
-    {
-    }
-
-    // standin: TaskItemClass
-    public partial interface TaskItem
-    {
-    }
-
-    // standin: TaskRequestAcceptItemClass
-    public partial interface TaskRequestAcceptItem
-    {
-    }
-
-    // standin: TaskRequestDeclineItemClass
-    public partial interface TaskRequestDeclineItem
-    {
-    }
-
-    // standin: TaskRequestItemClass
-    public partial interface TaskRequestItem
-    {
-    }
-
-    // standin: TaskRequestUpdateItemClass
-    public partial interface TaskRequestUpdateItem
-    {
-    }
-
-    // standin: UserPropertiesClass
-    public partial interface UserProperties
-    {
-    }
-
-    // standin: UserPropertyClass
-    public partial interface UserProperty
-    {
-    }
-
-    // standin: ApplicationClass
-    public partial interface _Application
-    {
-    }
-
-    // standin: ExplorerClass
-    public partial interface _Explorer
-    {
-    }
-
-    // standin: ExplorersClass
-    public partial interface _Explorers
-    {
-    }
-
-    // standin: FolderClass
-    public partial interface _Folder
-    {
-    }
-
-    // standin: MailItemClass
-    public partial interface _MailItem
-    {
-    }
-
-    // standin: NameSpaceClass
-    public partial interface _NameSpace
-    {
-    }
-
-    // standin: AccountClass
-    public partial interface Account
-    {
-    }
-
-    // standin: AccountsClass
-    public partial interface Accounts
-    {
-    }
     public delegate void ItemEvents_10_SendEventHandler(ref bool Cancel);
     public delegate void ItemEvents_10_CloseEventHandler(ref bool Cancel);
     public delegate void ItemEvents_10_WriteEventHandler(ref bool Cancel);

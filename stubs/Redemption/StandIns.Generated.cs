@@ -8,37 +8,7 @@ using OfficeStandIn;
 
 namespace Redemption
 {
-    public partial class AttachmentClass : StandInObject, Attachment
-    {
-
-    }
-
-    public partial class AttachmentsClass : StandInObject, Attachments
-    {
-
-    }
-
-    public partial class MAPIUtilsClass : StandInObject, MAPIUtils
-    {
-
-    }
-
-    public partial class MessageItemClass : StandInObject, MessageItem
-    {
-
-    }
-
-    public partial class RDOFolderClass : StandInObject, RDOFolder
-    {
-
-    }
-
-    public partial class RDOFolder2Class : StandInObject, RDOFolder2
-    {
-
-    }
-
-    public partial class RDOMailClass : StandInObject, RDOMail
+    public partial class RDOFieldsClass : StandInObject, RDOFields
     {
 
     }
@@ -53,12 +23,53 @@ namespace Redemption
 
     }
 
+    public partial class RDOExchangeMailboxStoreClass : StandInObject, RDOExchangeMailboxStore
+    {
+
+    }
+
     public partial class RDOStoresClass : StandInObject, RDOStores
     {
 
     }
 
+    public partial class RDOFolderClass : StandInObject, RDOFolder
+    {
+
+    }
+
+    public partial class RDOFolder2Class : StandInObject, RDOFolder2
+    {
+        public string Name { get => Get<string>("Name"); set => Set("Name", value); }
+        public string StoreID { get => Get<string>("StoreID"); }
+        public RDOStore Store { get => Get<RDOStore>("Store"); }
+        public object Parent { get => Get<object>("Parent"); }
+        public RDOFolders Folders { get => Get<RDOFolders>("Folders"); }
+        public string FolderPath { get => Get<string>("FolderPath"); }
+        public void Delete() { }
+        public object MAPIOBJECT { get => Get<object>("MAPIOBJECT"); }
+        public RDOFields Fields { get => Get<RDOFields>("Fields"); }
+        public string EntryID { get => Get<string>("EntryID"); }
+        public int GetIDsFromNames(string GUID, string ID) { throw new NotSupportedException("RDOFolder2Class.GetIDsFromNames"); }
+        public void Save() { }
+    }
+
     public partial class RDOFoldersClass : StandInObject, RDOFolders
+    {
+
+    }
+
+    public partial class RDOMailClass : StandInObject, RDOMail
+    {
+
+    }
+
+    public partial class RDORecipientClass : StandInObject, RDORecipient
+    {
+
+    }
+
+    public partial class RDORecipientsClass : StandInObject, RDORecipients
     {
 
     }
@@ -78,24 +89,18 @@ namespace Redemption
 
     }
 
-    public partial class RDOExchangeMailboxStoreClass : StandInObject, RDOExchangeMailboxStore
-    {
-
-    }
-
-    public partial class RDORecipientClass : StandInObject, RDORecipient
-    {
-
-    }
-
-    public partial class RDORecipientsClass : StandInObject, RDORecipients
-    {
-
-    }
-
     public partial class SafeMailItemClass : StandInObject, SafeMailItem
     {
 
+    }
+
+    public partial class ISafeItemClass : StandInObject, _ISafeItem
+    {
+        public object Item { get => Get<object>("Item"); set => Set("Item", value); }
+        public RDOFields Fields { get => Get<RDOFields>("Fields"); }
+        public Attachments Attachments { get => Get<Attachments>("Attachments"); }
+        public SafeRecipients Recipients { get => Get<SafeRecipients>("Recipients"); }
+        public void SaveAs(string Path, object Type = null) { }
     }
 
     public partial class SafeRecipientClass : StandInObject, SafeRecipient
@@ -110,30 +115,48 @@ namespace Redemption
 
     public partial class SafeAppointmentItemClass : StandInObject, SafeAppointmentItem
     {
-
+        public object Item { get => Get<object>("Item"); set => Set("Item", value); }
+        public RDOFields Fields { get => Get<RDOFields>("Fields"); }
+        public Attachments Attachments { get => Get<Attachments>("Attachments"); }
+        public SafeRecipients Recipients { get => Get<SafeRecipients>("Recipients"); }
+        public void SaveAs(string Path, object Type = null) { }
     }
 
     public partial class SafeMeetingItemClass : StandInObject, SafeMeetingItem
     {
-
+        public object Item { get => Get<object>("Item"); set => Set("Item", value); }
+        public RDOFields Fields { get => Get<RDOFields>("Fields"); }
+        public Attachments Attachments { get => Get<Attachments>("Attachments"); }
+        public SafeRecipients Recipients { get => Get<SafeRecipients>("Recipients"); }
+        public void SaveAs(string Path, object Type = null) { }
     }
 
-    public partial class MAPIPropClass : StandInObject, _MAPIProp
+    public partial class AttachmentClass : StandInObject, Attachment
     {
 
     }
 
-    public partial class ISafeItemClass : StandInObject, _ISafeItem
+    public partial class AttachmentsClass : StandInObject, Attachments
     {
 
     }
 
-    public partial class RDOSyncMessagesCollectionClass : StandInObject, RDOSyncMessagesCollection
+    public partial class MAPIUtilsClass : StandInObject, MAPIUtils
     {
 
     }
 
     public partial class MAPIFolderClass : StandInObject, MAPIFolder
+    {
+
+    }
+
+    public partial class MessageItemClass : StandInObject, MessageItem
+    {
+
+    }
+
+    public partial class RDOSyncMessagesCollectionClass : StandInObject, RDOSyncMessagesCollection
     {
 
     }

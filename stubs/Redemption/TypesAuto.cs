@@ -1,73 +1,150 @@
-// Stands in for further Redemption types the callers use (members filled in from the callers).
+// Stands in for the Redemption types the callers use (members filled in from the callers).
 using System;
 using System.Collections;
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
 namespace Redemption
 {
-    // standin: AttachmentClass
-    public partial interface Attachment
+    /// <summary>What every MAPI object of the library offers.</summary>
+    public partial interface _MAPIProp
     {
+        object MAPIOBJECT { get; }
+        RDOFields Fields { get; }
+        string EntryID { get; }
+        int GetIDsFromNames(string GUID, string ID);
+        void Save();
     }
 
-    // standin: AttachmentsClass
-    public partial interface Attachments
+    // standin: RDOFieldsClass
+    public partial interface RDOFields
     {
-    }
-
-    // standin: MAPIUtilsClass
-    public partial interface MAPIUtils
-    {
-    }
-
-    // standin: MessageItemClass
-    public partial interface MessageItem
-    {
-    }
-
-    // standin: RDOFolderClass
-    public partial interface RDOFolder
-    {
-    }
-
-    // standin: RDOFolder2Class
-    public partial interface RDOFolder2
-    {
-    }
-
-    // standin: RDOMailClass
-    public partial interface RDOMail
-    {
+        [IndexerName("_Index")] object this[int PropTag] { get; set; }
     }
 
     // standin: RDOSessionClass
+    [ComImport, Guid("E54C5168-AA8C-405F-9C14-A4037302BD9D")]
     public partial interface RDOSession
     {
+        object MAPIOBJECT { get; set; }
+        bool LoggedOn { get; }
+        RDOStores Stores { get; }
+        RDOAddressBook AddressBook { get; }
+        RDOAddressEntry CurrentUser { get; }
+        RDOMail GetMessageFromID(string EntryID, object EntryIDStore = null, object Flags = null);
+        RDOMail GetMessageFromMsgFile(string FileName, object CreateNew = null);
+        RDOStore GetStoreFromID(string EntryIDStore, object Flags = null);
+        RDOFolder GetFolderFromID(string EntryIDFolder, object EntryIDStore = null, object Flags = null);
+        RDOFolder GetDefaultFolder(rdoDefaultFolders FolderType);
+        void Logoff();
     }
 
     // standin: RDOStoreClass
-    public partial interface RDOStore
+    [ComImport, Guid("1EDC0526-2A75-4DBC-B532-B3402B699B1B")]
+    public partial interface RDOStore : _MAPIProp
     {
+        string Name { get; set; }
+        TxStoreKind StoreKind { get; }
+        RDOFolder IPMRootFolder { get; }
+        RDOFolder GetDefaultFolder(rdoDefaultFolders FolderType);
+        RDOFolder GetFolderFromID(string EntryID, object Flags = null);
+    }
+
+    // standin: RDOExchangeMailboxStoreClass
+    public partial interface RDOExchangeMailboxStore : RDOStore
+    {
+        RDOAddressEntry Owner { get; }
     }
 
     // standin: RDOStoresClass
-    public partial interface RDOStores
+    public partial interface RDOStores : IEnumerable
+    {
+        int Count { get; }
+        RDOStore DefaultStore { get; }
+        RDOStore get__Item(object Index);
+        RDOStore Item(object Index);
+    }
+
+    // standin: RDOFolderClass
+    public partial interface RDOFolder : _MAPIProp
+    {
+        string Name { get; set; }
+        string StoreID { get; }
+        RDOStore Store { get; }
+        object Parent { get; }
+        RDOFolders Folders { get; }
+        string FolderPath { get; }
+        void Delete();
+    }
+
+    // standin: RDOFolder2Class
+    public partial interface RDOFolder2 : RDOFolder
     {
     }
 
     // standin: RDOFoldersClass
-    public partial interface RDOFolders
+    public partial interface RDOFolders : IEnumerable
     {
+        int Count { get; }
+        RDOFolder Item(object Index);
+        RDOFolder Add(string Name, object Type = null);
+    }
+
+    // standin: RDOMailClass
+    public partial interface RDOMail : _MAPIProp
+    {
+        string Subject { get; set; }
+        string Body { get; set; }
+        string SenderName { get; }
+        string SenderEmailAddress { get; }
+        string To { get; }
+        string CC { get; }
+        string BCC { get; }
+        DateTime SentOn { get; }
+        DateTime ReceivedTime { get; }
+        bool Sent { get; }
+        bool UnRead { get; set; }
+        string MessageClass { get; set; }
+        string Categories { get; set; }
+        string StoreID { get; }
+        object Parent { get; }
+        RDORecipients Recipients { get; }
+        Attachments Attachments { get; }
+        void SaveAs(string Path, object Type = null);
+        void Delete(object DeleteFlags = null);
+    }
+
+    // standin: RDORecipientClass
+    public partial interface RDORecipient
+    {
+        string Name { get; }
+        string Address { get; }
+        int Type { get; }
+        RDOAddressEntry AddressEntry { get; }
+    }
+
+    // standin: RDORecipientsClass
+    public partial interface RDORecipients : IEnumerable
+    {
+        int Count { get; }
+        RDORecipient Item(object Index);
     }
 
     // standin: RDOAddressBookClass
     public partial interface RDOAddressBook
     {
+        RDOAddressEntry GetAddressEntryFromID(string EntryID, object Flags = null);
     }
 
     // standin: RDOAddressEntryClass
     public partial interface RDOAddressEntry
     {
+        string Name { get; }
+        string Address { get; }
+        string Type { get; }
+        string EntryID { get; }
+        string SMTPAddress { get; }
+        string NTAccountName { get; }
     }
 
     // standin: RDOAddressEntriesClass
@@ -75,62 +152,95 @@ namespace Redemption
     {
     }
 
-    // standin: RDOExchangeMailboxStoreClass
-    public partial interface RDOExchangeMailboxStore
-    {
-    }
-
-    // standin: RDORecipientClass
-    public partial interface RDORecipient
-    {
-    }
-
-    // standin: RDORecipientsClass
-    public partial interface RDORecipients
-    {
-    }
-
     // standin: SafeMailItemClass
-    public partial interface SafeMailItem
+    [ComImport, Guid("0A95BE2D-1543-46BE-AD6D-18653034BF87")]
+    public partial interface SafeMailItem : _ISafeItem
     {
-    }
-
-    // standin: SafeRecipientClass
-    public partial interface SafeRecipient
-    {
-    }
-
-    // standin: SafeRecipientsClass
-    public partial interface SafeRecipients
-    {
-    }
-
-    // standin: SafeAppointmentItemClass
-    public partial interface SafeAppointmentItem
-    {
-    }
-
-    // standin: SafeMeetingItemClass
-    public partial interface SafeMeetingItem
-    {
-    }
-
-    // standin: MAPIPropClass
-    public partial interface _MAPIProp
-    {
+        string SenderName { get; }
+        string SenderEmailAddress { get; }
+        string To { get; }
+        string Body { get; }
     }
 
     // standin: ISafeItemClass
     public partial interface _ISafeItem
     {
+        object Item { get; set; }
+        RDOFields Fields { get; }
+        Attachments Attachments { get; }
+        SafeRecipients Recipients { get; }
+        void SaveAs(string Path, object Type = null);
+    }
+
+    // standin: SafeRecipientClass
+    public partial interface SafeRecipient
+    {
+        string Name { get; }
+        string Address { get; }
+        int Type { get; }
+    }
+
+    // standin: SafeRecipientsClass
+    public partial interface SafeRecipients : IEnumerable
+    {
+        int Count { get; }
+        SafeRecipient Item(object Index);
+    }
+
+    // standin: SafeAppointmentItemClass
+    public partial interface SafeAppointmentItem : _ISafeItem
+    {
+    }
+
+    // standin: SafeMeetingItemClass
+    public partial interface SafeMeetingItem : _ISafeItem
+    {
+    }
+
+    // standin: AttachmentClass
+    public partial interface Attachment
+    {
+        string FileName { get; }
+        string DisplayName { get; }
+        int Size { get; }
+        RDOFields Fields { get; }
+        void SaveAsFile(string Path);
+    }
+
+    // standin: AttachmentsClass
+    public partial interface Attachments : IEnumerable
+    {
+        int Count { get; }
+        Attachment Item(object Index);
+    }
+
+    // standin: MAPIUtilsClass
+    [ComImport, Guid("D45B0772-5801-4E61-9CBA-84120557A4D7")]
+    public partial interface MAPIUtils
+    {
+        object HrGetOneProp(object MAPIProp, int PropTag);
+        void HrSetOneProp(object MAPIProp, int PropTag, object Value, bool bSave = true);
+        string HrArrayToString(object InputArray);
+        object HrStringToArray(string InputString);
+        DateTime HrLocalToGMT(DateTime Value);
+        DateTime HrGMTToLocal(DateTime Value);
+    }
+
+    // standin: MAPIFolderClass
+    public partial interface MAPIFolder
+    {
+        object MAPIOBJECT { get; }
+        RDOFields Fields { get; }
+        void SetMAPIOBJECT(object Value);
+    }
+
+    // standin: MessageItemClass
+    public partial interface MessageItem
+    {
     }
 
     // standin: RDOSyncMessagesCollectionClass
     public partial interface RDOSyncMessagesCollection
-    {
-    }
-    // standin: MAPIFolderClass
-    public partial interface MAPIFolder
     {
     }
 }

@@ -3,10 +3,8 @@ namespace Redemption
 {
     public enum rdoDefaultFolders { olFolderDeletedItems = 3, olFolderOutbox = 4, olFolderSentMail = 5, olFolderInbox = 6, olFolderDrafts = 16, olFolderJunk = 23 }
     public enum rdoSaveAsType { olMSG = 0, olMSGUnicode = 1 }
-}
-namespace Redemption
-{
     public enum TxStoreKind { skUnknown = 0, skPstAnsi = 1, skPstUnicode = 2, skPrimaryExchangeMailbox = 3, skDelegateExchangeMailbox = 4, skPublicFolders = 5 }
+    public enum redDeleteFlags { dfSoftDelete = 0, dfMoveToDeletedItems = 1, dfHardDelete = 2 }
 }
 namespace Redemption.Extensions
 {

@@ -69,7 +69,8 @@ namespace System.Data.SqlServerCe
             SdfFile file = SdfFile.Acquire(DataSource);
             try
             {
-                var conn = new SqliteConnection("Data Source=" + file.WorkPath + ";Version=3;Pooling=False");
+                // Enlist=False: an ambient System.Transactions transaction is joined by EnlistTransaction below, not by SQLite itself.
+                var conn = new SqliteConnection("Data Source=" + file.WorkPath + ";Version=3;Pooling=False;Enlist=False");
                 conn.Open();
                 using (var pragma = new SqliteCommand("PRAGMA foreign_keys = ON", conn))
                     pragma.ExecuteNonQuery();
@@ -88,6 +89,7 @@ namespace System.Data.SqlServerCe
         {
             if (_sqlite == null) return;
             ActiveTransaction = null;
+            _enlisted = null;
             try
             {
                 _sqlite.Close();
@@ -123,6 +125,61 @@ namespace System.Data.SqlServerCe
         }
 
         protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel) => BeginTransaction(isolationLevel);
+
+        private Transactions.Transaction _enlisted;
+
+        /// <summary>
+        /// Joins an ambient System.Transactions transaction (TransactionScope, as LINQ to SQL uses it):
+        /// the work of this connection runs in one SQLite transaction that commits or rolls back with it.
+        /// </summary>
+        public override void EnlistTransaction(Transactions.Transaction transaction)
+        {
+            if (transaction == null || transaction.Equals(_enlisted))
+                return;
+            if (_enlisted != null)
+                throw new InvalidOperationException("The connection is already enlisted in another transaction.");
+            SqlCeTransaction local = BeginTransaction();
+            local.Enlist();
+            _enlisted = transaction;
+            transaction.EnlistVolatile(new Enlistment(this, local), Transactions.EnlistmentOptions.None);
+        }
+
+        private sealed class Enlistment : Transactions.IEnlistmentNotification
+        {
+            private readonly SqlCeConnection _owner;
+            private readonly SqlCeTransaction _local;
+
+            internal Enlistment(SqlCeConnection owner, SqlCeTransaction local)
+            {
+                _owner = owner;
+                _local = local;
+            }
+
+            public void Prepare(Transactions.PreparingEnlistment preparingEnlistment)
+            {
+                preparingEnlistment.Prepared();
+            }
+
+            public void Commit(Transactions.Enlistment enlistment)
+            {
+                _owner._enlisted = null;
+                if (_owner.State == ConnectionState.Open) _local.Commit();
+                enlistment.Done();
+            }
+
+            public void Rollback(Transactions.Enlistment enlistment)
+            {
+                _owner._enlisted = null;
+                if (_owner.State == ConnectionState.Open) _local.Rollback();
+                enlistment.Done();
+            }
+
+            public void InDoubt(Transactions.Enlistment enlistment)
+            {
+                _owner._enlisted = null;
+                enlistment.Done();
+            }
+        }
 
         public override void ChangeDatabase(string databaseName)
         {

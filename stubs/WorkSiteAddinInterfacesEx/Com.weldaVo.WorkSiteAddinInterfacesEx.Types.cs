@@ -37,13 +37,13 @@ namespace Com.weldaVo.WorkSiteAddinInterfacesEx
     public delegate void __brameZaensibility2_BeforeLocalSaveAsEventHandler([MarshalAs(UnmanagedType.IDispatch)] object pMyInterface);
 
     [ComVisible(false)]
-    public delegate void __brameZaensibility2_DocumentBeforeCloseEventHandler([MarshalAs(UnmanagedType.IDispatch)] object pMyInterface);
+    public delegate void __brameZaensibility2_DocumentBeforeCloseEventHandler([MarshalAs(UnmanagedType.IDispatch)] object A_1, ref bool A_2);
 
     [ComVisible(false)]
-    public delegate void __brameZaensibility2_DocumentBeforeOpenEventHandler([MarshalAs(UnmanagedType.IDispatch)] object pMyInterface);
+    public delegate void __brameZaensibility2_DocumentBeforeOpenEventHandler([MarshalAs(UnmanagedType.BStr)] string A_1, ref bool A_2);
 
     [ComVisible(false)]
-    public delegate void __brameZaensibility2_DocumentBeforeSaveAsOptionsEventHandler([MarshalAs(UnmanagedType.IDispatch)] object pMyInterface);
+    public delegate void __brameZaensibility2_DocumentBeforeSaveAsOptionsEventHandler([MarshalAs(UnmanagedType.IDispatch)] object A_1, ref bool A_2);
 
     [ComVisible(false)]
     public delegate void __brameZaensibility2_DocumentCloseSourcesEventHandler([MarshalAs(UnmanagedType.IDispatch)] object pMyInterface);
@@ -54,19 +54,19 @@ namespace Com.weldaVo.WorkSiteAddinInterfacesEx
     }
 
     [ComVisible(false)]
-    public delegate void __brameZaensibility2_MergeDocumentsEventHandler([MarshalAs(UnmanagedType.IDispatch)] object pMyInterface);
+    public delegate void __brameZaensibility2_MergeDocumentsEventHandler([MarshalAs(UnmanagedType.IDispatch)] object A_1, [MarshalAs(UnmanagedType.BStr)] string A_2, int A_3, ref bool A_4);
 
     [ComVisible(false)]
-    public delegate void __brameZaensibility2_NewDocumentPostCommitEventHandler([MarshalAs(UnmanagedType.IDispatch)] object pMyInterface);
+    public delegate void __brameZaensibility2_NewDocumentPostCommitEventHandler([MarshalAs(UnmanagedType.IDispatch)] object A_1, [MarshalAs(UnmanagedType.IDispatch)] object A_2);
 
     [ComVisible(false)]
-    public delegate void __brameZaensibility2_NewDocumentPreCommitEventHandler([MarshalAs(UnmanagedType.IDispatch)] object pMyInterface);
+    public delegate void __brameZaensibility2_NewDocumentPreCommitEventHandler([MarshalAs(UnmanagedType.IDispatch)] object A_1, [MarshalAs(UnmanagedType.IDispatch)] object A_2);
 
     [ComVisible(false)]
-    public delegate void __brameZaensibility2_NewVersionPostCommitEventHandler([MarshalAs(UnmanagedType.IDispatch)] object pMyInterface);
+    public delegate void __brameZaensibility2_NewVersionPostCommitEventHandler([MarshalAs(UnmanagedType.IDispatch)] object A_1, [MarshalAs(UnmanagedType.IDispatch)] object A_2);
 
     [ComVisible(false)]
-    public delegate void __brameZaensibility2_NewVersionPreCommitEventHandler([MarshalAs(UnmanagedType.IDispatch)] object pMyInterface);
+    public delegate void __brameZaensibility2_NewVersionPreCommitEventHandler([MarshalAs(UnmanagedType.IDispatch)] object A_1, [MarshalAs(UnmanagedType.IDispatch)] object A_2);
 
     [ComVisible(false)]
     public delegate void __brameZaensibility2_OnCreateNewProfileEventHandler([MarshalAs(UnmanagedType.IDispatch)] object pMyInterface);

@@ -146,8 +146,8 @@ namespace Com.Jaldenex.Worksite.iManExt
     /// What the host and the commands share: named values (the DMS, the selected objects, the
     /// command's results). Names are compared without regard to case.
     /// </summary>
-    [ComImport, Guid("62F8CCF3-3C71-11D2-8B38-00A0C970A730"), InterfaceType(ComInterfaceType.InterfaceIsDual)]
-    public interface ContextItems : IEnumerable
+    [ComImport, Guid("62F8CCF6-3C71-11D2-8B38-00A0C970A730"), InterfaceType(ComInterfaceType.InterfaceIsDual)]
+    public interface IContextItems : IEnumerable
     {
         [DispId(1)]
         void Add([In, MarshalAs(UnmanagedType.BStr)] string Name, [In, MarshalAs(UnmanagedType.Struct)] object Value);
@@ -163,9 +163,14 @@ namespace Com.Jaldenex.Worksite.iManExt
         new IEnumerator GetEnumerator();
     }
 
+    [ComImport, Guid("62F8CCF3-3C71-11D2-8B38-00A0C970A730"), CoClass(typeof(ContextItemsClass))]
+    public interface ContextItems : IContextItems
+    {
+    }
+
     /// <summary>The host's ContextItems: a keyed collection kept in the order items were added.</summary>
     [ComVisible(true), ClassInterface(ClassInterfaceType.None), Guid("62F8CCF4-3C71-11D2-8B38-00A0C970A730")]
-    public class ContextItemsClass : ContextItems
+    public class ContextItemsClass : ContextItems, IContextItems
     {
         private readonly List<Entry> _items = new List<Entry>();
 

@@ -43,9 +43,10 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         public bool Hidden { get { return m_Rec.Hidden; } set { m_Rec.Hidden = value; } }
         public IManDatabase Database { get { return m_Db; } }
         public bool IsRootLevelFolder { get { return m_Rec.ParentId == 0 || Store.FindFolder(m_Rec.ParentId) == null || Store.FindFolder(m_Rec.ParentId).Kind == "workspace"; } }
-        public AccessRight EffectiveAccess { get { return AccessRight.imRightAll; } }
+        /// <summary>The session user's access from the ACL and default security (the owner has all rights).</summary>
+        public AccessRight EffectiveAccess { get { return (AccessRight)DmsAccess.Level(Store.Load(), m_Db.InternalSession.UserID, m_Rec.Acls, m_Rec.DefaultSecurity, m_Rec.Owner); } }
         public string FullEmail { get { return "F" + m_Rec.Id + "@" + m_Db.Name; } }
-        public IManUser Owner { get { return m_Rec.Owner == null ? null : m_Db.GetUser(m_Rec.Owner); } }
+        public IManUser Owner { get { return m_Rec.Owner == null ? null : m_Db.GetUser(m_Rec.Owner); } set { m_Rec.Owner = value == null ? null : value.Name; } }
         DmsStore Store { get { return m_Db.Store; } }
 
         public IManFolder Parent
@@ -74,7 +75,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
             }
         }
 
-        public IManSecurity Security { get { return new SecurityImpl(m_Db, m_Rec.Acls, null); } }
+        public IManSecurity Security { get { return new SecurityImpl(m_Db, m_Rec.Acls, () => Store.Save(), () => m_Rec.DefaultSecurity, v => m_Rec.DefaultSecurity = v); } }
         public IManAdditionalProperties AdditionalProperties { get { return new AdditionalPropertiesImpl(m_Rec.Props, null); } }
         public IManProfile Profile { get { return new ProfileImpl(m_Db, m_Rec.Attrs); } }
         public object GetAttributeByID(imProfileAttributeID id) { return Profile.GetAttributeByID(id); }
@@ -135,7 +136,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
             return (IManDocumentFolder)Wrap(m_Db, rec);
         }
 
-        public IManStrings DatabaseNames { get { var s = new StringsImpl(); s.Add(m_Db.Name); return s; } }
+        public ManStrings DatabaseNames { get { var s = new ManStringsClass(); s.Add(m_Db.Name); return s; } }
         public IManProfileSearchParameters ProfileSearchParameters { get { return ProfileSearchParametersImpl.From(m_Rec.SearchAttrs); } }
 
         /// <summary>Writes name, description, hidden flag, profile, properties and security to the store.</summary>
@@ -164,7 +165,8 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         }
 
         public void LogEvent(IManRuleEventType eventType, string customData) { throw new NotSupportedException("Rule events are not provided by the DMS stand-in."); }
-        public IManRules Rules { get { throw new NotSupportedException("Rules are not provided by the DMS stand-in."); } }
+        /// <summary>The stand-in server defines no rules: the list is empty.</summary>
+        public IManRules Rules { get { return new RulesImpl(); } }
 
         public void AddToRecentWorkspaces()
         {
@@ -228,7 +230,11 @@ namespace Com.Jaldenex.WorkSite.weldaVo
     {
         readonly List<string> m_FullText = new List<string>();
         public ProfileSearchParametersImpl() : base(new SearchParameterImpl[0], imObjectType.imTypeProfileSearchParameters) { }
-        public imSearchEmail SearchEmail { get; set; }
+        /// <summary>Called after every change (the sync preference filter saves itself with it).</summary>
+        internal Action Changed;
+        void OnChanged() { if (Changed != null) Changed(); }
+        imSearchEmail m_SearchEmail;
+        public imSearchEmail SearchEmail { get { return m_SearchEmail; } set { m_SearchEmail = value; OnChanged(); } }
 
         internal static ProfileSearchParametersImpl From(List<StoreAttr> attrs)
         {
@@ -242,14 +248,15 @@ namespace Com.Jaldenex.WorkSite.weldaVo
             RemoveByAttribute(attr);
             var p = new SearchParameterImpl((int)attr, value);
             m_Items.Add(p);
+            OnChanged();
             return p;
         }
         public IManFullTextSearchParameter AddFullTextSearch(string value, imFullTextSearchLocation location) { m_FullText.Add(value); return null; }
-        public void Clear() { m_Items.Clear(); m_FullText.Clear(); }
+        public void Clear() { m_Items.Clear(); m_FullText.Clear(); OnChanged(); }
         public bool Contains(imProfileAttributeID attr) { return m_Items.Any(p => p.Id == (int)attr); }
         public IManProfileSearchParameter ItemByAttribute(imProfileAttributeID attr) { return m_Items.FirstOrDefault(p => p.Id == (int)attr); }
         public IManProfileSearchParameter ItemByIndex(int index) { return At(index); }
-        public void RemoveByAttribute(imProfileAttributeID attr) { m_Items.RemoveAll(p => p.Id == (int)attr); }
+        public void RemoveByAttribute(imProfileAttributeID attr) { m_Items.RemoveAll(p => p.Id == (int)attr); OnChanged(); }
 
         internal bool Match(List<StoreAttr> attrs, string contentPath)
         {
@@ -330,7 +337,9 @@ namespace Com.Jaldenex.WorkSite.weldaVo
     {
         public override string ObjectID { get { return null; } }
         public override IManObjectType ObjectType { get { return new ObjectTypeImpl(imObjectType.imTypeRelativeDate); } }
-        public int Value { get; set; }
+        int m_Value;
+        public int Value { get { return m_Value; } set { m_Value = value; IsSet = true; } }
+        public bool IsSet { get; set; }
     }
 
     /// <summary>A date range; Value is the form a profile search takes ("start - end" or relative "-n").</summary>
@@ -353,6 +362,24 @@ namespace Com.Jaldenex.WorkSite.weldaVo
                 if (DateRangeType.ToString().IndexOf("Relative", StringComparison.OrdinalIgnoreCase) >= 0)
                     return m_RelStart.Value + " - " + m_RelEnd.Value;
                 return (m_Start.IsSet ? m_Start.Value.ToString("yyyy-MM-dd") : "") + " - " + (m_End.IsSet ? m_End.Value.ToString("yyyy-MM-dd") : "");
+            }
+            set
+            {
+                // "start - end": two whole numbers are a relative range (days from today), otherwise dates
+                string[] parts = (value ?? "").Split(new[] { " - " }, StringSplitOptions.None);
+                string a = parts[0].Trim(), b = parts.Length > 1 ? parts[1].Trim() : "";
+                int ra, rb;
+                if (int.TryParse(a, out ra) && (b.Length == 0 || int.TryParse(b, out rb)))
+                {
+                    DateRangeType = imDateRangeType.imDateRangeTypeRelative;
+                    m_RelStart.Value = ra;
+                    if (b.Length > 0) m_RelEnd.Value = int.Parse(b);
+                    return;
+                }
+                DateRangeType = imDateRangeType.imDateRangeTypeAbsoluteRange;
+                DateTime d;
+                if (a.Length > 0 && DateTime.TryParse(a, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out d)) m_Start.Value = d;
+                if (b.Length > 0 && DateTime.TryParse(b, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out d)) m_End.Value = d;
             }
         }
     }

@@ -61,11 +61,11 @@ namespace Com.Jaldenex.WorkSite.weldaVo
 
     public interface IManAdditionalProperties : IManObject, IEnumerable
     {
-        IManAdditionalProperty get_ItemByIndex(int val);
         IManAdditionalProperty Add(string Name, string val);
         int Count { get; }
         IManAdditionalProperty ItemByIndex(int val);
         IManAdditionalProperty ItemByName(string val);
+        void Refresh();
     }
 
     public interface IManAdditionalProperty : IManObject
@@ -124,19 +124,20 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         int TargetVersion { get; }
     }
 
-    public interface IManContents : IManObject, IEnumerable
+    public interface IManContents : IManQuery, IManObject, IEnumerable
     {
         bool Contains(IManContent Content);
         bool Overflow { get; }
         void Refresh();
-        IManContent get_ItemByIndex(int index);
         int Count { get; }
         IManContent ItemByIndex(int Index);
         void RemoveByObject(IManContent ContentToRemove);
+        bool IsOperationAllowed(imContentsOp op);
     }
 
     public interface IManControl : IManObject
     {
+        object ActiveXProperties { get; }
         int Bottom { get; }
         string Caption { get; }
         int ControlID { get; }
@@ -150,7 +151,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
 
     public interface IManControls : IManObject, IEnumerable
     {
-
+        IManControl Item(object OneBasedIndex);
     }
 
     public interface IManCustomAttribute : IManObject
@@ -159,6 +160,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         IManCustomAttributes GetChildList(string SearchCriteria, imSearchAttributeType searchType, imSearchEnabledDisabled EnabledOrDisabled, bool SearchAtBegin);
         string Name { get; }
         IManCustomAttribute Parent { get; }
+        imProfileAttributeID Type { get; }
     }
 
     public interface IManCustomAttributes : IManObject, IEnumerable
@@ -181,6 +183,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         object GetObjectByID(string ObjectID);
         object GetObjectBySID(string SID);
         IManSessions Sessions { get; }
+        IManAdditionalProperties ConfigurationData { get; }
     }
 
     public interface IManDMS2 : IManDMS, IManObject
@@ -211,6 +214,14 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         IManContents SearchDocuments(IManProfileSearchParameters profparams, bool searchtree);
         IManFolders SearchWorkspaces(IManProfileSearchParameters profparams, IManWorkspaceSearchParameters @params);
         IManSession Session { get; }
+        IManContents Worklist { get; }
+        IManFolder Root { get; }
+        IManForms Forms { get; }
+        IManLaunchMethods NonPrimaryApplications { get; }
+        IManLaunchMethods PrimaryApplications { get; }
+        IManRoles Roles { get; }
+        IManRuleEventTypes RuleEventTypes { get; }
+        IManUsers SearchUsers(string SearchCriteria, imSearchAttributeType searchType, bool SearchAtBegin);
     }
 
     public interface IManDatabase2 : IManDatabase, IManObject
@@ -236,7 +247,6 @@ namespace Com.Jaldenex.WorkSite.weldaVo
 
     public interface IManDatabases : IManObject, IEnumerable
     {
-        IManDatabase get_ItemByIndex(int index);
         IManDatabase ItemByName(string Name);
         int Count { get; }
         IManDatabase ItemByIndex( int Index );
@@ -256,7 +266,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         IManRelativeDate RelativeEndDate { get; }
         imGranularity RelativeGranularity { get; set; }
         IManRelativeDate RelativeStartDate { get; }
-        string Value { get; }
+        string Value { get; set; }
     }
 
     public interface IManDocument : IManProfiledContent, IManContent, IManObject
@@ -264,22 +274,22 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         IManDocument CheckInEx(string filename, imCheckinDisposition action, imCheckinOptions options, imHistEvent hevent, string application, string comment, string location, ref object ErrorResults);
         DateTime AccessTime { get; }
         IManAdditionalProperties AdditionalProperties { get; }
-        IManUser Author { get; }
+        IManUser Author { get; set; }
         IManDocument CheckIn(string filename, imCheckinDisposition action, imCheckinOptions options, ref object ErrorResults);
         bool CheckedOut { get; }
         string CheckoutComment { get; }
         string CheckoutLocation { get; }
-        string CheckoutPath { get; }
+        string CheckoutPath { get; set; }
         string Comment { get; set; }
         IManDatabase Database { get; }
-        string Description { get; }
+        string Description { get; set; }
         DateTime EditDate { get; }
         imAccessRight EffectiveAccess { get; }
         string Extension { get; }
         IManFolders Folders { get; }
         object GetAttributeByID(imProfileAttributeID Attribute);
         object GetAttributeValueByID(imProfileAttributeID Attribute);
-        void GetCopy(string Path, imGetCopyOptions options);
+        void GetCopy(string Path, imGetCopyOptions options = default(imGetCopyOptions));
         IManHistoryList HistoryList { get; }
         IManUser InUseBy { get; }
         bool Indexable { get; }
@@ -296,13 +306,20 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         IManSecurity Security { get; }
         void SetAttributeByID(imProfileAttributeID Attribute, object pVal);
         int Size { get; }
-        IManDocumentClass SubClass { get; }
-        imDocumentSubType SubType { get; }
+        new IManDocumentClass SubClass { get; set; }
+        imDocumentSubType SubType { get; set; }
         IManDocument Sync(string DocumentPath, imCheckinDisposition HowToCheckIn, DateTime EchoEditDateTime, ref object ErrorResults);
         bool UnlockContent();
         void Update();
         IManProfileUpdateResult UpdateWithResults();
         int Version { get; }
+        IManContents Versions { get; }
+        IManCustomAttributes CustomAttributes { get; }
+        new IManDocumentClass Class { get; set; }
+        new IManDocumentType Type { get; set; }
+        IManRelatedDocuments RelatedDocuments { get; }
+        IManRules Rules { get; }
+        IManUser Operator { get; set; }
     }
 
     public interface IManDocument3 : IManDocument, IManProfiledContent, IManContent, IManObject
@@ -343,7 +360,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
 
     public interface IManDocumentSearchFolder : IManFolder, IManObject
     {
-        IManStrings DatabaseNames { get; }
+        ManStrings DatabaseNames { get; }
         IManProfileSearchParameters ProfileSearchParameters { get; }
     }
 
@@ -352,6 +369,9 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         string ApplicationExtension { get; }
         string Description { get; }
         string Name { get; }
+        IManLaunchMethod Openmethod { get; }
+        IManLaunchMethod Viewmethod { get; }
+        IManLaunchMethods OtherApplications { get; }
     }
 
     public interface IManDocumentType2 : IManDocumentType, IManObject
@@ -369,6 +389,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
     {
         bool Empty { get; }
         IManContent AddDocumentReference(IManDocument Target);
+        new IManContent ItemByIndex(int Index);
     }
 
     public interface IManEventFolders : IManObject, IEnumerable
@@ -416,7 +437,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         IManFolders Path { get; }
         void Refresh();
         IManContents Contents { get; }
-        IManUser Owner { get; }
+        IManUser Owner { get; set; }
         IManRules Rules { get; }
         IManFolders SubFolders { get; }
     }
@@ -444,12 +465,13 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         IManDatabase Database { get; }
         string Name { get; }
         bool Offline { get; }
-        IManObject Resolve();
+        IManFolder Resolve();
         IManObjectType TargetType { get; }
     }
 
     public interface IManFolders : IManObject, IEnumerable
     {
+        void Refresh();
         int Count { get; }
         IManFolder ItemByIndex (int OneBasedIndex);
         bool Overflow { get; set; }
@@ -458,7 +480,8 @@ namespace Com.Jaldenex.WorkSite.weldaVo
 
     public interface IManForm : IManObject
     {
-
+        IManControls Controls { get; }
+        imFormType Type { get; }
     }
 
     public interface IManForms : IManObject, IEnumerable
@@ -487,11 +510,12 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         IManGroupACL Add(string GroupName, imAccessRight Right);
         int Count { get; }
         IManGroupACL ItemByIndex(int index);
+        void Clear();
     }
 
     public interface IManGroups : IManObject, IEnumerable
     {
-
+        IManGroup ItemByName(string Name);
     }
 
     public interface IManHasLocation : IManObject
@@ -511,7 +535,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
 
     public interface IManLaunchMethods : IManObject, IEnumerable
     {
-
+        IManLaunchMethod Add();
     }
 
     public interface IManLinkListFolders : IManObject, IEnumerable
@@ -609,14 +633,20 @@ namespace Com.Jaldenex.WorkSite.weldaVo
     {
         IManDocumentClass Class { get; set; }
         IManDocumentType Type { get; set; }
+        IManDatabase Database { get; }
+        IManDocumentClass SubClass { get; set; }
+        IManHistoryList HistoryList { get; }
+        IManRules Rules { get; }
+        IManSecurity Security { get; }
+        IManUser InUseBy { get; }
     }
 
     public interface IManProfiledFolder : IManObject
     {
-
+        IManSecurity Security { get; }
     }
 
-    public interface IManQuery : IManObject
+    public interface IManQuery : IManObject, IEnumerable
     {
 
     }
@@ -629,11 +659,12 @@ namespace Com.Jaldenex.WorkSite.weldaVo
     public interface IManRelativeDate : IManObject
     {
         int Value { get; set; }
+        bool IsSet { get; set; }
     }
 
     public interface IManRole : IManObject
     {
-
+        IManRoleSearchProfiles SearchValues { get; }
     }
 
     public interface IManRoles : IManObject, IEnumerable
@@ -658,7 +689,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
 
     public interface IManRules : IManObject, IEnumerable
     {
-
+        int Count { get; }
     }
 
     public interface IManSearchTermsContainer : IManObject
@@ -705,6 +736,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         void TrustedLogin();
         string UserID { get; }
         IManWorkArea WorkArea { get; }
+        IManDatabases WebDatabases { get; }
     }
 
     public interface IManSession2 : IManSession, IManObject
@@ -719,7 +751,6 @@ namespace Com.Jaldenex.WorkSite.weldaVo
 
     public interface IManSessions : IManObject, IEnumerable
     {
-        IManSession get_ItemByIndex(int index);
         IManSession Add(string ServerName);
         int Count { get; }
         IManSession ItemByIndex(int Index);
@@ -729,15 +760,21 @@ namespace Com.Jaldenex.WorkSite.weldaVo
 
     public interface IManStrings : IManObject, IEnumerable
     {
+        bool Contains(string Value);
+        void RemoveByString(string Value);
         void Add(string Value);
         void Clear();
         int Count { get; }
         string ItemByIndex(int index);
     }
 
-    public interface IManSubscriptionFolder : IManObject
+    public interface IManSubscriptionFolder : IManFolder, IManObject
     {
-        IManFolders SubFolders { get; }
+        new IManFolders SubFolders { get; }
+        new IManDatabase Database { get; }
+        new IManFolder Parent { get; }
+        new IManRules Rules { get; }
+        new IManUser Owner { get; set; }
     }
 
     public interface IManSubscriptionFolderSearchParameters : IManObject, IEnumerable
@@ -757,7 +794,12 @@ namespace Com.Jaldenex.WorkSite.weldaVo
 
     public interface IManTab : IManFolder, IManHasLocation, IManObject
     {
-
+        new IManDatabase Database { get; }
+        new IManFolder Parent { get; }
+        new IManSecurity Security { get; }
+        new IManUser Owner { get; set; }
+        new void LogEvent(IManRuleEventType evntType, string customData);
+        new void MoveTo(IManFolders pDestinationFoldersCollection);
     }
 
     public interface IManTabContents : IManObject, IEnumerable
@@ -793,6 +835,9 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         bool LoginEnabled { get; }
         string Name { get; }
         IManRole Role { get; }
+        IManDatabase PreferredDatabase { get; }
+        IManSecurityTemplates SecurityTemplates { get; }
+        imNOS NOS { get; }
     }
 
     public interface IManUserACL : IManObject
@@ -806,12 +851,14 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         IManUserACL Add(string UserName, imAccessRight Right);
         int Count { get; }
         IManUserACL ItemByIndex(int index);
+        void Clear();
     }
 
-    public interface IManUserPreferences : IManObject, IEnumerable
+    public interface IManUserPreferences : IManObject
     {
         string GetCaptionByID(imPreferenceType preftype);
         void SetVisibleByID(imPreferenceType preftype, bool IsVisible);
+        bool GetVisibleByID(imPreferenceType preftype);
     }
 
     public interface IManUsers : IManObject, IEnumerable
@@ -830,6 +877,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         IManSubscriptionFolder SubscriptionFolder { get; }
         IManUserPreferences UserPreferences { get; }
         IManContents Worklist { get; }
+        IManWorkspaces RecentWorkspaces { get; }
     }
 
     public interface IManWorkspace : IManFolder, IManObject
@@ -838,20 +886,21 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         object GetAttributeByID(imProfileAttributeID AttributeID);
         object GetAttributeValueByID(imProfileAttributeID AttributeID);
         IManProfile Profile { get; }
+        new IManSecurity Security { get; }
+        new IManUser Owner { get; set; }
     }
 
-    public interface IManWorkspaceSearchParameters : IManObject, IEnumerable
+    public interface IManWorkspaceSearchParameters : IManFolderSearchParameters, IManObject, IEnumerable
     {
-        void Add(imFolderAttributeID AttributeID, string Value);
+        new void Add(imFolderAttributeID AttributeID, string Value);
         void Clear();
         bool Contains(imFolderAttributeID AttributeID);
-        int Count { get; }
         bool Empty { get; }
-        IManFolderSearchParameter ItemByIndex(int index);
     }
 
     public interface IManWorkspaces : IManObject, IEnumerable
     {
+        bool Contains(IManFolder Folder);
 
     }
 
@@ -867,7 +916,9 @@ namespace Com.Jaldenex.WorkSite.weldaVo
 
     public interface INRTAttributeDefinition
     {
-
+        AttributeID AttrID { get; }
+        AttributeType Type { get; }
+        string Caption { get; }
     }
 
     public interface INRTAttributeDefinitions : IEnumerable
@@ -899,14 +950,14 @@ namespace Com.Jaldenex.WorkSite.weldaVo
     public interface INRTDMS
     {
         INRTUserParameters CreateUserParameters();
-        object Sessions { get; }
+        NRTSessions Sessions { get; }
         object GetObjectByID(string ObjectID);
     }
 
     public interface INRTDatabase
     {
         string Name { get; }
-        object Session { get; }
+        INRTSession Session { get; }
         NRTAttributeDefinitions AttributeDefinitions { get; }
         NRTUsers FindUsers(NRTUserParameters SearchCriteria, ref object oflow);
         NRTDocument GetDocument(int Number, int vers);
@@ -916,11 +967,12 @@ namespace Com.Jaldenex.WorkSite.weldaVo
     public interface INRTDatabase2 : INRTDatabase
     {
         NRTAdditionalProperties ConfigurationData { get; }
+        new NRTAttributeDefinitions AttributeDefinitions { get; }
     }
 
     public interface INRTDatabases : IEnumerable
     {
-
+        INRTDatabase Item(object Index);
     }
 
     public interface INRTDocument
@@ -950,7 +1002,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
 
     public interface INRTDocumentTypes : IEnumerable
     {
-
+        NRTDocumentType Item(object Index);
     }
 
     public interface INRTDocuments : IEnumerable
@@ -961,16 +1013,33 @@ namespace Com.Jaldenex.WorkSite.weldaVo
     public interface INRTFolder
     {
         void AddDocument(INRTDocument Document);
+        INRTDatabase Database { get; }
+        INRTFolder Parent { get; }
+        INRTSecurity Security { get; }
+        NRTAdditionalProperties AdditionalProperties { get; }
+        NRTRules Rules { get; }
+        NRTUser Owner { get; }
     }
 
     public interface INRTFolder2 : INRTFolder
     {
-
+        INRTDatabase Database { get; }
+        INRTFolder Parent { get; }
+        INRTSecurity Security { get; }
+        NRTAdditionalProperties AdditionalProperties { get; }
+        NRTRules Rules { get; }
+        NRTUser Owner { get; }
+        bool IsContentSearch { get; }
     }
 
     public interface INRTFolder3 : INRTFolder2, INRTFolder
     {
-
+        new INRTDatabase Database { get; }
+        new INRTFolder Parent { get; }
+        new INRTSecurity Security { get; }
+        new NRTAdditionalProperties AdditionalProperties { get; }
+        new NRTRules Rules { get; }
+        new NRTUser Owner { get; }
     }
 
     public interface INRTFolders : IEnumerable
@@ -980,7 +1049,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
 
     public interface INRTFolders2 : INRTFolders
     {
-
+        INRTFolder Add2(string name, string desc, SecurityType sec, NRTSearchParameters parms);
     }
 
     public interface INRTIssueFolders : IEnumerable
@@ -1000,12 +1069,13 @@ namespace Com.Jaldenex.WorkSite.weldaVo
 
     public interface INRTLaunchMethod
     {
-
+        IntMode IntegrationMode { get; set; }
     }
 
     public interface INRTLaunchMethods : IEnumerable
     {
-
+        NRTLaunchMethod Add();
+        NRTLaunchMethod Item(object Index);
     }
 
     public interface INRTLinkFolders : IEnumerable
@@ -1026,11 +1096,49 @@ namespace Com.Jaldenex.WorkSite.weldaVo
     public interface INRTPage
     {
         bool IsOperationAllowed(PageOperation TheOperation);
+        INRTDatabase Database { get; }
+        INRTSecurity Security { get; }
+        NRTDocumentClass Class { get; set; }
+        NRTDocumentClass SubClass { get; set; }
+        NRTDocumentType Type { get; set; }
+        NRTEventFolders EventFolders { get; }
+        NRTFolders DocumentFolders { get; }
+        NRTHistoryList HistoryList { get; }
+        NRTRules Rules { get; }
+        NRTTaskFolders TaskFolders { get; }
+        NRTUser InUseBy { get; }
+        NRTUser LastUser { get; }
+        NRTUser Owner { get; }
+        object GetAttributeByID(AttributeID idx);
+        void LogEvent(NRTRuleEventType evntType, string customData);
+        void Update(string Path, PageUpdateOptions options, ref object errors);
+        void let_Class(NRTDocumentClass cls);
+        void let_SubClass(NRTDocumentClass pVal);
+        void let_Type(NRTDocumentType pVal);
     }
 
     public interface INRTPage2 : INRTPage
     {
-
+        INRTDatabase Database { get; }
+        INRTSecurity Security { get; }
+        NRTDocumentClass Class { get; set; }
+        NRTDocumentClass SubClass { get; set; }
+        NRTDocumentType Type { get; set; }
+        NRTEventFolders EventFolders { get; }
+        NRTFolders DocumentFolders { get; }
+        NRTHistoryList HistoryList { get; }
+        NRTRules Rules { get; }
+        NRTTaskFolders TaskFolders { get; }
+        NRTUser InUseBy { get; }
+        NRTUser LastUser { get; }
+        NRTUser Owner { get; }
+        new bool IsOperationAllowed(PageOperation TheOperation);
+        object GetAttributeByID(AttributeID idx);
+        void LogEvent(NRTRuleEventType evntType, string customData);
+        void Update(string Path, PageUpdateOptions options, ref object errors);
+        void let_Class(NRTDocumentClass cls);
+        void let_SubClass(NRTDocumentClass pVal);
+        void let_Type(NRTDocumentType pVal);
     }
 
     public interface INRTReferenceFolders : IEnumerable
@@ -1040,12 +1148,12 @@ namespace Com.Jaldenex.WorkSite.weldaVo
 
     public interface INRTSearchParameter
     {
-
+        AttributeID Attribute { get; }
     }
 
     public interface INRTSearchParameters : IEnumerable
     {
-
+        NRTSearchParameter Add(AttributeID Attribute, string fieldValue);
     }
 
     public interface INRTSecurity
@@ -1055,6 +1163,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
 
     public interface INRTSession
     {
+        INRTDMS NRTDMS { get; }
         string Alias { get; }
         bool AllVersions { get; set; }
         bool Connected { get; }
@@ -1062,23 +1171,29 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         void Logout();
         string ServerName { get; }
         int Timeout { get; set; }
+        NRTDatabases Databases { get; }
+        string UserID { get; }
+        INRTDatabase PreferredDatabase { get; }
     }
 
     public interface INRTSession2 : INRTSession
     {
         NRTDatabases Databases { get; }
         INRTDatabase PreferredDatabase { get; }
+        NRTAdditionalProperties ConfigurationData { get; }
     }
 
     public interface INRTSessions : IEnumerable
     {
         int Count { get; }
         INRTSession Item(object Index);
+        INRTSession Add(string ServerName, object Before, object After);
     }
 
     public interface INRTUser
     {
         string ID { get; }
+        string Name { get; }
     }
 
     public interface INRTUsers : IEnumerable
@@ -1096,12 +1211,12 @@ namespace Com.Jaldenex.WorkSite.weldaVo
     public interface ManStrings : IManStrings
     {
         bool Empty { get; }
-        bool Contains( string Targetstring );
     }
 
     public interface NRTAdditionalProperties : INRTAdditionalProperties, IEnumerable
     {
-
+        int Count { get; }
+        NRTAdditionalProperty Item(object Index);
     }
 
     public interface NRTAdditionalProperty : INRTAdditionalProperty
@@ -1121,7 +1236,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
 
     public interface NRTAttributeSelections : IEnumerable
     {
-
+        void Clear();
     }
 
     public interface NRTControl : INRTControl
@@ -1186,6 +1301,10 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         int Size { get; }
         NRTDocumentType Type { get; }
         void UpdateProfile(ref object errs);
+        void GetCopy(string Path, GetCopyOptions options);
+        bool IsOperationAllowed(DocumentOperation TheOperation);
+        object GetAttributeByID(AttributeID Attribute);
+        NRTDocument CheckInEx(string filename, CheckinDisposition action, CheckinOptions options, HistEvent RecordedEvent, string PerformingApplication, string Comment, string Location, ref object ErrorResults);
     }
 
     public interface NRTDocumentClass : INRTDocumentClass
@@ -1200,7 +1319,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
 
     public interface NRTDocumentType : INRTDocumentType
     {
-
+        string ApplicationExtension { get; }
     }
 
     public interface NRTDocumentTypes : INRTDocumentTypes, IEnumerable
@@ -1260,7 +1379,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
 
     public interface NRTHistoryList
     {
-
+        void Add(HistEvent Activity, int duration, int PagesPrinted, string application, string comment, string location, string CustomString1, string CustomString2, object CustomNumber1, object CustomNumber2, object CustomNumber3);
     }
 
     public interface NRTLaunchMethod : INRTLaunchMethod
@@ -1310,7 +1429,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
 
     public interface NRTRules : IEnumerable
     {
-
+        int Count { get; }
     }
 
     public interface NRTSearchParameter : INRTSearchParameter
@@ -1335,13 +1454,12 @@ namespace Com.Jaldenex.WorkSite.weldaVo
 
     public interface NRTSession : INRTSession
     {
-        NRTDatabases Databases { get; }
-        string UserID { get; }
     }
 
     public interface NRTSessions : INRTSessions, IEnumerable
     {
         IManSession Add(string ServerName);
+        void Remove(string ServerName);
     }
 
     public interface NRTTaskFolders : IEnumerable
@@ -1366,7 +1484,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         INRTDatabase PreferredDatabase { get; }
     }
 
-    public interface NRTUserParameters : IEnumerable
+    public interface NRTUserParameters : INRTUserParameters, IEnumerable
     {
 
     }
@@ -1379,7 +1497,9 @@ namespace Com.Jaldenex.WorkSite.weldaVo
 
     public interface IManProfileError : IManObject
     {
-
+        imProfileAttributeID AttribID { get; }
+        imProfileErrorCode ErrorCode { get; }
+        string Description { get; }
     }
 
     public interface IManRoleSearchProfiles : IManObject, IEnumerable
@@ -1389,6 +1509,71 @@ namespace Com.Jaldenex.WorkSite.weldaVo
 
     public interface INRTUserParameters
     {
+        void Add(UserAttributeID Attribute, string Value);
+    }
 
+    public interface IManRoleSearchProfile : IManObject
+    {
+        imProfileAttributeID FieldID { get; }
+        bool Writeable { get; }
+        IManStrings LegalValues { get; }
+    }
+
+    public interface IManAttributeSelections : IManObject
+    {
+        void Clear();
+        void Add(imProfileAttributeID AttributeID);
+    }
+
+    public interface INRTAttributeSelections
+    {
+        void Clear();
+    }
+
+    public interface INRTDMS3 : INRTDMS
+    {
+        object GetObjectBySID(string SID);
+    }
+
+    public interface NRTDMS3 : INRTDMS3
+    {
+    }
+
+    public interface NRTSession2 : INRTSession2
+    {
+    }
+
+    public interface IManContentShortcuts : IManContents, IManObject, IEnumerable
+    {
+        IManContentShortcut AddNewContentShortcut(IManProfiledContent Target);
+    }
+
+    public interface IManSyncPrefs : IManObject
+    {
+        IManProfileSearchParameters Filter { get; }
+        void Refresh();
+        void Update();
+    }
+
+    public interface IManWorkArea2 : IManWorkArea, IManObject
+    {
+        IManSyncPrefs SyncPrefs { get; }
+    }
+
+    public interface IManWorkArea3 : IManWorkArea2, IManWorkArea, IManObject
+    {
+        void RefreshSyncInfo();
+        IManFolders SyncFolders { get; }
+    }
+
+    public interface IManPortableItem : IManObject
+    {
+        bool MarkedForPortable { get; set; }
+    }
+
+    public interface IManPortableItem2 : IManPortableItem, IManObject
+    {
+        bool IncludeInSynchronization { get; set; }
+        bool ExcludeFromSynchronization { get; set; }
     }
 }

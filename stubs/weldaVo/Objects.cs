@@ -52,6 +52,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         public void Clear() { m_Items.Clear(); }
         public string ItemByIndex(int index) { return At(index); }
         public bool Contains(string value) { return m_Items.Contains(value); }
+        public void RemoveByString(string value) { m_Items.Remove(value); }
     }
 
     public partial class ManStringsClass : StringsImpl, ManStrings
@@ -173,7 +174,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
 
         void AssertConnected()
         {
-            if (!m_Connected) throw new InvalidOperationException("The session to " + m_Server + " is not logged in.");
+            if (!m_Connected) throw new exceptions.DmsServerException("The session to " + m_Server + " is not logged in.");
         }
 
         public IManDatabases Databases { get { AssertConnected(); return new DatabasesImpl(m_Databases); } }
@@ -250,8 +251,9 @@ namespace Com.Jaldenex.WorkSite.weldaVo
 
         /// <summary>The user's favorites folder in the preferred database (made on first use).</summary>
         public IManFavoritesFolder FavoritesFolder { get { return (IManFavoritesFolder)UserFolder("favorites"); } }
-        public IManSubscriptionFolder SubscriptionFolder { get { throw new NotSupportedException("Subscription folders are not provided by the DMS stand-in."); } }
-        public IManUserPreferences UserPreferences { get { throw new NotSupportedException("User preferences are not provided by the DMS stand-in."); } }
+        /// <summary>The user's subscription ("my matters") folder in the preferred database (made on first use).</summary>
+        public IManSubscriptionFolder SubscriptionFolder { get { return (IManSubscriptionFolder)UserFolder("mymatters"); } }
+        public IManUserPreferences UserPreferences { get { return new UserPreferencesImpl((DatabaseImpl)m_Session.PreferredDatabase, m_Session.UserID); } }
 
         IManFolder UserFolder(string kind)
         {
@@ -264,7 +266,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
 
     // ---------------------------------------------------------------- databases
 
-    public partial class DatabaseImpl : DmsObject, IManDatabase, IManDatabaseEM
+    public partial class DatabaseImpl : DmsObject, IManDatabase, IManDatabaseEM, IManDatabase2
     {
         readonly SessionImpl m_Session;
         readonly string m_Name;
@@ -282,9 +284,11 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         public string Name { get { return m_Name; } }
         public IManSession Session { get { return m_Session; } }
         internal SessionImpl InternalSession { get { return m_Session; } }
-        public IManAdditionalProperties ConfigurationData { get { return new AdditionalPropertiesImpl(new List<StoreProp>(), null); } }
+        /// <summary>The database's settings file (see Settings()); changes are kept for this object only.</summary>
+        public IManAdditionalProperties ConfigurationData { get { return new AdditionalPropertiesImpl(Settings(), null); } }
         public IManAttributeDefinitions AttributeDefinitions { get { return new AttributeDefinitionsImpl(); } }
-        public bool IsOperationAllowed(imDatabaseOperation op) { return true; }
+        /// <summary>Every database operation is open to a logged-in user (the stand-in has no database roles).</summary>
+        public bool IsOperationAllowed(imDatabaseOperation op) { return m_Session.Connected; }
 
         internal void EnsureUser(string user)
         {
@@ -314,7 +318,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         {
             var d = Store.FindDoc(number, version);
             if (d == null) return false;
-            if (d.CheckedOutBy != null) throw new InvalidOperationException("Document " + number + " is checked out.");
+            if (d.CheckedOutBy != null) throw new exceptions.DmsServerException("Document " + number + " is checked out.");
             string path = Store.ContentPath(d);
             Store.Data.Docs.Remove(d);
             foreach (var f in Store.Data.Folders) f.DocRefs.Remove(d.Number + "," + d.Version);
@@ -353,7 +357,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         {
             var values = Store.Load().Docs.Select(d => d.Attrs).Concat(Store.Data.Folders.Select(f => f.Attrs))
                 .Select(a => Attr(a, tableType)).Where(v => !string.IsNullOrEmpty(v)).Distinct().Where(v => Matches(v, criteria, searchAtBegin));
-            return new CustomAttributesImpl(values.Select(v => (IManCustomAttribute)new CustomAttributeImpl(v, null)));
+            return new CustomAttributesImpl(values.Select(v => (IManCustomAttribute)new CustomAttributeImpl(v, null, tableType, this)));
         }
 
         internal static bool Matches(string value, string criteria, bool atBegin)
@@ -482,7 +486,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         public IManDatabase Database { get { return m_Db; } }
         public IManProfile Profile { get { return m_Profile; } }
         public string Name { get { return Get(imProfileAttributeID.imProfileName) ?? Get(imProfileAttributeID.imProfileDescription); } }
-        public string Description { get { return Get(imProfileAttributeID.imProfileDescription); } }
+        public string Description { get { return Get(imProfileAttributeID.imProfileDescription); } set { SetAttributeByID(imProfileAttributeID.imProfileDescription, value); } }
         public string Comment { get { return Get(imProfileAttributeID.imProfileComment); } set { SetAttributeByID(imProfileAttributeID.imProfileComment, value); } }
         public string Extension { get { return m_Rec == null || m_Rec.ContentFile == null ? "" : Path.GetExtension(m_Rec.ContentFile).TrimStart('.'); } }
         public int Size { get { string p = m_Rec == null ? null : m_Db.Store.ContentPath(m_Rec); return p != null && File.Exists(p) ? (int)new FileInfo(p).Length : 0; } }
@@ -492,15 +496,19 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         public bool Locked { get { return CheckedOut; } }
         public string CheckoutComment { get { return m_Rec == null ? null : m_Rec.CheckoutComment; } }
         public string CheckoutLocation { get { return m_Rec == null ? null : m_Rec.CheckoutLocation; } }
-        public string CheckoutPath { get { return m_Rec == null ? null : m_Rec.CheckoutPath; } }
+        public string CheckoutPath { get { return m_Rec == null ? null : m_Rec.CheckoutPath; } set { if (m_Rec != null) { m_Rec.CheckoutPath = value; m_Db.Store.Save(); } } }
         public IManUser InUseBy { get { return CheckedOut ? m_Db.GetUser(m_Rec.CheckedOutBy) : null; } }
-        public IManUser Author { get { return UserAttr(imProfileAttributeID.imProfileAuthor); } }
+        public IManUser Author { get { return UserAttr(imProfileAttributeID.imProfileAuthor); } set { SetAttributeByID(imProfileAttributeID.imProfileAuthor, value); } }
         public IManUser LastUser { get { return UserAttr(imProfileAttributeID.imProfileLastUser); } }
         public bool Indexable { get { return true; } }
         public int RetentionDays { get { int v; return int.TryParse(Get(imProfileAttributeID.imProfileRetainDays), out v) ? v : 0; } }
-        public imAccessRight EffectiveAccess { get { return imAccessRight.imRightAll; } }
-        public imDocumentSubType SubType { get { return default(imDocumentSubType); } }
-        public IManSecurity Security { get { return new SecurityImpl(m_Db, m_Rec == null ? new List<StoreAcl>() : m_Rec.Acls, () => Save()); } }
+        /// <summary>The session user's access from the ACL and default security (the author has all rights).</summary>
+        public imAccessRight EffectiveAccess
+        {
+            get { return m_Rec == null ? imAccessRight.imRightAll : (imAccessRight)DmsAccess.Level(m_Db.Store.Load(), m_Db.InternalSession.UserID, m_Rec.Acls, m_Rec.DefaultSecurity, DatabaseImpl.Attr(m_Rec.Attrs, imProfileAttributeID.imProfileAuthor)); }
+        }
+        public imDocumentSubType SubType { get { int v; return int.TryParse(Get(imProfileAttributeID.imProfileSubType), out v) ? (imDocumentSubType)v : default(imDocumentSubType); } set { SetAttributeByID(imProfileAttributeID.imProfileSubType, (int)value); } }
+        public IManSecurity Security { get { return m_Rec == null ? new SecurityImpl(m_Db, new List<StoreAcl>(), null) : new SecurityImpl(m_Db, m_Rec.Acls, () => Save(), () => m_Rec.DefaultSecurity, v => m_Rec.DefaultSecurity = v); } }
         public IManAdditionalProperties AdditionalProperties { get { return new AdditionalPropertiesImpl(m_Rec == null ? new List<StoreProp>() : m_Rec.Props, () => Save()); } }
         public IManHistoryList HistoryList { get { return new HistoryListImpl(m_Rec == null ? new List<StoreHistory>() : m_Rec.History, m_Db, () => Save()); } }
         public IManDocumentClass Class
@@ -508,7 +516,11 @@ namespace Com.Jaldenex.WorkSite.weldaVo
             get { string c = Get(imProfileAttributeID.imProfileClass); return c == null ? null : new DocumentClassImpl(m_Db, c, null); }
             set { SetAttributeByID(imProfileAttributeID.imProfileClass, value == null ? null : value.Name); }
         }
-        public IManDocumentClass SubClass { get { string c = Get(imProfileAttributeID.imProfileSubClass); return c == null ? null : new DocumentClassImpl(m_Db, c, null); } }
+        public IManDocumentClass SubClass
+        {
+            get { string c = Get(imProfileAttributeID.imProfileSubClass); return c == null ? null : new DocumentClassImpl(m_Db, c, null); }
+            set { SetAttributeByID(imProfileAttributeID.imProfileSubClass, value == null ? null : value.Name); }
+        }
         public IManDocumentType Type
         {
             get { string t = Get(imProfileAttributeID.imProfileType); return t == null ? null : new DocumentTypeImpl(t, Extension); }
@@ -534,7 +546,15 @@ namespace Com.Jaldenex.WorkSite.weldaVo
 
         public bool IsLatestVersion { get { return m_Rec == null || m_Db.Store.FindDoc(m_Rec.Number, 0) == m_Rec; } }
         public IManDocument LatestVersion { get { return m_Rec == null ? this : m_Db.GetDocument(m_Rec.Number, 0); } }
-        public bool IsOperationAllowed(imDocumentOperation op) { return true; }
+        /// <summary>Reading needs read access; changing the profile, checking in or saving needs read-write access and
+        /// the document not checked out by someone else.</summary>
+        public bool IsOperationAllowed(imDocumentOperation op)
+        {
+            int level = (int)EffectiveAccess;
+            if (op == imDocumentOperation.imdocGetSecurity) return level >= 1;
+            if (level < 2) return false;
+            return !CheckedOut || string.Equals(m_Rec.CheckedOutBy, m_Db.InternalSession.UserID, StringComparison.OrdinalIgnoreCase);
+        }
 
         public void Refresh()
         {
@@ -555,7 +575,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         /// <summary>Writes the profile changes to the store.</summary>
         public void Update()
         {
-            if (m_Rec == null) throw new InvalidOperationException("The document has not been checked in yet.");
+            if (m_Rec == null) throw new exceptions.DmsServerException("The document has not been checked in yet.");
             var rec = m_Db.Store.FindDoc(m_Rec.Number, m_Rec.Version) ?? m_Rec;
             m_Rec = rec;
             rec.Attrs = m_Pending.Select(a => new StoreAttr { Id = a.Id, Value = a.Value }).ToList();
@@ -577,14 +597,15 @@ namespace Com.Jaldenex.WorkSite.weldaVo
 
         public void CheckOut(string path, imCheckOutOptions options, DateTime dueDate, string comment)
         {
-            if (m_Rec == null) throw new InvalidOperationException("The document has not been checked in yet.");
+            if (m_Rec == null) throw new exceptions.DmsServerException("The document has not been checked in yet.");
             if (CheckedOut && !string.Equals(m_Rec.CheckedOutBy, m_Db.InternalSession.UserID, StringComparison.OrdinalIgnoreCase))
-                throw new InvalidOperationException("Document " + Number + " is checked out by " + m_Rec.CheckedOutBy + ".");
+                throw new exceptions.DmsServerException("Document " + Number + " is checked out by " + m_Rec.CheckedOutBy + ".");
             if (!string.IsNullOrEmpty(path)) GetCopy(path, default(imGetCopyOptions));
             m_Rec.CheckedOutBy = m_Db.InternalSession.UserID;
             m_Rec.CheckoutPath = path;
             m_Rec.CheckoutComment = comment;
             m_Rec.CheckoutLocation = Environment.MachineName;
+            m_Rec.CheckoutWhen = DateTime.Now;
             m_Db.Store.Save();
         }
 
@@ -634,7 +655,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
             var data = m_Db.Store.Load();
             string user = m_Db.InternalSession.UserID;
             StoreDoc rec;
-            bool replace = m_Rec != null && action.ToString().IndexOf("Replace", StringComparison.OrdinalIgnoreCase) >= 0;
+            bool replace = m_Rec != null && (action.ToString().IndexOf("Replace", StringComparison.OrdinalIgnoreCase) >= 0 || action.ToString().IndexOf("Overwrite", StringComparison.OrdinalIgnoreCase) >= 0);
             bool newVersion = m_Rec != null && !replace && action.ToString().IndexOf("Version", StringComparison.OrdinalIgnoreCase) >= 0;
             if (replace)
             {
@@ -729,8 +750,14 @@ namespace Com.Jaldenex.WorkSite.weldaVo
 
     public partial class ProfileErrorImpl : DmsObject, IManProfileError
     {
-        public readonly string Description;
-        public ProfileErrorImpl(string d) { Description = d; }
+        readonly string m_Description;
+        readonly imProfileAttributeID m_Attr;
+        public ProfileErrorImpl(string d) : this(d, default(imProfileAttributeID)) { }
+        public ProfileErrorImpl(string d, imProfileAttributeID attr) { m_Description = d; m_Attr = attr; }
+        public string Description { get { return m_Description; } }
+        /// <summary>The profile field the error is about.</summary>
+        public imProfileAttributeID AttribID { get { return m_Attr; } }
+        public imProfileErrorCode ErrorCode { get { return default(imProfileErrorCode); } }
         public override string ObjectID { get { return null; } }
         public override IManObjectType ObjectType { get { return new ObjectTypeImpl(imObjectType.imTypeProfileError); } }
     }
@@ -817,13 +844,30 @@ namespace Com.Jaldenex.WorkSite.weldaVo
     {
         readonly string m_Name;
         readonly IManCustomAttribute m_Parent;
-        public CustomAttributeImpl(string name, IManCustomAttribute parent) { m_Name = name; m_Parent = parent; }
+        readonly imProfileAttributeID m_Type;
+        public CustomAttributeImpl(string name, IManCustomAttribute parent) : this(name, parent, default(imProfileAttributeID)) { }
+        readonly DatabaseImpl m_Db;
+        public CustomAttributeImpl(string name, IManCustomAttribute parent, imProfileAttributeID type) : this(name, parent, type, null) { }
+        public CustomAttributeImpl(string name, IManCustomAttribute parent, imProfileAttributeID type, DatabaseImpl db) { m_Name = name; m_Parent = parent; m_Type = type; m_Db = db; }
+        /// <summary>The profile field whose lookup table holds this value.</summary>
+        public imProfileAttributeID Type { get { return m_Type; } }
         public override string ObjectID { get { return "!customattr:" + m_Name + ":"; } }
         public override IManObjectType ObjectType { get { return new ObjectTypeImpl(imObjectType.imTypeCustomAttribute); } }
         public string Name { get { return m_Name; } }
         public string Description { get { return m_Name; } }
         public IManCustomAttribute Parent { get { return m_Parent; } }
-        public IManCustomAttributes GetChildList(string criteria, imSearchAttributeType t, imSearchEnabledDisabled e, bool atBegin) { return new CustomAttributesImpl(new IManCustomAttribute[0]); }
+        /// <summary>The values of the dependent field (custom2 under custom1, custom30 under custom29) stored together with this value.</summary>
+        public IManCustomAttributes GetChildList(string criteria, imSearchAttributeType t, imSearchEnabledDisabled e, bool atBegin)
+        {
+            imProfileAttributeID child = m_Type == imProfileAttributeID.imProfileCustom1 ? imProfileAttributeID.imProfileCustom2
+                                       : m_Type == imProfileAttributeID.imProfileCustom29 ? imProfileAttributeID.imProfileCustom30 : m_Type;
+            if (m_Db == null || child == m_Type) return new CustomAttributesImpl(new IManCustomAttribute[0]);
+            var data = m_Db.Store.Load();
+            var values = data.Docs.Select(d => d.Attrs).Concat(data.Folders.Select(f => f.Attrs))
+                .Where(a => DatabaseImpl.Attr(a, m_Type) == m_Name).Select(a => DatabaseImpl.Attr(a, child))
+                .Where(v => !string.IsNullOrEmpty(v)).Distinct().Where(v => DatabaseImpl.Matches(v, criteria, atBegin));
+            return new CustomAttributesImpl(values.Select(v => (IManCustomAttribute)new CustomAttributeImpl(v, this, child, m_Db)).ToList());
+        }
     }
 
     public partial class CustomAttributesImpl : DmsList<IManCustomAttribute>, IManCustomAttributes
@@ -893,10 +937,20 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         readonly DatabaseImpl m_Db;
         readonly List<StoreAcl> m_Acls;
         readonly Action m_Save;
-        public SecurityImpl(DatabaseImpl db, List<StoreAcl> acls, Action save) { m_Db = db; m_Acls = acls; m_Save = save ?? (() => { }); }
+        readonly Func<int> m_GetDefault;
+        readonly Action<int> m_SetDefault;
+        int m_Default;
+        public SecurityImpl(DatabaseImpl db, List<StoreAcl> acls, Action save) : this(db, acls, save, null, null) { }
+        public SecurityImpl(DatabaseImpl db, List<StoreAcl> acls, Action save, Func<int> getDefault, Action<int> setDefault)
+        {
+            m_Db = db; m_Acls = acls; m_Save = save ?? (() => { });
+            m_GetDefault = getDefault ?? (() => m_Default);
+            m_SetDefault = setDefault ?? (v => m_Default = v);
+        }
         public override string ObjectID { get { return null; } }
         public override IManObjectType ObjectType { get { return new ObjectTypeImpl(imObjectType.imTypeSecurity); } }
-        public imSecurityType DefaultVisibility { get; set; }
+        /// <summary>Who may see the object when no ACL entry names the user: public, private (owner only), view-only.</summary>
+        public imSecurityType DefaultVisibility { get { return (imSecurityType)m_GetDefault(); } set { m_SetDefault((int)value); m_Save(); } }
         public bool Inherited { get; set; }
         public IManUserACLs UserACLs { get { return new AclsImpl(m_Db, m_Acls, false, m_Save); } }
         public IManGroupACLs GroupACLs { get { return new AclsImpl(m_Db, m_Acls, true, m_Save); } }

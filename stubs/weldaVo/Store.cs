@@ -53,6 +53,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         public string CheckoutPath;
         public string CheckoutComment;
         public string CheckoutLocation;
+        public DateTime CheckoutWhen;
         public int DefaultSecurity;
         public List<StoreAcl> Acls = new List<StoreAcl>();
         public List<StoreProp> Props = new List<StoreProp>();
@@ -85,6 +86,30 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         public string Email;
         public List<string> Groups = new List<string>();
         public List<int> RecentWorkspaces = new List<int>();
+        public List<StoreSyncItem> SyncItems = new List<StoreSyncItem>();
+        public List<StoreAttr> SyncFilter = new List<StoreAttr>();   // the user's sync preference filter (profile search parameters)
+        public int SyncFilterEmail;
+        public List<StoreProp> Preferences = new List<StoreProp>();  // work-area nodes the user hid: Name = imPreferenceType, Value = "0"/"1"
+    }
+
+    /// <summary>An item the user marked for offline use (read by the sync API stand-in, stubs/DmsCOM).</summary>
+    public class StoreSyncItem
+    {
+        [XmlAttribute] public int Type;      // SyncItemType value of the sync API
+        [XmlAttribute] public int ItemId;    // folder id or document number
+        [XmlAttribute] public int Version;
+        [XmlAttribute] public DateTime EditWhen;
+    }
+
+    /// <summary>A change-event queue of the sync API: the state last acknowledged, and the one handed out since.</summary>
+    public class StoreQueue
+    {
+        [XmlAttribute] public string Name;
+        [XmlAttribute] public long LatestId;
+        [XmlAttribute] public long PendingId;
+        public List<string> Snapshot = new List<string>();
+        public List<string> Pending = new List<string>();
+        public List<int> TreeFilter = new List<int>();
     }
 
     public class StoreRequest
@@ -109,6 +134,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         public List<StoreFolder> Folders = new List<StoreFolder>();
         public List<StoreUser> Users = new List<StoreUser>();
         public List<StoreRequest> Requests = new List<StoreRequest>();
+        public List<StoreQueue> Queues = new List<StoreQueue>();
     }
 
     /// <summary>One database of the server stand-in: loads and saves its XML file.</summary>
@@ -167,6 +193,8 @@ namespace Com.Jaldenex.WorkSite.weldaVo
 
         readonly string m_File;
         public readonly string ContentDir;
+        /// <summary>The database's settings: "Name=Value" lines in &lt;data dir&gt;/&lt;server&gt;/&lt;database&gt;.ini.</summary>
+        public readonly string SettingsFile;
         public StoreData Data;
         DateTime m_Loaded = DateTime.MinValue;
 
@@ -175,6 +203,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
             string dir = Path.Combine(DataDir, Sanitize(server));
             m_File = Path.Combine(dir, Sanitize(database) + ".xml");
             ContentDir = Path.Combine(dir, Sanitize(database));
+            SettingsFile = Path.Combine(dir, Sanitize(database) + ".ini");
         }
 
         static string Sanitize(string s)
@@ -249,6 +278,25 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         public string ContentPath(StoreDoc d)
         {
             return d.ContentFile == null ? null : Path.Combine(ContentDir, d.ContentFile);
+        }
+    }
+}
+
+namespace Com.Jaldenex.WorkSite.weldaVo
+{
+    /// <summary>Access levels of the stand-in server: 0 none, 1 read, 2 read-write, 3 all.</summary>
+    public static class DmsAccess
+    {
+        /// <summary>The owner has all rights; otherwise the highest ACL entry naming the user or one of the user's groups;
+        /// without one, the default security decides (public: all, view: read, private: none).</summary>
+        public static int Level(StoreData data, string user, List<StoreAcl> acls, int defaultSecurity, string owner)
+        {
+            if (!string.IsNullOrEmpty(owner) && string.Equals(owner, user, StringComparison.OrdinalIgnoreCase)) return 3;
+            var u = data.Users.FirstOrDefault(x => string.Equals(x.Id, user, StringComparison.OrdinalIgnoreCase));
+            var mine = acls.Where(a => (!a.IsGroup && string.Equals(a.Name, user, StringComparison.OrdinalIgnoreCase)) ||
+                                       (a.IsGroup && u != null && u.Groups.Any(g => string.Equals(g, a.Name, StringComparison.OrdinalIgnoreCase)))).ToList();
+            if (mine.Count > 0) return Math.Max(0, Math.Min(3, mine.Max(a => a.Right)));
+            switch (defaultSecurity) { case 1: return 0; case 2: return 1; default: return 3; }
         }
     }
 }

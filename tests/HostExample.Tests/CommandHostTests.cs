@@ -5,6 +5,12 @@ namespace HostExample.Tests
 {
     public class CommandHostTests
     {
+        public CommandHostTests()
+        {
+            // The host logs in to the DMS stand-in, which keeps its data here.
+            System.Environment.SetEnvironmentVariable("DMS_STANDIN_DIR", Path.Combine(Path.GetTempPath(), "HostExample.Tests"));
+        }
+
         private static string RunHost(params string[] args)
         {
             var output = new StringWriter();

@@ -11,7 +11,7 @@ namespace Com.Jaldenex.Worksite.IManExProfile
     [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(4160)))]
     [System.Runtime.InteropServices.GuidAttribute("0AE655D7-1406-4BDC-A2CF-00133AA6B21E")]
     [System.Runtime.InteropServices.ComImportAttribute()]
-    public interface IExProfile
+    public partial interface IExProfile
     {
         
         /// <summary>

@@ -7,7 +7,7 @@ namespace RenreDex
     [System.Runtime.InteropServices.GuidAttribute("D3536CE8-A303-4CDF-A997-96BA4F4F2286")]
     [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FCanCreate)]
     [System.Runtime.InteropServices.ClassInterfaceAttribute(System.Runtime.InteropServices.ClassInterfaceType.None)]
-    public class ReadRegCustomClass : IRegReadWrapper, ReadRegCustom, IRegReadSpecialized
+    public partial class ReadRegCustomClass : IRegReadWrapper, ReadRegCustom, IRegReadSpecialized
     {
         /// <summary>
         /// The DispId must match the one declared on the interface, because late-bound callers find

@@ -151,6 +151,11 @@ namespace Com.Jaldenex.Worksite.WSAppModeSwitcher
         wsOnline = 1,
         
         wsOffSite = 3,
+        
+        // Names other client libraries give the same modes.
+        enumSwitcherAppMode_Online = wsOnline,
+        
+        enumSwitcherAppMode_Offline = wsOffSite,
     }
     
     public enum AppModeSwitchDisposition
@@ -161,5 +166,12 @@ namespace Com.Jaldenex.Worksite.WSAppModeSwitcher
         wsYes = 1,
         
         wsNo = 2,
+        
+        // Names other client libraries give the same answers.
+        AppModeSwitchDisposition_OK = wsYes,
+        
+        AppModeSwitchDisposition_NoSwitchRequired = wsDontNeed,
+        
+        AppModeSwitchDisposition_UserCanceled = wsNo,
     }
 }

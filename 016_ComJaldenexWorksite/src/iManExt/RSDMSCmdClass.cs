@@ -18,10 +18,13 @@ namespace Com.Jaldenex.Worksite.iManExt
         /// DispIds 15 to 17 must match the type library values used by dispatch callers.
         /// </summary>
         [DispId(15)]
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         public virtual extern void Initialize([In, MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] ContextItems Context);
         [DispId(16)]
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         public virtual extern void Update();
         [DispId(17)]
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         public virtual extern void Execute();
     }
 }

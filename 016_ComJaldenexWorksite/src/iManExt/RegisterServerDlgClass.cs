@@ -18,6 +18,7 @@ namespace Com.Jaldenex.Worksite.iManExt
         /// ParentWindow is a window handle passed as a 32-bit int.
         /// </summary>
         [DispId(1)]
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         public virtual extern void Show([In] int ParentWindow);
     }
 }

@@ -19,8 +19,10 @@ namespace Com.Jaldenex.Worksite.iManExt
         /// ParentWindow is a window handle passed as a 32-bit int.
         /// </summary>
         [DispId(1)]
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         public virtual extern void Show([In] int ParentWindow);
         [DispId(2)]
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         public virtual extern short GetOCXCounts();
         /// <summary>
         /// The name is passed by reference as a BSTR, so a variable is required, not a literal. The
@@ -28,27 +30,33 @@ namespace Com.Jaldenex.Worksite.iManExt
         /// </summary>
         [DispId(3)]
         [return: MarshalAs(UnmanagedType.IDispatch)]
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         public virtual extern Object GetOCXByName([In, MarshalAs(UnmanagedType.BStr)] ref String pstr);
         /// <summary>
         /// The value comes back as a VARIANT, so its runtime type depends on the attribute.
         /// </summary>
         [DispId(12)]
         [return: MarshalAs(UnmanagedType.Struct)]
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         public virtual extern Object GetAttributeByID([In] AttributeID AttributeNumber);
         /// <summary>
         /// newVal is marshalled as a VARIANT, so it must be a type that COM can convert.
         /// </summary>
         [DispId(13)]
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         public virtual extern void SetAttributeValueByID([In] AttributeID field, [In, MarshalAs(UnmanagedType.Struct)] Object newVal, [In] bool flag);
         [DispId(15)]
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         public virtual extern void ClearAll();
         /// <summary>
         /// The Ex form takes imProfileAttributeID instead of AttributeID and otherwise mirrors
         /// SetAttributeValueByID.
         /// </summary>
         [DispId(18)]
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         public virtual extern void SetAttributeValueByIDEx([In] imProfileAttributeID id, [In, MarshalAs(UnmanagedType.Struct)] Object newVal, [In] bool flag);
         [DispId(19)]
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         public virtual extern void SetFullTextOptionsByID([In] imFullTextSearchLocation id, [In, MarshalAs(UnmanagedType.Struct)] Object newVal, [In] bool flag);
     }
 }

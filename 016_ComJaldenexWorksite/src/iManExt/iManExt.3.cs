@@ -17,7 +17,13 @@ namespace Com.Jaldenex.Worksite.iManExt
         nrDontCare,
         nrOnline,
         nrOffline,
-        nrOffSite
+        nrOffSite,
+        // Names other client libraries give the same modes. Restricted/collaborative is the mode
+        // in which callers go on to ask whether the DMS is a portable (off-site) one.
+        APP_MODE_OFFSITE = nrOffSite,
+        enumAppMode_OffSite = nrOffSite,
+        APP_MODE_RESTRICTED = nrOffline,
+        enumAppMode_Collaborative = nrOffline
     }
 
     public enum enumAppModeExec

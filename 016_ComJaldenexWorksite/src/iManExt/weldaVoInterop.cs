@@ -246,13 +246,22 @@ namespace Com.Jaldenex.Worksite.iManExt {
         /// 285212674 is Cancel (268435456) plus No (16777216) plus Yes (2).
         /// </summary>
         nrYesNoCancelButtons = 285212674,
+        
+        // Names other client libraries give the same buttons.
+        MDBUT_OK = nrOKButton,
+        MDBUT_CANCEL = nrCancelButton,
+        MessageDlgButtonOK = nrOKButton,
+        Ok = nrOKButton,
+        iMOK = nrOKButton,
+        Details = nrDetailsButton,
+        iMDISPLAYMOREBUTTON = nrDetailsButton,
     }
 
     [ComImportAttribute()]
     [ClassInterfaceAttribute(ClassInterfaceType.None)]
     [TypeLibTypeAttribute(TypeLibTypeFlags.FCanCreate)]
     [GuidAttribute("31723ACE-2965-11D2-8BC8-00A0C970A730")]
-    public class MessageDlgClass : IMessageDlg, MessageDlg, IMessageDlg2 {
+    public partial class MessageDlgClass : IMessageDlg, MessageDlg, IMessageDlg2 {
         
         /// <summary>
         /// The dialog result comes back as a single MessageDlgButton, and callers compare it
@@ -307,6 +316,13 @@ namespace Com.Jaldenex.Worksite.iManExt {
         /// it lies outside the range the icons use and should not be passed as an icon.
         /// </summary>
         nrIconCount = 10,
+        
+        // Names other client libraries give the same icons.
+        MDICON_INFORMATION = nrInformationIcon,
+        Warning = nrWarningIcon,
+        iMWARNING = nrWarningIcon,
+        Error = nrErrorIcon,
+        iMERROR = nrErrorIcon,
     }
 
     [ComImportAttribute()]

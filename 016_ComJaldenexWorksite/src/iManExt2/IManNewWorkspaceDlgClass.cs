@@ -20,7 +20,7 @@ namespace Com.Jaldenex.Worksite.iManExt2
     [SuppressMessage("StyleCop.CSharp.DocumentationRules", "SA1648:InheritDocMustBeUsedWithInheritingClass", Justification = "Generated Code")]
     [SuppressMessage("StyleCop.CSharp.OrderingRules", "SA1201:ElementsMustAppearInTheCorrectOrder", Justification = "Generated Code")]
     [SuppressMessage("StyleCop.CSharp.MaintainabilityRules", "SA1121:UseBuiltInTypeAlias", Justification = "Generated Code")]
-    public class IManNewWorkspaceDlgClass : IIManNewWorkspaceDlg, IManNewWorkspaceDlg, _IDialogEvents_Event, ICommandDialogExtra, INRTHelp
+    public partial class IManNewWorkspaceDlgClass : IIManNewWorkspaceDlg, IManNewWorkspaceDlg, _IDialogEvents_Event, ICommandDialogExtra, INRTHelp
     {
         /// <summary>
         /// ParentWindow is a window handle passed as a 32-bit int, so a 64-bit handle value is cut

@@ -17,7 +17,7 @@ namespace Com.Jaldenex.Worksite.iManExt2
     [ClassInterface(ClassInterfaceType.None)]
     [SuppressMessage("StyleCop.CSharp.DocumentationRules", "SA1648:InheritDocMustBeUsedWithInheritingClass", Justification = "Generated Code")]
     [SuppressMessage("StyleCop.CSharp.OrderingRules", "SA1201:ElementsMustAppearInTheCorrectOrder", Justification = "Generated Code")]
-    public class ManBrowseDlgClass : IManBrowseDlg, ManBrowseDlg, _IDialogEvents_Event, IManBrowseDlg2, IManBrowseDlg3, ICommandDialogExtra
+    public partial class ManBrowseDlgClass : IManBrowseDlg, ManBrowseDlg, _IDialogEvents_Event, IManBrowseDlg2, IManBrowseDlg3, ICommandDialogExtra
     {
         /// <summary>
         /// hwndParent is a window handle passed as a 32-bit int.

@@ -10,7 +10,7 @@ namespace Com.Jaldenex.Worksite.iManExt2
     /// and raises dialog events, not command events.
     /// </summary>
     [ClassInterface(ClassInterfaceType.None), ComImport, ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt2._IDialogEvents\0"), TypeLibType(TypeLibTypeFlags.FCanCreate), Guid("B26A6304-0349-4734-B445-FED608175FE4")]
-    public class OffSiteBrowseDlgClass : IManBrowseDlg, OffSiteBrowseDlg, _IDialogEvents_Event, IManBrowseDlg2, IManBrowseDlg3
+    public partial class OffSiteBrowseDlgClass : IManBrowseDlg, OffSiteBrowseDlg, _IDialogEvents_Event, IManBrowseDlg2, IManBrowseDlg3
     {
         // Methods
         [MethodImpl(MethodImplOptions.InternalCall), DispId(6)]

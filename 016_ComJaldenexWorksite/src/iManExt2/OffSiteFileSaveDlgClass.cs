@@ -10,7 +10,7 @@ namespace Com.Jaldenex.Worksite.iManExt2
     /// dialog event router, so it receives callbacks as well as exposing them.
     /// </summary>
     [Guid("79108656-C5AA-4A07-9102-845F9E4C93F4"), ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FCanCreate), ComImport, ComSourceInterfaces("Com.Jaldenex.Worksite.iManExt2._IDialogEvents\0")]
-    public class OffSiteFileSaveDlgClass : IIManFileSaveDlg, OffSiteFileSaveDlg, _IDialogEvents_Event, IIManFileSaveDlg2, IIManFileSaveDlg3, ICommandEventSink, IImportCmdExtraEventSink, IManDlgEventRouter, IIManFileSaveDlgAddnlInfo
+    public partial class OffSiteFileSaveDlgClass : IIManFileSaveDlg, OffSiteFileSaveDlg, _IDialogEvents_Event, IIManFileSaveDlg2, IIManFileSaveDlg3, ICommandEventSink, IImportCmdExtraEventSink, IManDlgEventRouter, IIManFileSaveDlgAddnlInfo
     {
         // Methods
         [MethodImpl(MethodImplOptions.InternalCall), DispId(15)]

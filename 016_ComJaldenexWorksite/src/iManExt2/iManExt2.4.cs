@@ -222,7 +222,7 @@ namespace Com.Jaldenex.Worksite.iManExt2
     }
 
     [ComImport, TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual), Guid("B23B4CD0-B289-4F83-969D-2A44D6B1B718")]
-    public interface IIManFileSaveDlg
+    public partial interface IIManFileSaveDlg
     {
         [DispId(2), MethodImpl(MethodImplOptions.InternalCall)]
         void Show(int hwndParent);

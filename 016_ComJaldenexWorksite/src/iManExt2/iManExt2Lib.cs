@@ -56,7 +56,7 @@ namespace Com.Jaldenex.Worksite.iManExt2 {
     [ComImportAttribute()]
     [GuidAttribute("2431AB33-F6C6-4B9F-817E-5B56ED7AEEC7")]
     [TypeLibTypeAttribute((TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable))]
-    public interface IManBrowseDlg {
+    public partial interface IManBrowseDlg {
         
         /// <summary>
         /// The parent is passed as an int handle, which holds a 32-bit window handle; a wider
@@ -214,7 +214,7 @@ namespace Com.Jaldenex.Worksite.iManExt2 {
     [TypeLibTypeAttribute(TypeLibTypeFlags.FCanCreate)]
     [ClassInterfaceAttribute(ClassInterfaceType.None)]
     [ComSourceInterfacesAttribute(typeof(Com.Jaldenex.Worksite.iManExt2._IDialogEvents))]
-    public class IManEditWorkspaceDlgClass : IIManEditWorkspaceDlg, IManEditWorkspaceDlg, _IDialogEvents_Event, Com.Jaldenex.Worksite.iManExt.INRTHelp {
+    public partial class IManEditWorkspaceDlgClass : IIManEditWorkspaceDlg, IManEditWorkspaceDlg, _IDialogEvents_Event, Com.Jaldenex.Worksite.iManExt.INRTHelp {
         
         /// <summary>
         /// The result is marshalled as a VARIANT, so its runtime type depends on the attribute;
@@ -305,7 +305,7 @@ namespace Com.Jaldenex.Worksite.iManExt2 {
     [TypeLibTypeAttribute(TypeLibTypeFlags.FCanCreate)]
     [ClassInterfaceAttribute(ClassInterfaceType.None)]
     [ComSourceInterfacesAttribute(typeof(Com.Jaldenex.Worksite.iManExt2._IDialogEvents))]
-    public class IManFileOpenDlgClass : IIManFileOpenDlg, IManFileOpenDlg, _IDialogEvents_Event {
+    public partial class IManFileOpenDlgClass : IIManFileOpenDlg, IManFileOpenDlg, _IDialogEvents_Event {
         
         /// <summary>
         /// DispId 2 here, but 1 on IManBrowseDlg.Show; each interface numbers its own members, so
@@ -355,7 +355,7 @@ namespace Com.Jaldenex.Worksite.iManExt2 {
     [TypeLibTypeAttribute(TypeLibTypeFlags.FCanCreate)]
     [ClassInterfaceAttribute(ClassInterfaceType.None)]
     [ComSourceInterfacesAttribute(typeof(Com.Jaldenex.Worksite.iManExt2._IDialogEvents))]
-    public class IManFileSaveDlgClass : IIManFileSaveDlg, IManFileSaveDlg, _IDialogEvents_Event, IIManFileSaveDlg2, IIManFileSaveDlg3, ICommandEventSink, IImportCmdExtraEventSink, IManDlgEventRouter, IIManFileSaveDlgAddnlInfo, IIManFileSaveDlgAddnlInfo2 {
+    public partial class IManFileSaveDlgClass : IIManFileSaveDlg, IManFileSaveDlg, _IDialogEvents_Event, IIManFileSaveDlg2, IIManFileSaveDlg3, ICommandEventSink, IImportCmdExtraEventSink, IManDlgEventRouter, IIManFileSaveDlgAddnlInfo, IIManFileSaveDlgAddnlInfo2 {
         
         [MethodImplAttribute(MethodImplOptions.InternalCall)]
         [DispIdAttribute(2)]

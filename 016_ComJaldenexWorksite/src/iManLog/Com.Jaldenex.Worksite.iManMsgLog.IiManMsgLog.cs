@@ -17,6 +17,9 @@ namespace Com.Jaldenex.Worksite.iManLog {
         nrLogModuleName = 4,
         
         nrLogProcessThreadID = 8,
+        
+        // Name other client libraries give the same column.
+        Tid = nrLogProcessThreadID,
     }
     
     /// <summary>
@@ -26,7 +29,7 @@ namespace Com.Jaldenex.Worksite.iManLog {
     [ComImport()]
     [TypeLibTypeAttribute((System.Int16)(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable))]
     [GuidAttribute("8F198F6A-B845-4647-A280-E30647D55D8A")]
-    public interface IiManMsgLog {
+    public partial interface IiManMsgLog {
         
         /// <summary>
         /// Strings are marshalled as BSTR; the caller supplies the timestamp and the severity as a

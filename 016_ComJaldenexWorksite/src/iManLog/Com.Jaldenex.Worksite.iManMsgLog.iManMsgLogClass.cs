@@ -11,7 +11,7 @@ namespace Com.Jaldenex.Worksite.iManLog {
     [GuidAttribute("F2E2DB38-076A-4416-A235-5557249F7065")]
     [TypeLibTypeAttribute(TypeLibTypeFlags.FCanCreate)]
     [ClassInterfaceAttribute(ClassInterfaceType.None)]
-    public class iManMsgLogClass : IiManMsgLog, iManMsgLog, IiManMsgLogEx {
+    public partial class iManMsgLogClass : IiManMsgLog, iManMsgLog, IiManMsgLogEx {
         
         /// <summary>
         /// The signature must match IiManMsgLog exactly, including the BSTR marshalling and the

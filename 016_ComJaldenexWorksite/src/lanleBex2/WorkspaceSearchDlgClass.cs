@@ -8,7 +8,7 @@ namespace Com.Jaldenex.Worksite.iManExt2
 	/// </summary>
 	[Guid("E4850457-2FF0-420B-B2E6-89F7491A53EC"), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces(typeof(_IDialogEvents)), TypeLibType(TypeLibTypeFlags.FCanCreate)]
     [ComImport]
-	public class WorkspaceSearchDlgClass : IWorkspaceSearchDlg, WorkspaceSearchDlg, _IDialogEvents_Event, Com.Jaldenex.Worksite.iManExt.INRTHelp
+	public partial class WorkspaceSearchDlgClass : IWorkspaceSearchDlg, WorkspaceSearchDlg, _IDialogEvents_Event, Com.Jaldenex.Worksite.iManExt.INRTHelp
 	{
 		
 		[MethodImpl(MethodImplOptions.InternalCall)]

@@ -7,10 +7,12 @@ namespace Com.Jaldenex.MobileMode.Interfaces {
   /// Strategy a folder delegates to for reloading and for building its subfolder collections, so
   /// each folder kind supplies its own lookup.
   /// </summary>
-  abstract class FolderOpsBase {
+  internal abstract partial class FolderOpsBase {
 
-    public abstract void Refresh();
-    public abstract FoldersBase GetFolders();
-    public abstract FoldersBase GetDocumentFolders();
+    OSFolder m_FolderBase;
+
+    internal abstract FoldersBase GetFolders();
+    internal abstract ContentsBase GetContents();
+    internal abstract FoldersBase GetDocumentFolders();
   }
 }

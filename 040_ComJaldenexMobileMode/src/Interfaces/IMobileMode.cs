@@ -48,7 +48,15 @@ namespace Com.Jaldenex.MobileMode.Interfaces
     Synchronizing,
     Finishing,
     Cancelled,
-    Finished
+    Finished,
+    Paused,
+
+    // other names callers use for the states above
+    PENDING = Waiting,
+    ONGOING = Synchronizing,
+    DONE = Finished,
+    FAILED = Error,
+    CANCELED = Cancelled
   }
 
 
@@ -80,8 +88,19 @@ namespace Com.Jaldenex.MobileMode.Interfaces
     ConflictDiscovery,
     Seed,
     PostHocPaths,
+    // kinds the sync engine queues that the list above lacked (appended, so the numbers above stay)
+    FullSync,
+    DocContent,
+    DocWorkspace,
+    IncludeLocalFolderContents,
+    ItemList,
+    ItemListCheckout,
+    ItemListCheckedout,
+    Replay,
+    UpdateInclusionPath,
+    UpdateMainItemsOnDiff,
     /// <summary>
-    /// NumTaskTypes is the count of real kinds, 16, only while it stays last and the members from
+    /// NumTaskTypes is the count of real kinds, 26, only while it stays last and the members from
     /// DocTypes on run from 0 without gaps.
     /// </summary>
     NumTaskTypes

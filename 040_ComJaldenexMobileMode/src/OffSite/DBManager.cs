@@ -18,7 +18,6 @@ using System.Configuration;
 using Com.Jaldenex.Exceptions;
 using Com.Jaldenex.Logging;
 using Com.Jaldenex.MobileMode.Db;
-using Com.Jaldenex.MobileMode.Exceptions;
 using Com.Jaldenex.MobileMode.ManageSiteHelpers;
 using Com.Jaldenex.MobileMode.Registry_Settings;
 using log4net;
@@ -979,6 +978,12 @@ namespace Com.Jaldenex.MobileMode.OffSite
                     return false;
                 }));
             return ret;
+        }
+
+        // TaskGroupUtils calls the main-database transaction with the context type spelt out.
+        internal static bool RunMainTrans<T>([NotNull] Func<T, bool> f_) where T : Com.Jaldenex.MobileMode.Db.OffSiteMain
+        {
+            return RunMainTrans(db => f_((T)db));
         }
 
         internal static bool RunMainTrans([NotNull] Func<Com.Jaldenex.MobileMode.Db.OffSiteMain, bool> f_)

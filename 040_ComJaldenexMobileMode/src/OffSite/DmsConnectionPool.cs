@@ -15,7 +15,9 @@ using Com.Jaldenex.MobileMode.Registry_Settings;
 
 namespace Com.Jaldenex.MobileMode.OffSite
 {
-    static class DmsConnectionPool
+    using Sessions = Com.Jaldenex.MobileMode.Db.Sessions;
+    using Databases = Com.Jaldenex.MobileMode.Db.Databases;
+    static partial class DmsConnectionPool
     {
         internal static void ForceRelogon() { lock (ms_locker) { ms_forcerelogon = true; } }
         internal static bool AnyConnections() { lock (ms_locker) { return ms_connections.Any(); } }

@@ -15,7 +15,10 @@ namespace Com.Jaldenex.MobileMode.OffSite
     SharedDBConsumer,
 
     // Supported by the System.Data.SqlServerCe interface:
-    Compact
+    Compact,
+
+    // The registry's default (OffSiteRegistry.getDatabaseConnectionType): a SQL Server Compact 4.0 database file.
+    MSSQLServer40Database = Compact
   }
 
   /// <summary>

@@ -8,6 +8,9 @@ using System.Linq.Expressions;
 
 namespace Com.Jaldenex.MobileMode.OffSite
 {
+    using UserPreferences = Com.Jaldenex.MobileMode.Db.UserPreferences;
+    using SessionAdditionalProperties = Com.Jaldenex.MobileMode.Db.SessionAdditionalProperties;
+    using Status = Com.Jaldenex.MobileMode.Db.Status;
     internal static class OffSiteMainDbUtils
     {
         private static ILog log = LogManager.GetLogger(typeof(OffSiteMainDbUtils));

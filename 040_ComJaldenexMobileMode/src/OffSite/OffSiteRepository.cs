@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading;
 
 using NotNullAttribute   = JetBrains.Annotations.NotNullAttribute;
-using ValidOnOutputValue = JetBrains.Annotations.ValidOnOutputValueAttribute;
 
 using log4net;
 using log4net.Config;

@@ -69,7 +69,7 @@ namespace Com.Jaldenex.MobileMode.Ops
                 throw new ApplicationStateException(ApplicationStateException.AppStates.SessionSettingsError1);
             }
 
-            Strings tmpStrings = sessionSettings.AdditionalProperties;
+            AdditionalPropertiesSettings tmpStrings = sessionSettings.AdditionalProperties;
             s_EmailTypesString = tmpStrings.ItemByName("Email Types").Value;
 
             // A value with no non-empty entries yields null here rather than an empty array.
@@ -125,7 +125,7 @@ namespace Com.Jaldenex.MobileMode.Ops
         /// </summary>
         private NRSearchItemType MapAttributeIDToSearchType(imProfileAttributeID attid1)
         {
-            AttributeID attid = attid1;
+            AttributeID attid = (AttributeID)attid1;
             switch (attid)
             {
                 case AttributeID.DOCDATABASE:

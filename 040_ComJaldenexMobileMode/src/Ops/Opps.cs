@@ -35,7 +35,7 @@ namespace Com.Jaldenex.MobileMode.Ops
                 }
                 // No session settings leaves the email filter undefined, so construction fails
                 // here instead of later during a query.
-                throw new Exceptions.ApplicationStateException(Exceptions.ApplicationStateException.AppStates.SessionSettingsError1);
+                throw new Com.Jaldenex.Exceptions.ApplicationStateException(Com.Jaldenex.Exceptions.ApplicationStateException.AppStates.SessionSettingsError1);
             }
             // The type list is read once, when the ops object is created, so configuration changes
             // show up only in a new instance.
@@ -178,7 +178,7 @@ namespace Com.Jaldenex.MobileMode.Ops
             // read-write or full control on the folder.
             if (op == imContentsOp.IM_CONTENTS_OP_ADD) return false;
 
-            imAccessRight r = InternalContents.InternalFolder.EffectiveAccess;
+            imAccessRight r = (imAccessRight)InternalContents.InternalFolder.EffectiveAccess;
             if (r == imAccessRight.IM_READWRITE || r == imAccessRight.IM_FULLCONTROL)
             {
                 return true;
@@ -486,7 +486,7 @@ namespace Com.Jaldenex.MobileMode.Ops
             {
                 confDataPropEmailTypes = doc.Databased.Session.ConfigurationData.ItemByName("Email Types");
             }
-            catch (Exceptions.CollectionException)
+            catch (Com.Jaldenex.Exceptions.CollectionException)
             {
                 return false;
             }
@@ -501,7 +501,7 @@ namespace Com.Jaldenex.MobileMode.Ops
             {
                 confDataPropAddEmailsToWorklist = doc.Databased.Session.ConfigurationData.ItemByName("Add Emails To Worklist");
             }
-            catch (Exceptions.CollectionException)
+            catch (Com.Jaldenex.Exceptions.CollectionException)
             {
                 return false;
             }

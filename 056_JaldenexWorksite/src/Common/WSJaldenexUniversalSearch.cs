@@ -1,5 +1,4 @@
 using System;
-using Jaldenex.Worksite.Controllers;
 
 namespace Jaldenex.Worksite.Common
 {

@@ -128,6 +128,11 @@ namespace Jaldenex.Worksite.Search
         /// Workspace search.
         /// </summary>
         imSearchTypeWorkspace,
+
+        /// <summary>
+        /// Any object type.
+        /// </summary>
+        imSearchTypeAny,
     }
 
     /// <summary>

@@ -9,6 +9,7 @@ using System.Windows.Forms;
 
 using Com.Jaldenex.Worksite.iManExt;
 using Com.Jaldenex.WorkSite.weldaVo;
+using Jaldenex.Worksite.Common;
 using Jaldenex.Worksite.Windows;
 using Jaldenex.Worksite.Windows.Properties;
 using Win32 = Jaldenex.Worksite.Windows.WIN32;

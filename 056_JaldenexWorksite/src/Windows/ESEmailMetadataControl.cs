@@ -8,7 +8,6 @@ using Com.Jaldenex.WorkSite.weldaVo;
 using Jaldenex.Worksite.Common;
 using Jaldenex.Worksite.Search;
 using RenreDex;
-using WSSearchCommonRes;
 
 namespace Jaldenex.Worksite.Windows
 {

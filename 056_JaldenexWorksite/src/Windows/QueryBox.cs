@@ -2869,7 +2869,7 @@ namespace Jaldenex.Worksite.Windows
                 {
                     iCommand.Initialize(iContext);
                     iCommand.Update();
-                    if (iCommand.Status != Com.Jaldenex.Worksite.iManExt.CommandStatus.cmdEnabled)
+                    if (iCommand.Status != (int)Com.Jaldenex.Worksite.iManExt.CommandStatus.cmdEnabled)
                     {
                         return;
                     }

@@ -18,19 +18,19 @@ namespace Jaldenex.Worksite.Windows
             cp; // Character position of object
         public Guid
             clsid; // Class ID of object
-        public IOleObject
-            lpoleobj; // OLE object interface
+        public IntPtr
+            poleobj; // OLE object interface
         public IStorage
-            lpstg; // Associated storage interface
+            pstg; // Associated storage interface
         public IOleClientSite
-            lpolesite; // Associated client site interface
+            polesite; // Associated client site interface
         public Size
             sizel; // Size of object (may be 0,0)
-        public OLEObjFlag
-            dvAspect; // Display aspect to use
-        public OLEObjFlag
+        public UInt32
+            dvaspect; // Display aspect to use
+        public UInt32
             dwFlags; // Object status flags
-        public OLEObjFlag
+        public UInt32
             dwUser; // Dword for user's use
 
         /// <summary>

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Com.Jaldenex.WorkSite.weldaVo;
 using Jaldenex.Worksite.Common;
 using Jaldenex.Worksite.Search;
-using Jaldenex.Worksite.Search.SearchConfiguration;
 using Jaldenex.Worksite.Windows.Properties;
 using RenreDex;
 

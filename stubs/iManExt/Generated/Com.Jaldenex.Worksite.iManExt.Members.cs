@@ -4,6 +4,19 @@ using System.Runtime.InteropServices;
 
 namespace Com.Jaldenex.Worksite.iManExt
 {
+    partial class MessageDlgClass
+    {
+        public virtual extern string Caption { [DispId(1)] [MethodImpl(MethodImplOptions.InternalCall)] get; [DispId(1)] [MethodImpl(MethodImplOptions.InternalCall)] set; }
+        public virtual extern string Message { [DispId(2)] [MethodImpl(MethodImplOptions.InternalCall)] get; [DispId(2)] [MethodImpl(MethodImplOptions.InternalCall)] set; }
+        public virtual extern global::Com.Jaldenex.Worksite.iManExt.MessageDlgIcon Icon { [DispId(3)] [MethodImpl(MethodImplOptions.InternalCall)] get; [DispId(3)] [MethodImpl(MethodImplOptions.InternalCall)] set; }
+        public virtual extern global::Com.Jaldenex.Worksite.iManExt.MessageDlgButton Buttons { [DispId(4)] [MethodImpl(MethodImplOptions.InternalCall)] get; [DispId(4)] [MethodImpl(MethodImplOptions.InternalCall)] set; }
+        public virtual extern global::Com.Jaldenex.Worksite.iManExt.MessageDlgButton EnabledButtons { [DispId(5)] [MethodImpl(MethodImplOptions.InternalCall)] get; [DispId(5)] [MethodImpl(MethodImplOptions.InternalCall)] set; }
+        public virtual extern global::Com.Jaldenex.Worksite.iManExt.MessageDlgButton DefaultButton { [DispId(6)] [MethodImpl(MethodImplOptions.InternalCall)] get; [DispId(6)] [MethodImpl(MethodImplOptions.InternalCall)] set; }
+        public virtual extern string CheckboxCaption { [DispId(7)] [MethodImpl(MethodImplOptions.InternalCall)] get; [DispId(7)] [MethodImpl(MethodImplOptions.InternalCall)] set; }
+        public virtual extern bool CheckboxChecked { [DispId(8)] [MethodImpl(MethodImplOptions.InternalCall)] get; [DispId(8)] [MethodImpl(MethodImplOptions.InternalCall)] set; }
+        public virtual extern string Details { [DispId(9)] [MethodImpl(MethodImplOptions.InternalCall)] get; [DispId(9)] [MethodImpl(MethodImplOptions.InternalCall)] set; }
+    }
+
     partial class SecTemplateDlgClass
     {
         [MethodImpl(MethodImplOptions.InternalCall)]

@@ -506,6 +506,15 @@ namespace Com.Jaldenex.Worksite.iManExt
     [ComImport, Guid("3F47DC33-5219-3561-A4A1-DEA6F46E764D"), InterfaceType(ComInterfaceType.InterfaceIsDual)]
     public interface IMessageDlg
     {
+        string Caption { [DispId(1)] get; [DispId(1)] set; }
+        string Message { [DispId(2)] get; [DispId(2)] set; }
+        MessageDlgIcon Icon { [DispId(3)] get; [DispId(3)] set; }
+        MessageDlgButton Buttons { [DispId(4)] get; [DispId(4)] set; }
+        MessageDlgButton EnabledButtons { [DispId(5)] get; [DispId(5)] set; }
+        MessageDlgButton DefaultButton { [DispId(6)] get; [DispId(6)] set; }
+        string CheckboxCaption { [DispId(7)] get; [DispId(7)] set; }
+        bool CheckboxChecked { [DispId(8)] get; [DispId(8)] set; }
+        string Details { [DispId(9)] get; [DispId(9)] set; }
         [DispIdAttribute(11)]
         MessageDlgButton Show([InAttribute()] int ParentWnd);
         [SpecialNameAttribute()]

@@ -150,6 +150,44 @@ namespace Com.Jaldenex.Worksite.iManExt2
     [ComImport, Guid("875FB15F-EF08-3338-A55C-6917B11C4DD8"), InterfaceType(ComInterfaceType.InterfaceIsDual)]
     public interface IManBrowseDlg3
     {
+        bool CloseOnOK { [DispId(20)] get; [DispId(20)] set; }
+    }
+
+    /// <summary>What the browse dialog reports: the objects the user selected.</summary>
+    public partial interface IManBrowseDlg
+    {
+        object SelectedObjects { [DispId(10)] [return: MarshalAs(UnmanagedType.Struct)] get; }
+    }
+
+    /// <summary>The save dialog's destination, sessions, options and the document it made.</summary>
+    public partial interface IIManFileSaveDlg
+    {
+        object DestinationObject { [DispId(30)] [return: MarshalAs(UnmanagedType.IDispatch)] get; [DispId(30)] [param: MarshalAs(UnmanagedType.IDispatch)] set; }
+        string DocOpenLocation { [DispId(31)] [param: MarshalAs(UnmanagedType.BStr)] set; }
+        object Sessions { [DispId(32)] [param: MarshalAs(UnmanagedType.Struct)] set; }
+        bool UsePreferredDatabase { [DispId(33)] set; }
+        object NewDocument { [DispId(34)] [return: MarshalAs(UnmanagedType.IDispatch)] get; }
+        bool CloseOnOK { [DispId(35)] get; [DispId(35)] set; }
+    }
+
+    /// <summary>
+    /// The events of a host command that callers handle. Under Mono the runtime's connection-point
+    /// events (_ICommandEvents_Event) do not reach a stand-in; a caller casts the command to this
+    /// interface instead, and the stand-in raises them.
+    /// </summary>
+    [ComImport, Guid("4FA776CB-8AFA-549D-B3C1-DB3D74C184A5"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ICommandEventSource
+    {
+        event Com.Jaldenex.Worksite.iManExt._ICommandEvents_PostOnOKEventHandler PostOnOK;
+        event Com.Jaldenex.Worksite.iManExt._ICommandEvents_OnCancelEventHandler OnCancel;
+    }
+
+    /// <summary>The events of a host dialog that callers handle (see ICommandEventSource).</summary>
+    [ComImport, Guid("1FB4C6DA-3FD3-5075-BABF-6F5B2B4763B8"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IDialogEventSource
+    {
+        event Com.Jaldenex.Worksite.iManExt._IDialogEvents_OnOKEventHandler OnOK;
+        event Com.Jaldenex.Worksite.iManExt._IDialogEvents_OnCancelEventHandler OnCancel;
     }
 
     [ComImport, Guid("D51DCC6B-591F-37CC-A2BF-6614096ED1A5"), CoClass(typeof(IManCreateShortcutsCmdClass))]

@@ -31,6 +31,11 @@ namespace RenreDex
     [ComImport, Guid("B79B7AD7-624B-3138-AE29-8A6173CCA7A8"), InterfaceType(ComInterfaceType.InterfaceIsDual)]
     public interface IRegReadSpecialized
     {
+        string InstallRootPath { [DispId(1)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+        string InstallLanguage { [DispId(2)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+        bool IsOffSiteInstalled { [DispId(3)] get; }
+        bool UseFolderSecurity { [DispId(4)] get; }
+        bool EnhancedApplicationIntegrationSave { [DispId(5)] get; }
     }
 
     [ComImport, Guid("14C9206B-F789-3389-AA4C-214CF4FDDDCE"), CoClass(typeof(KVUtilClass))]
@@ -44,7 +49,7 @@ namespace RenreDex
     }
 
     [ComImport, Guid("8E9A1950-8BE5-3E66-919C-9512CE74D400"), CoClass(typeof(ReadRegCustomClass))]
-    public interface ReadRegCustom : IRegReadWrapper
+    public interface ReadRegCustom : IRegReadWrapper, IRegReadSpecialized
     {
     }
 

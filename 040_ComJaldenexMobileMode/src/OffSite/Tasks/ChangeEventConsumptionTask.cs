@@ -605,7 +605,7 @@ namespace Com.Jaldenex.MobileMode.OffSite.Tasks
                                                 {
                                                     SID = maxSid,
                                                     PRJ_ID = nrChangeEvent.objectId,
-                                                    ITEM_ID = nDocnum,
+                                                    ITEM_ID = nDocnum.Value,
                                                     VERSION = nVersion > 0 ? nVersion : null,
                                                     ITEMTYPE = docdb.Length > 0 ? "" : "D",
                                                     REFERENCE_TYPE = docdb.Length > 0 ? "D" : "",

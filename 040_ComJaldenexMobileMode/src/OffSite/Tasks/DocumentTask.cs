@@ -120,7 +120,7 @@ namespace Com.Jaldenex.MobileMode.OffSite.Tasks
                 OfflineDBs,
                 OnlineDMS,
                 TaskDesc.Item_db,
-                ImanDbUtils.getOfflineCopies(TaskDesc.Item_db, p_online).FirstOrDefault(),
+                ImanDbUtils.getOfflineCopies(TaskDesc.Item_db, new[] { p_online }).FirstOrDefault(),
                 p_online,
                 p_checkout,
                 TaskDesc.Doc_saved_search_id,

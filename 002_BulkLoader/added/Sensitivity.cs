@@ -1,0 +1,11 @@
+// The message sensitivity values BulkMailItem.Sensitivity reports (PR_SENSITIVITY), missing from the first commit.
+namespace BulkLoader
+{
+    public enum Sensitivity
+    {
+        olNormal = 0,
+        olPersonal = 1,
+        olPrivate = 2,
+        olConfidential = 3
+    }
+}

@@ -1,0 +1,95 @@
+using System.IO;
+using System.Linq;
+using Microsoft.Office.Interop.Outlook;
+using Xunit;
+
+namespace BulkLoader.Tests
+{
+    [Collection("BulkLoader")]
+    public class CommandTests
+    {
+        [Fact]
+        public void BulkLoaderFilesTheSelectedMailsIntoTheDestination()
+        {
+            var mailbox = new Mailbox(2, "Quarterly report");
+
+            mailbox.Run(new cmdBulkLoader());
+
+            Assert.Equal(new[] { "Quarterly report 1", "Quarterly report 2" }, mailbox.FiledDescriptions());
+            Assert.Equal(2, mailbox.Count(OlDefaultFolders.olFolderInbox));
+        }
+
+        [Fact]
+        public void FileFilesTheSelectedMail()
+        {
+            var mailbox = new Mailbox(1, "Contract draft");
+
+            mailbox.Run(new cmdFile());
+
+            Assert.Equal(new[] { "Contract draft 1" }, mailbox.FiledDescriptions());
+        }
+
+        [Fact]
+        public void FileDeleteMovesTheFiledMailToDeletedItems()
+        {
+            var mailbox = new Mailbox(1, "Invoice");
+
+            mailbox.Run(new cmdFileDelete());
+
+            Assert.Equal(new[] { "Invoice 1" }, mailbox.FiledDescriptions());
+            Assert.Equal(0, mailbox.Count(OlDefaultFolders.olFolderInbox));
+            Assert.Equal(1, mailbox.Count(OlDefaultFolders.olFolderDeletedItems));
+        }
+
+        [Fact]
+        public void FilePrintPrintsTheFiledMail()
+        {
+            var mailbox = new Mailbox(1, "Minutes");
+
+            mailbox.Run(new cmdFilePrint());
+
+            Assert.Equal(new[] { "Minutes 1" }, mailbox.FiledDescriptions());
+            Assert.Single(mailbox.Outlook.Printed);
+        }
+
+        [Fact]
+        public void FilePrintDeletePrintsAndMovesTheFiledMail()
+        {
+            var mailbox = new Mailbox(1, "Agenda");
+
+            mailbox.Run(new cmdFilePrintDelete());
+
+            Assert.Equal(new[] { "Agenda 1" }, mailbox.FiledDescriptions());
+            Assert.Single(mailbox.Outlook.Printed);
+            Assert.Equal(1, mailbox.Count(OlDefaultFolders.olFolderDeletedItems));
+        }
+
+        [Fact]
+        public void ASelectionAtTheThresholdImportsTheFirstMailAndQueuesTheRestInABatchFile()
+        {
+            Mailbox.EmptyWatchFolder();
+            var mailbox = new Mailbox(10, "Project mail");
+
+            mailbox.Run(new cmdBulkLoader());
+
+            string batch = Directory.GetFiles(Mailbox.WatchFolder).Single();
+            string[] lines = File.ReadAllLines(batch);
+            Assert.Contains("ServerSideFiling=N", lines);
+            Assert.Contains("Destination=" + mailbox.Destination.ObjectID, lines);
+            Assert.Equal(10, lines.Count(l => l.StartsWith("MessageID=")));
+            Assert.Single(lines, l => l.StartsWith("MessageID=") && l.EndsWith("|Skip"));
+            Assert.Single(mailbox.FiledDescriptions());
+        }
+
+        [Fact]
+        public void AMailFiledAgainIsADuplicateAndIsNotImportedTwice()
+        {
+            var mailbox = new Mailbox(1, "Offer");
+            mailbox.Run(new cmdBulkLoader());
+
+            mailbox.Run(new cmdBulkLoader());
+
+            Assert.Equal(new[] { "Offer 1" }, mailbox.FiledDescriptions());
+        }
+    }
+}

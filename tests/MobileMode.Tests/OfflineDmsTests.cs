@@ -1,0 +1,176 @@
+using System;
+using System.IO;
+using System.Linq;
+using Com.Jaldenex.MobileMode.Db;
+using Com.Jaldenex.MobileMode.OffSite;
+using Com.Jaldenex.WorkSite.weldaVo;
+using MobileMode.Tests.OffSite;
+using Xunit;
+using OfflineDMS = Com.Jaldenex.MobileMode.DMS;
+
+namespace MobileMode.Tests
+{
+    /// <summary>
+    /// The offline DMS as its callers use it (new DMS() / Activator, then the IMan interfaces) over a local
+    /// repository holding one synced server "OFFLINESRV" with database "OFFDB" for user "OFFUSER".
+    /// </summary>
+    [Collection("offsite repository")]
+    public class OfflineDmsTests
+    {
+        const string Server = "OFFLINESRV";
+        const string DbName = "OFFDB";
+        const string User = "OFFUSER";
+
+        static readonly object s_locker = new object();
+        static bool s_seeded;
+
+        /// <summary>Writes the synced server, its database and a few documents and folders into the local store.</summary>
+        static void Seed()
+        {
+            lock (s_locker)
+            {
+                if (s_seeded) return;
+                TestRepository.Use();
+                DateTime when = new DateTime(2024, 5, 6, 7, 8, 9);
+                Assert.True(DBManager.RunMainTrans(db =>
+                {
+                    db.ExecuteCommand("DELETE FROM Sessions WHERE SessionID = 701");
+                    db.ExecuteCommand("DELETE FROM ServerDatabaseMap WHERE SessionDatabaseMapID = 702");
+                    db.ExecuteCommand("DELETE FROM Databases WHERE DatabaseName = {0}", DbName);
+                    db.ExecuteCommand("DELETE FROM PrimaryDatabases WHERE PrimaryDatabaseName = {0}", DbName);
+                    db.Sessions.InsertOnSubmit(new Sessions { SessionID = 701, SessionName = Server });
+                    db.ServerDatabaseMap.InsertOnSubmit(new ServerDatabaseMap { SessionDatabaseMapID = 702, SessionID = 701, DatabaseName = DbName });
+                    db.Databases.InsertOnSubmit(new Databases { DatabaseName = DbName, PrimaryDatabaseName = DbName, GUID = "{0F0F}" });
+                    db.PrimaryDatabases.InsertOnSubmit(new PrimaryDatabases { PrimaryDatabaseName = DbName, UserName = User, WasSyncCompleted = "Y", IsFullSyncNeeded = "N" });
+                    return true;
+                }));
+                Assert.True(DBManager.RunTrans(DbName, db =>
+                {
+                    foreach (string table in new[] { "DORVIZO_DOCMASTER", "DORVIZO_CHECKOUT", "DORVIZO_QUICK_RETRIEVE", "DORVIZO_PROJECTS", "DORVIZO_PROJECT_ITEMS" })
+                        db.ExecuteCommand("DELETE FROM " + table);
+                    db.DORVIZO_DOCMASTER.InsertOnSubmit(Doc(1, "Lease agreement", "N", null, "N", when));
+                    db.DORVIZO_DOCMASTER.InsertOnSubmit(Doc(2, "Board minutes", "Y", User, "N", when));
+                    db.DORVIZO_DOCMASTER.InsertOnSubmit(Doc(3, "Draft letter", "N", null, "Y", when));
+                    db.DORVIZO_CHECKOUT.InsertOnSubmit(new DORVIZO_CHECKOUT { DOCNUM = 2, VERSION = 1, CHECKOUTWHEN = when, CHECKOUT_DIR = @"C:\work\minutes.doc", COMMENTS = "", LOCATION = "", APPNAME = "", PORTABLE = "N", MODIFIED_OFFLINE = "N", IGNORE_DURING_SYNC = "N" });
+                    db.DORVIZO_QUICK_RETRIEVE.InsertOnSubmit(new DORVIZO_QUICK_RETRIEVE { DOCNUM = 1, VERSION = 1, USERID = User, ENTRYTIME = when, TYPE = 0, ITEM_ID = 1, MODIFIED_OFFLINE = "N" });
+                    db.DORVIZO_PROJECTS.InsertOnSubmit(new DORVIZO_PROJECTS { PRJ_ID = 10, PRJ_PID = 0, TYPE = 0, SUBTYPE = "", PRJ_NAME = "Leases", PRJ_OWNER = User, PRJ_DESCRIPT = "", IS_HIDDEN = "N", INHERITS_SECURITY = "N", EDITWHEN = when, DEFAULT_SECURITY = "P", MODIFIED_OFFLINE = "N", IGNORE_DURING_SYNC = "N", SELECTION_STATE = "N" });
+                    db.DORVIZO_PROJECT_ITEMS.InsertOnSubmit(new DORVIZO_PROJECT_ITEMS { SID = 11, PRJ_ID = 10, ITEM_ID = 1, VERSION = 1, INSERT_TS = when, ITEMTYPE = "D", MODIFIED_OFFLINE = "N", IGNORE_DURING_SYNC = "N", DELETED_OFFLINE = "N" });
+                    return true;
+                }));
+                s_seeded = true;
+            }
+        }
+
+        static DORVIZO_DOCMASTER Doc(int number, string name, string checkedOut, string inUseBy, string modified, DateTime when)
+        {
+            return new DORVIZO_DOCMASTER
+            {
+                DOCNUM = number, VERSION = 1, DOCNAME = name, AUTHOR = User, OPERATOR = User, T_ALIAS = "WORD", C_ALIAS = "DOC",
+                ENTRYWHEN = when, EDITWHEN = when, EDITPROFILEWHEN = when, CHECKEDOUT = checkedOut, INUSEBY = inUseBy,
+                MODIFIED_OFFLINE = modified, FILETRANSFERSTATE = 0, DEFAULT_SECURITY = "P", APP_EXTENSION = "DOC",
+                TYPE = "D", IS_EXTERNAL = "N", HAS_ATTACHMENT = "N", EXTRNL_AS_NRML = "N", IGNORE_DURING_SYNC = "N"
+            };
+        }
+
+        /// <summary>Created as EmailFiler and the Outlook add-in create it: from MobileMode.dll by class name.</summary>
+        static IManDMS CreateDms()
+        {
+            var handle = Activator.CreateInstanceFrom(typeof(OfflineDMS).Assembly.Location, "Com.Jaldenex.MobileMode.DMS");
+            return (IManDMS)handle.Unwrap();
+        }
+
+        static IManSession Session(IManDMS dms)
+        {
+            return dms.Sessions.ItemByName(Server);
+        }
+
+        [Fact]
+        public void InitializingTheOfflineDmsOpensTheRepositoryAndFindsTheSyncedServer()
+        {
+            Seed();
+            var dms = new OfflineDMS();
+            ((Com.Jaldenex.MobileMode.Interfaces.IOSDMS)dms).VerifyInitialized();
+
+            Assert.True(dms.IsOffSiteConfigured());
+            Assert.True(((Com.Jaldenex.MobileMode.Interfaces.IOSDMS)dms).PreviouslySynced);
+            Assert.Equal(1, ((IManDMS)dms).Sessions.Count);
+        }
+
+        [Fact]
+        public void LoggingInGivesAConnectedSessionForTheSyncedUser()
+        {
+            Seed();
+            IManSession session = Session(CreateDms());
+
+            Assert.True(session.Connected);
+            Assert.Equal(Server, session.ServerName);
+            Assert.Equal(User, session.UserID);
+        }
+
+        [Fact]
+        public void TheSessionListsTheSyncedDatabases()
+        {
+            Seed();
+            IManSession session = Session(CreateDms());
+
+            Assert.Equal(new[] { DbName }, session.Databases.Cast<IManDatabase>().Select(d => d.Name).ToArray());
+            Assert.Equal(DbName, session.PreferredDatabase.Name);
+        }
+
+        [Fact]
+        public void ADocumentAndAFolderWithItsContentsComeFromTheLocalDatabase()
+        {
+            Seed();
+            IManDatabase db = Session(CreateDms()).Databases.ItemByName(DbName);
+
+            IManDocument doc = db.GetDocument(1, 1);
+            Assert.Equal("Lease agreement", doc.Name);
+            Assert.Equal(User, doc.Author.Name);
+
+            IManFolder folder = db.GetFolder(10);
+            Assert.Equal("Leases", folder.Name);
+            Assert.Equal(new[] { 1 }, folder.Contents.Cast<IManDocument>().Select(d => d.Number).ToArray());
+        }
+
+        [Fact]
+        public void AProfileSearchFindsTheDocumentsThatMatch()
+        {
+            Seed();
+            IManDMS dms = CreateDms();
+            IManSession session = Session(dms);
+            IManProfileSearchParameters parameters = dms.CreateProfileSearchParameters();
+            parameters.Add(imProfileAttributeID.imProfileDescription, "Board*");
+
+            IManContents found = session.Databases.ItemByName(DbName).SearchDocuments(parameters, false);
+
+            Assert.Equal(new[] { 2 }, found.Cast<IManDocument>().Select(d => d.Number).ToArray());
+        }
+
+        [Fact]
+        public void TheCheckedOutListHoldsTheDocumentsCheckedOutToTheUser()
+        {
+            Seed();
+            IManContents list = Session(CreateDms()).WorkArea.CheckedOutList;
+
+            Assert.Equal(new[] { 2 }, list.Cast<IManDocument>().Select(d => d.Number).ToArray());
+        }
+
+        [Fact]
+        public void TheWorklistHoldsTheUsersRecentDocuments()
+        {
+            Seed();
+            IManContents list = Session(CreateDms()).WorkArea.Worklist;
+
+            Assert.Equal(new[] { 1 }, list.Cast<IManDocument>().Select(d => d.Number).ToArray());
+        }
+
+        [Fact]
+        public void TheModifiedDocumentsAreThoseEditedOffline()
+        {
+            Seed();
+            var workArea = (Com.Jaldenex.MobileMode.Interfaces.IOSWorkArea)Session(CreateDms()).WorkArea;
+
+            Assert.Equal(new[] { 3 }, workArea.ModifiedDocuments.Cast<IManDocument>().Select(d => d.Number).ToArray());
+        }
+    }
+}
