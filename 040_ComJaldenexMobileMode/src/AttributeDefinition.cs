@@ -8,6 +8,7 @@ using Com.Jaldenex.MobileMode.Interfaces;
 using Com.Jaldenex.MobileMode.Mixins;
 
 using iPortable;
+using AttributeID = Com.Jaldenex.WorkSite.weldaVo.AttributeID;
 
 namespace Com.Jaldenex.MobileMode
 {

@@ -496,7 +496,7 @@ namespace Com.Jaldenex.MobileMode
 namespace Com.Jaldenex.MobileMode
 {
     // Interfaces the shown halves implement members of (and hand the objects out as) but do not list.
-    public partial class DMS : NRTDMS
+    public partial class DMS : NRTDMS, NRTDMS3
     {
         INRTUserParameters INRTDMS.CreateUserParameters()
         {
@@ -512,4 +512,16 @@ namespace Com.Jaldenex.MobileMode
     public partial class WorkAreaCheckedOutListContents : NRTDocuments { }
     public partial class RelatedDocuments : NRTDocuments { }
     public partial class FoldersForDocument : IManFolders { }
+}
+
+namespace Com.Jaldenex.MobileMode
+{
+    // A folder's documents are handed out as IManContents / IOSContents (OSFolder.Contents).
+    public partial class Documents : IManContents, Interfaces.IOSContents
+    {
+        Interfaces.IOSContent Interfaces.IOSContents.ItemByIndex(int OneBasedIndex)
+        {
+            return (Interfaces.IOSContent)InternalItemByIndex(OneBasedIndex);
+        }
+    }
 }

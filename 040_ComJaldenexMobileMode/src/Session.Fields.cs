@@ -11,7 +11,7 @@ using log4net;
 namespace Com.Jaldenex.MobileMode
 {
     // The state of an offline session (one per server synced to this machine) and its constructor.
-    public partial class Session
+    public partial class Session : NRTSession2
     {
         static readonly ILog log = LogManager.GetLogger(typeof(Session));
         static readonly IManObjectTypeClass s_Types;

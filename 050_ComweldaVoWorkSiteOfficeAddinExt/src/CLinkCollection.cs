@@ -6,7 +6,6 @@ using Com.Jaldenex.Worksite.iManExt;
 using Com.weldaVo.WorkSiteLib;
 using Com.weldaVo.WorkSiteOfficeAddinExt.Properties;
 using Jaldenex.Worksite.Common;
-using iManX;
 
 namespace Com.weldaVo.WorkSiteOfficeAddinExt
 {

@@ -5,7 +5,6 @@ using Com.Jaldenex.WorkSite.weldaVo;
 using Com.Jaldenex.Worksite.iManExt;
 using Com.weldaVo.WorkSiteLib;
 using Com.weldaVo.WorkSiteOfficeAddinExt.Properties;
-using iManX;
 
 namespace Com.weldaVo.WorkSiteOfficeAddinExt
 {

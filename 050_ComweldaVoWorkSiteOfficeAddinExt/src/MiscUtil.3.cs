@@ -7,17 +7,12 @@ using System.Runtime.InteropServices;
 using System.Diagnostics;
 using System.Net.NetworkInformation;
 
-using IManExProfileLib;
 
 using Microsoft.Office.Interop.Word;
 using Microsoft.Office.Interop.Excel;
 
-using WorkSiteStructureLib;
-using IManExtManagedUtil;
 using RenreDex;
 
-using MODULEINFO = IManExtManagedUtil.Process.MODULEINFO;
-using Process = IManExtManagedUtil.Process;
 
 using Com.Jaldenex.Worksite.IManExProfile;
 using Com.Jaldenex.Worksite.iManExt;
@@ -26,21 +21,12 @@ using Com.Jaldenex.WorkSite.weldaVo;
 
 using ExProfileClass = Com.Jaldenex.Worksite.IManExProfile.ExProfileClass;
 using WSApplication = global::Jaldenex.Worksite.Common.WSApplication;
-using WSAppConstants = Com.weldaVo.WorkSiteLib.AddinConstants;
-using WSLogger = Com.weldaVo.WorkSiteLib.Logger;
 using WSMessageBox = Com.weldaVo.WorkSiteLib.WSMessageBox;
-using WSDisplayEventLogException = Com.weldaVo.WorkSiteLib.DisplayEventLogException;
-using WSLogException = Com.weldaVo.WorkSiteLib.LogException;
 using WSExceptionType = Com.weldaVo.WorkSiteLib.ExceptionType;
-using WSAppName = Com.weldaVo.WorkSiteLib.AppName;
 using WSOptions = Com.weldaVo.WorkSiteAddinInterfaces.WSOptions;
-using WSDMSCore = Com.weldaVo.WorkSiteLib.DMSCore;
 using WSLogHelper = Com.weldaVo.WorkSiteLib.LogHelper;
 using WSExceptionHelper = Com.weldaVo.WorkSiteLib.ExceptionHelper;
-using WSImanApp = Com.weldaVo.WorkSiteLib.ImanApp;
 using HistEvent = Com.Jaldenex.WorkSite.weldaVo.HistEvent;
-using Domains = Com.weldaVo.WorkSiteLib.Domains;
-using ResourceHelper = Com.weldaVo.WorkSiteLib.ResourceHelper;
 using Path = System.IO.Path;
 using WSAttributeID = Com.Jaldenex.WorkSite.weldaVo.imProfileAttributeID;
 using Constants = Com.Jaldenex.WorkSite.weldaVo.Constants;

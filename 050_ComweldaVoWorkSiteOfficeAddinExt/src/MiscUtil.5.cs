@@ -20,14 +20,6 @@ using Com.Jaldenex.MobileMode.Interfaces;
 
 using Jaldenex.Worksite.Common;
 
-using Com.Jaldenex.WorkSite.eManAddinInterfaces;
-using Com.weldaVo.FileSync;
-using Com.weldaVo.Foip.Reliability;
-using Com.weldaVo.MCC;
-using Com.weldaVo.NativeApps.common;
-using Com.weldaVo.NativeApps.Outlook;
-using Com.weldaVo.Telemetry;
-using Com.weldaVo.Utils;
 using Com.weldaVo.WorkSiteAddinInterfaces;
 using Com.weldaVo.WorkSiteLib;
 

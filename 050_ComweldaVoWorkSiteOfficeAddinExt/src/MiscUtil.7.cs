@@ -21,7 +21,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
     using Com.Jaldenex.Worksite.IManExProfile;
     using Com.weldaVo.WorkSiteLib;
     using Com.weldaVo.WorkSiteOfficeAddinExt.Properties;
-    using Jaldenex.Worksite.Common;
+    using global::Jaldenex.Worksite.Common;
     /// <summary>
     /// 包含一些工具方法.
     /// </summary>

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.Serialization.Formatters;
 using System.Windows.Forms;
 using lib = Com.weldaVo.WorkSiteLib;
-using Core = WeldaVo;
 
 namespace Com.weldaVo.WorkSiteOfficeAddinExt
 {
@@ -14,7 +13,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
         /// </summary>
         static lib.LogEvent _logEvent = new lib.LogEvent();
         static lib.FileUtil _fileUtil = new lib.FileUtil();
-        static Jaldenex.Worksite.Common.WSApplication _wsApp = Jaldenex.Worksite.Common.WSApplication.GetWSApplication();
+        static global::Jaldenex.Worksite.Common.WSApplication _wsApp = global::Jaldenex.Worksite.Common.WSApplication.GetWSApplication();
         static RenreDex.ReadRegCustomClass _ReadRegCustom = new RenreDex.ReadRegCustomClass();
         /// <summary>
         /// Cached application references are shared by all callers because they are static.

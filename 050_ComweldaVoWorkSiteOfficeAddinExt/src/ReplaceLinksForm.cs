@@ -10,7 +10,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
 
     using Com.weldaVo.WorkSiteLib;
     using Com.Jaldenex.WorkSite.weldaVo;
-    using Jaldenex.Worksite.Common;
+    using global::Jaldenex.Worksite.Common;
     using Com.weldaVo.WorkSiteAddinInterfaces;
     using System.Windows.Forms;
     using Com.weldaVo.WorkSiteOfficeAddinExt.Properties;

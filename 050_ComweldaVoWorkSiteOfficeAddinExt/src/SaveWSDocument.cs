@@ -10,7 +10,6 @@ using Word                          = Microsoft.Office.Interop.Word;
 using PowerPoint                    = Microsoft.Office.Interop.PowerPoint; 
 using System.Runtime.InteropServices;
 using Com.weldaVo.WorkSiteLib;
-using Com.weldaVo.Util;
 using iManInterop = Com.Jaldenex.WorkSite.weldaVo;
 using Com.Jaldenex.Worksite.iManExt;
 using System.IO;

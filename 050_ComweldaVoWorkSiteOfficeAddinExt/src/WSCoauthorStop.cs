@@ -5,7 +5,6 @@ using System.Runtime.InteropServices;
 using Com.weldaVo.WorkSiteAddinInterfaces;
 using Com.weldaVo.WorkSiteLib;
 using Com.Jaldenex.WorkSite.weldaVo;
-using Com.Jaldenex.Worksite.com;
 using Com.Jaldenex.Worksite.iManExt;
 using Com.weldaVo.WorkSiteOfficeAddinExt.Properties;
 using Jaldenex.Worksite.Common;
@@ -15,7 +14,6 @@ using Excel = Microsoft.Office.Interop.Excel;
 using PowerPoint = Microsoft.Office.Interop.PowerPoint;
 using Office = Microsoft.Office.Core;
 
-using Com.Jaldenex.WorkSite.Integration.WSHandler;
 
 namespace Com.weldaVo.WorkSiteOfficeAddinExt
 {

@@ -1,4 +1,3 @@
-using iManExtPublish.Com.weldaVo.WorkSiteAddinExtPublish;
 using System;
 using System.Drawing;
 using System.Runtime.InteropServices;
@@ -8,7 +7,6 @@ using Microsoft.Office.Interop.Word;
 using System.IO;
 
 using Com.weldaVo.WorkSiteAddinInterfaces;
-using Com.Jaldenex.WorkSite.iMDMS;
 using Com.weldaVo.WorkSiteLib;
 using System.Windows.Forms;
 using Com.weldaVo.WorkSiteOfficeAddinExt.Properties;

@@ -9,7 +9,6 @@ using Microsoft.Win32;
 
 using Com.Jaldenex.WorkSite.weldaVo;
 
-using Com.Jaldenex.WorkSite.iManDmsExt;
 
 using Com.weldaVo.WorkSiteOfficeAddinExt.Properties;
 using Com.weldaVo.WorkSiteAddinInterfaces;

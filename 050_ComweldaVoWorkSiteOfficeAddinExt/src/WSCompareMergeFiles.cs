@@ -9,20 +9,12 @@ using Com.weldaVo.WorkSiteLib;
 using Com.weldaVo.WorkSiteOfficeAddinExt.Properties;
 using Com.weldaVo.WorkSiteAddinInterfaces;
 
-using Com.weldaVo.Work;
-using Com.Jaldenex.WorkSite.publish;
 using Com.Jaldenex.WorkSite.weldaVo;
-using Com.Jaldenex.Worksite.IManPublish;
-using Com.Jaldenex.Worksite.IManExtCommon;
-using Com.Jaldenex.Worksite.IManIntegration.MobileMode;
-using Com.Jaldenex.Worksite.weldaVo.MobileMode;
 
 using Word = Microsoft.Office.Interop.Word;
 using Excel = Microsoft.Office.Interop.Excel;
 using PowerPoint = Microsoft.Office.Interop.PowerPoint;
-using iManExtPublishGlobals;
 using obdaDex;
-using Com.weldaVo.WorkSiteLib.Persistence;
 
 namespace Com.weldaVo.WorkSiteOfficeAddinExt
 {

@@ -5,7 +5,6 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
     using System.Reflection;
     using System.Resources;
     using System.Runtime.InteropServices;
-    using Interop.WeldaVo;
     using Microsoft.Office.Interop.Excel;
     using Microsoft.Office.Interop.PowerPoint;
     using Microsoft.Office.Interop.Word;

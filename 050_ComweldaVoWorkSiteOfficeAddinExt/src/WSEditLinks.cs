@@ -2,7 +2,6 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
 {
     using Com.weldaVo.WorkSiteAddinInterfaces;
     using Com.weldaVo.WorkSiteLib;
-    using Interop.WeldaVo;
     using Microsoft.Office.Interop.Excel;
     using Microsoft.Office.Interop.PowerPoint;
     using Microsoft.Office.Interop.Word;

@@ -1,6 +1,6 @@
 namespace Com.weldaVo.WorkSiteOfficeAddinExt
 {
-    using Jaldenex.Worksite.Common;
+    using global::Jaldenex.Worksite.Common;
     using System;
     using System.Diagnostics.CodeAnalysis;
     using System.Linq;

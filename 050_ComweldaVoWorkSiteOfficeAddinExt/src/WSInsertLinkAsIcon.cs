@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using Com.weldaVo.WorkSiteAddinInterfaces;
 using Com.weldaVo.WorkSiteLib;

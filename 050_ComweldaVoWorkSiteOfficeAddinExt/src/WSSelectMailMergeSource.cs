@@ -9,9 +9,7 @@ using iMapp = Com.Jaldenex.WorkSite.weldaVo;
 using iDocUtils = Com.Jaldenex.WorkSite.weldaVo.DocumentUtils;
 
 using Cult = System.Globalization.CultureInfo;
-using Reso = iManExt.Managed.Util.ResourceUtils;
 
-using WorkSite_ComBridge;
 using Microsoft.Office.Interop.Word;
 using Microsoft.Office.Interop.PowerPoint;
 

@@ -1,9 +1,8 @@
 using System;
+using System.Reflection;
 using System.Xml.Linq;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
-using IMPortable;
-using IMWorkSite;
 using Com.Jaldenex.WorkSite.weldaVo;
 using Com.weldaVo.WorkSiteLib;
 using AddinEnum = Com.weldaVo.WorkSiteAddinInterfaces;

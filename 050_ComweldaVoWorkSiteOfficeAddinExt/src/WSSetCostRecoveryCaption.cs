@@ -6,7 +6,6 @@ using Com.weldaVo.WorkSiteAddinInterfaces;
 using Com.weldaVo.WorkSiteLib;
 using Com.Jaldenex.WorkSite.weldaVo;
 using System.ComponentModel;
-using Jaldenex.WorkSite.Clippings;
 using Resources = Com.weldaVo.WorkSiteOfficeAddinExt.Properties.LocalizableResources;
 using Jaldenex.Worksite.Common;
 using System.Drawing;

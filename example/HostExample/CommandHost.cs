@@ -29,6 +29,7 @@ namespace HostExample
             string assemblyName = args[start];
             string className = args[start + 1];
 
+            HostSettings.Values.Clear();
             ContextItems context = new ContextItemsClass();
             IManSession session = Login(context);
             var selectedDocuments = new List<object>();
@@ -79,6 +80,9 @@ namespace HostExample
             }
             if (selectedDocuments.Count > 0)
                 context.Add("SelectedNRTDocuments", selectedDocuments.ToArray());
+            // The client has logged in, so it runs online unless the example is told otherwise.
+            if (HostSettings.Get(AppModeCmdStandIn.AppModeItem) == null)
+                HostSettings.Values[AppModeCmdStandIn.AppModeItem] = ((int)enumAppMode.nrOnline).ToString();
             HostSettings.Output = output;
             BuiltInCommands.Register();
 

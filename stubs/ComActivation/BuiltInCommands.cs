@@ -23,6 +23,7 @@ namespace ComActivation
             ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManExt2.IManBrowseCmdClass), () => new BrowseCmdStandIn());
             ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManExt2.IManFileSaveDlgClass), () => new FileSaveDlgStandIn());
             ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManExt2.OffSiteFileSaveDlgClass), () => new FileSaveDlgStandIn());
+            ComFactory.Register(typeof(DefaultEmailProfileCmdClass), () => new DefaultEmailProfileCmdStandIn());
             ComFactory.Register(typeof(MessageDlgClass), () => new MessageDlgStandIn());
             ComFactory.Register(typeof(RenreDex.ReadRegCustomClass), () => new ReadRegCustomStandIn());
             ComFactory.Register(typeof(RenreDex.IDOLLanguageKeysClass), () => new IDOLLanguageKeysStandIn());

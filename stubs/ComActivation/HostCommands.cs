@@ -444,3 +444,41 @@ namespace ComActivation
         }
     }
 }
+
+namespace ComActivation
+{
+    /// <summary>
+    /// DefaultEmailProfileCmd: the dialog where the user sets the profile values filed e-mails get
+    /// by default. What the user enters are the host settings DefaultEmailProfile.&lt;value name&gt;
+    /// (the dialog's field ids, e.g. DefaultEmailProfile.5300=ACME); OK stores them where the
+    /// client keeps them, HKCU\Software\Jaldenex\WorkSite\8.0\iManExt\DefaultEmailProfile. With
+    /// none given the user closes the dialog without changes. Reports IManExt.Refresh.
+    /// </summary>
+    [ComVisible(true), ClassInterface(ClassInterfaceType.None)]
+    public class DefaultEmailProfileCmdStandIn : CommandStandIn, DefaultEmailProfileCmd
+    {
+        public const string ProfileKey = @"Software\Jaldenex\WorkSite\8.0\iManExt\DefaultEmailProfile";
+        private const string Prefix = "DefaultEmailProfile.";
+
+        public DefaultEmailProfileCmdStandIn() : base("IManExt.DefaultEmailProfileCmd")
+        {
+        }
+
+        public override void Execute()
+        {
+            List<KeyValuePair<string, string>> entered = HostSettings.Values
+                .Where(v => v.Key.StartsWith(Prefix, StringComparison.OrdinalIgnoreCase))
+                .ToList();
+            if (entered.Count > 0)
+            {
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(ProfileKey))
+                {
+                    foreach (KeyValuePair<string, string> value in entered)
+                        key.SetValue(value.Key.Substring(Prefix.Length), value.Value);
+                }
+            }
+            HostSettings.Output.WriteLine("DefaultEmailProfileDlg -> " + (entered.Count > 0 ? "OK, " + entered.Count + " value(s)" : "Cancel"));
+            Context.Add("IManExt.Refresh", entered.Count > 0);
+        }
+    }
+}

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using Com.Jaldenex.WorkSite.weldaVo;
@@ -43,10 +44,18 @@ namespace Com.Jaldenex.WorkSite.DmsCOM
             return result;
         }
 
+        /// <summary>The folder's type as the sync client reads it: 1 workspace, 0 every other folder.</summary>
         static string Kind(StoreFolder f)
         {
-            // folder type numbers of the sync API: 0 folder, 1 workspace, 2 search folder, 3 tab, 4 shortcut, 5 favorites
-            switch (f.Kind) { case "workspace": return "1"; case "search": return "2"; case "tab": return "3"; case "shortcut": return "4"; case "favorites": return "5"; default: return "0"; }
+            return f.Kind == "workspace" ? "1" : "0";
+        }
+
+        /// <summary>The folder's subtype: "S" the user's subscription ("my matters") folder, "F" favorites, "Q" a tab, "work" a
+        /// workspace; a plain
+        /// folder, search folder or shortcut has none (the client tells those apart by the saved-search and reference values).</summary>
+        static string SubKind(StoreFolder f)
+        {
+            switch (f.Kind) { case "mymatters": return "S"; case "favorites": return "F"; case "tab": return "Q"; case "workspace": return "work"; default: return ""; }
         }
 
         NRFolderEx Folder(string database, StoreData data, StoreFolder f, Dictionary<int, int[]> visits)
@@ -62,12 +71,12 @@ namespace Com.Jaldenex.WorkSite.DmsCOM
             put(NRFolderExValueEnum.const_FLDR_DESCRIPTION, f.Description);
             put(NRFolderExValueEnum.const_FLDR_OWNER, f.Owner);
             put(NRFolderExValueEnum.const_FLDR_TYPE, Kind(f));
-            put(NRFolderExValueEnum.const_FLDR_SUBTYPE, f.Kind);
+            put(NRFolderExValueEnum.const_FLDR_SUBTYPE, SubKind(f));
             put(NRFolderExValueEnum.const_FLDR_DEFAULT_SECURITY, SecurityLetter(f.DefaultSecurity));
             put(NRFolderExValueEnum.const_FLDR_IS_SECURED, f.Acls.Count > 0 ? "Y" : "N");
             put(NRFolderExValueEnum.const_FLDR_HAS_SECURITY, f.Acls.Count > 0 ? "Y" : "N");
             put(NRFolderExValueEnum.const_FLDR_INHERITS_SECURITY, f.InheritSecurity ? "Y" : "N");
-            put(NRFolderExValueEnum.const_FLDR_EFFECTIVE_SECURITY, Access(f.Acls, f.DefaultSecurity, database).ToString(CultureInfo.InvariantCulture));
+            put(NRFolderExValueEnum.const_FLDR_EFFECTIVE_SECURITY, Access(f.Acls, f.DefaultSecurity, database, f.Owner).ToString(CultureInfo.InvariantCulture));
             put(NRFolderExValueEnum.const_FLDR_LOCATION, string.Join("\\", Ancestors(data, f).Select(a => a.Name)));
             put(NRFolderExValueEnum.const_FLDR_CUSTOM1, Attr(f, imProfileAttributeID.imProfileCustom1));
             put(NRFolderExValueEnum.const_FLDR_CUSTOM2, Attr(f, imProfileAttributeID.imProfileCustom2));
@@ -82,6 +91,8 @@ namespace Com.Jaldenex.WorkSite.DmsCOM
             put(NRFolderExValueEnum.const_FLDR_ROOT_FOLDER_SID, tree.ToString(CultureInfo.InvariantCulture));
             put(NRFolderExValueEnum.const_FLDR_ROOT_FOLDER_TYPE, Kind(root));
             put(NRFolderExValueEnum.const_FLDR_IS_CNTNT_SVD_SRCH, f.Kind == "search" ? "Y" : "N");
+            // a search folder keeps its parameters itself: its own id stands for the saved search
+            if (f.Kind == "search") put(NRFolderExValueEnum.const_FLDR_VERSION, f.Id.ToString(CultureInfo.InvariantCulture));
             put(NRFolderExValueEnum.const_FLDR_IS_CNTNR_SVD_SRCH, "N");
             put(NRFolderExValueEnum.const_FLDR_IS_EXTERNAL, "N");
             put(NRFolderExValueEnum.const_FLDR_EXTERNAL_AS_NORMAL, "N");
@@ -89,16 +100,62 @@ namespace Com.Jaldenex.WorkSite.DmsCOM
             put(NRFolderExValueEnum.const_FLDR_DATABASE, database.ToUpperInvariant());
             put(NRFolderExValueEnum.const_FLDR_PITEM_ITEMID, f.Id.ToString(CultureInfo.InvariantCulture));
             put(NRFolderExValueEnum.const_FLDR_EMAIL, "F" + f.Id + "@" + database);
+            // the same facts under the names the sync engine's seeding reads (logical type, physical kind, the "my matters" root)
+            Action<NRFolderExValue, string> put2 = (k, v) => x.Values[(int)k] = v ?? "";
+            put2(NRFolderExValue.kwsNRFolderExLogicalFolderType, Kind(f));
+            put2(NRFolderExValue.kwsNRFolderExPhysicalFolderName, SubKind(f));
+            put2(NRFolderExValue.kwsNRFolderExSearchFolder, f.Kind == "search" ? "Y" : "N");
+            put2(NRFolderExValue.kwsNRFolderExWebFolder, "N");
+            put2(NRFolderExValue.NRFOLDEREX_SEARCHABLE, f.Hidden ? "N" : "Y");
+            put2(NRFolderExValue.kwsNRFolderExMyMatters, root.Kind == "mymatters" ? root.Id.ToString(CultureInfo.InvariantCulture) : "");
             if (target != null)
             {
                 put(NRFolderExValueEnum.const_FLDR_REFERENCE_DATABASE, database.ToUpperInvariant());
                 put(NRFolderExValueEnum.const_FLDR_REFERENCE_PRJ_ID, target.Id.ToString(CultureInfo.InvariantCulture));
                 put(NRFolderExValueEnum.const_FLDR_REFERENCE_TYPE, Kind(target));
-                put(NRFolderExValueEnum.const_FLDR_REFERENCE_SUBTYPE, target.Kind);
+                put(NRFolderExValueEnum.const_FLDR_REFERENCE_SUBTYPE, SubKind(target));
             }
-            string edit = f.Props.Where(p => p.Name == "EditWhen").Select(p => p.Value).FirstOrDefault();
-            put(NRFolderExValueEnum.const_FLDR_EDITWHEN, DateText(edit));
+            put(NRFolderExValueEnum.const_FLDR_EDITWHEN, FolderEditWhen(database, f).ToString("MM/dd/yyyy HH:mm:ss", s_Culture));
             return x;
+        }
+
+        // The store keeps no edit time for folders: the sync API notes when it first saw each folder in its present state
+        // (name, description, place, security, ...) in <data dir>/<server>/<database>.folder-times ("id<TAB>digest<TAB>ticks").
+        static readonly Dictionary<string, Dictionary<int, KeyValuePair<string, DateTime>>> s_FolderTimes = new Dictionary<string, Dictionary<int, KeyValuePair<string, DateTime>>>(StringComparer.OrdinalIgnoreCase);
+
+        internal static string FolderStamp(StoreFolder f)
+        {
+            return f.ParentId + "|" + f.Name + "|" + f.Description + "|" + f.Hidden + "|" + f.Kind + "|" + f.Owner + "|" + f.TargetId + "|" + f.DefaultSecurity + "|" + f.InheritSecurity + "|" +
+                   string.Join(";", f.Attrs.OrderBy(a => a.Id).Select(a => a.Id + "=" + a.Value)) + "|" +
+                   string.Join(";", f.Acls.Select(a => (a.IsGroup ? "G:" : "U:") + a.Name + "=" + a.Right));
+        }
+
+        DateTime FolderEditWhen(string database, StoreFolder f)
+        {
+            DateTime stored;
+            if (TryDate(f.Props.Where(p => p.Name == "EditWhen").Select(p => p.Value).FirstOrDefault(), out stored)) return stored;
+            string file = Path.Combine(DmsStore.DataDir, Sanitize(ServerName), Sanitize(database) + ".folder-times");
+            string digest = Digest(FolderStamp(f));
+            lock (s_FolderTimes)
+            {
+                Dictionary<int, KeyValuePair<string, DateTime>> times;
+                if (!s_FolderTimes.TryGetValue(file, out times))
+                {
+                    times = new Dictionary<int, KeyValuePair<string, DateTime>>();
+                    if (File.Exists(file))
+                        foreach (var parts in File.ReadAllLines(file).Select(l => l.Split('\t')).Where(x => x.Length == 3))
+                            times[int.Parse(parts[0], CultureInfo.InvariantCulture)] = new KeyValuePair<string, DateTime>(parts[1], new DateTime(long.Parse(parts[2], CultureInfo.InvariantCulture)));
+                    s_FolderTimes[file] = times;
+                }
+                KeyValuePair<string, DateTime> seen;
+                if (times.TryGetValue(f.Id, out seen) && seen.Key == digest) return seen.Value;
+                var now = DateTime.Now;
+                now = now.AddTicks(-(now.Ticks % TimeSpan.TicksPerSecond));
+                times[f.Id] = new KeyValuePair<string, DateTime>(digest, now);
+                Directory.CreateDirectory(Path.GetDirectoryName(file));
+                File.WriteAllLines(file, times.Select(t => t.Key.ToString(CultureInfo.InvariantCulture) + "\t" + t.Value.Key + "\t" + t.Value.Value.Ticks.ToString(CultureInfo.InvariantCulture)));
+                return now;
+            }
         }
 
         static IEnumerable<StoreFolder> Ancestors(StoreData data, StoreFolder f)
@@ -111,7 +168,7 @@ namespace Com.Jaldenex.WorkSite.DmsCOM
         StoreFolder FindFolder(string database, int folderId)
         {
             var f = Data(database).Folders.FirstOrDefault(x => x.Id == folderId);
-            if (f == null || Access(f.Acls, f.DefaultSecurity, database) < 1) throw new COMException("Folder " + folderId + " not found.", ErrorNotFound);
+            if (f == null || Access(f.Acls, f.DefaultSecurity, database, f.Owner) < 1) throw new COMException("Folder " + folderId + " not found.", ErrorNotFound);
             return f;
         }
 
@@ -127,7 +184,7 @@ namespace Com.Jaldenex.WorkSite.DmsCOM
             FindFolder(database, folderId);
             var data = Data(database);
             var visits = Visits(data);
-            subfolders = new NRFolderExListImpl(data.Folders.Where(f => f.ParentId == folderId && Access(f.Acls, f.DefaultSecurity, database) > 0)
+            subfolders = new NRFolderExListImpl(data.Folders.Where(f => f.ParentId == folderId && Access(f.Acls, f.DefaultSecurity, database, f.Owner) > 0)
                 .OrderBy(f => f.Id).Select(f => Folder(database, data, f, visits)).ToList());
         }
 
@@ -137,39 +194,47 @@ namespace Com.Jaldenex.WorkSite.DmsCOM
             var data = Data(database);
             var visits = Visits(data);
             var roots = new HashSet<int>(rootFolderIds.Select(r => r.Value));
-            folders = new NRFolderExListImpl(data.Folders.Where(f => Ancestors(data, f).Any(a => roots.Contains(a.Id)) && Access(f.Acls, f.DefaultSecurity, database) > 0)
-                .Where(f => { DateTime e; return !TryDate(f.Props.Where(p => p.Name == "EditWhen").Select(p => p.Value).FirstOrDefault(), out e) || e >= since; })
+            folders = new NRFolderExListImpl(data.Folders.Where(f => Ancestors(data, f).Any(a => roots.Contains(a.Id)) && Access(f.Acls, f.DefaultSecurity, database, f.Owner) > 0)
+                .Where(f => FolderEditWhen(database, f) >= since)
                 .OrderBy(f => f.Id).Select(f => Folder(database, data, f, visits)).ToList());
         }
 
-        /// <summary>The documents filed in a folder (for a search folder: what its parameters find), at most maxRows.</summary>
+        /// <summary>The documents filed in a folder (for a search folder: what its parameters find), at most maxRows. Each row
+        /// carries its place in the folder (DocumentSID, numbered from 1) and ItemName.</summary>
         public void GetFolderContents3C(string database, int folderId, ProfileColumnSelections selections, int maxRows, bool latestVersionOnly, bool includeSubfolders, out NRProfileExList list)
         {
             var f = FindFolder(database, folderId);
             var store = Store(database);
-            IEnumerable<StoreDoc> docs;
+            List<StoreDoc> docs;
             if (f.Kind == "search")
             {
                 var session = (IManSession)new ManDMSClass().Sessions.Add(ServerName);
                 ((SessionImpl)session).Login(m_User, null);
                 var folderObj = session.Databases.ItemByName(database).GetFolder(folderId);
-                docs = folderObj.Contents.Cast<IManDocument>().Select(doc => store.FindDoc(doc.Number, doc.Version)).Where(d => d != null).ToList();
+                docs = folderObj.Contents.Cast<object>().OfType<IManDocument>().Select(doc => store.FindDoc(doc.Number, doc.Version)).Where(d => d != null).ToList();
             }
             else
             {
-                docs = f.DocRefs.Select(r => r.Split(',')).Select(nv => store.FindDoc(int.Parse(nv[0]), int.Parse(nv[1]))).Where(d => d != null).ToList();
+                docs = f.DocRefs.Select(r => r.Split(',')).Select(nv => store.FindDoc(int.Parse(nv[0], CultureInfo.InvariantCulture), int.Parse(nv[1], CultureInfo.InvariantCulture))).Where(d => d != null).ToList();
             }
-            if (latestVersionOnly) docs = docs.Select(d => store.FindDoc(d.Number, 0) ?? d).GroupBy(d => d.Number + "," + d.Version).Select(g => g.First());
-            docs = docs.Where(d => Access(d.Acls, d.DefaultSecurity, database) > 0);
-            if (maxRows > 0) docs = docs.Take(maxRows);
-            list = new NRProfileExListImpl(docs.Select(d => Profile(database, store, d, selections)).ToList());
+            var rows = docs.Select((d, i) => new { d, sid = i + 1 });
+            if (latestVersionOnly) rows = rows.Select(x => new { d = store.FindDoc(x.d.Number, 0) ?? x.d, x.sid }).GroupBy(x => x.d.Number + "," + x.d.Version).Select(g => g.First());
+            rows = rows.Where(x => Access(x.d.Acls, x.d.DefaultSecurity, database, Attr(x.d, imProfileAttributeID.imProfileAuthor)) > 0);
+            if (maxRows > 0) rows = rows.Take(maxRows);
+            var sel = selections as ProfileColumnSelectionsClass;
+            list = new NRProfileExListImpl(rows.Select(x =>
+            {
+                var p = (NRProfileExImpl)Profile(database, store, x.d, selections);
+                if (sel == null || sel.IsSelected((int)NRProfileExValue.DocumentSID)) p.Values[(int)NRProfileExValue.DocumentSID] = x.sid.ToString(CultureInfo.InvariantCulture);
+                return (NRProfileEx)p;
+            }).ToList());
         }
 
         /// <summary>The user's access to a folder: 0 none, 1 read, 2 read-write, 3 all.</summary>
         public int GetFolderAccess(string database, int folderId)
         {
             var f = Data(database).Folders.FirstOrDefault(x => x.Id == folderId);
-            return f == null ? 0 : Access(f.Acls, f.DefaultSecurity, database);
+            return f == null ? 0 : Access(f.Acls, f.DefaultSecurity, database, f.Owner);
         }
 
         StoreFolder UserFolder(string database, string kind, string name)
@@ -179,7 +244,7 @@ namespace Com.Jaldenex.WorkSite.DmsCOM
             var f = data.Folders.FirstOrDefault(x => x.Kind == kind && string.Equals(x.Owner, m_User, StringComparison.OrdinalIgnoreCase));
             if (f == null)
             {
-                f = new StoreFolder { Id = data.NextFolder++, Kind = kind, Name = name, Description = name, Owner = m_User, InheritSecurity = true };
+                f = new StoreFolder { Id = data.NextFolder++, Kind = kind, Name = name, Description = m_User, Owner = m_User, InheritSecurity = true };
                 data.Folders.Add(f);
                 store.Save();
             }
@@ -229,12 +294,112 @@ namespace Com.Jaldenex.WorkSite.DmsCOM
             }).ToList());
         }
 
-        /// <summary>The user's sync preference: which documents besides the marked items go offline. The stand-in keeps
-        /// no saved search for it, so the search item list is empty.</summary>
+        /// <summary>The user's sync preference: the sync filter the user saved (StoreUser.SyncFilter, written through the
+        /// type library's IManSyncPrefs) as search items, under the saved-search id UserNum; no filter gives id 0 and no items.
+        /// Edit / create date ranges become "start:end" day offsets (NRWSTemplateType items), the size limit an
+        /// NRWS_SAVED_SEARCH_DOCNUM item with the text as saved ("&lt; bytes").</summary>
         public void GetUserSyncPreferenceList(string database, out NRSyncPref preference)
         {
-            User(database);
-            preference = new NRSyncPrefImpl { lUserNum = UserNum(database), lSavedSearchId = 0, SearchItemList = new NRSearchItemListImpl(new NRSearchItem[0]) };
+            var u = User(database);
+            var items = u.SyncFilter.Select(FilterItem).Where(i => i != null).ToList();
+            preference = new NRSyncPrefImpl { lUserNum = UserNum(database), lSavedSearchId = items.Count > 0 ? UserNum(database) : 0, SearchItemList = new NRSearchItemListImpl(items) };
+        }
+
+        static readonly Dictionary<imProfileAttributeID, NRSearchItemType> s_FilterItems = FilterItems();
+
+        static Dictionary<imProfileAttributeID, NRSearchItemType> FilterItems()
+        {
+            var m = new Dictionary<imProfileAttributeID, NRSearchItemType>();
+            m[imProfileAttributeID.imProfileEditDate] = (NRSearchItemType)NRWSTemplateType.SavedSearchEditWhen;
+            m[imProfileAttributeID.imProfileCreateDate] = (NRSearchItemType)NRWSTemplateType.SavedSearchCreationWhen;
+            m[imProfileAttributeID.imProfileSize] = NRSearchItemType.NRWS_SAVED_SEARCH_DOCNUM;
+            m[imProfileAttributeID.imProfileAuthor] = NRSearchItemType.NRSEARCH_AUTHOR;
+            m[imProfileAttributeID.imProfileOperator] = NRSearchItemType.NRSEARCH_OPERATOR;
+            m[imProfileAttributeID.imProfileType] = NRSearchItemType.NRSEARCH_TYPE;
+            m[imProfileAttributeID.imProfileClass] = NRSearchItemType.NRSEARCH_CLASS;
+            m[imProfileAttributeID.imProfileSubClass] = NRSearchItemType.NRSEARCH_SUBCLASS;
+            m[imProfileAttributeID.imProfileDescription] = NRSearchItemType.NRSEARCH_DESCR;
+            m[imProfileAttributeID.imProfileComment] = NRSearchItemType.NRSEARCH_COMMENT;
+            m[imProfileAttributeID.imProfileCustom1] = NRSearchItemType.NRSEARCH_CUSTOM1;
+            m[imProfileAttributeID.imProfileCustom2] = NRSearchItemType.NRSEARCH_CUSTOM2;
+            return m;
+        }
+
+        static NRSearchItem FilterItem(StoreAttr a)
+        {
+            NRSearchItemType type;
+            if (!s_FilterItems.TryGetValue((imProfileAttributeID)a.Id, out type)) return null;
+            string value = a.Value ?? "";
+            if (type == (NRSearchItemType)NRWSTemplateType.SavedSearchEditWhen || type == (NRSearchItemType)NRWSTemplateType.SavedSearchCreationWhen)
+            {
+                int from, to;
+                if (!RelativeRange(value, out from, out to)) return null;
+                value = from.ToString(CultureInfo.InvariantCulture) + ":" + to.ToString(CultureInfo.InvariantCulture);
+            }
+            return new NRSearchItemClass { ID = type, data = value };
+        }
+
+        /// <summary>A date range as day offsets from today: relative ("-45 - 0", "-45:0") or absolute ("2024-01-01 - 2024-02-01").</summary>
+        static bool RelativeRange(string value, out int from, out int to)
+        {
+            from = 0; to = 0;
+            string[] parts = value.Contains(":") ? value.Split(':') : value.Split(new[] { " - " }, StringSplitOptions.None);
+            if (parts.Length == 0) return false;
+            Func<string, int?> day = s =>
+            {
+                s = s.Trim();
+                int n; DateTime d;
+                if (s.Length == 0) return 0;
+                if (int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out n)) return n;
+                if (DateTime.TryParse(s, CultureInfo.InvariantCulture, DateTimeStyles.None, out d)) return (int)(d.Date - DateTime.Today).TotalDays;
+                return null;
+            };
+            int? a = day(parts[0]), b = parts.Length > 1 ? day(parts[1]) : 0;
+            if (a == null || b == null) return false;
+            from = a.Value; to = b.Value;
+            return true;
+        }
+
+        /// <summary>Whether a document passes the user's sync filter (the saved search savedSearchId names; 0 = no filter).</summary>
+        bool PassesSyncFilter(string database, DmsStore store, StoreDoc d, int savedSearchId)
+        {
+            if (savedSearchId <= 0) return true;
+            var u = User(database);
+            if (savedSearchId != UserNum(database)) return true;
+            foreach (var a in u.SyncFilter)
+            {
+                var id = (imProfileAttributeID)a.Id;
+                string v = (a.Value ?? "").Trim();
+                if (id == imProfileAttributeID.imProfileSize)
+                {
+                    string path = store.ContentPath(d);
+                    long size = path != null && File.Exists(path) ? new FileInfo(path).Length : 0;
+                    long n;
+                    string num = v.TrimStart('<', '>', '=', ' ');
+                    if (!long.TryParse(num, NumberStyles.Integer, CultureInfo.InvariantCulture, out n)) continue;
+                    if (v.StartsWith("<") && !(size < n)) return false;
+                    if (v.StartsWith(">") && !(size > n)) return false;
+                    if (!v.StartsWith("<") && !v.StartsWith(">") && size != n) return false;
+                }
+                else if (id == imProfileAttributeID.imProfileEditDate || id == imProfileAttributeID.imProfileCreateDate)
+                {
+                    int from, to; DateTime when;
+                    if (!RelativeRange(v, out from, out to) || !TryDate(Attr(d, id), out when)) continue;
+                    if (when.Date < DateTime.Today.AddDays(from) || when.Date > DateTime.Today.AddDays(to)) return false;
+                }
+                else if (s_FilterItems.ContainsKey(id))
+                {
+                    string have = Attr(d, id) ?? "";
+                    if (!v.Split(',').Select(x => x.Trim()).Any(x => Like(have, x))) return false;
+                }
+            }
+            return true;
+        }
+
+        static bool Like(string text, string pattern)
+        {
+            string rx = "^" + System.Text.RegularExpressions.Regex.Escape(pattern).Replace("\\*", ".*").Replace("\\?", ".") + "$";
+            return System.Text.RegularExpressions.Regex.IsMatch(text ?? "", rx, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
         }
     }
 }

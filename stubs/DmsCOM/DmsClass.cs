@@ -154,11 +154,17 @@ namespace Com.Jaldenex.WorkSite.DmsCOM
                                return (NRDocType2)new NRDocType2Impl { Alias = g.Key, Description = g.Key, AppExtension = ext, DmsExtension = ext, AutoDetect = true, Indexable = true }; }).ToList());
         }
 
-        /// <summary>No applications are registered on the stand-in server.</summary>
+        /// <summary>One application per document type the database's documents use (the type's alias, its extension in the
+        /// description); the stand-in server registers no launch paths or DDE commands.</summary>
         public void GetApps(string database, out NRApplicationList list)
         {
-            Data(database);
-            list = new NRApplicationListImpl(new NRApplication[0]);
+            var docs = Data(database).Docs;
+            list = new NRApplicationListImpl(docs.GroupBy(d => Attr(d, imProfileAttributeID.imProfileType)).Where(g => !string.IsNullOrEmpty(g.Key)).OrderBy(g => g.Key)
+                .Select(g => (NRApplication)new NRApplicationImpl
+                {
+                    Alias = g.Key, Description = g.Key + " (" + Path.GetExtension(g.First().ContentFile ?? "").TrimStart('.').ToUpperInvariant() + ")", Path = "", PrimaryApp = true, dde = false,
+                    ddeName = "", ddeOpen = "", ddeOpenRead = "", ddePrint1 = "", ddePrint2 = "", ddeTopic = "", odma = "",
+                }).ToList());
         }
 
         // ------------------------------------------------------------------ documents
@@ -204,10 +210,13 @@ namespace Com.Jaldenex.WorkSite.DmsCOM
             put(NRProfileExValue.CheckoutDueWhen, DateText(Attr(d, imProfileAttributeID.imProfileCheckoutDueDate)));
             put(NRProfileExValue.Archived, "N");
             put(NRProfileExValue.DefaultSecurity, SecurityLetter(d.DefaultSecurity));
-            put(NRProfileExValue.EffectiveSecuity, Access(d.Acls, d.DefaultSecurity, database).ToString(CultureInfo.InvariantCulture));
-            put(NRProfileExValue.DocumentIndexable, "Y");
+            put(NRProfileExValue.EffectiveSecuity, Access(d.Acls, d.DefaultSecurity, database, Attr(d, imProfileAttributeID.imProfileAuthor)).ToString(CultureInfo.InvariantCulture));
+            put(NRProfileExValue.DocumentIndexable, YesNo(Attr(d, imProfileAttributeID.imProfileIndexable)));
+            put(NRProfileExValue.DocumentOperatorWhenOOD, Attr(d, imProfileAttributeID.imProfileOperator));
+            put(NRProfileExValue.EmailId, Attr(d, imProfileAttributeID.imProfileMessageID));
+            int retain;
+            put(NRProfileExValue.RetentionFlag, int.TryParse(Attr(d, imProfileAttributeID.imProfileRetainDays) ?? "", NumberStyles.Integer, CultureInfo.InvariantCulture, out retain) ? retain.ToString(CultureInfo.InvariantCulture) : "");
             put(NRProfileExValue.DocumentLocation, d.ContentFile);
-            put(NRProfileExValue.DocumentSID, d.Number + "," + d.Version);
             put(NRProfileExValue.IsDocumentExternal, "N");
             put(NRProfileExValue.DocumentExternalAsNormal, "N");
             put(NRProfileExValue.IsRelatedDocument, "N");
@@ -219,12 +228,17 @@ namespace Com.Jaldenex.WorkSite.DmsCOM
             {
                 put((NRProfileExValue)Enum.Parse(typeof(NRProfileExValue), "CustomField" + i + "Double"), Attr(d, Custom(16 + i)));
                 put((NRProfileExValue)Enum.Parse(typeof(NRProfileExValue), "CustomField" + i + "Date"), DateText(Attr(d, Custom(20 + i))));
-                string b = Attr(d, Custom(24 + i));
-                put((NRProfileExValue)Enum.Parse(typeof(NRProfileExValue), "CustomField" + i + "Boolean"), string.IsNullOrEmpty(b) ? "" : (b == "1" || b.Equals("true", StringComparison.OrdinalIgnoreCase) || b.Equals("Y", StringComparison.OrdinalIgnoreCase) ? "Y" : "N"));
+                put((NRProfileExValue)Enum.Parse(typeof(NRProfileExValue), "CustomField" + i + "Boolean"), YesNo(Attr(d, Custom(24 + i))));
             }
             var sel = selections as ProfileColumnSelectionsClass;
             if (sel != null) foreach (int k in p.Values.Keys.ToList()) if (!sel.IsSelected(k)) p.Values.Remove(k);
             return p;
+        }
+
+        /// <summary>A stored flag as "Y" / "N"; nothing stored gives "".</summary>
+        static string YesNo(string b)
+        {
+            return string.IsNullOrEmpty(b) ? "" : (b == "1" || b.Equals("true", StringComparison.OrdinalIgnoreCase) || b.Equals("Y", StringComparison.OrdinalIgnoreCase) ? "Y" : "N");
         }
 
         static imProfileAttributeID Custom(int n) { return (imProfileAttributeID)Enum.Parse(typeof(imProfileAttributeID), "imProfileCustom" + n); }
@@ -235,15 +249,10 @@ namespace Com.Jaldenex.WorkSite.DmsCOM
             switch (defaultSecurity) { case 1: return "X"; case 2: return "V"; default: return "P"; }
         }
 
-        /// <summary>The user's access (0 none, 1 read, 2 read-write, 3 all) from the ACL; no ACL entries for the user or
-        /// the user's groups means the default security decides (private: none, view: read, public: all).</summary>
-        int Access(List<StoreAcl> acls, int defaultSecurity, string database)
+        /// <summary>The user's access (0 none, 1 read, 2 read-write, 3 all), as the type library stand-in computes it.</summary>
+        int Access(List<StoreAcl> acls, int defaultSecurity, string database, string owner)
         {
-            var user = Store(database).Load().Users.FirstOrDefault(u => string.Equals(u.Id, m_User, StringComparison.OrdinalIgnoreCase));
-            var mine = acls.Where(a => (!a.IsGroup && string.Equals(a.Name, m_User, StringComparison.OrdinalIgnoreCase)) ||
-                                       (a.IsGroup && user != null && user.Groups.Any(g => string.Equals(g, a.Name, StringComparison.OrdinalIgnoreCase)))).ToList();
-            if (mine.Count > 0) return mine.Max(a => a.Right);
-            switch (defaultSecurity) { case 1: return 0; case 2: return 1; default: return 3; }
+            return DmsAccess.Level(Store(database).Load(), m_User, acls, defaultSecurity, owner);
         }
 
         StoreDoc Doc(string database, string number, string version)
@@ -251,7 +260,7 @@ namespace Com.Jaldenex.WorkSite.DmsCOM
             int n = int.Parse(number, CultureInfo.InvariantCulture), v = string.IsNullOrEmpty(version) ? 0 : int.Parse(version, CultureInfo.InvariantCulture);
             Data(database);
             var d = Store(database).FindDoc(n, v);
-            if (d == null || Access(d.Acls, d.DefaultSecurity, database) < 1) throw new COMException("Document " + number + "," + version + " not found.", ErrorNotFound);
+            if (d == null || Access(d.Acls, d.DefaultSecurity, database, Attr(d, imProfileAttributeID.imProfileAuthor)) < 1) throw new COMException("Document " + number + "," + version + " not found.", ErrorNotFound);
             return d;
         }
 
@@ -284,7 +293,7 @@ namespace Com.Jaldenex.WorkSite.DmsCOM
         {
             Data(database);
             var d = Store(database).FindDoc((int)number, (int)version);
-            return d == null ? 0u : (uint)Access(d.Acls, d.DefaultSecurity, database);
+            return d == null ? 0u : (uint)Access(d.Acls, d.DefaultSecurity, database, Attr(d, imProfileAttributeID.imProfileAuthor));
         }
 
         /// <summary>0 when the version's content can be fetched (size in bytes), otherwise the not-found error code.</summary>
@@ -317,25 +326,31 @@ namespace Com.Jaldenex.WorkSite.DmsCOM
         {
             string who = string.IsNullOrEmpty(user) ? m_User : user;
             var store = Store(database);
-            list = new NRProfileExListImpl(Data(database).Docs.Where(d => string.Equals(d.CheckedOutBy, who, StringComparison.OrdinalIgnoreCase))
+            list = new NRProfileExListImpl(Data(database).Docs.Where(d => string.Equals(d.CheckedOutBy, who, StringComparison.OrdinalIgnoreCase) && PassesSyncFilter(database, store, d, savedSearchId))
                 .OrderBy(d => d.Number).ThenBy(d => d.Version).Select(d => Profile(database, store, d, null)).ToList());
         }
 
-        /// <summary>The documents the user worked on, most recent first (latest versions only when asked).</summary>
+        /// <summary>The documents the user worked on (the store's history names the user), most recent first, latest versions
+        /// only when asked, through the user's sync filter when savedSearchId names it; AddToQuickRetrieveWhen = the user's last activity.</summary>
         public void GetWorklistB(string database, int savedSearchId, bool latestVersionOnly, out NRProfileExList list)
         {
             var store = Store(database);
-            var docs = Data(database).Docs.Where(d => d.History.Any(h => string.Equals(h.User, m_User, StringComparison.OrdinalIgnoreCase)));
+            var docs = Data(database).Docs.Where(d => d.History.Any(h => string.Equals(h.User, m_User, StringComparison.OrdinalIgnoreCase)) && PassesSyncFilter(database, store, d, savedSearchId));
             if (latestVersionOnly) docs = docs.GroupBy(d => d.Number).Select(g => g.OrderByDescending(d => d.Version).First());
-            list = new NRProfileExListImpl(docs.OrderByDescending(d => d.History.Where(h => string.Equals(h.User, m_User, StringComparison.OrdinalIgnoreCase)).Max(h => h.When))
-                .Select(d => Profile(database, store, d, null)).ToList());
+            Func<StoreDoc, DateTime> last = d => d.History.Where(h => string.Equals(h.User, m_User, StringComparison.OrdinalIgnoreCase)).Max(h => h.When);
+            list = new NRProfileExListImpl(docs.OrderByDescending(last).Select(d =>
+            {
+                var p = (NRProfileExImpl)Profile(database, store, d, null);
+                p.Values[(int)NRProfileExValue.AddToQuickRetrieveWhen] = last(d).ToString("MM/dd/yyyy HH:mm:ss", s_Culture);
+                return (NRProfileEx)p;
+            }).ToList());
         }
 
         public void SelectDeltaFolderTreeProfileLookup(string database, NRDocIDList ids, out NRProfileExList list)
         {
             var store = Store(database);
             var data = Data(database);
-            list = new NRProfileExListImpl(ids.Select(id => store.FindDoc(id.DocNum, id.Version)).Where(d => d != null && Access(d.Acls, d.DefaultSecurity, database) > 0)
+            list = new NRProfileExListImpl(ids.Select(id => store.FindDoc(id.DocNum, id.Version)).Where(d => d != null && Access(d.Acls, d.DefaultSecurity, database, Attr(d, imProfileAttributeID.imProfileAuthor)) > 0)
                 .Select(d => Profile(database, store, d, null)).ToList());
         }
     }

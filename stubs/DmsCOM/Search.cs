@@ -2,7 +2,7 @@
 // ParseFolderEntries turn the items into the SQL condition the offline copy runs on its own tables (document
 // profiles: DOCMASTER.<column>, folders: PROJECTS.<column>). Values: "a,b" = either; * = any characters; text
 // compares without regard to case; dates (MM/dd/yyyy, en-US) bound the range from below (the *_UP items from
-// above); relative dates are "-N" followed by d, w, m or y (days, weeks, months, years before today).
+// above); relative dates are "N[:M]" followed by d, w, m, q or y (see Relative).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -19,7 +19,7 @@ namespace Com.Jaldenex.WorkSite.DmsCOM
 
     public class NRSearchItemListClass : NRListBase<NRSearchItem>, INRSearchItemList2
     {
-        enum K { Text, Number, DateFrom, DateTo, DateRel, Flag }
+        enum K { Text, Number, DateFrom, DateTo, DateRel, Flag, Size }
 
         static readonly CultureInfo s_Culture = new CultureInfo("en-US");
 
@@ -52,6 +52,12 @@ namespace Com.Jaldenex.WorkSite.DmsCOM
             m[NRSearchItemType.NRSEARCH_EDITED_DATE_UP] = C("EDITWHEN", K.DateTo);
             m[NRSearchItemType.NRSEARCH_EDITED_DATE_REL] = C("EDITWHEN", K.DateRel);
             m[NRSearchItemType.NRSEARCH_EDIT_PROFILE_DATE] = C("EDITPROFILEWHEN", K.DateFrom);
+            // the items of a sync preference (GetUserSyncPreferenceList): a size limit "< bytes" and day ranges "N:M"
+            m[NRSearchItemType.NRWS_SAVED_SEARCH_DOCNUM] = C("DOCSIZE", K.Size);
+            m[(NRSearchItemType)NRWSTemplateType.SavedSearchCreationWhen] = C("ENTRYWHEN", K.DateRel);
+            m[(NRSearchItemType)NRWSTemplateType.SavedSearchEditWhen] = C("EDITWHEN", K.DateRel);
+            m[(NRSearchItemType)NRWSTemplateType.SavedSearchDocFileCreateWhen] = C("FILEENTRYWHEN", K.DateRel);
+            m[(NRSearchItemType)NRWSTemplateType.SavedSearchDocFileEditWhen] = C("FILEEDITWHEN", K.DateRel);
             for (int i = 1; i <= 16; i++) m[T("NRSEARCH_CUSTOM" + i)] = C("C" + i + "ALIAS", K.Text);
             for (int i = 17; i <= 20; i++) m[T("NRSEARCH_CUSTOM" + i)] = C("CDBL" + (i - 16), K.Number);
             for (int i = 21; i <= 24; i++)
@@ -104,7 +110,8 @@ namespace Com.Jaldenex.WorkSite.DmsCOM
             m[NRSearchItemType.NRSEARCH_PROJ_CUSTOM2] = C("CUSTOM2", K.Text);
             m[NRSearchItemType.NRSEARCH_PROJ_MATTER] = C("CUSTOM2", K.Text);
             m[NRSearchItemType.NRSEARCH_PROJ_MATTER_DESC] = C("CUSTOM2", K.Text);
-            m[NRSearchItemType.NRSEARCH_PROJ_CREATE] = C("ENTRYTIME", K.DateFrom);
+            // the offline folders keep no creation time: their edit time stands for it
+            m[NRSearchItemType.NRSEARCH_PROJ_CREATE] = C("EDITWHEN", K.DateFrom);
             m[NRSearchItemType.NRSEARCH_PROJ_MODIFY] = C("EDITWHEN", K.DateFrom);
             return m;
         }
@@ -126,6 +133,12 @@ namespace Com.Jaldenex.WorkSite.DmsCOM
                     if (nums.Count == 0 || nums.Contains(null)) return "1=0";
                     return nums.Count == 1 ? col + " = " + nums[0] : col + " IN (" + string.Join(", ", nums) + ")";
                 }
+                case K.Size:
+                {
+                    var sm = System.Text.RegularExpressions.Regex.Match(data, @"^(<=|>=|<|>|=)?\s*(\d+)$");
+                    if (!sm.Success) return "1=0";
+                    return col + " " + (sm.Groups[1].Success && sm.Groups[1].Value.Length > 0 ? sm.Groups[1].Value : "=") + " " + sm.Groups[2].Value;
+                }
                 case K.Flag:
                 {
                     bool yes = values.Count == 0 || "Y".Equals(values[0], StringComparison.OrdinalIgnoreCase) || "1".Equals(values[0]) || "TRUE".Equals(values[0], StringComparison.OrdinalIgnoreCase);
@@ -141,37 +154,47 @@ namespace Com.Jaldenex.WorkSite.DmsCOM
                 }
                 case K.DateRel:
                 {
-                    DateTime from;
-                    if (!Relative(data, out from)) return "1=0";
-                    return col + " >= " + Quote(from.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture));
+                    DateTime from, to;
+                    if (!Relative(data, out from, out to)) return "1=0";
+                    return "(" + col + " >= " + Quote(from.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture)) + " AND " +
+                           col + " < " + Quote(to.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture)) + ")";
                 }
                 default:
                 {
                     if (values.Count == 0) return col + " IS NULL";
                     var parts = values.Select(v => v.IndexOf('*') >= 0 || v.IndexOf('?') >= 0
-                        ? "UPPER(" + col + ") LIKE " + Quote(v.ToUpperInvariant().Replace("%", "[%]").Replace('*', '%').Replace('?', '_'))
+                        ? "UPPER(" + col + ") LIKE " + Quote(v.ToUpperInvariant().Replace("\\", "\\\\").Replace("%", "\\%").Replace("_", "\\_").Replace('*', '%').Replace('?', '_')) + " ESCAPE '\\'"
                         : "UPPER(" + col + ") = " + Quote(v.ToUpperInvariant())).ToList();
                     return parts.Count == 1 ? parts[0] : "(" + string.Join(" OR ", parts) + ")";
                 }
             }
         }
 
-        static bool Relative(string data, out DateTime from)
+        /// <summary>A relative date "N[:M]unit" (unit d, w, m, q or y, days when left out; N and M signed, M = 0 when left out): the days from
+        /// today + N units to today + M units, both whole days included ("-30d" = the last 30 days up to today).</summary>
+        static bool Relative(string data, out DateTime from, out DateTime to)
         {
-            from = DateTime.Today;
-            string s = data.Trim();
-            if (s.Length < 2 || s[0] != '-') return false;
-            char unit = char.ToLowerInvariant(s[s.Length - 1]);
-            string digits = char.IsDigit(unit) ? s.Substring(1) : s.Substring(1, s.Length - 2);
-            int n;
-            if (!int.TryParse(digits, NumberStyles.Integer, CultureInfo.InvariantCulture, out n)) return false;
-            switch (unit)
+            from = to = DateTime.Today;
+            var m = System.Text.RegularExpressions.Regex.Match(data.Trim(), @"^(-?\d+)(?::(-?\d+))?([dDqQwWmMyY]?)$");
+            if (!m.Success) return false;
+            int a, b = 0;
+            if (!int.TryParse(m.Groups[1].Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out a)) return false;
+            if (m.Groups[2].Success && !int.TryParse(m.Groups[2].Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out b)) return false;
+            Func<int, DateTime> at = n =>
             {
-                case 'w': from = DateTime.Today.AddDays(-7 * n); return true;
-                case 'm': from = DateTime.Today.AddMonths(-n); return true;
-                case 'y': from = DateTime.Today.AddYears(-n); return true;
-                default: from = DateTime.Today.AddDays(-n); return true;
-            }
+                switch (m.Groups[3].Value.Length == 0 ? 'd' : char.ToLowerInvariant(m.Groups[3].Value[0]))
+                {
+                    case 'w': return DateTime.Today.AddDays(7 * n);
+                    case 'm': return DateTime.Today.AddMonths(n);
+                    case 'q': return DateTime.Today.AddMonths(3 * n);
+                    case 'y': return DateTime.Today.AddYears(n);
+                    default: return DateTime.Today.AddDays(n);
+                }
+            };
+            DateTime x = at(a), y = at(b);
+            from = x < y ? x : y;
+            to = (x < y ? y : x).AddDays(1);
+            return true;
         }
 
         string Build(string table, Dictionary<NRSearchItemType, KeyValuePair<string, K>> map, NRSearchItemType fallback, string always)

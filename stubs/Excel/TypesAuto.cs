@@ -49,27 +49,47 @@ namespace Microsoft.Office.Interop.Excel
     [ComImport, Guid("000244CD-0000-0000-C000-000000000046")]
     public partial interface ProtectedViewWindow
     {
+        Workbook Workbook { get; }
+        string Caption { get; }
     }
 
     // standin: ProtectedViewWindowsClass
     [ComImport, Guid("000244CC-0000-0000-C000-000000000046")]
     public partial interface ProtectedViewWindows : IEnumerable
     {
+        int Count { get; }
     }
 
     // standin: RangeClass
     public partial interface Range
     {
+        object Text { get; }
+        object Value2 { get; set; }
+        bool AllowEdit { get; }
+        Range Cells { get; }
+        Range CurrentRegion { get; }
+        int Count { get; }
+        int Row { get; }
+        int Column { get; }
+        Hyperlinks Hyperlinks { get; }
     }
 
     // standin: RecentFileClass
     public partial interface RecentFile
     {
+        string Name { get; }
+        string Path { get; }
+        int Index { get; }
+        void Delete();
     }
 
     // standin: RecentFilesClass
-    public partial interface RecentFiles
+    public partial interface RecentFiles : IEnumerable
     {
+        int Count { get; }
+        int Maximum { get; set; }
+        RecentFile this[int Index] { get; }
+        RecentFile Add(string Name);
     }
 
     // standin: ShapeClass
@@ -85,23 +105,31 @@ namespace Microsoft.Office.Interop.Excel
     // standin: WindowClass
     public partial interface Window
     {
+        string Caption { get; set; }
+        int Hwnd { get; }
     }
 
     // standin: WindowsClass
-    public partial interface Windows
+    public partial interface Windows : IEnumerable
     {
+        int Count { get; }
     }
 
     // standin: WorkbookClass
     [ComImport, Guid("000208DA-0000-0000-C000-000000000046")]
-    public partial interface Workbook
+    public partial interface Workbook : _Workbook
     {
+        
     }
 
     // standin: WorkbooksClass
     [ComImport, Guid("000208DB-0000-0000-C000-000000000046")]
     public partial interface Workbooks : IEnumerable
     {
+        int Count { get; }
+        Workbook this[object Index] { get; }
+        Workbook Open(string Filename, object UpdateLinks = null, object ReadOnly = null, object Format = null, object Password = null, object WriteResPassword = null, object IgnoreReadOnlyRecommended = null, object Origin = null, object Delimiter = null, object Editable = null, object Notify = null, object Converter = null, object AddToMru = null, object Local = null, object CorruptLoad = null);
+        Workbook Add(object Template = null);
     }
 
     // standin: WorksheetClass
@@ -124,13 +152,47 @@ namespace Microsoft.Office.Interop.Excel
     {
     }
 
-    // standin: ApplicationClass
     public partial interface _Application
     {
+        Application Application { get; }
+        string Name { get; }
+        string Version { get; }
+        string Caption { get; set; }
+        string Path { get; }
+        string PathSeparator { get; }
+        int Hwnd { get; }
+        bool Visible { get; set; }
+        bool ScreenUpdating { get; set; }
+        bool DisplayAlerts { get; set; }
+        XlMousePointer Cursor { get; set; }
+        Workbooks Workbooks { get; }
+        Workbook ActiveWorkbook { get; }
+        Window ActiveWindow { get; }
+        Windows Windows { get; }
+        object Selection { get; }
+        RecentFiles RecentFiles { get; }
+        ProtectedViewWindows ProtectedViewWindows { get; }
+        ProtectedViewWindow ActiveProtectedViewWindow { get; }
     }
 
-    // standin: WorkbookClass
     public partial interface _Workbook
     {
+        Application Application { get; }
+        string Name { get; }
+        string FullName { get; }
+        string Path { get; }
+        bool Saved { get; set; }
+        bool ReadOnly { get; }
+        bool IsAddin { get; set; }
+        bool IsInplace { get; }
+        Windows Windows { get; }
+        object CustomDocumentProperties { get; }
+        object BuiltinDocumentProperties { get; }
+        object LinkSources(object Type = null);
+        void ChangeLink(string Name, string NewName, XlLinkType Type = XlLinkType.xlLinkTypeExcelLinks);
+        void Save();
+        void SaveAs(object Filename = null, object FileFormat = null, object Password = null, object WriteResPassword = null, object ReadOnlyRecommended = null, object CreateBackup = null, XlSaveAsAccessMode AccessMode = XlSaveAsAccessMode.xlNoChange, object ConflictResolution = null, object AddToMru = null, object TextCodepage = null, object TextVisualLayout = null, object Local = null);
+        void Close(object SaveChanges = null, object Filename = null, object RouteWorkbook = null);
+        void Activate();
     }
 }

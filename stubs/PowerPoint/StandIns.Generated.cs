@@ -10,7 +10,17 @@ namespace Microsoft.Office.Interop.PowerPoint
 {
     public partial class ApplicationClass : StandInObject, Application
     {
-
+        public string Name { get => Get<string>("Name"); }
+        public string Version { get => Get<string>("Version"); }
+        public string Path { get => Get<string>("Path"); }
+        public string Caption { get => Get<string>("Caption"); set => Set("Caption", value); }
+        public int HWND { get => Get<int>("HWND"); }
+        public MsoTriState Visible { get => Get<MsoTriState>("Visible"); set => Set("Visible", value); }
+        public Presentations Presentations { get => Get<Presentations>("Presentations"); }
+        public Presentation ActivePresentation { get => Get<Presentation>("ActivePresentation"); }
+        public ProtectedViewWindows ProtectedViewWindows { get => Get<ProtectedViewWindows>("ProtectedViewWindows"); }
+        public ProtectedViewWindow ActiveProtectedViewWindow { get => Get<ProtectedViewWindow>("ActiveProtectedViewWindow"); }
+        public void Activate() { }
     }
 
     public partial class DocumentWindowClass : StandInObject, DocumentWindow
@@ -30,11 +40,23 @@ namespace Microsoft.Office.Interop.PowerPoint
 
     public partial class PresentationClass : StandInObject, Presentation
     {
-
+        public Application Application { get => Get<Application>("Application"); }
+        public string Name { get => Get<string>("Name"); }
+        public string FullName { get => Get<string>("FullName"); }
+        public string Path { get => Get<string>("Path"); }
+        public MsoTriState Saved { get => Get<MsoTriState>("Saved"); set => Set("Saved", value); }
+        public MsoTriState ReadOnly { get => Get<MsoTriState>("ReadOnly"); }
+        public Slides Slides { get => Get<Slides>("Slides"); }
+        public void Save() { }
+        public void SaveAs(string FileName, PpSaveAsFileType FileFormat = PpSaveAsFileType.ppSaveAsDefault, MsoTriState EmbedTrueTypeFonts = MsoTriState.msoTriStateMixed) { }
+        public void Close() { }
+        public void UpdateLinks() { }
     }
 
     public partial class PresentationsClass : StandInObject, Presentations
     {
+        public Presentation this[object Index] { get => throw new NotSupportedException("PresentationsClass index");  }
+        public Presentation Open(string FileName, MsoTriState ReadOnly = MsoTriState.msoFalse, MsoTriState Untitled = MsoTriState.msoFalse, MsoTriState WithWindow = MsoTriState.msoTrue) { throw new NotSupportedException("PresentationsClass.Open"); }
         public int Count { get => Get<int>("Count"); }
         public IEnumerator GetEnumerator() { throw new NotSupportedException("PresentationsClass.GetEnumerator"); }
     }
@@ -57,22 +79,25 @@ namespace Microsoft.Office.Interop.PowerPoint
 
     public partial class ShapeClass : StandInObject, Shape
     {
-
+        public MsoShapeType Type { get => Get<MsoShapeType>("Type"); }
+        public LinkFormat LinkFormat { get => Get<LinkFormat>("LinkFormat"); }
     }
 
     public partial class ShapesClass : StandInObject, Shapes
     {
-
+        public int Count { get => Get<int>("Count"); }
+        public IEnumerator GetEnumerator() { throw new NotSupportedException("ShapesClass.GetEnumerator"); }
     }
 
     public partial class SlideClass : StandInObject, Slide
     {
-
+        public Shapes Shapes { get => Get<Shapes>("Shapes"); }
     }
 
     public partial class SlidesClass : StandInObject, Slides
     {
-
+        public int Count { get => Get<int>("Count"); }
+        public IEnumerator GetEnumerator() { throw new NotSupportedException("SlidesClass.GetEnumerator"); }
     }
 
     public partial class SlideRangeClass : StandInObject, SlideRange
@@ -90,19 +115,15 @@ namespace Microsoft.Office.Interop.PowerPoint
 
     }
 
-    public partial class ApplicationClass : StandInObject, _Application
-    {
-
-    }
-
-    public partial class PresentationClass : StandInObject, _Presentation
-    {
-
-    }
-
     public partial class PrintOptionsClass : StandInObject, PrintOptions
     {
 
+    }
+
+    public partial class LinkFormatClass : StandInObject, LinkFormat
+    {
+        public string SourceFullName { get => Get<string>("SourceFullName"); set => Set("SourceFullName", value); }
+        public void Update() { }
     }
 
 }

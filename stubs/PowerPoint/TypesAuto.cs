@@ -32,7 +32,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 
     // standin: PresentationClass
     [ComImport, Guid("91493444-5A91-11CF-8700-00AA0060263B")]
-    public partial interface Presentation
+    public partial interface Presentation : _Presentation
     {
     }
 
@@ -40,6 +40,8 @@ namespace Microsoft.Office.Interop.PowerPoint
     [ComImport, Guid("91493462-5A91-11CF-8700-00AA0060263B")]
     public partial interface Presentations : Collection
     {
+        Presentation this[object Index] { get; }
+        Presentation Open(string FileName, MsoTriState ReadOnly = MsoTriState.msoFalse, MsoTriState Untitled = MsoTriState.msoFalse, MsoTriState WithWindow = MsoTriState.msoTrue);
     }
 
     // standin: ProtectedViewWindowClass
@@ -62,21 +64,26 @@ namespace Microsoft.Office.Interop.PowerPoint
     // standin: ShapeClass
     public partial interface Shape
     {
+        MsoShapeType Type { get; }
+        LinkFormat LinkFormat { get; }
     }
 
     // standin: ShapesClass
-    public partial interface Shapes
+    public partial interface Shapes : IEnumerable
     {
+        int Count { get; }
     }
 
     // standin: SlideClass
     public partial interface Slide
     {
+        Shapes Shapes { get; }
     }
 
     // standin: SlidesClass
-    public partial interface Slides
+    public partial interface Slides : IEnumerable
     {
+        int Count { get; }
     }
 
     // standin: SlideRangeClass
@@ -94,14 +101,34 @@ namespace Microsoft.Office.Interop.PowerPoint
     {
     }
 
-    // standin: ApplicationClass
     public partial interface _Application
     {
+        string Name { get; }
+        string Version { get; }
+        string Path { get; }
+        string Caption { get; set; }
+        int HWND { get; }
+        MsoTriState Visible { get; set; }
+        Presentations Presentations { get; }
+        Presentation ActivePresentation { get; }
+        ProtectedViewWindows ProtectedViewWindows { get; }
+        ProtectedViewWindow ActiveProtectedViewWindow { get; }
+        void Activate();
     }
 
-    // standin: PresentationClass
     public partial interface _Presentation
     {
+        Application Application { get; }
+        string Name { get; }
+        string FullName { get; }
+        string Path { get; }
+        MsoTriState Saved { get; set; }
+        MsoTriState ReadOnly { get; }
+        Slides Slides { get; }
+        void Save();
+        void SaveAs(string FileName, PpSaveAsFileType FileFormat = PpSaveAsFileType.ppSaveAsDefault, MsoTriState EmbedTrueTypeFonts = MsoTriState.msoTriStateMixed);
+        void Close();
+        void UpdateLinks();
     }
 
     // standin: PrintOptionsClass
@@ -112,5 +139,12 @@ namespace Microsoft.Office.Interop.PowerPoint
     public interface Collection : IEnumerable
     {
         int Count { get; }
+    }
+
+    // standin: LinkFormatClass
+    public partial interface LinkFormat
+    {
+        string SourceFullName { get; set; }
+        void Update();
     }
 }

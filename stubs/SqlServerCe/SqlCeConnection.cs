@@ -139,6 +139,7 @@ namespace System.Data.SqlServerCe
             if (_enlisted != null)
                 throw new InvalidOperationException("The connection is already enlisted in another transaction.");
             SqlCeTransaction local = BeginTransaction();
+            local.Immediate = true;
             local.Enlist();
             _enlisted = transaction;
             transaction.EnlistVolatile(new Enlistment(this, local), Transactions.EnlistmentOptions.None);

@@ -24,6 +24,12 @@ namespace System.Data.SqlServerCe
 
         private bool Started => _connection.ActiveTransaction == this;
 
+        /// <summary>
+        /// Takes the file's write lock at the start (BEGIN IMMEDIATE): set for System.Transactions
+        /// work, so two such transactions never deadlock upgrading from reading to writing.
+        /// </summary>
+        internal bool Immediate;
+
         /// <summary>Starts the SQLite transaction before the first command that runs in this one.</summary>
         internal void Enlist()
         {
@@ -32,7 +38,7 @@ namespace System.Data.SqlServerCe
             if (Started) return;
             if (_connection.ActiveTransaction != null)
                 throw new InvalidOperationException("Another transaction on this connection has pending work; parallel transactions that both change data are not supported by this stand-in.");
-            Run("BEGIN");
+            Run(Immediate ? "BEGIN IMMEDIATE" : "BEGIN");
             _connection.ActiveTransaction = this;
         }
 

@@ -13,16 +13,34 @@ namespace Microsoft.Office.Interop.Visio
     [ComImport, Guid("000D0700-0000-0000-C000-000000000046"), CoClass(typeof(ApplicationClass))]
     public partial interface Application
     {
+        string ProductName { get; }
+        string Version { get; }
+        string Path { get; }
+        bool Visible { get; set; }
+        Documents Documents { get; }
+        Document ActiveDocument { get; }
+        Windows Windows { get; }
+        Window ActiveWindow { get; }
     }
 
     // standin: DocumentClass
     public partial interface Document
     {
+        string Name { get; }
+        string FullName { get; }
+        string Path { get; }
+        object Container { get; }
+        short Saved { get; set; }
+        void Save();
+        void SaveAs(string FileName);
+        void Close();
     }
 
     // standin: DocumentsClass
-    public partial interface Documents
+    public partial interface Documents : IEnumerable
     {
+        int Count { get; }
+        Document Open(string FileName);
     }
 
     // standin: ShapeClass
@@ -33,5 +51,12 @@ namespace Microsoft.Office.Interop.Visio
     // standin: WindowClass
     public partial interface Window
     {
+        string Caption { get; set; }
+    }
+
+    // standin: WindowsClass
+    public partial interface Windows : IEnumerable
+    {
+        int Count { get; }
     }
 }

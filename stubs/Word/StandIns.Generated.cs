@@ -8,6 +8,11 @@ using OfficeStandIn;
 
 namespace Microsoft.Office.Interop.Word
 {
+    public partial class SystemClass : StandInObject, System
+    {
+        public WdCursorType Cursor { get => Get<WdCursorType>("Cursor"); set => Set("Cursor", value); }
+    }
+
     public partial class ApplicationClass : StandInObject, Application
     {
         public string Name { get => Get<string>("Name"); }
@@ -31,6 +36,8 @@ namespace Microsoft.Office.Interop.Word
         public LanguageSettings LanguageSettings { get => Get<LanguageSettings>("LanguageSettings"); }
         public string UserName { get => Get<string>("UserName"); set => Set("UserName", value); }
         public string StatusBar { get => Get<string>("StatusBar"); set => Set("StatusBar", value); }
+        public System System { get => Get<System>("System"); }
+        public bool FocusInMailHeader { get => Get<bool>("FocusInMailHeader"); }
         public FileDialog get_FileDialog(MsoFileDialogType FileDialogType) { throw new NotSupportedException("ApplicationClass.get_FileDialog"); }
         public void Activate() { }
         public void ScreenRefresh() { }
@@ -77,6 +84,8 @@ namespace Microsoft.Office.Interop.Word
         public int SaveFormat { get => Get<int>("SaveFormat"); }
         public int CompatibilityMode { get => Get<int>("CompatibilityMode"); }
         public bool IsInAutosave { get => Get<bool>("IsInAutosave"); }
+        public object Container { get => Get<object>("Container"); }
+        public void Convert() { }
         public Range Range([Optional] ref object Start, [Optional] ref object End) { throw new NotSupportedException("DocumentClass.Range"); }
         public void PrintOut([Optional] ref object Background, [Optional] ref object Append, [Optional] ref object Range, [Optional] ref object OutputFileName, [Optional] ref object From, [Optional] ref object To, [Optional] ref object Item, [Optional] ref object Copies, [Optional] ref object Pages, [Optional] ref object PageType, [Optional] ref object PrintToFile, [Optional] ref object Collate, [Optional] ref object ActivePrinter, [Optional] ref object ManualDuplexPrint, [Optional] ref object PrintZoomColumn, [Optional] ref object PrintZoomRow, [Optional] ref object PrintZoomPaperWidth, [Optional] ref object PrintZoomPaperHeight) { }
         public void ExportAsFixedFormat(string OutputFileName, WdExportFormat ExportFormat, bool OpenAfterExport = false, WdExportOptimizeFor OptimizeFor = WdExportOptimizeFor.wdExportOptimizeForPrint, WdExportRange Range = WdExportRange.wdExportAllDocument, int From = 1, int To = 1, WdExportItem Item = WdExportItem.wdExportDocumentContent, bool IncludeDocProps = false, bool KeepIRM = true, WdExportCreateBookmarks CreateBookmarks = WdExportCreateBookmarks.wdExportCreateNoBookmarks, bool DocStructureTags = true, bool BitmapMissingFonts = true, bool UseISO19005_1 = false) { }
@@ -108,12 +117,17 @@ namespace Microsoft.Office.Interop.Word
 
     public partial class FieldClass : StandInObject, Field
     {
-
+        public WdFieldType Type { get => Get<WdFieldType>("Type"); }
+        public LinkFormat LinkFormat { get => Get<LinkFormat>("LinkFormat"); }
+        public Range Code { get => Get<Range>("Code"); }
+        public void Update() { }
+        public void Delete() { }
     }
 
     public partial class FieldsClass : StandInObject, Fields
     {
-
+        public int Count { get => Get<int>("Count"); }
+        public IEnumerator GetEnumerator() { throw new NotSupportedException("FieldsClass.GetEnumerator"); }
     }
 
     public partial class FontClass : StandInObject, Font
@@ -143,22 +157,38 @@ namespace Microsoft.Office.Interop.Word
 
     public partial class InlineShapeClass : StandInObject, InlineShape
     {
-
+        public WdInlineShapeType Type { get => Get<WdInlineShapeType>("Type"); }
+        public LinkFormat LinkFormat { get => Get<LinkFormat>("LinkFormat"); }
+        public OLEFormat OLEFormat { get => Get<OLEFormat>("OLEFormat"); }
+        public Range Range { get => Get<Range>("Range"); }
+        public void Delete() { }
     }
 
     public partial class InlineShapesClass : StandInObject, InlineShapes
     {
-
+        public int Count { get => Get<int>("Count"); }
+        public InlineShape AddOLEObject(ref object ClassType, ref object FileName, ref object LinkToFile, ref object DisplayAsIcon, ref object IconFileName, ref object IconIndex, ref object IconLabel, ref object Range) { throw new NotSupportedException("InlineShapesClass.AddOLEObject"); }
+        public IEnumerator GetEnumerator() { throw new NotSupportedException("InlineShapesClass.GetEnumerator"); }
     }
 
     public partial class OLEFormatClass : StandInObject, OLEFormat
     {
-
+        public bool DisplayAsIcon { get => Get<bool>("DisplayAsIcon"); set => Set("DisplayAsIcon", value); }
+        public string IconPath { get => Get<string>("IconPath"); }
+        public int IconIndex { get => Get<int>("IconIndex"); }
+        public string IconLabel { get => Get<string>("IconLabel"); }
+        public string ClassType { get => Get<string>("ClassType"); }
     }
 
     public partial class LinkFormatClass : StandInObject, LinkFormat
     {
-
+        public WdLinkType Type { get => Get<WdLinkType>("Type"); }
+        public string SourceFullName { get => Get<string>("SourceFullName"); set => Set("SourceFullName", value); }
+        public string SourceName { get => Get<string>("SourceName"); }
+        public string SourcePath { get => Get<string>("SourcePath"); }
+        public bool AutoUpdate { get => Get<bool>("AutoUpdate"); set => Set("AutoUpdate", value); }
+        public void Update() { }
+        public void BreakLink() { }
     }
 
     public partial class ParagraphClass : StandInObject, Paragraph
@@ -173,7 +203,8 @@ namespace Microsoft.Office.Interop.Word
 
     public partial class ProtectedViewWindowClass : StandInObject, ProtectedViewWindow
     {
-
+        public Document Document { get => Get<Document>("Document"); }
+        public string Caption { get => Get<string>("Caption"); }
     }
 
     public partial class ProtectedViewWindowsClass : StandInObject, ProtectedViewWindows
@@ -183,17 +214,28 @@ namespace Microsoft.Office.Interop.Word
 
     public partial class RangeClass : StandInObject, Range
     {
-
+        public string Text { get => Get<string>("Text"); set => Set("Text", value); }
+        public int Start { get => Get<int>("Start"); set => Set("Start", value); }
+        public int End { get => Get<int>("End"); set => Set("End", value); }
+        public InlineShapes InlineShapes { get => Get<InlineShapes>("InlineShapes"); }
+        public Fields Fields { get => Get<Fields>("Fields"); }
+        public object get_Information(WdInformation Type) { throw new NotSupportedException("RangeClass.get_Information"); }
     }
 
     public partial class RecentFileClass : StandInObject, RecentFile
     {
-
+        public string Name { get => Get<string>("Name"); }
+        public string Path { get => Get<string>("Path"); }
+        public int Index { get => Get<int>("Index"); }
+        public void Delete() { }
     }
 
     public partial class RecentFilesClass : StandInObject, RecentFiles
     {
-
+        public int Count { get => Get<int>("Count"); }
+        public int Maximum { get => Get<int>("Maximum"); set => Set("Maximum", value); }
+        public RecentFile Add(ref object Document, ref object ReadOnly) { throw new NotSupportedException("RecentFilesClass.Add"); }
+        public IEnumerator GetEnumerator() { throw new NotSupportedException("RecentFilesClass.GetEnumerator"); }
     }
 
     public partial class SectionClass : StandInObject, Section
@@ -208,17 +250,25 @@ namespace Microsoft.Office.Interop.Word
 
     public partial class SelectionClass : StandInObject, Selection
     {
-
+        public string Text { get => Get<string>("Text"); set => Set("Text", value); }
+        public int Start { get => Get<int>("Start"); set => Set("Start", value); }
+        public int End { get => Get<int>("End"); set => Set("End", value); }
+        public WdSelectionType Type { get => Get<WdSelectionType>("Type"); }
+        public Range Range { get => Get<Range>("Range"); }
     }
 
     public partial class ShapeClass : StandInObject, Shape
     {
-
+        public Microsoft.Office.Core.MsoShapeType Type { get => Get<Microsoft.Office.Core.MsoShapeType>("Type"); }
+        public LinkFormat LinkFormat { get => Get<LinkFormat>("LinkFormat"); }
+        public OLEFormat OLEFormat { get => Get<OLEFormat>("OLEFormat"); }
+        public void Delete() { }
     }
 
     public partial class ShapesClass : StandInObject, Shapes
     {
-
+        public int Count { get => Get<int>("Count"); }
+        public IEnumerator GetEnumerator() { throw new NotSupportedException("ShapesClass.GetEnumerator"); }
     }
 
     public partial class TableOfContentsClass : StandInObject, TableOfContents
@@ -238,12 +288,15 @@ namespace Microsoft.Office.Interop.Word
 
     public partial class WindowClass : StandInObject, Window
     {
-
+        public string Caption { get => Get<string>("Caption"); set => Set("Caption", value); }
+        public Selection Selection { get => Get<Selection>("Selection"); }
+        public int Hwnd { get => Get<int>("Hwnd"); }
     }
 
     public partial class WindowsClass : StandInObject, Windows
     {
-
+        public int Count { get => Get<int>("Count"); }
+        public IEnumerator GetEnumerator() { throw new NotSupportedException("WindowsClass.GetEnumerator"); }
     }
 
     public partial class XMLNodeClass : StandInObject, XMLNode

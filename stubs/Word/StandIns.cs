@@ -1,9 +1,9 @@
 // Stand-in for Microsoft Word as host program: the application keeps its open documents in memory; Documents.Open
 // reads the file from disk, SaveAs writes it, Close removes the document and raises DocumentBeforeClose.
 using System;
-using System.Collections;
+using global::System.Collections;
 using System.IO;
-using System.Runtime.InteropServices;
+using global::System.Runtime.InteropServices;
 using Microsoft.Office.Core;
 using System.Linq;
 using System.Reflection;
@@ -11,7 +11,7 @@ using OfficeStandIn;
 
 namespace Microsoft.Office.Interop.Word
 {
-    public partial class ApplicationClass : System.Runtime.InteropServices.ComTypes.IConnectionPointContainer
+    public partial class ApplicationClass : global::System.Runtime.InteropServices.ComTypes.IConnectionPointContainer
     {
         /// <summary>Add-ins that advise a sink on the application's event interface get the events through it.</summary>
         public readonly SinkList Sinks = new SinkList();
@@ -43,8 +43,8 @@ namespace Microsoft.Office.Interop.Word
         public ProtectedViewWindows ProtectedViewWindows => GuidProxy.Wrap<ProtectedViewWindows>(new ProtectedViewWindowsClass());
         public ProtectedViewWindow ActiveProtectedViewWindow => null;
 
-        public void FindConnectionPoint(ref Guid riid, out System.Runtime.InteropServices.ComTypes.IConnectionPoint ppCP) => Sinks.FindConnectionPoint(ref riid, out ppCP);
-        public void EnumConnectionPoints(out System.Runtime.InteropServices.ComTypes.IEnumConnectionPoints ppEnum) => Sinks.EnumConnectionPoints(out ppEnum);
+        public void FindConnectionPoint(ref Guid riid, out global::System.Runtime.InteropServices.ComTypes.IConnectionPoint ppCP) => Sinks.FindConnectionPoint(ref riid, out ppCP);
+        public void EnumConnectionPoints(out global::System.Runtime.InteropServices.ComTypes.IEnumConnectionPoints ppEnum) => Sinks.EnumConnectionPoints(out ppEnum);
 
         internal void RaiseDocumentOpen(Document doc)
         {
@@ -106,7 +106,7 @@ namespace Microsoft.Office.Interop.Word
 
         public DocumentsClass(ApplicationClass app) { this.app = app; }
 
-        internal System.Collections.Generic.IList<Document> List => list.List;
+        internal global::System.Collections.Generic.IList<Document> List => list.List;
         internal void RemoveItem(Document d) => list.RemoveItem(d);
         public int Count => list.Count;
         public IEnumerator GetEnumerator() => list.GetEnumerator();
@@ -165,8 +165,8 @@ namespace Microsoft.Office.Interop.Word
 
         public Application Application => app;
         public string FullName => Get<string>("FullName");
-        public string Name => System.IO.Path.GetFileName(FullName);
-        public string Path => System.IO.Path.IsPathRooted(FullName) ? System.IO.Path.GetDirectoryName(FullName) : "";
+        public string Name => global::System.IO.Path.GetFileName(FullName);
+        public string Path => global::System.IO.Path.IsPathRooted(FullName) ? global::System.IO.Path.GetDirectoryName(FullName) : "";
 
         /// <summary>The document's bytes as the stand-in holds them (the host example can change them and clear Saved).</summary>
         public byte[] Content_Bytes { get => content; set { content = value; Set("Saved", false); } }
@@ -191,12 +191,12 @@ namespace Microsoft.Office.Interop.Word
         public void SaveAs2(ref object FileName, ref object FileFormat, ref object LockComments, ref object Password, ref object AddToRecentFiles, ref object WritePassword, ref object ReadOnlyRecommended, ref object EmbedTrueTypeFonts, ref object SaveNativePictureFormat, ref object SaveFormsData, ref object SaveAsAOCELetter, ref object Encoding, ref object InsertLineBreaks, ref object AllowSubstitutions, ref object LineEnding, ref object AddBiDiMarks, ref object CompatibilityMode)
         {
             if (app != null && app.RaiseDocumentBeforeSave(this, true)) return;
-            string path = FileName is string s && s.Length > 0 ? System.IO.Path.GetFullPath(s) : FullName;
+            string path = FileName is string s && s.Length > 0 ? global::System.IO.Path.GetFullPath(s) : FullName;
             File.WriteAllBytes(path, content);
             Set("FullName", path);
             Set("ReadOnly", false);
             Set("Saved", true);
-            if (FileFormat != null && !(FileFormat is Missing) && FileFormat != Type.Missing) Set("SaveFormat", Convert.ToInt32(FileFormat));
+            if (FileFormat != null && !(FileFormat is Missing) && FileFormat != Type.Missing) Set("SaveFormat", global::System.Convert.ToInt32(FileFormat));
         }
 
         /// <summary>Raises DocumentBeforeClose; unless cancelled, saves when asked and the document has changes, then closes it.</summary>

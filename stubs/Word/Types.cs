@@ -18,6 +18,13 @@ namespace Microsoft.Office.Interop.Word
 {
     public enum WdCompareDestination { wdCompareDestinationNew = 0, wdCompareDestinationOriginal = 1, wdCompareDestinationRevised = 2 }
     public enum WdCompatibilityMode { wdWord2010 = 0, wdWord2013 = 1 }
+    // standin: SystemClass
+    [ComImport, Guid("00020935-0000-0000-C000-000000000046")]
+    public interface System
+    {
+        WdCursorType Cursor { get; set; }
+    }
+
     public enum WdCursorType { wdCursorNormal = 0, wdCursorWait = 1 }
     public enum WdDefaultFilePath { wdDocumentsPath = 0 }
     public enum WdExportCreateBookmarks { wdExportCreateHeadingBookmarks = 0, wdExportCreateNoBookmarks = 1, wdExportCreateWordBookmarks = 2 }
@@ -108,6 +115,8 @@ namespace Microsoft.Office.Interop.Word
         LanguageSettings LanguageSettings { get; }
         string UserName { get; set; }
         string StatusBar { get; set; }
+        System System { get; }
+        bool FocusInMailHeader { get; }
         FileDialog get_FileDialog(MsoFileDialogType FileDialogType);
         void Quit([Optional] ref object SaveChanges, [Optional] ref object OriginalFormat, [Optional] ref object RouteDocument);
         void Activate();
@@ -173,6 +182,8 @@ namespace Microsoft.Office.Interop.Word
         int SaveFormat { get; }
         int CompatibilityMode { get; }
         bool IsInAutosave { get; }
+        object Container { get; }
+        void Convert();
         Range Range([Optional] ref object Start, [Optional] ref object End);
         void Activate();
         void Save();

@@ -28,11 +28,17 @@ namespace Microsoft.Office.Interop.Word
     // standin: FieldClass
     public partial interface Field
     {
+        WdFieldType Type { get; }
+        LinkFormat LinkFormat { get; }
+        Range Code { get; }
+        void Update();
+        void Delete();
     }
 
     // standin: FieldsClass
-    public partial interface Fields
+    public partial interface Fields : IEnumerable
     {
+        int Count { get; }
     }
 
     // standin: FontClass
@@ -63,21 +69,40 @@ namespace Microsoft.Office.Interop.Word
     // standin: InlineShapeClass
     public partial interface InlineShape
     {
+        WdInlineShapeType Type { get; }
+        LinkFormat LinkFormat { get; }
+        OLEFormat OLEFormat { get; }
+        Range Range { get; }
+        void Delete();
     }
 
     // standin: InlineShapesClass
-    public partial interface InlineShapes
+    public partial interface InlineShapes : IEnumerable
     {
+        int Count { get; }
+        InlineShape AddOLEObject(ref object ClassType, ref object FileName, ref object LinkToFile, ref object DisplayAsIcon, ref object IconFileName, ref object IconIndex, ref object IconLabel, ref object Range);
     }
 
     // standin: OLEFormatClass
     public partial interface OLEFormat
     {
+        bool DisplayAsIcon { get; set; }
+        string IconPath { get; }
+        int IconIndex { get; }
+        string IconLabel { get; }
+        string ClassType { get; }
     }
 
     // standin: LinkFormatClass
     public partial interface LinkFormat
     {
+        WdLinkType Type { get; }
+        string SourceFullName { get; set; }
+        string SourceName { get; }
+        string SourcePath { get; }
+        bool AutoUpdate { get; set; }
+        void Update();
+        void BreakLink();
     }
 
     // standin: ParagraphClass
@@ -94,6 +119,8 @@ namespace Microsoft.Office.Interop.Word
     [ComImport, Guid("F743EDD0-9B97-4B09-89CC-77BE19B51481")]
     public partial interface ProtectedViewWindow
     {
+        Document Document { get; }
+        string Caption { get; }
     }
 
     // standin: ProtectedViewWindowsClass
@@ -105,16 +132,29 @@ namespace Microsoft.Office.Interop.Word
     // standin: RangeClass
     public partial interface Range
     {
+        string Text { get; set; }
+        int Start { get; set; }
+        int End { get; set; }
+        InlineShapes InlineShapes { get; }
+        Fields Fields { get; }
+        object get_Information(WdInformation Type);
     }
 
     // standin: RecentFileClass
     public partial interface RecentFile
     {
+        string Name { get; }
+        string Path { get; }
+        int Index { get; }
+        void Delete();
     }
 
     // standin: RecentFilesClass
-    public partial interface RecentFiles
+    public partial interface RecentFiles : IEnumerable
     {
+        int Count { get; }
+        int Maximum { get; set; }
+        RecentFile Add(ref object Document, ref object ReadOnly);
     }
 
     // standin: SectionClass
@@ -130,16 +170,26 @@ namespace Microsoft.Office.Interop.Word
     // standin: SelectionClass
     public partial interface Selection
     {
+        string Text { get; set; }
+        int Start { get; set; }
+        int End { get; set; }
+        WdSelectionType Type { get; }
+        Range Range { get; }
     }
 
     // standin: ShapeClass
     public partial interface Shape
     {
+        Microsoft.Office.Core.MsoShapeType Type { get; }
+        LinkFormat LinkFormat { get; }
+        OLEFormat OLEFormat { get; }
+        void Delete();
     }
 
     // standin: ShapesClass
-    public partial interface Shapes
+    public partial interface Shapes : IEnumerable
     {
+        int Count { get; }
     }
 
     // standin: TableOfContentsClass
@@ -160,11 +210,15 @@ namespace Microsoft.Office.Interop.Word
     // standin: WindowClass
     public partial interface Window
     {
+        string Caption { get; set; }
+        Selection Selection { get; }
+        int Hwnd { get; }
     }
 
     // standin: WindowsClass
-    public partial interface Windows
+    public partial interface Windows : IEnumerable
     {
+        int Count { get; }
     }
 
     // standin: XMLNodeClass

@@ -57,6 +57,70 @@ namespace iPortable
         void Add(INRTForm form);
     }
 
+    /// <summary>Profile columns of a portable document (the values of the DMS attribute ids).</summary>
+    public enum AttributeID
+    {
+        COL_INDEX = (int)imProfileAttributeID.imProfileLocalPath
+    }
+
+    /// <summary>A document of the portable session: a local file with its profile.</summary>
+    public interface INRTDocument
+    {
+        void SetAttributeValueByID(AttributeID id, object value);
+        void UpdateProfile(ref object ErrMsg);
+        string Description { get; }
+        int Number { get; }
+        int Version { get; }
+        string FullName { get; }
+    }
+
+    public interface ICustomDocument
+    {
+        bool IsEchoDocument { get; }
+        string DocumentNumber { get; }
+        string NewDocumentLocation { get; }
+    }
+
+    /// <summary>A portable document kept in memory: its attribute values and the file it stands for.</summary>
+    public class CustomDocument : INRTDocument, ICustomDocument
+    {
+        readonly Dictionary<AttributeID, object> m_Values = new Dictionary<AttributeID, object>();
+
+        public CustomDocument(string fullName, int number, int version, string description)
+        {
+            FullName = fullName;
+            Number = number;
+            Version = version;
+            Description = description;
+        }
+
+        public void SetAttributeValueByID(AttributeID id, object value)
+        {
+            m_Values[id] = value;
+            if (id == AttributeID.COL_INDEX && value != null) FullName = value.ToString();
+        }
+
+        /// <summary>Nothing to send: the profile lives with the session. ErrMsg stays empty.</summary>
+        public void UpdateProfile(ref object ErrMsg)
+        {
+            ErrMsg = "";
+        }
+
+        public string Description { get; }
+        public int Number { get; }
+        public int Version { get; }
+        public string FullName { get; private set; }
+        public bool IsEchoDocument { get; set; }
+        public string DocumentNumber { get { return Number.ToString(); } }
+        public string NewDocumentLocation { get { return FullName; } }
+    }
+
+    /// <summary>Finds the portable document a local file belongs to.</summary>
+    public interface INRTIntegrationControl
+    {
+        object GetDocumentByPath(string path);
+    }
+
     public interface INRTDatabase
     {
         string Name { get; }
@@ -71,22 +135,58 @@ namespace iPortable
         INRTDatabase Item(object Index);
     }
 
+    public interface NRTDatabase : INRTDatabase
+    {
+    }
+
     public interface INRTSession
     {
         INRTDatabases Databases { get; }
+        /// <summary>The first portable database, or null when there is none.</summary>
+        object PreferredDatabase { get; }
     }
 
     public interface NRTPortableSession : INRTSession
     {
+        string UserID { get; }
     }
 
-    public class NRTPortableSessionClass : NRTPortableSession
+    /// <summary>
+    /// The portable session of this machine's user. Its documents are those registered with it (AddDocument); a file
+    /// no portable document stands for gives null.
+    /// </summary>
+    public class NRTPortableSessionClass : NRTPortableSession, INRTIntegrationControl
     {
         readonly PortableDatabases m_Databases = new PortableDatabases();
+        readonly Dictionary<string, CustomDocument> m_Documents = new Dictionary<string, CustomDocument>(StringComparer.OrdinalIgnoreCase);
 
         public INRTDatabases Databases
         {
             get { return m_Databases; }
+        }
+
+        public object PreferredDatabase
+        {
+            get { return m_Databases.Count > 0 ? m_Databases.Item(1) : null; }
+        }
+
+        public string UserID
+        {
+            get { return Environment.UserName; }
+        }
+
+        public void AddDocument(CustomDocument document)
+        {
+            lock (m_Documents) m_Documents[document.FullName] = document;
+        }
+
+        public object GetDocumentByPath(string path)
+        {
+            lock (m_Documents)
+            {
+                CustomDocument d;
+                return m_Documents.TryGetValue(path, out d) ? d : null;
+            }
         }
     }
 
@@ -113,7 +213,7 @@ namespace iPortable
         public void Add(INRTControl control) { AddItem(control); }
     }
 
-    class PortableDatabase : INRTDatabase
+    class PortableDatabase : NRTDatabase
     {
         public PortableDatabase(string name) { Name = name; }
         public string Name { get; }

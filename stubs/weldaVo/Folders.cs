@@ -267,12 +267,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
                 if (a == null || !Like(a.Value, p.Value)) return false;
             }
             foreach (string t in m_FullText)
-            {
-                bool hit = attrs.Any(a => a.Value != null && a.Value.IndexOf(t.Trim('*'), StringComparison.OrdinalIgnoreCase) >= 0);
-                if (!hit && contentPath != null && File.Exists(contentPath))
-                    hit = File.ReadAllText(contentPath).IndexOf(t.Trim('*'), StringComparison.OrdinalIgnoreCase) >= 0;
-                if (!hit) return false;
-            }
+                if (!FullTextQuery.Matches(t, attrs, contentPath)) return false;
             return true;
         }
 

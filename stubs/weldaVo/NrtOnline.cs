@@ -216,10 +216,9 @@ namespace Com.Jaldenex.WorkSite.weldaVo
                 : a.Contains("NEW_DOCUMENT") || a.Contains("NEWDOCUMENT") || a.Contains("SAVE_AS") ? imCheckinDisposition.imCheckinNewDocument
                 : a.Contains("KEEPCHECKEDOUT") ? imCheckinDisposition.imCheckinReplaceOriginal
                 : imCheckinDisposition.imCheckinReplaceOriginal;
-            var result = DoCheckIn(filename, disposition, default(imCheckinOptions), null, imHistEvent.imHistEvCheckInNew, application, comment, location);
+            bool keep = options.ToString().ToUpperInvariant().Contains("KEEPCHECKEDOUT") || a.Contains("KEEPCHECKEDOUT");
+            var result = DoCheckIn(filename, disposition, keep ? imCheckinOptions.imCheckinKeepCheckedOut : default(imCheckinOptions), null, imHistEvent.imHistEvCheckInNew, application, comment, location);
             if (!result.Succeeded) { errorResults = result.ErrorList; return null; }
-            if (options.ToString().ToUpperInvariant().Contains("KEEPCHECKEDOUT") || a.Contains("KEEPCHECKEDOUT"))
-                ((DocumentImpl)result.Result).CheckOut(CheckoutPath, default(imCheckOutOptions), DateTime.MinValue, CheckoutComment);
             return (NRTDocument)result.Result;
         }
     }

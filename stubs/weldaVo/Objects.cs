@@ -688,10 +688,21 @@ namespace Com.Jaldenex.WorkSite.weldaVo
             DatabaseImpl.SetAttr(rec.Attrs, imProfileAttributeID.imProfileEditDate, DateTime.Now);
             if (DatabaseImpl.Attr(rec.Attrs, imProfileAttributeID.imProfileCreateDate) == null) DatabaseImpl.SetAttr(rec.Attrs, imProfileAttributeID.imProfileCreateDate, DateTime.Now);
             rec.ContentFile = m_Db.Store.StoreContent(filename, rec.Number, rec.Version);
-            if (m_Rec != null && action.ToString().IndexOf("KeepCheckedOut", StringComparison.OrdinalIgnoreCase) < 0)
+            bool keep = action.ToString().IndexOf("KeepCheckedOut", StringComparison.OrdinalIgnoreCase) >= 0
+                        || options.ToString().IndexOf("KeepCheckedOut", StringComparison.OrdinalIgnoreCase) >= 0;
+            if (m_Rec != null && (!keep || rec != m_Db.Store.FindDoc(m_Rec.Number, m_Rec.Version)))
             {
                 var old = m_Db.Store.FindDoc(m_Rec.Number, m_Rec.Version);
-                if (old != null) { old.CheckedOutBy = null; old.CheckoutPath = null; old.CheckoutComment = null; }
+                if (old != null && old != rec) { old.CheckedOutBy = null; old.CheckoutPath = null; old.CheckoutComment = null; }
+            }
+            if (keep)
+            {
+                // the stored version stays checked out to the user, from the file just checked in
+                rec.CheckedOutBy = user; rec.CheckoutPath = filename; rec.CheckoutLocation = Environment.MachineName; rec.CheckoutWhen = DateTime.Now;
+            }
+            else if (rec.CheckedOutBy != null && string.Equals(rec.CheckedOutBy, user, StringComparison.OrdinalIgnoreCase))
+            {
+                rec.CheckedOutBy = null; rec.CheckoutPath = null; rec.CheckoutComment = null;
             }
             rec.History.Add(new StoreHistory { Activity = (int)hevent, When = DateTime.Now, User = user, Application = application, Comment = comment, Location = location });
             if (folder != null)

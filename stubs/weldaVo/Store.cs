@@ -180,7 +180,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         {
             lock (s_Stores)
             {
-                string key = server + "\\" + database;
+                string key = DataDir + "|" + server + "\\" + database;   // a changed data folder gives new stores
                 DmsStore st;
                 if (!s_Stores.TryGetValue(key, out st))
                 {
@@ -234,6 +234,12 @@ namespace Com.Jaldenex.WorkSite.weldaVo
                         }
                         m_Loaded = t;
                     }
+                }
+                else if (m_Loaded != DateTime.MinValue)
+                {
+                    // the file was deleted since it was read: start empty again
+                    Data = null;
+                    m_Loaded = DateTime.MinValue;
                 }
                 if (Data == null) Data = new StoreData();
                 return Data;

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -59,12 +60,11 @@ namespace LorronoWorkSiteWindows.Tests
                     dialog.Shown += (s, e) =>
                     {
                         ListBox available = Field<ListBox>(dialog, "lstGrpAvCols");
-                        // The available list is sorted by caption: Author, Description, EditDate.
                         available.ClearSelected();
-                        available.SetSelected(2, true);
+                        available.SetSelected(IndexOf(available, "Edit"), true);
                         Field<Button>(dialog, "btnGrpAdd").PerformClick();
                         available.ClearSelected();
-                        available.SetSelected(0, true);
+                        available.SetSelected(IndexOf(available, "Author"), true);
                         Field<Button>(dialog, "btnGrpAdd").PerformClick();
                         Field<Button>(dialog, "btnGrpOK").PerformClick();
                     };
@@ -74,6 +74,14 @@ namespace LorronoWorkSiteWindows.Tests
                 Assert.Equal(new[] { imProfileAttributeID.imProfileEditDate, imProfileAttributeID.imProfileAuthor },
                     new WSOptions().GroupByCols.Select(c => c.AttrId).ToArray());
             }
+        }
+
+        private static int IndexOf(ListBox list, string caption)
+        {
+            for (int i = 0; i < list.Items.Count; i++)
+                if (list.Items[i].ToString().IndexOf(caption, StringComparison.OrdinalIgnoreCase) >= 0)
+                    return i;
+            throw new InvalidOperationException(caption + " not in " + string.Join(", ", list.Items.Cast<object>()));
         }
 
         private static T Field<T>(object owner, string name)

@@ -38,9 +38,11 @@ namespace MobileMode.Tests
                     db.ExecuteCommand("DELETE FROM ServerDatabaseMap WHERE SessionDatabaseMapID = 702");
                     db.ExecuteCommand("DELETE FROM Databases WHERE DatabaseName = {0}", DbName);
                     db.ExecuteCommand("DELETE FROM PrimaryDatabases WHERE PrimaryDatabaseName = {0}", DbName);
+                    db.ExecuteCommand("DELETE FROM SessionAdditionalProperties WHERE SessionID = 701");
                     db.Sessions.InsertOnSubmit(new Sessions { SessionID = 701, SessionName = Server });
                     db.ServerDatabaseMap.InsertOnSubmit(new ServerDatabaseMap { SessionDatabaseMapID = 702, SessionID = 701, DatabaseName = DbName });
                     db.Databases.InsertOnSubmit(new Databases { DatabaseName = DbName, PrimaryDatabaseName = DbName, GUID = "{0F0F}" });
+                    db.SessionAdditionalProperties.InsertOnSubmit(new SessionAdditionalProperties { SessionID = 701, SID = 1, Name = "Email Types", Value = "MIME,EML" });
                     db.PrimaryDatabases.InsertOnSubmit(new PrimaryDatabases { PrimaryDatabaseName = DbName, UserName = User, WasSyncCompleted = "Y", IsFullSyncNeeded = "N" });
                     return true;
                 }));
@@ -172,5 +174,51 @@ namespace MobileMode.Tests
 
             Assert.Equal(new[] { 3 }, workArea.ModifiedDocuments.Cast<IManDocument>().Select(d => d.Number).ToArray());
         }
-    }
+    
+        // --- rules the jobs rest on ---
+
+        /// <summary>Object ids are monikers: the DMS resolves a document's id to that same document.</summary>
+        [Fact]
+        public void GetObjectByIdResolvesADocumentsIdToTheSameDocument()
+        {
+            Seed();
+            IManDMS dms = CreateDms();
+            IManDocument doc = Session(dms).Databases.ItemByName(DbName).GetDocument(3, 1);
+
+            Assert.Same(doc, dms.GetObjectByID(doc.ObjectID));
+        }
+
+        /// <summary>A server that was never synced is not a session: the lookup fails with the range error.</summary>
+        [Fact]
+        public void AnUnsyncedServerNameIsRefused()
+        {
+            Seed();
+            IManDMS dms = CreateDms();
+
+            var e = Assert.Throws<Com.Jaldenex.Exceptions.RangeException>(() => dms.Sessions.ItemByName("NEVERSYNCED"));
+            Assert.Equal(Com.Jaldenex.Exceptions.RangeException.RangeErrors.IndexOutOfRange, e.Error);
+        }
+
+        /// <summary>Date-range search values: "start - end" in the DMS locale is absolute, "-3:0d" is relative in days.</summary>
+        [Fact]
+        public void DateRangeTextIsReadAsAbsoluteOrRelative()
+        {
+            Seed();
+            var dms = (OfflineDMS)CreateDms();
+            dms.LocaleID = 1033;
+
+            IManDateRange absolute = dms.CreateDateRange();
+            absolute.Value = "05/06/2024 - 05/08/2024";
+            Assert.Equal(imDateRangeType.kimDateRangeTypeAbsoluteDateRange, absolute.DateRangeType);
+            Assert.Equal(new DateTime(2024, 5, 6), absolute.AbsoluteStartDate.Value);
+            Assert.Equal(new DateTime(2024, 5, 8), absolute.AbsoluteEndDate.Value);
+
+            IManDateRange relative = dms.CreateDateRange();
+            relative.Value = "-3:0d";
+            Assert.Equal(imDateRangeType.kimDateRangeTypeRelativeDateRange, relative.DateRangeType);
+            Assert.Equal(-3, relative.RelativeStartDate.Value);
+            Assert.Equal(0, relative.RelativeEndDate.Value);
+            Assert.Equal(imGranularity.kimGranularityDay, relative.RelativeGranularity);
+        }
+}
 }

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading;
 using Com.Jaldenex.MobileMode;
 using Com.Jaldenex.MobileMode.Db;
+using Com.Jaldenex.MobileMode.Interfaces;
 using Com.Jaldenex.MobileMode.OffSite;
 using Com.Jaldenex.WorkSite.weldaVo;
 using Microsoft.Win32;
@@ -27,11 +28,10 @@ namespace MobileMode.Tests.OffSite
         private class Callback : IOSSynchronizeCallback
         {
             internal readonly ManualResetEvent Completed = new ManualResetEvent(false);
-            internal int Progress;
             internal int Updated;
             internal int UpdatedDocnum;
             public void OnStart() { }
-            public void OnProgress() { Interlocked.Increment(ref Progress); }
+            public void OnProgress() { }
             public void OnConflict(IOSDocumentConflict Conflict) { }
             public void OnError() { }
             public void OnCompleted() { Completed.Set(); }
@@ -47,6 +47,14 @@ namespace MobileMode.Tests.OffSite
             }
             public void OnError(eSyncError error) { }
             public void OnError(eSyncError error, string strAdditionalInfo) { }
+        }
+
+        private class ProgressCallback : IOSProgressCallback
+        {
+            internal int TasksDone;
+            public void OnPriorityChange() { }
+            public void OnStatusChange(int GroupID_, OSProgressStatus NewStatus_) { }
+            public void OnProgress(int GroupID_, int NewTasksDone_, int NewTasksTotal_) { TasksDone = Math.Max(TasksDone, NewTasksDone_); }
         }
 
         /// <summary>A folder marked for offline use holding one document, on the stand-in.</summary>
@@ -95,7 +103,9 @@ namespace MobileMode.Tests.OffSite
             int folderId = SeedServer(dir, out docnum);
             RegisterServer();
             var callback = new Callback();
+            var progress = new ProgressCallback();
             var sync = new OSSync();
+            IOSProgress overall = sync.GetProgress(progress);
 
             Assert.True(sync.startSyncLoop(callback));
             Assert.True(callback.Completed.WaitOne(TimeSpan.FromMinutes(2)));
@@ -104,8 +114,10 @@ namespace MobileMode.Tests.OffSite
             var local = ImanDbUtils.getProfile(Db, docnum, 1);
             Assert.NotNull(local);
             Assert.Equal("first draft", File.ReadAllText(FileTransfer.contentPath(Db, docnum, 1)));
-            Assert.True(callback.Progress > 0);
-            Assert.InRange(sync.getPercentageDone(), 0, 100);
+            Assert.True(progress.TasksDone > 0);
+            Assert.True(overall.TasksTotal > 0);
+            Assert.Equal(100, overall.TasksDone * 100 / overall.TasksTotal);
+            Assert.Equal(-1, sync.getPercentageDone());   // no pass under way once it completed
 
             Assert.True(sync.stopSyncLoop());
             Assert.False(sync.isRunning());
@@ -123,7 +135,8 @@ namespace MobileMode.Tests.OffSite
             Assert.True(sync.startSyncLoop(callback));
             Assert.True(callback.Completed.WaitOne(TimeSpan.FromMinutes(2)));
 
-            string edited = Path.Combine(dir, "edited.txt");
+            // The file transaction atoms take Windows paths (a backslash before the file name); MONO_IOMAP maps them.
+            string edited = dir + @"\edited.txt";
             File.WriteAllText(edited, "second draft");
             Assert.True(ImanDbUtils.checkinReplace("offline-edit", Db, docnum, 1, edited, true, null));
             Assert.True(OffSiteMainDbUtils.anyContentChanges());

@@ -47,7 +47,10 @@ namespace Com.Jaldenex.MobileMode.OffSite.Tasks
                     return true;
                 });
 
-                var kept = new HashSet<double>(DBManager.GetData(dbname, db => db.DORVIZO_PROJECT_ITEMS.Where(i => i.DELETED_OFFLINE != "Y" && i.ITEM_DB == null).Select(i => i.ITEM_ID)));
+                // A folder entry names a document of this database when ITEM_DB is empty or this
+                // database (as ImanDbUtils.docsInFolder reads them).
+                string upper = dbname.ToUpper();
+                var kept = new HashSet<double>(DBManager.GetData(dbname, db => db.DORVIZO_PROJECT_ITEMS.Where(i => i.DELETED_OFFLINE != "Y" && (i.ITEM_DB == null || i.ITEM_DB == "" || i.ITEM_DB == upper)).Select(i => i.ITEM_ID)));
                 var checkedout = DBManager.GetData(dbname, db => db.DORVIZO_CHECKOUT.Select(c => new { c.DOCNUM, c.VERSION })).ToList();
                 var worklist = DBManager.GetData(dbname, db => db.DORVIZO_QUICK_RETRIEVE.Select(q => new { q.DOCNUM, q.VERSION })).ToList();
                 var unused = DBManager.GetData(dbname, db => db.DORVIZO_DOCMASTER.Where(d => d.MODIFIED_OFFLINE != "Y").Select(d => new { d.DOCNUM, d.VERSION }))

@@ -90,8 +90,8 @@ namespace Com.Jaldenex.MobileMode.OffSite.Tasks
       Success = true;
       // One counter slot per task type, indexed by the enum value; a SyncTaskType whose value is
       // 16 or more would index past the end.
-      m_TasksCreated = new int[16];
-      for (int i = 0; i < 16; i++)
+      m_TasksCreated = new int[(int)SyncTaskType.NumTaskTypes];
+      for (int i = 0; i < (int)SyncTaskType.NumTaskTypes; i++)
       {
         m_TasksCreated[i] = 0;
       }

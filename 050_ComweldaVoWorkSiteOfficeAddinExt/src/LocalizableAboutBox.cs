@@ -1,0 +1,6 @@
+namespace Com.weldaVo.WorkSiteOfficeAddinExt
+{
+    public class LocalizableAboutBox : System.Windows.Forms.Form
+    {
+    }
+}

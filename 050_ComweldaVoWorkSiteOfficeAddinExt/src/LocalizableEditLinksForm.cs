@@ -1,0 +1,6 @@
+namespace Com.weldaVo.WorkSiteOfficeAddinExt
+{
+    public class LocalizableEditLinksForm : System.Windows.Forms.Form
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Com.weldaVo.WorkSiteOfficeAddinExt
+{
+    public class LocalizableHyperLinkForm : System.Windows.Forms.Form
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Com.weldaVo.WorkSiteOfficeAddinExt
+{
+    public class LocalizableLatestVerForm : System.Windows.Forms.Form
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Com.weldaVo.WorkSiteOfficeAddinExt
+{
+    public class LocalizableReplaceLinksForm : System.Windows.Forms.Form
+    {
+    }
+}

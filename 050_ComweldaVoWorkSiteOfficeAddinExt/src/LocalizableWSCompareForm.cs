@@ -1,0 +1,6 @@
+namespace Com.weldaVo.WorkSiteOfficeAddinExt
+{
+    public class LocalizableWSCompareForm : System.Windows.Forms.Form
+    {
+    }
+}
