@@ -108,15 +108,16 @@ namespace Com.weldaVo.WorkSiteLib
         /// <param name="message"></param>
         /// <param name="description"></param>
         /// <param name="stackTrace"></param>
-        public static void Show(string message, string description, string stackTrace)
+        public static DialogResult Show(string message, string description, string stackTrace)
         {
             // Unlike the two-argument overload, this one shows nothing unless the per-user option
-            // is set. The caller gets no sign either way.
+            // is set; the caller then gets DialogResult.None.
             if (WSMessageBoxEnabled())
             {
                 WSMessageBox dlg = new WSMessageBox(message, description, stackTrace);
-                dlg.ShowDialog();
+                return dlg.ShowDialog();
             }
+            return DialogResult.None;
         }
 
         public static void Show(string message, string description, string stackTrace, ArrayList sendList)

@@ -96,7 +96,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                 }
 
                 CustomizedCommand cmd = new CustomizedCommand();
-                FileOpenCmd = cmd.GetEnhancedFileOpenCommand();
+                FileOpenCmd = (ICommand)cmd.GetEnhancedFileOpenCommand();
                 if (FileOpenCmd == null)
                 {
                     FileOpenCmd = new Com.Jaldenex.Worksite.iManExt2.IManFileOpenCmdClass();

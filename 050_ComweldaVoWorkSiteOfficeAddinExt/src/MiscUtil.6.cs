@@ -590,7 +590,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
         /// <param name="singleSelection">check object for single selection of the documents</param>
         /// <param name="strForcedReturnCommand">holds the return command text if any</param>
         /// <param name="bCalledFromInsertFile">boolean value that decides whether invoked from insert file menu or not</param>
-        internal void GetOnlineFiles(WSAddinInterfaces.WSCache wsCache, object applicationObject, int hWnd, string caption, string[] saCommandList, bool singleSelection, bool filterType, string strForcedReturnCommand, bool bCalledFromInsertFile)
+        internal void GetOnlineFiles(WSAddinInterfaces.WSCache wsCache, object applicationObject, int hWnd, string caption, string[] saCommandList, bool singleSelection, bool filterType = false, string strForcedReturnCommand = null, bool bCalledFromInsertFile = false)
         {
             GetOnlineFiles2(wsCache, applicationObject, hWnd, caption, saCommandList, singleSelection, filterType, strForcedReturnCommand, bCalledFromInsertFile, string.Empty);
         }

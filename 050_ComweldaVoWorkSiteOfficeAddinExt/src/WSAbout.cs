@@ -297,6 +297,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
         }
 
         private string m_sLabel;
+        private string m_sDescription;
         public string Label
         {
             get

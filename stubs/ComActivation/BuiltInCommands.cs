@@ -24,6 +24,7 @@ namespace ComActivation
             ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManExt2.IManFileSaveDlgClass), () => new FileSaveDlgStandIn());
             ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManExt2.OffSiteFileSaveDlgClass), () => new FileSaveDlgStandIn());
             ComFactory.Register(typeof(DefaultEmailProfileCmdClass), () => new DefaultEmailProfileCmdStandIn());
+            ComFactory.Register(typeof(O2KModeCmdClass), () => new O2KModeCmdStandIn());
             ComFactory.Register(typeof(MessageDlgClass), () => new MessageDlgStandIn());
             ComFactory.Register(typeof(RenreDex.ReadRegCustomClass), () => new ReadRegCustomStandIn());
             ComFactory.Register(typeof(RenreDex.IDOLLanguageKeysClass), () => new IDOLLanguageKeysStandIn());
@@ -34,7 +35,7 @@ namespace ComActivation
 
     /// <summary>What every built-in command does as an ICommand: keeps its context and its menu state.</summary>
     [ComVisible(true), ClassInterface(ClassInterfaceType.None)]
-    public abstract class CommandStandIn : ICommand, ICommand2, ICommand3
+    public abstract class CommandStandIn : ICommand, Command, ICommand2, ICommand3
     {
         protected CommandStandIn(string name)
         {
@@ -95,6 +96,30 @@ namespace ComActivation
             string mode = HostSettings.Get(AppModeItem);
             if (mode != null)
                 Context.Add(AppModeItem, int.Parse(mode));
+        }
+    }
+
+    /// <summary>
+    /// The Office integration's O2KModeCmd: the dialog where the user picks how to work (connected,
+    /// credentialed, local cache). The choice is the host setting O2KModeDlg.ConnectMode (a
+    /// WSConnectMode name or number); without it, the dialog's first choice, connected. Reports
+    /// iManO2K.ConnectMode (an int).
+    /// </summary>
+    [ComVisible(true), ClassInterface(ClassInterfaceType.None)]
+    public class O2KModeCmdStandIn : CommandStandIn, O2KModeCmd
+    {
+        public O2KModeCmdStandIn() : base("IManExt.O2KModeCmd")
+        {
+        }
+
+        public override void Execute()
+        {
+            string setting = HostSettings.Get("O2KModeDlg.ConnectMode");
+            WSConnectMode mode = setting != null
+                ? (WSConnectMode)Enum.Parse(typeof(WSConnectMode), setting, true)
+                : WSConnectMode.wscmConnected;
+            HostSettings.Output.WriteLine("O2KModeDlg [" + ContextValues.Get(Context, "iManO2K.SetDialogTitle") + "] -> " + mode);
+            Context.Add("iManO2K.ConnectMode", (int)mode);
         }
     }
 }

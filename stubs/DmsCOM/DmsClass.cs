@@ -231,7 +231,9 @@ namespace Com.Jaldenex.WorkSite.DmsCOM
                 put((NRProfileExValue)Enum.Parse(typeof(NRProfileExValue), "CustomField" + i + "Boolean"), YesNo(Attr(d, Custom(24 + i))));
             }
             var sel = selections as ProfileColumnSelectionsClass;
-            if (sel != null) foreach (int k in p.Values.Keys.ToList()) if (!sel.IsSelected(k)) p.Values.Remove(k);
+            // a row always carries its identity (number, version, database); the other values as selected
+            var identity = new[] { (int)NRProfileExValue.DmsDocNumber, (int)NRProfileExValue.DmsDocVersion, (int)NRProfileExValue.DatabaseName };
+            if (sel != null) foreach (int k in p.Values.Keys.ToList()) if (!sel.IsSelected(k) && !identity.Contains(k)) p.Values.Remove(k);
             return p;
         }
 

@@ -75,7 +75,7 @@ namespace Microsoft.Office.Interop.Excel
 
     public partial class RangeClass : StandInObject, Range
     {
-        public object Text { get => Get<object>("Text"); }
+        public string Text { get => Get<string>("Text"); }
         public object Value2 { get => Get<object>("Value2"); set => Set("Value2", value); }
         public bool AllowEdit { get => Get<bool>("AllowEdit"); }
         public Range Cells { get => Get<Range>("Cells"); }
@@ -84,6 +84,7 @@ namespace Microsoft.Office.Interop.Excel
         public int Row { get => Get<int>("Row"); }
         public int Column { get => Get<int>("Column"); }
         public Hyperlinks Hyperlinks { get => Get<Hyperlinks>("Hyperlinks"); }
+        public Range this[object RowIndex, object ColumnIndex] { get => throw new NotSupportedException("RangeClass index");  }
     }
 
     public partial class RecentFileClass : StandInObject, RecentFile
@@ -122,6 +123,7 @@ namespace Microsoft.Office.Interop.Excel
     public partial class WindowsClass : StandInObject, Windows
     {
         public int Count { get => Get<int>("Count"); }
+        public Window this[object Index] { get => throw new NotSupportedException("WindowsClass index");  }
         public IEnumerator GetEnumerator() { throw new NotSupportedException("WindowsClass.GetEnumerator"); }
     }
 

@@ -63,7 +63,7 @@ namespace Microsoft.Office.Interop.Excel
     // standin: RangeClass
     public partial interface Range
     {
-        object Text { get; }
+        string Text { get; }
         object Value2 { get; set; }
         bool AllowEdit { get; }
         Range Cells { get; }
@@ -72,6 +72,7 @@ namespace Microsoft.Office.Interop.Excel
         int Row { get; }
         int Column { get; }
         Hyperlinks Hyperlinks { get; }
+        Range this[object RowIndex, object ColumnIndex] { get; }
     }
 
     // standin: RecentFileClass
@@ -113,6 +114,7 @@ namespace Microsoft.Office.Interop.Excel
     public partial interface Windows : IEnumerable
     {
         int Count { get; }
+        Window this[object Index] { get; }
     }
 
     // standin: WorkbookClass

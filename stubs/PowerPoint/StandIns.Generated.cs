@@ -21,16 +21,20 @@ namespace Microsoft.Office.Interop.PowerPoint
         public ProtectedViewWindows ProtectedViewWindows { get => Get<ProtectedViewWindows>("ProtectedViewWindows"); }
         public ProtectedViewWindow ActiveProtectedViewWindow { get => Get<ProtectedViewWindow>("ActiveProtectedViewWindow"); }
         public void Activate() { }
+        public DocumentWindow ActiveWindow { get => Get<DocumentWindow>("ActiveWindow"); }
+        public DocumentWindows Windows { get => Get<DocumentWindows>("Windows"); }
     }
 
     public partial class DocumentWindowClass : StandInObject, DocumentWindow
     {
-
+        public Selection Selection { get => Get<Selection>("Selection"); }
+        public string Caption { get => Get<string>("Caption"); }
     }
 
     public partial class DocumentWindowsClass : StandInObject, DocumentWindows
     {
-
+        public int Count { get => Get<int>("Count"); }
+        public IEnumerator GetEnumerator() { throw new NotSupportedException("DocumentWindowsClass.GetEnumerator"); }
     }
 
     public partial class EffectClass : StandInObject, Effect
@@ -51,6 +55,8 @@ namespace Microsoft.Office.Interop.PowerPoint
         public void SaveAs(string FileName, PpSaveAsFileType FileFormat = PpSaveAsFileType.ppSaveAsDefault, MsoTriState EmbedTrueTypeFonts = MsoTriState.msoTriStateMixed) { }
         public void Close() { }
         public void UpdateLinks() { }
+        public object Container { get => Get<object>("Container"); }
+        public bool InMergeMode { get => Get<bool>("InMergeMode"); }
     }
 
     public partial class PresentationsClass : StandInObject, Presentations
@@ -63,7 +69,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 
     public partial class ProtectedViewWindowClass : StandInObject, ProtectedViewWindow
     {
-
+        public Presentation Presentation { get => Get<Presentation>("Presentation"); }
     }
 
     public partial class ProtectedViewWindowsClass : StandInObject, ProtectedViewWindows
@@ -74,7 +80,8 @@ namespace Microsoft.Office.Interop.PowerPoint
 
     public partial class SelectionClass : StandInObject, Selection
     {
-
+        public PpSelectionType Type { get => Get<PpSelectionType>("Type"); }
+        public TextRange TextRange { get => Get<TextRange>("TextRange"); }
     }
 
     public partial class ShapeClass : StandInObject, Shape
@@ -123,7 +130,13 @@ namespace Microsoft.Office.Interop.PowerPoint
     public partial class LinkFormatClass : StandInObject, LinkFormat
     {
         public string SourceFullName { get => Get<string>("SourceFullName"); set => Set("SourceFullName", value); }
+        public PpUpdateOption AutoUpdate { get => Get<PpUpdateOption>("AutoUpdate"); set => Set("AutoUpdate", value); }
         public void Update() { }
+    }
+
+    public partial class TextRangeClass : StandInObject, TextRange
+    {
+        public string Text { get => Get<string>("Text"); set => Set("Text", value); }
     }
 
 }

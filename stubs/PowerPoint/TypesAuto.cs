@@ -18,11 +18,14 @@ namespace Microsoft.Office.Interop.PowerPoint
     // standin: DocumentWindowClass
     public partial interface DocumentWindow
     {
+        Selection Selection { get; }
+        string Caption { get; }
     }
 
     // standin: DocumentWindowsClass
-    public partial interface DocumentWindows
+    public partial interface DocumentWindows : IEnumerable
     {
+        int Count { get; }
     }
 
     // standin: EffectClass
@@ -48,6 +51,7 @@ namespace Microsoft.Office.Interop.PowerPoint
     [ComImport, Guid("BA72E55A-4FF5-48F4-8215-5505F990966F")]
     public partial interface ProtectedViewWindow
     {
+        Presentation Presentation { get; }
     }
 
     // standin: ProtectedViewWindowsClass
@@ -59,6 +63,8 @@ namespace Microsoft.Office.Interop.PowerPoint
     // standin: SelectionClass
     public partial interface Selection
     {
+        PpSelectionType Type { get; }
+        TextRange TextRange { get; }
     }
 
     // standin: ShapeClass
@@ -114,6 +120,8 @@ namespace Microsoft.Office.Interop.PowerPoint
         ProtectedViewWindows ProtectedViewWindows { get; }
         ProtectedViewWindow ActiveProtectedViewWindow { get; }
         void Activate();
+        DocumentWindow ActiveWindow { get; }
+        DocumentWindows Windows { get; }
     }
 
     public partial interface _Presentation
@@ -129,6 +137,8 @@ namespace Microsoft.Office.Interop.PowerPoint
         void SaveAs(string FileName, PpSaveAsFileType FileFormat = PpSaveAsFileType.ppSaveAsDefault, MsoTriState EmbedTrueTypeFonts = MsoTriState.msoTriStateMixed);
         void Close();
         void UpdateLinks();
+        object Container { get; }
+        bool InMergeMode { get; }
     }
 
     // standin: PrintOptionsClass
@@ -145,6 +155,13 @@ namespace Microsoft.Office.Interop.PowerPoint
     public partial interface LinkFormat
     {
         string SourceFullName { get; set; }
+        PpUpdateOption AutoUpdate { get; set; }
         void Update();
+    }
+
+    // standin: TextRangeClass
+    public partial interface TextRange
+    {
+        string Text { get; set; }
     }
 }

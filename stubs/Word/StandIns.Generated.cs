@@ -8,7 +8,7 @@ using OfficeStandIn;
 
 namespace Microsoft.Office.Interop.Word
 {
-    public partial class SystemClass : StandInObject, System
+    public partial class WordSystemClass : StandInObject, WordSystem
     {
         public WdCursorType Cursor { get => Get<WdCursorType>("Cursor"); set => Set("Cursor", value); }
     }
@@ -36,7 +36,7 @@ namespace Microsoft.Office.Interop.Word
         public LanguageSettings LanguageSettings { get => Get<LanguageSettings>("LanguageSettings"); }
         public string UserName { get => Get<string>("UserName"); set => Set("UserName", value); }
         public string StatusBar { get => Get<string>("StatusBar"); set => Set("StatusBar", value); }
-        public System System { get => Get<System>("System"); }
+        public WordSystem System { get => Get<WordSystem>("System"); }
         public bool FocusInMailHeader { get => Get<bool>("FocusInMailHeader"); }
         public FileDialog get_FileDialog(MsoFileDialogType FileDialogType) { throw new NotSupportedException("ApplicationClass.get_FileDialog"); }
         public void Activate() { }

@@ -18,9 +18,11 @@ namespace Microsoft.Office.Interop.Word
 {
     public enum WdCompareDestination { wdCompareDestinationNew = 0, wdCompareDestinationOriginal = 1, wdCompareDestinationRevised = 2 }
     public enum WdCompatibilityMode { wdWord2010 = 0, wdWord2013 = 1 }
-    // standin: SystemClass
+    // The application's System object (named WordSystem here: a type named System in this namespace would hide the
+    // System namespace in callers that import this one inside their namespace block).
+    // standin: WordSystemClass
     [ComImport, Guid("00020935-0000-0000-C000-000000000046")]
-    public interface System
+    public interface WordSystem
     {
         WdCursorType Cursor { get; set; }
     }
@@ -115,7 +117,7 @@ namespace Microsoft.Office.Interop.Word
         LanguageSettings LanguageSettings { get; }
         string UserName { get; set; }
         string StatusBar { get; set; }
-        System System { get; }
+        WordSystem System { get; }
         bool FocusInMailHeader { get; }
         FileDialog get_FileDialog(MsoFileDialogType FileDialogType);
         void Quit([Optional] ref object SaveChanges, [Optional] ref object OriginalFormat, [Optional] ref object RouteDocument);

@@ -127,6 +127,7 @@ namespace Microsoft.Office.Interop.Word
     [ComImport, Guid("FD0A74E8-C719-49F6-BA1B-F6D9839D1AB9")]
     public partial interface ProtectedViewWindows : IEnumerable
     {
+        int Count { get; }
     }
 
     // standin: RangeClass

@@ -547,12 +547,12 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         FLDNUM = 10,
         FLDOWNER = 11,
         FLDPARENTID = 12,
-        imFLDATTR_CUST_1 = 13,
+        imFLDATTR_CUST_1 = 3,
         imFLDATTR_NAMEFULLTEXT = 14,
-        imFolderAttributeName = 15,
-        imFolderDescription = 16,
-        imFolderName = 17,
-        imFolderParentID = 18,
+        imFolderAttributeName = 9,
+        imFolderDescription = 5,
+        imFolderName = 9,
+        imFolderParentID = 12,
         imFolderSubType = 19,
     }
 
@@ -645,8 +645,8 @@ namespace Com.Jaldenex.WorkSite.weldaVo
 
     public enum imObjectType
     {
-        DatabaseAdditionalProperties = 0,
-        DatabaseAdditionalProperty = 1,
+        DatabaseAdditionalProperties = 88,
+        DatabaseAdditionalProperty = 164,
         IManBinder = 2,
         IManContent = 3,
         IManDocument = 4,
@@ -733,7 +733,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         imSession = 85,
         imSessions = 86,
         imStrings = 87,
-        imSubscriptionFolder = 88,
+        imSubscriptionFolder = 0,
         imSubscriptionFolders = 89,
         imTABFOLDER = 90,
         imTab = 91,
@@ -809,7 +809,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         imUSERS = 161,
         imWSSession = 162,
         imWorkFolder = 163,
-        imWorkspace = 164,
+        imWorkspace = 1,
         im_FolderObject = 165,
         im_profile = 166,
         imTypeUsers = 167,

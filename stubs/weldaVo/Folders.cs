@@ -306,10 +306,14 @@ namespace Com.Jaldenex.WorkSite.weldaVo
             foreach (var p in m_Items)
             {
                 if (string.IsNullOrEmpty(p.Value)) continue;
-                string name = ((imFolderAttributeID)p.Id).ToString().ToUpperInvariant();
+                // every spelling of the attribute (FLDNAME, imFolderName, ... share a value)
+                string name = string.Join(" ", Enum.GetNames(typeof(imFolderAttributeID)).Where(n => (int)Enum.Parse(typeof(imFolderAttributeID), n) == p.Id)).ToUpperInvariant() + " ";
                 string value;
                 if (name.Contains("DESCR")) value = f.Description;
                 else if (name.Contains("OWNER")) value = f.Owner;
+                else if (name.Contains("PARENT")) value = f.ParentId.ToString();
+                else if (name.Contains("CUSTOM1") || name.Contains("CUST_1") || name.Contains("FLDCLIENT ")) value = DatabaseImpl.Attr(f.Attrs, imProfileAttributeID.imProfileCustom1);
+                else if (name.Contains("CUSTOM2") || name.Contains("FLDMATTER ")) value = DatabaseImpl.Attr(f.Attrs, imProfileAttributeID.imProfileCustom2);
                 else if (name.Contains("NAME")) value = f.Name;
                 else continue;
                 bool fullText = name.Contains("FULLTEXT");

@@ -606,6 +606,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
             m_Rec.CheckoutComment = comment;
             m_Rec.CheckoutLocation = Environment.MachineName;
             m_Rec.CheckoutWhen = DateTime.Now;
+            DatabaseImpl.SetAttr(m_Rec.Attrs, imProfileAttributeID.imProfileCheckoutDueDate, dueDate == DateTime.MinValue || dueDate == default(DateTime) ? null : (object)dueDate);
             m_Db.Store.Save();
         }
 

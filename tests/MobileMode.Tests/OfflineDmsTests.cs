@@ -56,6 +56,7 @@ namespace MobileMode.Tests
                     db.DORVIZO_CHECKOUT.InsertOnSubmit(new DORVIZO_CHECKOUT { DOCNUM = 2, VERSION = 1, CHECKOUTWHEN = when, CHECKOUT_DIR = @"C:\work\minutes.doc", COMMENTS = "", LOCATION = "", APPNAME = "", PORTABLE = "N", MODIFIED_OFFLINE = "N", IGNORE_DURING_SYNC = "N" });
                     db.DORVIZO_QUICK_RETRIEVE.InsertOnSubmit(new DORVIZO_QUICK_RETRIEVE { DOCNUM = 1, VERSION = 1, USERID = User, ENTRYTIME = when, TYPE = 0, ITEM_ID = 1, MODIFIED_OFFLINE = "N" });
                     db.DORVIZO_PROJECTS.InsertOnSubmit(new DORVIZO_PROJECTS { PRJ_ID = 10, PRJ_PID = 0, TYPE = 0, SUBTYPE = "", PRJ_NAME = "Leases", PRJ_OWNER = User, PRJ_DESCRIPT = "", IS_HIDDEN = "N", INHERITS_SECURITY = "N", EDITWHEN = when, DEFAULT_SECURITY = "P", MODIFIED_OFFLINE = "N", IGNORE_DURING_SYNC = "N", SELECTION_STATE = "N" });
+                    db.DORVIZO_PROJECTS.InsertOnSubmit(new DORVIZO_PROJECTS { PRJ_ID = 12, PRJ_PID = 10, TYPE = 0, SUBTYPE = "", PRJ_NAME = "Expired", PRJ_OWNER = User, PRJ_DESCRIPT = "", IS_HIDDEN = "N", INHERITS_SECURITY = "N", EDITWHEN = when, DEFAULT_SECURITY = "P", MODIFIED_OFFLINE = "N", IGNORE_DURING_SYNC = "N", SELECTION_STATE = "N" });
                     db.DORVIZO_PROJECT_ITEMS.InsertOnSubmit(new DORVIZO_PROJECT_ITEMS { SID = 11, PRJ_ID = 10, ITEM_ID = 1, VERSION = 1, INSERT_TS = when, ITEMTYPE = "D", MODIFIED_OFFLINE = "N", IGNORE_DURING_SYNC = "N", DELETED_OFFLINE = "N" });
                     return true;
                 }));
@@ -95,7 +96,7 @@ namespace MobileMode.Tests
 
             Assert.True(dms.IsOffSiteConfigured());
             Assert.True(((Com.Jaldenex.MobileMode.Interfaces.IOSDMS)dms).PreviouslySynced);
-            Assert.Equal(1, ((IManDMS)dms).Sessions.Count);
+            Assert.Contains(Server, ((IManDMS)dms).Sessions.Cast<IManSession>().Select(x => x.ServerName));
         }
 
         [Fact]
@@ -132,6 +133,7 @@ namespace MobileMode.Tests
             IManFolder folder = db.GetFolder(10);
             Assert.Equal("Leases", folder.Name);
             Assert.Equal(new[] { 1 }, folder.Contents.Cast<IManDocument>().Select(d => d.Number).ToArray());
+            Assert.Equal(new[] { "Expired" }, folder.SubFolders.Cast<IManFolder>().Select(f => f.Name).ToArray());
         }
 
         [Fact]

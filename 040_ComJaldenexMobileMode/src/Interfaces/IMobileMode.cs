@@ -88,19 +88,20 @@ namespace Com.Jaldenex.MobileMode.Interfaces
     ConflictDiscovery,
     Seed,
     PostHocPaths,
-    // kinds the sync engine queues that the list above lacked (appended, so the numbers above stay)
-    FullSync,
-    DocContent,
-    DocWorkspace,
-    IncludeLocalFolderContents,
-    ItemList,
-    ItemListCheckout,
-    ItemListCheckedout,
-    Replay,
-    UpdateInclusionPath,
-    UpdateMainItemsOnDiff,
+
+    // the sync engine's other names for the kinds above (the last one is PostHocPaths again, so NumTaskTypes stays 16)
+    FullSync = Seed,
+    DocContent = Document,
+    DocWorkspace = Folder,
+    IncludeLocalFolderContents = Folder,
+    ItemList = DocumentWorklist,
+    ItemListCheckout = CheckedOutDocuments,
+    ItemListCheckedout = CheckedOutDocuments,
+    Replay = EventQueueConsumption,
+    UpdateInclusionPath = PostHocPaths,
+    UpdateMainItemsOnDiff = PostHocPaths,
     /// <summary>
-    /// NumTaskTypes is the count of real kinds, 26, only while it stays last and the members from
+    /// NumTaskTypes is the count of real kinds, 16, only while it stays last and the members from
     /// DocTypes on run from 0 without gaps.
     /// </summary>
     NumTaskTypes

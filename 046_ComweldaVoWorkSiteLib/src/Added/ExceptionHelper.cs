@@ -12,7 +12,7 @@ namespace Com.weldaVo.WorkSiteLib
         /// The stack trace of the exception followed by those of its inner exceptions, each
         /// headed by the exception's type and message.
         /// </summary>
-        public static string GetCompleteStackTrace(Exception exception)
+        public static string GetCompleteStackTrace(this Exception exception)
         {
             StringBuilder text = new StringBuilder();
             for (Exception e = exception; e != null; e = e.InnerException)

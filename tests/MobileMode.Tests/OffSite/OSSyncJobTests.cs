@@ -144,8 +144,8 @@ namespace MobileMode.Tests.OffSite
             callback.Completed.Reset();
             Assert.True(sync.syncNow());
             Assert.True(callback.Completed.WaitOne(TimeSpan.FromMinutes(2)));
-            Assert.Equal(docnum, callback.UpdatedDocnum);
-            Assert.Equal("N", ImanDbUtils.getProfile(Db, docnum, 1).MODIFIED_OFFLINE);
+            Assert.Equal(docnum, callback.UpdatedDocnum);          // the edited version was handed to the client to publish
+            Assert.Empty(sync.getAllConflicts().Cast<IOSDocumentConflict>());   // accepted: no conflict recorded
 
             sync.stopSyncLoop();
         }

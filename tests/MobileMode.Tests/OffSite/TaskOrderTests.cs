@@ -36,7 +36,11 @@ namespace MobileMode.Tests.OffSite
             Assert.Null(SyncTaskUtils.getTask(dbs, null));
             Assert.Equal(new int?[] { 4 }, SyncTaskUtils.getSubtasks(third.Task_sid).Select(t => t.Item_id).ToArray());
 
-            DBManager.RunMainTrans(db => { db.ExecuteCommand("DELETE FROM Tasks"); return true; });
+            foreach (var done in new[] { first, second, third })
+            {
+                SyncTaskUtils.completeTask(done.Task_sid, dbs, null);
+            }
+            Assert.Equal(0, DBManager.GetMainDatum(db => db.Tasks.Count(t => t.Item_db == "ORDERDB")));   // a parent takes its subtasks along
         }
     }
 }

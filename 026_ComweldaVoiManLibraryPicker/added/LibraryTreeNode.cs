@@ -1,0 +1,17 @@
+// Added: the tree node of iManLibraryPickerDlg (missing from the first commit): shows one server or
+// library and carries its data, starting checked when the data is selected.
+using System.Windows.Forms;
+
+namespace Com.weldaVo.iManLibraryPicker
+{
+    public class LibraryTreeNode : TreeNode
+    {
+        public LibraryTreeNode(ILibraryPickerData data) : base(data.Name)
+        {
+            Data = data;
+            Checked = data.Selected;
+        }
+
+        public ILibraryPickerData Data { get; }
+    }
+}
