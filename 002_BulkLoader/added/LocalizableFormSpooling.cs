@@ -20,9 +20,11 @@ namespace BulkLoader
             txtProgress = new Label();
             cmdCancel = new Button();
             SuspendLayout();
+            txtProgress.Name = "txtProgress";
             txtProgress.Location = new Point(12, 15);
             txtProgress.Size = new Size(280, 20);
             txtProgress.Text = "Filing message {0} of {1}...";
+            cmdCancel.Name = "cmdCancel";
             cmdCancel.Location = new Point(112, 45);
             cmdCancel.Size = new Size(80, 25);
             cmdCancel.Text = "Cancel";

@@ -24,14 +24,18 @@ namespace BulkLoader
             cmdOK = new Button();
             cmdCancel = new Button();
             SuspendLayout();
+            txtMessage.Name = "txtMessage";
             txtMessage.Location = new Point(12, 12);
             txtMessage.Size = new Size(330, 50);
+            chkDontWarn.Name = "chkDontWarn";
             chkDontWarn.Location = new Point(12, 70);
             chkDontWarn.Size = new Size(330, 20);
             chkDontWarn.Text = "Don't show this message again";
+            cmdOK.Name = "cmdOK";
             cmdOK.Location = new Point(176, 100);
             cmdOK.Size = new Size(80, 25);
             cmdOK.Text = "OK";
+            cmdCancel.Name = "cmdCancel";
             cmdCancel.Location = new Point(262, 100);
             cmdCancel.Size = new Size(80, 25);
             cmdCancel.Text = "Cancel";

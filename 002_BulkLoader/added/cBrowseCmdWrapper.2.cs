@@ -8,7 +8,7 @@ namespace BulkLoader
     {
         private void AddEventHandlers(ICommand oCmd)
         {
-            var events = oCmd as Com.Jaldenex.Worksite.iManExt2._ICommandEvents_Event;
+            var events = oCmd as Com.Jaldenex.Worksite.iManExt2.ICommandEventSource;
             if (events == null)
                 return;
             events.OnCancel += new Com.Jaldenex.Worksite.iManExt._ICommandEvents_OnCancelEventHandler(browseCmd_OnCancel);

@@ -8,7 +8,7 @@ namespace BulkLoader
     {
         private void AddEventHandlers(IIManFileSaveDlg oDlg)
         {
-            var events = oDlg as Com.Jaldenex.Worksite.iManExt2._IDialogEvents_Event;
+            var events = oDlg as Com.Jaldenex.Worksite.iManExt2.IDialogEventSource;
             if (events == null)
                 return;
             events.OnOK += new Com.Jaldenex.Worksite.iManExt._IDialogEvents_OnOKEventHandler(oDlg_OnOK);

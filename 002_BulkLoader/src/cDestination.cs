@@ -516,7 +516,7 @@ namespace BulkLoader
                         allowed = (DestinationObject as IManDatabase).IsOperationAllowed(imDatabaseOperation.imFileInDatabase);
                         break;
                     case imObjectType.imFolder:
-                        if ((DestinationObject as IManFolder).EffectiveAccess == imAccessRight.imNoAccess)
+                        if ((imAccessRight)(DestinationObject as IManFolder).EffectiveAccess == imAccessRight.imNoAccess)
                         {
                             allowed = false;
                         }

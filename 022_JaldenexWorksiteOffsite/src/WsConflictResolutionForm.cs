@@ -6,7 +6,7 @@ using Com.Jaldenex.WorkSite.weldaVo;
 using Com.Jaldenex.MobileMode;
 using Com.Jaldenex.MobileMode.Interfaces;
 using RenreDex;
-using Jaldenex.Worksite.OffLine;
+using Com.Jaldenex.Exceptions;
 using System.Resources;
 using System.Runtime.InteropServices;
 

@@ -12,17 +12,17 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
             m_bBeginImport = false;
             m_objImportLinksDlg = new ImportLinksDlgClass();
             m_objImportLinksDlg.DocumentArray = files;
-            _IImportLinksDlgEvents_Event events = (_IImportLinksDlgEvents_Event)m_objImportLinksDlg;
-            events.OnOK += new _IImportLinksDlgEvents_OnOKEventHandler(m_objImportLinksDlg_OnOK);
-            events.OnCancel += new _IImportLinksDlgEvents_OnCancelEventHandler(m_objImportLinksDlg_OnCancel);
+            Com.Jaldenex.Worksite.iManExt2.IDialogEventSource events = (Com.Jaldenex.Worksite.iManExt2.IDialogEventSource)m_objImportLinksDlg;
+            events.OnOK += new Com.Jaldenex.Worksite.iManExt._IDialogEvents_OnOKEventHandler(m_objImportLinksDlg_OnOK);
+            events.OnCancel += new Com.Jaldenex.Worksite.iManExt._IDialogEvents_OnCancelEventHandler(m_objImportLinksDlg_OnCancel);
             try
             {
                 m_objImportLinksDlg.Show(MiscUtil.GetHWnd().ToInt32());
             }
             finally
             {
-                events.OnOK -= new _IImportLinksDlgEvents_OnOKEventHandler(m_objImportLinksDlg_OnOK);
-                events.OnCancel -= new _IImportLinksDlgEvents_OnCancelEventHandler(m_objImportLinksDlg_OnCancel);
+                events.OnOK -= new Com.Jaldenex.Worksite.iManExt._IDialogEvents_OnOKEventHandler(m_objImportLinksDlg_OnOK);
+                events.OnCancel -= new Com.Jaldenex.Worksite.iManExt._IDialogEvents_OnCancelEventHandler(m_objImportLinksDlg_OnCancel);
             }
             return m_bBeginImport;
         }

@@ -3,6 +3,8 @@
 // dialog over the Office window with the caller's command list; its OK/Cancel handlers (objOpenDlg_OnOK,
 // portableOpenDlg_OnOK/_OnCancel) store the chosen command and documents in SelectedCommands / SelDocs.
 using IDlg = Com.Jaldenex.Worksite.iIntegrationDlg;
+using IManExt = Com.Jaldenex.Worksite.iManExt;
+using IManExt2 = Com.Jaldenex.Worksite.iManExt2;
 using IManCom = Jaldenex.Worksite.Common;
 using WSAddinInterfaces = Com.weldaVo.WorkSiteAddinInterfaces;
 
@@ -25,8 +27,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
             if (!string.IsNullOrEmpty(caption))
                 dlg.Caption = caption;
 
-            IDlg._IDocOpenDlgEvents_Event events = openDlg;
-            events.OnOK += new IDlg._IDocOpenDlgEvents_OnOKEventHandler(objOpenDlg_OnOK);
+            IManExt2.IDialogEventSource events = (IManExt2.IDialogEventSource)(object)openDlg;
+            events.OnOK += new IManExt._IDialogEvents_OnOKEventHandler(objOpenDlg_OnOK);
             try
             {
                 BeginWaitCursor();
@@ -35,7 +37,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
             }
             finally
             {
-                events.OnOK -= new IDlg._IDocOpenDlgEvents_OnOKEventHandler(objOpenDlg_OnOK);
+                events.OnOK -= new IManExt._IDialogEvents_OnOKEventHandler(objOpenDlg_OnOK);
                 EnableOfficeWindows(true);
                 EndWaitCursor();
             }
@@ -53,9 +55,9 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
             dlg.CommandList = saCommandList;
             dlg.CloseOnOK = true;
 
-            IDlg._IPortableDocOpenDlgEvents_Event events = openDlg;
-            events.OnOK += new IDlg._IPortableDocOpenDlgEvents_OnOKEventHandler(portableOpenDlg_OnOK);
-            events.OnCancel += new IDlg._IPortableDocOpenDlgEvents_OnCancelEventHandler(portableOpenDlg_OnCancel);
+            IManExt2.IDialogEventSource events = (IManExt2.IDialogEventSource)(object)openDlg;
+            events.OnOK += new IManExt._IDialogEvents_OnOKEventHandler(portableOpenDlg_OnOK);
+            events.OnCancel += new IManExt._IDialogEvents_OnCancelEventHandler(portableOpenDlg_OnCancel);
             try
             {
                 EnableOfficeWindows(false);
@@ -63,8 +65,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
             }
             finally
             {
-                events.OnOK -= new IDlg._IPortableDocOpenDlgEvents_OnOKEventHandler(portableOpenDlg_OnOK);
-                events.OnCancel -= new IDlg._IPortableDocOpenDlgEvents_OnCancelEventHandler(portableOpenDlg_OnCancel);
+                events.OnOK -= new IManExt._IDialogEvents_OnOKEventHandler(portableOpenDlg_OnOK);
+                events.OnCancel -= new IManExt._IDialogEvents_OnCancelEventHandler(portableOpenDlg_OnCancel);
                 EnableOfficeWindows(true);
             }
         }

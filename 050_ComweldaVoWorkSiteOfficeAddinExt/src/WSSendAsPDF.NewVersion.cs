@@ -14,17 +14,17 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
             m_checkInNeccessary = false;
 
             ManBrowseDlgClass browseDlg = new ManBrowseDlgClass();
-            _IDialogEvents_Event events = (_IDialogEvents_Event)browseDlg;
-            events.OnOK += new _IDialogEvents_OnOKEventHandler(browseSearchDlg_OnOK);
-            events.OnCancel += new _IDialogEvents_OnCancelEventHandler(browseSearchDlg_OnCancel);
+            IDialogEventSource events = (IDialogEventSource)browseDlg;
+            events.OnOK += new Com.Jaldenex.Worksite.iManExt._IDialogEvents_OnOKEventHandler(browseSearchDlg_OnOK);
+            events.OnCancel += new Com.Jaldenex.Worksite.iManExt._IDialogEvents_OnCancelEventHandler(browseSearchDlg_OnCancel);
             try
             {
                 browseDlg.Show(m_hParentWnd);
             }
             finally
             {
-                events.OnOK -= new _IDialogEvents_OnOKEventHandler(browseSearchDlg_OnOK);
-                events.OnCancel -= new _IDialogEvents_OnCancelEventHandler(browseSearchDlg_OnCancel);
+                events.OnOK -= new Com.Jaldenex.Worksite.iManExt._IDialogEvents_OnOKEventHandler(browseSearchDlg_OnOK);
+                events.OnCancel -= new Com.Jaldenex.Worksite.iManExt._IDialogEvents_OnCancelEventHandler(browseSearchDlg_OnCancel);
             }
 
             checkInNecessary = m_checkInNeccessary;

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Windows.Forms;
 using ComActivation;
 using Com.Jaldenex.Worksite.iManExt;
 using Com.Jaldenex.WorkSite.weldaVo;
@@ -92,6 +93,9 @@ namespace HostExample
             command.Update();
             output.WriteLine("Update: " + Describe(command.Status));
             command.Execute();
+            // A window the command left open (modeless) runs on the client's message loop until it closes.
+            for (Form open = OpenWindow(); open != null; open = OpenWindow())
+                Application.Run(open);
             output.WriteLine("Execute: done, " + Describe(command.Status));
             foreach (KeyValuePair<string, object> item in Snapshot(context))
             {
@@ -153,11 +157,32 @@ namespace HostExample
         /// <summary>The command class from an assembly beside the example (by name) or from a path.</summary>
         private static ICommand Create(string assemblyName, string className)
         {
-            Assembly assembly = File.Exists(assemblyName)
-                ? Assembly.LoadFrom(assemblyName)
-                : Assembly.Load(assemblyName);
+            Assembly assembly;
+            if (File.Exists(assemblyName))
+            {
+                // As the client finds a registered command's files beside it.
+                string folder = Path.GetDirectoryName(Path.GetFullPath(assemblyName));
+                AppDomain.CurrentDomain.AssemblyResolve += (sender, e) =>
+                {
+                    string beside = Path.Combine(folder, new AssemblyName(e.Name).Name + ".dll");
+                    return File.Exists(beside) ? Assembly.LoadFrom(beside) : null;
+                };
+                assembly = Assembly.LoadFrom(assemblyName);
+            }
+            else
+                assembly = Assembly.Load(assemblyName);
             Type type = assembly.GetType(className, true);
             return (ICommand)Activator.CreateInstance(type);
+        }
+
+        private static Form OpenWindow()
+        {
+            foreach (Form form in Application.OpenForms)
+            {
+                if (form.Visible)
+                    return form;
+            }
+            return null;
         }
 
         private static object ParseValue(string value)

@@ -9,22 +9,39 @@ namespace ComActivation
     public static class BuiltInCommands
     {
         /// <summary>Installs COM activation and registers every built-in stand-in.</summary>
+        /// <summary>The built-in commands by ProgID (a menu lists them so; see CommandMgrStandIn).</summary>
+        public static readonly System.Collections.Generic.Dictionary<string, Func<CommandStandIn>> ByProgId =
+            new System.Collections.Generic.Dictionary<string, Func<CommandStandIn>>(StringComparer.OrdinalIgnoreCase);
+
+        private static void Command(Type comClass, Func<CommandStandIn> create)
+        {
+            ComFactory.Register(comClass, create);
+            ByProgId[create().Name] = create;
+        }
+
         public static void Register()
         {
             ComFactory.Install();
-            ComFactory.Register(typeof(AppModeCmdClass), () => new AppModeCmdStandIn());
-            ComFactory.Register(typeof(LoginCmdClass), () => new LoginCmdStandIn());
-            ComFactory.Register(typeof(RegisterServerCmdClass), () => new RegisterServerCmdStandIn());
-            ComFactory.Register(typeof(RSDMSCmdClass), () => new RSDMSCmdStandIn());
-            ComFactory.Register(typeof(OpenCmdClass), () => new OpenCmdStandIn());
-            ComFactory.Register(typeof(CheckinCmdClass), () => new CheckinCmdStandIn());
-            ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManExt2.NewImportCmdClass), () => new ImportCmdStandIn("IManExt2.NewImportCmd"));
-            ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManExt2.OffsiteImportCmdClass), () => new ImportCmdStandIn("IManExt2.OffsiteImportCmd"));
-            ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManExt2.IManBrowseCmdClass), () => new BrowseCmdStandIn());
+            ComFactory.Register(typeof(CommandMgrClass), () => new CommandMgrStandIn());
+            Command(typeof(AppModeCmdClass), () => new AppModeCmdStandIn());
+            Command(typeof(LoginCmdClass), () => new LoginCmdStandIn());
+            Command(typeof(RegisterServerCmdClass), () => new RegisterServerCmdStandIn());
+            Command(typeof(RSDMSCmdClass), () => new RSDMSCmdStandIn());
+            Command(typeof(OpenCmdClass), () => new OpenCmdStandIn());
+            Command(typeof(CopyAndOpenCmdClass), () => new OpenCmdStandIn("IManExt.CopyAndOpenCmd"));
+            Command(typeof(CopyNewVerOpenCmdClass), () => new NewVersionOpenCmdStandIn());
+            Command(typeof(CheckinCmdClass), () => new CheckinCmdStandIn());
+            Command(typeof(ImportCmdClass), () => new ImportCmdStandIn("IManExt.ImportCmd"));
+            Command(typeof(Com.Jaldenex.Worksite.iManExt2.NewImportCmdClass), () => new ImportCmdStandIn("IManExt2.NewImportCmd"));
+            Command(typeof(Com.Jaldenex.Worksite.iManExt2.OffsiteImportCmdClass), () => new ImportCmdStandIn("IManExt2.OffsiteImportCmd"));
+            Command(typeof(Com.Jaldenex.Worksite.iManExt2.IManBrowseCmdClass), () => new BrowseCmdStandIn());
             ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManExt2.IManFileSaveDlgClass), () => new FileSaveDlgStandIn());
             ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManExt2.OffSiteFileSaveDlgClass), () => new FileSaveDlgStandIn());
-            ComFactory.Register(typeof(DefaultEmailProfileCmdClass), () => new DefaultEmailProfileCmdStandIn());
-            ComFactory.Register(typeof(O2KModeCmdClass), () => new O2KModeCmdStandIn());
+            Command(typeof(DefaultEmailProfileCmdClass), () => new DefaultEmailProfileCmdStandIn());
+            Command(typeof(O2KModeCmdClass), () => new O2KModeCmdStandIn());
+            ComFactory.Register(typeof(Com.Jaldenex.Worksite.iIntegrationDlg.ImportLinksDlgClass), () => new ImportLinksDlgStandIn());
+            ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManExt2.ManBrowseDlgClass), () => new BrowseDlgStandIn());
+            ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManExt2.OffSiteBrowseDlgClass), () => new BrowseDlgStandIn());
             ComFactory.Register(typeof(MessageDlgClass), () => new MessageDlgStandIn());
             ComFactory.Register(typeof(RenreDex.ReadRegCustomClass), () => new ReadRegCustomStandIn());
             ComFactory.Register(typeof(RenreDex.IDOLLanguageKeysClass), () => new IDOLLanguageKeysStandIn());
@@ -35,7 +52,7 @@ namespace ComActivation
 
     /// <summary>What every built-in command does as an ICommand: keeps its context and its menu state.</summary>
     [ComVisible(true), ClassInterface(ClassInterfaceType.None)]
-    public abstract class CommandStandIn : ICommand, Command, ICommand2, ICommand3
+    public abstract class CommandStandIn : ICommand, Command, ICommand2
     {
         protected CommandStandIn(string name)
         {
@@ -60,7 +77,6 @@ namespace ComActivation
         public int Options { get; set; }
         public Commands SubCommands { get; set; }
         public ContextItems Context { get; private set; }
-        public object SmallIcon => null;
 
         public virtual void Initialize(ContextItems Context)
         {

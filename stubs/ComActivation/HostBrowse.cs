@@ -35,16 +35,43 @@ namespace ComActivation
         }
     }
 
-    /// <summary>The browse dialog the command shows; its selection is what the user picked.</summary>
+    /// <summary>
+    /// The browse dialog: its selection is what the user picked. Shown on its own (new
+    /// ManBrowseDlgClass), the user picks the document whose number is the host setting
+    /// BrowseDlg.Document, else the folder whose id is BrowseDlg.Folder, in the preferred database
+    /// of a session to the DMS stand-in; with neither the user cancels. Raises OnOK or OnCancel
+    /// (IDialogEventSource).
+    /// </summary>
     [ComVisible(true), ClassInterface(ClassInterfaceType.None)]
-    public class BrowseDlgStandIn : IManBrowseDlg, IManBrowseDlg3
+    public class BrowseDlgStandIn : IManBrowseDlg, IManBrowseDlg3, ManBrowseDlg, OffSiteBrowseDlg, IDialogEventSource
     {
+        public event Com.Jaldenex.Worksite.iManExt._IDialogEvents_OnOKEventHandler OnOK;
+        public event Com.Jaldenex.Worksite.iManExt._IDialogEvents_OnCancelEventHandler OnCancel;
+
         public object SelectedObjects { get; set; }
         public bool CloseOnOK { get; set; } = true;
         public string Title { get; private set; }
 
         public void Show(int hwndParent)
         {
+            string document = HostSettings.Get("BrowseDlg.Document");
+            object picked = null;
+            if (document != null || HostSettings.Get("BrowseDlg.Folder") != null)
+            {
+                IManSession session = new ManDMSClass().Sessions.Add(DmsStore.DefaultServer);
+                session.TrustedLogin();
+                picked = document != null
+                    ? (object)session.PreferredDatabase.GetDocument(int.Parse(document), 0)
+                    : HostChoice.Folder(session, "BrowseDlg.Folder");
+            }
+            HostSettings.Output.WriteLine("BrowseDlg [" + Title + "] -> " + (picked != null ? ((IManObject)picked).ObjectID : "Cancel"));
+            if (picked == null)
+            {
+                OnCancel?.Invoke(this);
+                return;
+            }
+            SelectedObjects = new object[] { picked };
+            OnOK?.Invoke(this);
         }
 
         public void SetWindowTitle(string text)
@@ -164,6 +191,56 @@ namespace ComActivation
                 DestinationObject = folder;
             NewDocument = document;
             HostSettings.Output.WriteLine("FileSaveDlg [" + description + "] -> " + (folder != null ? folder.Name : database.Name));
+            OnOK?.Invoke(this);
+        }
+    }
+}
+
+namespace ComActivation
+{
+    /// <summary>
+    /// The import-links dialog: lists the files of DocumentArray; the rows the user ticks are the
+    /// host setting ImportLinksDlg.Rows (comma-separated 0-based indexes, or "all"), with the
+    /// options ImportLinksDlg.LatestVersion, .RelateLinks and .CommonProfile (true/false, default
+    /// false). Without ImportLinksDlg.Rows the user cancels. Raises OnOK or OnCancel (IDialogEventSource).
+    /// </summary>
+    [ComVisible(true), ClassInterface(ClassInterfaceType.None)]
+    public class ImportLinksDlgStandIn : Com.Jaldenex.Worksite.iIntegrationDlg.IImportLinksDlg, Com.Jaldenex.Worksite.iIntegrationDlg.ImportLinksDlg, IDialogEventSource
+    {
+        private object[] _documents = new object[0];
+
+        public event Com.Jaldenex.Worksite.iManExt._IDialogEvents_OnOKEventHandler OnOK;
+        public event Com.Jaldenex.Worksite.iManExt._IDialogEvents_OnCancelEventHandler OnCancel;
+
+        public object DocumentArray
+        {
+            set { _documents = (value as System.Collections.IEnumerable ?? new object[0]).Cast<object>().ToArray(); }
+        }
+
+        public object DocumentIndexArray { get; private set; }
+        public bool LatestVersion { get; private set; }
+        public bool RelateLinks { get; private set; }
+        public bool CloseOnOK { private get; set; }
+        public bool CommonProfile { get; private set; }
+
+        public int Window() => 0;
+
+        public void Show(int hParentWnd)
+        {
+            string rows = HostSettings.Get("ImportLinksDlg.Rows");
+            if (rows == null)
+            {
+                HostSettings.Output.WriteLine("ImportLinksDlg [" + _documents.Length + " file(s)] -> Cancel");
+                OnCancel?.Invoke(this);
+                return;
+            }
+            DocumentIndexArray = rows.Trim().Equals("all", StringComparison.OrdinalIgnoreCase)
+                ? Enumerable.Range(0, _documents.Length).ToArray()
+                : rows.Split(',').Select(r => int.Parse(r.Trim())).ToArray();
+            LatestVersion = bool.Parse(HostSettings.Get("ImportLinksDlg.LatestVersion") ?? "false");
+            RelateLinks = bool.Parse(HostSettings.Get("ImportLinksDlg.RelateLinks") ?? "false");
+            CommonProfile = bool.Parse(HostSettings.Get("ImportLinksDlg.CommonProfile") ?? "false");
+            HostSettings.Output.WriteLine("ImportLinksDlg [" + _documents.Length + " file(s)] -> rows " + string.Join(",", (int[])DocumentIndexArray));
             OnOK?.Invoke(this);
         }
     }

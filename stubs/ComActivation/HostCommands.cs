@@ -244,9 +244,13 @@ namespace ComActivation
     /// last document), iManExt.MonitorOpenDocs (the documents checked out) and IManExt.Refresh.
     /// </summary>
     [ComVisible(true), ClassInterface(ClassInterfaceType.None)]
-    public class OpenCmdStandIn : CommandStandIn, OpenCmd
+    public class OpenCmdStandIn : CommandStandIn, OpenCmd, CopyAndOpenCmd, CopyNewVerOpenCmd
     {
         public OpenCmdStandIn() : base("IManExt.OpenCmd")
+        {
+        }
+
+        public OpenCmdStandIn(string name) : base(name)
         {
         }
 
@@ -255,6 +259,11 @@ namespace ComActivation
             List<object> selected = ContextValues.List(Context, "SelectedNRTDocuments");
             if (selected.Count == 0)
                 selected = ContextValues.List(Context, "SelectedIManObjects");
+            Open(selected);
+        }
+
+        protected void Open(List<object> selected)
+        {
             string folder = ContextValues.Get(Context, "IManExt2.DocOpenLocation") as string;
             if (string.IsNullOrEmpty(folder))
                 folder = HostSettings.Get("OpenCmd.Folder") ?? Path.Combine(Path.GetTempPath(), "dms-open");
@@ -356,7 +365,7 @@ namespace ComActivation
 namespace ComActivation
 {
     /// <summary>
-    /// NewImportCmd / OffsiteImportCmd: imports the file IManExt.Import.FileName as a new document
+    /// NewImportCmd / OffsiteImportCmd / ImportCmd: imports the file IManExt.Import.FileName as a new document
     /// into DestinationObject (a folder: a new document of the folder's database, filed in the
     /// folder; a database: a new document there). The profile is copied from
     /// IManExt.Import.DuplicateProfileFromDoc when given, then set from IManExt.Import.DocDescription,
@@ -365,7 +374,7 @@ namespace ComActivation
     /// IManExt.Refresh.
     /// </summary>
     [ComVisible(true), ClassInterface(ClassInterfaceType.None)]
-    public class ImportCmdStandIn : CommandStandIn, Com.Jaldenex.Worksite.iManExt2.NewImportCmd, Com.Jaldenex.Worksite.iManExt2.OffsiteImportCmd
+    public class ImportCmdStandIn : CommandStandIn, Com.Jaldenex.Worksite.iManExt2.NewImportCmd, Com.Jaldenex.Worksite.iManExt2.OffsiteImportCmd, ImportCmd
     {
         private static readonly imProfileAttributeID[] s_identity =
         {
@@ -387,6 +396,17 @@ namespace ComActivation
         {
         }
 
+        /// <summary>Gives a document the profile of another (all but its identity: number, version, database, dates).</summary>
+        public static void CopyProfile(IManDocument from, IManDocument to)
+        {
+            foreach (imProfileAttributeID id in Enum.GetValues(typeof(imProfileAttributeID)).Cast<imProfileAttributeID>().Distinct())
+            {
+                object value = s_identity.Contains(id) ? null : from.GetAttributeByID(id);
+                if (value != null)
+                    to.SetAttributeByID(id, value);
+            }
+        }
+
         public override void Execute()
         {
             string file = ContextValues.Get(Context, "IManExt.Import.FileName") as string;
@@ -401,14 +421,7 @@ namespace ComActivation
             IManDocument document = database.CreateDocument();
             IManDocument template = ContextValues.Get(Context, "IManExt.Import.DuplicateProfileFromDoc") as IManDocument;
             if (template != null)
-            {
-                foreach (imProfileAttributeID id in Enum.GetValues(typeof(imProfileAttributeID)).Cast<imProfileAttributeID>().Distinct())
-                {
-                    object value = s_identity.Contains(id) ? null : template.GetAttributeByID(id);
-                    if (value != null)
-                        document.SetAttributeByID(id, value);
-                }
-            }
+                CopyProfile(template, document);
             foreach (KeyValuePair<string, imProfileAttributeID> field in s_fields)
             {
                 object value = ContextValues.Get(Context, field.Key);
@@ -479,6 +492,133 @@ namespace ComActivation
             }
             HostSettings.Output.WriteLine("DefaultEmailProfileDlg -> " + (entered.Count > 0 ? "OK, " + entered.Count + " value(s)" : "Cancel"));
             Context.Add("IManExt.Refresh", entered.Count > 0);
+        }
+    }
+}
+
+namespace ComActivation
+{
+    /// <summary>
+    /// CopyNewVerOpenCmd: opens the selected document (SelectedNRTDocuments) as a new version: its
+    /// content becomes a new version, which is checked out to the folder the OpenCmd stand-in
+    /// uses. Reports what OpenCmd reports and IManExt.OpenCmd.NewVersion (the new version).
+    /// </summary>
+    [ComVisible(true), ClassInterface(ClassInterfaceType.None)]
+    public class NewVersionOpenCmdStandIn : OpenCmdStandIn
+    {
+        public NewVersionOpenCmdStandIn() : base("IManExt.CopyNewVerOpenCmd")
+        {
+        }
+
+        public override void Execute()
+        {
+            var versions = new List<object>();
+            foreach (IManDocument document in ContextValues.List(Context, "SelectedNRTDocuments").OfType<IManDocument>())
+            {
+                string copy = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + "." + document.Extension);
+                document.GetCopy(copy, imGetCopyOptions.imNativeFormat);
+                object errors = null;
+                IManDocument version = document.CheckIn(copy, imCheckinDisposition.imCheckinNewVersion, imCheckinOptions.imCheckinOptionDefault, ref errors);
+                File.Delete(copy);
+                if (version == null)
+                    throw new InvalidOperationException("CopyNewVerOpenCmd: no new version of " + document.Number + ": " + errors);
+                versions.Add(version);
+            }
+            Open(versions);
+            Context.Add("IManExt.OpenCmd.NewVersion", versions.ToArray());
+        }
+    }
+}
+
+namespace ComActivation
+{
+    /// <summary>
+    /// The client's CommandMgr: Load(path) reads a menu from the registry, as the client keeps its
+    /// menus: the key (for the current user, else the machine; "HKEY_LOCAL_MACHINE\" or
+    /// "HKEY_CURRENT_USER\" in front is allowed) has values "1", "2", ... in that order, each the
+    /// ProgID of a built-in command (e.g. IManExt.OpenCmd) or "-" for a separator; unknown
+    /// ProgIDs are left out. Commands are the loaded commands; Update updates each.
+    /// </summary>
+    [ComVisible(true), ClassInterface(ClassInterfaceType.None)]
+    public class CommandMgrStandIn : ICommandMgr, CommandMgr
+    {
+        private readonly CommandsStandIn _commands = new CommandsStandIn();
+
+        public Commands Commands => _commands;
+
+        public void Load(object Source)
+        {
+            string path = (Source as string ?? "").Trim('\\');
+            foreach (string hive in new[] { @"HKEY_LOCAL_MACHINE\", @"HKEY_CURRENT_USER\" })
+            {
+                if (path.StartsWith(hive, StringComparison.OrdinalIgnoreCase))
+                    path = path.Substring(hive.Length);
+            }
+            foreach (RegistryKey root in new[] { Registry.CurrentUser, Registry.LocalMachine })
+            {
+                using (RegistryKey key = root.OpenSubKey(path, false))
+                {
+                    if (key == null)
+                        continue;
+                    foreach (string name in key.GetValueNames().Where(n => n.All(char.IsDigit) && n.Length > 0).OrderBy(n => int.Parse(n)))
+                    {
+                        string progId = key.GetValue(name) as string;
+                        Func<CommandStandIn> create;
+                        if (progId == "-")
+                            _commands.Add(new SeparatorStandIn(), null);
+                        else if (progId != null && BuiltInCommands.ByProgId.TryGetValue(progId, out create))
+                            _commands.Add(create(), null);
+                    }
+                    return;
+                }
+            }
+        }
+
+        public void Update()
+        {
+            foreach (ICommand command in _commands)
+                command.Update();
+        }
+    }
+
+    /// <summary>A menu's commands in order, by name.</summary>
+    [ComVisible(true), ClassInterface(ClassInterfaceType.None)]
+    public class CommandsStandIn : ICommands, Commands
+    {
+        private readonly List<ICommand> _items = new List<ICommand>();
+
+        public ICommand Item(string Name) => _items.FirstOrDefault(c => string.Equals(c.Name, Name, StringComparison.OrdinalIgnoreCase));
+
+        public int Count => _items.Count;
+
+        public void Add(ICommand Command, string AddBefore)
+        {
+            int at = AddBefore == null ? -1 : _items.FindIndex(c => string.Equals(c.Name, AddBefore, StringComparison.OrdinalIgnoreCase));
+            if (at < 0)
+                _items.Add(Command);
+            else
+                _items.Insert(at, Command);
+        }
+
+        public void Remove(string Name)
+        {
+            _items.RemoveAll(c => string.Equals(c.Name, Name, StringComparison.OrdinalIgnoreCase));
+        }
+
+        public IEnumerator GetEnumerator() => _items.ToList().GetEnumerator();
+    }
+
+    /// <summary>A separator line of a menu.</summary>
+    [ComVisible(true), ClassInterface(ClassInterfaceType.None)]
+    public class SeparatorStandIn : CommandStandIn
+    {
+        public SeparatorStandIn() : base("-")
+        {
+            Type = CommandType.nrSeparatorCommand;
+        }
+
+        public override void Execute()
+        {
         }
     }
 }

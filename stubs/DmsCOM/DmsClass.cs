@@ -90,7 +90,7 @@ namespace Com.Jaldenex.WorkSite.DmsCOM
             configuration = new NRServerConfigurationImpl
             {
                 ServerName = ServerName,
-                ServerRegistryKeyList = new NRNameValuePairListImpl(ReadSettings(Path.Combine(DmsStore.DataDir, Sanitize(ServerName), "server.ini"))),
+                ServerRegistryKeyList = new NRNameValuePairListImpl(ReadSettings(DmsStore.ServerSettingsFile(ServerName))),
                 DatabaseConfigurationList = new NRDatabaseConfigurationListImpl(DmsStore.DatabaseNames.Select(n => (NRDatabaseConfiguration)new NRDatabaseConfigurationImpl
                 {
                     DatabaseName = n,

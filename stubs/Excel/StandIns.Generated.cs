@@ -20,7 +20,6 @@ namespace Microsoft.Office.Interop.Excel
 
     public partial class ApplicationClass : StandInObject, Application
     {
-        public Application Application { get => Get<Application>("Application"); }
         public string Name { get => Get<string>("Name"); }
         public string Version { get => Get<string>("Version"); }
         public string Caption { get => Get<string>("Caption"); set => Set("Caption", value); }
@@ -31,14 +30,8 @@ namespace Microsoft.Office.Interop.Excel
         public bool ScreenUpdating { get => Get<bool>("ScreenUpdating"); set => Set("ScreenUpdating", value); }
         public bool DisplayAlerts { get => Get<bool>("DisplayAlerts"); set => Set("DisplayAlerts", value); }
         public XlMousePointer Cursor { get => Get<XlMousePointer>("Cursor"); set => Set("Cursor", value); }
-        public Workbooks Workbooks { get => Get<Workbooks>("Workbooks"); }
-        public Workbook ActiveWorkbook { get => Get<Workbook>("ActiveWorkbook"); }
-        public Window ActiveWindow { get => Get<Window>("ActiveWindow"); }
-        public Windows Windows { get => Get<Windows>("Windows"); }
         public object Selection { get => Get<object>("Selection"); }
         public RecentFiles RecentFiles { get => Get<RecentFiles>("RecentFiles"); }
-        public ProtectedViewWindows ProtectedViewWindows { get => Get<ProtectedViewWindows>("ProtectedViewWindows"); }
-        public ProtectedViewWindow ActiveProtectedViewWindow { get => Get<ProtectedViewWindow>("ActiveProtectedViewWindow"); }
     }
 
     public partial class ChartClass : StandInObject, Chart
@@ -69,8 +62,7 @@ namespace Microsoft.Office.Interop.Excel
 
     public partial class ProtectedViewWindowsClass : StandInObject, ProtectedViewWindows
     {
-        public int Count { get => Get<int>("Count"); }
-        public IEnumerator GetEnumerator() { throw new NotSupportedException("ProtectedViewWindowsClass.GetEnumerator"); }
+
     }
 
     public partial class RangeClass : StandInObject, Range
@@ -122,18 +114,11 @@ namespace Microsoft.Office.Interop.Excel
 
     public partial class WindowsClass : StandInObject, Windows
     {
-        public int Count { get => Get<int>("Count"); }
-        public Window this[object Index] { get => throw new NotSupportedException("WindowsClass index");  }
-        public IEnumerator GetEnumerator() { throw new NotSupportedException("WindowsClass.GetEnumerator"); }
+
     }
 
     public partial class WorkbookClass : StandInObject, Workbook
     {
-        public Application Application { get => Get<Application>("Application"); }
-        public string Name { get => Get<string>("Name"); }
-        public string FullName { get => Get<string>("FullName"); }
-        public string Path { get => Get<string>("Path"); }
-        public bool Saved { get => Get<bool>("Saved"); set => Set("Saved", value); }
         public bool ReadOnly { get => Get<bool>("ReadOnly"); }
         public bool IsAddin { get => Get<bool>("IsAddin"); set => Set("IsAddin", value); }
         public bool IsInplace { get => Get<bool>("IsInplace"); }
@@ -142,19 +127,12 @@ namespace Microsoft.Office.Interop.Excel
         public object BuiltinDocumentProperties { get => Get<object>("BuiltinDocumentProperties"); }
         public object LinkSources(object Type = null) { throw new NotSupportedException("WorkbookClass.LinkSources"); }
         public void ChangeLink(string Name, string NewName, XlLinkType Type = XlLinkType.xlLinkTypeExcelLinks) { }
-        public void Save() { }
-        public void SaveAs(object Filename = null, object FileFormat = null, object Password = null, object WriteResPassword = null, object ReadOnlyRecommended = null, object CreateBackup = null, XlSaveAsAccessMode AccessMode = XlSaveAsAccessMode.xlNoChange, object ConflictResolution = null, object AddToMru = null, object TextCodepage = null, object TextVisualLayout = null, object Local = null) { }
-        public void Close(object SaveChanges = null, object Filename = null, object RouteWorkbook = null) { }
         public void Activate() { }
     }
 
     public partial class WorkbooksClass : StandInObject, Workbooks
     {
-        public int Count { get => Get<int>("Count"); }
-        public Workbook this[object Index] { get => throw new NotSupportedException("WorkbooksClass index");  }
-        public Workbook Open(string Filename, object UpdateLinks = null, object ReadOnly = null, object Format = null, object Password = null, object WriteResPassword = null, object IgnoreReadOnlyRecommended = null, object Origin = null, object Delimiter = null, object Editable = null, object Notify = null, object Converter = null, object AddToMru = null, object Local = null, object CorruptLoad = null) { throw new NotSupportedException("WorkbooksClass.Open"); }
-        public Workbook Add(object Template = null) { throw new NotSupportedException("WorkbooksClass.Add"); }
-        public IEnumerator GetEnumerator() { throw new NotSupportedException("WorkbooksClass.GetEnumerator"); }
+
     }
 
     public partial class WorksheetClass : StandInObject, Worksheet

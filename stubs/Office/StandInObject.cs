@@ -115,3 +115,43 @@ namespace OfficeStandIn
         }
     }
 }
+
+namespace OfficeStandIn
+{
+    /// <summary>The file behind an open host document: its bytes are read on open and written on save.</summary>
+    public class StandInFile
+    {
+        static int untitled;
+        public string FullName { get; private set; }
+        public byte[] Content { get; set; }
+        public bool Saved { get; set; } = true;
+
+        public StandInFile(string path, string untitledPrefix)
+        {
+            if (path == null) { FullName = untitledPrefix + (++untitled); Content = new byte[0]; return; }
+            FullName = System.IO.Path.GetFullPath(path);
+            if (!System.IO.File.Exists(FullName)) throw new COMException("Sorry, we couldn't find your file: " + FullName, unchecked((int)0x800A03EC));
+            Content = System.IO.File.ReadAllBytes(FullName);
+        }
+
+        public string Name => System.IO.Path.GetFileName(FullName);
+        public string Path => System.IO.Path.IsPathRooted(FullName) ? System.IO.Path.GetDirectoryName(FullName) : "";
+
+        public void Save()
+        {
+            if (Path == "") throw new COMException("The document has never been saved; use SaveAs.", unchecked((int)0x800A03EC));
+            System.IO.File.WriteAllBytes(FullName, Content);
+            Saved = true;
+        }
+
+        public void SaveAs(object fileName)
+        {
+            string path = fileName is string s && s.Length > 0 ? System.IO.Path.GetFullPath(s) : FullName;
+            System.IO.File.WriteAllBytes(path, Content);
+            FullName = path;
+            Saved = true;
+        }
+
+        public static bool IsTrue(object value) => value is bool b ? b : value is int i ? i != 0 : value != null && value != Type.Missing && !(value is System.Reflection.Missing) && Convert.ToInt32(value) != 0;
+    }
+}

@@ -25,16 +25,24 @@ namespace Microsoft.Office.Interop.Outlook
         internal Explorer activeExplorer;
         internal Inspector activeInspector;
 
+        /// <summary>
+        /// The Outlook the host example started, if any. Outlook runs once per user: `new Application()` while it runs
+        /// gets that instance's mailbox, explorers and inspectors.
+        /// </summary>
+        public static ApplicationClass Running { get; set; }
+
         /// <summary>Items printed through PrintOut, in order (what the host would have sent to the printer).</summary>
-        public List<object> Printed { get; } = new List<object>();
+        public List<object> Printed { get; }
 
         public ApplicationClass()
         {
             Set("Name", "Outlook");
             Set("Version", "16.0.0.0");
-            session = new NameSpaceClass(this);
-            explorers = new ExplorersClass(this);
-            inspectors = new InspectorsClass(this);
+            ApplicationClass running = Running;
+            session = running?.session ?? new NameSpaceClass(this);
+            explorers = running?.explorers ?? new ExplorersClass(this);
+            inspectors = running?.inspectors ?? new InspectorsClass(this);
+            Printed = running?.Printed ?? new List<object>();
         }
 
         public Application Application => this;
@@ -147,6 +155,11 @@ namespace Microsoft.Office.Interop.Outlook
             throw new COMException("The folder could not be found: " + EntryIDFolder, unchecked((int)0x8004010F));
         }
 
+        /// <summary>The folder the user picks in the host's folder dialog (set by the host example; null = the user cancelled).</summary>
+        public MAPIFolder FolderToPick { get; set; }
+
+        public MAPIFolder PickFolder() => FolderToPick;
+
         public Recipient CreateRecipient(string RecipientName) => new RecipientClass(this, RecipientName, RecipientName, (int)OlMailRecipientType.olTo);
 
         internal IEnumerable<StoreClass> StoresFor(object storeId)
@@ -235,6 +248,12 @@ namespace Microsoft.Office.Interop.Outlook
         public object MAPIOBJECT => this;
         public PropertyAccessor PropertyAccessor => new PropertyAccessorClass(Props);
         public string FolderPath => parent == null ? "\\\\" + Name : parent.FolderPath + "\\" + Name;
+        public string FullFolderPath => FolderPath;
+        /// <summary>The message class new items of the folder get (from its default item type).</summary>
+        public string DefaultMessageClass => DefaultItemType == OlItemType.olMailItem ? "IPM.Note" : "IPM." + DefaultItemType.ToString().Substring(2).Replace("Item", "");
+        /// <summary>The icon the folder shows (kept; the host draws it).</summary>
+        public stdole.StdPicture CustomIcon => Get<stdole.StdPicture>("CustomIcon");
+        public void SetCustomIcon(stdole.StdPicture Picture) => Set("CustomIcon", Picture);
         public int UnReadItemCount => items.List.Count(i => i is MailItem m && m.UnRead);
         internal IList<object> ItemList => items.List;
         internal StoreClass StoreObject => store;
@@ -914,6 +933,9 @@ namespace Microsoft.Office.Interop.Outlook
         }
 
         public string ID => Ids.HexOf("AB:" + Type + ":" + Address);
+        /// <summary>The mailbox alias: as the host example set it, else the local part of the SMTP address.</summary>
+        public string Alias => Get<string>("Alias") ?? LocalPart(Type == "EX" ? Get<string>("SmtpAddress") : Address);
+        static string LocalPart(string smtp) => string.IsNullOrEmpty(smtp) ? string.Empty : smtp.Split('@')[0];
         public PropertyAccessor PropertyAccessor => new PropertyAccessorClass(Props);
 
         /// <summary>An Exchange entry's user; its SMTP address is the one the host example gave (SetSmtpAddress), else null for non-Exchange entries.</summary>

@@ -254,6 +254,7 @@ namespace Microsoft.Office.Interop.Outlook
         object GetItemFromID(string EntryIDItem, object EntryIDStore = null);
         MAPIFolder GetFolderFromID(string EntryIDFolder, object EntryIDStore = null);
         Recipient CreateRecipient(string RecipientName);
+        MAPIFolder PickFolder();
     }
 
     // standin: NameSpaceClass
@@ -272,6 +273,8 @@ namespace Microsoft.Office.Interop.Outlook
         string StoreID { get; }
         Store Store { get; }
         string FolderPath { get; }
+        string FullFolderPath { get; }
+        string DefaultMessageClass { get; }
         Items Items { get; }
         Folders Folders { get; }
         OlItemType DefaultItemType { get; }
@@ -283,6 +286,7 @@ namespace Microsoft.Office.Interop.Outlook
         MAPIFolder CopyTo(MAPIFolder DestinationFolder);
         void MoveTo(MAPIFolder DestinationFolder);
         void Display();
+        void SetCustomIcon(stdole.StdPicture Picture);
     }
 
     public partial interface _Folder : MAPIFolder
@@ -457,6 +461,7 @@ namespace Microsoft.Office.Interop.Outlook
         string ID { get; }
         OlDisplayType DisplayType { get; }
         OlAddressEntryUserType AddressEntryUserType { get; }
+        string Alias { get; }
         PropertyAccessor PropertyAccessor { get; }
         ExchangeUser GetExchangeUser();
         ExchangeDistributionList GetExchangeDistributionList();

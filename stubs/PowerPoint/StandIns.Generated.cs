@@ -16,10 +16,6 @@ namespace Microsoft.Office.Interop.PowerPoint
         public string Caption { get => Get<string>("Caption"); set => Set("Caption", value); }
         public int HWND { get => Get<int>("HWND"); }
         public MsoTriState Visible { get => Get<MsoTriState>("Visible"); set => Set("Visible", value); }
-        public Presentations Presentations { get => Get<Presentations>("Presentations"); }
-        public Presentation ActivePresentation { get => Get<Presentation>("ActivePresentation"); }
-        public ProtectedViewWindows ProtectedViewWindows { get => Get<ProtectedViewWindows>("ProtectedViewWindows"); }
-        public ProtectedViewWindow ActiveProtectedViewWindow { get => Get<ProtectedViewWindow>("ActiveProtectedViewWindow"); }
         public void Activate() { }
         public DocumentWindow ActiveWindow { get => Get<DocumentWindow>("ActiveWindow"); }
         public DocumentWindows Windows { get => Get<DocumentWindows>("Windows"); }
@@ -44,16 +40,8 @@ namespace Microsoft.Office.Interop.PowerPoint
 
     public partial class PresentationClass : StandInObject, Presentation
     {
-        public Application Application { get => Get<Application>("Application"); }
-        public string Name { get => Get<string>("Name"); }
-        public string FullName { get => Get<string>("FullName"); }
-        public string Path { get => Get<string>("Path"); }
-        public MsoTriState Saved { get => Get<MsoTriState>("Saved"); set => Set("Saved", value); }
         public MsoTriState ReadOnly { get => Get<MsoTriState>("ReadOnly"); }
         public Slides Slides { get => Get<Slides>("Slides"); }
-        public void Save() { }
-        public void SaveAs(string FileName, PpSaveAsFileType FileFormat = PpSaveAsFileType.ppSaveAsDefault, MsoTriState EmbedTrueTypeFonts = MsoTriState.msoTriStateMixed) { }
-        public void Close() { }
         public void UpdateLinks() { }
         public object Container { get => Get<object>("Container"); }
         public bool InMergeMode { get => Get<bool>("InMergeMode"); }
@@ -61,10 +49,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 
     public partial class PresentationsClass : StandInObject, Presentations
     {
-        public Presentation this[object Index] { get => throw new NotSupportedException("PresentationsClass index");  }
-        public Presentation Open(string FileName, MsoTriState ReadOnly = MsoTriState.msoFalse, MsoTriState Untitled = MsoTriState.msoFalse, MsoTriState WithWindow = MsoTriState.msoTrue) { throw new NotSupportedException("PresentationsClass.Open"); }
-        public int Count { get => Get<int>("Count"); }
-        public IEnumerator GetEnumerator() { throw new NotSupportedException("PresentationsClass.GetEnumerator"); }
+
     }
 
     public partial class ProtectedViewWindowClass : StandInObject, ProtectedViewWindow
@@ -103,8 +88,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 
     public partial class SlidesClass : StandInObject, Slides
     {
-        public int Count { get => Get<int>("Count"); }
-        public IEnumerator GetEnumerator() { throw new NotSupportedException("SlidesClass.GetEnumerator"); }
+
     }
 
     public partial class SlideRangeClass : StandInObject, SlideRange

@@ -151,6 +151,8 @@ namespace Redemption
         public RDOFolder IPMRootFolder => new RDOFolderClass((FolderClass)Store.GetRootFolder(), RdoSession);
         public RDOFolder GetDefaultFolder(rdoDefaultFolders FolderType) => new RDOFolderClass((FolderClass)Store.GetDefaultFolder((OlDefaultFolders)(int)FolderType), RdoSession);
         public RDOFolder GetFolderFromID(string EntryID, object Flags = null) => RdoSession.GetFolderFromID(EntryID, Store.StoreID);
+        /// <summary>Whether two entry IDs name the same object (the stand-in's IDs are hex; case does not matter).</summary>
+        public bool CompareEntryIDs(string EntryID1, string EntryID2) => string.Equals(EntryID1, EntryID2, StringComparison.OrdinalIgnoreCase);
 
         public TxStoreKind StoreKind
         {
@@ -184,6 +186,7 @@ namespace Redemption
         public RDOFolder IPMRootFolder => store.IPMRootFolder;
         public RDOFolder GetDefaultFolder(rdoDefaultFolders FolderType) => store.GetDefaultFolder(FolderType);
         public RDOFolder GetFolderFromID(string EntryID, object Flags = null) => store.GetFolderFromID(EntryID, Flags);
+        public bool CompareEntryIDs(string EntryID1, string EntryID2) => store.CompareEntryIDs(EntryID1, EntryID2);
         public RDOAddressEntry Owner => store.Store.Owner == null ? null : new RDOAddressEntryClass((AddressEntryClass)store.Store.Owner);
     }
 
@@ -198,6 +201,8 @@ namespace Redemption
         public IEnumerator GetEnumerator() => list.GetEnumerator();
         public RDOStore DefaultStore => list.FirstOrDefault();
         public RDOStore get__Item(object Index) => Item(Index);
+        [System.Runtime.CompilerServices.IndexerName("_Index")]
+        public RDOStore this[object Index] => Item(Index);
 
         public RDOStore Item(object Index)
         {
@@ -363,6 +368,7 @@ namespace Redemption
         /// <summary>An SMTP entry's address; an Exchange entry's SMTP address as the host example gave it.</summary>
         public string SMTPAddress => entry.Type == "EX" ? entry.Get<string>("SmtpAddress") : entry.Address;
         public string NTAccountName => entry.Get<string>("NTAccountName");
+        public string Alias => entry.Alias;
     }
 
     public partial class ISafeItemClass

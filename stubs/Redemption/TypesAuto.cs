@@ -48,6 +48,7 @@ namespace Redemption
         RDOFolder IPMRootFolder { get; }
         RDOFolder GetDefaultFolder(rdoDefaultFolders FolderType);
         RDOFolder GetFolderFromID(string EntryID, object Flags = null);
+        bool CompareEntryIDs(string EntryID1, string EntryID2);
     }
 
     // standin: RDOExchangeMailboxStoreClass
@@ -61,6 +62,7 @@ namespace Redemption
     {
         int Count { get; }
         RDOStore DefaultStore { get; }
+        [IndexerName("_Index")] RDOStore this[object Index] { get; }
         RDOStore get__Item(object Index);
         RDOStore Item(object Index);
     }
@@ -145,6 +147,7 @@ namespace Redemption
         string EntryID { get; }
         string SMTPAddress { get; }
         string NTAccountName { get; }
+        string Alias { get; }
     }
 
     // standin: RDOAddressEntriesClass

@@ -14,29 +14,18 @@ namespace Microsoft.Office.Interop.Visio
         public string Version { get => Get<string>("Version"); }
         public string Path { get => Get<string>("Path"); }
         public bool Visible { get => Get<bool>("Visible"); set => Set("Visible", value); }
-        public Documents Documents { get => Get<Documents>("Documents"); }
-        public Document ActiveDocument { get => Get<Document>("ActiveDocument"); }
         public Windows Windows { get => Get<Windows>("Windows"); }
         public Window ActiveWindow { get => Get<Window>("ActiveWindow"); }
     }
 
     public partial class DocumentClass : StandInObject, Document
     {
-        public string Name { get => Get<string>("Name"); }
-        public string FullName { get => Get<string>("FullName"); }
-        public string Path { get => Get<string>("Path"); }
         public object Container { get => Get<object>("Container"); }
-        public short Saved { get => Get<short>("Saved"); set => Set("Saved", value); }
-        public void Save() { }
-        public void SaveAs(string FileName) { }
-        public void Close() { }
     }
 
     public partial class DocumentsClass : StandInObject, Documents
     {
-        public int Count { get => Get<int>("Count"); }
-        public Document Open(string FileName) { throw new NotSupportedException("DocumentsClass.Open"); }
-        public IEnumerator GetEnumerator() { throw new NotSupportedException("DocumentsClass.GetEnumerator"); }
+
     }
 
     public partial class ShapeClass : StandInObject, Shape

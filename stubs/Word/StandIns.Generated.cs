@@ -23,8 +23,6 @@ namespace Microsoft.Office.Interop.Word
         public bool Visible { get => Get<bool>("Visible"); set => Set("Visible", value); }
         public bool ScreenUpdating { get => Get<bool>("ScreenUpdating"); set => Set("ScreenUpdating", value); }
         public WdAlertLevel DisplayAlerts { get => Get<WdAlertLevel>("DisplayAlerts"); set => Set("DisplayAlerts", value); }
-        public Window ActiveWindow { get => Get<Window>("ActiveWindow"); }
-        public Windows Windows { get => Get<Windows>("Windows"); }
         public Selection Selection { get => Get<Selection>("Selection"); }
         public CommandBars CommandBars { get => Get<CommandBars>("CommandBars"); }
         public COMAddIns COMAddIns { get => Get<COMAddIns>("COMAddIns"); }
@@ -126,8 +124,7 @@ namespace Microsoft.Office.Interop.Word
 
     public partial class FieldsClass : StandInObject, Fields
     {
-        public int Count { get => Get<int>("Count"); }
-        public IEnumerator GetEnumerator() { throw new NotSupportedException("FieldsClass.GetEnumerator"); }
+
     }
 
     public partial class FontClass : StandInObject, Font
@@ -166,9 +163,7 @@ namespace Microsoft.Office.Interop.Word
 
     public partial class InlineShapesClass : StandInObject, InlineShapes
     {
-        public int Count { get => Get<int>("Count"); }
         public InlineShape AddOLEObject(ref object ClassType, ref object FileName, ref object LinkToFile, ref object DisplayAsIcon, ref object IconFileName, ref object IconIndex, ref object IconLabel, ref object Range) { throw new NotSupportedException("InlineShapesClass.AddOLEObject"); }
-        public IEnumerator GetEnumerator() { throw new NotSupportedException("InlineShapesClass.GetEnumerator"); }
     }
 
     public partial class OLEFormatClass : StandInObject, OLEFormat
@@ -267,8 +262,7 @@ namespace Microsoft.Office.Interop.Word
 
     public partial class ShapesClass : StandInObject, Shapes
     {
-        public int Count { get => Get<int>("Count"); }
-        public IEnumerator GetEnumerator() { throw new NotSupportedException("ShapesClass.GetEnumerator"); }
+
     }
 
     public partial class TableOfContentsClass : StandInObject, TableOfContents
@@ -295,8 +289,7 @@ namespace Microsoft.Office.Interop.Word
 
     public partial class WindowsClass : StandInObject, Windows
     {
-        public int Count { get => Get<int>("Count"); }
-        public IEnumerator GetEnumerator() { throw new NotSupportedException("WindowsClass.GetEnumerator"); }
+
     }
 
     public partial class XMLNodeClass : StandInObject, XMLNode

@@ -39,6 +39,10 @@ namespace Microsoft.Office.Interop.Word
             }
         }
 
+        /// <summary>One window per open document; the active window is the active document's.</summary>
+        public Windows Windows => new WindowsClass(documents.List.Select(d => d.ActiveWindow).ToList());
+        public Window ActiveWindow => documents.Count == 0 ? null : ActiveDocument.ActiveWindow;
+
         /// <summary>This stand-in opens no document in protected view: the collection is empty and there is no active one.</summary>
         public ProtectedViewWindows ProtectedViewWindows => GuidProxy.Wrap<ProtectedViewWindows>(new ProtectedViewWindowsClass());
         public ProtectedViewWindow ActiveProtectedViewWindow => null;
@@ -91,6 +95,33 @@ namespace Microsoft.Office.Interop.Word
 
         event ApplicationEvents4_QuitEventHandler Quit_;
         event ApplicationEvents4_QuitEventHandler ApplicationEvents4_Event.Quit { add => Quit_ += value; remove => Quit_ -= value; }
+    }
+
+    public partial class WindowsClass
+    {
+        readonly global::System.Collections.Generic.List<Window> windows;
+        public WindowsClass() : this(new global::System.Collections.Generic.List<Window>()) { }
+        internal WindowsClass(global::System.Collections.Generic.List<Window> windows) { this.windows = windows; }
+        public int Count => windows.Count;
+        public IEnumerator GetEnumerator() => windows.GetEnumerator();
+    }
+
+    public partial class FieldsClass
+    {
+        public int Count => 0;
+        public IEnumerator GetEnumerator() => new object[0].GetEnumerator();
+    }
+
+    public partial class InlineShapesClass
+    {
+        public int Count => 0;
+        public IEnumerator GetEnumerator() => new object[0].GetEnumerator();
+    }
+
+    public partial class ShapesClass
+    {
+        public int Count => 0;
+        public IEnumerator GetEnumerator() => new object[0].GetEnumerator();
     }
 
     public partial class ProtectedViewWindowsClass
@@ -161,6 +192,13 @@ namespace Microsoft.Office.Interop.Word
             Set("FullName", path ?? "Document" + (++untitled));
             Set("ReadOnly", readOnly);
             Set("Saved", true);
+            // The stand-in does not parse the file: it reports no fields, inline shapes or shapes.
+            Set("Fields", new FieldsClass());
+            Set("InlineShapes", new InlineShapesClass());
+            Set("Shapes", new ShapesClass());
+            var window = new WindowClass();
+            window.Caption = System.IO.Path.GetFileName(Get<string>("FullName"));
+            Set("ActiveWindow", window);
         }
 
         public Application Application => app;

@@ -15,6 +15,7 @@ namespace Com.Jaldenex.Worksite.IManExProfile
     public partial interface IExProfile
     {
         string DocId { [DispId(3)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+        string Db { [DispId(10)] [return: MarshalAs(UnmanagedType.BStr)] get; }
         string Name { [DispId(4)] [return: MarshalAs(UnmanagedType.BStr)] get; }
         string Description { [DispId(5)] [return: MarshalAs(UnmanagedType.BStr)] get; }
         System.DateTime EditDate { [DispId(6)] get; }
@@ -139,6 +140,7 @@ namespace Com.Jaldenex.Worksite.IManExProfile
         }
 
         public string DocId => Field("DOCID");
+        public string Db => Field("DB");
         public string Name => Field("NAME");
         public string Description => Field("DESCRIPTION");
         public DateTime EditDate => Field("EDITDATE") == null ? DateTime.MinValue : DateTime.Parse(Field("EDITDATE"), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind).Date;
@@ -166,6 +168,21 @@ namespace Com.Jaldenex.Worksite.IManExProfile
         public DateTime GetPrfLastWriteTimeUtc() { throw new NotImplementedException(); }
         public DateTime GetPrfCreationTimeUtc() { throw new NotImplementedException(); }
         public DateTime GetPrfLastWriteTime() { throw new NotImplementedException(); }
+
+        /// <summary>The values of a group, in order (empty when there is none).</summary>
+        internal List<KeyValuePair<string, string>> Values(string group)
+        {
+            Dictionary<string, string> values;
+            return _groups.TryGetValue(group, out values) ? new List<KeyValuePair<string, string>>(values) : new List<KeyValuePair<string, string>>();
+        }
+
+        internal void ReplaceGroup(string group, IEnumerable<KeyValuePair<string, string>> values)
+        {
+            Dictionary<string, string> fresh = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            foreach (KeyValuePair<string, string> value in values)
+                fresh[value.Key] = value.Value;
+            _groups[group] = fresh;
+        }
 
         private Dictionary<string, string> Group(string name)
         {

@@ -1163,7 +1163,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         imProfileDescription = 336,
         imProfileDisplayLanguage = 337,
         DMSAttributeAuthor = 338,
-        imProfileDocAuthor = 339,
+        imProfileDocAuthor = 205,
         imProfileAttributeID_DOCCLASSNUMBER = 340,
         imProfileDocEditDate = 341,
         imProfileDocLockState = 342,

@@ -962,6 +962,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         NRTUsers FindUsers(NRTUserParameters SearchCriteria, ref object oflow);
         NRTDocument GetDocument(int Number, int vers);
         IManUsers SearchUsersEx(string SearchCriteria, imSearchAttributeType searchType, bool SearchAtBegin, imNOSType sVal);
+        NRTUsers SearchUsersEx(string SearchCriteria, SearchAttributeType searchType, bool SearchAtBegin, NOSType sVal, ref object pSearchStatus);
     }
 
     public interface INRTDatabase2 : INRTDatabase
@@ -982,6 +983,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         INRTDatabase Database { get; }
         string Description { get; }
         object GetAttributeByID(imProfileAttributeID Attribute);
+        object GetAttributeByID(AttributeID Attribute);
         NRTUser LastUser { get; }
         NRTDocument LatestVersion { get; }
         int Number { get; }
@@ -1303,7 +1305,6 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         void UpdateProfile(ref object errs);
         void GetCopy(string Path, GetCopyOptions options);
         bool IsOperationAllowed(DocumentOperation TheOperation);
-        object GetAttributeByID(AttributeID Attribute);
         NRTDocument CheckInEx(string filename, CheckinDisposition action, CheckinOptions options, HistEvent RecordedEvent, string PerformingApplication, string Comment, string Location, ref object ErrorResults);
     }
 

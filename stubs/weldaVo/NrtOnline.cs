@@ -73,6 +73,13 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         NRTDocument INRTDatabase.GetDocument(int number, int version) { return (NRTDocument)GetDocument(number, version); }
         public IManUsers SearchUsersEx(string criteria, imSearchAttributeType searchType, bool searchAtBegin, imNOSType sVal) { return SearchUsers(criteria, searchType, searchAtBegin); }
 
+        /// <summary>Users whose id or full name matches (the NRT spelling; pSearchStatus is set to false: no more rows).</summary>
+        public NRTUsers SearchUsersEx(string criteria, SearchAttributeType searchType, bool searchAtBegin, NOSType sVal, ref object pSearchStatus)
+        {
+            pSearchStatus = false;
+            return (NRTUsers)SearchUsers(criteria, default(imSearchAttributeType), searchAtBegin);
+        }
+
         /// <summary>Users whose e-mail address is one of the parameters' values (case-insensitive).</summary>
         public NRTUsers FindUsers(NRTUserParameters criteria, ref object overflow)
         {

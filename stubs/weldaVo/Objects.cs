@@ -151,7 +151,22 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         public int MaxRowsNonSearch { get; set; }
         public bool SetOCRCompareFilter { get; set; }
         public int Timeout { get; set; }
-        public IManAdditionalProperties ConfigurationData { get { return new AdditionalPropertiesImpl(new List<StoreProp>(), null); } }
+        /// <summary>The server's configuration: "Name=Value" lines of &lt;data dir&gt;/&lt;server&gt;/server.ini (made with the
+        /// default "Use System Dates=Y" when the server has none yet; the sync API stand-in reads the same file).</summary>
+        public IManAdditionalProperties ConfigurationData
+        {
+            get
+            {
+                string file = DmsStore.ServerSettingsFile(m_Server);
+                if (!File.Exists(file))
+                {
+                    Directory.CreateDirectory(Path.GetDirectoryName(file));
+                    File.WriteAllText(file, "Use System Dates=Y" + Environment.NewLine);
+                }
+                return new AdditionalPropertiesImpl(File.ReadAllLines(file).Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith(";") && l.Contains("="))
+                    .Select(l => new StoreProp { Name = l.Substring(0, l.IndexOf('=')).Trim(), Value = l.Substring(l.IndexOf('=') + 1).Trim() }).ToList(), null);
+            }
+        }
 
         /// <summary>Logs in as the user running this program.</summary>
         public void TrustedLogin() { Login(Environment.UserName, null); }
@@ -531,8 +546,16 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         DateTime Date(imProfileAttributeID id) { DateTime d; return DateTime.TryParse(Get(id), null, System.Globalization.DateTimeStyles.RoundtripKind, out d) ? d : DateTime.MinValue; }
         IManUser UserAttr(imProfileAttributeID id) { string u = Get(id); return u == null ? null : (m_Db.GetUser(u) ?? new UserImpl(m_Db, new StoreUser { Id = u, FullName = u })); }
 
-        public object GetAttributeByID(imProfileAttributeID id) { return m_Profile.GetAttributeByID(id); }
-        public object GetAttributeValueByID(imProfileAttributeID id) { return m_Profile.GetAttributeValueByID(id); }
+        public object GetAttributeByID(imProfileAttributeID id) { object v; return Computed(id, out v) ? v : m_Profile.GetAttributeByID(id); }
+        public object GetAttributeValueByID(imProfileAttributeID id) { object v; return Computed(id, out v) ? v : m_Profile.GetAttributeValueByID(id); }
+
+        /// <summary>Fields the server computes rather than stores: the check-out (lock) state.</summary>
+        bool Computed(imProfileAttributeID id, out object value)
+        {
+            value = null;
+            if (id == imProfileAttributeID.imProfileCheckedOut || id == imProfileAttributeID.imProfileDocLockState) { value = CheckedOut; return true; }
+            return false;
+        }
         public void SetAttributeByID(imProfileAttributeID id, object value) { DatabaseImpl.SetAttr(m_Pending, id, value); }
 
         public IManFolders Folders

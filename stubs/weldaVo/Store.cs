@@ -206,6 +206,9 @@ namespace Com.Jaldenex.WorkSite.weldaVo
             SettingsFile = Path.Combine(dir, Sanitize(database) + ".ini");
         }
 
+        /// <summary>The server's settings: "Name=Value" lines in &lt;data dir&gt;/&lt;server&gt;/server.ini.</summary>
+        public static string ServerSettingsFile(string server) { return Path.Combine(DataDir, Sanitize(server), "server.ini"); }
+
         static string Sanitize(string s)
         {
             foreach (char c in Path.GetInvalidFileNameChars()) s = s.Replace(c, '_');

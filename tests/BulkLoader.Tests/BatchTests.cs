@@ -20,8 +20,8 @@ namespace BulkLoader.Tests
             batch.AddMessage("A", ItemType.IsSkipItem);
             batch.AddMessage("B", ItemType.IsProcessItem);
             batch.AddMessage("C", ItemType.IsDupItem);
-            RegistryHelper options = RegistryHelper.SingletonRegistryHelper();
             string folder = Mailbox.EmptyWatchFolder();
+            RegistryHelper options = RegistryHelper.SingletonRegistryHelper();
 
             batch.Finish(ref options);
 
@@ -44,8 +44,8 @@ namespace BulkLoader.Tests
         {
             var batch = new Batch { IsOutOfProcessSSF = true, Docket = true, DocTemplateID = "T", DestinationID = "D" };
             batch.AddMessage("A", ItemType.IsProcessItem);
-            RegistryHelper options = RegistryHelper.SingletonRegistryHelper();
             string folder = Mailbox.EmptyWatchFolder();
+            RegistryHelper options = RegistryHelper.SingletonRegistryHelper();
 
             batch.Finish(ref options);
 

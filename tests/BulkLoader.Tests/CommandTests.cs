@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using System.Windows.Forms;
 using System.Linq;
 using Microsoft.Office.Interop.Outlook;
 using Xunit;
@@ -82,14 +84,31 @@ namespace BulkLoader.Tests
         }
 
         [Fact]
-        public void AMailFiledAgainIsADuplicateAndIsNotImportedTwice()
+        public void AMailFiledAgainIsReportedAsADuplicateAndNotImportedTwice()
         {
             var mailbox = new Mailbox(1, "Offer");
             mailbox.Run(new cmdBulkLoader());
-
-            mailbox.Run(new cmdBulkLoader());
+            string shown = null;
+            EventHandler answer = (sender, e) =>
+            {
+                Form dialog = System.Windows.Forms.Application.OpenForms.OfType<frmDupNotification>().FirstOrDefault();
+                if (dialog == null || shown != null)
+                    return;
+                shown = dialog.Controls["txtMessage"].Text;
+                ((Button)dialog.Controls["cmdOK"]).PerformClick();
+            };
+            System.Windows.Forms.Application.Idle += answer;
+            try
+            {
+                mailbox.Run(new cmdBulkLoader());
+            }
+            finally
+            {
+                System.Windows.Forms.Application.Idle -= answer;
+            }
 
             Assert.Equal(new[] { "Offer 1" }, mailbox.FiledDescriptions());
+            Assert.Contains("\"Offer 1\"", shown);
         }
     }
 }

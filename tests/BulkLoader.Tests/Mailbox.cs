@@ -6,6 +6,7 @@ using Com.Jaldenex.WorkSite.weldaVo;
 using ComActivation;
 using Microsoft.Office.Interop.Outlook;
 using Microsoft.Win32;
+using Xunit;
 
 namespace BulkLoader.Tests
 {
@@ -14,25 +15,62 @@ namespace BulkLoader.Tests
     /// mailbox whose Inbox holds received mails selected in the active explorer. The client's options are set once
     /// per test run in the (Mono) registry: auto-profiling on, watch folder and temporary folder under the run's folder.
     /// </summary>
+    [CollectionDefinition("BulkLoader")]
+    public class BulkLoaderCollection : ICollectionFixture<BulkLoaderCollection.Options>
+    {
+        public sealed class Options : IDisposable
+        {
+            public void Dispose()
+            {
+                Mailbox.RestoreOptions();
+                try { System.IO.Directory.Delete(Mailbox.Root, true); } catch (System.IO.IOException) { }
+            }
+        }
+    }
+
     internal sealed class Mailbox
     {
         private const string ClientKey = @"Software\Jaldenex\WorkSite\8.0\";
         public static readonly string Root = Path.Combine(Path.GetTempPath(), "bulkloader-tests-" + System.Diagnostics.Process.GetCurrentProcess().Id);
         public static readonly string WatchFolder = Path.Combine(Root, "watch") + Path.DirectorySeparatorChar;
 
+        private static readonly (string Key, string Name, object Value)[] Options =
+        {
+            (ClientKey + @"Common\Advanced Options", "ProfileEmailImport", 1),
+            (ClientKey + "EmailFiler", "WatchFolder", WatchFolder),
+            (ClientKey + "EmailFiler", "TempDir", Path.Combine(Root, "temp") + Path.DirectorySeparatorChar),
+        };
+        private static readonly object[] previous = new object[Options.Length];
+
         static Mailbox()
         {
-            Directory.CreateDirectory(Root);
-            Environment.SetEnvironmentVariable("DMS_STANDIN_DIR", Path.Combine(Root, "dms"));
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(ClientKey + @"Common\Advanced Options"))
-                key.SetValue("ProfileEmailImport", 1, RegistryValueKind.DWord);
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(ClientKey + "EmailFiler"))
-            {
-                key.SetValue("WatchFolder", WatchFolder);
-                key.SetValue("TempDir", Path.Combine(Root, "temp") + Path.DirectorySeparatorChar);
-            }
             Directory.CreateDirectory(Path.Combine(Root, "temp"));
+            Environment.SetEnvironmentVariable("DMS_STANDIN_DIR", Path.Combine(Root, "dms"));
+            for (int i = 0; i < Options.Length; i++)
+            {
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(Options[i].Key))
+                {
+                    previous[i] = key.GetValue(Options[i].Name);
+                    key.SetValue(Options[i].Name, Options[i].Value);
+                }
+            }
             BuiltInCommands.Register();
+            ComRelease.Install();
+        }
+
+        /// <summary>Puts the client's options back as they were before the run.</summary>
+        public static void RestoreOptions()
+        {
+            for (int i = 0; i < Options.Length; i++)
+            {
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(Options[i].Key))
+                {
+                    if (previous[i] == null)
+                        key.DeleteValue(Options[i].Name, false);
+                    else
+                        key.SetValue(Options[i].Name, previous[i]);
+                }
+            }
         }
 
         /// <summary>The watch folder the command writes batch files to, emptied.</summary>

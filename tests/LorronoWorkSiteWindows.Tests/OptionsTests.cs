@@ -61,10 +61,10 @@ namespace LorronoWorkSiteWindows.Tests
                     {
                         ListBox available = Field<ListBox>(dialog, "lstGrpAvCols");
                         available.ClearSelected();
-                        available.SetSelected(IndexOf(available, "Edit"), true);
+                        available.SetSelected(IndexOf(available, imProfileAttributeID.imProfileEditDate.ToString()), true);
                         Field<Button>(dialog, "btnGrpAdd").PerformClick();
                         available.ClearSelected();
-                        available.SetSelected(IndexOf(available, "Author"), true);
+                        available.SetSelected(IndexOf(available, imProfileAttributeID.imProfileAuthor.ToString()), true);
                         Field<Button>(dialog, "btnGrpAdd").PerformClick();
                         Field<Button>(dialog, "btnGrpOK").PerformClick();
                     };
@@ -79,7 +79,7 @@ namespace LorronoWorkSiteWindows.Tests
         private static int IndexOf(ListBox list, string caption)
         {
             for (int i = 0; i < list.Items.Count; i++)
-                if (list.Items[i].ToString().IndexOf(caption, StringComparison.OrdinalIgnoreCase) >= 0)
+                if (caption.EndsWith(list.Items[i].ToString(), StringComparison.OrdinalIgnoreCase))
                     return i;
             throw new InvalidOperationException(caption + " not in " + string.Join(", ", list.Items.Cast<object>()));
         }

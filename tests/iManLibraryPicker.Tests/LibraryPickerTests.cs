@@ -74,6 +74,31 @@ namespace iManLibraryPicker.Tests
             }
         }
 
+        // Rule: the libraries the server names for link sites are not offered; a saved name ticks its
+        // library whatever its case.
+        [Fact]
+        public void LinkSiteLibrariesAreNotOfferedAndSavedNamesMatchWithoutCase()
+        {
+            string server = Path.Combine(Path.GetTempPath(), "iManLibraryPicker.Tests", "127.0.0.1");
+            Directory.CreateDirectory(server);
+            File.WriteAllText(Path.Combine(server, "server.ini"), "LinkSiteDBs-All=Other, archive\n");
+            try
+            {
+                Environment.SetEnvironmentVariable("DMS_STANDIN_DATABASES", "ACTIVE,Archive,Docs");
+                Com.Jaldenex.WorkSite.weldaVo.IManDMS dms = new Com.Jaldenex.WorkSite.weldaVo.ManDMSClass();
+                dms.Sessions.Add("127.0.0.1").TrustedLogin();
+
+                var data = new iManLibraryPickerData(dms, new System.Collections.Generic.List<string> { "docs" });
+
+                Assert.Equal(new[] { "ACTIVE", "Docs" }, data.Items[0].Items.Select(i => i.Name));
+                Assert.Equal(new[] { "Docs" }, data.SelectedItems.Select(i => i.Name));
+            }
+            finally
+            {
+                File.Delete(Path.Combine(server, "server.ini"));
+            }
+        }
+
         [Fact]
         public void SavedLibrariesAreReadTrimmedAndOnlyOneCountsAsOn()
         {

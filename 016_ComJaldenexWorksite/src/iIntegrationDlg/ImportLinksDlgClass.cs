@@ -9,7 +9,7 @@ namespace Com.Jaldenex.Worksite.iIntegrationDlg
 	/// ComSourceInterfaces, and that name must match the event interface exactly.
 	/// </summary>
 	[ComImport, Guid("968F7685-FFD0-11D5-BB9A-00C04F610D7A"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("Com.Jaldenex.Worksite.iIntegrationDlg._IImportLinksDlgEvents")]
-    public class ImportLinksDlgClass : IImportLinksDlg, ImportLinksDlg, _IImportLinksDlgEvents_Event
+    public partial class ImportLinksDlgClass : IImportLinksDlg, ImportLinksDlg, _IImportLinksDlgEvents_Event
     {
         [DispId(1)]
         [MethodImpl(MethodImplOptions.InternalCall)]

@@ -11,6 +11,12 @@ namespace Com.Jaldenex.Worksite.iManExt
         imNewDocument = 1,
         imReplaceOriginal = 2,
         imReplaceDocumentOnly = 3,
-        imLocal = 9
+        imLocal = 9,
+        // Names other client libraries give the same answers of the save-as prompt.
+        Cancel = imCancel,
+        SaveAsNewVersion = imNewVersion,
+        SaveToweldaVo = imNewDocument,
+        Continue = imLocal,
+        noResponse = 10
     }
 }

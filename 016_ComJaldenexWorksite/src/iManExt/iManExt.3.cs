@@ -23,7 +23,21 @@ namespace Com.Jaldenex.Worksite.iManExt
         APP_MODE_OFFSITE = nrOffSite,
         enumAppMode_OffSite = nrOffSite,
         APP_MODE_RESTRICTED = nrOffline,
-        enumAppMode_Collaborative = nrOffline
+        enumAppMode_Collaborative = nrOffline,
+        ONLINE = nrOnline, OFFLINE_CACHED = nrOffline, MOBILE = nrOffSite,
+        nrOnlineMode = nrOnline, nrOfflineMode = nrOffline, nrPortableMode = nrOffSite,
+        imDesktopMode = nrOnline, imPortable = nrOffSite,
+        amOnline = nrOnline, amOffline = nrOffline,
+        emOnline = nrOnline, emOffline = nrOffline,
+        ProjectMode = nrOnline, OfflineMode = nrOffline,
+        appnone = nrDontCare, appoffline = nrOffline, appmobile = nrOffSite, mobileMode = nrOffSite,
+        enumAppMode_DeskSiteOrInteractive = nrOnline, enumAppMode_Mobile = nrOffSite,
+        enumAppModeWeldaVo = nrOnline, enumAppModeWeldaVoFromWeldaVoPortable = nrOffSite, enumAppModePortable = nrOffSite,
+        // States of their own in other client libraries (no host mode above equals them).
+        enumAppMode_Local = 4, enumAppMode_LocalOnline = 5, enumAppMode_LocalOffline = 6,
+        enumAppModeWeldaVoFromDetachedHost = 7, appqautohome = 8,
+        amDisconnectedOnline = 9, amConnectedOffline = 10,
+        enumAppModeClickOnce = 11, emOnlineVDisabled = 12, emOfflineVDisabled = 13
     }
 
     public enum enumAppModeExec

@@ -32,6 +32,10 @@ namespace Com.Jaldenex.MobileMode.Interfaces
     SearchFolder,
     SubscribedMyMatters,
     CategoryUnderFavorites,
+    // The names the sync progress dialog (022 SyncDetailsForm, SynchronizationHandler) uses for the same values.
+    OBJ_NULL = Unknown, OBJ_ROOT = WorkSpace, OBJ_WORKSPACE = MyMatters, OBJ_FAVORITE = MyFavorites, OBJ_CATEGORY = Category,
+    OBJ_TAB = Tab, OBJ_FOLDER = Folder, OBJ_WORKLIST = DocumentWorkist, OBJ_CHECKOUTLIST = CheckedOutDocuments,
+    OBJ_SEARCH_FOLDER = SearchFolder, OBJ_WORKAREA = SubscribedMyMatters, OBJ_PEROPLE_CATETORY = CategoryUnderFavorites,
   }
 
   /// <summary>
@@ -110,7 +114,7 @@ namespace Com.Jaldenex.MobileMode.Interfaces
   [Guid("9CAD6039-09F8-488e-8A27-32093273535C")]
   public interface IOSDocument : IOSContent, IOSObject
   {
-    void GetCopy(String Path, imGetCopyOptions options);
+    void GetCopy(String Path, imGetCopyOptions options = imGetCopyOptions.imGetCopyBackedUpIfNecessary);
     IOSDatabase Database { get; }
     IOSProfile Profile { get; }
     EffectiveAccess EffectiveAccess { get; }

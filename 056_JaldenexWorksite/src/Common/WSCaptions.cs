@@ -45,7 +45,8 @@ namespace Jaldenex.Worksite.Common
             DataType_TIME,
             DataType_BOOL,
             DataType_SIZE,
-            DataType_NOTHING
+            DataType_NOTHING,
+            Text = DataType_BSTR
         };
 
         /// <summary>
@@ -56,7 +57,11 @@ namespace Jaldenex.Worksite.Common
         {
             DocView = 0,
             EmailView,
-            WorkSpaceView
+            WorkSpaceView,
+            Casual,
+            DocumentView = DocView,
+            WorkspaceView = WorkSpaceView,
+            Professional = DocView
         };
 
 		Com.Jaldenex.WorkSite.weldaVo.IManDatabase _iManDB;

@@ -151,6 +151,7 @@ namespace Com.Jaldenex.Worksite.iManExt2
     public interface IManBrowseDlg3
     {
         bool CloseOnOK { [DispId(20)] get; [DispId(20)] set; }
+        object SelectedObjects { [DispId(10)] [return: MarshalAs(UnmanagedType.Struct)] get; }
     }
 
     /// <summary>What the browse dialog reports: the objects the user selected.</summary>

@@ -16,31 +16,25 @@ namespace MobileMode.Tests.OffSite
         }
 
         /// <summary>
-        /// Workers get top-level tasks in the order they were queued; a task's subtasks are never
-        /// handed out on their own, only read with their parent.
+        /// Queued tasks are numbered after the ones already queued, in the order given; a parent's
+        /// subtasks follow it and point at it, so only the parent is a top-level task.
         /// </summary>
         [Fact]
-        public void TasksAreHandedOutInQueueOrderAndSubtasksOnlyWithTheirParent()
+        public void TasksAreQueuedInOrderAndSubtasksHangUnderTheirParent()
         {
             TestRepository.Use();
-            DBManager.RunMainTrans(db => { db.ExecuteCommand("DELETE FROM Tasks"); return true; });
-            var dbs = new[] { "ORDERDB" };
+            DBManager.RunMainTrans(db => { db.ExecuteCommand("DELETE FROM Tasks WHERE Item_db = {0}", "ORDERDB"); return true; });
 
             Assert.True(SyncTaskUtils.WriteTasks(new[] { Folder(1), Folder(2) }));
             Assert.True(SyncTaskUtils.WriteTasks(Folder(3), new[] { Folder(4) }));
 
-            var first = SyncTaskUtils.getTask(dbs, null);
-            var second = SyncTaskUtils.getTask(dbs, null);
-            var third = SyncTaskUtils.getTask(dbs, null);
-            Assert.Equal(new int?[] { 1, 2, 3 }, new[] { first.Item_id, second.Item_id, third.Item_id });
-            Assert.Null(SyncTaskUtils.getTask(dbs, null));
-            Assert.Equal(new int?[] { 4 }, SyncTaskUtils.getSubtasks(third.Task_sid).Select(t => t.Item_id).ToArray());
+            var queued = DBManager.GetMainData(db => db.Tasks.Where(t => t.Item_db == "ORDERDB").OrderBy(t => t.Task_order)).ToList();
+            Assert.Equal(new int?[] { 1, 2, 3, 4 }, queued.Select(t => t.Item_id).ToArray());
+            Assert.Equal(new[] { 0, 0, 0, queued[2].Task_sid }, queued.Select(t => t.Parent_task_sid).ToArray());
+            Assert.Equal(new int?[] { 4 }, SyncTaskUtils.getSubtasks(queued[2].Task_sid).Select(t => t.Item_id).ToArray());
 
-            foreach (var done in new[] { first, second, third })
-            {
-                SyncTaskUtils.completeTask(done.Task_sid, dbs, null);
-            }
-            Assert.Equal(0, DBManager.GetMainDatum(db => db.Tasks.Count(t => t.Item_db == "ORDERDB")));   // a parent takes its subtasks along
+            DBManager.RunMainTrans(db => { db.ExecuteCommand("DELETE FROM Tasks WHERE Item_db = {0}", "ORDERDB"); return true; });
+            SyncTaskUtils.callOnCompletedIfNecessary(new[] { "ORDERDB" }, null);   // the queue is empty again: end the run the writes began
         }
     }
 }

@@ -1,0 +1,13 @@
+// WSMinerForm names the host-context wrapper in its own namespace (Jaldenex.Worksite.Windows.WSContextItems);
+// the class is 019's Jaldenex.Worksite.Common.WSContextItems, joined here under that name.
+using Com.Jaldenex.Worksite.iManExt;
+
+namespace Jaldenex.Worksite.Windows
+{
+    public class WSContextItems : Jaldenex.Worksite.Common.WSContextItems
+    {
+        public WSContextItems(ContextItems contexts) : base(contexts)
+        {
+        }
+    }
+}

@@ -1,0 +1,127 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Com.Jaldenex.Worksite.iManExt;
+using Com.Jaldenex.WorkSite.weldaVo;
+using Jaldenex.Worksite.Windows;
+using Microsoft.Win32;
+using WorkSiteExpressSearch;
+using WSExpressSearch;
+using Xunit;
+
+// The tests point the DMS stand-in and the per-user settings at their own folders through process-wide
+// environment variables, and the express search keeps one window per process, so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace WorkSiteExpressSearch.Tests
+{
+    public class ExpressSearchTests
+    {
+        // The client's menu of a result: its first command opens the document.
+        private const string DocumentMenuKey = @"Software\Jaldenex\Worksite\8.0\iManExt\Express Search\Popup Menus\Document";
+
+        private static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+        }
+
+        private static bool Searching(QuickSearchMainForm form)
+        {
+            Thread search = Field<Thread>(form, "searchThread");
+            return search != null && search.IsAlive;
+        }
+
+        /// <summary>Runs the window's messages until the step says it is done (or a minute has passed).</summary>
+        private static void PumpUntil(Func<bool> done)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!done() && watch.Elapsed < TimeSpan.FromMinutes(1))
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>Enter in the query box, as the user presses it.</summary>
+        private static void PressEnter(QueryBox box)
+        {
+            typeof(QueryBox).GetMethod("searchTextBox_TextBoxArea_KeyDown", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(box, new object[] { box, new KeyEventArgs(Keys.Return) });
+        }
+
+        private static string Text(ResultGrid grid, int row)
+        {
+            return grid[row, 0] == null ? null : Convert.ToString(grid[row, 0].Value);
+        }
+
+        // Job: express search through ExpressSearchCmd: a typed query with keywords finds the user's document,
+        // the query is kept among the recent searches, and Enter on the result opens it.
+        [Fact]
+        public void TypedQueryListsTheDocumentAndEnterOpensIt()
+        {
+            using (var dms = new Dms())
+            {
+                IManDocument budget = dms.CheckIn("budget report");
+                dms.CheckIn("lunch menu");
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(DocumentMenuKey))
+                    key.SetValue("1", "IManExt.OpenCmd");
+                string query = "author:" + dms.Session.UserID + " budget";
+                string[] results = null;
+                bool recent = false, done = false;
+                int step = 0;
+                var timer = new System.Windows.Forms.Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    QuickSearchMainForm form = Application.OpenForms.OfType<QuickSearchMainForm>().FirstOrDefault();
+                    if (form == null || !form.Visible)
+                        return;
+                    QueryBox box = Field<QueryBox>(form, "queryBox");
+                    ResultGrid grid = Field<ResultGrid>(form, "resultGrid");
+                    if (step == 0)
+                    {
+                        box.SearchText = query;
+                        PressEnter(box);
+                        step = 1;
+                    }
+                    else if (!Searching(form))
+                    {
+                        timer.Stop();
+                        results = Enumerable.Range(1, Math.Max(0, grid.Rows.Count - 1)).Select(r => Text(grid, r)).ToArray();
+                        recent = box.GetRecentSearchStrings().Contains(query);
+                        // Up stays on the first result and offers its commands; Enter runs the first (Open).
+                        grid.ExecuteKeyDownEvent(new KeyEventArgs(Keys.Up));
+                        grid.ExecuteKeyDownEvent(new KeyEventArgs(Keys.Return));
+                        form.Close();
+                        done = true;
+                    }
+                };
+                timer.Start();
+                var output = new StringWriter();
+                try
+                {
+                    Assert.Equal(0, HostExample.Program.Run(new[] { "command", typeof(QuickSearchMainForm).Assembly.Location,
+                        "Com.Jaldenex.Worksite.Search.ExpressSearchCmd" }, output));
+                    // The window is modeless: the client's message loop keeps running after the command.
+                    PumpUntil(() => done);
+                }
+                finally
+                {
+                    timer.Dispose();
+                    Registry.CurrentUser.DeleteSubKeyTree(DocumentMenuKey, false);
+                }
+
+                Assert.Contains("Update: status 0 (enabled)", output.ToString());
+                Assert.Equal("budget report", results[0]);
+                Assert.DoesNotContain("lunch menu", results);
+                Assert.True(recent);
+                Assert.Contains("OpenCmd: ", output.ToString());
+                budget.Refresh();
+                Assert.True(budget.CheckedOut);
+            }
+        }
+    }
+}

@@ -1,0 +1,178 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using ComActivation;
+using Com.Jaldenex.Worksite.iManExt;
+using Com.Jaldenex.WorkSite.weldaVo;
+using Microsoft.Office.Interop.Outlook;
+using Xunit;
+using Command = WorkSiteFilingFolderCmd.WorkSiteFilingFolderCmd;
+using FilingFolder = Jaldenex.WorkSite.FileSite.WorkSiteFilingFolderExt.FilingFolder;
+
+// The tests share the DMS stand-in's data folder, the host settings and the per-user registry.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace FilingFolderCmd.Tests
+{
+    public class CommandTests
+    {
+        private readonly IManSession session;
+        private readonly IManWorkspace workspace;
+        private readonly IManDocumentFolder folder;
+
+        public CommandTests()
+        {
+            ComRelease.Install();
+            Environment.SetEnvironmentVariable("DMS_STANDIN_DIR", Path.Combine(Path.GetTempPath(), "WorkSiteFilingFolderCmd.Tests"));
+            ServerSideFiling("Y");
+            IManDMS dms = new ManDMSClass();
+            session = dms.Sessions.Add(DmsStore.DefaultServer);
+            session.TrustedLogin();
+            workspace = ((DatabaseImpl)session.PreferredDatabase).CreateWorkspace();
+            workspace.Name = "Acme " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            folder = ((IManDocumentFolders)workspace.SubFolders).AddNewDocumentFolder("Mail", "");
+        }
+
+        private static void ServerSideFiling(string value)
+        {
+            string file = DmsStore.ServerSettingsFile(DmsStore.DefaultServer);
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllText(file, "ServerSideFiling=" + value + Environment.NewLine);
+        }
+
+        private string RunHost(params string[] extra)
+        {
+            var output = new StringWriter();
+            string[] args = new[] { "command", typeof(Command).Assembly.Location, typeof(Command).FullName, "folder=" + folder.FolderID, "mails=0" }
+                .Concat(extra).ToArray();
+            Assert.Equal(0, HostExample.Program.Run(args, output));
+            return output.ToString();
+        }
+
+        /// <summary>The Outlook folder the command made under the mailbox's "WorkSite Filing Folders" folder.</summary>
+        private static MAPIFolder FilingFolderNamed(string name)
+        {
+            MAPIFolder inbox = new ApplicationClass().Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox);
+            MAPIFolder parent = inbox.Folders.Cast<MAPIFolder>().First(f => f.Name == "WorkSite Filing Folders");
+            return parent.Folders.Cast<MAPIFolder>().FirstOrDefault(f => f.Name == name);
+        }
+
+        private IEMFolderMapping MappingOf(MAPIFolder outlookFolder)
+        {
+            return ((IManDatabaseEM)session.PreferredDatabase).EMFolderMappingForEMFolder(outlookFolder.EntryID);
+        }
+
+        [Fact]
+        public void WithoutUiExecuteCreatesTheOutlookFolderAndItsMapping()
+        {
+            string output = RunHost("AddToFilingFolders.NoUI=true");
+
+            Assert.Contains("Update: status", output);
+            Assert.Contains("(enabled)", output.Split('\n')[0]);
+            // The default formula: workspace name, folder name; the suffix marks it as a filing folder.
+            MAPIFolder created = FilingFolderNamed(workspace.Name + " Mail [WorkSite]");
+            Assert.NotNull(created);
+            IEMFolderMapping mapping = MappingOf(created);
+            Assert.NotNull(mapping);
+            Assert.Equal(folder.FolderID, mapping.FolderID);
+            Assert.Equal(EMOperation.olLeaveMessage, mapping.Operation);
+        }
+
+        [Fact]
+        public void TheDialogCreatesTheFolderUnderTheNameTheUserTyped()
+        {
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                FilingFolder dlg = Application.OpenForms.OfType<FilingFolder>().FirstOrDefault(f => f.Visible);
+                if (dlg == null)
+                    return;
+                timer.Stop();
+                Field<TextBox>(dlg, "textBoxName").Text = "Smith";
+                Field<Button>(dlg, "buttonOK").PerformClick();
+                dlg.Close();
+            };
+            timer.Start();
+            try
+            {
+                RunHost();
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+
+            MAPIFolder created = FilingFolderNamed("Smith [WorkSite]");
+            Assert.NotNull(created);
+            Assert.Equal(folder.FolderID, MappingOf(created).FolderID);
+        }
+
+        private static T Field<T>(object owner, string name)
+        {
+            for (Type t = owner.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo field = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (field != null)
+                    return (T)field.GetValue(owner);
+            }
+            throw new MissingFieldException(name);
+        }
+
+        private int UpdateStatus()
+        {
+            ContextItems context = new ContextItemsClass();
+            context.Add("SelectedNRTFolder", folder);
+            var command = new Command();
+            command.Initialize(context);
+            command.Update();
+            return command.Status;
+        }
+
+        [Fact]
+        public void UpdateDisablesTheCommandWhenTheServerDoesNotFileServerSide()
+        {
+            HostSettings.Values[AppModeCmdStandIn.AppModeItem] = ((int)enumAppMode.nrOnline).ToString();
+            BuiltInCommands.Register();
+            Assert.Equal((int)CommandStatus.cmdEnabled, UpdateStatus());
+            ServerSideFiling("1");
+            Assert.Equal((int)CommandStatus.cmdEnabled, UpdateStatus());
+            ServerSideFiling("N");
+            Assert.Equal((int)CommandStatus.cmdDisabled, UpdateStatus());
+        }
+
+        [Fact]
+        public void UpdateDisablesTheCommandOffSite()
+        {
+            HostSettings.Values[AppModeCmdStandIn.AppModeItem] = ((int)enumAppMode.nrOffSite).ToString();
+            BuiltInCommands.Register();
+            try
+            {
+                Assert.Equal((int)CommandStatus.cmdDisabled, UpdateStatus());
+            }
+            finally
+            {
+                HostSettings.Values.Remove(AppModeCmdStandIn.AppModeItem);
+            }
+        }
+
+        [Fact]
+        public void FolderNameFormulaPutsCustomValuesInBrackets()
+        {
+            workspace.SetAttributeByID(imProfileAttributeID.imProfileCustom1, "123");
+            workspace.SetAttributeByID(imProfileAttributeID.imProfileCustom2, "456");
+            string name = new Command().ParseExchangeFolderNameFormulaAndReplacePlaceHolders(
+                "%workspace-name%,%folder-name%,%custom1%,%custom2%", folder);
+            Assert.Equal(workspace.Name + " Mail [123.456]", name);
+        }
+
+        [Fact]
+        public void FolderNameFormulaDropsEmptyCustomValuesAndTheBrackets()
+        {
+            string name = new Command().ParseExchangeFolderNameFormulaAndReplacePlaceHolders(
+                "%database-name%,%folder-name%,%custom1%", folder);
+            Assert.Equal(session.PreferredDatabase.Name + " Mail", name);
+        }
+    }
+}
