@@ -159,7 +159,8 @@ namespace WorkSiteExpressSearch
             this.queryBuilder.ExpandQueryBuilderEvent += new EventHandler(this.ExpandQueryBuilder);
 
             this.resultGrid.Name = "resultGrid";
-            this.resultGrid.Dock = DockStyle.Fill;
+            // The search sets the grid's height to its rows; the window follows the grid.
+            this.resultGrid.Dock = DockStyle.Top;
             this.resultGrid.ExpandQueryBuilderEvent += new EventHandler(this.ExpandQueryBuilder);
             this.resultGrid.SearchDocumentEvent += new EventHandler(this.resultGrid_SearchDocumentEvent);
             this.resultGrid.SearchItemDeleted += new EventHandler(this.resultGrid_SearchItemDeleted);
@@ -241,6 +242,7 @@ namespace WorkSiteExpressSearch
             }
             int expansionHeight = Height - splitContainer.Height;
             int gridHeight = height + 2;
+            resultGrid.Height = gridHeight;
             if (QueryBuilderExpanded)
                 splitContainer.Height = Panel1Height + gridHeight + SplitterWidth + ResultGridMargin + 5;
             else

@@ -6,6 +6,9 @@ namespace Jaldenex.Worksite.Windows
 {
     public class WSContextItems : Jaldenex.Worksite.Common.WSContextItems
     {
+        public const string g_bstrSearchTerms = "SearchTerms";
+        public const string g_bstrRemovedIManObjectIDs = "IManExt.RemovedIManObjectIDs";
+
         public WSContextItems(ContextItems contexts) : base(contexts)
         {
         }

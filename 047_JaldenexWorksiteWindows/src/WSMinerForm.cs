@@ -17,7 +17,6 @@ using Com.Jaldenex.WorkSite.weldaVo;
 using Com.Jaldenex.Worksite.iManExt;
 using Jaldenex.Worksite.Drawing;
 using Jaldenex.Worksite.Search;
-using Jaldenex.Worksite.Search.Advanced;
 using Jaldenex.Worksite.Windows.Properties;
 
 

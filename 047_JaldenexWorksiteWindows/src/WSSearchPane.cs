@@ -638,7 +638,7 @@ namespace Jaldenex.Worksite.Windows
 
         void queryBox1_SearchTextChanged(object sender, System.EventArgs inArgs)
         {
-            String str = ((SearchEventArgs)(inArgs)).SearchText;
+            String str = ((SearchEventArgs)(inArgs)).Text;
             // When the change came from the query builder, the builder is not echoed back. The
             // one-shot flag is consumed here instead, which prevents a builder/box feedback loop.
             if (!m_bUpdateFromQueryBuilder)

@@ -8,6 +8,9 @@ namespace Jaldenex.Worksite.Windows
 {
     public class WIN32
     {
+        [DllImport("user32.dll")]
+        public static extern bool SetForegroundWindow(IntPtr hWnd);
+
         public const int GWL_EXSTYLE = -20;
         public const uint WS_EX_APPWINDOW = 0x00040000;
         public const uint WS_EX_TOOLWINDOW = 0x00000080;

@@ -19,6 +19,7 @@ namespace HostExample
             if (name == "mails")
             {
                 outlook = new ApplicationClass();
+                ApplicationClass.Running = outlook;
                 var ns = (NameSpaceClass)outlook.Session;
                 ns.SetCurrentUser(Environment.UserName, Environment.UserName + "@example.test");
                 var inbox = (FolderClass)ns.AddStore("Mailbox - " + Environment.UserName).GetDefaultFolder(OlDefaultFolders.olFolderInbox);

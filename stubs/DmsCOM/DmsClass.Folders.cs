@@ -1,5 +1,7 @@
-// Stand-in for the DMS server's sync API (DmsClass): folders, sync items and change-event queues over the
-// file store of the DMS type library stand-in (stubs/weldaVo).
+// Stand-in for the DMS server's sync API (DmsClass): folders (NRFolderEx), folder contents, the user's favorites and
+// "my matters" folders, the items the user marked for offline use and the user's sync preference, over the file store
+// of the DMS type library stand-in (stubs/weldaVo). Folder edit times, which the store does not keep, are noted beside
+// it (<data dir>/<server>/<database>.folder-times).
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -239,7 +239,11 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         internal static ProfileSearchParametersImpl From(List<StoreAttr> attrs)
         {
             var p = new ProfileSearchParametersImpl();
-            foreach (var a in attrs) p.m_Items.Add(new SearchParameterImpl(a.Id, a.Value));
+            foreach (var a in attrs)
+            {
+                p.m_Items.Add(new SearchParameterImpl(a.Id, a.Value));
+                if (a.Id == (int)imProfileAttributeID.imProfileAttributeIDText) p.m_FullText.Add(a.Value);
+            }
             return p;
         }
 
@@ -251,18 +255,26 @@ namespace Com.Jaldenex.WorkSite.weldaVo
             OnChanged();
             return p;
         }
-        public IManFullTextSearchParameter AddFullTextSearch(string value, imFullTextSearchLocation location) { m_FullText.Add(value); return null; }
+        /// <summary>The full-text criterion also counts as the parameter of the text attribute (imProfileAttributeIDText).</summary>
+        public IManFullTextSearchParameter AddFullTextSearch(string value, imFullTextSearchLocation location)
+        {
+            m_FullText.Add(value);
+            m_Items.RemoveAll(p => p.Id == (int)imProfileAttributeID.imProfileAttributeIDText);
+            m_Items.Add(new SearchParameterImpl((int)imProfileAttributeID.imProfileAttributeIDText, string.Join(" AND ", m_FullText)));
+            OnChanged();
+            return null;
+        }
         public void Clear() { m_Items.Clear(); m_FullText.Clear(); OnChanged(); }
         public bool Contains(imProfileAttributeID attr) { return m_Items.Any(p => p.Id == (int)attr); }
         public IManProfileSearchParameter ItemByAttribute(imProfileAttributeID attr) { return m_Items.FirstOrDefault(p => p.Id == (int)attr); }
         public IManProfileSearchParameter ItemByIndex(int index) { return At(index); }
-        public void RemoveByAttribute(imProfileAttributeID attr) { m_Items.RemoveAll(p => p.Id == (int)attr); OnChanged(); }
+        public void RemoveByAttribute(imProfileAttributeID attr) { m_Items.RemoveAll(p => p.Id == (int)attr); if (attr == imProfileAttributeID.imProfileAttributeIDText) m_FullText.Clear(); OnChanged(); }
 
         internal bool Match(List<StoreAttr> attrs, string contentPath)
         {
             foreach (var p in m_Items)
             {
-                if (string.IsNullOrEmpty(p.Value)) continue;
+                if (string.IsNullOrEmpty(p.Value) || p.Id == (int)imProfileAttributeID.imProfileAttributeIDText) continue;   // tested as full text below
                 var a = attrs.FirstOrDefault(x => x.Id == p.Id);
                 if (a == null || !Like(a.Value, p.Value)) return false;
             }

@@ -554,6 +554,14 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         {
             value = null;
             if (id == imProfileAttributeID.imProfileCheckedOut || id == imProfileAttributeID.imProfileDocLockState) { value = CheckedOut; return true; }
+            if (id == imProfileAttributeID.imProfileDocEditDate) { value = m_Profile.GetAttributeByID(imProfileAttributeID.imProfileEditDate); return true; }
+            if (id == imProfileAttributeID.imPAFileDateTime)
+            {
+                // the content file's date
+                string path = m_Rec == null ? null : m_Db.Store.ContentPath(m_Rec);
+                value = path != null && File.Exists(path) ? (object)File.GetLastWriteTime(path) : null;
+                return true;
+            }
             return false;
         }
         public void SetAttributeByID(imProfileAttributeID id, object value) { DatabaseImpl.SetAttr(m_Pending, id, value); }
@@ -710,6 +718,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
                 DatabaseImpl.SetAttr(rec.Attrs, imProfileAttributeID.imProfileType, DocumentTypeImpl.TypeForExtension(Path.GetExtension(filename).TrimStart('.').ToUpperInvariant()));
             DatabaseImpl.SetAttr(rec.Attrs, imProfileAttributeID.imProfileLastUser, user);
             DatabaseImpl.SetAttr(rec.Attrs, imProfileAttributeID.imProfileEditDate, DateTime.Now);
+            DatabaseImpl.SetAttr(rec.Attrs, imProfileAttributeID.imProfileEditProfileTime, DateTime.Now);
             if (DatabaseImpl.Attr(rec.Attrs, imProfileAttributeID.imProfileCreateDate) == null) DatabaseImpl.SetAttr(rec.Attrs, imProfileAttributeID.imProfileCreateDate, DateTime.Now);
             rec.ContentFile = m_Db.Store.StoreContent(filename, rec.Number, rec.Version);
             bool keep = action.ToString().IndexOf("KeepCheckedOut", StringComparison.OrdinalIgnoreCase) >= 0
@@ -747,7 +756,8 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         public ProfileImpl(DatabaseImpl db, List<StoreAttr> attrs) { m_Db = db; m_Attrs = attrs; }
         public override string ObjectID { get { return null; } }
         public override IManObjectType ObjectType { get { return new ObjectTypeImpl(imObjectType.imTypeProfile); } }
-        public object GetAttributeValueByID(imProfileAttributeID id) { return DatabaseImpl.Attr(m_Attrs, id); }
+        /// <summary>The typed value, as GetAttributeByID gives it (dates as DateTime, number and version as int).</summary>
+        public object GetAttributeValueByID(imProfileAttributeID id) { return GetAttributeByID(id); }
         public object GetAttributeByID(imProfileAttributeID id)
         {
             string v = DatabaseImpl.Attr(m_Attrs, id);

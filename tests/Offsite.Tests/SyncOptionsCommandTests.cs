@@ -47,17 +47,12 @@ namespace Offsite.Tests
             return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
         }
 
-        private static string RunCommand(params string[] extra)
+        /// <summary>
+        /// Runs the command as the client does; the host example calls Execute whatever Update said, so the dialog
+        /// Execute opens is handed to <paramref name="user"/> (or cancelled) once it is shown.
+        /// </summary>
+        private static string RunCommand(Action<WsSyncOptionsForm> user, params string[] extra)
         {
-            var output = new StringWriter();
-            Assert.Equal(0, HostExample.Program.Run(new[] { "command", typeof(SyncOptionsDlgInvoker).Assembly.Location, typeof(SyncOptionsDlgInvoker).FullName }.Concat(extra).ToArray(), output));
-            return output.ToString();
-        }
-
-        [Fact]
-        public void TheOptionsChosenInTheDialogAreSavedForTheServerAndTheUser()
-        {
-            bool shown = false;
             var timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
@@ -65,6 +60,31 @@ namespace Offsite.Tests
                 if (form == null || !form.Visible)
                     return;
                 timer.Stop();
+                if (user != null)
+                    user(form);
+                else
+                    Field<Button>(form, "buttonCancel").PerformClick();
+            };
+            timer.Start();
+            var output = new StringWriter();
+            try
+            {
+                Assert.Equal(0, HostExample.Program.Run(new[] { "command", typeof(SyncOptionsDlgInvoker).Assembly.Location, typeof(SyncOptionsDlgInvoker).FullName }.Concat(extra).ToArray(), output));
+            }
+            finally
+            {
+                timer.Stop();
+                timer.Dispose();
+            }
+            return output.ToString();
+        }
+
+        [Fact]
+        public void TheOptionsChosenInTheDialogAreSavedForTheServerAndTheUser()
+        {
+            bool shown = false;
+            string output = RunCommand(form =>
+            {
                 shown = Field<Button>(form, "buttonServers").Text.Contains(Server);
                 // The user keeps documents edited in the last 30 days, takes e-mail too and turns auto-sync off.
                 Field<CheckBox>(form, "checkBoxExcludeOnTime").Checked = true;
@@ -72,17 +92,7 @@ namespace Offsite.Tests
                 Field<RadioButton>(form, "radioButtonSyncAllDocs").Checked = true;
                 Field<CheckBox>(form, "checkBoxAutoSync").Checked = false;
                 Field<Button>(form, "buttonOK").PerformClick();
-            };
-            timer.Start();
-            string output;
-            try
-            {
-                output = RunCommand();
-            }
-            finally
-            {
-                timer.Stop();
-            }
+            });
 
             Assert.Contains("Update: status 0 (enabled)", output);
             Assert.True(shown);
@@ -100,13 +110,13 @@ namespace Offsite.Tests
         public void TheCommandIsDisabledWhenNoServerLogsInAutomatically()
         {
             SetAutoLogin("n");
-            Assert.Contains("Update: status 1 (disabled)", RunCommand());
+            Assert.Contains("Update: status 1 (disabled)", RunCommand(null));
         }
 
         [Fact]
         public void TheCommandIsDisabledWhenTheClientRunsOffSite()
         {
-            Assert.Contains("Update: status 1 (disabled)", RunCommand("KnownAppMode=" + (int)Com.Jaldenex.Worksite.iManExt.enumAppMode.APP_MODE_OFFSITE));
+            Assert.Contains("Update: status 1 (disabled)", RunCommand(null, "KnownAppMode=" + (int)Com.Jaldenex.Worksite.iManExt.enumAppMode.APP_MODE_OFFSITE));
         }
     }
 }

@@ -26,24 +26,7 @@ namespace WorkSiteExpressSearch.Tests
 
         private static T Field<T>(object owner, string name)
         {
-            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-        }
-
-        private static bool Searching(QuickSearchMainForm form)
-        {
-            Thread search = Field<Thread>(form, "searchThread");
-            return search != null && search.IsAlive;
-        }
-
-        /// <summary>Runs the window's messages until the step says it is done (or a minute has passed).</summary>
-        private static void PumpUntil(Func<bool> done)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!done() && watch.Elapsed < TimeSpan.FromMinutes(1))
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
+            return Window.Field<T>(owner, name);
         }
 
         /// <summary>Enter in the query box, as the user presses it.</summary>
@@ -87,7 +70,7 @@ namespace WorkSiteExpressSearch.Tests
                         PressEnter(box);
                         step = 1;
                     }
-                    else if (!Searching(form))
+                    else if (!(Field<Thread>(form, "searchThread")?.IsAlive ?? false))
                     {
                         timer.Stop();
                         results = Enumerable.Range(1, Math.Max(0, grid.Rows.Count - 1)).Select(r => Text(grid, r)).ToArray();
@@ -106,7 +89,7 @@ namespace WorkSiteExpressSearch.Tests
                     Assert.Equal(0, HostExample.Program.Run(new[] { "command", typeof(QuickSearchMainForm).Assembly.Location,
                         "Com.Jaldenex.Worksite.Search.ExpressSearchCmd" }, output));
                     // The window is modeless: the client's message loop keeps running after the command.
-                    PumpUntil(() => done);
+                    Window.PumpUntil(() => done);
                 }
                 finally
                 {

@@ -1,35 +1,14 @@
 using System;
 using System.IO;
-using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
-using Com.Jaldenex.Worksite.iManExt;
 using Com.Jaldenex.WorkSite.weldaVo;
-using Jaldenex.Worksite.Windows;
-using WorkSiteExpressSearch;
-using WSExpressSearch;
 using Xunit;
 
 namespace WorkSiteExpressSearch.Tests
 {
     public class SettingsTests
     {
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-        }
-
-        private static QuickSearchMainForm OpenWindow(Dms dms)
-        {
-            ContextItems contexts = new ContextItemsClass();
-            contexts.Add("NRTDMS", dms.Session.DMS);
-            contexts.Add("SelectedNRTSessions", new object[] { dms.Session });
-            QuickSearchMainForm form = WSQuickSearchFactory.GetQuickSearchFactory(contexts).QuickSearcher;
-            form.Show();
-            return form;
-        }
-
-        // Rule: the number of results the preferences set is what the window lists; when the search
+        // Rule: the number of results set in the preferences is what the window lists; when the search
         // finds more, a "see more" link follows the last result.
         [Fact]
         public void ThePreferredNumberOfResultsLimitsTheListAndOffersMore()
@@ -41,42 +20,41 @@ namespace WorkSiteExpressSearch.Tests
                 using (var preferences = new PreferencesForm())
                 {
                     preferences.Show();
-                    Field<NumericUpDown>(preferences, "nmNumResults").Value = 1;
-                    Field<Button>(preferences, "btnOK").PerformClick();
+                    Window.Field<NumericUpDown>(preferences, "nmNumResults").Value = 1;
+                    Window.Field<Button>(preferences, "btnOK").PerformClick();
                 }
                 Assert.Contains("<NumResults>1</NumResults>", File.ReadAllText(dms.UserSettingsFile));
 
-                QuickSearchMainForm form = OpenWindow(dms);
-                try
+                using (var window = new Window(dms))
                 {
-                    QueryBox box = Field<QueryBox>(form, "queryBox");
-                    box.SearchText = "author:" + dms.Session.UserID + " budget";
-                    box.RequestSearch();
-                    ExpressSearchTests_Pump.Until(() => Field<System.Threading.Thread>(form, "searchThread")?.IsAlive == false);
-                    ResultGrid grid = Field<ResultGrid>(form, "resultGrid");
+                    window.Search("author:" + dms.Session.UserID + " budget");
 
-                    Assert.Equal(3, grid.Rows.Count);
-                    Assert.StartsWith("budget", Convert.ToString(grid[1, 0].Value));
-                    Assert.Equal("ShowAll", grid[2, 0].Tag);
-                    Assert.Equal(Properties.LocalizableResources.IDS_SEE_MORE_RESULTS, grid[2, 0].Value);
-                }
-                finally
-                {
-                    form.Close();
+                    Assert.Equal(3, window.Grid.Rows.Count);
+                    Assert.StartsWith("budget", Convert.ToString(window.Grid[1, 0].Value));
+                    Assert.Equal("ShowAll", window.Grid[2, 0].Tag);
+                    Assert.Equal(Properties.LocalizableResources.IDS_SEE_MORE_RESULTS, window.Grid[2, 0].Value);
                 }
             }
         }
-    }
 
-    internal static class ExpressSearchTests_Pump
-    {
-        public static void Until(Func<bool> done)
+        // Rule: "show:checkedout" lists the documents the user has checked out, without full-text criteria.
+        [Fact]
+        public void ShowCheckedOutListsTheUsersCheckedOutDocuments()
         {
-            var watch = System.Diagnostics.Stopwatch.StartNew();
-            while (!done() && watch.Elapsed < TimeSpan.FromMinutes(1))
+            using (var dms = new Dms())
             {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
+                var mine = (DocumentImpl)dms.CheckIn("draft contract");
+                dms.CheckIn("final contract");
+                mine.CheckOut(Path.Combine(dms.Root, "draft.txt"), default(imCheckOutOptions), DateTime.MaxValue, "");
+
+                using (var window = new Window(dms))
+                {
+                    window.Search("show:checkedout");
+
+                    Assert.Equal("draft contract", window.Grid[1, 0].Value);
+                    Assert.Equal(mine.ObjectID, window.Grid[1, 0].Tag);
+                    Assert.Equal("ShowAll", window.Grid[2, 0].Tag);
+                }
             }
         }
     }

@@ -86,7 +86,7 @@ namespace FilingFolderCmd.Tests
             var timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
-                FilingFolder dlg = Application.OpenForms.OfType<FilingFolder>().FirstOrDefault(f => f.Visible);
+                FilingFolder dlg = System.Windows.Forms.Application.OpenForms.OfType<FilingFolder>().FirstOrDefault(f => f.Visible);
                 if (dlg == null)
                     return;
                 timer.Stop();
@@ -160,8 +160,9 @@ namespace FilingFolderCmd.Tests
         [Fact]
         public void FolderNameFormulaPutsCustomValuesInBrackets()
         {
-            workspace.SetAttributeByID(imProfileAttributeID.imProfileCustom1, "123");
-            workspace.SetAttributeByID(imProfileAttributeID.imProfileCustom2, "456");
+            workspace.Profile.SetAttributeByID(imProfileAttributeID.imProfileCustom1, "123");
+            workspace.Profile.SetAttributeByID(imProfileAttributeID.imProfileCustom2, "456");
+            workspace.Update();
             string name = new Command().ParseExchangeFolderNameFormulaAndReplacePlaceHolders(
                 "%workspace-name%,%folder-name%,%custom1%,%custom2%", folder);
             Assert.Equal(workspace.Name + " Mail [123.456]", name);

@@ -46,7 +46,13 @@ namespace Jaldenex.Worksite.Common
             DataType_BOOL,
             DataType_SIZE,
             DataType_NOTHING,
-            Text = DataType_BSTR
+            List,
+            Discussion,
+            Options,
+            Customer,
+            Text = DataType_BSTR,
+            Date = DataType_DATE,
+            Unspecified = DataType_NOTHING
         };
 
         /// <summary>

@@ -42,7 +42,8 @@ namespace Jaldenex.Worksite.Search
         public enum WorkSiteSearchType
         {
             Miner,
-            Express
+            Express,
+            SEARCH = Miner
         }
 
         public IKeptForm m_keptForm;

@@ -8,7 +8,8 @@ namespace Jaldenex.Worksite.Windows
     public enum ORIGIN
     {
         FROMCURSOR,
-        ENTIRESCOPE
+        ENTIRESCOPE,
+        ALL_WORDS_QUICKVIEW
     }
 
     /// <summary>
@@ -221,6 +222,7 @@ namespace Jaldenex.Worksite.Windows
         Document,
         Email,
         Workspace,
-        QueryBuilder
+        QueryBuilder,
+        AdvancedOptions = Miner
     }
 }

@@ -1,0 +1,54 @@
+using System;
+using System.IO;
+using Com.Jaldenex.WorkSite.weldaVo;
+using Microsoft.Win32;
+
+namespace JaldenexWorksiteWindows.Tests
+{
+    /// <summary>
+    /// A DMS stand-in folder of its own, per-user settings in a folder of its own (XDG_CONFIG_HOME is
+    /// ApplicationData under Mono), the client's install root pointing at the search configuration
+    /// files beside the test assembly (English UI), and a session logged in.
+    /// </summary>
+    internal sealed class Dms : IDisposable
+    {
+        private const string InstallRootKey = @"Software\Jaldenex\WorkSite\8.0\Common\InstallRoot";
+        public readonly string Root = Path.Combine(Path.GetTempPath(), "h047-tests-" + Guid.NewGuid().ToString("N"));
+        public readonly IManSession Session;
+
+        public Dms()
+        {
+            Directory.CreateDirectory(Path.Combine(Root, "user"));
+            Environment.SetEnvironmentVariable("DMS_STANDIN_DIR", Path.Combine(Root, "dms"));
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "user"));
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(InstallRootKey))
+            {
+                key.SetValue("Path", Path.GetDirectoryName(typeof(Dms).Assembly.Location));
+                key.SetValue("InstallLanguage", "en");
+            }
+            ComActivation.BuiltInCommands.Register();
+            IManDMS dms = new ManDMSClass();
+            Session = dms.Sessions.Add("127.0.0.1");
+            Session.TrustedLogin();
+        }
+
+        public IManDocument CheckIn(string description)
+        {
+            string file = Path.Combine(Root, Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllText(file, description);
+            IManDocument doc = Session.PreferredDatabase.CreateDocument();
+            doc.SetAttributeByID(imProfileAttributeID.imPADescription, description);
+            object errors = null;
+            IManDocument checkedIn = doc.CheckIn(file, imCheckinDisposition.imCheckinNewDocument, default(imCheckinOptions), ref errors);
+            if (checkedIn == null)
+                throw new InvalidOperationException("check-in failed");
+            return checkedIn;
+        }
+
+        public void Dispose()
+        {
+            try { Registry.CurrentUser.DeleteSubKeyTree(InstallRootKey); } catch { }
+            try { Directory.Delete(Root, true); } catch { }
+        }
+    }
+}
