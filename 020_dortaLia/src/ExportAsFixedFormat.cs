@@ -12,7 +12,7 @@ using Microsoft.Office.Interop.Excel;
 using Microsoft.Office.Interop.Visio;
 
 using Microsoft.Office.Interop.Word;
-using pelveVioExtInterfaces;
+using iManExtInterfaces; using pelveVioExtInterfaces = iManExtInterfaces;
 
 using Interop.KVDetect;
 #endregion using

@@ -1,4 +1,4 @@
-using lanleBexInterfaces;
+using iManExtInterfaces;
 using Microsoft.Office.Interop.Excel;
 using Microsoft.Win32;
 using System;

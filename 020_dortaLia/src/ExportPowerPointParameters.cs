@@ -1,4 +1,4 @@
-using lanleBexInterfaces;
+using iManExtInterfaces;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using Microsoft.Win32;

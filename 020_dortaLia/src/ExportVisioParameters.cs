@@ -4,7 +4,7 @@ using System;
 using System.Windows.Forms;
 using Microsoft.Office.Interop.Visio;
 using Microsoft.Win32;
-using pelveVioExtInterfaces;
+using iManExtInterfaces;
 using System.Runtime.InteropServices;
 
 #endregion

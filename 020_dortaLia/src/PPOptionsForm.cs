@@ -1,6 +1,6 @@
 using System;
 using Microsoft.Office.Interop.PowerPoint;
-using pelveVioExtInterfaces;
+using iManExtInterfaces;
 using System.Runtime.InteropServices;
 
 namespace dortaLia

@@ -1,4 +1,4 @@
-using lanleBexInterfaces;
+using iManExtInterfaces;
 using Microsoft.Win32;
 using System.Runtime.InteropServices;
 

@@ -1,4 +1,4 @@
-using lanleBexInterfaces;
+using iManExtInterfaces;
 using Microsoft.Office.Interop.PowerPoint;
 using System.Drawing;
 using System.Windows.Forms;

@@ -2,7 +2,7 @@
 
 using System;
 using System.Windows.Forms;
-using pelveVioExtInterfaces;
+using iManExtInterfaces;
 using Microsoft.Office.Interop.Visio;
 using System.Runtime.InteropServices;
 

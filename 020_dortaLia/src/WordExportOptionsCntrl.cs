@@ -1,4 +1,4 @@
-using lanleBexInterfaces;
+using iManExtInterfaces;
 using Microsoft.Office.Interop.Word;
 using System.Drawing;
 using System.Windows.Forms;

@@ -164,4 +164,8 @@ namespace Microsoft.Office.Interop.PowerPoint
     {
         string Text { get; set; }
     }
+
+    public partial interface PrintRange
+    {
+    }
 }

@@ -555,7 +555,9 @@ namespace Com.Jaldenex.WorkSite.weldaVo
             value = null;
             if (id == imProfileAttributeID.imProfileCheckedOut || id == imProfileAttributeID.imProfileDocLockState) { value = CheckedOut; return true; }
             if (id == imProfileAttributeID.imProfileDocEditDate) { value = m_Profile.GetAttributeByID(imProfileAttributeID.imProfileEditDate); return true; }
-            if (id == imProfileAttributeID.imPAFileDateTime)
+            if (id == imProfileAttributeID.imProfileEditTime) { value = m_Profile.GetAttributeByID(imProfileAttributeID.imProfileEditDate); return true; }   // the edit date with its time of day
+            if (id == imProfileAttributeID.imPACreationDateTime) { value = m_Profile.GetAttributeByID(imProfileAttributeID.imProfileCreateDate); return true; }
+            if (id == imProfileAttributeID.imPAFileDateTime || id == imProfileAttributeID.imPAFileEditDateTime)
             {
                 // the content file's date
                 string path = m_Rec == null ? null : m_Db.Store.ContentPath(m_Rec);

@@ -28,7 +28,8 @@ namespace JaldenexWorksiteWindows.Tests
                 string minutes = dms.CheckIn("board minutes").ObjectID;
 
                 string[] shown = null;
-                DateTime deadline = DateTime.Now.AddSeconds(60);
+                var errors = new System.Text.StringBuilder();
+                DateTime deadline = DateTime.Now.AddSeconds(15);
                 var timer = new Timer { Interval = 200 };
                 timer.Tick += (s, e) =>
                 {
@@ -43,14 +44,15 @@ namespace JaldenexWorksiteWindows.Tests
                     if (form == null || !form.Visible || Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker").IsBusy)
                         return;
                     WSGridControl grid = Field<WSGridControl>(form, "wsGridControl");
+                    var sc = Field<SplitContainer>(form, "splitContainer");
+                    if (errors.Length < 100000) errors.AppendLine("SIZES form=" + form.ClientSize + " sc=" + sc.Bounds + " p1=" + sc.Panel1.Bounds + " p2=" + sc.Panel2.Bounds + " dist=" + sc.SplitterDistance + " coll=" + sc.Panel2Collapsed + " pane=" + Field<WSSearchPane>(form, "wsSearchPane").Bounds + " rows=" + grid.GetRowCount() + " opts=" + (Field<WSOptions>(form, "_wsOptions") == null ? "null" : Field<WSOptions>(form, "_wsOptions").FormSize.ToString()) + " footer=" + (Field<WSCustomFooterRow>(form, "_footerRow") != null) + " state=" + form.WindowState + " appdata=" + Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + " root=" + new RenreDex.ReadRegCustomClass().InstallRootPath + " files=" + string.Join(";", Directory.GetFiles(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "*", SearchOption.AllDirectories)));
                     if (grid.GetRowCount() == 0)
                         return;
                     timer.Stop();
                     shown = grid.XceedGridControl.DataRows.Select(r => (string)r.Cells["moniker"].Value).ToArray();
                     form.Close();
                 };
-                var errors = new System.Text.StringBuilder();
-                Application.ThreadException += (s, e) => errors.AppendLine("THREADEX " + e.Exception);
+                Application.ThreadException += (s, e) => { if (errors.Length < 100000) errors.AppendLine("THREADEX " + e.Exception.Message); };
                 timer.Start();
                 var output = new StringWriter();
                 try

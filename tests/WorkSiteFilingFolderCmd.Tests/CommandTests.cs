@@ -83,6 +83,7 @@ namespace FilingFolderCmd.Tests
         [Fact]
         public void TheDialogCreatesTheFolderUnderTheNameTheUserTyped()
         {
+            AppDomain.CurrentDomain.FirstChanceException += (o, a) => { if (a.Exception is NullReferenceException) System.IO.File.AppendAllText("/tmp/wsff/nre.txt", a.Exception + "\n" + Environment.StackTrace + "\n----\n"); };
             var timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
@@ -90,6 +91,9 @@ namespace FilingFolderCmd.Tests
                 if (dlg == null)
                     return;
                 timer.Stop();
+                var diag = new Timer { Interval = 1000 };
+                diag.Tick += (s2, e2) => System.IO.File.AppendAllText("/tmp/wsff/forms.txt", string.Join(" | ", System.Windows.Forms.Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + ":" + f.Text + ":" + string.Join(";", f.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(x => x.FieldType == typeof(string)).Select(x => x.GetValue(f))) + ":" + string.Join(",", f.Controls.Cast<Control>().Select(c => c.Text)))) + "\n");
+                diag.Start();
                 Field<TextBox>(dlg, "textBoxName").Text = "Smith";
                 Field<Button>(dlg, "buttonOK").PerformClick();
                 dlg.Close();
@@ -143,9 +147,9 @@ namespace FilingFolderCmd.Tests
         }
 
         [Fact]
-        public void UpdateDisablesTheCommandOffSite()
+        public void UpdateDisablesTheCommandWhenTheClientIsOffline()
         {
-            HostSettings.Values[AppModeCmdStandIn.AppModeItem] = ((int)enumAppMode.nrOffSite).ToString();
+            HostSettings.Values[AppModeCmdStandIn.AppModeItem] = ((int)enumAppMode.nrOffline).ToString();
             BuiltInCommands.Register();
             try
             {
