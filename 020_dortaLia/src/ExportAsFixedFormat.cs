@@ -162,7 +162,7 @@ namespace dortaLia
                 if (docWord != null)
                 {
                     WordOptionsForm wordOptionsForm = new WordOptionsForm();
-                    pelveVioExtInterfaces.ExportWordParameters ExportWordParams = new ExportWordParameters();
+                    ExportWordParameters ExportWordParams = new ExportWordParameters();
 
                     wordOptionsForm.Doc2Convert = docWord;
                     wordOptionsForm.ExportParams = ExportWordParams;
@@ -631,7 +631,7 @@ namespace dortaLia
                             // file name and format.
                             WordOptionsForm wordOptionsForm = new WordOptionsForm();
 
-                            pelveVioExtInterfaces.ExportWordParameters ExportWordParams = new ExportWordParameters();
+                            ExportWordParameters ExportWordParams = new ExportWordParameters();
                             ExportWordParams.OutputFileName = newFileName;
                             ExportWordParams.ExportFormat = targetFormatOne;
 
@@ -698,7 +698,7 @@ namespace dortaLia
                             // The options form is not shown here either, so the defaults plus the
                             // file name and format are what get exported.
                             ExcelOptionsForm excelOptionsForm = new ExcelOptionsForm();
-                            pelveVioExtInterfaces.ExportExcelParameters ExportExcelParams = new ExportExcelParameters();
+                            ExportExcelParameters ExportExcelParams = new ExportExcelParameters();
                             ExportExcelParams.OutputFileName = newFileName;
                             ExportExcelParams.ExportFormat = targetFormatTwo;
 
@@ -755,7 +755,7 @@ namespace dortaLia
                                 // The form is not shown, so the default PowerPoint parameters are
                                 // used.
                                 PPOptionsForm powerPointOptionsForm = new PPOptionsForm();
-                                pelveVioExtInterfaces.ExportPowerPointParameters ExportPowerPointParams = new ExportPowerPointParameters();
+                                ExportPowerPointParameters ExportPowerPointParams = new ExportPowerPointParameters();
                                 ExportPowerPointParams.OutputFileName = newFileName;
                                 ExportPowerPointParams.ExportFormat = targetFormatThree;
 
@@ -803,7 +803,7 @@ namespace dortaLia
                                 // method. The export waits for the user, and it uses whatever the
                                 // form holds afterwards.
                                 VisioOptionsForm visioOptionsForm = new VisioOptionsForm();
-                                pelveVioExtInterfaces.ExportVisioParameters ExportVisioParams = new ExportVisioParameters();
+                                ExportVisioParameters ExportVisioParams = new ExportVisioParameters();
                                 ExportVisioParams.OutputFileName = newFileName;
                                 ExportVisioParams.ExportFormat = targetFormatFour;
 

@@ -11,7 +11,7 @@ namespace dortaLia
     /// under the ExcelParams subkey.
     /// </summary>
     [System.Runtime.InteropServices.ComVisible(false)]
-    public class ExportExcelParameters : PersistParams, IExportAsFixedFormatParams
+    public class ExportExcelParameters : PersistParams, IExportAsFixedFormatExcelParams
     {
         XlFixedFormatType m_ExportFormat;
         XlFixedFormatQuality m_Quality;

@@ -11,7 +11,7 @@ namespace dortaLia
     /// are stored, under the PowerPointParams subkey.
     /// </summary>
     [System.Runtime.InteropServices.ComVisible(false)]    
-    public class ExportPowerPointParameters : PersistParams, IExportAsFixedFormatParams
+    public class ExportPowerPointParameters : PersistParams, IExportAsFixedFormatPowerPointParams
     {
         private PpFixedFormatType m_ExportFormat;
         private PpFixedFormatIntent m_Intent;

@@ -17,7 +17,7 @@ namespace dortaLia
     /// document as PDF or XPS.
     /// </summary>
     [ComVisible(false)]
-    public class ExportVisioParameters : PersistParams, IExportAsFixedFormatParams
+    public class ExportVisioParameters : PersistParams, IExportAsFixedFormatVisioParams
     {
         /// <summary>
         /// Export settings for a Visio drawing; only Intent and the four option flags are stored in

@@ -11,7 +11,7 @@ namespace dortaLia
     /// WordParams subkey.
     /// </summary>
     [System.Runtime.InteropServices.ComVisible(false)]
-    public class ExportWordParameters : PersistParams, IExportAsFixedFormatParams
+    public class ExportWordParameters : PersistParams, IExportAsFixedFormatWordParams
     {
         private WdExportFormat m_ExportFormat;
         private WdExportOptimizeFor m_OptimizeFor;

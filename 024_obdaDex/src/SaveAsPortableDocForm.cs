@@ -219,7 +219,7 @@ using System.Drawing;
         }
       }
 
-      DialogResult                      = DialogResult.OK;
+      DialogResult                      = System.Windows.Forms.DialogResult.OK;
     }
 
     private void OnCancel(object sender, System.EventArgs e)

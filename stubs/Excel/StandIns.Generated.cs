@@ -32,6 +32,7 @@ namespace Microsoft.Office.Interop.Excel
         public XlMousePointer Cursor { get => Get<XlMousePointer>("Cursor"); set => Set("Cursor", value); }
         public object Selection { get => Get<object>("Selection"); }
         public RecentFiles RecentFiles { get => Get<RecentFiles>("RecentFiles"); }
+        public void Quit() { }
     }
 
     public partial class ChartClass : StandInObject, Chart
@@ -77,6 +78,7 @@ namespace Microsoft.Office.Interop.Excel
         public int Column { get => Get<int>("Column"); }
         public Hyperlinks Hyperlinks { get => Get<Hyperlinks>("Hyperlinks"); }
         public Range this[object RowIndex, object ColumnIndex] { get => throw new NotSupportedException("RangeClass index");  }
+        public void ExportAsFixedFormat(XlFixedFormatType Type, object Filename = null, object Quality = null, object IncludeDocProperties = null, object IgnorePrintAreas = null, object From = null, object To = null, object OpenAfterPublish = null, object FixedFormatExtClassPtr = null) { }
     }
 
     public partial class RecentFileClass : StandInObject, RecentFile
@@ -128,6 +130,9 @@ namespace Microsoft.Office.Interop.Excel
         public object LinkSources(object Type = null) { throw new NotSupportedException("WorkbookClass.LinkSources"); }
         public void ChangeLink(string Name, string NewName, XlLinkType Type = XlLinkType.xlLinkTypeExcelLinks) { }
         public void Activate() { }
+        public object ActiveSheet { get => Get<object>("ActiveSheet"); }
+        public void PrintOut(object From = null, object To = null, object Copies = null, object Preview = null, object ActivePrinter = null, object PrintToFile = null, object Collate = null, object PrToFileName = null) { }
+        public void ExportAsFixedFormat(XlFixedFormatType Type, object Filename = null, object Quality = null, object IncludeDocProperties = null, object IgnorePrintAreas = null, object From = null, object To = null, object OpenAfterPublish = null, object FixedFormatExtClassPtr = null) { }
     }
 
     public partial class WorkbooksClass : StandInObject, Workbooks
@@ -137,7 +142,7 @@ namespace Microsoft.Office.Interop.Excel
 
     public partial class WorksheetClass : StandInObject, Worksheet
     {
-
+        public void ExportAsFixedFormat(XlFixedFormatType Type, object Filename = null, object Quality = null, object IncludeDocProperties = null, object IgnorePrintAreas = null, object From = null, object To = null, object OpenAfterPublish = null, object FixedFormatExtClassPtr = null) { }
     }
 
     public partial class WorksheetsClass : StandInObject, Worksheets

@@ -197,4 +197,27 @@ namespace Microsoft.Office.Interop.Excel
         void Close(object SaveChanges = null, object Filename = null, object RouteWorkbook = null);
         void Activate();
     }
+
+    // Members the PDF/XPS export (020 dortaLia) calls.
+    public partial interface _Application
+    {
+        void Quit();
+    }
+
+    public partial interface _Workbook
+    {
+        object ActiveSheet { get; }
+        void PrintOut(object From = null, object To = null, object Copies = null, object Preview = null, object ActivePrinter = null, object PrintToFile = null, object Collate = null, object PrToFileName = null);
+        void ExportAsFixedFormat(XlFixedFormatType Type, object Filename = null, object Quality = null, object IncludeDocProperties = null, object IgnorePrintAreas = null, object From = null, object To = null, object OpenAfterPublish = null, object FixedFormatExtClassPtr = null);
+    }
+
+    public partial interface Worksheet
+    {
+        void ExportAsFixedFormat(XlFixedFormatType Type, object Filename = null, object Quality = null, object IncludeDocProperties = null, object IgnorePrintAreas = null, object From = null, object To = null, object OpenAfterPublish = null, object FixedFormatExtClassPtr = null);
+    }
+
+    public partial interface Range
+    {
+        void ExportAsFixedFormat(XlFixedFormatType Type, object Filename = null, object Quality = null, object IncludeDocProperties = null, object IgnorePrintAreas = null, object From = null, object To = null, object OpenAfterPublish = null, object FixedFormatExtClassPtr = null);
+    }
 }

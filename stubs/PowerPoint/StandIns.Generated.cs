@@ -19,6 +19,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public void Activate() { }
         public DocumentWindow ActiveWindow { get => Get<DocumentWindow>("ActiveWindow"); }
         public DocumentWindows Windows { get => Get<DocumentWindows>("Windows"); }
+        public void Quit() { }
     }
 
     public partial class DocumentWindowClass : StandInObject, DocumentWindow
@@ -45,6 +46,9 @@ namespace Microsoft.Office.Interop.PowerPoint
         public void UpdateLinks() { }
         public object Container { get => Get<object>("Container"); }
         public bool InMergeMode { get => Get<bool>("InMergeMode"); }
+        public PrintOptions PrintOptions { get => Get<PrintOptions>("PrintOptions"); }
+        public void PrintOut(int From = -1, int To = -1, string PrintToFile = "", int Copies = 0, MsoTriState Collate = MsoTriState.msoTriStateMixed) { }
+        public void ExportAsFixedFormat(string Path, PpFixedFormatType FixedFormatType, PpFixedFormatIntent Intent = PpFixedFormatIntent.ppFixedFormatIntentScreen, MsoTriState FrameSlides = MsoTriState.msoFalse, PpPrintHandoutOrder HandoutOrder = PpPrintHandoutOrder.ppPrintHandoutVerticalFirst, PpPrintOutputType OutputType = PpPrintOutputType.ppPrintOutputSlides, MsoTriState PrintHiddenSlides = MsoTriState.msoFalse, PrintRange PrintRange = null, PpPrintRangeType RangeType = PpPrintRangeType.ppPrintAll, string SlideShowName = "", bool IncludeDocProperties = false, bool KeepIRMSettings = true, bool DocStructureTags = true, bool BitmapMissingFonts = true, bool UseISO19005_1 = false, object ExternalExporter = null) { }
     }
 
     public partial class PresentationsClass : StandInObject, Presentations
@@ -108,7 +112,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 
     public partial class PrintOptionsClass : StandInObject, PrintOptions
     {
-
+        public string ActivePrinter { get => Get<string>("ActivePrinter"); set => Set("ActivePrinter", value); }
     }
 
     public partial class LinkFormatClass : StandInObject, LinkFormat

@@ -168,4 +168,22 @@ namespace Microsoft.Office.Interop.PowerPoint
     public partial interface PrintRange
     {
     }
+
+    // Members the PDF/XPS export (020 dortaLia) calls.
+    public partial interface _Application
+    {
+        void Quit();
+    }
+
+    public partial interface _Presentation
+    {
+        PrintOptions PrintOptions { get; }
+        void PrintOut(int From = -1, int To = -1, string PrintToFile = "", int Copies = 0, MsoTriState Collate = MsoTriState.msoTriStateMixed);
+        void ExportAsFixedFormat(string Path, PpFixedFormatType FixedFormatType, PpFixedFormatIntent Intent = PpFixedFormatIntent.ppFixedFormatIntentScreen, MsoTriState FrameSlides = MsoTriState.msoFalse, PpPrintHandoutOrder HandoutOrder = PpPrintHandoutOrder.ppPrintHandoutVerticalFirst, PpPrintOutputType OutputType = PpPrintOutputType.ppPrintOutputSlides, MsoTriState PrintHiddenSlides = MsoTriState.msoFalse, PrintRange PrintRange = null, PpPrintRangeType RangeType = PpPrintRangeType.ppPrintAll, string SlideShowName = "", bool IncludeDocProperties = false, bool KeepIRMSettings = true, bool DocStructureTags = true, bool BitmapMissingFonts = true, bool UseISO19005_1 = false, object ExternalExporter = null);
+    }
+
+    public partial interface PrintOptions
+    {
+        string ActivePrinter { get; set; }
+    }
 }

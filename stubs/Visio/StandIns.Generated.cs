@@ -16,11 +16,13 @@ namespace Microsoft.Office.Interop.Visio
         public bool Visible { get => Get<bool>("Visible"); set => Set("Visible", value); }
         public Windows Windows { get => Get<Windows>("Windows"); }
         public Window ActiveWindow { get => Get<Window>("ActiveWindow"); }
+        public void Quit() { }
     }
 
     public partial class DocumentClass : StandInObject, Document
     {
         public object Container { get => Get<object>("Container"); }
+        public void ExportAsFixedFormat(VisFixedFormatTypes FixedFormat, string OutputFileName, VisDocExIntent Intent, VisPrintOutRange PrintRange, int FromPage = 1, int ToPage = -1, bool ColorAsBlack = false, bool IncludeBackground = true, bool IncludeDocumentProperties = true, bool IncludeStructureTags = true, bool UseISO19005_1 = false, object FixedFormatExtClass = null) { }
     }
 
     public partial class DocumentsClass : StandInObject, Documents

@@ -59,4 +59,15 @@ namespace Microsoft.Office.Interop.Visio
     {
         int Count { get; }
     }
+
+    // Members the PDF/XPS export (020 dortaLia) calls.
+    public partial interface Application
+    {
+        void Quit();
+    }
+
+    public partial interface Document
+    {
+        void ExportAsFixedFormat(VisFixedFormatTypes FixedFormat, string OutputFileName, VisDocExIntent Intent, VisPrintOutRange PrintRange, int FromPage = 1, int ToPage = -1, bool ColorAsBlack = false, bool IncludeBackground = true, bool IncludeDocumentProperties = true, bool IncludeStructureTags = true, bool UseISO19005_1 = false, object FixedFormatExtClass = null);
+    }
 }

@@ -19,6 +19,7 @@ namespace Microsoft.Office.Interop.Word
         public string Version { get => Get<string>("Version"); }
         public string Build { get => Get<string>("Build"); }
         public string Path { get => Get<string>("Path"); }
+        public string ActivePrinter { get => Get<string>("ActivePrinter"); set => Set("ActivePrinter", value); }
         public string Caption { get => Get<string>("Caption"); set => Set("Caption", value); }
         public bool Visible { get => Get<bool>("Visible"); set => Set("Visible", value); }
         public bool ScreenUpdating { get => Get<bool>("ScreenUpdating"); set => Set("ScreenUpdating", value); }
@@ -86,7 +87,6 @@ namespace Microsoft.Office.Interop.Word
         public void Convert() { }
         public Range Range([Optional] ref object Start, [Optional] ref object End) { throw new NotSupportedException("DocumentClass.Range"); }
         public void PrintOut([Optional] ref object Background, [Optional] ref object Append, [Optional] ref object Range, [Optional] ref object OutputFileName, [Optional] ref object From, [Optional] ref object To, [Optional] ref object Item, [Optional] ref object Copies, [Optional] ref object Pages, [Optional] ref object PageType, [Optional] ref object PrintToFile, [Optional] ref object Collate, [Optional] ref object ActivePrinter, [Optional] ref object ManualDuplexPrint, [Optional] ref object PrintZoomColumn, [Optional] ref object PrintZoomRow, [Optional] ref object PrintZoomPaperWidth, [Optional] ref object PrintZoomPaperHeight) { }
-        public void ExportAsFixedFormat(string OutputFileName, WdExportFormat ExportFormat, bool OpenAfterExport = false, WdExportOptimizeFor OptimizeFor = WdExportOptimizeFor.wdExportOptimizeForPrint, WdExportRange Range = WdExportRange.wdExportAllDocument, int From = 1, int To = 1, WdExportItem Item = WdExportItem.wdExportDocumentContent, bool IncludeDocProps = false, bool KeepIRM = true, WdExportCreateBookmarks CreateBookmarks = WdExportCreateBookmarks.wdExportCreateNoBookmarks, bool DocStructureTags = true, bool BitmapMissingFonts = true, bool UseISO19005_1 = false) { }
         public int ComputeStatistics(WdStatistic Statistic, [Optional] ref object IncludeFootnotesAndEndnotes) { throw new NotSupportedException("DocumentClass.ComputeStatistics"); }
         public void Unprotect([Optional] ref object Password) { }
         public event DocumentEvents2_OpenEventHandler Open;

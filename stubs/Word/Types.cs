@@ -33,7 +33,9 @@ namespace Microsoft.Office.Interop.Word
     public enum WdExportFormat { wdExportFormatPDF = 17, wdExportFormatXPS = 18 }
     public enum WdExportItem { wdExportDocumentContent = 0, wdExportDocumentWithMarkup = 1 }
     public enum WdExportOptimizeFor { wdExportOptimizeForOnScreen = 0, wdExportOptimizeForPrint = 1 }
-    public enum WdExportRange { wdExportAllDocument = 0 }
+    public enum WdExportRange { wdExportAllDocument = 0, wdExportSelection = 1, wdExportCurrentPage = 2, wdExportFromTo = 3 }
+    public enum WdPrintOutItem { wdPrintDocumentContent = 0, wdPrintDocumentWithMarkup = 7 }
+    public enum WdPrintOutRange { wdPrintAllDocument = 0, wdPrintSelection = 1, wdPrintCurrentPage = 2, wdPrintFromTo = 3, wdPrintRangeOfPages = 4 }
     public enum WdFieldType { wdFieldIncludePicture = 0, wdFieldIncludeText = 1, wdFieldLink = 2 }
     public enum WdGranularity { wdGranularityCharLevel = 0, wdGranularityWordLevel = 1 }
     public enum WdHeaderFooterIndex { wdHeaderFooterPrimary = 0 }
@@ -96,6 +98,7 @@ namespace Microsoft.Office.Interop.Word
         string Version { get; }
         string Build { get; }
         string Path { get; }
+        string ActivePrinter { get; set; }
         string Caption { get; set; }
         bool Visible { get; set; }
         bool ScreenUpdating { get; set; }
@@ -193,7 +196,7 @@ namespace Microsoft.Office.Interop.Word
         void SaveAs2([Optional] ref object FileName, [Optional] ref object FileFormat, [Optional] ref object LockComments, [Optional] ref object Password, [Optional] ref object AddToRecentFiles, [Optional] ref object WritePassword, [Optional] ref object ReadOnlyRecommended, [Optional] ref object EmbedTrueTypeFonts, [Optional] ref object SaveNativePictureFormat, [Optional] ref object SaveFormsData, [Optional] ref object SaveAsAOCELetter, [Optional] ref object Encoding, [Optional] ref object InsertLineBreaks, [Optional] ref object AllowSubstitutions, [Optional] ref object LineEnding, [Optional] ref object AddBiDiMarks, [Optional] ref object CompatibilityMode);
         void Close([Optional] ref object SaveChanges, [Optional] ref object OriginalFormat, [Optional] ref object RouteDocument);
         void PrintOut([Optional] ref object Background, [Optional] ref object Append, [Optional] ref object Range, [Optional] ref object OutputFileName, [Optional] ref object From, [Optional] ref object To, [Optional] ref object Item, [Optional] ref object Copies, [Optional] ref object Pages, [Optional] ref object PageType, [Optional] ref object PrintToFile, [Optional] ref object Collate, [Optional] ref object ActivePrinter, [Optional] ref object ManualDuplexPrint, [Optional] ref object PrintZoomColumn, [Optional] ref object PrintZoomRow, [Optional] ref object PrintZoomPaperWidth, [Optional] ref object PrintZoomPaperHeight);
-        void ExportAsFixedFormat(string OutputFileName, WdExportFormat ExportFormat, bool OpenAfterExport = false, WdExportOptimizeFor OptimizeFor = WdExportOptimizeFor.wdExportOptimizeForPrint, WdExportRange Range = WdExportRange.wdExportAllDocument, int From = 1, int To = 1, WdExportItem Item = WdExportItem.wdExportDocumentContent, bool IncludeDocProps = false, bool KeepIRM = true, WdExportCreateBookmarks CreateBookmarks = WdExportCreateBookmarks.wdExportCreateNoBookmarks, bool DocStructureTags = true, bool BitmapMissingFonts = true, bool UseISO19005_1 = false);
+        void ExportAsFixedFormat(string OutputFileName, WdExportFormat ExportFormat, bool OpenAfterExport, WdExportOptimizeFor OptimizeFor, WdExportRange Range, int From, int To, WdExportItem Item, bool IncludeDocProps, bool KeepIRM, WdExportCreateBookmarks CreateBookmarks, bool DocStructureTags, bool BitmapMissingFonts, bool UseISO19005_1, [Optional] ref object FixedFormatExtClassPtr);
         int ComputeStatistics(WdStatistic Statistic, [Optional] ref object IncludeFootnotesAndEndnotes);
         void Unprotect([Optional] ref object Password);
     }

@@ -1,6 +1,5 @@
 // Stands in for the export-to-PDF/XPS interop library (the interfaces dortaLia implements and
 // obdaDex, the Office add-in and its commands call). Members are those the callers use.
-using System.Drawing;
 using Microsoft.Office.Core;
 using Word = Microsoft.Office.Interop.Word;
 using Excel = Microsoft.Office.Interop.Excel;
@@ -18,18 +17,25 @@ namespace iManExtInterfaces
         msoExportOptimizeForOnScreen = exportOptimizeForOnScreen,
     }
 
+    // Set by the add-in's commands (ApplicationType_* / plain names) and read by obdaDex (en* names):
+    // the names of one value must stay equal.
     public enum ExportApplicationType
     {
         Unknown = 0,
         Word = 1,
         Excel = 2,
         PowerPoint = 3,
-        Visio = 4,
+        enWORD_2007 = 4,
+        enEXCEL_2007 = 5,
+        enPOWERPOINT_2007 = 6,
         ApplicationType_Unknown = Unknown,
         ApplicationType_Word = Word,
         ApplicationType_Excel = Excel,
         ApplicationType_PowerPoint = PowerPoint,
-        ApplicationType_Visio = Visio,
+        enUNDEFINED = Unknown,
+        enWORD = Word,
+        enEXCEL = Excel,
+        enPOWERPOINT = PowerPoint,
     }
 
     // What part of a workbook is published; the names of several versions of the library.
@@ -115,28 +121,10 @@ namespace iManExtInterfaces
         bool DocStructureTags { get; set; }
     }
 
-    // The library's parameter coclasses, seen from managed code as their default interfaces.
-    public interface ExportWordParameters : IExportAsFixedFormatWordParams { }
-    public interface ExportExcelParameters : IExportAsFixedFormatExcelParams { }
-    public interface ExportPowerPointParameters : IExportAsFixedFormatPowerPointParams { }
-    public interface ExportVisioParameters : IExportAsFixedFormatVisioParams { }
-
     public interface IExportAsFixedFormat
     {
         IExportAsFixedFormatParams GetExportParameters(object sourceDoc);
         string ConvertDocumentWithParams(object sourceDoc, IExportAsFixedFormatParams ExportParams);
         string ConvertDocument(string sourceDocPath, string targetFormat);
-    }
-
-    // An options panel shown inside the save-as-fixed-format dialog.
-    public interface IExportOptionsCntrl
-    {
-        Point Location { get; set; }
-        int Height { get; set; }
-        int Width { get; set; }
-        object ActiveDocument { get; set; }
-        IExportAsFixedFormatParams ExportFixedParams { get; set; }
-        void Show(object objParent);
-        void OnOk();
     }
 }

@@ -55,7 +55,6 @@ namespace BulkLoader.Tests
                 }
             }
             BuiltInCommands.Register();
-            ComRelease.Install();
         }
 
         /// <summary>Puts the client's options back as they were before the run.</summary>

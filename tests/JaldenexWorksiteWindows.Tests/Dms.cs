@@ -23,7 +23,8 @@ namespace JaldenexWorksiteWindows.Tests
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "user"));
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(InstallRootKey))
             {
-                key.SetValue("Path", Path.GetDirectoryName(typeof(Dms).Assembly.Location));
+                // The configuration files are beside the test assembly where it was built (the runner may run a shadow copy).
+                key.SetValue("Path", Path.GetDirectoryName(new Uri(typeof(Dms).Assembly.CodeBase).LocalPath));
                 key.SetValue("InstallLanguage", "en");
             }
             ComActivation.BuiltInCommands.Register();
@@ -32,12 +33,13 @@ namespace JaldenexWorksiteWindows.Tests
             Session.TrustedLogin();
         }
 
-        public IManDocument CheckIn(string description)
+        public IManDocument CheckIn(string description, string author)
         {
             string file = Path.Combine(Root, Guid.NewGuid().ToString("N") + ".txt");
             File.WriteAllText(file, description);
             IManDocument doc = Session.PreferredDatabase.CreateDocument();
-            doc.SetAttributeByID(imProfileAttributeID.imPADescription, description);
+            doc.SetAttributeByID(imProfileAttributeID.imProfileDescription, description);
+            doc.SetAttributeByID(imProfileAttributeID.imProfileAuthor, author);
             object errors = null;
             IManDocument checkedIn = doc.CheckIn(file, imCheckinDisposition.imCheckinNewDocument, default(imCheckinOptions), ref errors);
             if (checkedIn == null)

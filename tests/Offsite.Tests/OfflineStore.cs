@@ -52,7 +52,7 @@ namespace Offsite.Tests
             {
                 db.DORVIZO_DOCMASTER.InsertOnSubmit(new DORVIZO_DOCMASTER
                 {
-                    DOCNUM = number, VERSION = 1, DOCNAME = name, AUTHOR = user, OPERATOR = user, T_ALIAS = "ANSI", C_ALIAS = "DOC",
+                    DOCNUM = number, VERSION = 1, DOCNAME = name, AUTHOR = user, OPERATOR = user, LASTUSER = user, T_ALIAS = "ANSI", C_ALIAS = "DOC",
                     ENTRYWHEN = when, EDITWHEN = when, EDITPROFILEWHEN = when, CHECKEDOUT = "N", INUSEBY = null,
                     MODIFIED_OFFLINE = "Y", FILETRANSFERSTATE = 0, DEFAULT_SECURITY = "P", APP_EXTENSION = "TXT",
                     TYPE = "D", IS_EXTERNAL = "N", HAS_ATTACHMENT = "N", EXTRNL_AS_NRML = "N", IGNORE_DURING_SYNC = "N"

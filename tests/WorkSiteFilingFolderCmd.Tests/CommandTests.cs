@@ -83,7 +83,6 @@ namespace FilingFolderCmd.Tests
         [Fact]
         public void TheDialogCreatesTheFolderUnderTheNameTheUserTyped()
         {
-            AppDomain.CurrentDomain.FirstChanceException += (o, a) => { if (a.Exception is NullReferenceException) System.IO.File.AppendAllText("/tmp/wsff/nre.txt", a.Exception + "\n" + Environment.StackTrace + "\n----\n"); };
             var timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
@@ -91,12 +90,12 @@ namespace FilingFolderCmd.Tests
                 if (dlg == null)
                     return;
                 timer.Stop();
-                var diag = new Timer { Interval = 1000 };
-                diag.Tick += (s2, e2) => System.IO.File.AppendAllText("/tmp/wsff/forms.txt", string.Join(" | ", System.Windows.Forms.Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + ":" + f.Text + ":" + string.Join(";", f.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(x => x.FieldType == typeof(string)).Select(x => x.GetValue(f))) + ":" + string.Join(",", f.Controls.Cast<Control>().Select(c => c.Text)))) + "\n");
-                diag.Start();
+                // The user types a name and presses OK. OK's handler is the dialog's Execute; the button is
+                // pressed the way the handler runs on Windows (before the dialog closes): Mono closes a modal
+                // form as soon as a DialogResult button is clicked, before its Click handlers run.
                 Field<TextBox>(dlg, "textBoxName").Text = "Smith";
-                Field<Button>(dlg, "buttonOK").PerformClick();
-                dlg.Close();
+                dlg.Execute();
+                dlg.DialogResult = DialogResult.OK;
             };
             timer.Start();
             try

@@ -1,0 +1,33 @@
+using System.Globalization;
+using System.Resources;
+
+namespace obdaDex
+{
+    /// <summary>
+    /// Localizable strings and images of the commands (iManExtPublishLocalizableResources.resx).
+    /// </summary>
+    internal class iManExtPublishLocalizableResources
+    {
+        private static ResourceManager resourceMan;
+
+        internal static ResourceManager ResourceManager
+        {
+            get
+            {
+                if (resourceMan == null)
+                {
+                    resourceMan = new ResourceManager("obdaDex.iManExtPublishLocalizableResources", typeof(iManExtPublishLocalizableResources).Assembly);
+                }
+                return resourceMan;
+            }
+        }
+
+        internal static CultureInfo Culture { get; set; }
+
+        internal static string IDS_Office2PDF_Title => ResourceManager.GetString("IDS_Office2PDF_Title", Culture);
+        internal static string IDS_Office2PDF_Menu => ResourceManager.GetString("IDS_Office2PDF_Menu", Culture);
+        internal static string IDS_Office2PDF_HelpText => ResourceManager.GetString("IDS_Office2PDF_HelpText", Culture);
+        internal static object impnewver => ResourceManager.GetObject("impnewver", Culture);
+        internal static object import => ResourceManager.GetObject("import", Culture);
+    }
+}
