@@ -49,6 +49,10 @@ namespace JaldenexWorksiteWindows.Tests
                     shown = grid.XceedGridControl.DataRows.Select(r => (string)r.Cells["moniker"].Value).ToArray();
                     form.Close();
                 };
+                // The reading pane's ActiveX viewer throws when the window loads (AxHost under Mono): the client's
+                // message loop reports such an error and goes on.
+                System.Threading.ThreadExceptionEventHandler report = (s, e) => Console.Error.WriteLine(e.Exception.Message);
+                Application.ThreadException += report;
                 timer.Start();
                 var output = new StringWriter();
                 try
@@ -59,6 +63,7 @@ namespace JaldenexWorksiteWindows.Tests
                 finally
                 {
                     timer.Dispose();
+                    Application.ThreadException -= report;
                 }
 
                 Assert.Contains("set IManExtSearch.SearchKeeper", output.ToString());

@@ -24,7 +24,6 @@ namespace FilingFolderCmd.Tests
 
         public CommandTests()
         {
-            ComRelease.Install();
             Environment.SetEnvironmentVariable("DMS_STANDIN_DIR", Path.Combine(Path.GetTempPath(), "WorkSiteFilingFolderCmd.Tests"));
             ServerSideFiling("Y");
             IManDMS dms = new ManDMSClass();
