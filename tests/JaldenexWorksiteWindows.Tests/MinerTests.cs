@@ -28,7 +28,7 @@ namespace JaldenexWorksiteWindows.Tests
                 string minutes = dms.CheckIn("board minutes", "MARY").ObjectID;
 
                 string[] shown = null;
-                DateTime deadline = DateTime.Now.AddSeconds(60);
+                DateTime deadline = DateTime.Now.AddSeconds(30);
                 var timer = new Timer { Interval = 200 };
                 timer.Tick += (s, e) =>
                 {
