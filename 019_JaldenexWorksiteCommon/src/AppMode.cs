@@ -16,6 +16,7 @@ namespace Jaldenex.Worksite.Common
 		/// Mixed follows Offline, so the numeric values are 0 to 3 in declaration order; inserting
 		/// a member in between changes the values of the later ones.
 		/// </summary>
-		Mixed
+		Mixed,
+		Disconnected
 	}
 }

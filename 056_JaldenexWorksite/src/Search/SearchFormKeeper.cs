@@ -43,7 +43,9 @@ namespace Jaldenex.Worksite.Search
         {
             Miner,
             Express,
-            SEARCH = Miner
+            SEARCH = Miner,
+            MINER_SEARCH_FORM = Miner,
+            EXPRESS_SEARCH_FORM = Express
         }
 
         public IKeptForm m_keptForm;

@@ -1,0 +1,35 @@
+// Added: the Load handler InitializeComponent names (missing from the first commit): starts the pipe server
+// MessageFromCommand answers on, the connection manager and the application-mode monitor whose events the form
+// handles, and applies the preferences (hotkey, tray icon and menu).
+using System;
+using Jaldenex.Worksite.Common;
+using Com.Jaldenex.WorkSite.weldaVo;
+
+namespace WESClient
+{
+	public partial class WESMainForm
+	{
+		private void Form1_Load(object sender, System.EventArgs e)
+		{
+			try
+			{
+				ipcServer.PipeName = PIPENAME;
+				ipcServer.MainForm = this;
+				ipcServer.Start();
+
+				_conManager = new ConnectionManager((IManDMS)gIWOVDMS);
+				_conManager.ConnectionStateChanged += new ConnectionStateChangedHandler(_conManager_ConnectionStateChanged);
+				conState = _conManager.State;
+
+				_AppMonitor = new WSAppMonitor();
+				_AppMonitor.AppModeChanged += new AppModeChangedHandler(_AppMonitor_AppModeChanged);
+				_AppMonitor.Start();
+
+				ApplyPreferenceSettings(true);
+			}
+			catch
+			{
+			}
+		}
+	}
+}
