@@ -17,6 +17,10 @@ namespace Com.Jaldenex.Worksite.iManExt
         SaveAsNewVersion = imNewVersion,
         SaveToweldaVo = imNewDocument,
         Continue = imLocal,
-        noResponse = 10
+        noResponse = 10,
+        saveasNewDoc = imNewDocument,
+        saveasNewVersion = imNewVersion,
+        saveAsOptionNew = imNewDocument,
+        saveAsOptionInvalid = noResponse
     }
 }
