@@ -557,6 +557,13 @@ namespace Com.Jaldenex.WorkSite.weldaVo
             if (id == imProfileAttributeID.imProfileDocEditDate) { value = m_Profile.GetAttributeByID(imProfileAttributeID.imProfileEditDate); return true; }
             if (id == imProfileAttributeID.imProfileEditTime) { value = m_Profile.GetAttributeByID(imProfileAttributeID.imProfileEditDate); return true; }   // the edit date with its time of day
             if (id == imProfileAttributeID.imPACreationDateTime) { value = m_Profile.GetAttributeByID(imProfileAttributeID.imProfileCreateDate); return true; }
+            if (id == imProfileAttributeID.imPASize && m_Profile.GetAttributeByID(id) == null)
+            {
+                // unset: the content file's length
+                string path = m_Rec == null ? null : m_Db.Store.ContentPath(m_Rec);
+                value = path != null && File.Exists(path) ? (int)new FileInfo(path).Length : 0;
+                return true;
+            }
             if (id == imProfileAttributeID.imPAFileDateTime || id == imProfileAttributeID.imPAFileEditDateTime)
             {
                 // the content file's date
@@ -763,12 +770,22 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         public object GetAttributeByID(imProfileAttributeID id)
         {
             string v = DatabaseImpl.Attr(m_Attrs, id);
+            bool b;
+            if (IsFlag(id)) return bool.TryParse(v, out b) && b;   // the DMS gives false for an unset flag
             if (v == null) return null;
             DateTime d;
             int n;
+            if (id == imProfileAttributeID.imPASize && int.TryParse(v, out n)) return n;
             if (v.Length >= 19 && v[4] == '-' && DateTime.TryParse(v, null, System.Globalization.DateTimeStyles.RoundtripKind, out d)) return d;
             if ((id == imProfileAttributeID.imProfileNum || id == imProfileAttributeID.imProfileVersion) && int.TryParse(v, out n)) return n;
             return v;
+        }
+        /// <summary>The boolean profile attributes callers unbox.</summary>
+        static bool IsFlag(imProfileAttributeID id)
+        {
+            return id == imProfileAttributeID.imPACSBoolean1 || id == imProfileAttributeID.imPACSBoolean2 || id == imProfileAttributeID.imPACSBoolean3
+                || id == imProfileAttributeID.imPACSBoolean4 || id == imProfileAttributeID.imPAIsExternal || id == imProfileAttributeID.imPAHasAttachment
+                || id == imProfileAttributeID.imPAExternalAsNormal;
         }
         public void SetAttributeByID(imProfileAttributeID id, object value) { DatabaseImpl.SetAttr(m_Attrs, id, value); }
         public IManDatabase Database { get { return m_Db; } }
