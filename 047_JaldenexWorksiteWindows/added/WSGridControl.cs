@@ -84,11 +84,28 @@ namespace Jaldenex.Worksite.Windows
             set { _readingPane = value; }
         }
 
-        /// <summary>The kind of result shown; its column settings apply at the next refresh.</summary>
+        /// <summary>
+        /// The kind of result shown; its column settings apply at the next refresh. The attributes of
+        /// the view's columns go into the contexts as WeldaVo.ProfileList, which the Miner's search
+        /// reads (the attribute selections asked of the server, and the columns the data adapter fills).
+        /// </summary>
         public WSCaptions.ViewTypes View
         {
             get { return _view; }
-            set { _view = value; }
+            set
+            {
+                _view = value;
+                if (_contexts == null || _options == null)
+                    return;
+                SetOptionsView();
+                List<imProfileAttributeID> profileIDs = new List<imProfileAttributeID>();
+                foreach (WSColumn wsColumn in _options.SelectedCols ?? new List<WSColumn>())
+                {
+                    if (!profileIDs.Contains(wsColumn.AttrId))
+                        profileIDs.Add(wsColumn.AttrId);
+                }
+                _contexts.Add(WSContextItems.g_strProfileList, profileIDs);
+            }
         }
 
         /// <summary>What the grid shows (the Miner form gives it a BindingSource over the WSMiner table).</summary>

@@ -12,7 +12,6 @@ using System.Diagnostics;
 
 namespace Com.weldaVo.WorkSiteOfficeAddins
 {
-    [ClassInterface(ClassInterfaceType.None)]
     public partial class ConnectExcel : IExcelAppEvents14, IDisposable
     {        
         #region IExcelAppEvents14 Members

@@ -4,8 +4,6 @@ using System.Net.Security;
 using System.Linq;
 using System.Windows.Forms;
 
-using WROResponse = Com.weldaVo.WorkSiteLib.ResponseDescription;
-using WROOutcome = Com.weldaVo.WorkSiteAddinInterfaces.ReturnOutcome;
 
 using System.Runtime.InteropServices;
 using Office = Microsoft.Office.Core;
@@ -13,7 +11,6 @@ using Excel = Microsoft.Office.Interop.Excel;
 using Microsoft.Win32;
 
 using Com.weldaVo.WorkSiteLib;
-using Com.weldaVo.WorkSiteOfficeCommon;
 using Com.weldaVo.WorkSiteOfficeAddins.Properties;
 using WSCOMMON = Com.weldaVo.WorkSiteLib;
 using Com.weldaVo.WorkSiteAddinInterfaces;

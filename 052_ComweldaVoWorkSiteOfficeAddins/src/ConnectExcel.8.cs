@@ -4,10 +4,8 @@ using System.Runtime.InteropServices;
 using Microsoft.Win32;
 using System.Diagnostics;
 
-using Com.weldaVo.iManExtInterfaces;
 
 using Microsoft.Office.Interop.Excel;
-using WorkSiteAddinInterfaces;
 using iManExt.WorkSite.Interop;
 using Com.weldaVo.WorkSiteLib;
 using Com.weldaVo.WorkSiteOfficeAddins.Properties;

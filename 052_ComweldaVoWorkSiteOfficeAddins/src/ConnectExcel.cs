@@ -595,7 +595,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                 wsApp.SuspendSwitchManager();
                 try
                 {
-                    Jaldenex.WorkSite.FullNameBumper fnb = new Jaldenex.WorkSite.FullNameBumper();
+                    global::Jaldenex.WorkSite.FullNameBumper fnb = new global::Jaldenex.WorkSite.FullNameBumper();
                     string strLog;
 
                     if (LogHelper.IsDebugEnabled)

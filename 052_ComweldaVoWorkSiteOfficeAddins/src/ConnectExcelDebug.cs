@@ -4,7 +4,6 @@ using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Excel;
 using System;
 using System.Runtime.InteropServices;
-using WorkSiteO14Patcher;
 
 namespace Com.weldaVo.WorkSiteOfficeAddins
 {

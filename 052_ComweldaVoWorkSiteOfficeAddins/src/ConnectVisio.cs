@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using System.Diagnostics;
 
 using Com.weldaVo.WorkSiteLib;
-using Com.weldaVo.WorkSiteLib.Mediators.FileRules;
-using Jaldenex.Worksite.Mediators.FileRules;
 
 using Com.weldaVo.WorkSiteAddinInterfaces;
 
@@ -16,7 +14,7 @@ using VisVerbs = Microsoft.Office.Interop.Visio.VisVerbs;
 namespace Com.weldaVo.WorkSiteOfficeAddins
 {
 	[Serializable]
-    public class ConnectVisio
+    public partial class ConnectVisio
     {
         // Visio object declarations
         private Microsoft.Office.Interop.Visio.Application m_visioApp;
@@ -114,7 +112,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                     // The switch manager is suspended while the close request runs and resumed
                     // afterwards. The inner catch swallows failures from SnapConnect and
                     // RequestClose, so ResumeSwitchManager is still reached when they fail.
-                    Jaldenex.Worksite.Common.WSApplication.GetWSApplication().SuspendSwitchManager();
+                    global::Jaldenex.Worksite.Common.WSApplication.GetWSApplication().SuspendSwitchManager();
 
                     try
                     {
@@ -125,7 +123,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                     }
                     catch { }
 
-                    Jaldenex.Worksite.Common.WSApplication.GetWSApplication().ResumeSwitchManager();
+                    global::Jaldenex.Worksite.Common.WSApplication.GetWSApplication().ResumeSwitchManager();
                 }
                 // The UI refresh also runs for documents that are not managed, so command state
                 // follows every close.

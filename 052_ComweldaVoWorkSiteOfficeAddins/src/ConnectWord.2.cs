@@ -122,7 +122,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                         _wsCmdMgr?.LeaveOfficeEventHandling();
                         return;
                     }
-                    WSApplication wsapp = Jaldenex.Worksite.Common.WSApplication.GetWSApplication();
+                    WSApplication wsapp = global::Jaldenex.Worksite.Common.WSApplication.GetWSApplication();
                     // Resumed here and again after the label below, so the switch manager is
                     // running on every path that reaches this point.
                     wsapp.ResumeSwitchManager();
@@ -197,7 +197,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             // Every path after the checks above comes through here, whether it falls through,
             // jumps with goto or leaves the catch.
             after:
-            WSApplication wsapp2 = Jaldenex.Worksite.Common.WSApplication.GetWSApplication();
+            WSApplication wsapp2 = global::Jaldenex.Worksite.Common.WSApplication.GetWSApplication();
             wsapp2.ResumeSwitchManager();
 
             LogHelper.Debug("Word::DocumentBeforePrint x7");
@@ -246,7 +246,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             {
                 if (m_wdApp.Visible)
                 {
-                    WSApplication wsapp = Jaldenex.Worksite.Common.WSApplication.GetWSApplication();
+                    WSApplication wsapp = global::Jaldenex.Worksite.Common.WSApplication.GetWSApplication();
                     // The switch manager is suspended while links are rewritten. If the rewrite
                     // throws, the resume call below is skipped.
                     wsapp.SuspendSwitchManager();
@@ -849,7 +849,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                     }
                     if (bAutoVersioningHandled)
                     {
-                        RequestCloseBasedOnDocStatus(Doc, bSavedAs);
+                        RequestCloseBasedOnDocStatus(Doc, bSavedAs, false);
                     }
                     else
                     {

@@ -10,12 +10,10 @@ using Office = Microsoft.Office.Core;
 using Word = Microsoft.Office.Interop.Word;
 
 using Com.weldaVo.WorkSiteLib;
-using Com.weldaVo.WorkSiteWrapperLibrary;
 using Com.weldaVo.WorkSiteAddinInterfaces;
 
 using Com.weldaVo.WorkSiteOfficeAddins.Properties;
 using Microsoft.Office.Interop.Word;
-using NativeMethods = Com.weldaVo.WorkSiteOfficeAddins.NativeWin32MethodWrapper;
 using Document = Microsoft.Office.Interop.Word.Document;
 using iManExt.WorkSite;
 using System.Windows.Forms.VisualStyles;

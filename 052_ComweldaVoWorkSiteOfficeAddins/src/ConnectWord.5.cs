@@ -1,6 +1,5 @@
 namespace Com.weldaVo.WorkSiteOfficeAddins
 {
-    using Com.weldaVo.Extension.iManExtWord;
     using Com.weldaVo.WorkSiteAddinInterfaces;
     using Com.weldaVo.WorkSiteLib;
     using Com.weldaVo.WorkSiteOfficeAddins.Properties;

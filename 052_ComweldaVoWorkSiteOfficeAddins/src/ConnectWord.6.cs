@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using WSAddinsRes.Resources;
 using Com.weldaVo.WorkSiteLib;
 using System.IO;
 using System.Reflection;

@@ -10,7 +10,6 @@ using Com.weldaVo.WorkSiteLib;
 using dortaLia;
 using Com.weldaVo.WorkSiteAddinInterfaces;
 using Com.weldaVo.WorkSiteOfficeAddins.Properties;
-using WorkSiteO14Patcher;
 
 namespace Com.weldaVo.WorkSiteOfficeAddins
 {

@@ -13,8 +13,6 @@ using Jaldenex.Worksite.Common;
 using Com.weldaVo.WorkSiteLib;
 using Com.weldaVo.WorkSiteAddinInterfaces;
 using Microsoft.Win32;
-using Com.weldaVo.UIFramework.WindowsOffice;
-using Jaldenex.WorkSite.DocObject.Lib;
 using System.ComponentModel;
 
 

@@ -8,7 +8,6 @@ using Word = Microsoft.Office.Interop.Word;
 using Com.weldaVo.WorkSiteAddinInterfaces;
 using Com.weldaVo.WorkSiteLib;
 using Com.weldaVo.WorkSiteOfficeAddins.Properties;
-using WorkSiteAddins;
 using System.Runtime.InteropServices;
 using Microsoft.Win32;
 using Microsoft.CSharp.RuntimeBinder;

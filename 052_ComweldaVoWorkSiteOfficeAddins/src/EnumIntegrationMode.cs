@@ -8,6 +8,9 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
     {
         wsActiveMode,
         wsPassiveMode,
-        wsMixedMode
+        wsMixedMode,
+        // names other callers use: the active-document mode is the active mode; no integration at all
+        IM_ACTIVEDOC_MODE = wsActiveMode,
+        INTEGRATE_NONE = 3
     }
 }

@@ -6,6 +6,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
     public enum EnumUpdateTOCTYPE
     {
         PageNumbersOnly = 0,
-        EntireTable = 1
+        EntireTable = 1,
+        // the name frmUpdateTOC uses for refreshing the entire table
+        AllAttributes = EntireTable
     }
 }

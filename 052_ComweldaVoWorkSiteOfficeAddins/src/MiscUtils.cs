@@ -19,7 +19,6 @@ using Com.weldaVo.WorkSiteLib;
 using Com.weldaVo.WorkSiteAddinInterfaces;
 using Com.Jaldenex.WorkSite.weldaVo;
 using Com.Jaldenex.Worksite.IManExProfile;
-using Com.Jaldenex.Worksite.DataAccess;
 
 using WORD = Microsoft.Office.Interop.Word;
 using EXCEL = Microsoft.Office.Interop.Excel;

@@ -189,7 +189,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             if (!GetLMRegistrySetting("Software\\Jaldenex\\WorkSite\\8.0\\integration\\Options\\", "INTEGRATION", "Legal Blackline", null))
                 GetCURegistrySetting("Software\\Jaldenex\\WorkSite\\8.0\\integration\\Options\\", "INTEGRATION", "Legal Blackline", null);
             GetLMRegistrySetting("Software\\Jaldenex\\WorkSite\\8.0\\Common\\Options\\", "Common", "PreserveOldVersion", null);
-            GetLMRegistrySetting("Software\\Jaldenex\\WorkSite\\8.0\\Common\\Options\\", "Common", Jaldenex.Worksite.Common.iKeyVal.VALUE_OFFICECAPTIONFORMAT, null );
+            GetLMRegistrySetting("Software\\Jaldenex\\WorkSite\\8.0\\Common\\Options\\", "Common", global::Jaldenex.Worksite.Common.iKeyVal.VALUE_OFFICECAPTIONFORMAT, null );
             // This records only whether the key exists. The full key path is used as the option
             // name, and the value is stored as "true" when the key opens.
             GetLMRegKey("SOFTWARE\\Classes\\Installer\\Products\\00002109020090400000000000F01FEC", "Common", "SOFTWARE\\Classes\\Installer\\Products\\00002109020090400000000000F01FEC", null);

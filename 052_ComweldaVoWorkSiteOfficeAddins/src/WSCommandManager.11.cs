@@ -598,7 +598,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
         internal virtual void FirePreCommandExecute(object baseObject)
         {
             IWSBaseInterface iBase = baseObject as IWSBaseInterface;
-            WSExtensibility.EPluginLib.IWSExtensibility wsEx = this.GetWSExtensibility();
+            Com.weldaVo.WorkSiteAddinInterfaces.brameZaensibility wsEx = this.GetWSExtensibility();
             // Extensibility plug-ins are notified before the handler runs. FirePostCommandExecute
             // must follow with the same object.
             wsEx.FireCommandPreExecution(iBase);
@@ -608,7 +608,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
         internal virtual void FirePostCommandExecute(bool Cancel, object baseObject)
         {
             IWSBaseInterface iBase = baseObject as IWSBaseInterface;
-            WSExtensibility.EPluginLib.IWSExtensibility wsEx = this.GetWSExtensibility();
+            Com.weldaVo.WorkSiteAddinInterfaces.brameZaensibility wsEx = this.GetWSExtensibility();
             // Cancel chooses between the plug-ins' cancel and OK notifications.
             if (Cancel)
                 wsEx.FireCommandPostOnCancel(iBase);

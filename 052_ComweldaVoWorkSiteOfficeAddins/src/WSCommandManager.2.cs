@@ -57,7 +57,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                         {
                             // Need to suspend switch manager because it raises an exception from _docProps.Item(weldaVoPropertyDocnum)
                             // because it is null, when the mouse is around in the edit dms location (hyperlink action)
-                            Jaldenex.Worksite.Common.WSApplication.GetWSApplication().SuspendSwitchManager();
+                            global::Jaldenex.Worksite.Common.WSApplication.GetWSApplication().SuspendSwitchManager();
 
                             String caption = string.Empty;
                             // Connection failures are logged and swallowed. OnOpenDocument still
@@ -81,7 +81,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                             // Every SuspendSwitchManager in this method is paired with this
                             // resume. Adding an early return between the two would leave the
                             // switch manager suspended.
-                            Jaldenex.Worksite.Common.WSApplication.GetWSApplication().ResumeSwitchManager();
+                            global::Jaldenex.Worksite.Common.WSApplication.GetWSApplication().ResumeSwitchManager();
                         }
                     }
                 }
@@ -100,7 +100,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                             _logEvent.LogWarningEvent("wb.FullName: " + book.FullName);
                             // Need to suspend switch manager because it raises an exception from _docProps.Item(weldaVoPropertyDocnum)
                             // because it is null, when the mouse is around in the edit dms location (hyperlink action)
-                            Jaldenex.Worksite.Common.WSApplication.GetWSApplication().SuspendSwitchManager();
+                            global::Jaldenex.Worksite.Common.WSApplication.GetWSApplication().SuspendSwitchManager();
 
                             String caption = string.Empty;
                             try
@@ -134,7 +134,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 
                                 window.Caption = caption;
                             }
-                            Jaldenex.Worksite.Common.WSApplication.GetWSApplication().ResumeSwitchManager();
+                            global::Jaldenex.Worksite.Common.WSApplication.GetWSApplication().ResumeSwitchManager();
                         }
                     }
                 }
@@ -151,7 +151,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                     {
                         // Need to suspend switch manager because it raises an exception from _docProps.Item(weldaVoPropertyDocnum)
                         // because it is null, when the mouse is around in the edit dms location (hyperlink action)
-                        Jaldenex.Worksite.Common.WSApplication.GetWSApplication().SuspendSwitchManager();
+                        global::Jaldenex.Worksite.Common.WSApplication.GetWSApplication().SuspendSwitchManager();
 
                         String caption = string.Empty;
                         try
@@ -184,7 +184,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                             // processed wins.
                             window.Application.Caption = caption;
                         }
-                        Jaldenex.Worksite.Common.WSApplication.GetWSApplication().ResumeSwitchManager();
+                        global::Jaldenex.Worksite.Common.WSApplication.GetWSApplication().ResumeSwitchManager();
                     }
                 }
             }
@@ -596,7 +596,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                     _miscUtils.SetWSEvents(_wsEvents);
 
                 // The DMS context must be set before ExtensibilitySetDMSContext is called.
-                g_objWSExtensibility.DMS = Jaldenex.Worksite.Common.WSApplication.GetWSApplication().DMS;
+                g_objWSExtensibility.DMS = global::Jaldenex.Worksite.Common.WSApplication.GetWSApplication().DMS;
                 ExtensibilitySetDMSContext();
 
                 _bNoZeroByteCreation = GetNoZeroByteCreation();

@@ -8,13 +8,11 @@ using System.Diagnostics;
 using Microsoft.Office.Core;
 using Jaldenex.Worksite.Common;
 
-using iManExt.import;
 
 using Com.weldaVo.WorkSiteLib;
 using Com.weldaVo.WorkSiteAddinInterfaces;
 using Com.weldaVo.WorkSiteAddinInterfacesEx;
 using Com.weldaVo.WorkSiteOfficeAddins.Properties;
-using E = Com.weldaVo.WSO11.Patcher.LoginLogoff;
 #pragma warning disable 108
 #pragma warning disable 618
 #pragma warning disable 1591

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using System.IO;
-using Jaldenex.Worksite.WSApp;
 using Jaldenex.Worksite.Common;
 using Com.weldaVo.WorkSiteLib;
 using Com.weldaVo.WorkSiteAddinInterfaces;
@@ -84,7 +83,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                         WSFile _ActiveFile = null;
                         // _ActiveFile stays null if the helper finds no active document. The
                         // handler receives whatever comes back.
-                        _applicationHelper.GetActiveDocumentFullName(out _ActiveFile);
+                        _applicationHelper.GetActiveDocumentFullName(ref _ActiveFile);
                         _IWSFilesHandler.ActiveFile = _ActiveFile;
                         // A disabled handler leaves CancelDefault false, so the host runs its own
                         // built-in command instead.
@@ -384,11 +383,11 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                         // Only the send-as-attachment path records whether the copy succeeded. On
                         // the normal path, bSuccessfullyCopyFile stays false, and that does not
                         // matter there.
-                        bSuccessfullyCopyFile=_applicationHelper.GetActiveDocumentCopyAndFullName(out _ActiveFile);
+                        bSuccessfullyCopyFile=_applicationHelper.GetActiveDocumentCopyAndFullName(ref _ActiveFile);
                     }
                     else
                     {
-                        _applicationHelper.GetActiveDocumentFullName(out _ActiveFile);
+                        _applicationHelper.GetActiveDocumentFullName(ref _ActiveFile);
                     }
                     _IWSFileHandler.ActiveFile = _ActiveFile;
                     _IWSFileHandler.StatusChanged = false;
@@ -496,7 +495,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 
                     WSFile _ActiveFile = null;
                     
-                    _applicationHelper.GetActiveDocumentFullName(out _ActiveFile);
+                    _applicationHelper.GetActiveDocumentFullName(ref _ActiveFile);
                         
                         // _ActiveFile may be null here, and it is passed to the footer handler
                         // unchanged.
@@ -635,7 +634,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                         return;
                     }
                     FirePreCommandExecute(wsSession);
-                    bool bRetValue = wsSession.ConnectServer(noUI, out Cancel);
+                    bool bRetValue = wsSession.ConnectServer(noUI, ref Cancel);
                     FirePostCommandExecute(Cancel, wsSession);
                     // After a connect or a disconnect, the new mode and DMS are pushed to the
                     // extensibility object so that it matches the session.
@@ -647,7 +646,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                 else
                 {
                     FirePreCommandExecute(wsSession);
-                    bool bRetValue = wsSession.DisconnectServer(out Cancel);
+                    bool bRetValue = wsSession.DisconnectServer(ref Cancel);
                     FirePostCommandExecute(Cancel, wsSession);
                     _enumApplicationMode = wsSession.ApplicationMode;
                     g_objWSExtensibility.DMS = WSApplication.GetWSApplication().DMS;
@@ -773,7 +772,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                     _bNoZeroByteCreation = false;
                     bool bIsConverted = false;
                     // Passing true connects without UI. bIsConverted is not used after the call.
-                    if (_IWSSession.ConnectServer(true, out bIsConverted))
+                    if (_IWSSession.ConnectServer(true, ref bIsConverted))
                     {
                         _enumApplicationMode = _IWSSession.ApplicationMode;
                         //workshare changes

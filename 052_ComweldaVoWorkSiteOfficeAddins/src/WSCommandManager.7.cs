@@ -10,7 +10,6 @@ using Com.weldaVo.WorkSiteOfficeAddins.Properties;
 using Com.weldaVo.WorkSiteLib;
 using Com.Jaldenex.WorkSite.weldaVo;
 using Jaldenex.Worksite.Common;
-using Com.Jaldenex.WorkSite.Plugin;
 
 namespace Com.weldaVo.WorkSiteOfficeAddins
 {

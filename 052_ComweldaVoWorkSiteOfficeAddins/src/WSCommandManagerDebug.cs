@@ -14,7 +14,6 @@ using Word = Microsoft.Office.Interop.Word;
 using Com.weldaVo.WorkSiteAddinInterfaces;
 using WSAddinsEx = Com.weldaVo.WorkSiteAddinInterfacesEx;
 using Com.weldaVo.WorkSiteLib;
-using pelveVioWS_AddinsRes;
 
 
 namespace Com.weldaVo.WorkSiteOfficeAddins

@@ -1,5 +1,4 @@
 using Com.weldaVo.WorkSiteLib;
-using Com.weldaVo.WorkSiteLib.Configuration;
 using Microsoft.Office.Core;
 
 using Word = Microsoft.Office.Interop.Word;

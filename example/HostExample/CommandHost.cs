@@ -31,6 +31,7 @@ namespace HostExample
             string className = args[start + 1];
 
             HostSettings.Values.Clear();
+            outlook = null;
             ContextItems context = new ContextItemsClass();
             IManSession session = Login(context);
             var selectedDocuments = new List<object>();
@@ -141,6 +142,7 @@ namespace HostExample
             context.Add("IMANDMS", dms);
             context.Add("SelectedNRTSessions", new object[] { session });
             context.Add("SelectedIManSession", session);
+            context.Add("NRTSession", session);
             return session;
         }
 

@@ -1,7 +1,7 @@
 // Outlook's part for a command that files mails (cmdBulkLoader and its wrappers): mails=n gives the command a
 // stand-in Outlook ("OutlookApp") whose mailbox holds n received mails in its Inbox, all selected in the active
 // explorer; mail=1 also hands the first of them over as the open message ("MailItem", single-message mode).
-// After Execute the example reports what each folder of the mailbox holds and how many mails were printed.
+// After Execute the example reports what each folder of the mailbox (and below) holds and how many mails were printed.
 using System;
 using System.IO;
 using System.Linq;
@@ -14,29 +14,38 @@ namespace HostExample
     {
         private static ApplicationClass outlook;
 
+        /// <summary>
+        /// Starts the stand-in Outlook (the one `new Application()` then reaches) with the current user's mailbox holding
+        /// <paramref name="count"/> received mails in its Inbox, all selected in the active explorer.
+        /// </summary>
+        internal static ApplicationClass StartOutlook(int count)
+        {
+            var app = new ApplicationClass();
+            ApplicationClass.Running = app;
+            var ns = (NameSpaceClass)app.Session;
+            ns.SetCurrentUser(Environment.UserName, Environment.UserName + "@example.test");
+            var inbox = (FolderClass)ns.AddStore("Mailbox - " + Environment.UserName).GetDefaultFolder(OlDefaultFolders.olFolderInbox);
+            for (int i = 1; i <= count; i++)
+            {
+                var mail = (MailItemClass)inbox.Items.Add();
+                mail.Subject = "Mail " + i;
+                mail.Body = "Text of mail " + i + ".";
+                mail.SetSender("Sender " + i, "sender" + i + "@example.test");
+                mail.To = ns.CurrentUser.Address;
+                mail.SetReceived(DateTime.Now.AddMinutes(-i), DateTime.Now.AddMinutes(-i));
+                mail.Save();
+            }
+            var explorer = (ExplorerClass)app.Explorers.Add(inbox);
+            explorer.Select(inbox.Items.Cast<object>().ToArray());
+            explorer.Activate();
+            return app;
+        }
+
         static partial void AddHostObject(string name, string value, ContextItems context, ref bool handled)
         {
             if (name == "mails")
             {
-                outlook = new ApplicationClass();
-                ApplicationClass.Running = outlook;
-                var ns = (NameSpaceClass)outlook.Session;
-                ns.SetCurrentUser(Environment.UserName, Environment.UserName + "@example.test");
-                var inbox = (FolderClass)ns.AddStore("Mailbox - " + Environment.UserName).GetDefaultFolder(OlDefaultFolders.olFolderInbox);
-                int count = int.Parse(value);
-                for (int i = 1; i <= count; i++)
-                {
-                    var mail = (MailItemClass)inbox.Items.Add();
-                    mail.Subject = "Mail " + i;
-                    mail.Body = "Text of mail " + i + ".";
-                    mail.SetSender("Sender " + i, "sender" + i + "@example.test");
-                    mail.To = ns.CurrentUser.Address;
-                    mail.SetReceived(DateTime.Now.AddMinutes(-i), DateTime.Now.AddMinutes(-i));
-                    mail.Save();
-                }
-                var explorer = (ExplorerClass)outlook.Explorers.Add(inbox);
-                explorer.Select(inbox.Items.Cast<object>().ToArray());
-                explorer.Activate();
+                outlook = StartOutlook(int.Parse(value));
                 context.Add("OutlookApp", outlook);
                 handled = true;
             }
@@ -49,11 +58,23 @@ namespace HostExample
 
         static partial void ReportHostObjects(TextWriter output)
         {
-            if (outlook == null)
-                return;
-            foreach (FolderClass folder in outlook.Session.DefaultStore.GetRootFolder().Folders)
-                output.WriteLine("Outlook " + folder.Name + ": " + folder.Items.Count + " mail(s)");
-            output.WriteLine("Outlook printed: " + outlook.Printed.Count + " mail(s)");
+            if (outlook != null)
+                ReportMailbox(outlook, output);
+        }
+
+        internal static void ReportMailbox(ApplicationClass app, TextWriter output)
+        {
+            foreach (FolderClass folder in app.Session.DefaultStore.GetRootFolder().Folders)
+                ReportFolder(folder, folder.Name, output);
+            output.WriteLine("Outlook printed: " + app.Printed.Count + " mail(s)");
+        }
+
+        /// <summary>A folder of the mailbox and the folders below it (e.g. filing folders a command made).</summary>
+        private static void ReportFolder(FolderClass folder, string path, TextWriter output)
+        {
+            output.WriteLine("Outlook " + path + ": " + folder.Items.Count + " mail(s)");
+            foreach (FolderClass child in folder.Folders)
+                ReportFolder(child, path + "\\" + child.Name, output);
         }
     }
 }

@@ -5,6 +5,7 @@
 // folder= select objects of its preferred database, dest= the folder filed into; name=value goes
 // into the ContextItems; host.name=value is a setting of the host's built-in commands and dialogs
 // (e.g. host.IManExt.AppMode=1).
+// The Office hosts (word, excel, powerpoint, visio, outlook) load an add-in: see OfficeHost.cs.
 using System;
 using System.IO;
 
@@ -21,7 +22,10 @@ namespace HostExample
         {
             if (args.Length > 0 && args[0] == "command")
                 return CommandHost.Run(args, 1, output);
+            if (args.Length > 0 && OfficeHost.IsHost(args[0]))
+                return OfficeHost.Run(args, 1, output);
             output.WriteLine("usage: HostExample command <assembly> <class> [doc=number[,version] ...] [folder=id] [dest=folder id] [name=value ...]");
+            output.WriteLine(OfficeHost.Usage);
             return 2;
         }
     }

@@ -47,6 +47,7 @@ namespace ComActivation
             ComFactory.Register(typeof(RenreDex.IDOLLanguageKeysClass), () => new IDOLLanguageKeysStandIn());
             ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManExt3.PortableDirClass), () => new PortableDirStandIn());
             ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManLog.iManMsgLogClass), () => new iManMsgLogStandIn());
+            ComFactory.Register(typeof(Com.weldaVo.WorkSiteAddinInterfacesEx.brameZaensibilityClass), () => new ExtensibilityPlusStandIn());
         }
     }
 

@@ -56,6 +56,9 @@ namespace ComActivation
 
         public bool EnhancedApplicationIntegrationSave => QueryDWORDValue(@"Integration\Options\EnhancedApplicationIntegrationSave", 0) != 0;
 
+        /// <summary>The client's "save and synchronise on save" option as written ("Y" turns it on); empty when not set.</summary>
+        public string IsEnableSaveSyncOnSave => QueryStringValue(@"Integration\Options\EnableSaveSyncOnSave", "");
+
         private static object Read(string name)
         {
             string[] parts = (name ?? "").Split(new[] { '\\' }, StringSplitOptions.RemoveEmptyEntries);

@@ -8,9 +8,16 @@ using OfficeStandIn;
 
 namespace Microsoft.Office.Interop.Excel
 {
-    public partial class AddInClass : StandInObject, AddIn
+    public partial class WorksheetFunctionClass : StandInObject, WorksheetFunction
     {
 
+    }
+
+    public partial class AddInClass : StandInObject, AddIn
+    {
+        public string Name { get => Get<string>("Name"); }
+        public string FullName { get => Get<string>("FullName"); }
+        public bool Installed { get => Get<bool>("Installed"); set => Set("Installed", value); }
     }
 
     public partial class AddInsClass : StandInObject, AddIns
@@ -20,6 +27,15 @@ namespace Microsoft.Office.Interop.Excel
 
     public partial class ApplicationClass : StandInObject, Application
     {
+        public AddIns AddIns { get => Get<AddIns>("AddIns"); }
+        public CommandBars CommandBars { get => Get<CommandBars>("CommandBars"); }
+        public string DefaultFilePath { get => Get<string>("DefaultFilePath"); set => Set("DefaultFilePath", value); }
+        public LanguageSettings LanguageSettings { get => Get<LanguageSettings>("LanguageSettings"); }
+        public string StartupPath { get => Get<string>("StartupPath"); }
+        public Chart ActiveChart { get => Get<Chart>("ActiveChart"); }
+        public XlFileFormat DefaultSaveFormat { get => Get<XlFileFormat>("DefaultSaveFormat"); set => Set("DefaultSaveFormat", value); }
+        public WorksheetFunction WorksheetFunction { get => Get<WorksheetFunction>("WorksheetFunction"); }
+        public object ExecuteExcel4Macro(string String) { throw new NotSupportedException("ApplicationClass.ExecuteExcel4Macro"); }
         public string Name { get => Get<string>("Name"); }
         public string Version { get => Get<string>("Version"); }
         public string Caption { get => Get<string>("Caption"); set => Set("Caption", value); }
@@ -37,7 +53,7 @@ namespace Microsoft.Office.Interop.Excel
 
     public partial class ChartClass : StandInObject, Chart
     {
-
+        public string Name { get => Get<string>("Name"); set => Set("Name", value); }
     }
 
     public partial class HyperlinkClass : StandInObject, Hyperlink
@@ -57,8 +73,11 @@ namespace Microsoft.Office.Interop.Excel
 
     public partial class ProtectedViewWindowClass : StandInObject, ProtectedViewWindow
     {
+        public bool Visible { get => Get<bool>("Visible"); set => Set("Visible", value); }
+        public Workbook Edit(object WriteResPassword = null, object UpdateLinks = null) { throw new NotSupportedException("ProtectedViewWindowClass.Edit"); }
+        public bool Close() { throw new NotSupportedException("ProtectedViewWindowClass.Close"); }
         public Workbook Workbook { get => Get<Workbook>("Workbook"); }
-        public string Caption { get => Get<string>("Caption"); }
+        public string Caption { get => Get<string>("Caption"); set => Set("Caption", value); }
     }
 
     public partial class ProtectedViewWindowsClass : StandInObject, ProtectedViewWindows
@@ -110,6 +129,8 @@ namespace Microsoft.Office.Interop.Excel
 
     public partial class WindowClass : StandInObject, Window
     {
+        public bool Visible { get => Get<bool>("Visible"); set => Set("Visible", value); }
+        public Sheets SelectedSheets { get => Get<Sheets>("SelectedSheets"); }
         public string Caption { get => Get<string>("Caption"); set => Set("Caption", value); }
         public int Hwnd { get => Get<int>("Hwnd"); }
     }
@@ -121,6 +142,13 @@ namespace Microsoft.Office.Interop.Excel
 
     public partial class WorkbookClass : StandInObject, Workbook
     {
+        public bool Final { get => Get<bool>("Final"); set => Set("Final", value); }
+        public bool ReadOnlyRecommended { get => Get<bool>("ReadOnlyRecommended"); set => Set("ReadOnlyRecommended", value); }
+        public object Container { get => Get<object>("Container"); }
+        public bool EnableAutoRecover { get => Get<bool>("EnableAutoRecover"); set => Set("EnableAutoRecover", value); }
+        public bool Excel8CompatibilityMode { get => Get<bool>("Excel8CompatibilityMode"); }
+        public Sheets Sheets { get => Get<Sheets>("Sheets"); }
+        public void UpdateLink(object Name = null, object Type = null) { }
         public bool ReadOnly { get => Get<bool>("ReadOnly"); }
         public bool IsAddin { get => Get<bool>("IsAddin"); set => Set("IsAddin", value); }
         public bool IsInplace { get => Get<bool>("IsInplace"); }
@@ -129,7 +157,6 @@ namespace Microsoft.Office.Interop.Excel
         public object BuiltinDocumentProperties { get => Get<object>("BuiltinDocumentProperties"); }
         public object LinkSources(object Type = null) { throw new NotSupportedException("WorkbookClass.LinkSources"); }
         public void ChangeLink(string Name, string NewName, XlLinkType Type = XlLinkType.xlLinkTypeExcelLinks) { }
-        public void Activate() { }
         public object ActiveSheet { get => Get<object>("ActiveSheet"); }
         public void PrintOut(object From = null, object To = null, object Copies = null, object Preview = null, object ActivePrinter = null, object PrintToFile = null, object Collate = null, object PrToFileName = null) { }
         public void ExportAsFixedFormat(XlFixedFormatType Type, object Filename = null, object Quality = null, object IncludeDocProperties = null, object IgnorePrintAreas = null, object From = null, object To = null, object OpenAfterPublish = null, object FixedFormatExtClassPtr = null) { }
@@ -137,11 +164,17 @@ namespace Microsoft.Office.Interop.Excel
 
     public partial class WorkbooksClass : StandInObject, Workbooks
     {
-
+        public Workbook get__Default(object Index) { throw new NotSupportedException("WorkbooksClass.get__Default"); }
     }
 
     public partial class WorksheetClass : StandInObject, Worksheet
     {
+        public Hyperlinks Hyperlinks { get => Get<Hyperlinks>("Hyperlinks"); }
+        public object Parent { get => Get<object>("Parent"); }
+        public Shapes Shapes { get => Get<Shapes>("Shapes"); }
+        public Range UsedRange { get => Get<Range>("UsedRange"); }
+        public void Paste(object Destination = null, object Link = null) { }
+        public void Select(object Replace = null) { }
         public void ExportAsFixedFormat(XlFixedFormatType Type, object Filename = null, object Quality = null, object IncludeDocProperties = null, object IgnorePrintAreas = null, object From = null, object To = null, object OpenAfterPublish = null, object FixedFormatExtClassPtr = null) { }
     }
 
@@ -152,7 +185,7 @@ namespace Microsoft.Office.Interop.Excel
 
     public partial class SheetsClass : StandInObject, Sheets
     {
-
+        public void PrintPreview(object EnableChanges = null) { }
     }
 
     public partial class XmlMapClass : StandInObject, XmlMap

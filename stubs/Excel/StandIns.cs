@@ -1,14 +1,23 @@
 // Stand-in for Microsoft Excel as host program: the application keeps its open workbooks in memory;
-// Workbooks.Open reads the file from disk, Save/SaveAs write it, Close removes the workbook.
+// Workbooks.Open reads the file from disk, Save/SaveAs write it, Close removes the workbook. Add-ins that advise a
+// sink on the application's events (AppEvents) get WorkbookOpen, NewWorkbook, WorkbookActivate/Deactivate,
+// WindowActivate/Deactivate, WorkbookBeforeSave/AfterSave and WorkbookBeforeClose when these actions happen.
 using System;
 using System.Collections;
 using System.Linq;
+using System.Runtime.InteropServices;
 using OfficeStandIn;
 
 namespace Microsoft.Office.Interop.Excel
 {
-    public partial class ApplicationClass
+    /// <summary>Excel's application events (the source interface add-ins advise their sinks on).</summary>
+    [ComImport, Guid("00024413-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    public interface AppEvents { }
+
+    public partial class ApplicationClass : global::System.Runtime.InteropServices.ComTypes.IConnectionPointContainer
     {
+        /// <summary>Add-ins that advise a sink on the application's event interface get the events through it.</summary>
+        public readonly SinkList Sinks = new SinkList();
         readonly WorkbooksClass workbooks;
 
         public ApplicationClass()
@@ -19,6 +28,7 @@ namespace Microsoft.Office.Interop.Excel
             Set("Visible", true);
             Set("Caption", "Excel");
             Set("PathSeparator", "\\");
+            InitParts();
         }
 
         public Application Application => this;
@@ -29,6 +39,40 @@ namespace Microsoft.Office.Interop.Excel
         public Window ActiveWindow => ActiveWorkbook?.Windows[1];
         public ProtectedViewWindows ProtectedViewWindows => new ProtectedViewWindowsClass();
         public ProtectedViewWindow ActiveProtectedViewWindow => null;
+
+        public void FindConnectionPoint(ref Guid riid, out global::System.Runtime.InteropServices.ComTypes.IConnectionPoint ppCP) => Sinks.FindConnectionPoint(ref riid, out ppCP);
+        public void EnumConnectionPoints(out global::System.Runtime.InteropServices.ComTypes.IEnumConnectionPoints ppEnum) => Sinks.EnumConnectionPoints(out ppEnum);
+
+        /// <summary>The workbook that became active after <paramref name="previous"/> (the last one in the list).</summary>
+        internal void Activated(Workbook previous)
+        {
+            Workbook current = ActiveWorkbook;
+            if (ReferenceEquals(previous, current)) return;
+            if (previous != null)
+            {
+                Sinks.Fire("WorkbookDeactivate", previous);
+                Sinks.Fire("WindowDeactivate", previous, previous.Windows[1]);
+            }
+            if (current != null)
+            {
+                Sinks.Fire("WorkbookActivate", current);
+                Sinks.Fire("WindowActivate", current, current.Windows[1]);
+            }
+        }
+
+        internal bool RaiseWorkbookBeforeSave(Workbook book, bool saveAsUI)
+        {
+            var args = Sinks.Fire("WorkbookBeforeSave", book, saveAsUI, false);
+            return (bool)args[2];
+        }
+
+        internal void RaiseWorkbookAfterSave(Workbook book, bool success) => Sinks.Fire("WorkbookAfterSave", book, success);
+
+        internal bool RaiseWorkbookBeforeClose(Workbook book)
+        {
+            var args = Sinks.Fire("WorkbookBeforeClose", book, false);
+            return (bool)args[1];
+        }
     }
 
     public partial class WindowsClass
@@ -68,18 +112,44 @@ namespace Microsoft.Office.Interop.Excel
             Workbook open = list.List.FirstOrDefault(w => string.Equals(w.FullName, path, StringComparison.OrdinalIgnoreCase));
             if (open != null) return open;
             var book = new WorkbookClass(app, this, new StandInFile(path, "Book"));
+            if (ReadOnly is bool ro && ro) book.Set("ReadOnly", true);
+            Workbook previous = app?.ActiveWorkbook;
             list.AddItem(book);
+            app?.Sinks.Fire("WorkbookOpen", book);
+            app?.Activated(previous);
             return book;
         }
 
         public Workbook Add(object Template = null)
         {
             var book = new WorkbookClass(app, this, new StandInFile(null, "Book"));
+            Workbook previous = app?.ActiveWorkbook;
             list.AddItem(book);
+            app?.Sinks.Fire("NewWorkbook", book);
+            app?.Activated(previous);
             return book;
         }
 
-        internal void Closed(Workbook book) => list.RemoveItem(book);
+        internal void Closed(Workbook book)
+        {
+            Workbook previous = app?.ActiveWorkbook;
+            list.RemoveItem(book);
+            if (ReferenceEquals(previous, book))
+            {
+                app.Sinks.Fire("WorkbookDeactivate", book);
+                app.Sinks.Fire("WindowDeactivate", book, book.Windows[1]);
+                app.Activated(null);
+            }
+        }
+
+        /// <summary>Makes the workbook the active one (the last in the list).</summary>
+        internal void Activate(Workbook book)
+        {
+            Workbook previous = app?.ActiveWorkbook;
+            list.RemoveItem(book);
+            list.AddItem(book);
+            app?.Activated(previous);
+        }
     }
 
     public partial class WorkbookClass
@@ -98,6 +168,8 @@ namespace Microsoft.Office.Interop.Excel
             var window = new WindowClass();
             window.Caption = file.Name;
             Set("Windows", new WindowsClass(new System.Collections.Generic.List<Window> { window }));
+            window.Set("Visible", true);
+            InitParts();
         }
 
         public Application Application => app;
@@ -109,17 +181,33 @@ namespace Microsoft.Office.Interop.Excel
         /// <summary>The workbook's bytes as the stand-in holds them (the host example can change them and clear Saved).</summary>
         public byte[] Content_Bytes { get => file.Content; set { file.Content = value; file.Saved = false; } }
 
-        public void Save() => file.Save();
+        public void Activate() => owner?.Activate(this);
+
+        /// <summary>Raises WorkbookBeforeSave; unless cancelled, writes the file and raises WorkbookAfterSave.</summary>
+        public void Save()
+        {
+            if (app != null && app.RaiseWorkbookBeforeSave(this, false)) return;
+            file.Save();
+            app?.RaiseWorkbookAfterSave(this, true);
+        }
 
         public void SaveAs(object Filename = null, object FileFormat = null, object Password = null, object WriteResPassword = null, object ReadOnlyRecommended = null, object CreateBackup = null, XlSaveAsAccessMode AccessMode = XlSaveAsAccessMode.xlNoChange, object ConflictResolution = null, object AddToMru = null, object TextCodepage = null, object TextVisualLayout = null, object Local = null)
-            => file.SaveAs(Filename);
+        {
+            if (app != null && app.RaiseWorkbookBeforeSave(this, false)) return;
+            file.SaveAs(Filename);
+            Set("ReadOnly", false);
+            Windows[1].Caption = file.Name;
+            app?.RaiseWorkbookAfterSave(this, true);
+        }
 
-        /// <summary>Saves first when SaveChanges is true and the workbook has changes, then closes it.</summary>
+        /// <summary>Raises WorkbookBeforeClose; unless cancelled, saves first when SaveChanges is true and the workbook has
+        /// changes, then closes it.</summary>
         public void Close(object SaveChanges = null, object Filename = null, object RouteWorkbook = null)
         {
+            if (app != null && app.RaiseWorkbookBeforeClose(this)) return;
             if (SaveChanges is bool save && save && !file.Saved)
             {
-                if (Filename is string s && s.Length > 0) file.SaveAs(s); else file.Save();
+                if (Filename is string s && s.Length > 0) SaveAs(s); else Save();
             }
             owner?.Closed(this);
         }

@@ -50,7 +50,7 @@ namespace Microsoft.Office.Interop.Excel
     public partial interface ProtectedViewWindow
     {
         Workbook Workbook { get; }
-        string Caption { get; }
+        string Caption { get; set; }
     }
 
     // standin: ProtectedViewWindowsClass

@@ -20,6 +20,12 @@ namespace OfficeStandIn
 
         public void EnumConnectionPoints(out IEnumConnectionPoints ppEnum) => throw new NotSupportedException();
 
+        /// <summary>
+        /// A sink's handler failed. As with COM events, the host goes on with what it was doing (the failure comes back
+        /// to the host as an error code it ignores); whoever runs the host can watch for these.
+        /// </summary>
+        public static event Action<string, Exception> SinkFailed;
+
         /// <summary>Calls the method of that name on every advised sink; returns the arguments as the sinks left them (ref parameters).</summary>
         public object[] Fire(string name, params object[] args)
         {
@@ -30,7 +36,11 @@ namespace OfficeStandIn
                         .FirstOrDefault(x => (x.Name == name || x.Name.EndsWith("." + name)) && x.GetParameters().Length == args.Length);
                     if (m == null) continue;
                     try { m.Invoke(sink, args); }
-                    catch (TargetInvocationException e) { throw e.InnerException; }
+                    catch (TargetInvocationException e)
+                    {
+                        if (SinkFailed == null) throw e.InnerException;
+                        SinkFailed(name, e.InnerException);
+                    }
                 }
             return args;
         }

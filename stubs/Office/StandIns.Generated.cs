@@ -2,6 +2,8 @@
 // Stands in for the host program objects named by the interfaces they implement.
 using System;
 using System.Collections;
+using System.Runtime.InteropServices;
+using Microsoft.Office.Core;
 using OfficeStandIn;
 
 namespace Microsoft.Office.Core
@@ -67,7 +69,7 @@ namespace Microsoft.Office.Core
         public bool Visible { get => Get<bool>("Visible"); set => Set("Visible", value); }
         public bool Enabled { get => Get<bool>("Enabled"); set => Set("Enabled", value); }
         public MsoBarPosition Position { get => Get<MsoBarPosition>("Position"); set => Set("Position", value); }
-        public int Protection { get => Get<int>("Protection"); set => Set("Protection", value); }
+        public MsoBarProtection Protection { get => Get<MsoBarProtection>("Protection"); set => Set("Protection", value); }
         public int RowIndex { get => Get<int>("RowIndex"); set => Set("RowIndex", value); }
         public int Left { get => Get<int>("Left"); set => Set("Left", value); }
         public int Top { get => Get<int>("Top"); set => Set("Top", value); }
@@ -94,6 +96,7 @@ namespace Microsoft.Office.Core
         public string OnAction { get => Get<string>("OnAction"); set => Set("OnAction", value); }
         public string Parameter { get => Get<string>("Parameter"); set => Set("Parameter", value); }
         public int Id { get => Get<int>("Id"); }
+        public int Width { get => Get<int>("Width"); set => Set("Width", value); }
         public MsoControlType Type { get => Get<MsoControlType>("Type"); }
         public CommandBar Parent { get => Get<CommandBar>("Parent"); }
         public object Application { get => Get<object>("Application"); }
@@ -119,6 +122,7 @@ namespace Microsoft.Office.Core
         public string OnAction { get => Get<string>("OnAction"); set => Set("OnAction", value); }
         public string Parameter { get => Get<string>("Parameter"); set => Set("Parameter", value); }
         public int Id { get => Get<int>("Id"); }
+        public int Width { get => Get<int>("Width"); set => Set("Width", value); }
         public MsoControlType Type { get => Get<MsoControlType>("Type"); }
         public CommandBar Parent { get => Get<CommandBar>("Parent"); }
         public object Application { get => Get<object>("Application"); }
@@ -136,6 +140,7 @@ namespace Microsoft.Office.Core
         public string OnAction { get => Get<string>("OnAction"); set => Set("OnAction", value); }
         public string Parameter { get => Get<string>("Parameter"); set => Set("Parameter", value); }
         public int Id { get => Get<int>("Id"); }
+        public int Width { get => Get<int>("Width"); set => Set("Width", value); }
         public MsoControlType Type { get => Get<MsoControlType>("Type"); }
         public CommandBar Parent { get => Get<CommandBar>("Parent"); }
         public object Application { get => Get<object>("Application"); }
@@ -154,9 +159,22 @@ namespace Microsoft.Office.Core
         public bool AllowMultiSelect { get => Get<bool>("AllowMultiSelect"); set => Set("AllowMultiSelect", value); }
         public FileDialogSelectedItems SelectedItems { get => Get<FileDialogSelectedItems>("SelectedItems"); }
         public MsoFileDialogType DialogType { get => Get<MsoFileDialogType>("DialogType"); }
+        public FileDialogFilters Filters { get => Get<FileDialogFilters>("Filters"); }
+        public int FilterIndex { get => Get<int>("FilterIndex"); set => Set("FilterIndex", value); }
         public void Execute() { }
         public object Application { get => Get<object>("Application"); }
         public int Creator { get => Get<int>("Creator"); }
+    }
+
+    public partial class FileDialogFiltersClass : StandInObject, FileDialogFilters
+    {
+
+    }
+
+    public partial class FileDialogFilterClass : StandInObject, FileDialogFilter
+    {
+        public string Extensions { get => Get<string>("Extensions"); }
+        public string Description { get => Get<string>("Description"); }
     }
 
     public partial class DocumentPropertyClass : StandInObject, DocumentProperty
@@ -169,6 +187,11 @@ namespace Microsoft.Office.Core
     public partial class DocumentPropertiesClass : StandInObject, DocumentProperties
     {
 
+    }
+
+    public partial class PermissionClass : StandInObject, Permission
+    {
+        public string PolicyName { get => Get<string>("PolicyName"); }
     }
 
     public partial class LanguageSettingsClass : StandInObject, LanguageSettings

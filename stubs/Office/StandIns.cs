@@ -98,6 +98,13 @@ namespace Microsoft.Office.Core
         public IEnumerator GetEnumerator() => list.GetEnumerator();
         public CommandBar this[object Index] => list.ItemAt(Index);
 
+        /// <summary>The built-in commands (FileSaveAs, FileNewDefault, ...) open the host's own dialogs; with no one at the
+        /// screen the stand-in's dialogs are cancelled, so executing one changes nothing.</summary>
+        public void ExecuteMso(string idMso) => Executed.Add(idMso);
+
+        /// <summary>The built-in commands executed, in order.</summary>
+        public System.Collections.Generic.List<string> Executed { get; } = new System.Collections.Generic.List<string>();
+
         public CommandBar Add(object Name, object Position, object MenuBar, object Temporary)
         {
             var bar = new CommandBarClass();
@@ -131,6 +138,8 @@ namespace Microsoft.Office.Core
             => ((CommandBarControlsClass)Controls).Find(Type, Id, Tag, Visible, Recursive is bool r && r);
 
         public void Delete() => Removed?.Invoke();
+        /// <summary>The controls on the bar (accessibility's child count).</summary>
+        public int accChildCount => Controls.Count;
     }
 
     public partial class CommandBarControlsClass
@@ -138,6 +147,17 @@ namespace Microsoft.Office.Core
         internal readonly StandInList<CommandBarControl> list = new StandInList<CommandBarControl>(c => c.Caption);
         readonly CommandBar parent;
         public CommandBarControlsClass(CommandBar parent) { this.parent = parent; }
+        public CommandBar Parent => parent;
+
+        /// <summary>Moves the control into this collection (before the 1-based position, else at the end).</summary>
+        internal CommandBarControl MoveHere(CommandBarControl c, object before)
+        {
+            ((StandInObject)c).Get<CommandBarControlsClass>("Owner")?.list.RemoveItem(c);
+            if (before is int b && b >= 1 && b <= list.Count) list.List.Insert(b - 1, c); else list.AddItem(c);
+            ((StandInObject)c).Set("Owner", this);
+            ((StandInObject)c).Set("Parent", parent);
+            return c;
+        }
         public int Count => list.Count;
         public IEnumerator GetEnumerator() => list.GetEnumerator();
         public CommandBarControl this[object Index] => list.ItemAt(Index);
@@ -184,6 +204,11 @@ namespace Microsoft.Office.Core
     public partial class CommandBarControlClass
     {
         public int Index => (Get<CommandBarControlsClass>("Owner")?.list.List.IndexOf(this) ?? -1) + 1;
+        /// <summary>Moves the control to another bar (or within its own when Bar is missing), before the given position.</summary>
+        public CommandBarControl Move(object Bar, object Before)
+            => ((Bar as CommandBar)?.Controls as CommandBarControlsClass ?? Get<CommandBarControlsClass>("Owner"))?.MoveHere(this, Before) ?? this;
+        /// <summary>A built-in control gets back its built-in caption and action; the stand-in's controls keep what they carry.</summary>
+        public void Reset() { }
         public void Delete(object Temporary) => Get<CommandBarControlsClass>("Owner")?.list.RemoveItem(this);
         public void Execute() { }
     }
@@ -191,6 +216,11 @@ namespace Microsoft.Office.Core
     public partial class CommandBarButtonClass
     {
         public int Index => (Get<CommandBarControlsClass>("Owner")?.list.List.IndexOf(this) ?? -1) + 1;
+        /// <summary>Moves the control to another bar (or within its own when Bar is missing), before the given position.</summary>
+        public CommandBarControl Move(object Bar, object Before)
+            => ((Bar as CommandBar)?.Controls as CommandBarControlsClass ?? Get<CommandBarControlsClass>("Owner"))?.MoveHere(this, Before) ?? this;
+        /// <summary>A built-in control gets back its built-in caption and action; the stand-in's controls keep what they carry.</summary>
+        public void Reset() { }
         public void Delete(object Temporary) => Get<CommandBarControlsClass>("Owner")?.list.RemoveItem(this);
 
         /// <summary>Clicking the button: the host raises Click.</summary>
@@ -204,11 +234,26 @@ namespace Microsoft.Office.Core
     public partial class CommandBarPopupClass
     {
         public int Index => (Get<CommandBarControlsClass>("Owner")?.list.List.IndexOf(this) ?? -1) + 1;
+        /// <summary>Moves the control to another bar (or within its own when Bar is missing), before the given position.</summary>
+        public CommandBarControl Move(object Bar, object Before)
+            => ((Bar as CommandBar)?.Controls as CommandBarControlsClass ?? Get<CommandBarControlsClass>("Owner"))?.MoveHere(this, Before) ?? this;
+        /// <summary>A built-in control gets back its built-in caption and action; the stand-in's controls keep what they carry.</summary>
+        public void Reset() { }
         public void Delete(object Temporary) => Get<CommandBarControlsClass>("Owner")?.list.RemoveItem(this);
         public void Execute() { }
         public CommandBarControls Controls => Get<CommandBarControls>("Controls") ?? Init();
         CommandBarControls Init() { var bar = new CommandBarClass(); Set("CommandBar", bar); var c = new CommandBarControlsClass(bar); Set("Controls", c); return c; }
         public CommandBar CommandBar { get { var _ = Controls; return Get<CommandBar>("CommandBar"); } }
+    }
+
+    /// <summary>The file types the dialog offers (the host example or the host presets them).</summary>
+    public partial class FileDialogFiltersClass
+    {
+        readonly System.Collections.Generic.List<FileDialogFilter> filters = new System.Collections.Generic.List<FileDialogFilter>();
+        public void Add(string description, string extensions) { var f = new FileDialogFilterClass(); f.Set("Description", description); f.Set("Extensions", extensions); filters.Add(f); }
+        public int Count => filters.Count;
+        public FileDialogFilter Item(int Index) => filters[Index - 1];
+        public IEnumerator GetEnumerator() => filters.GetEnumerator();
     }
 
     public partial class FileDialogSelectedItemsClass
@@ -223,7 +268,7 @@ namespace Microsoft.Office.Core
     /// <summary>The host's file dialog: with no one at the screen, Show returns 0 (cancelled) unless the host example preset the chosen files.</summary>
     public partial class FileDialogClass
     {
-        public FileDialogClass(MsoFileDialogType type) { Set("DialogType", type); Set("SelectedItems", new FileDialogSelectedItemsClass()); }
+        public FileDialogClass(MsoFileDialogType type) { Set("DialogType", type); Set("SelectedItems", new FileDialogSelectedItemsClass()); Set("Filters", new FileDialogFiltersClass()); Set("FilterIndex", 1); }
         public int Show() => SelectedItems.Count > 0 ? -1 : 0;
     }
 

@@ -125,6 +125,7 @@ namespace Microsoft.Office.Core
         CommandBarControl FindControl(object Type, object Id, object Tag, object Visible);
         // dynamic: callers assign the result to their own embedded copy of CommandBarControls (the stand-in's proxy casts by GUID).
         dynamic FindControls(object Type, object Id, object Tag, object Visible);
+        void ExecuteMso(string idMso);
     }
 }
 namespace Microsoft.Office.Core
@@ -138,7 +139,7 @@ namespace Microsoft.Office.Core
         bool Visible { get; set; }
         bool Enabled { get; set; }
         MsoBarPosition Position { get; set; }
-        int Protection { get; set; }
+        MsoBarProtection Protection { get; set; }
         int RowIndex { get; set; }
         int Left { get; set; }
         int Top { get; set; }
@@ -146,6 +147,7 @@ namespace Microsoft.Office.Core
         int Height { get; set; }
         CommandBarControl FindControl(object Type, object Id, object Tag, object Visible, object Recursive);
         void Delete();
+        int accChildCount { get; }
     }
 
     // standin: CommandBarControlsClass
@@ -155,6 +157,7 @@ namespace Microsoft.Office.Core
         int Count { get; }
         CommandBarControl this[object Index] { get; }
         CommandBarControl Add(object Type, object Id, object Parameter, object Before, object Temporary);
+        CommandBar Parent { get; }
     }
 
     // standin: CommandBarControlClass
@@ -171,10 +174,13 @@ namespace Microsoft.Office.Core
         string Parameter { get; set; }
         int Id { get; }
         int Index { get; }
+        int Width { get; set; }
         MsoControlType Type { get; }
         CommandBar Parent { get; }
         void Delete(object Temporary);
         void Execute();
+        CommandBarControl Move(object Bar, object Before);
+        void Reset();
     }
 
     // standin: CommandBarButtonClass
@@ -216,8 +222,26 @@ namespace Microsoft.Office.Core
         bool AllowMultiSelect { get; set; }
         FileDialogSelectedItems SelectedItems { get; }
         MsoFileDialogType DialogType { get; }
+        FileDialogFilters Filters { get; }
+        int FilterIndex { get; set; }
         int Show();
         void Execute();
+    }
+
+    // standin: FileDialogFiltersClass
+    [ComImport, Guid("000C0365-0000-0000-C000-000000000046")]
+    public interface FileDialogFilters : IEnumerable
+    {
+        int Count { get; }
+        FileDialogFilter Item(int Index);
+    }
+
+    // standin: FileDialogFilterClass
+    [ComImport, Guid("000C0364-0000-0000-C000-000000000046")]
+    public interface FileDialogFilter
+    {
+        string Extensions { get; }
+        string Description { get; }
     }
 
     // standin: DocumentPropertyClass
@@ -237,6 +261,13 @@ namespace Microsoft.Office.Core
         int Count { get; }
         DocumentProperty this[object Index] { get; }
         DocumentProperty Add(string Name, bool LinkToContent, object Type, object Value, object LinkSource);
+    }
+
+    // standin: PermissionClass
+    [ComImport, Guid("000C0376-0000-0000-C000-000000000046")]
+    public interface Permission
+    {
+        string PolicyName { get; }
     }
 
     // standin: LanguageSettingsClass

@@ -552,6 +552,7 @@ namespace Microsoft.Office.Interop.Outlook
         public string FilePath { get => Get<string>("FilePath"); }
         public bool IsDataFileStore { get => Get<bool>("IsDataFileStore"); }
         public OlExchangeStoreType ExchangeStoreType { get => Get<OlExchangeStoreType>("ExchangeStoreType"); }
+        public bool IsCachedExchange { get => Get<bool>("IsCachedExchange"); }
     }
 
     public partial class StoresClass : StandInObject, Stores
@@ -562,6 +563,7 @@ namespace Microsoft.Office.Interop.Outlook
     public partial class ExplorerClass : StandInObject, Explorer
     {
         public OlWindowState WindowState { get => Get<OlWindowState>("WindowState"); set => Set("WindowState", value); }
+        public object ActiveInlineResponse { get => Get<object>("ActiveInlineResponse"); }
         public event ExplorerEvents_10_SelectionChangeEventHandler SelectionChange;
         public event ExplorerEvents_10_FolderSwitchEventHandler FolderSwitch;
     }
@@ -574,6 +576,10 @@ namespace Microsoft.Office.Interop.Outlook
     public partial class InspectorClass : StandInObject, Inspector
     {
         public OlWindowState WindowState { get => Get<OlWindowState>("WindowState"); set => Set("WindowState", value); }
+        public int Left { get => Get<int>("Left"); set => Set("Left", value); }
+        public int Top { get => Get<int>("Top"); set => Set("Top", value); }
+        public int Width { get => Get<int>("Width"); set => Set("Width", value); }
+        public int Height { get => Get<int>("Height"); set => Set("Height", value); }
     }
 
     public partial class InspectorsClass : StandInObject, Inspectors

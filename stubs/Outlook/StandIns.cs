@@ -133,7 +133,7 @@ namespace Microsoft.Office.Interop.Outlook
             return DefaultStore.GetDefaultFolder(FolderType);
         }
 
-        public object GetItemFromID(string EntryIDItem, object EntryIDStore = null)
+        public dynamic GetItemFromID(string EntryIDItem, object EntryIDStore = null)
         {
             foreach (StoreClass store in StoresFor(EntryIDStore))
             {
@@ -261,6 +261,7 @@ namespace Microsoft.Office.Interop.Outlook
         public void Delete()
         {
             parent?.folders.RemoveItem(this);
+            store?.RaiseFolderDeleted(EntryID);
         }
 
         public MAPIFolder CopyTo(MAPIFolder DestinationFolder)
@@ -276,8 +277,10 @@ namespace Microsoft.Office.Interop.Outlook
 
         public void MoveTo(MAPIFolder DestinationFolder)
         {
+            string oldParentId = parent?.EntryID ?? string.Empty;
             parent?.folders.RemoveItem(this);
             ((FolderClass)DestinationFolder).folders.AddItem(this);
+            store?.RaiseFolderMoved(EntryID, oldParentId, DestinationFolder.EntryID);
         }
 
         public void Display()
@@ -329,6 +332,7 @@ namespace Microsoft.Office.Interop.Outlook
                 throw new COMException("Cannot create the folder: a folder of that name exists.", unchecked((int)0x80040604));
             var folder = new FolderClass((NameSpaceClass)parent.Session, parent.StoreObject, parent, Name);
             list.Add(folder);
+            parent.StoreObject?.RaiseFolderCreated(folder.EntryID);
             return folder;
         }
 
@@ -568,7 +572,7 @@ namespace Microsoft.Office.Interop.Outlook
             Set("SentOn", DateTime.Now);
             if (string.IsNullOrEmpty(SenderName) && Core.App.Session.CurrentUser != null)
                 SetSender(Core.App.Session.CurrentUser.Name, Core.App.Session.CurrentUser.Address);
-            Core.PutInto((FolderClass)Core.App.Session.GetDefaultFolder(OlDefaultFolders.olFolderSentMail));
+            Core.PutInto((FolderClass)(SaveSentMessageFolder ?? Core.App.Session.GetDefaultFolder(OlDefaultFolders.olFolderSentMail)));
             ((InspectorsClass)Core.App.Inspectors).CloseFor(this);
         }
 
@@ -1308,5 +1312,142 @@ namespace Microsoft.Office.Interop.Outlook
 
         static string Addresses(MailItemClass mail, OlMailRecipientType type) =>
             string.Join(", ", mail.Recipients.Cast<Recipient>().Where(r => r.Type == (int)type).Select(r => r.Name == r.Address ? r.Address : "\"" + r.Name + "\" <" + r.Address + ">"));
+    }
+
+    // Members the email add-in (005) and EmailFiler (004) call.
+    public partial class ApplicationClass
+    {
+        COMAddIns comAddIns;
+
+        /// <summary>The loaded COM add-ins (the host example adds the add-in it connects); shared with the running Outlook.</summary>
+        public COMAddIns COMAddIns => Running != null && Running != this ? Running.COMAddIns : comAddIns ?? (comAddIns = new COMAddInsClass());
+
+        /// <summary>The topmost window: the active inspector, else the active explorer.</summary>
+        public object ActiveWindow() => (object)activeInspector ?? activeExplorer;
+    }
+
+    public partial class MailItemClass
+    {
+        /// <summary>Outlook's conversation ID: the GUID part of the conversation index.</summary>
+        public string ConversationID
+        {
+            get
+            {
+                string index = ConversationIndex;
+                return string.IsNullOrEmpty(index) || index.Length < 44 ? string.Empty : index.Substring(12, 32);
+            }
+        }
+
+        /// <summary>The subject without its reply and forward prefixes.</summary>
+        public string ConversationTopic
+        {
+            get
+            {
+                string topic = Subject ?? string.Empty;
+                for (bool cut = true; cut;)
+                {
+                    cut = false;
+                    foreach (string prefix in new[] { "RE:", "FW:", "FWD:", "AW:", "WG:" })
+                    {
+                        if (topic.StartsWith(prefix, StringComparison.OrdinalIgnoreCase))
+                        {
+                            topic = topic.Substring(prefix.Length).TrimStart();
+                            cut = true;
+                        }
+                    }
+                }
+                return topic;
+            }
+        }
+
+        /// <summary>The entry ID of the mailbox owner who received the mail (the host may set "ReceivedByEntryID").</summary>
+        public string ReceivedByEntryID
+        {
+            get
+            {
+                if (Has("ReceivedByEntryID"))
+                    return Get<string>("ReceivedByEntryID");
+                var owner = (Core.Folder?.Store as StoreClass)?.Owner as AddressEntryClass;
+                return owner?.ID ?? string.Empty;
+            }
+        }
+
+        /// <summary>Where Send files the mail (Sent Items when not set).</summary>
+        public MAPIFolder SaveSentMessageFolder { get => Get<MAPIFolder>("SaveSentMessageFolder"); set => Set("SaveSentMessageFolder", value); }
+
+        /// <summary>Starts a new conversation for the mail.</summary>
+        public void ClearConversationIndex() => Core.Props.Set(MapiProps.PR_CONVERSATION_INDEX, Ids.NewConversationIndex());
+    }
+
+    public partial class FolderClass
+    {
+        public stdole.StdPicture GetCustomIcon() => CustomIcon;
+    }
+
+    public partial class InspectorClass
+    {
+        /// <summary>The stand-in's inspector edits with its own editor, not Word.</summary>
+        public bool IsWordMail() => false;
+    }
+
+    public partial class InspectorsClass
+    {
+        public Application Application => app;
+    }
+
+    public partial class PropertyPageSiteClass
+    {
+        readonly ApplicationClass app;
+        readonly PropertyPage page;
+
+        public PropertyPageSiteClass(ApplicationClass app, PropertyPage page)
+        {
+            this.app = app;
+            this.page = page;
+        }
+
+        public Application Application => app;
+
+        /// <summary>The page reports a change: the dialog's Apply becomes available (StatusChanges counts the reports).</summary>
+        public void OnStatusChange() => Set("StatusChanges", Get<int>("StatusChanges") + 1);
+    }
+
+    /// <summary>The pages of a folder's Properties dialog (NameSpace.OptionsPagesAdd hands it to add-ins).</summary>
+    public partial class PropertyPagesClass
+    {
+        readonly ApplicationClass app;
+        readonly List<KeyValuePair<string, object>> pages = new List<KeyValuePair<string, object>>();
+
+        public PropertyPagesClass(ApplicationClass app) { this.app = app; }
+
+        public Application Application => app;
+        public int Count => pages.Count;
+
+        /// <summary>1-based, or by title.</summary>
+        public object Item(object Index)
+        {
+            if (Index is string title)
+                return pages.FirstOrDefault(p => p.Key == title).Value;
+            int i = Convert.ToInt32(Index);
+            if (i < 1 || i > pages.Count)
+                throw new COMException("Array index out of bounds.", unchecked((int)0x8002000B));
+            return pages[i - 1].Value;
+        }
+
+        public void Add(object Page, string Title) => pages.Add(new KeyValuePair<string, object>(Title, Page));
+
+        public void Remove(object Index) => pages.Remove(pages.First(p => p.Value == Item(Index)));
+    }
+
+    /// <summary>Folder changes of a store, for Redemption's store events.</summary>
+    public partial class StoreClass
+    {
+        internal event Action<string> FolderCreated;
+        internal event Action<string> FolderDeleted;
+        internal event Action<string, string, string> FolderMoved;
+
+        internal void RaiseFolderCreated(string entryId) => FolderCreated?.Invoke(entryId);
+        internal void RaiseFolderDeleted(string entryId) => FolderDeleted?.Invoke(entryId);
+        internal void RaiseFolderMoved(string entryId, string oldParentId, string newParentId) => FolderMoved?.Invoke(entryId, oldParentId, newParentId);
     }
 }

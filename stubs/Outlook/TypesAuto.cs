@@ -63,6 +63,11 @@ namespace Microsoft.Office.Interop.Outlook
         string ReceivedByName { get; }
         string SentOnBehalfOfName { get; set; }
         OlFlagIcon FlagIcon { get; set; }
+        string ConversationID { get; }
+        string ConversationTopic { get; }
+        string ReceivedByEntryID { get; }
+        MAPIFolder SaveSentMessageFolder { get; set; }
+        void ClearConversationIndex();
         void Send();
     }
 
@@ -224,8 +229,10 @@ namespace Microsoft.Office.Interop.Outlook
         NameSpace Session { get; }
         Explorers Explorers { get; }
         Inspectors Inspectors { get; }
+        COMAddIns COMAddIns { get; }
         Explorer ActiveExplorer();
         Inspector ActiveInspector();
+        object ActiveWindow();
         NameSpace GetNamespace(string Type);
         object CreateItem(OlItemType ItemType);
         void Quit();
@@ -251,7 +258,7 @@ namespace Microsoft.Office.Interop.Outlook
         Accounts Accounts { get; }
         SyncObjects SyncObjects { get; }
         MAPIFolder GetDefaultFolder(OlDefaultFolders FolderType);
-        object GetItemFromID(string EntryIDItem, object EntryIDStore = null);
+        dynamic GetItemFromID(string EntryIDItem, object EntryIDStore = null);
         MAPIFolder GetFolderFromID(string EntryIDFolder, object EntryIDStore = null);
         Recipient CreateRecipient(string RecipientName);
         MAPIFolder PickFolder();
@@ -287,6 +294,7 @@ namespace Microsoft.Office.Interop.Outlook
         void MoveTo(MAPIFolder DestinationFolder);
         void Display();
         void SetCustomIcon(stdole.StdPicture Picture);
+        stdole.StdPicture GetCustomIcon();
     }
 
     public partial interface _Folder : MAPIFolder
@@ -337,6 +345,7 @@ namespace Microsoft.Office.Interop.Outlook
         OlExchangeStoreType ExchangeStoreType { get; }
         NameSpace Session { get; }
         PropertyAccessor PropertyAccessor { get; }
+        bool IsCachedExchange { get; }
         MAPIFolder GetRootFolder();
         MAPIFolder GetDefaultFolder(OlDefaultFolders FolderType);
     }
@@ -367,6 +376,7 @@ namespace Microsoft.Office.Interop.Outlook
         Selection Selection { get; }
         CommandBars CommandBars { get; }
         OlWindowState WindowState { get; set; }
+        object ActiveInlineResponse { get; }
         void Activate();
         void Close();
         void Display();
@@ -398,6 +408,11 @@ namespace Microsoft.Office.Interop.Outlook
         object CurrentItem { get; }
         CommandBars CommandBars { get; }
         OlWindowState WindowState { get; set; }
+        int Left { get; set; }
+        int Top { get; set; }
+        int Width { get; set; }
+        int Height { get; set; }
+        bool IsWordMail();
         void Activate();
         void Close(OlInspectorClose SaveMode);
         void Display(object Modal = null);
@@ -410,6 +425,7 @@ namespace Microsoft.Office.Interop.Outlook
 
     public partial interface _Inspectors : IEnumerable
     {
+        Application Application { get; }
         int Count { get; }
         [System.Runtime.CompilerServices.IndexerName("_Index")] Inspector this[object Index] { get; }
         Inspector Item(object Index);
@@ -584,11 +600,18 @@ namespace Microsoft.Office.Interop.Outlook
     // standin: PropertyPageSiteClass
     public partial interface PropertyPageSite
     {
+        Application Application { get; }
+        void OnStatusChange();
     }
 
     // standin: PropertyPagesClass
     public partial interface PropertyPages
     {
+        Application Application { get; }
+        int Count { get; }
+        object Item(object Index);
+        void Add(object Page, string Title);
+        void Remove(object Index);
     }
 
     public delegate void ItemEvents_10_SendEventHandler(ref bool Cancel);

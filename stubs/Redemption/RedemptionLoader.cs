@@ -9,6 +9,8 @@ namespace Redemption
 
         public static RDOSession new_RDOSession() => new RDOSessionClass();
         public static SafeMailItem new_SafeMailItem() => new SafeMailItemClass();
+        public static SafeAppointmentItem new_SafeAppointmentItem() => new SafeAppointmentItemClass();
+        public static SafeMeetingItem new_SafeMeetingItem() => new SafeMeetingItemClass();
         public static MAPIUtils new_MAPIUtils() => new MAPIUtilsClass();
         public static MAPIFolder new_MAPIFolder() => new MAPIFolderClass();
     }

@@ -33,25 +33,14 @@ namespace Redemption
 
     }
 
-    public partial class RDOFolderClass : StandInObject, RDOFolder
+    public partial class RDOFolderClass : StandInObject, RDOFolder2
     {
 
     }
 
-    public partial class RDOFolder2Class : StandInObject, RDOFolder2
+    public partial class RDOFolderSynchronizerClass : StandInObject, RDOFolderSynchronizer
     {
-        public string Name { get => Get<string>("Name"); set => Set("Name", value); }
-        public string StoreID { get => Get<string>("StoreID"); }
-        public RDOStore Store { get => Get<RDOStore>("Store"); }
-        public object Parent { get => Get<object>("Parent"); }
-        public RDOFolders Folders { get => Get<RDOFolders>("Folders"); }
-        public string FolderPath { get => Get<string>("FolderPath"); }
-        public void Delete() { }
-        public object MAPIOBJECT { get => Get<object>("MAPIOBJECT"); }
-        public RDOFields Fields { get => Get<RDOFields>("Fields"); }
-        public string EntryID { get => Get<string>("EntryID"); }
-        public int GetIDsFromNames(string GUID, string ID) { throw new NotSupportedException("RDOFolder2Class.GetIDsFromNames"); }
-        public void Save() { }
+
     }
 
     public partial class RDOFoldersClass : StandInObject, RDOFolders

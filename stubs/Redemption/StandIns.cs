@@ -373,6 +373,8 @@ namespace Redemption
 
     public partial class ISafeItemClass
     {
+        [System.Runtime.CompilerServices.IndexerName("_Index")]
+        public object this[int PropTag] { get => Fields?[PropTag]; set { if (Fields != null) Fields[PropTag] = value; } }
     }
 
     public partial class SafeMailItemClass
@@ -575,5 +577,175 @@ namespace Redemption
             else
                 name = address = text.Trim();
         }
+    }
+
+    // Members the email add-in (005) and EmailFiler (004) call.
+    public partial class RDOFolderClass
+    {
+        public string DefaultMessageClass => Folder.DefaultMessageClass;
+        public int DefaultItemType => (int)Folder.DefaultItemType;
+        /// <summary>A store's top folder is the root; every other folder of the stand-in is a generic folder.</summary>
+        public rdoFolderKind FolderKind => Folder.Parent is FolderClass ? rdoFolderKind.fkGeneric : rdoFolderKind.fkRoot;
+        public RDOFolderSynchronizer ExchangeSynchonizer => new RDOFolderSynchronizerClass(this);
+    }
+
+    /// <summary>Incremental sync of a folder: the messages added since the sync data the caller kept.</summary>
+    public partial class RDOFolderSynchronizerClass
+    {
+        readonly RDOFolderClass folder;
+
+        public RDOFolderSynchronizerClass(RDOFolderClass folder) { this.folder = folder; }
+
+        /// <summary>
+        /// PreviousSyncData is the SyncData of an earlier call (empty: everything is new). The restriction is not
+        /// evaluated by the stand-in.
+        /// </summary>
+        public RDOSyncMessagesCollection SyncItems(string PreviousSyncData, object SQLRestriction = null)
+        {
+            var known = new HashSet<string>((PreviousSyncData ?? string.Empty).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries), StringComparer.OrdinalIgnoreCase);
+            var mails = folder.Folder.ItemList.OfType<MailItemClass>().ToList();
+            var added = mails.Where(m => !known.Contains(m.EntryID)).Select(m => (object)new RDOMailClass(m, null)).ToList();
+            return new RDOSyncMessagesCollectionClass(added, string.Join(";", mails.Select(m => m.EntryID)));
+        }
+    }
+
+    public partial class RDOSyncMessagesCollectionClass : IEnumerable
+    {
+        readonly List<object> items;
+
+        public RDOSyncMessagesCollectionClass(List<object> items, string syncData)
+        {
+            this.items = items;
+            SyncData = syncData;
+        }
+
+        public int Count => items.Count;
+        public string SyncData { get; }
+        public IEnumerator GetEnumerator() => items.GetEnumerator();
+    }
+
+    public partial class RDOMailClass
+    {
+        public string ConversationIndex => Mail.ConversationIndex;
+        public string ReceivedByEntryID => Mail.ReceivedByEntryID;
+
+        /// <summary>The accessor form of Fields[tag].</summary>
+        public object get_Fields(object PropTag) => Fields[Convert.ToInt32(PropTag, CultureInfo.InvariantCulture)];
+
+        /// <summary>Sets the property (null clears it).</summary>
+        public void set_Fields(object PropTag, object Value) => Props.Set(Convert.ToInt32(PropTag, CultureInfo.InvariantCulture), Value);
+    }
+
+    public partial class RDORecipientsClass
+    {
+        public RDORecipient get__Item(object Index) => Item(Index);
+    }
+
+    public partial class SafeMailItemClass
+    {
+        public string CC => Mail.CC;
+        public string BCC => Mail.BCC;
+        public string HTMLBody => Mail.HTMLBody;
+        public string SentOnBehalfOfName => Mail.SentOnBehalfOfName;
+        public string ReceivedByName => Mail.ReceivedByName;
+
+        /// <summary>The body in RTF: what was set, else the plain body as RTF.</summary>
+        public string RTFBody
+        {
+            get => Mail.Has("RTFBody") ? Mail.Get<string>("RTFBody")
+                : @"{\rtf1\ansi " + (Mail.Body ?? string.Empty).Replace(@"\", @"\\").Replace("{", @"\{").Replace("}", @"\}").Replace("\r\n", @"\par ") + "}";
+            set => Mail.Set("RTFBody", value);
+        }
+
+        [System.Runtime.CompilerServices.IndexerName("_Index")]
+        public object this[int PropTag]
+        {
+            get => Fields[PropTag];
+            set => Fields[PropTag] = value;
+        }
+
+        public int GetIDsFromNames(string GUID, object ID) => MapiProps.NamedId(GUID, Convert.ToString(ID, CultureInfo.InvariantCulture));
+    }
+
+    public partial class MAPIUtilsClass
+    {
+        public int GetIDsFromNames(object MAPIProp, string GUID, object ID, bool bCreate = false) => MapiProps.NamedId(GUID, Convert.ToString(ID, CultureInfo.InvariantCulture));
+
+        /// <summary>The message with the entry ID in the running Outlook's mailbox.</summary>
+        public MessageItem GetItemFromID(string EntryIDItem, object EntryIDStore = null)
+        {
+            var app = ApplicationClass.Running ?? throw new COMException("MAPI_E_NOT_INITIALIZED: no MAPI session.", unchecked((int)0x80040605));
+            object item = ((NameSpaceClass)app.Session).GetItemFromID(EntryIDItem, EntryIDStore);
+            return new MessageItemClass(Mapi.MailOf(item));
+        }
+
+        /// <summary>Releases the MAPI session the utilities opened (the stand-in holds none).</summary>
+        public void Cleanup() { }
+    }
+
+    /// <summary>A message opened by MAPIUtils.</summary>
+    public partial class MessageItemClass
+    {
+        readonly MailItemClass mail;
+
+        public MessageItemClass(MailItemClass mail) { this.mail = mail; }
+
+        public object MAPIOBJECT => mail;
+        public RDOFields Fields => new RDOFieldsClass(ItemCore.Of(mail).Props, tag => RDOMailClass.Computed(mail, tag));
+        public string EntryID => mail.EntryID;
+    }
+
+    public partial class SafeAppointmentItemClass
+    {
+        /// <summary>A property of the item (Fields[tag]); null when no item is set.</summary>
+        [System.Runtime.CompilerServices.IndexerName("_Index")]
+        public object this[int PropTag] { get => Fields?[PropTag]; set { if (Fields != null) Fields[PropTag] = value; } }
+    }
+
+    public partial class SafeMeetingItemClass
+    {
+        [System.Runtime.CompilerServices.IndexerName("_Index")]
+        public object this[int PropTag] { get => Fields?[PropTag]; set { if (Fields != null) Fields[PropTag] = value; } }
+    }
+
+    public partial class AttachmentClass
+    {
+        [System.Runtime.CompilerServices.IndexerName("_Index")]
+        public object this[int PropTag] { get => Fields[PropTag]; set => Fields[PropTag] = value; }
+    }
+
+    public partial class MessageItemClass
+    {
+        [System.Runtime.CompilerServices.IndexerName("_Index")]
+        public object this[int PropTag] { get => Fields[PropTag]; set => Fields[PropTag] = value; }
+    }
+
+    /// <summary>A store's folder events: raised when a folder of the Outlook stand-in's store is added, deleted or moved.</summary>
+    public partial class RDOStoreClass
+    {
+        public event IRDOStoreEvents_OnFolderCreatedEventHandler OnFolderCreated
+        {
+            add { Store.FolderCreated += new Action<string>(value); }
+            remove { Store.FolderCreated -= new Action<string>(value); }
+        }
+
+        public event IRDOStoreEvents_OnFolderDeletedEventHandler OnFolderDeleted
+        {
+            add { Store.FolderDeleted += new Action<string>(value); }
+            remove { Store.FolderDeleted -= new Action<string>(value); }
+        }
+
+        public event IRDOStoreEvents_OnFolderMovedExEventHandler OnFolderMovedEx
+        {
+            add { Store.FolderMoved += new Action<string, string, string>(value); }
+            remove { Store.FolderMoved -= new Action<string, string, string>(value); }
+        }
+    }
+
+    public partial class RDOExchangeMailboxStoreClass
+    {
+        public event IRDOStoreEvents_OnFolderCreatedEventHandler OnFolderCreated { add { store.OnFolderCreated += value; } remove { store.OnFolderCreated -= value; } }
+        public event IRDOStoreEvents_OnFolderDeletedEventHandler OnFolderDeleted { add { store.OnFolderDeleted += value; } remove { store.OnFolderDeleted -= value; } }
+        public event IRDOStoreEvents_OnFolderMovedExEventHandler OnFolderMovedEx { add { store.OnFolderMovedEx += value; } remove { store.OnFolderMovedEx -= value; } }
     }
 }

@@ -23,7 +23,7 @@ namespace Redemption
     }
 
     // standin: RDOSessionClass
-    [ComImport, Guid("E54C5168-AA8C-405F-9C14-A4037302BD9D")]
+    [ComImport, Guid("E54C5168-AA8C-405F-9C14-A4037302BD9D"), CoClass(typeof(RDOSessionClass))]
     public partial interface RDOSession
     {
         object MAPIOBJECT { get; set; }
@@ -49,7 +49,14 @@ namespace Redemption
         RDOFolder GetDefaultFolder(rdoDefaultFolders FolderType);
         RDOFolder GetFolderFromID(string EntryID, object Flags = null);
         bool CompareEntryIDs(string EntryID1, string EntryID2);
+        event IRDOStoreEvents_OnFolderCreatedEventHandler OnFolderCreated;
+        event IRDOStoreEvents_OnFolderDeletedEventHandler OnFolderDeleted;
+        event IRDOStoreEvents_OnFolderMovedExEventHandler OnFolderMovedEx;
     }
+
+    public delegate void IRDOStoreEvents_OnFolderCreatedEventHandler(string EntryID);
+    public delegate void IRDOStoreEvents_OnFolderDeletedEventHandler(string EntryID);
+    public delegate void IRDOStoreEvents_OnFolderMovedExEventHandler(string EntryID, string OldParentEntryId, string NewParentEntryID);
 
     // standin: RDOExchangeMailboxStoreClass
     public partial interface RDOExchangeMailboxStore : RDOStore
@@ -67,7 +74,7 @@ namespace Redemption
         RDOStore Item(object Index);
     }
 
-    // standin: RDOFolderClass
+    // (stood in for by RDOFolderClass, through RDOFolder2)
     public partial interface RDOFolder : _MAPIProp
     {
         string Name { get; set; }
@@ -79,9 +86,19 @@ namespace Redemption
         void Delete();
     }
 
-    // standin: RDOFolder2Class
+    // standin: RDOFolderClass (every folder is an RDOFolder2)
     public partial interface RDOFolder2 : RDOFolder
     {
+        string DefaultMessageClass { get; }
+        int DefaultItemType { get; }
+        rdoFolderKind FolderKind { get; }
+        RDOFolderSynchronizer ExchangeSynchonizer { get; }
+    }
+
+    // standin: RDOFolderSynchronizerClass
+    public partial interface RDOFolderSynchronizer
+    {
+        RDOSyncMessagesCollection SyncItems(string PreviousSyncData, object SQLRestriction = null);
     }
 
     // standin: RDOFoldersClass
@@ -112,6 +129,10 @@ namespace Redemption
         object Parent { get; }
         RDORecipients Recipients { get; }
         Attachments Attachments { get; }
+        string ConversationIndex { get; }
+        string ReceivedByEntryID { get; }
+        object get_Fields(object PropTag);
+        void set_Fields(object PropTag, object Value);
         void SaveAs(string Path, object Type = null);
         void Delete(object DeleteFlags = null);
     }
@@ -130,6 +151,7 @@ namespace Redemption
     {
         int Count { get; }
         RDORecipient Item(object Index);
+        RDORecipient get__Item(object Index);
     }
 
     // standin: RDOAddressBookClass
@@ -162,12 +184,20 @@ namespace Redemption
         string SenderName { get; }
         string SenderEmailAddress { get; }
         string To { get; }
+        string CC { get; }
+        string BCC { get; }
         string Body { get; }
+        string HTMLBody { get; }
+        string RTFBody { get; set; }
+        string SentOnBehalfOfName { get; }
+        string ReceivedByName { get; }
+        int GetIDsFromNames(string GUID, object ID);
     }
 
     // standin: ISafeItemClass
     public partial interface _ISafeItem
     {
+        [IndexerName("_Index")] object this[int PropTag] { get; set; }
         object Item { get; set; }
         RDOFields Fields { get; }
         Attachments Attachments { get; }
@@ -207,6 +237,7 @@ namespace Redemption
         string DisplayName { get; }
         int Size { get; }
         RDOFields Fields { get; }
+        [IndexerName("_Index")] object this[int PropTag] { get; set; }
         void SaveAsFile(string Path);
     }
 
@@ -227,6 +258,9 @@ namespace Redemption
         object HrStringToArray(string InputString);
         DateTime HrLocalToGMT(DateTime Value);
         DateTime HrGMTToLocal(DateTime Value);
+        int GetIDsFromNames(object MAPIProp, string GUID, object ID, bool bCreate = false);
+        MessageItem GetItemFromID(string EntryIDItem, object EntryIDStore = null);
+        void Cleanup();
     }
 
     // standin: MAPIFolderClass
@@ -240,10 +274,16 @@ namespace Redemption
     // standin: MessageItemClass
     public partial interface MessageItem
     {
+        object MAPIOBJECT { get; }
+        RDOFields Fields { get; }
+        string EntryID { get; }
+        [IndexerName("_Index")] object this[int PropTag] { get; set; }
     }
 
     // standin: RDOSyncMessagesCollectionClass
-    public partial interface RDOSyncMessagesCollection
+    public partial interface RDOSyncMessagesCollection : IEnumerable
     {
+        int Count { get; }
+        string SyncData { get; }
     }
 }

@@ -10,18 +10,30 @@ namespace Microsoft.Office.Interop.Visio
 {
     public partial class ApplicationClass : StandInObject, Application
     {
+        public string Name { get => Get<string>("Name"); }
         public string ProductName { get => Get<string>("ProductName"); }
         public string Version { get => Get<string>("Version"); }
         public string Path { get => Get<string>("Path"); }
         public bool Visible { get => Get<bool>("Visible"); set => Set("Visible", value); }
-        public Windows Windows { get => Get<Windows>("Windows"); }
-        public Window ActiveWindow { get => Get<Window>("ActiveWindow"); }
+        public short ScreenUpdating { get => Get<short>("ScreenUpdating"); set => Set("ScreenUpdating", value); }
+        public ApplicationSettings Settings { get => Get<ApplicationSettings>("Settings"); }
         public void Quit() { }
+    }
+
+    public partial class ApplicationSettingsClass : StandInObject, ApplicationSettings
+    {
+        public VisDefaultSaveFormats DefaultSaveFormat { get => Get<VisDefaultSaveFormats>("DefaultSaveFormat"); set => Set("DefaultSaveFormat", value); }
+    }
+
+    public partial class PageClass : StandInObject, Page
+    {
+
     }
 
     public partial class DocumentClass : StandInObject, Document
     {
         public object Container { get => Get<object>("Container"); }
+        public short ReadOnly { get => Get<short>("ReadOnly"); }
         public void ExportAsFixedFormat(VisFixedFormatTypes FixedFormat, string OutputFileName, VisDocExIntent Intent, VisPrintOutRange PrintRange, int FromPage = 1, int ToPage = -1, bool ColorAsBlack = false, bool IncludeBackground = true, bool IncludeDocumentProperties = true, bool IncludeStructureTags = true, bool UseISO19005_1 = false, object FixedFormatExtClass = null) { }
     }
 
@@ -42,8 +54,7 @@ namespace Microsoft.Office.Interop.Visio
 
     public partial class WindowsClass : StandInObject, Windows
     {
-        public int Count { get => Get<int>("Count"); }
-        public IEnumerator GetEnumerator() { throw new NotSupportedException("WindowsClass.GetEnumerator"); }
+
     }
 
 }

@@ -9,10 +9,26 @@ using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.Visio
 {
+    public delegate void EApplication_DocumentOpenedEventHandler(Document Doc);
+    public delegate void EApplication_DocumentCreatedEventHandler(Document Doc);
+    public delegate void EApplication_DocumentChangedEventHandler(Document Doc);
+    public delegate void EApplication_BeforeDocumentCloseEventHandler(Document Doc);
+
+    /// <summary>The application's events as .NET events (what the stand-in also calls on advised sinks).</summary>
+    public interface EApplication_Event
+    {
+        event EApplication_DocumentOpenedEventHandler DocumentOpened;
+        event EApplication_DocumentCreatedEventHandler DocumentCreated;
+        event EApplication_DocumentChangedEventHandler DocumentChanged;
+        event EApplication_BeforeDocumentCloseEventHandler BeforeDocumentClose;
+    }
+
     // standin: ApplicationClass
     [ComImport, Guid("000D0700-0000-0000-C000-000000000046"), CoClass(typeof(ApplicationClass))]
-    public partial interface Application
+    public partial interface Application : EApplication_Event
     {
+        string Name { get; }
+        void DoCmd(short CommandID);
         string ProductName { get; }
         string Version { get; }
         string Path { get; }
@@ -21,6 +37,21 @@ namespace Microsoft.Office.Interop.Visio
         Document ActiveDocument { get; }
         Windows Windows { get; }
         Window ActiveWindow { get; }
+        short ScreenUpdating { get; set; }
+        ApplicationSettings Settings { get; }
+        Page ActivePage { get; }
+    }
+
+    // standin: ApplicationSettingsClass
+    public partial interface ApplicationSettings
+    {
+        VisDefaultSaveFormats DefaultSaveFormat { get; set; }
+    }
+
+    // standin: PageClass
+    public partial interface Page
+    {
+        Shape Import(string FileName);
     }
 
     // standin: DocumentClass
@@ -30,9 +61,11 @@ namespace Microsoft.Office.Interop.Visio
         string FullName { get; }
         string Path { get; }
         object Container { get; }
-        short Saved { get; set; }
+        bool Saved { get; set; }
+        short ReadOnly { get; }
         void Save();
         void SaveAs(string FileName);
+        short SaveAsEx(string FileName, short SaveFlags);
         void Close();
     }
 
@@ -40,7 +73,9 @@ namespace Microsoft.Office.Interop.Visio
     public partial interface Documents : IEnumerable
     {
         int Count { get; }
+        Document this[object NameOrIndex] { get; }
         Document Open(string FileName);
+        Document OpenEx(string FileName, short Flags);
     }
 
     // standin: ShapeClass

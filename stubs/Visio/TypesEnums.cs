@@ -1,7 +1,7 @@
 // Stands in for the enums of the Visio library that the callers use.
 namespace Microsoft.Office.Interop.Visio
 {
-    public enum VisDefaultSaveFormats { visDefaultSavePreviousBinary = 0 }
+    public enum VisDefaultSaveFormats { visDefaultSaveCurrent = 0, visDefaultSavePreviousBinary = 1 }
     public enum VisFixedFormatTypes { visFixedFormatPDF = 0, visFixedFormatXPS = 1 }
 }
 namespace Microsoft.Office.Interop.Visio

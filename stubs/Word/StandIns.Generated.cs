@@ -42,6 +42,8 @@ namespace Microsoft.Office.Interop.Word
         public void ScreenRefresh() { }
         public Document CompareDocuments(Document OriginalDocument, Document RevisedDocument, WdCompareDestination Destination = WdCompareDestination.wdCompareDestinationNew, WdGranularity Granularity = WdGranularity.wdGranularityWordLevel, bool CompareFormatting = true, bool CompareCaseChanges = true, bool CompareWhitespace = true, bool CompareTables = true, bool CompareHeaders = true, bool CompareFootnotes = true, bool CompareTextboxes = true, bool CompareFields = true, bool CompareComments = true, bool CompareMoves = true, string RevisedAuthor = "", bool IgnoreAllComparisonWarnings = false) { throw new NotSupportedException("ApplicationClass.CompareDocuments"); }
         public Document MergeDocuments(Document OriginalDocument, Document RevisedDocument, WdCompareDestination Destination = WdCompareDestination.wdCompareDestinationNew, WdGranularity Granularity = WdGranularity.wdGranularityWordLevel, bool CompareFormatting = true, bool CompareCaseChanges = true, bool CompareWhitespace = true, bool CompareTables = true, bool CompareHeaders = true, bool CompareFootnotes = true, bool CompareTextboxes = true, bool CompareFields = true, bool CompareComments = true, bool CompareMoves = true, string OriginalAuthor = "", string RevisedAuthor = "", WdMergeFormatFrom FormatFrom = WdMergeFormatFrom.wdMergeFormatFromPrompt) { throw new NotSupportedException("ApplicationClass.MergeDocuments"); }
+        public string StartupPath { get => Get<string>("StartupPath"); set => Set("StartupPath", value); }
+        public Templates Templates { get => Get<Templates>("Templates"); }
         public event ApplicationEvents4_DocumentBeforeCloseEventHandler DocumentBeforeClose;
         public event ApplicationEvents4_DocumentBeforeSaveEventHandler DocumentBeforeSave;
         public event ApplicationEvents4_DocumentBeforePrintEventHandler DocumentBeforePrint;
@@ -89,13 +91,57 @@ namespace Microsoft.Office.Interop.Word
         public void PrintOut([Optional] ref object Background, [Optional] ref object Append, [Optional] ref object Range, [Optional] ref object OutputFileName, [Optional] ref object From, [Optional] ref object To, [Optional] ref object Item, [Optional] ref object Copies, [Optional] ref object Pages, [Optional] ref object PageType, [Optional] ref object PrintToFile, [Optional] ref object Collate, [Optional] ref object ActivePrinter, [Optional] ref object ManualDuplexPrint, [Optional] ref object PrintZoomColumn, [Optional] ref object PrintZoomRow, [Optional] ref object PrintZoomPaperWidth, [Optional] ref object PrintZoomPaperHeight) { }
         public int ComputeStatistics(WdStatistic Statistic, [Optional] ref object IncludeFootnotesAndEndnotes) { throw new NotSupportedException("DocumentClass.ComputeStatistics"); }
         public void Unprotect([Optional] ref object Password) { }
+        public bool Final { get => Get<bool>("Final"); set => Set("Final", value); }
+        public bool ReadOnlyRecommended { get => Get<bool>("ReadOnlyRecommended"); set => Set("ReadOnlyRecommended", value); }
+        public StoryRanges StoryRanges { get => Get<StoryRanges>("StoryRanges"); }
+        public string WordOpenXML { get => Get<string>("WordOpenXML"); }
+        public void Compare(string Name, [Optional] ref object AuthorName, [Optional] ref object CompareTarget, [Optional] ref object DetectFormatChanges, [Optional] ref object IgnoreAllComparisonWarnings, [Optional] ref object AddToRecentFiles, [Optional] ref object RemovePersonalInformation, [Optional] ref object RemoveDateAndTime) { }
+        public void Merge(string FileName, [Optional] ref object MergeTarget, [Optional] ref object DetectFormatChanges, [Optional] ref object UseFormattingFrom, [Optional] ref object AddToRecentFiles) { }
+        public bool Undo([Optional] ref object Times) { throw new NotSupportedException("DocumentClass.Undo"); }
+        public Microsoft.Office.Core.Permission Permission { get => Get<Microsoft.Office.Core.Permission>("Permission"); }
         public event DocumentEvents2_OpenEventHandler Open;
         public event DocumentEvents2_NewEventHandler New;
     }
 
-    public partial class AddInClass : StandInObject, AddIn
+    public partial class TemplatesClass : StandInObject, Templates
     {
 
+    }
+
+    public partial class StoryRangesClass : StandInObject, StoryRanges
+    {
+
+    }
+
+    public partial class MailMergeFieldsClass : StandInObject, MailMergeFields
+    {
+
+    }
+
+    public partial class PageNumbersClass : StandInObject, PageNumbers
+    {
+        public int StartingNumber { get => Get<int>("StartingNumber"); set => Set("StartingNumber", value); }
+    }
+
+    public partial class PageNumberClass : StandInObject, PageNumber
+    {
+        public WdPageNumberAlignment Alignment { get => Get<WdPageNumberAlignment>("Alignment"); set => Set("Alignment", value); }
+    }
+
+    public partial class RangeInformationClass : StandInObject, RangeInformation
+    {
+
+    }
+
+    public partial class ShapeRangeClass : StandInObject, ShapeRange
+    {
+
+    }
+
+    public partial class AddInClass : StandInObject, AddIn
+    {
+        public string Name { get => Get<string>("Name"); }
+        public bool Installed { get => Get<bool>("Installed"); set => Set("Installed", value); }
     }
 
     public partial class AddInsClass : StandInObject, AddIns
@@ -124,7 +170,7 @@ namespace Microsoft.Office.Interop.Word
 
     public partial class FieldsClass : StandInObject, Fields
     {
-
+        public Field Add(Range Range, [Optional] ref object Type, [Optional] ref object Text, [Optional] ref object PreserveFormatting) { throw new NotSupportedException("FieldsClass.Add"); }
     }
 
     public partial class FontClass : StandInObject, Font
@@ -134,7 +180,9 @@ namespace Microsoft.Office.Interop.Word
 
     public partial class HeaderFooterClass : StandInObject, HeaderFooter
     {
-
+        public bool Exists { get => Get<bool>("Exists"); set => Set("Exists", value); }
+        public Range Range { get => Get<Range>("Range"); }
+        public PageNumbers PageNumbers { get => Get<PageNumbers>("PageNumbers"); }
     }
 
     public partial class HeadersFootersClass : StandInObject, HeadersFooters
@@ -144,7 +192,10 @@ namespace Microsoft.Office.Interop.Word
 
     public partial class HyperlinkClass : StandInObject, Hyperlink
     {
-
+        public string Address { get => Get<string>("Address"); set => Set("Address", value); }
+        public string SubAddress { get => Get<string>("SubAddress"); set => Set("SubAddress", value); }
+        public string ScreenTip { get => Get<string>("ScreenTip"); set => Set("ScreenTip", value); }
+        public string TextToDisplay { get => Get<string>("TextToDisplay"); set => Set("TextToDisplay", value); }
     }
 
     public partial class HyperlinksClass : StandInObject, Hyperlinks
@@ -163,11 +214,13 @@ namespace Microsoft.Office.Interop.Word
 
     public partial class InlineShapesClass : StandInObject, InlineShapes
     {
+        public InlineShape AddPicture(string FileName, [Optional] ref object LinkToFile, [Optional] ref object SaveWithDocument, [Optional] ref object Range) { throw new NotSupportedException("InlineShapesClass.AddPicture"); }
         public InlineShape AddOLEObject(ref object ClassType, ref object FileName, ref object LinkToFile, ref object DisplayAsIcon, ref object IconFileName, ref object IconIndex, ref object IconLabel, ref object Range) { throw new NotSupportedException("InlineShapesClass.AddOLEObject"); }
     }
 
     public partial class OLEFormatClass : StandInObject, OLEFormat
     {
+        public object Object { get => Get<object>("Object"); }
         public bool DisplayAsIcon { get => Get<bool>("DisplayAsIcon"); set => Set("DisplayAsIcon", value); }
         public string IconPath { get => Get<string>("IconPath"); }
         public int IconIndex { get => Get<int>("IconIndex"); }
@@ -188,7 +241,7 @@ namespace Microsoft.Office.Interop.Word
 
     public partial class ParagraphClass : StandInObject, Paragraph
     {
-
+        public Range Range { get => Get<Range>("Range"); }
     }
 
     public partial class ParagraphsClass : StandInObject, Paragraphs
@@ -198,8 +251,12 @@ namespace Microsoft.Office.Interop.Word
 
     public partial class ProtectedViewWindowClass : StandInObject, ProtectedViewWindow
     {
+        public bool Active { get => Get<bool>("Active"); }
+        public bool Visible { get => Get<bool>("Visible"); set => Set("Visible", value); }
+        public Document Edit([Optional] ref object PasswordTemplate, [Optional] ref object WritePasswordDocument, [Optional] ref object WritePasswordTemplate) { throw new NotSupportedException("ProtectedViewWindowClass.Edit"); }
+        public void Close() { }
         public Document Document { get => Get<Document>("Document"); }
-        public string Caption { get => Get<string>("Caption"); }
+        public string Caption { get => Get<string>("Caption"); set => Set("Caption", value); }
     }
 
     public partial class ProtectedViewWindowsClass : StandInObject, ProtectedViewWindows
@@ -209,6 +266,7 @@ namespace Microsoft.Office.Interop.Word
 
     public partial class RangeClass : StandInObject, Range
     {
+        public Font Font { get => Get<Font>("Font"); }
         public string Text { get => Get<string>("Text"); set => Set("Text", value); }
         public int Start { get => Get<int>("Start"); set => Set("Start", value); }
         public int End { get => Get<int>("End"); set => Set("End", value); }
@@ -235,7 +293,8 @@ namespace Microsoft.Office.Interop.Word
 
     public partial class SectionClass : StandInObject, Section
     {
-
+        public HeadersFooters Footers { get => Get<HeadersFooters>("Footers"); }
+        public Range Range { get => Get<Range>("Range"); }
     }
 
     public partial class SectionsClass : StandInObject, Sections
@@ -245,6 +304,12 @@ namespace Microsoft.Office.Interop.Word
 
     public partial class SelectionClass : StandInObject, Selection
     {
+        public InlineShapes InlineShapes { get => Get<InlineShapes>("InlineShapes"); }
+        public Sections Sections { get => Get<Sections>("Sections"); }
+        public int Delete([Optional] ref object Unit, [Optional] ref object Count) { throw new NotSupportedException("SelectionClass.Delete"); }
+        public int MoveRight([Optional] ref object Unit, [Optional] ref object Count, [Optional] ref object Extend) { throw new NotSupportedException("SelectionClass.MoveRight"); }
+        public void TypeText(string Text) { }
+        public void InsertFile(string FileName, [Optional] ref object Range, [Optional] ref object ConfirmConversions, [Optional] ref object Link, [Optional] ref object Attachment) { }
         public string Text { get => Get<string>("Text"); set => Set("Text", value); }
         public int Start { get => Get<int>("Start"); set => Set("Start", value); }
         public int End { get => Get<int>("End"); set => Set("End", value); }
@@ -267,7 +332,8 @@ namespace Microsoft.Office.Interop.Word
 
     public partial class TableOfContentsClass : StandInObject, TableOfContents
     {
-
+        public void Update() { }
+        public void UpdatePageNumbers() { }
     }
 
     public partial class TablesOfContentsClass : StandInObject, TablesOfContents
@@ -277,11 +343,17 @@ namespace Microsoft.Office.Interop.Word
 
     public partial class TemplateClass : StandInObject, Template
     {
-
+        public bool Saved { get => Get<bool>("Saved"); set => Set("Saved", value); }
     }
 
     public partial class WindowClass : StandInObject, Window
     {
+        public bool Visible { get => Get<bool>("Visible"); set => Set("Visible", value); }
+        public Document Document { get => Get<Document>("Document"); }
+        public View View { get => Get<View>("View"); }
+        public Pane ActivePane { get => Get<Pane>("ActivePane"); }
+        public Panes Panes { get => Get<Panes>("Panes"); }
+        public WdShowSourceDocuments ShowSourceDocuments { get => Get<WdShowSourceDocuments>("ShowSourceDocuments"); set => Set("ShowSourceDocuments", value); }
         public string Caption { get => Get<string>("Caption"); set => Set("Caption", value); }
         public Selection Selection { get => Get<Selection>("Selection"); }
         public int Hwnd { get => Get<int>("Hwnd"); }
@@ -304,7 +376,10 @@ namespace Microsoft.Office.Interop.Word
 
     public partial class OptionsClass : StandInObject, Options
     {
-
+        public bool PrintBackground { get => Get<bool>("PrintBackground"); set => Set("PrintBackground", value); }
+        public bool ConfirmConversions { get => Get<bool>("ConfirmConversions"); set => Set("ConfirmConversions", value); }
+        public bool UpdateLinksAtOpen { get => Get<bool>("UpdateLinksAtOpen"); set => Set("UpdateLinksAtOpen", value); }
+        public bool WarnBeforeSavingPrintingSendingMarkup { get => Get<bool>("WarnBeforeSavingPrintingSendingMarkup"); set => Set("WarnBeforeSavingPrintingSendingMarkup", value); }
     }
 
     public partial class VariablesClass : StandInObject, Variables
@@ -329,22 +404,32 @@ namespace Microsoft.Office.Interop.Word
 
     public partial class MailMergeClass : StandInObject, MailMerge
     {
-
+        public WdMailMergeMainDocType MainDocumentType { get => Get<WdMailMergeMainDocType>("MainDocumentType"); set => Set("MainDocumentType", value); }
+        public WdMailMergeState State { get => Get<WdMailMergeState>("State"); }
+        public MailMergeDataSource DataSource { get => Get<MailMergeDataSource>("DataSource"); }
+        public MailMergeFields Fields { get => Get<MailMergeFields>("Fields"); }
+        public int WizardState { get => Get<int>("WizardState"); set => Set("WizardState", value); }
+        public void EditMainDocument() { }
+        public void ShowWizard(ref object InitialState, [Optional] ref object ShowDocumentStep, [Optional] ref object ShowTemplateStep, [Optional] ref object ShowDataStep, [Optional] ref object ShowWriteStep, [Optional] ref object ShowPreviewStep, [Optional] ref object ShowMergeStep) { }
     }
 
     public partial class MailMergeDataSourceClass : StandInObject, MailMergeDataSource
     {
-
+        public string Name { get => Get<string>("Name"); }
+        public string HeaderSourceName { get => Get<string>("HeaderSourceName"); }
     }
 
     public partial class ViewClass : StandInObject, View
     {
-
+        public WdViewType Type { get => Get<WdViewType>("Type"); set => Set("Type", value); }
+        public WdSeekView SeekView { get => Get<WdSeekView>("SeekView"); set => Set("SeekView", value); }
+        public WdSpecialPane SplitSpecial { get => Get<WdSpecialPane>("SplitSpecial"); set => Set("SplitSpecial", value); }
     }
 
     public partial class PaneClass : StandInObject, Pane
     {
-
+        public View View { get => Get<View>("View"); }
+        public void Close() { }
     }
 
     public partial class PanesClass : StandInObject, Panes

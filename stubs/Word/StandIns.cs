@@ -26,6 +26,7 @@ namespace Microsoft.Office.Interop.Word
             Set("CommandBars", new CommandBarsClass(this));
             Set("COMAddIns", new COMAddInsClass());
             Set("LanguageSettings", new LanguageSettingsClass());
+            InitParts();
         }
 
         public Application Application => this;
@@ -104,6 +105,8 @@ namespace Microsoft.Office.Interop.Word
         internal WindowsClass(global::System.Collections.Generic.List<Window> windows) { this.windows = windows; }
         public int Count => windows.Count;
         public IEnumerator GetEnumerator() => windows.GetEnumerator();
+        /// <summary>1-based, like the host's collections.</summary>
+        public Window this[int Index] => windows[Index - 1];
     }
 
     public partial class FieldsClass
@@ -198,7 +201,9 @@ namespace Microsoft.Office.Interop.Word
             Set("Shapes", new ShapesClass());
             var window = new WindowClass();
             window.Caption = System.IO.Path.GetFileName(Get<string>("FullName"));
+            window.InitParts(this);
             Set("ActiveWindow", window);
+            InitParts();
         }
 
         public Application Application => app;

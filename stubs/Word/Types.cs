@@ -91,7 +91,7 @@ namespace Microsoft.Office.Interop.Word
     }
 
     [ComImport, Guid("00020970-0000-0000-C000-000000000046")]
-    public interface _Application
+    public partial interface _Application
     {
         Application Application { get; }
         string Name { get; }
@@ -158,7 +158,7 @@ namespace Microsoft.Office.Interop.Word
     }
 
     [ComImport, Guid("0002096B-0000-0000-C000-000000000046")]
-    public interface _Document
+    public partial interface _Document
     {
         Application Application { get; }
         string Name { get; }

@@ -120,7 +120,7 @@ namespace Microsoft.Office.Interop.Word
     public partial interface ProtectedViewWindow
     {
         Document Document { get; }
-        string Caption { get; }
+        string Caption { get; set; }
     }
 
     // standin: ProtectedViewWindowsClass

@@ -1459,4 +1459,23 @@ namespace Com.Jaldenex.WorkSite.weldaVo
     public enum imProfileErrorCode
     {
     }
+
+    /// <summary>Security rights by rank, compared as numbers with IManUserACL.Right / IManGroupACL.Right (imAccessRight).</summary>
+    public enum imSecurityRight
+    {
+        imSecRightChange = imAccessRight.imRightReadWrite,
+    }
+
+    /// <summary>Object types under their other names (the imObjectType values).</summary>
+    public enum ewObjectType
+    {
+        ewOTWorkspace = imObjectType.imTypeWorkspace,
+    }
+
+    /// <summary>Object type constants of the client's folder views.</summary>
+    public static class CWSObjectType
+    {
+        /// <summary>A virtual folder: a search folder, whose documents come from its saved search.</summary>
+        public const imObjectType WSVirtualFolder = imObjectType.imTypeDocumentSearchFolder;
+    }
 }

@@ -146,10 +146,22 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         public int TargetVersion { get { return m_Target.Version; } }
     }
 
-    public partial class ContentsImpl
+    public partial class ContentsImpl : IManSearchTermsContainer
     {
         /// <summary>Adding and removing are allowed on a folder's contents; a search result is read-only.</summary>
         public virtual bool IsOperationAllowed(imContentsOp op) { return false; }
+
+        /// <summary>A search result's full-text words (empty when the search had none).</summary>
+        internal List<string> m_SearchTerms;
+        public ManStrings SearchTerms
+        {
+            get
+            {
+                var terms = new ManStringsClass();
+                foreach (string t in m_SearchTerms ?? new List<string>()) terms.Add(t);
+                return terms;
+            }
+        }
     }
 
     public partial class FolderContentsImpl

@@ -250,6 +250,13 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         public IManProfileSearchParameter Add(imProfileAttributeID attr, string value)
         {
             RemoveByAttribute(attr);
+            if (attr == imProfileAttributeID.imProfileAttributeIDText || attr == imProfileAttributeID.imProfileFullText)
+            {
+                // the text attribute's value is the full-text query, as AddFullTextSearch gives it (replacing the one before)
+                RemoveByAttribute(imProfileAttributeID.imProfileAttributeIDText);
+                AddFullTextSearch(value, imFullTextSearchLocation.imFullTextSearchLocationAnywhere);
+                return ItemByAttribute(imProfileAttributeID.imProfileAttributeIDText);
+            }
             var p = new SearchParameterImpl((int)attr, value);
             m_Items.Add(p);
             OnChanged();
@@ -269,6 +276,9 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         public IManProfileSearchParameter ItemByAttribute(imProfileAttributeID attr) { return m_Items.FirstOrDefault(p => p.Id == (int)attr); }
         public IManProfileSearchParameter ItemByIndex(int index) { return At(index); }
         public void RemoveByAttribute(imProfileAttributeID attr) { m_Items.RemoveAll(p => p.Id == (int)attr); if (attr == imProfileAttributeID.imProfileAttributeIDText) m_FullText.Clear(); OnChanged(); }
+
+        /// <summary>The words of the full-text criterion (a search result's SearchTerms).</summary>
+        internal List<string> SearchTerms() { return m_FullText.SelectMany(FullTextQuery.Terms).Distinct().ToList(); }
 
         internal bool Match(List<StoreAttr> attrs, string contentPath)
         {

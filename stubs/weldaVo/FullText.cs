@@ -19,6 +19,8 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         readonly List<StoreAttr> m_Attrs;
         readonly string m_ContentPath;
         string m_Content;
+        List<string> m_Terms;   // collects the free words and phrases (see Terms)
+        int m_Negated;
 
         FullTextQuery(string query, List<StoreAttr> attrs, string contentPath)
         {
@@ -32,6 +34,14 @@ namespace Com.Jaldenex.WorkSite.weldaVo
             var q = new FullTextQuery(query, attrs, contentPath);
             if (q.m_Tokens.Count == 0) return true;
             return q.Or(null);
+        }
+
+        /// <summary>The free words and phrases of a query, the terms a viewer highlights (field tests and NOT terms left out).</summary>
+        public static List<string> Terms(string query)
+        {
+            var q = new FullTextQuery(query, new List<StoreAttr>(), null) { m_Terms = new List<string>() };
+            if (q.m_Tokens.Count > 0) q.Or(null);
+            return q.m_Terms;
         }
 
         void Tokenize(string s)
@@ -85,7 +95,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
 
         bool Not(Field field)
         {
-            if (Is(Peek, "NOT")) { m_Pos++; return !Not(field); }
+            if (Is(Peek, "NOT")) { m_Pos++; m_Negated++; bool r = !Not(field); m_Negated--; return r; }
             return Primary(field);
         }
 
@@ -114,6 +124,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         {
             string v = value.Trim('*');
             if (v.Length == 0) return true;
+            if (m_Terms != null && m_Negated % 2 == 0 && !m_Terms.Contains(v)) m_Terms.Add(v);
             if (m_Attrs.Any(a => a.Value != null && a.Value.IndexOf(v, StringComparison.OrdinalIgnoreCase) >= 0)) return true;
             if (m_Content == null) m_Content = m_ContentPath != null && File.Exists(m_ContentPath) ? File.ReadAllText(m_ContentPath) : "";
             return m_Content.IndexOf(v, StringComparison.OrdinalIgnoreCase) >= 0;

@@ -213,7 +213,8 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         public IManContents SearchDocuments(ManStrings dblist, IManProfileSearchParameters profparams, bool searchtree)
         {
             AssertConnected();
-            return new ContentsImpl(Select(dblist).SelectMany(d => d.FindDocuments((ProfileSearchParametersImpl)profparams)).Take(MaxRowsForSearch));
+            return new ContentsImpl(Select(dblist).SelectMany(d => d.FindDocuments((ProfileSearchParametersImpl)profparams)).Take(MaxRowsForSearch))
+                { m_SearchTerms = profparams == null ? null : ((ProfileSearchParametersImpl)profparams).SearchTerms() };
         }
 
         public IManFolders SearchWorkspaces(IManStrings databases, IManProfileSearchParameters profileParameters, IManWorkspaceSearchParameters workspaceParameters)
@@ -392,7 +393,8 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         {
             attrs.RemoveAll(x => x.Id == (int)id);
             if (value == null) return;
-            string s = value is DateTime ? ((DateTime)value).ToString("o") : value is IManObject ? NameOf(value) : value.ToString();
+            // the server keeps dates to the second (as DmsCOM reports them, "MM/dd/yyyy HH:mm:ss")
+            string s = value is DateTime ? ((DateTime)value).AddTicks(-(((DateTime)value).Ticks % TimeSpan.TicksPerSecond)).ToString("o") : value is IManObject ? NameOf(value) : value.ToString();
             attrs.Add(new StoreAttr { Id = (int)id, Value = s });
         }
 
@@ -408,7 +410,8 @@ namespace Com.Jaldenex.WorkSite.weldaVo
 
         public IManContents SearchDocuments(IManProfileSearchParameters profparams, bool searchtree)
         {
-            return new ContentsImpl(FindDocuments((ProfileSearchParametersImpl)profparams).Take(m_Session.MaxRowsForSearch));
+            return new ContentsImpl(FindDocuments((ProfileSearchParametersImpl)profparams).Take(m_Session.MaxRowsForSearch))
+                { m_SearchTerms = profparams == null ? null : ((ProfileSearchParametersImpl)profparams).SearchTerms() };
         }
 
         public IManFolders SearchWorkspaces(IManProfileSearchParameters profparams, IManWorkspaceSearchParameters parameters)

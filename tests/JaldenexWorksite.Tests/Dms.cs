@@ -23,7 +23,8 @@ namespace JaldenexWorksite.Tests
             Environment.SetEnvironmentVariable("DMS_STANDIN_DIR", Path.Combine(Root, "dms"));
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "user"));
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(InstallRootKey))
-                key.SetValue("Path", Path.GetDirectoryName(typeof(Dms).Assembly.Location));
+                // The configuration files are beside the test assembly where it was built (the runner may run a shadow copy).
+                key.SetValue("Path", Path.GetDirectoryName(new Uri(typeof(Dms).Assembly.CodeBase).LocalPath));
             // English UI: the dialogs call the Windows-only LocaleNameToLCID for any other language.
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(InstallRootKey))
                 key.SetValue("InstallLanguage", "en");

@@ -16,8 +16,10 @@ namespace JaldenexWorksite.Tests
             {
                 dms.CheckIn("budget report", "JSMITH");
                 dms.CheckIn("lunch menu", "MARY");
+                // What the client (041 WESMainForm) hands the search: the DMS and its logged-in session.
                 ContextItems items = new ContextItemsClass();
                 items.Add("NRTDMS", dms.DMS);
+                items.Add("NRTSession", dms.Session);
                 var helper = new SDSearchHelper(items);
 
                 bool emailOnly;
@@ -30,17 +32,22 @@ namespace JaldenexWorksite.Tests
             }
         }
 
-        // Rule: several values of a multi-value field are OR-ed inside one field clause.
+        // Rule: several values of a multi-value field are OR-ed inside one field clause. (The client field,
+        // custom 1: the parser types a field through WSCaptions' table, which the stand-in's custom fields fit.)
         [Fact]
-        public void MultipleAuthorsAreOredInOneClause()
+        public void MultipleValuesAreOredInOneClause()
         {
             using (var dms = new Dms())
             {
+                // As the query box (QueryBox.cs) runs the keyword parser.
                 var parser = new WSKeywordParser();
+                parser.Session = dms.Session;
                 parser.DMSObject = dms.DMS;
-                bool emailOnly;
-                parser.Parse("author: jsmith;mary", out emailOnly);
-                Assert.Contains("AUTHOR:(jsmith OR mary)", parser.FullText);
+                bool emailOnly = false;
+                parser.ParseQuery("client: acme;globex", dms.Session.PreferredDatabase, ref emailOnly, false, string.Empty, false);
+                // The field clauses go to the server as the full-text criterion of the profile search.
+                IManProfileSearchParameter fullText = parser.ProfileSearchParameters.ItemByAttribute(imProfileAttributeID.imProfileAttributeIDText);
+                Assert.Contains("CUSTOM1:(acme OR globex)", fullText.Value);
             }
         }
     }

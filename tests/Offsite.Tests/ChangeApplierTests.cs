@@ -14,12 +14,11 @@ namespace Offsite.Tests
     {
         public ChangeApplierTests()
         {
-            Environment.SetEnvironmentVariable("DMS_STANDIN_DIR", Path.Combine(Path.GetTempPath(), "Offsite.Tests-" + Guid.NewGuid().ToString("N")));
             ComActivation.BuiltInCommands.Register();
             OfflineStore.Use();
         }
 
-        [Fact(Skip = "waits for the DMS stand-in (request 15:10 in notes/requests/weldaVo.md): typed defaults of imPASize and the boolean attributes, which InsertOffline of a stand-in document reads")]
+        [Fact]
         public void AnOfflineEditReplacesTheOnlineDocument()
         {
             IManDMS online = new ManDMSClass();

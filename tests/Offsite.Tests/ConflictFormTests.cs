@@ -23,7 +23,6 @@ namespace Offsite.Tests
     {
         public ConflictFormTests()
         {
-            Environment.SetEnvironmentVariable("DMS_STANDIN_DIR", Path.Combine(Path.GetTempPath(), "Offsite.Tests-" + Guid.NewGuid().ToString("N")));
             ComActivation.BuiltInCommands.Register();
             OfflineStore.Use();
             // The sync engine lists conflicts only of servers registered to log in automatically.
@@ -41,7 +40,7 @@ namespace Offsite.Tests
             return SyncOptionsCommandTests.Field<T>(owner, name);
         }
 
-        [Fact(Skip = "waits for the DMS stand-in (request 15:10 in notes/requests/weldaVo.md): typed defaults of imPASize and the boolean attributes, which InsertOffline of a stand-in document reads")]
+        [Fact]
         public void TheDialogListsTheConflictAndUsingTheOnlineCopyResolvesIt()
         {
             IManDMS online = new ManDMSClass();
@@ -92,7 +91,7 @@ namespace Offsite.Tests
             Assert.DoesNotContain(sync.getAllConflicts().Cast<IOSDocumentConflict>(), c => c.DocNum == onlineDoc.Number);
             string copy = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
             IManDatabase offDb = ((IManDMS)new OfflineDMS()).Sessions.ItemByName(OfflineStore.Server).Databases.ItemByName(OfflineStore.DbName);
-            ((IOSDocument)offDb.GetDocument(onlineDoc.Number, 1)).GetCopy(copy);
+            ((IOSDocument)offDb.GetDocument(onlineDoc.Number, 1)).GetCopy(copy, imGetCopyOptions.imNativeFormat);
             Assert.Equal("online text", File.ReadAllText(copy));
         }
     }

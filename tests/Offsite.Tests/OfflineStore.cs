@@ -10,7 +10,7 @@ namespace Offsite.Tests
 {
     /// <summary>
     /// An offline repository in a fresh temp folder holding the DMS stand-in's server (127.0.0.1) with its database
-    /// ACTIVE, synced for the user running the tests, and the online stand-in in its own temp folder.
+    /// ACTIVE, synced for the user running the tests, and the online stand-in (one for the whole run) in its own temp folder.
     /// </summary>
     internal static class OfflineStore
     {
@@ -18,11 +18,16 @@ namespace Offsite.Tests
         internal const string DbName = "ACTIVE";
         private static readonly object ms_locker = new object();
         private static bool ms_ready;
+        private static string ms_onlineDir;
 
         internal static void Use()
         {
             lock (ms_locker)
             {
+                // One online stand-in for the one offline repository, so the numbers documents get online stay unique offline.
+                if (ms_onlineDir == null)
+                    ms_onlineDir = Path.Combine(Path.GetTempPath(), "Offsite.Tests-" + Guid.NewGuid().ToString("N"));
+                Environment.SetEnvironmentVariable("DMS_STANDIN_DIR", ms_onlineDir);
                 if (ms_ready)
                     return;
                 string dir = Path.Combine(Path.GetTempPath(), "offsite-tests-" + Guid.NewGuid().ToString("N"));

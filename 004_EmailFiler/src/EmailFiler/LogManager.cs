@@ -8,7 +8,7 @@ namespace EmailFiler
     /// Process-wide logger. The first GetInstance call creates the dated log file and trims old
     /// ones; every later call returns the same instance.
     /// </summary>
-    public class LogManager
+    public partial class LogManager
     {
         private static string m_strLogName = string.Empty;
         private LogManager()

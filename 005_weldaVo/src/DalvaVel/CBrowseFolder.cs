@@ -11,7 +11,7 @@ using quadeZo = Interop.quadeZo;
 namespace DalvaVel
 {
 	[ComVisible(false)]
-	class CBrowseFolder  
+	partial class CBrowseFolder  
 	{	
 		DMS m_oDms;
 		Debug m_Log;		

@@ -4,7 +4,7 @@ namespace DalvaVel
 	/// Shared key names for context maps and settings. The strings must match the keys used by the
 	/// WorkSite and mail extension commands exactly, or lookups silently miss.
 	/// </summary>
-	class Constants
+	partial class Constants
 	{
 		public Constants()
 		{

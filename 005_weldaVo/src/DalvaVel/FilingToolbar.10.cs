@@ -368,7 +368,7 @@ namespace DalvaVel
 					if (oFolder == null)
 						oFolder = IsFolderExists(oFolder);
 			
-					Com.Jaldenex.Worksite.iManExt.IContextItems oContextItems = new Com.Jaldenex.Worksite.iManExt.ContextItems();
+					Com.Jaldenex.Worksite.iManExt.ContextItems oContextItems = new Com.Jaldenex.Worksite.iManExt.ContextItems();
 					oContextItems.Add("FileMove", delete);
 					oContextItems.Add("Print", print);
 					oContextItems.Add("FileAsPrivate", fileasPrivate);
@@ -435,7 +435,7 @@ namespace DalvaVel
 				}
 				if (objICommand != null)
 				{
-					Com.Jaldenex.Worksite.iManExt.IContextItems oContextItems = new Com.Jaldenex.Worksite.iManExt.ContextItems();
+					Com.Jaldenex.Worksite.iManExt.ContextItems oContextItems = new Com.Jaldenex.Worksite.iManExt.ContextItems();
 					if (m_oDms == null) 
 						GetDMS();
 

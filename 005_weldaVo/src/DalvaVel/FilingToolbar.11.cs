@@ -69,7 +69,7 @@ namespace DalvaVel
         private void AddSelectAllToSaveAttachments()
         {
             ButtonItem btAll = new ButtonItem();
-            btAll.Text = Properties.Resources.SelectAttachmentsFromList;
+            btAll.Text = WorkSiteEmailManagement.Properties.Resources.SelectAttachmentsFromList;
             btAll.Name = "SelectAll";
             btAll.Visible = true;
             if (m_bGDIIssue)
@@ -80,7 +80,7 @@ namespace DalvaVel
             btAll.BeginGroup = true;
             btAll.Click += new System.EventHandler(this.SelectAllAttachments_Click);
 
-            Bitmap bm = new System.Drawing.Icon(Properties.Resources.Worksite, SystemInformation.SmallIconSize).ToBitmap();
+            Bitmap bm = new System.Drawing.Icon(WorkSiteEmailManagement.Properties.Resources.Worksite, SystemInformation.SmallIconSize).ToBitmap();
             bm.MakeTransparent();
             btAll.Image = bm;
 
@@ -602,8 +602,8 @@ namespace DalvaVel
         private void AddDummyItemToSaveAttachments()
         {
             ButtonItem btAll = new ButtonItem();
-            btAll.Text = Properties.Resources.None;
-            btAll.Name = Properties.Resources.None;
+            btAll.Text = WorkSiteEmailManagement.Properties.Resources.None;
+            btAll.Name = WorkSiteEmailManagement.Properties.Resources.None;
             btAll.Visible = true;
             if (m_bGDIIssue)
             {
@@ -618,8 +618,8 @@ namespace DalvaVel
             // Clears existing entries first, so repeated calls leave exactly one placeholder.
             m_oWhereFiledBtn.SubItems.Clear();
             ButtonItem btAll = new ButtonItem();
-            btAll.Text = Properties.Resources.None;
-            btAll.Name = Properties.Resources.None;
+            btAll.Text = WorkSiteEmailManagement.Properties.Resources.None;
+            btAll.Name = WorkSiteEmailManagement.Properties.Resources.None;
             btAll.Visible = true;
             if (m_bGDIIssue)
             {
@@ -663,15 +663,15 @@ namespace DalvaVel
         {
             try
             {
-                buttonXLanguages.Tooltip = Properties.Resources.SearchLanguageTooltip;
+                buttonXLanguages.Tooltip = WorkSiteEmailManagement.Properties.Resources.SearchLanguageTooltip;
                 buttonXLanguages.Height = m_oTextBoxX1.Height;
                 buttonXLanguages.TextAlignment = DevComponents.DotNetBar.eButtonTextAlignment.Center;
 
                 //Insert any langauges option
                 if (buttonItemAnyLanguages != null)
                 {
-                    buttonItemAnyLanguages.Text = Properties.Resources.AnyLanguages;
-                    buttonItemAnyLanguages.Tooltip = Properties.Resources.AnyLanguages;
+                    buttonItemAnyLanguages.Text = WorkSiteEmailManagement.Properties.Resources.AnyLanguages;
+                    buttonItemAnyLanguages.Tooltip = WorkSiteEmailManagement.Properties.Resources.AnyLanguages;
                     // "*" is the key saved and returned when any language is chosen.
                     buttonItemAnyLanguages.Tag = "*";
                     buttonItemAnyLanguages.AutoCheckOnClick = true;
@@ -727,7 +727,7 @@ namespace DalvaVel
                                 if (string.Compare(strKeys[i], selectedKey, StringComparison.OrdinalIgnoreCase) == 0)
                                 {
                                     btItem.Checked = true;
-                                    strTooltip = string.Format("{0} : {1}", Properties.Resources.SearchLanguageTooltip, strValues[i]);
+                                    strTooltip = string.Format("{0} : {1}", WorkSiteEmailManagement.Properties.Resources.SearchLanguageTooltip, strValues[i]);
                                     m_selectedLangKey = strKeys[i];
                                 }
                                 else
@@ -735,7 +735,7 @@ namespace DalvaVel
                                     if (selectedKey == "*")
                                     {
                                         buttonItemAnyLanguages.Checked = true;
-                                        strTooltip = string.Format("{0} : {1}", Properties.Resources.SearchLanguageTooltip, Properties.Resources.AnyLanguages);
+                                        strTooltip = string.Format("{0} : {1}", WorkSiteEmailManagement.Properties.Resources.SearchLanguageTooltip, WorkSiteEmailManagement.Properties.Resources.AnyLanguages);
                                         m_selectedLangKey = "*";
                                     }
                                 }
@@ -743,7 +743,7 @@ namespace DalvaVel
                             else
                             {
                                 buttonItemAnyLanguages.Checked = true;
-                                strTooltip = string.Format("{0} : {1}", Properties.Resources.SearchLanguageTooltip, Properties.Resources.AnyLanguages);
+                                strTooltip = string.Format("{0} : {1}", WorkSiteEmailManagement.Properties.Resources.SearchLanguageTooltip, WorkSiteEmailManagement.Properties.Resources.AnyLanguages);
                                 m_selectedLangKey = "*";
                             }
                                 
@@ -804,7 +804,7 @@ namespace DalvaVel
                     ButtonItem btPreviousItem = new ButtonItem();
                     IsSearchLanguagesSelected(oItem, ref btPreviousItem);
 
-                    string toolTip = string.Format("{0} : {1}", Properties.Resources.SearchLanguageTooltip, Properties.Resources.AnyLanguages);
+                    string toolTip = string.Format("{0} : {1}", WorkSiteEmailManagement.Properties.Resources.SearchLanguageTooltip, WorkSiteEmailManagement.Properties.Resources.AnyLanguages);
                     buttonXLanguages.Tooltip = toolTip;
                     m_selectedLangKey = oItem.Tag.ToString();
                 }
@@ -843,7 +843,7 @@ namespace DalvaVel
                             btPreviousItem.Checked = false;
                     }
 
-                    string toolTip = string.Format("{0} : {1}", Properties.Resources.SearchLanguageTooltip, oItem.Text);
+                    string toolTip = string.Format("{0} : {1}", WorkSiteEmailManagement.Properties.Resources.SearchLanguageTooltip, oItem.Text);
                     buttonXLanguages.Tooltip = toolTip;
                     m_selectedLangKey = oItem.Tag.ToString();
                 }
@@ -914,7 +914,7 @@ namespace DalvaVel
                 if (oIDOLLanguageKeys != null)
                 {
                     String selectedKey = String.Empty;
-                    String selectedDescription = Properties.Resources.AnyLanguages;
+                    String selectedDescription = WorkSiteEmailManagement.Properties.Resources.AnyLanguages;
                     String lastSelectedKey = "";
                     try
                     {
@@ -953,7 +953,7 @@ namespace DalvaVel
                                 if (string.Compare(btItem.Tag.ToString(), lastSelectedKey, StringComparison.OrdinalIgnoreCase) == 0)
                                 {
                                     btItem.Checked = true;
-                                    selectedDescription = string.Format("{0} : {1}", Properties.Resources.SearchLanguageTooltip, btItem.Text);
+                                    selectedDescription = string.Format("{0} : {1}", WorkSiteEmailManagement.Properties.Resources.SearchLanguageTooltip, btItem.Text);
                                     m_selectedLangKey = btItem.Tag.ToString();
                                 }
                                 else
@@ -961,7 +961,7 @@ namespace DalvaVel
                                     if (lastSelectedKey == "*")
                                     {
                                         buttonItemAnyLanguages.Checked = true;
-                                        selectedDescription = string.Format("{0} : {1}", Properties.Resources.SearchLanguageTooltip, Properties.Resources.AnyLanguages);
+                                        selectedDescription = string.Format("{0} : {1}", WorkSiteEmailManagement.Properties.Resources.SearchLanguageTooltip, WorkSiteEmailManagement.Properties.Resources.AnyLanguages);
                                         m_selectedLangKey = "*";
                                     }
                                 }
@@ -969,7 +969,7 @@ namespace DalvaVel
                             else
                             {
                                 buttonItemAnyLanguages.Checked = true;
-                                selectedDescription = string.Format("{0} : {1}", Properties.Resources.SearchLanguageTooltip, Properties.Resources.AnyLanguages);
+                                selectedDescription = string.Format("{0} : {1}", WorkSiteEmailManagement.Properties.Resources.SearchLanguageTooltip, WorkSiteEmailManagement.Properties.Resources.AnyLanguages);
                                 m_selectedLangKey = "*";
                             }
                         }

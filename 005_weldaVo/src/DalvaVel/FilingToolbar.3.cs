@@ -17,7 +17,6 @@ namespace DalvaVel
 	using System.Drawing;
     using Microsoft.CSharp.RuntimeBinder;
     using weldaVo.Worksite.Common.EmailAssist;
-    using cmdBulkLoader;
     using EMM;
 
     using stdole;

@@ -1,4 +1,3 @@
-using Colors = weldaVo.Worksite.Common.EmailAssist.ColorScheme;
 using System;
 using System.Collections;
 using System.Windows.Forms;
@@ -7,7 +6,6 @@ using System.Linq;
 using Interop.quadeZo;
 using Com.Jaldenex.Worksite.iManExt;
 
-using moniker = Com.Jaldenex.Worksite.iManExt.moniker;
 
 
 using weldaVo.Worksite.Common.EmailAssist;

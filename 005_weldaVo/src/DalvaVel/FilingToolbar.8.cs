@@ -20,6 +20,7 @@ namespace DalvaVel
 
   using Strings = WorkSiteEmailManagement.Properties.Resources;
   using Com.Jaldenex.Worksite.iManExt;
+  using Com.Jaldenex.WorkSite.weldaVo;
   using Microsoft.Office.Core;
   using System.IO.Compression;
   using WorkSiteEmailManagement;

@@ -288,7 +288,7 @@ namespace DalvaVel
 						bool allVersions = false;
 						if (m_oRegistry != null)
 						{
-							allVersions = m_oRegistry.ShowAllVersions;
+							allVersions = m_oRegistry.get_ShowAllVersions();
 							oSess.AllVersions = allVersions;
 						}
 						oSelectedSessions.Add(new System.Runtime.InteropServices.DispatchWrapper(oSess));

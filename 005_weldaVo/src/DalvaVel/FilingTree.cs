@@ -20,6 +20,7 @@ using System.Text;
 using System.Windows.Forms;
 using WorkSiteEmailManagement.Properties;
 using Exception = System.Exception;
+using Debug = weldaVo.Worksite.Common.EmailAssist.Debug;
 
 namespace DalvaVel
 {

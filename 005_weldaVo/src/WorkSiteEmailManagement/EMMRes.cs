@@ -236,7 +236,7 @@ namespace WorkSiteEmailManagement
       [Guid("C6006349-E31C-40A5-9377-56C9BED03E43")]
       [ComVisible(true)]
       [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-      public interface ISelectFilingLocation
+      public partial interface ISelectFilingLocation
       {
           [DispId(1)]
           void SetFilingOptions(bool print, bool delete, bool fileAsPrivate, bool customOption);

@@ -8,12 +8,10 @@ using DalvaVel;
 namespace WorkSiteEmailManagement
 {
     /// <summary>
-    /// Kept out of COM so outside callers cannot fire the dialog events; the add-in calls these to
-    /// raise OnOpenSelectFilingLocationDialog and OnCloseSelectFilingLocationDialog.
+    /// The add-in calls these to raise OnOpenSelectFilingLocationDialog and
+    /// OnCloseSelectFilingLocationDialog (the rest of the interface is in EMMRes.cs).
     /// </summary>
-    [Guid("E77AC61F-4EBB-4fac-92A5-25E107A8A33B")]
-    [ComVisible(false)]
-    public interface ISelectFilingLocation
+    public partial interface ISelectFilingLocation
     {
         void FireOpenSelectFilingLocation(object sender);
         void FireCloseSelectFilingLocation(object sender);

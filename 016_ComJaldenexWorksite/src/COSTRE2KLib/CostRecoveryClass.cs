@@ -27,12 +27,8 @@ namespace COSTRE2KLib
         ]
         public virtual extern void              UninstallHook();
         /// <exclude/>
-        [
-            System.Runtime.InteropServices.DispId(3),
-            System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall),
-			System.Runtime.CompilerServices.SpecialName
-        ]
-        public virtual extern  void               let_NRTDMS           ([System.Runtime.InteropServices.In, System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.IDispatch)] object value);
+        [System.Runtime.InteropServices.DispId(3)]
+        public virtual extern object NRTDMS { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [param: System.Runtime.InteropServices.In, System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.IDispatch)] set; }
         /// <exclude/>
         [
             System.Runtime.InteropServices.DispId(4),

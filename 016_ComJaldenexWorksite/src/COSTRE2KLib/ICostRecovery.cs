@@ -25,12 +25,8 @@ namespace COSTRE2KLib
         ]
         void UninstallHook();
         /// <exclude/>
-        [
-            System.Runtime.InteropServices.DispId(3),
-            System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall),
-			System.Runtime.CompilerServices.SpecialName
-        ]
-        void let_NRTDMS           ([System.Runtime.InteropServices.In, System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.IDispatch)] object value);
+        [System.Runtime.InteropServices.DispId(3)]
+        object NRTDMS { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [param: System.Runtime.InteropServices.In, System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.IDispatch)] set; }
         /// <exclude/>
         [
             System.Runtime.InteropServices.DispId(4),

@@ -11,7 +11,7 @@ namespace Com.Jaldenex.Worksite.iManExt {
     [System.Runtime.InteropServices.ClassInterfaceAttribute(System.Runtime.InteropServices.ClassInterfaceType.None)]
     [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FCanCreate)]
     [System.Runtime.InteropServices.GuidAttribute("1CB4BA3E-53EE-11D2-A6E2-0060083A942D")]
-    public class SelectionDlgClass : Com.Jaldenex.Worksite.iManExt.ISelectionDlg, Com.Jaldenex.Worksite.iManExt.SelectionDlg, Com.Jaldenex.Worksite.iManExt._ISelectionDlgEvents_Event, Com.Jaldenex.Worksite.iManExt.ISelectionDlg2, Com.Jaldenex.Worksite.iManExt.INRTHelp {
+    public partial class SelectionDlgClass : Com.Jaldenex.Worksite.iManExt.ISelectionDlg, Com.Jaldenex.Worksite.iManExt.SelectionDlg, Com.Jaldenex.Worksite.iManExt._ISelectionDlgEvents_Event, Com.Jaldenex.Worksite.iManExt.ISelectionDlg2, Com.Jaldenex.Worksite.iManExt.INRTHelp {
         
         /// <summary>
         /// ParentWindow is a window handle passed as a 32-bit int, so a handle that does not fit in

@@ -37,7 +37,9 @@ namespace Com.Jaldenex.Worksite.iManExt
         enumAppMode_Local = 4, enumAppMode_LocalOnline = 5, enumAppMode_LocalOffline = 6,
         enumAppModeWeldaVoFromDetachedHost = 7, appqautohome = 8,
         amDisconnectedOnline = 9, amConnectedOffline = 10,
-        enumAppModeClickOnce = 11, emOnlineVDisabled = 12, emOfflineVDisabled = 13
+        enumAppModeClickOnce = 11, emOnlineVDisabled = 12, emOfflineVDisabled = 13,
+        online = nrOnline, kONLINE = nrOnline, Server = nrOnline, OFFLINE = nrOffline, kPORTABLE = nrOffSite,
+        ONLINE_LOCAL = enumAppMode_LocalOnline, MANAGE = 14, MANAGE_NO_VISUAL = 15
     }
 
     public enum enumAppModeExec
@@ -52,7 +54,8 @@ namespace Com.Jaldenex.Worksite.iManExt
     {
         imNWNotConnected,
         imNWConnected,
-        imNWUnknown
+        imNWUnknown,
+        imEMNWConnectionStatus_CONNECTED = imNWConnected
     }
 
     public enum imSynchronizeOption

@@ -1886,3 +1886,12 @@ namespace Com.Jaldenex.Worksite.iManExt
         public virtual extern object SmallIcon { [DispId(30)] [MethodImpl(MethodImplOptions.InternalCall)] get; }
     }
 }
+
+namespace Com.Jaldenex.Worksite.iManExt
+{
+    partial class SelectionDlgClass
+    {
+        public virtual extern bool ShowEnabledOnly { [DispId(2)] [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] set; }
+        public virtual extern object Database { [DispId(3)] [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] get; }
+    }
+}

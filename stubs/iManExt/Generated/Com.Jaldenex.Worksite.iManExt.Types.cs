@@ -596,6 +596,8 @@ namespace Com.Jaldenex.Worksite.iManExt
     [ComImport, Guid("2B8CB0D3-7D78-34E5-B792-40E42D012CDC"), InterfaceType(ComInterfaceType.InterfaceIsDual)]
     public interface ISelectionDlg2
     {
+        bool ShowEnabledOnly { [DispId(2)] set; }
+        object Database { [DispId(3)] get; }
     }
 
     [ComImport, Guid("58B191F6-2A92-3ADE-9B0F-FC8F46C6273E"), CoClass(typeof(LastUserLookupCmdClass))]
@@ -809,7 +811,7 @@ namespace Com.Jaldenex.Worksite.iManExt
     }
 
     [ComImport, Guid("1FB3935B-677D-32F6-A18F-22EDF25A69CF"), CoClass(typeof(SelectionDlgClass))]
-    public interface SelectionDlg : Com.Jaldenex.Worksite.iManExt.ISelectionDlg
+    public interface SelectionDlg : Com.Jaldenex.Worksite.iManExt.ISelectionDlg, Com.Jaldenex.Worksite.iManExt.ISelectionDlg2
     {
     }
 

@@ -11,5 +11,6 @@ namespace RenreDex
         public virtual extern bool IsOffSiteInstalled { [DispId(3)] [MethodImpl(MethodImplOptions.InternalCall)] get; }
         public virtual extern bool UseFolderSecurity { [DispId(4)] [MethodImpl(MethodImplOptions.InternalCall)] get; }
         public virtual extern bool EnhancedApplicationIntegrationSave { [DispId(5)] [MethodImpl(MethodImplOptions.InternalCall)] get; }
+        public virtual extern string IsEnableSaveSyncOnSave { [DispId(6)] [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; }
     }
 }

@@ -36,6 +36,7 @@ namespace RenreDex
         bool IsOffSiteInstalled { [DispId(3)] get; }
         bool UseFolderSecurity { [DispId(4)] get; }
         bool EnhancedApplicationIntegrationSave { [DispId(5)] get; }
+        string IsEnableSaveSyncOnSave { [DispId(6)] [return: MarshalAs(UnmanagedType.BStr)] get; }
     }
 
     [ComImport, Guid("14C9206B-F789-3389-AA4C-214CF4FDDDCE"), CoClass(typeof(KVUtilClass))]

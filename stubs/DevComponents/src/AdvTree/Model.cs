@@ -104,6 +104,13 @@ namespace DevComponents.AdvTree
 
         public void RemoveAt(int index) { Remove(_list[index]); }
 
+        /// <summary>Orders the nodes by their text (culture-aware, case-insensitive).</summary>
+        public void Sort()
+        {
+            _list.Sort((a, b) => string.Compare(a.Text, b.Text, StringComparison.CurrentCultureIgnoreCase));
+            Tree?.NodesChanged();
+        }
+
         public void Clear()
         {
             AdvTree tree = Tree;

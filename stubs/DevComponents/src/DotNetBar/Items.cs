@@ -48,6 +48,8 @@ namespace DevComponents.DotNetBar
 
         public void Remove(int index) { Remove(_list[index]); }
 
+        public void RemoveAt(int index) { Remove(_list[index]); }
+
         public void Remove(string name) { BaseItem i = this[name]; if (i != null) Remove(i); }
 
         public void Clear()

@@ -1,4 +1,4 @@
-namespace Jaldenex.BeltaTia.EMOutlook
+namespace Jaldenex.WorkSite.EMOutlook
 {
     partial class SendAndFileSearchBoxControl
     {

@@ -11,9 +11,10 @@ using DevComponents.DotNetBar.Controls;
 using DevComponents.Editors;
 using DevComponents.AdvTree;
 
-using weldaVo.Beltatia.Common.EmailAssist;
+using weldaVo.Worksite.Common.EmailAssist;
+using BeltaTiaEmailManagement = WorkSiteEmailManagement;
 
-namespace Jaldenex.BeltaTia.EMOutlook
+namespace Jaldenex.WorkSite.EMOutlook
 {
     public partial class SendAndFileSearchBoxControl : UserControl
     {
@@ -40,8 +41,7 @@ namespace Jaldenex.BeltaTia.EMOutlook
         private int TIMER_DELAY = 400;
         private System.Windows.Forms.Timer searchTimer;
         private SendFileDialog sendAndFileForm = null;
-        private FileEmail sendAndFileForm1 = null;
-        private Com.Jaldenex.BeltaTia.weldaVo.IManDMS dmsInterface = null;
+        private Com.Jaldenex.WorkSite.weldaVo.IManDMS dmsInterface = null;
         private DMS DMSobject = null;
 
         private Debug Log = null; // 8.5.200.8 email logging
@@ -264,7 +264,7 @@ namespace Jaldenex.BeltaTia.EMOutlook
                         bool searchResult = false;
                         //Search for workspaces
                         string WorkspaceName = tokens[0];
-                        List<Com.Jaldenex.BeltaTia.weldaVo.IManFolder> folders = null;
+                        List<Com.Jaldenex.WorkSite.weldaVo.IManFolder> folders = null;
                         if (sendAndFileForm.OffSite)
                             folders = sendAndFileForm.SearchWorkspacesOffSite(WorkspaceName, false);
                         else
@@ -289,10 +289,10 @@ namespace Jaldenex.BeltaTia.EMOutlook
                         {
                             int removeNode = 0;
                             //now apply other tokens
-                            foreach (Com.Jaldenex.BeltaTia.weldaVo.IManFolder folder in folders)
+                            foreach (Com.Jaldenex.WorkSite.weldaVo.IManFolder folder in folders)
                             {
                                 DevComponents.AdvTree.Node parentNode = null;
-                                List<Com.Jaldenex.BeltaTia.weldaVo.IManFolder> data = sendAndFileForm.SearchSubFolders(ref parentNode, folder, remainingSearch, multiLEVEL);
+                                List<Com.Jaldenex.WorkSite.weldaVo.IManFolder> data = sendAndFileForm.SearchSubFolders(ref parentNode, folder, remainingSearch, multiLEVEL);
                                 if (data != null && data.Count > 0)
                                 {
                                     removeNode++;
@@ -312,10 +312,10 @@ namespace Jaldenex.BeltaTia.EMOutlook
                             Int32 maxResults = garravelRegistry.getMaximumSearchResults();
                             if (folders != null && folders.Count > 0)
                             {
-                                foreach (Com.Jaldenex.BeltaTia.weldaVo.IManFolder folder in folders)
+                                foreach (Com.Jaldenex.WorkSite.weldaVo.IManFolder folder in folders)
                                 {
                                     DevComponents.AdvTree.Node parentNode = null;
-                                    Com.Jaldenex.BeltaTia.weldaVo.IManFolder tempFolder = folder;
+                                    Com.Jaldenex.WorkSite.weldaVo.IManFolder tempFolder = folder;
 
                                     sendAndFileForm.PopulateSubfolders(ref parentNode, ref tempFolder, multiLEVEL, m_bSearchWorkspace);
                                     currentResults++;
@@ -472,22 +472,6 @@ namespace Jaldenex.BeltaTia.EMOutlook
             {
                 // dmsInterface is taken only when a DMS object was passed in, so it can remain
                 // null.
-                this.dmsInterface = this.DMSobject.GetDMS;
-            }
-
-        }
-
-        /// <summary>
-        /// This overload stores the form in sendAndFileForm1 and leaves sendAndFileForm unchanged.
-        /// </summary>
-        public void Initialize(FileEmail sendAndFilefrm, ref DMS dmsObject, ref Debug dbg, ref RegistryHandler reg)
-        {
-            this.sendAndFileForm1 = sendAndFilefrm;
-            this.DMSobject = dmsObject;
-            this.Log = dbg;
-            this.garravelRegistry = reg;
-            if (this.DMSobject != null)
-            {
                 this.dmsInterface = this.DMSobject.GetDMS;
             }
 

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Debug = Jaldenex.Utilities.Logging.DebugService.Debug;
+using Debug = weldaVo.Worksite.Common.EmailAssist.Debug;
 namespace weldaVo.Worksite.Common.EmailAssist
 {
 public class SettingsOption

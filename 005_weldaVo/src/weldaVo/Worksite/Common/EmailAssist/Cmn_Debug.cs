@@ -10,7 +10,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
     /// <summary>
     /// This class is for logging.
     /// </summary>
-	public class Debug
+	public partial class Debug
 	{
 		public static Debug Log{get;set;}
 

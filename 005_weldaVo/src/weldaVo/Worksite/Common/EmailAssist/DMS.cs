@@ -3044,7 +3044,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
     /// <summary>
     /// Carries whether a session change succeeded; LoginWithDialog always raises it with true.
     /// </summary>
-    public class SessionChangedEventArgs : EventArgs
+    public partial class SessionChangedEventArgs : EventArgs
     {
         bool bResult;
         public SessionChangedEventArgs(bool bResult)

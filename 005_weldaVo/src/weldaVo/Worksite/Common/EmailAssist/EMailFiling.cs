@@ -121,20 +121,14 @@ namespace weldaVo.Worksite.Common.EmailAssist
     /// added through the SessionChange event or removed from one. Use the SessionAdded property 
     /// to determine what change occurred.
     /// </summary>
-    public class SessionChangedEventArgs : EventArgs
+    public partial class SessionChangedEventArgs : EventArgs
     {
-        private bool m_bSessionAdded;
-
-        public SessionChangedEventArgs(bool SessionAdded)
-        {
-            this.m_bSessionAdded = SessionAdded;
-        }
 
         public bool SessionAdded
         {
             get
             {
-                return this.m_bSessionAdded;
+                return this.bResult;
             }
         }
 

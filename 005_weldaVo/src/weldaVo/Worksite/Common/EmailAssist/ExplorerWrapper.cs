@@ -25,7 +25,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
 
     [Guid("AD0C181C-856C-43C2-BAEF-AC815DB0B79D")]
     [ComVisible(true)]
-    public class ExplorerWrapper : EMMPanel.WrapperClass
+    public partial class ExplorerWrapper : EMMPanel.WrapperClass
     {
         /// <summary>
         /// Carries the objects that BackgroundDBUpgrade needs, since a ParameterizedThreadStart
@@ -365,7 +365,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
 
             try
             {
-                Interop.WeldaVo.IOleWindow oWindow = (Interop.WeldaVo.IOleWindow)oExplorer;
+                IOleWindow oWindow = (IOleWindow)oExplorer;
 
                 if (oWindow != null)
                 {

@@ -8,7 +8,6 @@ using DevComponents.Editors;
 using DevComponents.UI.ContentManager;
 using weldaVo.Worksite.Common.Enums;
 using weldaVo.Worksite.Common.Structures;
-using weldaVo.Worksite.Common.Utilities;
 using weldaVo.Worksite.iManLogin.Enums;
 using weldaVo.Worksite.Logger;
 using weldaVo.Worksite.Shared;

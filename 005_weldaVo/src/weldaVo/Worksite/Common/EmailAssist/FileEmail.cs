@@ -7,18 +7,16 @@ using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using DevComponents.Editors;
 using Com.Jaldenex.WorkSite.weldaVo;
-using renreDex;
+using RenreDex;
 using Microsoft.Win32;
 using Jaldenex.WorkSite.EMOutlook;
 
 namespace weldaVo.Worksite.Common.EmailAssist
 {
     using Microsoft.Office.Interop.Outlook;
-    using Jaldenex.WorkSite.weldaVo.Email.Office;
     using office = Microsoft.Office.Core;
     using Jaldenex.WorkSite.Services.Preferences;
     using Jaldenex.Utilities.Logging.DebugService;
-    using Debug = Jaldenex.Utilities.Logging.DebugService.Debug;
     using System.Diagnostics;
 
     public partial class SendFileDialog

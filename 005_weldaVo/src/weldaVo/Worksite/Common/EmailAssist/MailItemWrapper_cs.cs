@@ -159,7 +159,6 @@ namespace weldaVo.Worksite.Common.EmailAssist
         private Microsoft.Office.Core.CustomTaskPane m_oCTP = null;
         private string m_sOpenedFromWorkSiteFolder = string.Empty;
         private DalvaVel.FilingToolbar m_oFilingToolbar = null;
-        private DalvaVel.FilingEmailControlEx m_oControlEx = null;
         private Microsoft.Office.Core.CommandBar m_oFilingBar = null;
         private IManFolder m_oSelectedFolder = null;
         private bool m_bMove = false;

@@ -10,7 +10,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
     /// A Dirty flag notification should get submitted if anything is added to these marked folders
     /// so that the entire folder is scanned once.(helps to sync any missed out emails)
     /// </summary>
-    internal class MarkedFolders
+    internal partial class MarkedFolders
     {
         #region -- private attributes used only
         private MAPIFolder _outlookFolder;

@@ -9,7 +9,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
     using System.Windows.Forms;
     using WorkSiteEmailManagement.Properties;
 
-    public class RegistryHandler
+    public partial class RegistryHandler
     {
         public int m_nShowOldEMMToolbar;
         private const string JALDENEX_REGISTERED_SERVERS = @"Software\Jaldenex\WorkSite\8.0\Common\Login\RegisteredServers";

@@ -17,7 +17,6 @@ using Jaldenex.WorkSite.Controls;
 using Jaldenex.WorkSite.EMOutlook;
 
 using Microsoft.Office.Interop.Outlook;
-using UIStyle = IManEMM.EMMPanel.FileTypes.UIStyle;
 
 
 namespace weldaVo.Worksite.Common.EmailAssist

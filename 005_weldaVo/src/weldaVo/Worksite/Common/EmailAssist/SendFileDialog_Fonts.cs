@@ -91,7 +91,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
 
         private void AddVisualStyle()
         {
-            string strOutlookVersion = this.RegistryHandler.OutlookVersion;
+            string strOutlookVersion = RegistryHandler.OutlookVersion;
             // The major version is the text before the first '.', for example "15.0.4420" gives
             // 15. A version string without a '.' makes Substring throw.
             int iCurrentOutlookVersion = int.Parse(strOutlookVersion.Substring(0, strOutlookVersion.IndexOf('.')));
@@ -147,7 +147,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
             {
                 if (this.registry != null)
                 {
-                    string CustomActions = this.RegistryHandler.getSendFileCustomActions();
+                    string CustomActions = RegistryHandler.getSendFileCustomActions();
                     Log.Add(OUT.MED, "Reading actions from registry... -" + CustomActions, "LoadSendFileCustomActions");
                     if (CustomActions != null)
                     {
@@ -262,7 +262,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
                             ocit.Tooltip = Properties.Resources.titlePrint;
                             btPrint = ocit;
 
-                            string strOutlookVersion = this.RegistryHandler.OutlookVersion;
+                            string strOutlookVersion = RegistryHandler.OutlookVersion;
                             // This uses the same major-version parse as AddVisualStyle. On version
                             // 11 the print item is disabled and isMac is set, which keeps it off
                             // the toolbar below.
@@ -625,7 +625,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
             int ultimateDPI = 96;
             // The stored size and the DPI it was saved at overwrite the current values. If nothing
             // is stored, the current size and 96 remain.
-            this.RegistryHandler.GetSendFileDialogSize(ref iWidth, ref iHeight, ref ultimateDPI);
+            RegistryHandler.GetSendFileDialogSize(ref iWidth, ref iHeight, ref ultimateDPI);
             int gain = 1;
             // This uses integer division, so the gain is truncated. For example, 144/96 gives 1
             // (no scaling) and 192/96 gives 2. A current DPI below the stored DPI gives 0, which
@@ -721,7 +721,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
 
                 int iWorkLocationWidth = this.columHeaderWorkspaceLocations.Width.Absolute;
                 int iClientMatterWidth = this.columnHeaderClientMatter.Width.Absolute;
-                this.RegistryHandler.GetColumnWidth(ref iWorkLocationWidth, ref iClientMatterWidth);
+                RegistryHandler.GetColumnWidth(ref iWorkLocationWidth, ref iClientMatterWidth);
                 this.columHeaderWorkspaceLocations.Width.Absolute = iWorkLocationWidth;
                 this.columnHeaderClientMatter.Width.Absolute = iClientMatterWidth;
 

@@ -39,6 +39,8 @@ namespace weldaVo.Worksite.Common.EmailAssist
         NewEmailWindow = 1,
         ReadEmailWindow = 2,
         SendAndFileDialog = 3,
+        // the name another version's caller uses for the explorer window
+        Outlook = ExplorerWindow,
     }
 
     /// <summary>
@@ -88,6 +90,11 @@ namespace weldaVo.Worksite.Common.EmailAssist
         Info,
         Verbose,
         ThreadInfo,
+        // names other versions' callers use
+        Debug = Verbose,
+        Trace = Verbose,
+        Warning = Warn,
+        Synchronization = ThreadInfo,
     }
 
     public delegate void MailItemEventHandler(object sender, MailItemEventArgs e);
@@ -190,6 +197,8 @@ namespace weldaVo.Worksite.Common.EmailAssist
     {
         Outlook2010 = 14,
         Outlook2013 = 15,
-        Outlook2016 = 16
+        Outlook2016 = 16,
+        // the name another version's caller uses
+        Office2013 = Outlook2013,
     }
 }

@@ -1,0 +1,127 @@
+// The rest of Connect (missing from the first commit): OnStartupComplete wires Outlook's explorers, inspectors and
+// ItemSend to the add-in and starts the inbox and sent-items filers; OnDisconnection undoes it; HookFolderEvents hooks
+// the folder events of the mailbox stores folder linking works on; HookNewFolderAction is the ribbon's New Folder command.
+using System;
+using Microsoft.Office.Core;
+using Outlook = Microsoft.Office.Interop.Outlook;
+
+namespace weldaVo.Worksite.Common.EmailAssist
+{
+    public partial class Connect
+    {
+        public void OnStartupComplete(ref Array custom)
+        {
+            try
+            {
+                m_namespace = ((Outlook._Application)applicationObject).GetNamespace("MAPI");
+                activeExplorers = new ActiveExplorers(Log);
+
+                explorers = ((Outlook._Application)applicationObject).Explorers;
+                ((Outlook.ExplorersEvents_Event)explorers).NewExplorer += new Outlook.ExplorersEvents_NewExplorerEventHandler(Explorers_NewExplorer);
+                inspectors = ((Outlook._Application)applicationObject).Inspectors;
+                ((Outlook.InspectorsEvents_Event)inspectors).NewInspector += new Outlook.InspectorsEvents_NewInspectorEventHandler(Inspectors_NewInspector);
+                ((Outlook.ApplicationEvents_11_Event)applicationObject).ItemSend += new Outlook.ApplicationEvents_11_ItemSendEventHandler(applicationObject_ItemSend);
+
+                // The explorers open before the add-in loaded get their wrappers now.
+                foreach (Outlook.Explorer explorer in explorers)
+                {
+                    activeExplorers.Add(explorer, registry, this);
+                }
+
+                // The background filers watch the inbox and sent items while an explorer is open.
+                ExplorerWrapper wrapper = activeExplorers.CurrentExplorerWrapper;
+                if (wrapper != null)
+                {
+                    WorkSiteEmailManagement.CInboxFiler.Instance.Start(ref applicationObject, wrapper, ref registry);
+                    WorkSiteEmailManagement.CSentItemsFiler.Instance.Start(ref applicationObject, wrapper, ref registry);
+                }
+                Log.Add(LogType.Verbose, "OnStartupComplete - done", "Connect");
+            }
+            catch (Exception ex)
+            {
+                Log.Add(LogType.Error, "Exception: " + ex.Message + ex.StackTrace, "Connect.OnStartupComplete");
+            }
+        }
+
+        public void OnDisconnection(Extensibility.ext_DisconnectMode RemoveMode, ref Array custom)
+        {
+            try
+            {
+                if (explorers != null)
+                    ((Outlook.ExplorersEvents_Event)explorers).NewExplorer -= new Outlook.ExplorersEvents_NewExplorerEventHandler(Explorers_NewExplorer);
+                if (inspectors != null)
+                    ((Outlook.InspectorsEvents_Event)inspectors).NewInspector -= new Outlook.InspectorsEvents_NewInspectorEventHandler(Inspectors_NewInspector);
+                if (applicationObject != null)
+                    ((Outlook.ApplicationEvents_11_Event)applicationObject).ItemSend -= new Outlook.ApplicationEvents_11_ItemSendEventHandler(applicationObject_ItemSend);
+                ClearSubscribeItemAddEvent();
+                foreach (StoreWithFolderEventHooks hooks in storesWithFolderEventHooks.Values)
+                {
+                    if (hooks.FolderEventHooksRegistered && hooks.Store != null)
+                    {
+                        hooks.Store.OnFolderCreated -= new Redemption.IRDOStoreEvents_OnFolderCreatedEventHandler(exchMailStore_OnFolderCreated);
+                        hooks.Store.OnFolderDeleted -= new Redemption.IRDOStoreEvents_OnFolderDeletedEventHandler(exchMailStore_OnFolderDeleted);
+                        hooks.Store.OnFolderMovedEx -= new Redemption.IRDOStoreEvents_OnFolderMovedExEventHandler(exchMailStore_OnFolderMovedEx);
+                    }
+                }
+                storesWithFolderEventHooks.Clear();
+                if (Log != null)
+                {
+                    Log.Add(LogType.Verbose, "OnDisconnection - " + RemoveMode, "Connect");
+                    Log.Close();
+                }
+            }
+            catch (Exception)
+            {
+            }
+            explorers = null;
+            inspectors = null;
+            activeExplorers = null;
+            Instance = null;
+        }
+
+        /// <summary>
+        /// The user's New Folder command (the ribbon repurposes it): the folder created next was made on this machine, so
+        /// exchMailStore_OnFolderCreated offers to link it. Outlook still creates the folder.
+        /// </summary>
+        public void HookNewFolderAction(IRibbonControl control, ref bool CancelDefault)
+        {
+            CancelDefault = false;
+            _newFolderAction = true;
+        }
+
+        /// <summary>
+        /// Hooks folder created, deleted and moved on each mailbox store folder linking works on (the primary mailbox,
+        /// delegate mailboxes and, when the archive check is on, archive mailboxes).
+        /// </summary>
+        internal void HookFolderEvents()
+        {
+            try
+            {
+                if (!GetRDOSession())
+                    return;
+                bool bIncludeArchive = registry != null && registry.getEnableArchiveMBCheck();
+                foreach (Redemption.RDOStore rdoStore in m_rdoSession.Stores)
+                {
+                    Redemption.RDOStore store = rdoStore;
+                    bool bHook;
+                    if (!IsAllowedStore(ref store, bIncludeArchive, out bHook))
+                        continue;
+                    string sStoreID = store.EntryID;
+                    if (storesWithFolderEventHooks.ContainsKey(sStoreID))
+                        continue;
+                    if (bHook)
+                    {
+                        store.OnFolderCreated += new Redemption.IRDOStoreEvents_OnFolderCreatedEventHandler(exchMailStore_OnFolderCreated);
+                        store.OnFolderDeleted += new Redemption.IRDOStoreEvents_OnFolderDeletedEventHandler(exchMailStore_OnFolderDeleted);
+                        store.OnFolderMovedEx += new Redemption.IRDOStoreEvents_OnFolderMovedExEventHandler(exchMailStore_OnFolderMovedEx);
+                    }
+                    storesWithFolderEventHooks.Add(sStoreID, new StoreWithFolderEventHooks(bHook, store));
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Add(LogType.Error, "Exception: " + ex.Message + ex.StackTrace, "Connect.HookFolderEvents");
+            }
+        }
+    }
+}

@@ -1,0 +1,67 @@
+// A member of SendFileDialog that its files call and that is missing from the first commit: the browse for a filing
+// location (the dialog's browse handlers in
+// SendFileDialog.3.cs check the pick and keep the workspace's default e-mail folder, which is then listed).
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using Com.Jaldenex.WorkSite.weldaVo;
+using iManExt = Com.Jaldenex.Worksite.iManExt;
+using iManExt2 = Com.Jaldenex.Worksite.iManExt2;
+
+namespace weldaVo.Worksite.Common.EmailAssist
+{
+    public partial class SendFileDialog
+    {
+        /// <summary>
+        /// Shows the browse dialog; a pick is listed (and selected) in the locations tree. False when the user cancelled or
+        /// picked nothing usable. nAutoBrowse is the AutoBrowse setting the caller read (0 from the Browse button).
+        /// </summary>
+        private bool BrowseWorkSiteLocation(int nAutoBrowse = 0)
+        {
+            bBrowseCmdCancelled = false;
+            objDefaultEmailFolder = null;
+            try
+            {
+                iManExt.ICommand browseCmd = (iManExt.ICommand)new iManExt2.IManBrowseCmdClass();
+                iManExt2.ICommandEventSource events = browseCmd as iManExt2.ICommandEventSource;
+                if (events != null)
+                {
+                    events.OnCancel += new iManExt._ICommandEvents_OnCancelEventHandler(obrowseCmd_OnCancel);
+                    events.PostOnOK += new iManExt._ICommandEvents_PostOnOKEventHandler(obrowseCmd_PostOnOK);
+                }
+
+                List<DispatchWrapper> sessions = new List<DispatchWrapper>();
+                if (dms != null && dms.Sessions != null)
+                {
+                    foreach (IManSession session in dms.Sessions)
+                        sessions.Add(new DispatchWrapper(session));
+                }
+
+                iManExt.ContextItems context = new iManExt.ContextItemsClass();
+                context.Add(DalvaVel.Constants.SelectedNRTSessions, sessions.ToArray());
+                context.Add(DalvaVel.Constants.ParentWindow, this.Handle);
+                context.Add(DalvaVel.Constants.IManExt2_BrowseCmd_SelectableObjectTypes, new int[] { 32, 24, 55, 141 });
+                context.Add(DalvaVel.Constants.IManExt2_BrowseCmd_WindowTitle, WorkSiteEmailManagement.Properties.Resources.titleSelectDestination);
+                context.Add(DalvaVel.Constants.IManExt2_MultiFileSelection, false);
+                browseCmd.Initialize(context);
+                browseCmd.Execute();
+            }
+            catch (Exception ex)
+            {
+                Log.Add(LogType.Error, ex.Message + ex.StackTrace, "SendFileDialog.BrowseWorkSiteLocation");
+                return false;
+            }
+
+            IManFolder folder = objDefaultEmailFolder;
+            if (bBrowseCmdCancelled || folder == null)
+                return false;
+
+            IManWorkspace workspace = folder.Workspace;
+            string strClient = workspace != null ? Convert.ToString(workspace.GetAttributeValueByID(imProfileAttributeID.imProfileCustom1)) : string.Empty;
+            string strMatter = workspace != null ? Convert.ToString(workspace.GetAttributeValueByID(imProfileAttributeID.imProfileCustom2)) : string.Empty;
+            string strDisplayPath = GetDisplayPath(folder, folder.Database);
+            FillBrowseLocationsTreeView(strDisplayPath, strClient, strMatter, folder.FolderID.ToString(), folder, workspace != null ? (IManObject)workspace : folder);
+            return true;
+        }
+    }
+}

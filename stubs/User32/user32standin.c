@@ -1,0 +1,174 @@
+/* Stand-in for the window-manager calls of user32 that the Office add-in (part 052) makes, for code run under Mono on
+ * Linux, where there is no user32: windows registered and created by class name (the add-in's hidden message windows),
+ * found by class and title, and sent messages, which reach the window procedure the class was registered with. No
+ * window is ever shown and there are no other programs' windows (FindWindowEx for a host's main window finds none).
+ * The clipboard calls succeed without a clipboard; key states are "up". Unicode entry points take UTF-16 strings,
+ * the others UTF-8 (Mono's marshalling of CharSet.Ansi). A failing RegisterClass sets errno, which Mono hands to
+ * Marshal.GetLastWin32Error. */
+#include <errno.h>
+#include <stdint.h>
+#include <stddef.h>
+#include <string.h>
+
+typedef uint16_t wch;
+typedef intptr_t (*wndproc_fn)(void *hwnd, uint32_t msg, intptr_t wparam, intptr_t lparam);
+
+/* WNDCLASSW as the caller lays it out. */
+typedef struct {
+    uint32_t style;
+    wndproc_fn proc;
+    int32_t cls_extra, wnd_extra;
+    void *instance, *icon, *cursor, *background;
+    const wch *menu_name, *class_name;
+} wndclass_w;
+
+#define MAX_NAME 256
+#define MAX_CLASSES 64
+#define MAX_WINDOWS 256
+#define FIRST_ATOM 0xC000
+#define FIRST_HWND 0x1000
+#define ERROR_CLASS_ALREADY_EXISTS 1410
+#define ERROR_CANNOT_FIND_WND_CLASS 1407
+
+static struct { char name[MAX_NAME]; wndproc_fn proc; int used; } classes[MAX_CLASSES];
+static struct { char cls[MAX_NAME]; char title[MAX_NAME]; wndproc_fn proc; int used; } windows[MAX_WINDOWS];
+
+/* UTF-16 to UTF-8 (names are short; anything longer is cut). */
+static void from_utf16(const wch *s, char *out)
+{
+    size_t n = 0;
+    out[0] = 0;
+    if (!s)
+        return;
+    for (; *s && n + 4 < MAX_NAME; s++) {
+        uint32_t c = *s;
+        if (c >= 0xD800 && c < 0xDC00 && s[1] >= 0xDC00 && s[1] < 0xE000) {
+            c = 0x10000 + ((c - 0xD800) << 10) + (s[1] - 0xDC00);
+            s++;
+        }
+        if (c < 0x80) out[n++] = (char)c;
+        else if (c < 0x800) { out[n++] = (char)(0xC0 | (c >> 6)); out[n++] = (char)(0x80 | (c & 0x3F)); }
+        else if (c < 0x10000) { out[n++] = (char)(0xE0 | (c >> 12)); out[n++] = (char)(0x80 | ((c >> 6) & 0x3F)); out[n++] = (char)(0x80 | (c & 0x3F)); }
+        else { out[n++] = (char)(0xF0 | (c >> 18)); out[n++] = (char)(0x80 | ((c >> 12) & 0x3F)); out[n++] = (char)(0x80 | ((c >> 6) & 0x3F)); out[n++] = (char)(0x80 | (c & 0x3F)); }
+    }
+    out[n] = 0;
+}
+
+static int window_index(void *hwnd)
+{
+    intptr_t i = (intptr_t)hwnd - FIRST_HWND;
+    return (i >= 0 && i < MAX_WINDOWS && windows[i].used) ? (int)i : -1;
+}
+
+uint16_t RegisterClassW(const wndclass_w *wc)
+{
+    char name[MAX_NAME];
+    int i, free_slot = -1;
+    from_utf16(wc ? wc->class_name : NULL, name);
+    for (i = 0; i < MAX_CLASSES; i++) {
+        if (classes[i].used && strcmp(classes[i].name, name) == 0) {
+            errno = ERROR_CLASS_ALREADY_EXISTS;
+            return 0;
+        }
+        if (!classes[i].used && free_slot < 0)
+            free_slot = i;
+    }
+    if (free_slot < 0 || !name[0]) {
+        errno = ERROR_CANNOT_FIND_WND_CLASS;
+        return 0;
+    }
+    strcpy(classes[free_slot].name, name);
+    classes[free_slot].proc = wc->proc;
+    classes[free_slot].used = 1;
+    return (uint16_t)(FIRST_ATOM + free_slot);
+}
+
+void *CreateWindowExW(uint32_t ex_style, const wch *class_name, const wch *window_name, uint32_t style, int x, int y,
+                      int width, int height, void *parent, void *menu, void *instance, void *param)
+{
+    char cls[MAX_NAME];
+    int c, w;
+    from_utf16(class_name, cls);
+    for (c = 0; c < MAX_CLASSES; c++)
+        if (classes[c].used && strcmp(classes[c].name, cls) == 0)
+            break;
+    if (c == MAX_CLASSES) {
+        errno = ERROR_CANNOT_FIND_WND_CLASS;
+        return NULL;
+    }
+    for (w = 0; w < MAX_WINDOWS; w++)
+        if (!windows[w].used)
+            break;
+    if (w == MAX_WINDOWS)
+        return NULL;
+    strcpy(windows[w].cls, cls);
+    from_utf16(window_name, windows[w].title);
+    windows[w].proc = classes[c].proc;
+    windows[w].used = 1;
+    return (void *)(intptr_t)(FIRST_HWND + w);
+}
+
+intptr_t DefWindowProcW(void *hwnd, uint32_t msg, intptr_t wparam, intptr_t lparam)
+{
+    return 0;
+}
+
+int DestroyWindow(void *hwnd)
+{
+    int i = window_index(hwnd);
+    if (i < 0)
+        return 0;
+    windows[i].used = 0;
+    return 1;
+}
+
+/* The first window after `after` whose class and title match (a null name matches any). */
+static void *find(void *after, const char *cls, const char *title)
+{
+    int i = after ? window_index(after) + 1 : 0;
+    for (; i >= 0 && i < MAX_WINDOWS; i++) {
+        if (!windows[i].used)
+            continue;
+        if (cls && strcmp(windows[i].cls, cls) != 0)
+            continue;
+        if (title && strcmp(windows[i].title, title) != 0)
+            continue;
+        return (void *)(intptr_t)(FIRST_HWND + i);
+    }
+    return NULL;
+}
+
+int32_t FindWindow(const char *cls, const char *title) { return (int32_t)(intptr_t)find(NULL, cls, title); }
+int32_t FindWindowA(const char *cls, const char *title) { return FindWindow(cls, title); }
+
+void *FindWindowEx(void *parent, void *after, const char *cls, const char *title)
+{
+    /* Only top-level windows exist here: none has children. */
+    return parent ? NULL : find(after, cls, title);
+}
+void *FindWindowExA(void *parent, void *after, const char *cls, const char *title) { return FindWindowEx(parent, after, cls, title); }
+
+/* The message goes straight to the window procedure, as SendMessage does for a window of the calling thread. */
+int32_t SendMessage(int32_t hwnd, uint32_t msg, int32_t wparam, int32_t lparam)
+{
+    int i = window_index((void *)(intptr_t)hwnd);
+    if (i < 0 || !windows[i].proc)
+        return 0;
+    return (int32_t)windows[i].proc((void *)(intptr_t)hwnd, msg, wparam, lparam);
+}
+int32_t SendMessageA(int32_t hwnd, uint32_t msg, int32_t wparam, int32_t lparam) { return SendMessage(hwnd, msg, wparam, lparam); }
+
+uint32_t GetWindowThreadProcessId(void *hwnd, uint32_t *process_id)
+{
+    if (process_id)
+        *process_id = 0;
+    return 0;
+}
+
+void *SetParent(void *child, void *new_parent) { return NULL; }
+
+int OpenClipboard(void *hwnd) { return 1; }
+int EmptyClipboard(void) { return 1; }
+int CloseClipboard(void) { return 1; }
+
+int16_t GetKeyState(uint32_t virtual_key) { return 0; }
