@@ -33,8 +33,6 @@ namespace WorkSiteEmailManagement
                 {
                     MonitoredFolders[sKey] = folder;
                 }
-                // A new folder is filed at once, as if an item had been added to it.
-                SetDirtyFlag(sKey);
             }
             catch (Exception e)
             {
