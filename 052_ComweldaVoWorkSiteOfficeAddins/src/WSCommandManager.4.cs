@@ -33,7 +33,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             IWSFilesHandler _IWSFilesHandler = (IWSFilesHandler)baseObject as IWSFilesHandler;
             // This is null when the object does not implement ICompareWSOptions. It is passed
             // unchanged to CompareDocument and CombineDocument.
-            ICompareWSOptions _ICompareWSOptions = (ICompareWSOptions)baseObject as ICompareWSOptions;
+            ICompareWSOptions _ICompareWSOptions = baseObject as ICompareWSOptions;
 
             if (_IWSFilesHandler != null)
             {

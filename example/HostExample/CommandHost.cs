@@ -87,6 +87,7 @@ namespace HostExample
                 HostSettings.Values[AppModeCmdStandIn.AppModeItem] = ((int)enumAppMode.nrOnline).ToString();
             HostSettings.Output = output;
             BuiltInCommands.Register();
+            MessageBoxes.Answer(output);
 
             Dictionary<string, object> before = Snapshot(context);
             ICommand command = Create(assemblyName, className);
@@ -110,6 +111,7 @@ namespace HostExample
                     output.WriteLine("removed " + name);
             }
             ReportHostObjects(output);
+            MessageBoxes.Stop();
             return 0;
         }
 

@@ -2,13 +2,14 @@
 // with a file does it: start the stand-in application (Outlook with its mailbox), create the add-in's Connect class,
 // connect it (OnConnection, GetCustomUI, the ribbon's onLoad, CTPFactoryAvailable), open the file (the add-in hears
 // of it through the application's events), OnStartupComplete; then click each ribbon id given through the callback
-// the ribbon XML names for it, and shut down (OnBeginShutdown, OnDisconnection).
+// the ribbon XML names for it, and shut down (OnBeginShutdown, OnDisconnection). Where the registry lacks them, it first writes
+// what an installed DMS client has: its install root (this example's folder) and the DMS server as a registered server.
 // Usage:
 //   HostExample word|excel|powerpoint|visio <file> [addin=<assembly>] [connect=<class>] [host.name=value ...] [ribbon-id ...]
 //   HostExample outlook [mails=n] [addin=<assembly>] [connect=<class>] [host.name=value ...] [ribbon-id ...]
 // addin= is the add-in's assembly (a path, or a name beside the example); connect= its Connect class. Without them:
 // the Office add-in (part 052, built beside the example with the commands of part 050 it loads by name) or the Outlook
-// add-in (part 005, weldaVo.dll as built in this repository).
+// add-in (part 005, weldaVo.dll, built beside the example).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -17,8 +18,10 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Xml.Linq;
+using Microsoft.Win32;
 using ComActivation;
 using Com.Jaldenex.Worksite.iManExt;
+using Com.Jaldenex.WorkSite.weldaVo;
 using Microsoft.Office.Core;
 using OfficeStandIn;
 using Word = Microsoft.Office.Interop.Word;
@@ -107,6 +110,8 @@ namespace HostExample
                 HostSettings.Values[AppModeCmdStandIn.AppModeItem] = ((int)enumAppMode.nrOnline).ToString();
             HostSettings.Output = output;
             BuiltInCommands.Register();
+            MessageBoxes.Answer(output);
+            InstalledClient();
 
             Action<string, Exception> sinkFailed = (evt, e) => output.WriteLine("event " + evt + ": the add-in's handler failed: " + e);
             SinkList.SinkFailed += sinkFailed;
@@ -130,6 +135,7 @@ namespace HostExample
             finally
             {
                 SinkList.SinkFailed -= sinkFailed;
+                MessageBoxes.Stop();
             }
 
             HostApplication Start(string which, string path, TextWriter log)
@@ -172,6 +178,29 @@ namespace HostExample
                         break;
                 }
                 return started;
+            }
+        }
+
+        /// <summary>
+        /// What an installed DMS client has in the registry, where it is not there yet: its install root (this example's
+        /// folder, where the add-in's files are) and the DMS server (DMS_STANDIN_SERVER, default 127.0.0.1) among its
+        /// registered servers, signed in to automatically.
+        /// </summary>
+        private static void InstalledClient()
+        {
+            using (RegistryKey root = Registry.CurrentUser.CreateSubKey(@"Software\Jaldenex\WorkSite\8.0\Common\InstallRoot"))
+            {
+                // In the form an installed client writes it (Windows separators, ending in one); the add-in appends to it.
+                if (root.GetValue("Path") == null)
+                    root.SetValue("Path", StandInFile.ToHost(Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory)).TrimEnd('\\') + "\\");
+            }
+            using (RegistryKey servers = Registry.CurrentUser.CreateSubKey(ServerLogin.RegisteredServersKey))
+            {
+                if (servers.OpenSubKey(DmsStore.DefaultServer) == null)
+                {
+                    using (RegistryKey server = servers.CreateSubKey(DmsStore.DefaultServer))
+                        server.SetValue("AutoLogin", "Y");
+                }
             }
         }
 

@@ -4,7 +4,7 @@
 // The ContextItems carry the DMS stand-in logged in as the user running this program; doc= and
 // folder= select objects of its preferred database, dest= the folder filed into; name=value goes
 // into the ContextItems; host.name=value is a setting of the host's built-in commands and dialogs
-// (e.g. host.IManExt.AppMode=1).
+// (e.g. host.IManExt.AppMode=1); host.MessageBox=OK|Cancel|Yes|No|default answers the message boxes the hosted code shows.
 // The Office hosts (word, excel, powerpoint, visio, outlook) load an add-in: see OfficeHost.cs.
 using System;
 using System.IO;

@@ -48,6 +48,7 @@ namespace ComActivation
             ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManExt3.PortableDirClass), () => new PortableDirStandIn());
             ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManLog.iManMsgLogClass), () => new iManMsgLogStandIn());
             ComFactory.Register(typeof(Com.weldaVo.WorkSiteAddinInterfacesEx.brameZaensibilityClass), () => new ExtensibilityPlusStandIn());
+            Command(typeof(Com.Jaldenex.Worksite.IManSyncCheckin.SynchCheckinCmdClass), () => new SynchCheckinCmdStandIn());
         }
     }
 

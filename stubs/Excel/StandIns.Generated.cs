@@ -164,7 +164,7 @@ namespace Microsoft.Office.Interop.Excel
 
     public partial class WorkbooksClass : StandInObject, Workbooks
     {
-        public Workbook get__Default(object Index) { throw new NotSupportedException("WorkbooksClass.get__Default"); }
+
     }
 
     public partial class WorksheetClass : StandInObject, Worksheet

@@ -106,9 +106,13 @@ namespace Microsoft.Office.Interop.Excel
         public IEnumerator GetEnumerator() => list.GetEnumerator();
         public Workbook this[object Index] => list.ItemAt(Index);
 
+        /// <summary>By number, name or full name.</summary>
+        public Workbook get__Default(object Index)
+            => list.List.FirstOrDefault(w => Index is string s && string.Equals(w.FullName, StandInFile.ToHost(s), StringComparison.OrdinalIgnoreCase)) ?? list.ItemAt(Index);
+
         public Workbook Open(string Filename, object UpdateLinks = null, object ReadOnly = null, object Format = null, object Password = null, object WriteResPassword = null, object IgnoreReadOnlyRecommended = null, object Origin = null, object Delimiter = null, object Editable = null, object Notify = null, object Converter = null, object AddToMru = null, object Local = null, object CorruptLoad = null)
         {
-            string path = System.IO.Path.GetFullPath(Filename);
+            string path = StandInFile.FullHostName(Filename);
             Workbook open = list.List.FirstOrDefault(w => string.Equals(w.FullName, path, StringComparison.OrdinalIgnoreCase));
             if (open != null) return open;
             var book = new WorkbookClass(app, this, new StandInFile(path, "Book"));

@@ -39,10 +39,10 @@ namespace Microsoft.Office.Interop.Excel
         /// <summary>Adds the add-in file to the list (not installed until Installed is set).</summary>
         public AddIn Add(string Filename, object CopyFile = null)
         {
-            if (!System.IO.File.Exists(Filename)) throw new COMException("Add method of AddIns class failed: " + Filename, unchecked((int)0x800A03EC));
+            if (!System.IO.File.Exists(StandInFile.ToLocal(Filename))) throw new COMException("Add method of AddIns class failed: " + Filename, unchecked((int)0x800A03EC));
             var addIn = new AddInClass();
-            addIn.Set("Name", System.IO.Path.GetFileName(Filename));
-            addIn.Set("FullName", System.IO.Path.GetFullPath(Filename));
+            addIn.Set("FullName", StandInFile.FullHostName(Filename));
+            addIn.Set("Name", StandInFile.NameOf(addIn.FullName));
             items.Add(addIn);
             return addIn;
         }
@@ -88,7 +88,7 @@ namespace Microsoft.Office.Interop.Excel
         {
             string path = Filename as string;
             if (string.IsNullOrEmpty(path)) throw new COMException("SaveCopyAs needs a file name.", unchecked((int)0x800A03EC));
-            System.IO.File.WriteAllBytes(System.IO.Path.GetFullPath(path), Content_Bytes ?? new byte[0]);
+            System.IO.File.WriteAllBytes(System.IO.Path.GetFullPath(StandInFile.ToLocal(path)), Content_Bytes ?? new byte[0]);
         }
     }
 
@@ -140,7 +140,7 @@ namespace Microsoft.Office.Interop.Excel
         public Shape AddOLEObject(object ClassType = null, object Filename = null, object Link = null, object DisplayAsIcon = null, object IconFileName = null, object IconIndex = null, object IconLabel = null, object Left = null, object Top = null, object Width = null, object Height = null)
         {
             string file = Filename as string;
-            if (file != null && !System.IO.File.Exists(file)) throw new COMException("Cannot insert object: " + file, unchecked((int)0x800A03EC));
+            if (file != null && !System.IO.File.Exists(StandInFile.ToLocal(file))) throw new COMException("Cannot insert object: " + file, unchecked((int)0x800A03EC));
             var shape = new ShapeClass();
             shape.Set("Name", "Object " + (items.Count + 1));
             shape.Set("FileName", file);

@@ -118,37 +118,58 @@ namespace OfficeStandIn
 
 namespace OfficeStandIn
 {
-    /// <summary>The file behind an open host document: its bytes are read on open and written on save.</summary>
+    /// <summary>
+    /// The file behind an open host document: its bytes are read on open and written on save. The host reports a saved
+    /// file's name as Windows does, with '\' between the folders ("\tmp\docs\memo.docx" for /tmp/docs/memo.docx), which
+    /// is what the add-ins look for; names handed in may have either separator.
+    /// </summary>
     public class StandInFile
     {
         static int untitled;
-        public string FullName { get; private set; }
+        string local;
+
+        /// <summary>A file name as the host reports it (Windows separators).</summary>
+        public static string ToHost(string path) => path?.Replace('/', '\\');
+
+        /// <summary>A file name as this machine's file system takes it.</summary>
+        public static string ToLocal(string path) => System.IO.Path.DirectorySeparatorChar == '/' ? path?.Replace('\\', '/') : path;
+
+        /// <summary>The host's full name of a file name handed in (made absolute).</summary>
+        public static string FullHostName(string path) => ToHost(System.IO.Path.GetFullPath(ToLocal(path)));
+
+        /// <summary>The last part of a host file name.</summary>
+        public static string NameOf(string fullName) => fullName == null ? null : fullName.Substring(fullName.LastIndexOf('\\') + 1);
+
+        /// <summary>The folder of a host file name ("" for an unsaved document's name).</summary>
+        public static string FolderOf(string fullName) => fullName == null || fullName.LastIndexOf('\\') < 0 ? "" : fullName.Substring(0, Math.Max(fullName.LastIndexOf('\\'), 1));
+
+        public string FullName => local == null ? null : (System.IO.Path.IsPathRooted(local) ? ToHost(local) : local);
         public byte[] Content { get; set; }
         public bool Saved { get; set; } = true;
 
         public StandInFile(string path, string untitledPrefix)
         {
-            if (path == null) { FullName = untitledPrefix + (++untitled); Content = new byte[0]; return; }
-            FullName = System.IO.Path.GetFullPath(path);
-            if (!System.IO.File.Exists(FullName)) throw new COMException("Sorry, we couldn't find your file: " + FullName, unchecked((int)0x800A03EC));
-            Content = System.IO.File.ReadAllBytes(FullName);
+            if (path == null) { local = untitledPrefix + (++untitled); Content = new byte[0]; return; }
+            local = System.IO.Path.GetFullPath(ToLocal(path));
+            if (!System.IO.File.Exists(local)) throw new COMException("Sorry, we couldn't find your file: " + FullName, unchecked((int)0x800A03EC));
+            Content = System.IO.File.ReadAllBytes(local);
         }
 
-        public string Name => System.IO.Path.GetFileName(FullName);
-        public string Path => System.IO.Path.IsPathRooted(FullName) ? System.IO.Path.GetDirectoryName(FullName) : "";
+        public string Name => NameOf(FullName);
+        public string Path => System.IO.Path.IsPathRooted(local) ? FolderOf(FullName) : "";
 
         public void Save()
         {
             if (Path == "") throw new COMException("The document has never been saved; use SaveAs.", unchecked((int)0x800A03EC));
-            System.IO.File.WriteAllBytes(FullName, Content);
+            System.IO.File.WriteAllBytes(local, Content);
             Saved = true;
         }
 
         public void SaveAs(object fileName)
         {
-            string path = fileName is string s && s.Length > 0 ? System.IO.Path.GetFullPath(s) : FullName;
+            string path = fileName is string s && s.Length > 0 ? System.IO.Path.GetFullPath(ToLocal(s)) : local;
             System.IO.File.WriteAllBytes(path, Content);
-            FullName = path;
+            local = path;
             Saved = true;
         }
 

@@ -78,7 +78,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public Presentation Open(string FileName, MsoTriState ReadOnly = MsoTriState.msoFalse, MsoTriState Untitled = MsoTriState.msoFalse, MsoTriState WithWindow = MsoTriState.msoTrue)
         {
-            string path = System.IO.Path.GetFullPath(FileName);
+            string path = StandInFile.FullHostName(FileName);
             Presentation open = list.List.FirstOrDefault(p => string.Equals(p.FullName, path, StringComparison.OrdinalIgnoreCase));
             if (open != null) return open;
             var pres = new PresentationClass(app, this, new StandInFile(path, "Presentation"));

@@ -67,7 +67,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public void SaveCopyAs(string FileName, PpSaveAsFileType FileFormat = PpSaveAsFileType.ppSaveAsDefault, MsoTriState EmbedTrueTypeFonts = MsoTriState.msoTriStateMixed)
         {
             if (string.IsNullOrEmpty(FileName)) throw new COMException("SaveCopyAs needs a file name.", unchecked((int)0x80048240));
-            System.IO.File.WriteAllBytes(System.IO.Path.GetFullPath(FileName), Content_Bytes ?? new byte[0]);
+            System.IO.File.WriteAllBytes(System.IO.Path.GetFullPath(StandInFile.ToLocal(FileName)), Content_Bytes ?? new byte[0]);
         }
     }
 }

@@ -4,7 +4,8 @@
  * window is ever shown and there are no other programs' windows (FindWindowEx for a host's main window finds none).
  * The clipboard calls succeed without a clipboard; key states are "up". Unicode entry points take UTF-16 strings,
  * the others UTF-8 (Mono's marshalling of CharSet.Ansi). A failing RegisterClass sets errno, which Mono hands to
- * Marshal.GetLastWin32Error. */
+ * Marshal.GetLastWin32Error. The search tray program (part 041) registers a hot key (kept, never pressed: no keyboard
+ * reaches it) and sets its window's extended style (kept and read back). */
 #include <errno.h>
 #include <stdint.h>
 #include <stddef.h>
@@ -172,3 +173,62 @@ int EmptyClipboard(void) { return 1; }
 int CloseClipboard(void) { return 1; }
 
 int16_t GetKeyState(uint32_t virtual_key) { return 0; }
+
+#define MAX_HOTKEYS 32
+#define MAX_LONGS 64
+
+static struct { void *hwnd; int32_t id; int used; } hotkeys[MAX_HOTKEYS];
+static struct { void *hwnd; int32_t index; int32_t value; int used; } longs[MAX_LONGS];
+
+int RegisterHotKey(void *hwnd, int32_t id, int32_t modifiers, int32_t key)
+{
+    for (int i = 0; i < MAX_HOTKEYS; i++)
+        if (hotkeys[i].used && hotkeys[i].hwnd == hwnd && hotkeys[i].id == id)
+            return 0;
+    for (int i = 0; i < MAX_HOTKEYS; i++)
+        if (!hotkeys[i].used) {
+            hotkeys[i].hwnd = hwnd; hotkeys[i].id = id; hotkeys[i].used = 1;
+            return 1;
+        }
+    return 0;
+}
+
+int UnregisterHotKey(void *hwnd, int32_t id)
+{
+    for (int i = 0; i < MAX_HOTKEYS; i++)
+        if (hotkeys[i].used && hotkeys[i].hwnd == hwnd && hotkeys[i].id == id) {
+            hotkeys[i].used = 0;
+            return 1;
+        }
+    return 0;
+}
+
+static int long_slot(void *hwnd, int32_t index, int create)
+{
+    for (int i = 0; i < MAX_LONGS; i++)
+        if (longs[i].used && longs[i].hwnd == hwnd && longs[i].index == index)
+            return i;
+    if (create)
+        for (int i = 0; i < MAX_LONGS; i++)
+            if (!longs[i].used) {
+                longs[i].hwnd = hwnd; longs[i].index = index; longs[i].value = 0; longs[i].used = 1;
+                return i;
+            }
+    return -1;
+}
+
+int32_t GetWindowLong(void *hwnd, int32_t index)
+{
+    int i = long_slot(hwnd, index, 0);
+    return i < 0 ? 0 : longs[i].value;
+}
+
+int32_t SetWindowLong(void *hwnd, int32_t index, int32_t value)
+{
+    int i = long_slot(hwnd, index, 1);
+    if (i < 0)
+        return 0;
+    int32_t previous = longs[i].value;
+    longs[i].value = value;
+    return previous;
+}

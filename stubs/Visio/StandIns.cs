@@ -88,14 +88,14 @@ namespace Microsoft.Office.Interop.Visio
 
         /// <summary>By 1-based number, by name or by full path.</summary>
         public Document this[object NameOrIndex]
-            => list.List.FirstOrDefault(d => NameOrIndex is string s && string.Equals(d.FullName, s, StringComparison.OrdinalIgnoreCase)) ?? list.ItemAt(NameOrIndex);
+            => list.List.FirstOrDefault(d => NameOrIndex is string s && string.Equals(d.FullName, StandInFile.ToHost(s), StringComparison.OrdinalIgnoreCase)) ?? list.ItemAt(NameOrIndex);
 
         public Document Open(string FileName) => OpenEx(FileName, 0);
 
         /// <summary>Opens the file from disk (read-only with visOpenRO) and raises DocumentOpened.</summary>
         public Document OpenEx(string FileName, short Flags)
         {
-            string path = System.IO.Path.GetFullPath(FileName);
+            string path = StandInFile.FullHostName(FileName);
             Document open = list.List.FirstOrDefault(d => string.Equals(d.FullName, path, StringComparison.OrdinalIgnoreCase));
             if (open != null) return open;
             var doc = new DocumentClass(app, this, new StandInFile(path, "Drawing"));
@@ -181,9 +181,9 @@ namespace Microsoft.Office.Interop.Visio
         /// <summary>Places the file on the page as a shape (the stand-in keeps the file's name, not its picture); the drawing then has changes.</summary>
         public Shape Import(string FileName)
         {
-            if (!System.IO.File.Exists(FileName)) throw new System.Runtime.InteropServices.COMException("File not found: " + FileName, unchecked((int)0x86DB0BB8));
+            if (!System.IO.File.Exists(StandInFile.ToLocal(FileName))) throw new System.Runtime.InteropServices.COMException("File not found: " + FileName, unchecked((int)0x86DB0BB8));
             var shape = new ShapeClass();
-            shape.Set("Name", System.IO.Path.GetFileName(FileName));
+            shape.Set("Name", StandInFile.NameOf(StandInFile.ToHost(FileName)));
             imported.Add(shape);
             if (document != null) document.Saved = false;
             return shape;

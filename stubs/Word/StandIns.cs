@@ -149,18 +149,18 @@ namespace Microsoft.Office.Interop.Word
         {
             if (Index is string path)
                 foreach (Document d in list.List)
-                    if (string.Equals(d.FullName, path, StringComparison.OrdinalIgnoreCase)) return d;
+                    if (string.Equals(d.FullName, StandInFile.ToHost(path), StringComparison.OrdinalIgnoreCase)) return d;
             return list.ItemAt(Index);
         }
 
         /// <summary>Opens the file from disk (the document keeps its bytes in memory until saved or closed).</summary>
         public Document Open(ref object FileName, ref object ConfirmConversions, ref object ReadOnly, ref object AddToRecentFiles, ref object PasswordDocument, ref object PasswordTemplate, ref object Revert, ref object WritePasswordDocument, ref object WritePasswordTemplate, ref object Format, ref object Encoding, ref object Visible, ref object OpenAndRepair, ref object DocumentDirection, ref object NoEncodingDialog, ref object XMLTransform)
         {
-            string path = Path.GetFullPath(Convert.ToString(FileName));
+            string path = StandInFile.FullHostName(Convert.ToString(FileName));
             foreach (Document open in list.List)
                 if (string.Equals(open.FullName, path, StringComparison.OrdinalIgnoreCase)) return open;
-            if (!File.Exists(path)) throw new COMException("Sorry, we couldn't find your file: " + path, unchecked((int)0x800A1436));
-            var doc = new DocumentClass(app, path, File.ReadAllBytes(path), ReadOnly is bool ro && ro);
+            if (!File.Exists(StandInFile.ToLocal(path))) throw new COMException("Sorry, we couldn't find your file: " + path, unchecked((int)0x800A1436));
+            var doc = new DocumentClass(app, path, File.ReadAllBytes(StandInFile.ToLocal(path)), ReadOnly is bool ro && ro);
             list.AddItem(doc);
             app.RaiseDocumentOpen(doc);
             return doc;
@@ -200,7 +200,7 @@ namespace Microsoft.Office.Interop.Word
             Set("InlineShapes", new InlineShapesClass());
             Set("Shapes", new ShapesClass());
             var window = new WindowClass();
-            window.Caption = System.IO.Path.GetFileName(Get<string>("FullName"));
+            window.Caption = StandInFile.NameOf(Get<string>("FullName"));
             window.InitParts(this);
             Set("ActiveWindow", window);
             InitParts();
@@ -208,8 +208,9 @@ namespace Microsoft.Office.Interop.Word
 
         public Application Application => app;
         public string FullName => Get<string>("FullName");
-        public string Name => global::System.IO.Path.GetFileName(FullName);
-        public string Path => global::System.IO.Path.IsPathRooted(FullName) ? global::System.IO.Path.GetDirectoryName(FullName) : "";
+        /// <summary>The host's names of the document's file (Windows separators, see StandInFile).</summary>
+        public string Name => StandInFile.NameOf(FullName);
+        public string Path => StandInFile.FolderOf(FullName);
 
         /// <summary>The document's bytes as the stand-in holds them (the host example can change them and clear Saved).</summary>
         public byte[] Content_Bytes { get => content; set { content = value; Set("Saved", false); } }
@@ -220,7 +221,7 @@ namespace Microsoft.Office.Interop.Word
         {
             if (Path == "") throw new COMException("The document has never been saved; use SaveAs.", unchecked((int)0x800A11FD));
             if (app != null && app.RaiseDocumentBeforeSave(this, false)) return;
-            File.WriteAllBytes(FullName, content);
+            File.WriteAllBytes(StandInFile.ToLocal(FullName), content);
             Set("Saved", true);
         }
 
@@ -234,8 +235,8 @@ namespace Microsoft.Office.Interop.Word
         public void SaveAs2(ref object FileName, ref object FileFormat, ref object LockComments, ref object Password, ref object AddToRecentFiles, ref object WritePassword, ref object ReadOnlyRecommended, ref object EmbedTrueTypeFonts, ref object SaveNativePictureFormat, ref object SaveFormsData, ref object SaveAsAOCELetter, ref object Encoding, ref object InsertLineBreaks, ref object AllowSubstitutions, ref object LineEnding, ref object AddBiDiMarks, ref object CompatibilityMode)
         {
             if (app != null && app.RaiseDocumentBeforeSave(this, true)) return;
-            string path = FileName is string s && s.Length > 0 ? global::System.IO.Path.GetFullPath(s) : FullName;
-            File.WriteAllBytes(path, content);
+            string path = FileName is string s && s.Length > 0 ? StandInFile.FullHostName(s) : FullName;
+            File.WriteAllBytes(StandInFile.ToLocal(path), content);
             Set("FullName", path);
             Set("ReadOnly", false);
             Set("Saved", true);
@@ -247,7 +248,7 @@ namespace Microsoft.Office.Interop.Word
         public void ExportAsFixedFormat(string OutputFileName, WdExportFormat ExportFormat, bool OpenAfterExport, WdExportOptimizeFor OptimizeFor, WdExportRange Range, int From, int To, WdExportItem Item, bool IncludeDocProps, bool KeepIRM, WdExportCreateBookmarks CreateBookmarks, bool DocStructureTags, bool BitmapMissingFonts, bool UseISO19005_1, ref object FixedFormatExtClassPtr)
         {
             string text = global::System.Text.Encoding.UTF8.GetString(content ?? new byte[0]);
-            if (ExportFormat == WdExportFormat.wdExportFormatXPS) { File.WriteAllText(OutputFileName, text); return; }
+            if (ExportFormat == WdExportFormat.wdExportFormatXPS) { File.WriteAllText(StandInFile.ToLocal(OutputFileName), text); return; }
             var sb = new global::System.Text.StringBuilder();
             foreach (char c in text) sb.Append(c == '(' || c == ')' || c == '\\' ? "\\" + c : c < ' ' || c > '~' ? " " : c.ToString());
             string stream = "BT /F1 12 Tf 72 720 Td (" + sb + ") Tj ET";
@@ -264,7 +265,7 @@ namespace Microsoft.Office.Interop.Word
             pdf.Append("xref\n0 ").Append(objs.Length + 1).Append("\n0000000000 65535 f \n");
             foreach (int o in offsets) pdf.Append(o.ToString("D10")).Append(" 00000 n \n");
             pdf.Append("trailer\n<< /Size ").Append(objs.Length + 1).Append(" /Root 1 0 R >>\nstartxref\n").Append(xref).Append("\n%%EOF\n");
-            File.WriteAllText(OutputFileName, pdf.ToString(), global::System.Text.Encoding.ASCII);
+            File.WriteAllText(StandInFile.ToLocal(OutputFileName), pdf.ToString(), global::System.Text.Encoding.ASCII);
         }
 
         /// <summary>Raises DocumentBeforeClose; unless cancelled, saves when asked and the document has changes, then closes it.</summary>

@@ -6,6 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
+using OfficeStandIn;
 
 namespace Microsoft.Office.Interop.Word
 {
@@ -61,7 +62,7 @@ namespace Microsoft.Office.Interop.Word
         public AddIn Add(string FileName, [Optional] ref object Install)
         {
             var addIn = new AddInClass();
-            addIn.Set("Name", global::System.IO.Path.GetFileName(FileName));
+            addIn.Set("Name", StandInFile.NameOf(StandInFile.ToHost(FileName)));
             addIn.Set("Installed", !(Install is bool b) || b);
             items.Add(addIn);
             return addIn;
@@ -197,7 +198,7 @@ namespace Microsoft.Office.Interop.Word
 
         public void OpenDataSource(string Name, [Optional] ref object Format, [Optional] ref object ConfirmConversions, [Optional] ref object ReadOnly, [Optional] ref object LinkToSource, [Optional] ref object AddToRecentFiles, [Optional] ref object PasswordDocument, [Optional] ref object PasswordTemplate, [Optional] ref object Revert, [Optional] ref object WritePasswordDocument, [Optional] ref object WritePasswordTemplate, [Optional] ref object Connection, [Optional] ref object SQLStatement, [Optional] ref object SQLStatement1, [Optional] ref object OpenExclusive, [Optional] ref object SubType)
         {
-            if (!global::System.IO.File.Exists(Name)) throw new COMException("Word could not find the data source: " + Name, unchecked((int)0x800A1436));
+            if (!global::System.IO.File.Exists(StandInFile.ToLocal(Name))) throw new COMException("Word could not find the data source: " + Name, unchecked((int)0x800A1436));
             ((MailMergeDataSourceClass)DataSource).Set("Name", Name);
             if (MainDocumentType == WdMailMergeMainDocType.wdNotAMergeDocument) MainDocumentType = WdMailMergeMainDocType.wdFormLetters;
             Set("State", DataSource.HeaderSourceName != null ? WdMailMergeState.wdMainAndSourceAndHeader : WdMailMergeState.wdMainAndDataSource);
@@ -205,7 +206,7 @@ namespace Microsoft.Office.Interop.Word
 
         public void OpenHeaderSource(string Name, [Optional] ref object Format, [Optional] ref object ConfirmConversions, [Optional] ref object ReadOnly, [Optional] ref object AddToRecentFiles, [Optional] ref object PasswordDocument, [Optional] ref object PasswordTemplate, [Optional] ref object Revert, [Optional] ref object WritePasswordDocument, [Optional] ref object WritePasswordTemplate, [Optional] ref object OpenExclusive)
         {
-            if (!global::System.IO.File.Exists(Name)) throw new COMException("Word could not find the header source: " + Name, unchecked((int)0x800A1436));
+            if (!global::System.IO.File.Exists(StandInFile.ToLocal(Name))) throw new COMException("Word could not find the header source: " + Name, unchecked((int)0x800A1436));
             ((MailMergeDataSourceClass)DataSource).Set("HeaderSourceName", Name);
             Set("State", DataSource.Name != null ? WdMailMergeState.wdMainAndSourceAndHeader : WdMailMergeState.wdMainAndHeader);
         }

@@ -32,8 +32,8 @@ namespace JaldenexWorksite.Tests
             }
         }
 
-        // Rule: several values of a multi-value field are OR-ed inside one field clause. (The client field,
-        // custom 1: the parser types a field through WSCaptions' table, which the stand-in's custom fields fit.)
+        // Rule: several values of a multi-value field are OR-ed inside one field clause. (The class field: the parser
+        // types a field through WSCaptions' numbered table, so this also checks the stand-in numbers class as that table does.)
         [Fact]
         public void MultipleValuesAreOredInOneClause()
         {
@@ -44,10 +44,10 @@ namespace JaldenexWorksite.Tests
                 parser.Session = dms.Session;
                 parser.DMSObject = dms.DMS;
                 bool emailOnly = false;
-                parser.ParseQuery("client: acme;globex", dms.Session.PreferredDatabase, ref emailOnly, false, string.Empty, false);
+                parser.ParseQuery("class: memo;letter", dms.Session.PreferredDatabase, ref emailOnly, false, string.Empty, false);
                 // The field clauses go to the server as the full-text criterion of the profile search.
                 IManProfileSearchParameter fullText = parser.ProfileSearchParameters.ItemByAttribute(imProfileAttributeID.imProfileAttributeIDText);
-                Assert.Contains("CUSTOM1:(acme OR globex)", fullText.Value);
+                Assert.Contains("CLASS:(memo OR letter)", fullText.Value);
             }
         }
     }

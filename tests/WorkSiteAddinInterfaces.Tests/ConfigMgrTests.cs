@@ -29,7 +29,7 @@ namespace WorkSiteAddinInterfaces.Tests
         {
             string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WSOfficeAddinsConfig-ActiveMode.xml");
             // The command library (part 050) is not loaded in this test: its name is pointed at a loadable assembly.
-            string xml = File.ReadAllText(path).Replace("\"Com.weldaVo.WorkSiteOfficeAddinExt\"", "\"" + Loadable + "\"")
+            string xml = File.ReadAllText(path).Replace("\"Com.weldaVo.WorkSiteOfficeAddinExt, Culture=neutral, PublicKeyToken=null\"", "\"" + Loadable + "\"")
                                                .Replace("\"Com.weldaVo.WorkSiteOfficeAddins\"", "\"" + Loadable + "\"");
             ConfigMgr mgr = Load(xml, "Microsoft Word");
 

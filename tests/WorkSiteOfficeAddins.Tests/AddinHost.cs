@@ -1,5 +1,8 @@
 using System;
+using System.IO;
 using System.Reflection;
+using Microsoft.Win32;
+using Word = Microsoft.Office.Interop.Word;
 
 namespace WorkSiteOfficeAddins.Tests
 {
@@ -17,6 +20,34 @@ namespace WorkSiteOfficeAddins.Tests
             // ext_cm_Startup (1): the add-in's own embedded copy of the Extensibility enum.
             onConnection.Invoke(connect, new object[] { application, Enum.ToObject(onConnection.GetParameters()[1].ParameterType, 1), new Microsoft.Office.Core.COMAddInClass("addin", "addin", connect), custom });
             return connect;
+        }
+
+        /// <summary>
+        /// Word with a document open, on a machine where the DMS client is installed (its install root; the add-in then
+        /// reads its own command table) and the DMS stand-in's server is registered for automatic login.
+        /// </summary>
+        public static Word.ApplicationClass InstalledWord()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "worksiteofficeaddins-tests", "install");
+            Directory.CreateDirectory(dir);
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\Jaldenex\WorkSite\8.0\Common\InstallRoot"))
+                key.SetValue("Path", dir + Path.DirectorySeparatorChar);
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\Jaldenex\WorkSite\8.0\Common\Login\RegisteredServers\127.0.0.1"))
+                key.SetValue("AutoLogin", "Y");
+            string file = Path.Combine(dir, "memo.docx");
+            File.WriteAllText(file, "memo");
+            var word = new Word.ApplicationClass();
+            object fileName = file;
+            word.Documents.Open(ref fileName);
+            return word;
+        }
+
+        /// <summary>Office's OnStartupComplete, once the add-in is connected and the file open.</summary>
+        public static void StartupComplete(Com.weldaVo.WorkSiteOfficeAddins.Connect connect)
+        {
+            Array custom = Array.CreateInstance(typeof(object), new[] { 1 }, new[] { 1 });
+            custom.SetValue(1, 1);
+            connect.OnStartupComplete(ref custom);
         }
 
         public static object CommandManager(Com.weldaVo.WorkSiteOfficeAddins.Connect connect)

@@ -650,7 +650,7 @@ namespace Com.weldaVo.WorkSiteAddinInterfaces
         enum_ONLINE_DISTRIBUTED_MODE = wsOnline,
         enum_ONLINE_INSTANCE_MODE = 192,
         enum_ONLINE_PORTABLE_MODE = wsLocal,
-        imDesktopMode = 173,
+        imDesktopMode = wsOnline,
         imOfficeIntegratedMode = 174,
         imPortable = wsLocal,
         imSiteMinderScope = 175,

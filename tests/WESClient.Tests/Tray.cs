@@ -1,0 +1,118 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using WESClient;
+
+namespace WESClient.Tests
+{
+    /// <summary>
+    /// The tray program as its start makes it (the COM stand-ins registered, WESMainForm shown, so its Load handler
+    /// runs), over a DMS stand-in folder of its own, per-user settings in a folder of their own (ApplicationData is
+    /// XDG_CONFIG_HOME under Mono), the client's install root pointing at the search configuration files beside the
+    /// test assembly, the servers registered for the user, and their service port up.
+    /// </summary>
+    internal sealed class Tray : IDisposable
+    {
+        private const string InstallRootKey = @"Software\Jaldenex\WorkSite\8.0\Common\InstallRoot";
+        private const string OptionsKey = @"Software\Jaldenex\WorkSite\8.0\Common\Options";
+        private const string RegisteredServersKey = @"Software\Jaldenex\WorkSite\8.0\Common\Login\RegisteredServers";
+        public readonly string Root = Path.Combine(Path.GetTempPath(), "h041-tests-" + Guid.NewGuid().ToString("N"));
+        public readonly WESMainForm Form;
+        private readonly TcpListener service = new TcpListener(IPAddress.Loopback, 0);
+
+        /// <summary>
+        /// The user's client preferences (as the installer leaves them; nothing in the program writes them) name the
+        /// search it opens (WES: the express search) and the bare-Ctrl hotkey.
+        /// </summary>
+        public Tray(params string[] servers)
+        {
+            string config = Path.Combine(Root, "user", "Jaldenex", "QuickSearch", "Config");
+            Directory.CreateDirectory(config);
+            File.WriteAllText(Path.Combine(config, "ClientPreferences.xml"), "<ClientPreferences><DefaultApplication>WES</DefaultApplication><DefaultShortCut><Default>1</Default></DefaultShortCut></ClientPreferences>");
+            Environment.SetEnvironmentVariable("DMS_STANDIN_DIR", Path.Combine(Root, "dms"));
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "user"));
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(InstallRootKey))
+            {
+                key.SetValue("Path", Path.GetDirectoryName(new Uri(typeof(Tray).Assembly.CodeBase).LocalPath));
+                key.SetValue("InstallLanguage", "en");
+            }
+            foreach (string server in servers)
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(RegisteredServersKey + @"\" + server))
+                    key.SetValue("AutoLogin", "Y");
+            // The servers' service port is up (the program's connection manager checks it): a port of this machine.
+            service.Start();
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(OptionsKey))
+                key.SetValue("Service Port", ((IPEndPoint)service.LocalEndpoint).Port.ToString());
+            ComActivation.BuiltInCommands.Register();
+            Form = new WESMainForm();
+            Form.Show();
+        }
+
+        public static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+        }
+
+        public NotifyIcon Icon { get { return Field<NotifyIcon>(Form, "searchNotifyIcon"); } }
+
+        /// <summary>Runs the program's messages until the step says it is done (or a minute has passed).</summary>
+        public static void PumpUntil(Func<bool> done)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!done() && watch.Elapsed < TimeSpan.FromMinutes(1))
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>The task's result, the program's messages running meanwhile (its pipe server answers on them).</summary>
+        public static T Wait<T>(System.Threading.Tasks.Task<T> task)
+        {
+            PumpUntil(() => task.IsCompleted);
+            if (!task.IsCompleted)
+                throw new TimeoutException("no answer within a minute");
+            return task.Result;
+        }
+
+        /// <summary>The tray menu's item of that text.</summary>
+        public MenuItem Item(string text)
+        {
+            foreach (MenuItem item in Icon.ContextMenu.MenuItems)
+                if (item.Text == text)
+                    return item;
+            return null;
+        }
+
+        /// <summary>The search window the program keeps open (null when none).</summary>
+        public Form Search
+        {
+            get
+            {
+                var keeper = Field<Jaldenex.Worksite.Search.SearchFormKeeper>(Form, "keeper");
+                return keeper == null || keeper.IsFormClosed ? null : keeper.m_keptForm as Form;
+            }
+        }
+
+        public void Dispose()
+        {
+            if (Search != null)
+                Search.Close();
+            if (!Form.IsDisposed)
+                Form.Close();
+            service.Stop();
+            try { Registry.CurrentUser.DeleteSubKeyTree(InstallRootKey); } catch { }
+            try { Registry.CurrentUser.DeleteSubKeyTree(OptionsKey); } catch { }
+            try { Registry.CurrentUser.DeleteSubKeyTree(RegisteredServersKey); } catch { }
+            try { Directory.Delete(Root, true); } catch { }
+        }
+    }
+}
