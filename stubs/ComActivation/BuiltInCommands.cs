@@ -35,6 +35,10 @@ namespace ComActivation
             Command(typeof(Com.Jaldenex.Worksite.iManExt2.NewImportCmdClass), () => new ImportCmdStandIn("IManExt2.NewImportCmd"));
             Command(typeof(Com.Jaldenex.Worksite.iManExt2.OffsiteImportCmdClass), () => new ImportCmdStandIn("IManExt2.OffsiteImportCmd"));
             Command(typeof(Com.Jaldenex.Worksite.iManExt2.IManBrowseCmdClass), () => new BrowseCmdStandIn());
+            Command(typeof(Com.Jaldenex.Worksite.iManExt2.IManFileOpenCmdClass), () => new FileOpenCmdStandIn());
+            Command(typeof(Com.Jaldenex.Worksite.iManExt2.IManFileSaveCmdClass), () => new FileSaveCmdStandIn());
+            Command(typeof(NewVersionCmdClass), () => new NewVersionCmdStandIn());
+            Command(typeof(ExportCmdClass), () => new ExportCmdStandIn());
             ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManExt2.IManFileSaveDlgClass), () => new FileSaveDlgStandIn());
             ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManExt2.OffSiteFileSaveDlgClass), () => new FileSaveDlgStandIn());
             Command(typeof(DefaultEmailProfileCmdClass), () => new DefaultEmailProfileCmdStandIn());

@@ -1,5 +1,5 @@
 // Stand-ins for the DMS desktop client's built-in commands that sign in to DMS servers (LoginCmd,
-// RegisterServerCmd, RSDMSCmd) and open or check in documents (OpenCmd, CheckinCmd), created with
+// RegisterServerCmd, RSDMSCmd) and open, check in or export documents (OpenCmd, CheckinCmd, ExportCmd), created with
 // `new` of the [ComImport] classes of part 016. They work on the DMS objects the caller puts in
 // the ContextItems (the DMS stand-in of stubs/weldaVo); what a user would type or choose in their
 // dialogs comes from host settings (HostSettings).
@@ -619,6 +619,46 @@ namespace ComActivation
 
         public override void Execute()
         {
+        }
+    }
+}
+
+namespace ComActivation
+{
+    /// <summary>
+    /// ExportCmd: exports the selected documents (SelectedNRTDocuments) to local files, as the client's Export does: each
+    /// is copied to the folder of the host setting ExportCmd.Folder (else dms-export in the temp folder) as
+    /// "number-version.extension", with its profile beside it (ExProfileClass), so the file stays linked to its DMS
+    /// document. Reports IManExt.ExportCmd.ING.FileLocation (the last file). With IManExt.ExportCmd.LinkPrediction it
+    /// exports nothing and reports IManExt.ExportCmd.PredictedLink, where the file would go.
+    /// </summary>
+    [ComVisible(true), ClassInterface(ClassInterfaceType.None)]
+    public class ExportCmdStandIn : CommandStandIn, ExportCmd
+    {
+        public ExportCmdStandIn() : base("IManExt.ExportCmd")
+        {
+        }
+
+        public override void Execute()
+        {
+            string folder = HostSettings.Get("ExportCmd.Folder") ?? Path.Combine(Path.GetTempPath(), "dms-export");
+            bool predict = ContextValues.Flag(Context, "IManExt.ExportCmd.LinkPrediction");
+            string path = null;
+            foreach (IManDocument document in ContextValues.List(Context, "SelectedNRTDocuments").OfType<IManDocument>())
+            {
+                path = Path.Combine(folder, document.Number + "-" + document.Version + "." + document.Extension);
+                if (predict)
+                    continue;
+                Directory.CreateDirectory(folder);
+                if (File.Exists(path))
+                    File.SetAttributes(path, FileAttributes.Normal);
+                document.GetCopy(path, imGetCopyOptions.imNativeFormat);
+                var profile = new ExProfileClass { File = Path.ChangeExtension(path, ".prf") };
+                profile.LoadProfile(document, 0);
+                profile.Save(null);
+            }
+            if (path != null)
+                Context.Add(predict ? "IManExt.ExportCmd.PredictedLink" : "IManExt.ExportCmd.ING.FileLocation", path);
         }
     }
 }

@@ -51,22 +51,12 @@ namespace Microsoft.Office.Interop.Excel
         public void Quit() { }
     }
 
-    public partial class ChartClass : StandInObject, Chart
-    {
-        public string Name { get => Get<string>("Name"); set => Set("Name", value); }
-    }
-
     public partial class HyperlinkClass : StandInObject, Hyperlink
     {
 
     }
 
     public partial class HyperlinksClass : StandInObject, Hyperlinks
-    {
-
-    }
-
-    public partial class PivotTableClass : StandInObject, PivotTable
     {
 
     }
@@ -88,13 +78,10 @@ namespace Microsoft.Office.Interop.Excel
     public partial class RangeClass : StandInObject, Range
     {
         public string Text { get => Get<string>("Text"); }
-        public object Value2 { get => Get<object>("Value2"); set => Set("Value2", value); }
         public bool AllowEdit { get => Get<bool>("AllowEdit"); }
         public Range Cells { get => Get<Range>("Cells"); }
         public Range CurrentRegion { get => Get<Range>("CurrentRegion"); }
         public int Count { get => Get<int>("Count"); }
-        public int Row { get => Get<int>("Row"); }
-        public int Column { get => Get<int>("Column"); }
         public Hyperlinks Hyperlinks { get => Get<Hyperlinks>("Hyperlinks"); }
         public Range this[object RowIndex, object ColumnIndex] { get => throw new NotSupportedException("RangeClass index");  }
         public void ExportAsFixedFormat(XlFixedFormatType Type, object Filename = null, object Quality = null, object IncludeDocProperties = null, object IgnorePrintAreas = null, object From = null, object To = null, object OpenAfterPublish = null, object FixedFormatExtClassPtr = null) { }
@@ -154,7 +141,6 @@ namespace Microsoft.Office.Interop.Excel
         public bool IsInplace { get => Get<bool>("IsInplace"); }
         public Windows Windows { get => Get<Windows>("Windows"); }
         public object CustomDocumentProperties { get => Get<object>("CustomDocumentProperties"); }
-        public object BuiltinDocumentProperties { get => Get<object>("BuiltinDocumentProperties"); }
         public object LinkSources(object Type = null) { throw new NotSupportedException("WorkbookClass.LinkSources"); }
         public void ChangeLink(string Name, string NewName, XlLinkType Type = XlLinkType.xlLinkTypeExcelLinks) { }
         public object ActiveSheet { get => Get<object>("ActiveSheet"); }
@@ -178,19 +164,9 @@ namespace Microsoft.Office.Interop.Excel
         public void ExportAsFixedFormat(XlFixedFormatType Type, object Filename = null, object Quality = null, object IncludeDocProperties = null, object IgnorePrintAreas = null, object From = null, object To = null, object OpenAfterPublish = null, object FixedFormatExtClassPtr = null) { }
     }
 
-    public partial class WorksheetsClass : StandInObject, Worksheets
-    {
-
-    }
-
     public partial class SheetsClass : StandInObject, Sheets
     {
         public void PrintPreview(object EnableChanges = null) { }
-    }
-
-    public partial class XmlMapClass : StandInObject, XmlMap
-    {
-
     }
 
 }

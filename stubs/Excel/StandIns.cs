@@ -145,15 +145,6 @@ namespace Microsoft.Office.Interop.Excel
                 app.Activated(null);
             }
         }
-
-        /// <summary>Makes the workbook the active one (the last in the list).</summary>
-        internal void Activate(Workbook book)
-        {
-            Workbook previous = app?.ActiveWorkbook;
-            list.RemoveItem(book);
-            list.AddItem(book);
-            app?.Activated(previous);
-        }
     }
 
     public partial class WorkbookClass
@@ -184,8 +175,6 @@ namespace Microsoft.Office.Interop.Excel
 
         /// <summary>The workbook's bytes as the stand-in holds them (the host example can change them and clear Saved).</summary>
         public byte[] Content_Bytes { get => file.Content; set { file.Content = value; file.Saved = false; } }
-
-        public void Activate() => owner?.Activate(this);
 
         /// <summary>Raises WorkbookBeforeSave; unless cancelled, writes the file and raises WorkbookAfterSave.</summary>
         public void Save()

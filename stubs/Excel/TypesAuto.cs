@@ -25,7 +25,6 @@ namespace Microsoft.Office.Interop.Excel
     {
     }
 
-    // standin: ChartClass
     public partial interface Chart
     {
     }
@@ -40,7 +39,6 @@ namespace Microsoft.Office.Interop.Excel
     {
     }
 
-    // standin: PivotTableClass
     public partial interface PivotTable
     {
     }
@@ -64,13 +62,10 @@ namespace Microsoft.Office.Interop.Excel
     public partial interface Range
     {
         string Text { get; }
-        object Value2 { get; set; }
         bool AllowEdit { get; }
         Range Cells { get; }
         Range CurrentRegion { get; }
         int Count { get; }
-        int Row { get; }
-        int Column { get; }
         Hyperlinks Hyperlinks { get; }
         Range this[object RowIndex, object ColumnIndex] { get; }
     }
@@ -139,17 +134,11 @@ namespace Microsoft.Office.Interop.Excel
     {
     }
 
-    // standin: WorksheetsClass
-    public partial interface Worksheets
-    {
-    }
-
     // standin: SheetsClass
     public partial interface Sheets
     {
     }
 
-    // standin: XmlMapClass
     public partial interface XmlMap
     {
     }
@@ -189,13 +178,11 @@ namespace Microsoft.Office.Interop.Excel
         bool IsInplace { get; }
         Windows Windows { get; }
         object CustomDocumentProperties { get; }
-        object BuiltinDocumentProperties { get; }
         object LinkSources(object Type = null);
         void ChangeLink(string Name, string NewName, XlLinkType Type = XlLinkType.xlLinkTypeExcelLinks);
         void Save();
         void SaveAs(object Filename = null, object FileFormat = null, object Password = null, object WriteResPassword = null, object ReadOnlyRecommended = null, object CreateBackup = null, XlSaveAsAccessMode AccessMode = XlSaveAsAccessMode.xlNoChange, object ConflictResolution = null, object AddToMru = null, object TextCodepage = null, object TextVisualLayout = null, object Local = null);
         void Close(object SaveChanges = null, object Filename = null, object RouteWorkbook = null);
-        void Activate();
     }
 
     // Members the PDF/XPS export (020 dortaLia) calls.

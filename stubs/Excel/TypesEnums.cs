@@ -12,7 +12,7 @@ namespace Microsoft.Office.Interop.Excel
 }
 namespace Microsoft.Office.Interop.Excel
 {
-    public enum XlXmlImportResult { xlXmlImportSuccess = 0, xlXmlImportElementsTruncated = 1, xlXmlImportValidationFailed = 2 }
-    public enum XlXmlExportResult { xlXmlExportSuccess = 0, xlXmlExportValidationFailed = 1 }
-    public enum XlProtectedViewCloseReason { xlProtectedViewCloseNormal = 0, xlProtectedViewCloseEdit = 1, xlProtectedViewCloseForced = 2 }
+    public enum XlXmlImportResult { }
+    public enum XlXmlExportResult { }
+    public enum XlProtectedViewCloseReason { }
 }

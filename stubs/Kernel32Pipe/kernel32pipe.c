@@ -1,8 +1,9 @@
 /* Stand-in for the named-pipe server functions of kernel32 (CreateNamedPipe, ConnectNamedPipe, DisconnectNamedPipe)
  * that the search tray program (part 041, IPCServer) calls, for code run under Mono on Linux, where the system has no
- * named pipes. A pipe name \\.\pipe\NAME is a Unix-domain stream socket at /tmp/pipe.NAME, each '\' or '/' of NAME
- * turned into '.' (\\.\pipe\WESPipe\joe is /tmp/pipe.WESPipe.joe): a client connects to that path. All instances of one
- * name share the socket's listener; the last process to create a name takes it.
+ * named pipes. A pipe name \\.\pipe\NAME is a Unix-domain stream socket pipe.NAME in the user's runtime folder
+ * ($XDG_RUNTIME_DIR, the place for a user's sockets; /tmp when it is unset), each '\' or '/' of NAME turned into '.'
+ * (\\.\pipe\WESPipe\joe is /tmp/pipe.WESPipe.joe): a client connects to that path. All instances of one name share the
+ * socket's listener; the last process to create a name takes it.
  * Mono reads and writes only handles it opened itself, so each instance's handle is a file Mono opens (/dev/null,
  * read-write, through its MonoIO.Open); ConnectNamedPipe waits for a client and puts the connection in that handle's
  * place (dup2), so the caller's reads and writes on the handle reach the client. DisconnectNamedPipe ends an instance's
@@ -14,6 +15,7 @@
 #include <pthread.h>
 #include <stdint.h>
 #include <stdio.h>
+#include <stdlib.h>
 #include <string.h>
 #include <strings.h>
 #include <sys/socket.h>
@@ -40,13 +42,16 @@ static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
 static listener listeners[MAX_NAMES];
 static instance instances[MAX_HANDLES];
 
-/* \\.\pipe\NAME -> /tmp/pipe.NAME; 0 when the name is no pipe name or too long */
+/* \\.\pipe\NAME -> $XDG_RUNTIME_DIR/pipe.NAME (/tmp/pipe.NAME); 0 when the name is no pipe name or too long */
 static int socket_path(const char *name, char *path, size_t size)
 {
     static const char prefix[] = "\\\\.\\pipe\\";
+    const char *dir = getenv("XDG_RUNTIME_DIR");
     size_t n = sizeof(prefix) - 1, i, o;
     if (!name || strncasecmp(name, prefix, n) != 0 || !name[n]) return 0;
-    o = (size_t)snprintf(path, size, "/tmp/pipe.");
+    if (!dir || dir[0] != '/') dir = "/tmp";
+    o = (size_t)snprintf(path, size, "%s/pipe.", dir);
+    if (o >= size) return 0;
     for (i = n; name[i]; i++) {
         if (o + 1 >= size) return 0;
         path[o++] = (name[i] == '\\' || name[i] == '/') ? '.' : name[i];

@@ -19,17 +19,6 @@ namespace Microsoft.Office.Interop.PowerPoint
         public ActionSettings ActionSettings { get => Get<ActionSettings>("ActionSettings"); }
     }
 
-    public partial class ActionSettingsClass : StandInObject, ActionSettings
-    {
-        public ActionSetting this[PpMouseActivation Index] { get => throw new NotSupportedException("ActionSettingsClass index");  }
-    }
-
-    public partial class ActionSettingClass : StandInObject, ActionSetting
-    {
-        public PpActionType Action { get => Get<PpActionType>("Action"); set => Set("Action", value); }
-        public Hyperlink Hyperlink { get => Get<Hyperlink>("Hyperlink"); }
-    }
-
     public partial class HyperlinkClass : StandInObject, Hyperlink
     {
         public string Address { get => Get<string>("Address"); set => Set("Address", value); }
@@ -60,11 +49,6 @@ namespace Microsoft.Office.Interop.PowerPoint
     }
 
     public partial class DocumentWindowsClass : StandInObject, DocumentWindows
-    {
-
-    }
-
-    public partial class EffectClass : StandInObject, Effect
     {
 
     }
@@ -138,22 +122,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public IEnumerator GetEnumerator() { throw new NotSupportedException("ShapesClass.GetEnumerator"); }
     }
 
-    public partial class SlideClass : StandInObject, Slide
-    {
-        public Shapes Shapes { get => Get<Shapes>("Shapes"); }
-    }
-
     public partial class SlidesClass : StandInObject, Slides
-    {
-
-    }
-
-    public partial class SlideRangeClass : StandInObject, SlideRange
-    {
-        public Shapes Shapes { get => Get<Shapes>("Shapes"); }
-    }
-
-    public partial class SlideShowWindowClass : StandInObject, SlideShowWindow
     {
 
     }
@@ -174,14 +143,6 @@ namespace Microsoft.Office.Interop.PowerPoint
         public string SourceFullName { get => Get<string>("SourceFullName"); set => Set("SourceFullName", value); }
         public PpUpdateOption AutoUpdate { get => Get<PpUpdateOption>("AutoUpdate"); set => Set("AutoUpdate", value); }
         public void Update() { }
-    }
-
-    public partial class TextRangeClass : StandInObject, TextRange
-    {
-        public ActionSettings ActionSettings { get => Get<ActionSettings>("ActionSettings"); }
-        public TextRange InsertAfter(string NewText = "") { throw new NotSupportedException("TextRangeClass.InsertAfter"); }
-        public void Select() { }
-        public string Text { get => Get<string>("Text"); set => Set("Text", value); }
     }
 
 }

@@ -7,7 +7,7 @@ using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.PowerPoint
 {
-    public enum PpWindowState { ppWindowNormal = 1, ppWindowMinimized = 2, ppWindowMaximized = 3 }
+    public enum PpWindowState { ppWindowNormal = 1 }
 
     public partial interface _Application
     {
@@ -72,13 +72,11 @@ namespace Microsoft.Office.Interop.PowerPoint
         ActionSettings ActionSettings { get; }
     }
 
-    // standin: ActionSettingsClass
     public partial interface ActionSettings
     {
         ActionSetting this[PpMouseActivation Index] { get; }
     }
 
-    // standin: ActionSettingClass
     public partial interface ActionSetting
     {
         PpActionType Action { get; set; }

@@ -28,7 +28,6 @@ namespace Microsoft.Office.Interop.PowerPoint
         int Count { get; }
     }
 
-    // standin: EffectClass
     public partial interface Effect
     {
     }
@@ -80,7 +79,6 @@ namespace Microsoft.Office.Interop.PowerPoint
         int Count { get; }
     }
 
-    // standin: SlideClass
     public partial interface Slide
     {
         Shapes Shapes { get; }
@@ -92,12 +90,10 @@ namespace Microsoft.Office.Interop.PowerPoint
         int Count { get; }
     }
 
-    // standin: SlideRangeClass
     public partial interface SlideRange
     {
     }
 
-    // standin: SlideShowWindowClass
     public partial interface SlideShowWindow
     {
     }
@@ -159,7 +155,6 @@ namespace Microsoft.Office.Interop.PowerPoint
         void Update();
     }
 
-    // standin: TextRangeClass
     public partial interface TextRange
     {
         string Text { get; set; }

@@ -15,5 +15,5 @@ namespace Microsoft.Office.Interop.PowerPoint
 }
 namespace Microsoft.Office.Interop.PowerPoint
 {
-    public enum PpProtectedViewCloseReason { ppProtectedViewCloseNormal = 0, ppProtectedViewCloseEdit = 1, ppProtectedViewCloseForced = 2 }
+    public enum PpProtectedViewCloseReason { }
 }

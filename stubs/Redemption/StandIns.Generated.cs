@@ -73,23 +73,9 @@ namespace Redemption
 
     }
 
-    public partial class RDOAddressEntriesClass : StandInObject, RDOAddressEntries
-    {
-
-    }
-
     public partial class SafeMailItemClass : StandInObject, SafeMailItem
     {
 
-    }
-
-    public partial class ISafeItemClass : StandInObject, _ISafeItem
-    {
-        public object Item { get => Get<object>("Item"); set => Set("Item", value); }
-        public RDOFields Fields { get => Get<RDOFields>("Fields"); }
-        public Attachments Attachments { get => Get<Attachments>("Attachments"); }
-        public SafeRecipients Recipients { get => Get<SafeRecipients>("Recipients"); }
-        public void SaveAs(string Path, object Type = null) { }
     }
 
     public partial class SafeRecipientClass : StandInObject, SafeRecipient

@@ -127,8 +127,6 @@ namespace Redemption
 
         public RDOFolder GetDefaultFolder(rdoDefaultFolders FolderType) =>
             new RDOFolderClass((FolderClass)Session.GetDefaultFolder((OlDefaultFolders)(int)FolderType), this);
-
-        public void Logoff() => ns = null;
     }
 
     public partial class RDOStoreClass
@@ -199,7 +197,6 @@ namespace Redemption
 
         public int Count => list.Count;
         public IEnumerator GetEnumerator() => list.GetEnumerator();
-        public RDOStore DefaultStore => list.FirstOrDefault();
         public RDOStore get__Item(object Index) => Item(Index);
         [System.Runtime.CompilerServices.IndexerName("_Index")]
         public RDOStore this[object Index] => Item(Index);
@@ -371,12 +368,6 @@ namespace Redemption
         public string Alias => entry.Alias;
     }
 
-    public partial class ISafeItemClass
-    {
-        [System.Runtime.CompilerServices.IndexerName("_Index")]
-        public object this[int PropTag] { get => Fields?[PropTag]; set { if (Fields != null) Fields[PropTag] = value; } }
-    }
-
     public partial class SafeMailItemClass
     {
         MailItemClass mail;
@@ -461,11 +452,7 @@ namespace Redemption
 
         public string HrArrayToString(object InputArray) => InputArray is byte[] bytes ? Ids.Hex(bytes) : Convert.ToString(InputArray, CultureInfo.InvariantCulture);
 
-        public object HrStringToArray(string InputString) => Ids.Bytes(InputString);
-
         public DateTime HrLocalToGMT(DateTime Value) => Value.ToUniversalTime();
-
-        public DateTime HrGMTToLocal(DateTime Value) => DateTime.SpecifyKind(Value, DateTimeKind.Utc).ToLocalTime();
     }
 
     /// <summary>The safe folder: a folder object opened from Outlook's MAPIFolder.MAPIOBJECT.</summary>

@@ -36,7 +36,6 @@ namespace Redemption
         RDOStore GetStoreFromID(string EntryIDStore, object Flags = null);
         RDOFolder GetFolderFromID(string EntryIDFolder, object EntryIDStore = null, object Flags = null);
         RDOFolder GetDefaultFolder(rdoDefaultFolders FolderType);
-        void Logoff();
     }
 
     // standin: RDOStoreClass
@@ -68,7 +67,6 @@ namespace Redemption
     public partial interface RDOStores : IEnumerable
     {
         int Count { get; }
-        RDOStore DefaultStore { get; }
         [IndexerName("_Index")] RDOStore this[object Index] { get; }
         RDOStore get__Item(object Index);
         RDOStore Item(object Index);
@@ -172,11 +170,6 @@ namespace Redemption
         string Alias { get; }
     }
 
-    // standin: RDOAddressEntriesClass
-    public partial interface RDOAddressEntries
-    {
-    }
-
     // standin: SafeMailItemClass
     [ComImport, Guid("0A95BE2D-1543-46BE-AD6D-18653034BF87")]
     public partial interface SafeMailItem : _ISafeItem
@@ -194,7 +187,6 @@ namespace Redemption
         int GetIDsFromNames(string GUID, object ID);
     }
 
-    // standin: ISafeItemClass
     public partial interface _ISafeItem
     {
         [IndexerName("_Index")] object this[int PropTag] { get; set; }
@@ -255,9 +247,7 @@ namespace Redemption
         object HrGetOneProp(object MAPIProp, int PropTag);
         void HrSetOneProp(object MAPIProp, int PropTag, object Value, bool bSave = true);
         string HrArrayToString(object InputArray);
-        object HrStringToArray(string InputString);
         DateTime HrLocalToGMT(DateTime Value);
-        DateTime HrGMTToLocal(DateTime Value);
         int GetIDsFromNames(object MAPIProp, string GUID, object ID, bool bCreate = false);
         MessageItem GetItemFromID(string EntryIDItem, object EntryIDStore = null);
         void Cleanup();

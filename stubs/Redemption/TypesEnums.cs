@@ -14,8 +14,8 @@ namespace Redemption
     public enum rdoFlagIcon { olNoFlagIcon = 0, olPurpleFlagIcon = 1, olOrangeFlagIcon = 2, olGreenFlagIcon = 3, olYellowFlagIcon = 4, olBlueFlagIcon = 5, olRedFlagIcon = 6 }
     public enum rdoFolderKind { fkRoot = 0, fkGeneric = 1, fkSearch = 2 }
     /// <summary>MAPI property types (the low word of a property tag).</summary>
-    public enum PropIdEnum { PT_SHORT = 0x0002, PT_LONG = 0x0003, PT_BOOLEAN = 0x000B, PT_OBJECT = 0x000D, PT_I8 = 0x0014, PT_STRING8 = 0x001E, PT_UNICODE = 0x001F, PT_SYSTIME = 0x0040, PT_CLSID = 0x0048, PT_BINARY = 0x0102 }
-    public enum redDeleteFlags { dfSoftDelete = 0, dfMoveToDeletedItems = 1, dfHardDelete = 2 }
+    public enum PropIdEnum { PT_LONG = 0x0003, PT_STRING8 = 0x001E, PT_UNICODE = 0x001F, PT_SYSTIME = 0x0040 }
+    public enum redDeleteFlags { dfSoftDelete = 0, dfMoveToDeletedItems = 1 }
 }
 namespace Redemption.Extensions
 {

@@ -134,9 +134,6 @@ namespace Microsoft.Office.Interop.Visio
         public string Path => file.Path;
         public bool Saved { get => file.Saved; set => file.Saved = value; }
 
-        /// <summary>The drawing's bytes as the stand-in holds them (the host example can change them and clear Saved).</summary>
-        public byte[] Content_Bytes { get => file.Content; set { file.Content = value; file.Saved = false; } }
-
         /// <summary>Writes the file and raises DocumentSaved.</summary>
         public void Save()
         {

@@ -24,7 +24,6 @@ namespace Microsoft.Office.Interop.Word
         public bool Visible { get => Get<bool>("Visible"); set => Set("Visible", value); }
         public bool ScreenUpdating { get => Get<bool>("ScreenUpdating"); set => Set("ScreenUpdating", value); }
         public WdAlertLevel DisplayAlerts { get => Get<WdAlertLevel>("DisplayAlerts"); set => Set("DisplayAlerts", value); }
-        public Selection Selection { get => Get<Selection>("Selection"); }
         public CommandBars CommandBars { get => Get<CommandBars>("CommandBars"); }
         public COMAddIns COMAddIns { get => Get<COMAddIns>("COMAddIns"); }
         public AddIns AddIns { get => Get<AddIns>("AddIns"); }
@@ -66,7 +65,6 @@ namespace Microsoft.Office.Interop.Word
         public bool ReadOnly { get => Get<bool>("ReadOnly"); }
         public Range Content { get => Get<Range>("Content"); }
         public Window ActiveWindow { get => Get<Window>("ActiveWindow"); }
-        public Windows Windows { get => Get<Windows>("Windows"); }
         public Fields Fields { get => Get<Fields>("Fields"); }
         public InlineShapes InlineShapes { get => Get<InlineShapes>("InlineShapes"); }
         public Shapes Shapes { get => Get<Shapes>("Shapes"); }
@@ -86,7 +84,6 @@ namespace Microsoft.Office.Interop.Word
         public int CompatibilityMode { get => Get<int>("CompatibilityMode"); }
         public bool IsInAutosave { get => Get<bool>("IsInAutosave"); }
         public object Container { get => Get<object>("Container"); }
-        public void Convert() { }
         public Range Range([Optional] ref object Start, [Optional] ref object End) { throw new NotSupportedException("DocumentClass.Range"); }
         public void PrintOut([Optional] ref object Background, [Optional] ref object Append, [Optional] ref object Range, [Optional] ref object OutputFileName, [Optional] ref object From, [Optional] ref object To, [Optional] ref object Item, [Optional] ref object Copies, [Optional] ref object Pages, [Optional] ref object PageType, [Optional] ref object PrintToFile, [Optional] ref object Collate, [Optional] ref object ActivePrinter, [Optional] ref object ManualDuplexPrint, [Optional] ref object PrintZoomColumn, [Optional] ref object PrintZoomRow, [Optional] ref object PrintZoomPaperWidth, [Optional] ref object PrintZoomPaperHeight) { }
         public int ComputeStatistics(WdStatistic Statistic, [Optional] ref object IncludeFootnotesAndEndnotes) { throw new NotSupportedException("DocumentClass.ComputeStatistics"); }
@@ -308,12 +305,6 @@ namespace Microsoft.Office.Interop.Word
         public Sections Sections { get => Get<Sections>("Sections"); }
         public int Delete([Optional] ref object Unit, [Optional] ref object Count) { throw new NotSupportedException("SelectionClass.Delete"); }
         public int MoveRight([Optional] ref object Unit, [Optional] ref object Count, [Optional] ref object Extend) { throw new NotSupportedException("SelectionClass.MoveRight"); }
-        public void TypeText(string Text) { }
-        public void InsertFile(string FileName, [Optional] ref object Range, [Optional] ref object ConfirmConversions, [Optional] ref object Link, [Optional] ref object Attachment) { }
-        public string Text { get => Get<string>("Text"); set => Set("Text", value); }
-        public int Start { get => Get<int>("Start"); set => Set("Start", value); }
-        public int End { get => Get<int>("End"); set => Set("End", value); }
-        public WdSelectionType Type { get => Get<WdSelectionType>("Type"); }
         public Range Range { get => Get<Range>("Range"); }
     }
 
@@ -404,7 +395,6 @@ namespace Microsoft.Office.Interop.Word
 
     public partial class MailMergeClass : StandInObject, MailMerge
     {
-        public WdMailMergeMainDocType MainDocumentType { get => Get<WdMailMergeMainDocType>("MainDocumentType"); set => Set("MainDocumentType", value); }
         public WdMailMergeState State { get => Get<WdMailMergeState>("State"); }
         public MailMergeDataSource DataSource { get => Get<MailMergeDataSource>("DataSource"); }
         public MailMergeFields Fields { get => Get<MailMergeFields>("Fields"); }

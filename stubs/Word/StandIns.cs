@@ -1,5 +1,7 @@
 // Stand-in for Microsoft Word as host program: the application keeps its open documents in memory; Documents.Open
 // reads the file from disk, SaveAs writes it, Close removes the document and raises DocumentBeforeClose.
+// It is a host program, not a renderer: ExportAsFixedFormat (and SaveAs in the PDF/XPS formats) writes a minimal valid
+// one-page PDF holding the document's text, with no layout (XPS: a blank page).
 using System;
 using global::System.Collections;
 using System.IO;
@@ -36,9 +38,15 @@ namespace Microsoft.Office.Interop.Word
             get
             {
                 if (documents.Count == 0) throw new COMException("This command is not available because no document is open.", unchecked((int)0x800A1098));
-                return documents.List[documents.Count - 1];
+                return active != null && documents.List.Contains(active) ? active : documents.List[documents.Count - 1];
             }
         }
+
+        /// <summary>The document last activated (Document/Window.Activate); else the one opened last.</summary>
+        internal Document active;
+
+        /// <summary>The insertion point in the active document, at the end of its text (the stand-in keeps no positions).</summary>
+        public Selection Selection => documents.Count == 0 ? null : new SelectionClass((DocumentClass)ActiveDocument);
 
         /// <summary>One window per open document; the active window is the active document's.</summary>
         public Windows Windows => new WindowsClass(documents.List.Select(d => d.ActiveWindow).ToList());
@@ -109,6 +117,39 @@ namespace Microsoft.Office.Interop.Word
         public Window this[int Index] => windows[Index - 1];
     }
 
+    /// <summary>An insertion point at the end of a document's text: what is typed or inserted there is added to the document.</summary>
+    public partial class SelectionClass
+    {
+        readonly DocumentClass doc;
+        public SelectionClass() { }
+        internal SelectionClass(DocumentClass doc) { this.doc = doc; }
+
+        public WdSelectionType Type => WdSelectionType.wdSelectionIP;
+        public string Text { get => ""; set => TypeText(value); }
+        public int Start { get => End; set { } }
+        public int End { get => doc == null ? 0 : global::System.Text.Encoding.UTF8.GetString(doc.Content_Bytes).Length; set { } }
+
+        public void TypeText(string Text) => Insert(global::System.Text.Encoding.UTF8.GetBytes(Text ?? ""));
+
+        /// <summary>Inserts the file's content (Insert > Text from File); the document is then unsaved.</summary>
+        public void InsertFile(string FileName, [Optional] ref object Range, [Optional] ref object ConfirmConversions, [Optional] ref object Link, [Optional] ref object Attachment)
+        {
+            string local = StandInFile.ToLocal(FileName);
+            if (!File.Exists(local)) throw new COMException("Word could not find the file: " + FileName, unchecked((int)0x800A1436));
+            Insert(File.ReadAllBytes(local));
+        }
+
+        void Insert(byte[] bytes)
+        {
+            if (doc == null || bytes.Length == 0) return;
+            byte[] content = doc.Content_Bytes ?? new byte[0];
+            var joined = new byte[content.Length + bytes.Length];
+            Buffer.BlockCopy(content, 0, joined, 0, content.Length);
+            Buffer.BlockCopy(bytes, 0, joined, content.Length, bytes.Length);
+            doc.Content_Bytes = joined;
+        }
+    }
+
     public partial class FieldsClass
     {
         public int Count => 0;
@@ -162,6 +203,7 @@ namespace Microsoft.Office.Interop.Word
             if (!File.Exists(StandInFile.ToLocal(path))) throw new COMException("Sorry, we couldn't find your file: " + path, unchecked((int)0x800A1436));
             var doc = new DocumentClass(app, path, File.ReadAllBytes(StandInFile.ToLocal(path)), ReadOnly is bool ro && ro);
             list.AddItem(doc);
+            app.active = doc;
             app.RaiseDocumentOpen(doc);
             return doc;
         }
@@ -170,6 +212,7 @@ namespace Microsoft.Office.Interop.Word
         {
             var doc = new DocumentClass(app, null, new byte[0], false);
             list.AddItem(doc);
+            app.active = doc;
             app.RaiseNewDocument(doc);
             return doc;
         }
@@ -195,6 +238,7 @@ namespace Microsoft.Office.Interop.Word
             Set("FullName", path ?? "Document" + (++untitled));
             Set("ReadOnly", readOnly);
             Set("Saved", true);
+            Set("SaveFormat", (int)FormatOf(Get<string>("FullName")));
             // The stand-in does not parse the file: it reports no fields, inline shapes or shapes.
             Set("Fields", new FieldsClass());
             Set("InlineShapes", new InlineShapesClass());
@@ -207,6 +251,8 @@ namespace Microsoft.Office.Interop.Word
         }
 
         public Application Application => app;
+        /// <summary>The document's windows: the one it opened in.</summary>
+        public Windows Windows => new WindowsClass(new global::System.Collections.Generic.List<Window> { ActiveWindow });
         public string FullName => Get<string>("FullName");
         /// <summary>The host's names of the document's file (Windows separators, see StandInFile).</summary>
         public string Name => StandInFile.NameOf(FullName);
@@ -215,7 +261,36 @@ namespace Microsoft.Office.Interop.Word
         /// <summary>The document's bytes as the stand-in holds them (the host example can change them and clear Saved).</summary>
         public byte[] Content_Bytes { get => content; set { content = value; Set("Saved", false); } }
 
-        public void Activate() { app?.Set("ActiveDocumentName", FullName); }
+        public void Activate() { if (app != null) app.active = this; }
+
+        /// <summary>The file format Word reads a file in, told by its extension (a new document is a .docx).</summary>
+        static WdSaveFormat FormatOf(string name)
+        {
+            switch (global::System.IO.Path.GetExtension(name ?? "").ToLowerInvariant())
+            {
+                case ".doc": return WdSaveFormat.wdFormatDocument;
+                case ".dot": return WdSaveFormat.wdFormatTemplate;
+                case ".docm": return WdSaveFormat.wdFormatXMLDocumentMacroEnabled;
+                case ".dotx": return WdSaveFormat.wdFormatXMLTemplate;
+                case ".dotm": return WdSaveFormat.wdFormatXMLTemplateMacroEnabled;
+                default: return WdSaveFormat.wdFormatXMLDocument;
+            }
+        }
+
+        /// <summary>
+        /// Converts a document in an earlier format (.doc, .dot) to the current one: it then carries the new extension (.docx,
+        /// .dotx) and is unsaved; the next Save writes the new file. A document in the current format stays as it is.
+        /// </summary>
+        public void Convert()
+        {
+            WdSaveFormat format = (WdSaveFormat)SaveFormat;
+            if (format != WdSaveFormat.wdFormatDocument && format != WdSaveFormat.wdFormatTemplate)
+                return;
+            bool template = format == WdSaveFormat.wdFormatTemplate;
+            Set("FullName", FullName.Substring(0, FullName.Length - Name.Length) + global::System.IO.Path.ChangeExtension(Name, template ? ".dotx" : ".docx"));
+            Set("SaveFormat", (int)(template ? WdSaveFormat.wdFormatXMLTemplate : WdSaveFormat.wdFormatXMLDocument));
+            Set("Saved", false);
+        }
 
         public void Save()
         {
@@ -236,6 +311,14 @@ namespace Microsoft.Office.Interop.Word
         {
             if (app != null && app.RaiseDocumentBeforeSave(this, true)) return;
             string path = FileName is string s && s.Length > 0 ? StandInFile.FullHostName(s) : FullName;
+            // Saving in a fixed format writes an export and leaves the document as it was.
+            int format = FileFormat == null || FileFormat is Missing ? -1 : global::System.Convert.ToInt32(FileFormat);
+            if (format == (int)WdSaveFormat.wdFormatPDF || format == (int)WdSaveFormat.wdFormatXPS)
+            {
+                object none = null;
+                ExportAsFixedFormat(path, (WdExportFormat)format, false, default(WdExportOptimizeFor), default(WdExportRange), 0, 0, default(WdExportItem), false, false, default(WdExportCreateBookmarks), false, false, false, ref none);
+                return;
+            }
             File.WriteAllBytes(StandInFile.ToLocal(path), content);
             Set("FullName", path);
             Set("ReadOnly", false);
@@ -243,12 +326,12 @@ namespace Microsoft.Office.Interop.Word
             if (FileFormat != null && !(FileFormat is Missing) && FileFormat != Type.Missing) Set("SaveFormat", global::System.Convert.ToInt32(FileFormat));
         }
 
-        /// <summary>Writes the document to OutputFileName as a fixed-format file: a one-page PDF (or, for XPS,
-        /// the plain text) holding the document's text; the stand-in does no layout.</summary>
+        /// <summary>Writes the document to OutputFileName as a fixed-format file: a one-page PDF holding the document's
+        /// text (or, for XPS, a blank page); the stand-in does no layout.</summary>
         public void ExportAsFixedFormat(string OutputFileName, WdExportFormat ExportFormat, bool OpenAfterExport, WdExportOptimizeFor OptimizeFor, WdExportRange Range, int From, int To, WdExportItem Item, bool IncludeDocProps, bool KeepIRM, WdExportCreateBookmarks CreateBookmarks, bool DocStructureTags, bool BitmapMissingFonts, bool UseISO19005_1, ref object FixedFormatExtClassPtr)
         {
             string text = global::System.Text.Encoding.UTF8.GetString(content ?? new byte[0]);
-            if (ExportFormat == WdExportFormat.wdExportFormatXPS) { File.WriteAllText(StandInFile.ToLocal(OutputFileName), text); return; }
+            if (ExportFormat == WdExportFormat.wdExportFormatXPS) { WriteXps(StandInFile.ToLocal(OutputFileName)); return; }
             var sb = new global::System.Text.StringBuilder();
             foreach (char c in text) sb.Append(c == '(' || c == ')' || c == '\\' ? "\\" + c : c < ' ' || c > '~' ? " " : c.ToString());
             string stream = "BT /F1 12 Tf 72 720 Td (" + sb + ") Tj ET";
@@ -266,6 +349,27 @@ namespace Microsoft.Office.Interop.Word
             foreach (int o in offsets) pdf.Append(o.ToString("D10")).Append(" 00000 n \n");
             pdf.Append("trailer\n<< /Size ").Append(objs.Length + 1).Append(" /Root 1 0 R >>\nstartxref\n").Append(xref).Append("\n%%EOF\n");
             File.WriteAllText(StandInFile.ToLocal(OutputFileName), pdf.ToString(), global::System.Text.Encoding.ASCII);
+        }
+
+        /// <summary>A minimal valid XPS package: one blank letter-size page (XPS text needs an embedded font; the stand-in has none).</summary>
+        static void WriteXps(string file)
+        {
+            const string xps = "http://schemas.microsoft.com/xps/2005/06";
+            var parts = new[] {
+                new[] { "[Content_Types].xml", "<Types xmlns=\"http://schemas.openxmlformats.org/package/2006/content-types\">"
+                    + "<Default Extension=\"rels\" ContentType=\"application/vnd.openxmlformats-package.relationships+xml\"/>"
+                    + "<Default Extension=\"fdseq\" ContentType=\"application/vnd.ms-package.xps-fixeddocumentsequence+xml\"/>"
+                    + "<Default Extension=\"fdoc\" ContentType=\"application/vnd.ms-package.xps-fixeddocument+xml\"/>"
+                    + "<Default Extension=\"fpage\" ContentType=\"application/vnd.ms-package.xps-fixedpage+xml\"/></Types>" },
+                new[] { "_rels/.rels", "<Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\">"
+                    + "<Relationship Id=\"R0\" Type=\"http://schemas.microsoft.com/xps/2005/06/fixedrepresentation\" Target=\"/FixedDocumentSequence.fdseq\"/></Relationships>" },
+                new[] { "FixedDocumentSequence.fdseq", "<FixedDocumentSequence xmlns=\"" + xps + "\"><DocumentReference Source=\"/Documents/1/FixedDocument.fdoc\"/></FixedDocumentSequence>" },
+                new[] { "Documents/1/FixedDocument.fdoc", "<FixedDocument xmlns=\"" + xps + "\"><PageContent Source=\"/Documents/1/Pages/1.fpage\"/></FixedDocument>" },
+                new[] { "Documents/1/Pages/1.fpage", "<FixedPage xmlns=\"" + xps + "\" Width=\"816\" Height=\"1056\" xml:lang=\"und\"/>" } };
+            if (File.Exists(file)) File.Delete(file);
+            using (var zip = global::System.IO.Compression.ZipFile.Open(file, global::System.IO.Compression.ZipArchiveMode.Create))
+                foreach (string[] part in parts)
+                    using (var w = new StreamWriter(zip.CreateEntry(part[0]).Open())) w.Write(part[1]);
         }
 
         /// <summary>Raises DocumentBeforeClose; unless cancelled, saves when asked and the document has changes, then closes it.</summary>

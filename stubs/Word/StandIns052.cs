@@ -196,6 +196,26 @@ namespace Microsoft.Office.Interop.Word
             Set("Fields", new MailMergeFieldsClass());
         }
 
+        /// <summary>
+        /// Making a document a main document of some type puts it in wdMainDocumentOnly until it has sources (with sources the
+        /// state stays); wdNotAMergeDocument makes it a normal document again and detaches its sources.
+        /// </summary>
+        public WdMailMergeMainDocType MainDocumentType
+        {
+            get => Get<WdMailMergeMainDocType>("MainDocumentType");
+            set
+            {
+                Set("MainDocumentType", value);
+                if (value == WdMailMergeMainDocType.wdNotAMergeDocument)
+                {
+                    ((MailMergeDataSourceClass)DataSource).Close();
+                    Set("State", WdMailMergeState.wdNormalDocument);
+                }
+                else if (State == WdMailMergeState.wdNormalDocument)
+                    Set("State", WdMailMergeState.wdMainDocumentOnly);
+            }
+        }
+
         public void OpenDataSource(string Name, [Optional] ref object Format, [Optional] ref object ConfirmConversions, [Optional] ref object ReadOnly, [Optional] ref object LinkToSource, [Optional] ref object AddToRecentFiles, [Optional] ref object PasswordDocument, [Optional] ref object PasswordTemplate, [Optional] ref object Revert, [Optional] ref object WritePasswordDocument, [Optional] ref object WritePasswordTemplate, [Optional] ref object Connection, [Optional] ref object SQLStatement, [Optional] ref object SQLStatement1, [Optional] ref object OpenExclusive, [Optional] ref object SubType)
         {
             if (!global::System.IO.File.Exists(StandInFile.ToLocal(Name))) throw new COMException("Word could not find the data source: " + Name, unchecked((int)0x800A1436));

@@ -80,12 +80,6 @@ namespace Com.Jaldenex.Worksite.iManExt
     {
     }
 
-    /// <summary>A dialog of the host.</summary>
-    [ComImport, Guid("62F8CD02-3C71-11D2-8B38-00A0C970A730"), InterfaceType(ComInterfaceType.InterfaceIsDual)]
-    public interface IiManDialog
-    {
-    }
-
     /// <summary>A list of commands (menu or submenu), keyed by command name.</summary>
     [ComImport, Guid("62F8CCF1-3C71-11D2-8B38-00A0C970A730"), InterfaceType(ComInterfaceType.InterfaceIsDual)]
     public interface ICommands : IEnumerable
@@ -207,6 +201,9 @@ namespace Com.Jaldenex.Worksite.iManExt
         {
             if (Name == null)
                 throw new ArgumentNullException(nameof(Name));
+            // As COM marshals a VARIANT, the list keeps its own copy of an array (callers clear theirs after Add).
+            if (Value is Array array)
+                Value = array.Clone();
             int i = IndexOf(Name);
             if (i >= 0)
                 _items[i].Value = Value;

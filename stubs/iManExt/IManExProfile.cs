@@ -84,7 +84,7 @@ namespace Com.Jaldenex.Worksite.IManExProfile
             profile["NUM"] = pDoc.Number.ToString(CultureInfo.InvariantCulture);
             profile["VER"] = pDoc.Version.ToString(CultureInfo.InvariantCulture);
             if (_prf != null)
-                profile["FILE"] = Path.GetFileName(Path.ChangeExtension(_prf, pDoc.Extension));
+                profile["FILE"] = Path.ChangeExtension(_prf, pDoc.Extension);
             profile["NAME"] = pDoc.Name ?? "";
             profile["DESCRIPTION"] = pDoc.Description ?? "";
             profile["EDITDATE"] = pDoc.EditDate.ToString("o", CultureInfo.InvariantCulture);

@@ -175,11 +175,6 @@ namespace iPortable
             get { return Environment.UserName; }
         }
 
-        public void AddDocument(CustomDocument document)
-        {
-            lock (m_Documents) m_Documents[document.FullName] = document;
-        }
-
         public object GetDocumentByPath(string path)
         {
             lock (m_Documents)
@@ -206,11 +201,6 @@ namespace iPortable
     class PortableForms : PortableList<INRTForm>, INRTForms
     {
         public void Add(INRTForm form) { AddItem(form); }
-    }
-
-    class PortableControls : PortableList<INRTControl>, INRTControls
-    {
-        public void Add(INRTControl control) { AddItem(control); }
     }
 
     class PortableDatabase : NRTDatabase

@@ -97,7 +97,21 @@ namespace Com.Jaldenex.WorkSite.weldaVo
             return d;
         }
 
-        public object GetObjectBySID(string sid) { return GetObjectByID(sid); }
+        /// <summary>An object ID (as GetObjectByID), or the local file of a checked-out document (its checkout path, with '\\' or '/'),
+        /// which names that document in the logged-in sessions' databases (050 WSRefreshObject passes the open file's name).</summary>
+        public object GetObjectBySID(string sid)
+        {
+            object found = GetObjectByID(sid);
+            if (found != null || string.IsNullOrEmpty(sid)) return found;
+            string file = sid.Replace('\\', '/');
+            foreach (SessionImpl s in m_Sessions.Cast<SessionImpl>().Where(x => x.Connected))
+                foreach (DatabaseImpl d in s.Databases)
+                {
+                    var rec = d.Store.Load().Docs.FirstOrDefault(x => x.CheckoutPath != null && string.Equals(x.CheckoutPath.Replace('\\', '/'), file, StringComparison.OrdinalIgnoreCase));
+                    if (rec != null) return new DocumentImpl(d, rec);
+                }
+            return null;
+        }
 
         internal static Dictionary<string, string> ParseID(string id)
         {
@@ -499,14 +513,14 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         internal StoreDoc Record { get { return m_Rec; } }
         public override string ObjectID { get { return m_Db.ObjectID + "!document:" + Number + "," + Version + ":"; } }
         public override IManObjectType ObjectType { get { return new ObjectTypeImpl(imObjectType.imTypeDocument, imObjectType.imTypeContent); } }
-        public int Number { get { return m_Rec == null ? 0 : m_Rec.Number; } }
-        public int Version { get { return m_Rec == null ? 0 : m_Rec.Version; } }
+        public int Number { get { return m_Rec == null ? m_VirtualNumber : m_Rec.Number; } }
+        public int Version { get { return m_Rec == null ? m_VirtualVersion : m_Rec.Version; } }
         public IManDatabase Database { get { return m_Db; } }
         public IManProfile Profile { get { return m_Profile; } }
         public string Name { get { return Get(imProfileAttributeID.imProfileName) ?? Get(imProfileAttributeID.imProfileDescription); } }
         public string Description { get { return Get(imProfileAttributeID.imProfileDescription); } set { SetAttributeByID(imProfileAttributeID.imProfileDescription, value); } }
         public string Comment { get { return Get(imProfileAttributeID.imProfileComment); } set { SetAttributeByID(imProfileAttributeID.imProfileComment, value); } }
-        public string Extension { get { return m_Rec == null || m_Rec.ContentFile == null ? "" : Path.GetExtension(m_Rec.ContentFile).TrimStart('.'); } }
+        public string Extension { get { return m_Rec == null || m_Rec.ContentFile == null ? PlannedExtension : Path.GetExtension(m_Rec.ContentFile).TrimStart('.'); } }
         public int Size { get { string p = m_Rec == null ? null : m_Db.Store.ContentPath(m_Rec); return p != null && File.Exists(p) ? (int)new FileInfo(p).Length : 0; } }
         public DateTime EditDate { get { return Date(imProfileAttributeID.imProfileEditDate); } }
         public DateTime AccessTime { get { return Date(imProfileAttributeID.imProfileAccessTime); } }
@@ -518,7 +532,8 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         public IManUser InUseBy { get { return CheckedOut ? m_Db.GetUser(m_Rec.CheckedOutBy) : null; } }
         public IManUser Author { get { return UserAttr(imProfileAttributeID.imProfileAuthor); } set { SetAttributeByID(imProfileAttributeID.imProfileAuthor, value); } }
         public IManUser LastUser { get { return UserAttr(imProfileAttributeID.imProfileLastUser); } }
-        public bool Indexable { get { return true; } }
+        /// <summary>The profile's indexable field (set on a declared document); false when unset.</summary>
+        public bool Indexable { get { string v = Get(imProfileAttributeID.imProfileIndexable); return v != null && (v == "1" || v.Equals("true", StringComparison.OrdinalIgnoreCase) || v.Equals("Y", StringComparison.OrdinalIgnoreCase)); } }
         public int RetentionDays { get { int v; return int.TryParse(Get(imProfileAttributeID.imProfileRetainDays), out v) ? v : 0; } }
         /// <summary>The session user's access from the ACL and default security (the author has all rights).</summary>
         public imAccessRight EffectiveAccess
@@ -715,8 +730,9 @@ namespace Com.Jaldenex.WorkSite.weldaVo
                 }
                 else
                 {
-                    rec.Number = data.NextDoc++;
-                    rec.Version = 1;
+                    // a virtual document keeps the number (and version) reserved for it
+                    rec.Number = m_VirtualNumber > 0 ? m_VirtualNumber : data.NextDoc++;
+                    rec.Version = m_VirtualNumber > 0 ? m_VirtualVersion : 1;
                 }
                 data.Docs.Add(rec);
             }

@@ -9,14 +9,18 @@ namespace WESClient.Tests
 {
     /// <summary>
     /// A client of the tray program's pipe \\.\pipe\WESPipe\&lt;user&gt;, as another program on this machine talks to it:
-    /// under Mono the pipe stand-in (stubs/Kernel32Pipe) keeps it as the Unix-domain socket /tmp/pipe.WESPipe.&lt;user&gt;.
+    /// under Mono the pipe stand-in (stubs/Kernel32Pipe) keeps it as the Unix-domain socket pipe.WESPipe.&lt;user&gt; in
+    /// XDG_RUNTIME_DIR (/tmp when unset; each test's tray sets a folder of its own).
     /// The server writes "ServerReady" when a client connects and after each message it has handled.
     /// </summary>
     internal sealed class PipeClient : IDisposable
     {
         public const string Ready = "ServerReady";
         public const string Stop = "ServerStop";
-        public static readonly string Path = "/tmp/pipe.WESPipe." + Environment.UserName;
+        public static string Path
+        {
+            get { return (Environment.GetEnvironmentVariable("XDG_RUNTIME_DIR") ?? "/tmp") + "/pipe.WESPipe." + Environment.UserName; }
+        }
         private readonly Socket socket = new Socket(AddressFamily.Unix, SocketType.Stream, ProtocolType.Unspecified);
 
         /// <summary>Connects (the server makes its pipe on its own thread once the program has loaded).</summary>

@@ -16,8 +16,9 @@ namespace WESClient.Tests
     /// <summary>
     /// The tray program as its start makes it (the COM stand-ins registered, WESMainForm shown, so its Load handler
     /// runs), over a DMS stand-in folder of its own, per-user settings in a folder of their own (ApplicationData is
-    /// XDG_CONFIG_HOME under Mono), the client's install root pointing at the search configuration files beside the
-    /// test assembly, the servers registered for the user, and their service port up.
+    /// XDG_CONFIG_HOME under Mono), its pipe's socket in a folder of its own (the pipe stand-in keeps it in
+    /// XDG_RUNTIME_DIR), the client's install root pointing at the search configuration files beside the test assembly,
+    /// the servers registered for the user, and their service port up.
     /// </summary>
     internal sealed class Tray : IDisposable
     {
@@ -39,6 +40,10 @@ namespace WESClient.Tests
             File.WriteAllText(Path.Combine(config, "ClientPreferences.xml"), "<ClientPreferences><DefaultApplication>WES</DefaultApplication><DefaultShortCut><Default>1</Default></DefaultShortCut></ClientPreferences>");
             Environment.SetEnvironmentVariable("DMS_STANDIN_DIR", Path.Combine(Root, "dms"));
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "user"));
+            // The pipe's name is one per user: a tray closed in an earlier test (whose pipe server did not stop: its
+            // closing writes "ServerStop" to a client already gone, which fails before IPCServer.Stop) or a run beside
+            // this one would still listen on a socket at the same place and could take this test's client.
+            Environment.SetEnvironmentVariable("XDG_RUNTIME_DIR", Root);
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(InstallRootKey))
             {
                 key.SetValue("Path", Path.GetDirectoryName(new Uri(typeof(Tray).Assembly.CodeBase).LocalPath));

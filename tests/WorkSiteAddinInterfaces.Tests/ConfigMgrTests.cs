@@ -37,7 +37,7 @@ namespace WorkSiteAddinInterfaces.Tests
             Assert.Equal("Com.weldaVo.WorkSiteOfficeAddinExt.CheckinWSDocument", events.ItemByWorkSiteId("WSSaveDocument").OnAction);
             Assert.Equal("Com.weldaVo.WorkSiteOfficeAddinExt.WSSession", events.ItemByWorkSiteId(" onwsconnection ").OnAction);
             Assert.Equal(Loadable, events.ItemByWorkSiteId("Jaldenex.InsertWorkSiteLink").AssemblyName);
-            Assert.Equal(0, mgr.GetWSOptions().Count);
+            Assert.Equal("1", mgr.GetWSOptions().ItemByName("INTEGRATION").OptionNameValueCollection.ItemByName("NoZeroByteCreation").Object);
 
             IWSCommandButton open = mgr.GetWSCommandGroups().ItemByIndex(0).WSCommandButtons.ItemByName("Jaldenex.WorkSiteOpen");
             Assert.Equal("&Open from WorkSite...", open.Label);

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using Microsoft.Win32;
 using Word = Microsoft.Office.Interop.Word;
 
@@ -12,6 +14,9 @@ namespace WorkSiteOfficeAddins.Tests
         public static Com.weldaVo.WorkSiteOfficeAddins.Connect Connect(object application)
         {
             ComActivation.BuiltInCommands.Register();
+            AnswerMessageBoxes();
+            // Each test starts as a freshly started client does: no mode held yet (the DMS client is one per process).
+            Jaldenex.Worksite.Common.WSApplication.GetWSApplication().ApplicationMode = Com.Jaldenex.Worksite.iManExt.enumAppMode.appnone;
             var connect = new Com.weldaVo.WorkSiteOfficeAddins.Connect();
             // custom is a one-element array numbered from 1; 1 = started by the user.
             Array custom = Array.CreateInstance(typeof(object), new[] { 1 }, new[] { 1 });
@@ -20,6 +25,28 @@ namespace WorkSiteOfficeAddins.Tests
             // ext_cm_Startup (1): the add-in's own embedded copy of the Extensibility enum.
             onConnection.Invoke(connect, new object[] { application, Enum.ToObject(onConnection.GetParameters()[1].ParameterType, 1), new Microsoft.Office.Core.COMAddInClass("addin", "addin", connect), custom });
             return connect;
+        }
+
+        static Timer s_user;
+
+        /// <summary>
+        /// A user at the screen: a message box left open (Mono's or the add-in's WSMessageBox) is printed and closed after a
+        /// while, so that no test waits for ever on one (tests that read message boxes answer them first).
+        /// </summary>
+        static void AnswerMessageBoxes()
+        {
+            s_user?.Dispose();
+            s_user = new Timer { Interval = 2000 };
+            s_user.Tick += (sender, e) =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && (f.GetType().Name == "MessageBoxForm" || f.GetType().Name == "WSMessageBox")).ToList())
+                {
+                    FieldInfo text = box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                    Console.Error.WriteLine("message box closed: " + box.Text + ": " + (text != null ? text.GetValue(box) : ""));
+                    box.Close();
+                }
+            };
+            s_user.Start();
         }
 
         /// <summary>

@@ -12,8 +12,7 @@ namespace DotNetBrowser
         FormData = 0,
         FORM_DATA = FormData,
         RawData = 1,
-        ContentTypeBytes = 2,
-        BYTES_DATA = ContentTypeBytes
+        ContentTypeBytes = 2
     }
 
     public abstract class PostData

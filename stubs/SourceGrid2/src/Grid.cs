@@ -29,12 +29,9 @@ namespace SourceGrid2
         public ColumnInfo.ColumnInfoCollection Columns { get; private set; }
         public Selection Selection { get; private set; }
         public int FixedRows { get; set; }
-        public int FixedColumns { get; set; }
 
         /// <summary>The panel that shows and scrolls the cells and takes the keyboard focus.</summary>
         public Panel ScrollablePanel { get { return _panel; } }
-
-        public Position FocusCellPosition { get { return _focus; } }
 
         public int RowsCount
         {

@@ -155,8 +155,6 @@ namespace Xceed.UI
         public GroupUIState(int state) { _state = state; }
 
         public bool IsExpanded { get { return (_state & Expanded) != 0; } }
-        public bool IsHot { get { return (_state & Hot) != 0; } }
-        public bool IsPressed { get { return (_state & Pressed) != 0; } }
     }
 }
 

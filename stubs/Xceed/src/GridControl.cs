@@ -105,12 +105,6 @@ namespace Xceed.Grid
             set { _dataSource = value; ReloadData(); }
         }
 
-        public string DataMember
-        {
-            get { return _dataMember; }
-            set { _dataMember = value ?? string.Empty; ReloadData(); }
-        }
-
         /// <summary>All data rows, in data-source order.</summary>
         public IList<DataRow> DataRows { get { return _dataRows.AsReadOnly(); } }
 

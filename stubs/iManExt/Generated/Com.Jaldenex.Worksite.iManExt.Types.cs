@@ -415,14 +415,8 @@ namespace Com.Jaldenex.Worksite.iManExt
     {
         [DispId(1)]
         void Show([In] int ParentWindow);
-        [return: MarshalAs(UnmanagedType.Struct)]
-        [DispId(5)]
-        object GetAttributeByID([In] Com.Jaldenex.WorkSite.weldaVo.AttributeID AttributeNumber);
         [DispId(8)]
         void SetAttributeValueByID([In] Com.Jaldenex.WorkSite.weldaVo.AttributeID field, [In, MarshalAs(UnmanagedType.Struct)] object newVal, [In] bool flag);
-        [return: MarshalAs(UnmanagedType.BStr)]
-        [DispId(11)]
-        string GetAttributeTextByID([In] Com.Jaldenex.WorkSite.weldaVo.AttributeID field);
     }
 
     [ComImport, Guid("FF20A158-DBCC-396E-ABEB-A369752AC15B"), InterfaceType(ComInterfaceType.InterfaceIsDual)]
@@ -445,11 +439,6 @@ namespace Com.Jaldenex.Worksite.iManExt
     [ComImport, Guid("DC8DB3ED-F37B-326B-AECC-DF7AFE468A69"), InterfaceType(ComInterfaceType.InterfaceIsDual)]
     public interface IFakeCallingObj
     {
-        [DispId(1)]
-        [return: MarshalAs(UnmanagedType.Struct)]
-        object GetAttributeByID([In] imProfileAttributeID id);
-        [DispId(2)]
-        void SetAttributeValueByID([In] imProfileAttributeID id, [In, MarshalAs(UnmanagedType.Struct)] object newVal, [In] bool flag);
     }
 
     [ComImport, Guid("C6B72221-C905-302D-A843-084C09C50E23"), InterfaceType(ComInterfaceType.InterfaceIsDual)]
@@ -462,12 +451,6 @@ namespace Com.Jaldenex.Worksite.iManExt
     {
         [DispId(1)]
         void Show([In] int ParentWindow);
-        [DispId(6)]
-        void AddSearchString([MarshalAs(UnmanagedType.BStr)] string bstrSearchString, int index);
-        [DispId(7)]
-        void DeleteSearchString(int index);
-        [DispId(9)]
-        void FindNext(int hWnd);
     }
 
     [ComImport, Guid("108DDAB3-D136-33A4-8F80-448761D794AD"), InterfaceType(ComInterfaceType.InterfaceIsDual)]
@@ -543,14 +526,8 @@ namespace Com.Jaldenex.Worksite.iManExt
     {
         [DispIdAttribute(1)]
         void Show([InAttribute()] int ParentWindow);
-        [DispIdAttribute(5)]
-        [return: MarshalAs(UnmanagedType.Struct)]
-        object GetAttributeByID([InAttribute()] Com.Jaldenex.WorkSite.weldaVo.AttributeID field);
         [DispIdAttribute(6)]
         void SetAttributeValueByID([InAttribute()] Com.Jaldenex.WorkSite.weldaVo.AttributeID field, [InAttribute()] [MarshalAs(UnmanagedType.Struct)] object newVal, [InAttribute()] bool flag);
-        [DispIdAttribute(14)]
-        [return: MarshalAs(UnmanagedType.BStr)]
-        string GetAttributeTextByID([InAttribute()] Com.Jaldenex.WorkSite.weldaVo.AttributeID field);
     }
 
     [ComImport, Guid("2598F17F-3BDF-37AC-8D0F-273390AFD4C4"), InterfaceType(ComInterfaceType.InterfaceIsDual)]
@@ -568,14 +545,6 @@ namespace Com.Jaldenex.Worksite.iManExt
     {
         [DispIdAttribute(1)]
         void Show([InAttribute()] int ParentWindow);
-        [DispIdAttribute(5)]
-        [return: MarshalAs(UnmanagedType.Struct)]
-        object GetAttributeByID([InAttribute()] Com.Jaldenex.WorkSite.weldaVo.AttributeID field);
-        [DispIdAttribute(6)]
-        void SetAttributeValueByID([InAttribute()] Com.Jaldenex.WorkSite.weldaVo.AttributeID field, [InAttribute()] [MarshalAs(UnmanagedType.Struct)] object newVal, [InAttribute()] bool flag);
-        [DispIdAttribute(11)]
-        [return: MarshalAs(UnmanagedType.BStr)]
-        string GetAttributeTextByID([InAttribute()] Com.Jaldenex.WorkSite.weldaVo.AttributeID field);
     }
 
     [ComImport, Guid("0E34E5B6-86FB-3F28-A35F-5487381E3ABB"), InterfaceType(ComInterfaceType.InterfaceIsDual)]

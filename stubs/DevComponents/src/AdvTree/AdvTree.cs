@@ -38,7 +38,6 @@ namespace DevComponents.AdvTree
         public ElementStyleCollection Styles { get; private set; }
         public ElementStyle BackgroundStyle { get; private set; }
         public ElementStyle NodeStyle { get; set; }
-        public ElementStyle NodeStyleSelected { get; set; }
         public NodeConnector NodesConnector { get; set; }
         public ImageList ImageList { get; set; }
         public string LicenseKey { get; set; }
@@ -98,12 +97,6 @@ namespace DevComponents.AdvTree
             Invalidate();
             AfterNodeSelect?.Invoke(this, new AdvTreeNodeEventArgs(action, node));
             SelectionChanged?.Invoke(this, EventArgs.Empty);
-        }
-
-        /// <summary>Finds a node by name among all nodes, or null.</summary>
-        public Node FindNodeByName(string name)
-        {
-            return AllNodes(Nodes).FirstOrDefault(n => n.Name == name);
         }
 
         private static IEnumerable<Node> AllNodes(NodeCollection nodes)

@@ -33,7 +33,6 @@ namespace DevComponents.AdvTree
         public string Name { get; set; }
         public object Tag { get; set; }
         public bool Visible { get; set; } = true;
-        public ElementStyle StyleNormal { get; set; }
         public Image Image { get; set; }
         public Node Parent { get; internal set; }
     }
@@ -82,8 +81,6 @@ namespace DevComponents.AdvTree
 
         public int Add(Node node) { Insert(_list.Count, node); return _list.Count - 1; }
 
-        public void AddRange(Node[] nodes) { foreach (Node n in nodes) Add(n); }
-
         public void Insert(int index, Node node)
         {
             node.Remove();
@@ -102,8 +99,6 @@ namespace DevComponents.AdvTree
             tree?.NodeRemoved(node);
         }
 
-        public void RemoveAt(int index) { Remove(_list[index]); }
-
         /// <summary>Orders the nodes by their text (culture-aware, case-insensitive).</summary>
         public void Sort()
         {
@@ -116,8 +111,6 @@ namespace DevComponents.AdvTree
             AdvTree tree = Tree;
             foreach (Node n in _list.ToArray()) { _list.Remove(n); n.ParentNode = null; n.OwnerTree = null; tree?.NodeRemoved(n); }
         }
-
-        public bool Contains(Node node) { return _list.Contains(node); }
         public int IndexOf(Node node) { return _list.IndexOf(node); }
 
         public IEnumerator<Node> GetEnumerator() { return _list.GetEnumerator(); }
@@ -156,7 +149,6 @@ namespace DevComponents.AdvTree
         public int ImageIndex { get; set; }
         public Image Image { get; set; }
         public ElementStyle Style { get; set; }
-        public string Tooltip { get; set; }
         public bool Checked { get; set; }
         public bool Enabled { get; set; } = true;
         public bool FullRowBackground { get; set; }
@@ -174,15 +166,6 @@ namespace DevComponents.AdvTree
         public int Index { get { return Siblings == null ? -1 : Siblings.IndexOf(this); } }
 
         private NodeCollection Siblings { get { return ParentNode != null ? ParentNode.Nodes : OwnerTree?.Nodes; } }
-
-        public string FullPath
-        {
-            get
-            {
-                string sep = TreeControl?.PathSeparator ?? "\\";
-                return ParentNode == null ? Text : ParentNode.FullPath + sep + Text;
-            }
-        }
 
         public bool Visible
         {
@@ -233,10 +216,6 @@ namespace DevComponents.AdvTree
 
         public void Toggle() { if (_expanded) Collapse(); else Expand(); }
 
-        public void ExpandAll() { Expand(); foreach (Node n in Nodes) n.ExpandAll(); }
-
-        public void CollapseAll() { foreach (Node n in Nodes) n.CollapseAll(); Collapse(); }
-
         /// <summary>Takes the node out of its parent or tree.</summary>
         public void Remove()
         {
@@ -245,17 +224,9 @@ namespace DevComponents.AdvTree
 
         public void Remove(eTreeAction action) { Remove(); }
 
-        public Node FirstNode { get { return Nodes.Count > 0 ? Nodes[0] : null; } }
-        public Node LastNode { get { return Nodes.Count > 0 ? Nodes[Nodes.Count - 1] : null; } }
-
         public Node NextNode
         {
             get { NodeCollection s = Siblings; int i = s == null ? -1 : s.IndexOf(this); return i >= 0 && i + 1 < s.Count ? s[i + 1] : null; }
-        }
-
-        public Node PrevNode
-        {
-            get { NodeCollection s = Siblings; int i = s == null ? -1 : s.IndexOf(this); return i > 0 ? s[i - 1] : null; }
         }
 
         /// <summary>The node shown below this one, or null.</summary>
@@ -270,8 +241,6 @@ namespace DevComponents.AdvTree
             get { List<Node> rows = TreeControl?.VisibleRows(); int i = rows == null ? -1 : rows.IndexOf(this); return i > 0 ? rows[i - 1] : null; }
         }
 
-        public bool IsSelected { get { return TreeControl != null && TreeControl.SelectedNode == this; } }
-
         /// <summary>Where the node's row is shown in the tree, in client coordinates.</summary>
         public Rectangle Bounds { get { return TreeControl == null ? Rectangle.Empty : TreeControl.RowBounds(this); } }
 
@@ -281,8 +250,6 @@ namespace DevComponents.AdvTree
             for (Node p = ParentNode; p != null; p = p.ParentNode) p.Expand();
             TreeControl?.ScrollIntoView(this);
         }
-
-        public void SetSelectedCell(Cell cell, eTreeAction action) { TreeControl?.SelectNode(this, action); }
     }
 
     public class ColumnWidth
@@ -366,7 +333,6 @@ namespace DevComponents.AdvTree
         public ElementStyle this[string name] { get { return _list.FirstOrDefault(s => s.Name == name); } }
         public int Add(ElementStyle style) { _list.Add(style); return _list.Count - 1; }
         public void Remove(ElementStyle style) { _list.Remove(style); }
-        public bool Contains(ElementStyle style) { return _list.Contains(style); }
 
         public IEnumerator<ElementStyle> GetEnumerator() { return _list.GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return _list.GetEnumerator(); }

@@ -47,7 +47,6 @@ namespace DevComponents.DotNetBar.Controls
         public Color WatermarkColor { get; set; } = SystemColors.GrayText;
         public Font WatermarkFont { get; set; }
         public bool WatermarkEnabled { get; set; } = true;
-        public bool FocusHighlightEnabled { get; set; }
 
         protected override void WndProc(ref Message m)
         {
@@ -92,7 +91,5 @@ namespace DevComponents.Editors
             get { return _button.Text; }
             set { _button.Text = value; }
         }
-
-        public string Tooltip { get; set; }
     }
 }

@@ -30,8 +30,6 @@ namespace DevComponents.DotNetBar
         public bool SplitButton { get; set; }
         public bool FocusCuesEnabled { get; set; }
         public string Tooltip { get; set; }
-        public eHotTrackingStyle HotTrackingStyle { get; set; }
-        public ePopupType PopupType { get; set; }
         public bool FadeEffect { get; set; }
         public bool FocusOnLeftMouseButtonDown { get; set; }
         public bool ShowSubItems { get; set; } = true;

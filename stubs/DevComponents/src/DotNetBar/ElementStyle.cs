@@ -14,21 +14,13 @@ namespace DevComponents.DotNetBar
         public eCornerType CornerType { get; set; }
         public Color TextColor { get; set; }
         public Color BackColor { get; set; }
-        public Color BackColor2 { get; set; }
         public Color BorderColor { get; set; }
         public Font Font { get; set; }
-        public eStyleBorderType Border { get; set; }
         public eStyleBorderType BorderBottom { get; set; }
         public eStyleBorderType BorderLeft { get; set; }
         public eStyleBorderType BorderRight { get; set; }
         public eStyleBorderType BorderTop { get; set; }
-        public int BorderWidth { get; set; }
         public eStyleTextAlignment TextAlignment { get; set; }
-        public eStyleTextAlignment TextLineAlignment { get; set; }
         public bool WordWrap { get; set; }
-        public int PaddingLeft { get; set; }
-        public int PaddingRight { get; set; }
-        public int PaddingTop { get; set; }
-        public int PaddingBottom { get; set; }
     }
 }

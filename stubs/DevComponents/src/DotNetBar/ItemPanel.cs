@@ -23,11 +23,6 @@ namespace DevComponents.DotNetBar
         public SubItemsCollection Items { get { return _root.SubItems; } }
         public ElementStyle BackgroundStyle { get; private set; }
         public eDotNetBarStyle Style { get; set; }
-        public eOrientation LayoutOrientation
-        {
-            get { return FlowDirection == FlowDirection.LeftToRight ? eOrientation.Horizontal : eOrientation.Vertical; }
-            set { FlowDirection = value == eOrientation.Horizontal ? FlowDirection.LeftToRight : FlowDirection.TopDown; }
-        }
         public string LicenseKey { get; set; }
         public bool ContainerControlProcessDialogKey { get; set; }
         public bool DragDropSupport { get; set; }

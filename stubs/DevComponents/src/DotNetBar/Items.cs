@@ -59,12 +59,6 @@ namespace DevComponents.DotNetBar
             Changed?.Invoke(this, EventArgs.Empty);
         }
 
-        public bool Contains(BaseItem item) { return _list.Contains(item); }
-
-        public bool Contains(string name) { return this[name] != null; }
-
-        public int IndexOf(BaseItem item) { return _list.IndexOf(item); }
-
         public IEnumerator<BaseItem> GetEnumerator() { return _list.GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return _list.GetEnumerator(); }
     }
@@ -88,8 +82,6 @@ namespace DevComponents.DotNetBar
         public object Tag { get; set; }
         public string Tooltip { get; set; }
         public bool BeginGroup { get; set; }
-        public string GlobalName { get; set; }
-        public bool Stretch { get; set; }
 
         public string Text
         {
@@ -303,10 +295,6 @@ namespace DevComponents.DotNetBar
 
         public eBorderSide BorderSide { get; set; }
         public Color SingleLineColor { get; set; }
-        public eBorderType BorderType { get; set; }
-        public Color ForeColor { get; set; }
-        public Color BackColor { get; set; }
-        public StringAlignment TextAlignment { get; set; }
         public Image Image { get; set; }
 
         internal override IEnumerable<ToolStripItem> ToToolStripItems()
@@ -314,8 +302,6 @@ namespace DevComponents.DotNetBar
             yield return new ToolStripLabel(Text) { Tag = this };
         }
     }
-
-    public enum eBorderType { None, SingleLine, DoubleLine, Etched, Raised, Sunken, Bump }
 
     public class ItemContainer : BaseItem
     {
@@ -327,8 +313,6 @@ namespace DevComponents.DotNetBar
 
         public ElementStyle BackgroundStyle { get; private set; }
         public ElementStyle TitleStyle { get; private set; }
-        public eOrientation LayoutOrientation { get; set; }
-        public int ItemSpacing { get; set; }
         public bool MultiLine { get; set; }
 
         internal override IEnumerable<ToolStripItem> ToToolStripItems()
@@ -336,8 +320,6 @@ namespace DevComponents.DotNetBar
             return SubItemsToToolStripItems(SubItems);
         }
     }
-
-    public enum eOrientation { Horizontal, Vertical }
 
     public class PopupOpenEventArgs : EventArgs
     {
@@ -348,8 +330,6 @@ namespace DevComponents.DotNetBar
     public class ColorScheme
     {
         public Color BarBackground { get; set; } = SystemColors.Control;
-        public Color BarBackground2 { get; set; } = SystemColors.Control;
-        public Color ItemText { get; set; } = SystemColors.ControlText;
     }
 
     public class DotNetBarManager

@@ -1,0 +1,120 @@
+// Stand-ins for the DMS desktop client's "save as new document" command (iManExt2 IManFileSaveCmd) and its
+// "new version" command (iManExt NewVersionCmd), created with `new` of the [ComImport] classes of part 016. What
+// the user picks in their dialogs comes from host settings; the documents are the DMS stand-in's (stubs/weldaVo).
+using System;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using Com.Jaldenex.Worksite.iManExt;
+using Com.Jaldenex.Worksite.iManExt2;
+using Com.Jaldenex.WorkSite.weldaVo;
+
+namespace ComActivation
+{
+    /// <summary>
+    /// IManFileSaveCmd: the "save as new document" dialog. The user saves into the folder whose id is the host
+    /// setting FileSaveDlg.Folder, else into the preferred database of a logged-in session of NRTDMS, or cancels
+    /// with FileSaveDlg.Cancel=true (nothing is reported). The new document, not stored yet, is a virtual document
+    /// (its number reserved, filed in the folder at check-in) when IManExt.NoZeroByteCreation is set, else a new
+    /// document of the database; it gets the profile of IManExt.Import.OriginalDocument, else the description
+    /// IManExt.Import.DocDescription, and the type IManExt.Import.DocType. Reports ImportedDocument, the file type
+    /// picked (IManExt.SaveAsOptionCmd.SaveAsTypesIndex as given and SaveAsTypesString, its entry of
+    /// SaveAsTypesArray), IManExt2.DocOpenLocation (the folder's ObjectID, else the database's) and IManExt.Refresh.
+    /// </summary>
+    [ComVisible(true), ClassInterface(ClassInterfaceType.None)]
+    public class FileSaveCmdStandIn : CommandStandIn, IManFileSaveCmd
+    {
+        public FileSaveCmdStandIn() : base("IManExt2.IManFileSaveCmd")
+        {
+        }
+
+        public override void Execute()
+        {
+            object description = ContextValues.Get(Context, "IManExt.Import.DocDescription");
+            if (bool.Parse(HostSettings.Get("FileSaveDlg.Cancel") ?? "false"))
+            {
+                HostSettings.Output.WriteLine("FileSaveCmd [" + description + "] -> Cancel");
+                return;
+            }
+            IManSession session = HostChoice.Session(new object[0], ContextValues.Get(Context, "NRTDMS"));
+            IManFolder folder = HostChoice.Folder(session, "FileSaveDlg.Folder");
+            IManDatabase database = folder != null ? folder.Database : session?.PreferredDatabase;
+            if (database == null)
+                throw new InvalidOperationException("FileSaveCmd: no folder and no logged-in session to save into.");
+
+            IManDocument document;
+            if (ContextValues.Flag(Context, "IManExt.NoZeroByteCreation"))
+            {
+                IManVirtualDocument reserved = ((IManVirtualDocDatabase)database).CreateVirtualDocument();
+                if (folder != null)
+                    reserved.TargetFolder = folder;
+                document = (IManDocument)reserved;
+            }
+            else
+                document = database.CreateDocument();
+            IManDocument original = ContextValues.Get(Context, "IManExt.Import.OriginalDocument") as IManDocument;
+            if (original != null)
+                ImportCmdStandIn.CopyProfile(original, document);
+            else if (description != null)
+                document.SetAttributeByID(imProfileAttributeID.imProfileDescription, description);
+            object type = ContextValues.Get(Context, "IManExt.Import.DocType");
+            if (type != null)
+                document.SetAttributeByID(imProfileAttributeID.imProfileType, type);
+
+            object index = ContextValues.Get(Context, "IManExt.SaveAsOptionCmd.SaveAsTypesIndex");
+            string[] types = ContextValues.List(Context, "IManExt.SaveAsOptionCmd.SaveAsTypesArray").Select(t => t.ToString()).ToArray();
+            int picked = index != null ? Convert.ToInt32(index) : 0;
+            HostSettings.Output.WriteLine("FileSaveCmd [" + (description ?? original?.Description) + "] -> " + (folder != null ? folder.Name : database.Name));
+            Context.Add("ImportedDocument", document);
+            Context.Add("IManExt.SaveAsOptionCmd.SaveAsTypesIndex", picked);
+            Context.Add("IManExt.SaveAsOptionCmd.SaveAsTypesString", picked < types.Length ? types[picked] : "");
+            Context.Add("IManExt2.DocOpenLocation", folder != null ? folder.ObjectID : database.ObjectID);
+            Context.Add("IManExt.Refresh", true);
+        }
+    }
+
+    /// <summary>
+    /// NewVersionCmd: makes a new version of IManExt.NewVersion.Document, or nothing when the user cancels its
+    /// dialog (host setting NewVersionDlg.Cancel=true). With IManExt.NoZeroByteCreation the version is virtual (not
+    /// stored until checked in); otherwise the document's content is checked in as a new version, which is checked
+    /// out to the folder the OpenCmd stand-in uses. Reports IManExt.NewVersionCmd.Document, and for a stored version
+    /// IManExt.NewVer.FileLocation (its checkout path).
+    /// </summary>
+    [ComVisible(true), ClassInterface(ClassInterfaceType.None)]
+    public class NewVersionCmdStandIn : OpenCmdStandIn, NewVersionCmd
+    {
+        public NewVersionCmdStandIn() : base("IManExt.NewVersionCmd")
+        {
+        }
+
+        public override void Execute()
+        {
+            IManDocument document = ContextValues.Get(Context, "IManExt.NewVersion.Document") as IManDocument;
+            if (document == null)
+                throw new InvalidOperationException("NewVersionCmd needs IManExt.NewVersion.Document in its context.");
+            if (bool.Parse(HostSettings.Get("NewVersionDlg.Cancel") ?? "false"))
+            {
+                HostSettings.Output.WriteLine("NewVersionDlg [" + document.Number + "] -> Cancel");
+                return;
+            }
+            if (ContextValues.Flag(Context, "IManExt.NoZeroByteCreation"))
+            {
+                IManVirtualDocument version = ((IManVirtualDocument)document).CreateNextVirtualVersion();
+                HostSettings.Output.WriteLine("NewVersionDlg [" + document.Number + "] -> virtual version");
+                Context.Add("IManExt.NewVersionCmd.Document", version);
+                return;
+            }
+            string copy = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + "." + document.Extension);
+            document.GetCopy(copy, imGetCopyOptions.imNativeFormat);
+            object errors = null;
+            IManDocument stored = document.CheckIn(copy, imCheckinDisposition.imCheckinNewVersion, imCheckinOptions.imCheckinOptionDefault, ref errors);
+            File.Delete(copy);
+            if (stored == null)
+                throw new InvalidOperationException("NewVersionCmd: no new version of " + document.Number + ": " + errors);
+            HostSettings.Output.WriteLine("NewVersionDlg [" + document.Number + "] -> version " + stored.Version);
+            Open(new System.Collections.Generic.List<object> { stored });
+            Context.Add("IManExt.NewVersionCmd.Document", stored);
+            Context.Add("IManExt.NewVer.FileLocation", ContextValues.Get(Context, "IManExt.OpenCmd.ING.FileLocation"));
+        }
+    }
+}

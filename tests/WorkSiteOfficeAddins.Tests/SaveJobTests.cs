@@ -1,0 +1,61 @@
+using System;
+using System.IO;
+using System.Linq;
+using Com.Jaldenex.WorkSite.weldaVo;
+using ComActivation;
+using Jaldenex.Worksite.Common;
+using Microsoft.Office.Core;
+using Microsoft.Win32;
+using OfficeStandIn;
+using Xunit;
+
+namespace WorkSiteOfficeAddins.Tests
+{
+    /// <summary>
+    /// The save jobs of part 050 reached as Word reaches them: a ribbon button through the add-in's dispatch
+    /// (Connect.OnWorkSiteAction -> the command table's CheckinWSDocument, created by name from 050 -> IWSCheckinDocument),
+    /// with the DMS client installed and set to its enhanced save, logged in to the DMS stand-in. The user's answer in the
+    /// client's save dialog is a host setting (none: the preferred database).
+    /// </summary>
+    public class SaveJobTests
+    {
+        const string ClientOptions = @"Software\Jaldenex\WorkSite\8.0\Integration\Options";
+
+        [Fact]
+        public void WorkSiteSave_ChecksTheActiveDocumentInAsANewDmsDocument_AndWordGoesOnWithItsCheckedOutCopy()
+        {
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(ClientOptions))
+                key.SetValue("EnhancedApplicationIntegrationSave", 1);
+            var word = AddinHost.InstalledWord();
+            var connect = AddinHost.Connect(word);
+            AddinHost.StartupComplete(connect);
+            connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, word.ActiveWindow));
+            string portable = Path.Combine(Path.GetTempPath(), "worksiteofficeaddins-tests", Guid.NewGuid().ToString("N"));
+            HostSettings.Values["PortableDir"] = portable;
+            try
+            {
+                IManDatabase database = WSApplication.GetWSApplication().DMS.Sessions.Cast<IManSession>().First(s => s.Connected).PreferredDatabase;
+                // The client's portable folder of the database and user, where its new documents are kept.
+                Directory.CreateDirectory(Path.Combine(portable, database.Name, database.Session.UserID));
+
+                connect.OnWorkSiteAction(new RibbonControl("Jaldenex.WorkSiteSave", null, word.ActiveWindow));
+
+                // Word now shows the new document's checked-out copy, named <number>_<version>.
+                string shown = StandInFile.ToLocal(word.ActiveDocument.FullName);
+                int number = int.Parse(Path.GetFileNameWithoutExtension(shown).Split('_')[0]);
+                IManDocument document = database.GetDocument(number, 1);
+                Assert.Equal("memo", document.Description);
+                Assert.True(document.CheckedOut);
+                string copy = Path.Combine(portable, "copy.docx");
+                document.GetCopy(copy, imGetCopyOptions.imNativeFormat);
+                Assert.Equal("memo", File.ReadAllText(copy));
+            }
+            finally
+            {
+                HostSettings.Values.Remove("PortableDir");
+                connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, word.ActiveWindow));
+                Registry.CurrentUser.DeleteSubKeyTree(ClientOptions, false);
+            }
+        }
+    }
+}
