@@ -9,6 +9,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
     {
         protected internal Label lblHyperlink;
         protected internal TextBox txtHyperlinkText;
+        protected internal Button btnOK;
+        protected internal Button btnCancel;
 
         public LocalizableHyperLinkForm()
         {
@@ -19,6 +21,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
         {
             lblHyperlink = new Label();
             txtHyperlinkText = new TextBox();
+            btnOK = new Button();
+            btnCancel = new Button();
             SuspendLayout();
             lblHyperlink.Location = new Point(12, 12);
             lblHyperlink.Size = new Size(200, 23);
@@ -27,6 +31,18 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
             txtHyperlinkText.Location = new Point(12, 40);
             txtHyperlinkText.Size = new Size(200, 23);
             Controls.Add(txtHyperlinkText);
+            btnOK.Location = new Point(316, 40);
+            btnOK.Size = new Size(75, 23);
+            btnOK.Text = "OK";
+            btnOK.DialogResult = DialogResult.OK;
+            Controls.Add(btnOK);
+            btnCancel.Location = new Point(397, 40);
+            btnCancel.Size = new Size(75, 23);
+            btnCancel.Text = "Cancel";
+            btnCancel.DialogResult = DialogResult.Cancel;
+            Controls.Add(btnCancel);
+            AcceptButton = btnOK;
+            CancelButton = btnCancel;
             ClientSize = new Size(484, 80);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = false;

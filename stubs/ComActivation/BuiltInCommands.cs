@@ -50,9 +50,16 @@ namespace ComActivation
             ComFactory.Register(typeof(RenreDex.ReadRegCustomClass), () => new ReadRegCustomStandIn());
             ComFactory.Register(typeof(RenreDex.IDOLLanguageKeysClass), () => new IDOLLanguageKeysStandIn());
             ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManExt3.PortableDirClass), () => new PortableDirStandIn());
+            ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManExt2.TypeExtMapManClass), () => new TypeExtMapManStandIn());
             ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManLog.iManMsgLogClass), () => new iManMsgLogStandIn());
             ComFactory.Register(typeof(Com.weldaVo.WorkSiteAddinInterfacesEx.brameZaensibilityClass), () => new ExtensibilityPlusStandIn());
             Command(typeof(Com.Jaldenex.Worksite.IManSyncCheckin.SynchCheckinCmdClass), () => new SynchCheckinCmdStandIn());
+            Command(typeof(UnlockCmdClass), () => new UnlockCmdStandIn());
+            Command(typeof(EditProfileCmdClass), () => new EditProfileCmdStandIn());
+            Command(typeof(CheckoutCmdClass), () => new CheckoutCmdStandIn());
+            Command(typeof(SendDocCopyCmdClass), () => new SendDocCopyCmdStandIn());
+            Command(typeof(SendLinkCmdClass), () => new SendLinkCmdStandIn("IManExt.SendLinkCmd"));
+            Command(typeof(SendDocLinkCmdClass), () => new SendLinkCmdStandIn("IManExt.SendDocLinkCmd"));
         }
     }
 

@@ -630,7 +630,7 @@ namespace ComActivation
     /// is copied to the folder of the host setting ExportCmd.Folder (else dms-export in the temp folder) as
     /// "number-version.extension", with its profile beside it (ExProfileClass), so the file stays linked to its DMS
     /// document. Reports IManExt.ExportCmd.ING.FileLocation (the last file). With IManExt.ExportCmd.LinkPrediction it
-    /// exports nothing and reports IManExt.ExportCmd.PredictedLink, where the file would go.
+    /// exports nothing and reports IManExt.ExportCmd.PredictedLink, where the file would go, named as Office names it.
     /// </summary>
     [ComVisible(true), ClassInterface(ClassInterfaceType.None)]
     public class ExportCmdStandIn : CommandStandIn, ExportCmd
@@ -657,8 +657,9 @@ namespace ComActivation
                 profile.LoadProfile(document, 0);
                 profile.Save(null);
             }
+            // The predicted link is the name Office gives back for the linked file, in the Windows form Office uses.
             if (path != null)
-                Context.Add(predict ? "IManExt.ExportCmd.PredictedLink" : "IManExt.ExportCmd.ING.FileLocation", path);
+                Context.Add(predict ? "IManExt.ExportCmd.PredictedLink" : "IManExt.ExportCmd.ING.FileLocation", predict ? path.Replace('/', '\\') : path);
         }
     }
 }

@@ -39,8 +39,6 @@ namespace Microsoft.Office.Interop.Word
         public FileDialog get_FileDialog(MsoFileDialogType FileDialogType) { throw new NotSupportedException("ApplicationClass.get_FileDialog"); }
         public void Activate() { }
         public void ScreenRefresh() { }
-        public Document CompareDocuments(Document OriginalDocument, Document RevisedDocument, WdCompareDestination Destination = WdCompareDestination.wdCompareDestinationNew, WdGranularity Granularity = WdGranularity.wdGranularityWordLevel, bool CompareFormatting = true, bool CompareCaseChanges = true, bool CompareWhitespace = true, bool CompareTables = true, bool CompareHeaders = true, bool CompareFootnotes = true, bool CompareTextboxes = true, bool CompareFields = true, bool CompareComments = true, bool CompareMoves = true, string RevisedAuthor = "", bool IgnoreAllComparisonWarnings = false) { throw new NotSupportedException("ApplicationClass.CompareDocuments"); }
-        public Document MergeDocuments(Document OriginalDocument, Document RevisedDocument, WdCompareDestination Destination = WdCompareDestination.wdCompareDestinationNew, WdGranularity Granularity = WdGranularity.wdGranularityWordLevel, bool CompareFormatting = true, bool CompareCaseChanges = true, bool CompareWhitespace = true, bool CompareTables = true, bool CompareHeaders = true, bool CompareFootnotes = true, bool CompareTextboxes = true, bool CompareFields = true, bool CompareComments = true, bool CompareMoves = true, string OriginalAuthor = "", string RevisedAuthor = "", WdMergeFormatFrom FormatFrom = WdMergeFormatFrom.wdMergeFormatFromPrompt) { throw new NotSupportedException("ApplicationClass.MergeDocuments"); }
         public string StartupPath { get => Get<string>("StartupPath"); set => Set("StartupPath", value); }
         public Templates Templates { get => Get<Templates>("Templates"); }
         public event ApplicationEvents4_DocumentBeforeCloseEventHandler DocumentBeforeClose;
@@ -160,14 +158,10 @@ namespace Microsoft.Office.Interop.Word
     {
         public WdFieldType Type { get => Get<WdFieldType>("Type"); }
         public LinkFormat LinkFormat { get => Get<LinkFormat>("LinkFormat"); }
-        public Range Code { get => Get<Range>("Code"); }
-        public void Update() { }
-        public void Delete() { }
     }
 
     public partial class FieldsClass : StandInObject, Fields
     {
-        public Field Add(Range Range, [Optional] ref object Type, [Optional] ref object Text, [Optional] ref object PreserveFormatting) { throw new NotSupportedException("FieldsClass.Add"); }
     }
 
     public partial class FontClass : StandInObject, Font
@@ -205,14 +199,10 @@ namespace Microsoft.Office.Interop.Word
         public WdInlineShapeType Type { get => Get<WdInlineShapeType>("Type"); }
         public LinkFormat LinkFormat { get => Get<LinkFormat>("LinkFormat"); }
         public OLEFormat OLEFormat { get => Get<OLEFormat>("OLEFormat"); }
-        public Range Range { get => Get<Range>("Range"); }
-        public void Delete() { }
     }
 
     public partial class InlineShapesClass : StandInObject, InlineShapes
     {
-        public InlineShape AddPicture(string FileName, [Optional] ref object LinkToFile, [Optional] ref object SaveWithDocument, [Optional] ref object Range) { throw new NotSupportedException("InlineShapesClass.AddPicture"); }
-        public InlineShape AddOLEObject(ref object ClassType, ref object FileName, ref object LinkToFile, ref object DisplayAsIcon, ref object IconFileName, ref object IconIndex, ref object IconLabel, ref object Range) { throw new NotSupportedException("InlineShapesClass.AddOLEObject"); }
     }
 
     public partial class OLEFormatClass : StandInObject, OLEFormat
@@ -228,12 +218,8 @@ namespace Microsoft.Office.Interop.Word
     public partial class LinkFormatClass : StandInObject, LinkFormat
     {
         public WdLinkType Type { get => Get<WdLinkType>("Type"); }
-        public string SourceFullName { get => Get<string>("SourceFullName"); set => Set("SourceFullName", value); }
-        public string SourceName { get => Get<string>("SourceName"); }
-        public string SourcePath { get => Get<string>("SourcePath"); }
         public bool AutoUpdate { get => Get<bool>("AutoUpdate"); set => Set("AutoUpdate", value); }
         public void Update() { }
-        public void BreakLink() { }
     }
 
     public partial class ParagraphClass : StandInObject, Paragraph
@@ -276,16 +262,11 @@ namespace Microsoft.Office.Interop.Word
     {
         public string Name { get => Get<string>("Name"); }
         public string Path { get => Get<string>("Path"); }
-        public int Index { get => Get<int>("Index"); }
-        public void Delete() { }
     }
 
     public partial class RecentFilesClass : StandInObject, RecentFiles
     {
-        public int Count { get => Get<int>("Count"); }
         public int Maximum { get => Get<int>("Maximum"); set => Set("Maximum", value); }
-        public RecentFile Add(ref object Document, ref object ReadOnly) { throw new NotSupportedException("RecentFilesClass.Add"); }
-        public IEnumerator GetEnumerator() { throw new NotSupportedException("RecentFilesClass.GetEnumerator"); }
     }
 
     public partial class SectionClass : StandInObject, Section
@@ -301,11 +282,8 @@ namespace Microsoft.Office.Interop.Word
 
     public partial class SelectionClass : StandInObject, Selection
     {
-        public InlineShapes InlineShapes { get => Get<InlineShapes>("InlineShapes"); }
-        public Sections Sections { get => Get<Sections>("Sections"); }
         public int Delete([Optional] ref object Unit, [Optional] ref object Count) { throw new NotSupportedException("SelectionClass.Delete"); }
         public int MoveRight([Optional] ref object Unit, [Optional] ref object Count, [Optional] ref object Extend) { throw new NotSupportedException("SelectionClass.MoveRight"); }
-        public Range Range { get => Get<Range>("Range"); }
     }
 
     public partial class ShapeClass : StandInObject, Shape
@@ -323,8 +301,6 @@ namespace Microsoft.Office.Interop.Word
 
     public partial class TableOfContentsClass : StandInObject, TableOfContents
     {
-        public void Update() { }
-        public void UpdatePageNumbers() { }
     }
 
     public partial class TablesOfContentsClass : StandInObject, TablesOfContents

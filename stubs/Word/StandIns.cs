@@ -125,11 +125,38 @@ namespace Microsoft.Office.Interop.Word
         internal SelectionClass(DocumentClass doc) { this.doc = doc; }
 
         public WdSelectionType Type => WdSelectionType.wdSelectionIP;
+        /// <summary>The selection is an insertion point at the end of the document: what is added there goes into the document.</summary>
+        public InlineShapes InlineShapes => doc?.InlineShapes;
+        public Sections Sections => doc?.Sections;
+        public Range Range
+        {
+            get
+            {
+                var range = new RangeClass();
+                range.Set("Text", "");
+                range.Set("Start", End);
+                range.Set("End", End);
+                return range;
+            }
+        }
         public string Text { get => ""; set => TypeText(value); }
         public int Start { get => End; set { } }
         public int End { get => doc == null ? 0 : global::System.Text.Encoding.UTF8.GetString(doc.Content_Bytes).Length; set { } }
 
-        public void TypeText(string Text) => Insert(global::System.Text.Encoding.UTF8.GetBytes(Text ?? ""));
+        /// <summary>Types at the selection: in the document, or at the end of the first section's primary footer (before its
+        /// closing paragraph mark) while the active pane shows the footer (View.SeekView).</summary>
+        public void TypeText(string Text)
+        {
+            if (doc != null && doc.ActiveWindow.ActivePane.View.SeekView == WdSeekView.wdSeekCurrentPageFooter)
+            {
+                var footer = (RangeClass)doc.Sections[1].Footers[WdHeaderFooterIndex.wdHeaderFooterPrimary].Range;
+                string text = footer.Text ?? "";
+                footer.Text = text.EndsWith("\r") ? text.Substring(0, text.Length - 1) + Text + "\r" : text + Text;
+                footer.End = footer.Text.Length;
+                return;
+            }
+            Insert(global::System.Text.Encoding.UTF8.GetBytes(Text ?? ""));
+        }
 
         /// <summary>Inserts the file's content (Insert > Text from File); the document is then unsaved.</summary>
         public void InsertFile(string FileName, [Optional] ref object Range, [Optional] ref object ConfirmConversions, [Optional] ref object Link, [Optional] ref object Attachment)
@@ -150,17 +177,7 @@ namespace Microsoft.Office.Interop.Word
         }
     }
 
-    public partial class FieldsClass
-    {
-        public int Count => 0;
-        public IEnumerator GetEnumerator() => new object[0].GetEnumerator();
-    }
 
-    public partial class InlineShapesClass
-    {
-        public int Count => 0;
-        public IEnumerator GetEnumerator() => new object[0].GetEnumerator();
-    }
 
     public partial class ShapesClass
     {
@@ -204,6 +221,8 @@ namespace Microsoft.Office.Interop.Word
             var doc = new DocumentClass(app, path, File.ReadAllBytes(StandInFile.ToLocal(path)), ReadOnly is bool ro && ro);
             list.AddItem(doc);
             app.active = doc;
+            if (!(AddToRecentFiles is bool recent) || recent)
+                ((RecentFilesClass)app.RecentFiles).Opened(path);
             app.RaiseDocumentOpen(doc);
             return doc;
         }
@@ -240,8 +259,8 @@ namespace Microsoft.Office.Interop.Word
             Set("Saved", true);
             Set("SaveFormat", (int)FormatOf(Get<string>("FullName")));
             // The stand-in does not parse the file: it reports no fields, inline shapes or shapes.
-            Set("Fields", new FieldsClass());
-            Set("InlineShapes", new InlineShapesClass());
+            Set("Fields", new FieldsClass { document = this });
+            Set("InlineShapes", new InlineShapesClass { document = this });
             Set("Shapes", new ShapesClass());
             var window = new WindowClass();
             window.Caption = StandInFile.NameOf(Get<string>("FullName"));

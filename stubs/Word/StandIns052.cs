@@ -18,6 +18,7 @@ namespace Microsoft.Office.Interop.Word
             Set("Options", new OptionsClass());
             Set("Dialogs", new DialogsClass());
             Set("AddIns", new AddInsClass());
+            Set("RecentFiles", new RecentFilesClass());
             var normal = new TemplateClass();
             normal.Set("Name", "Normal.dotm");
             normal.Set("Saved", true);
@@ -49,6 +50,8 @@ namespace Microsoft.Office.Interop.Word
     public partial class DialogClass
     {
         public int Answer { get; set; }
+        /// <summary>Options > Print "Update fields before printing" (read by name, as Word's dialog properties are).</summary>
+        public bool UpdateFields { get; set; }
         public int Shown { get; private set; }
         public int Show([Optional] ref object TimeOut) { Shown++; return Answer; }
     }
@@ -120,7 +123,7 @@ namespace Microsoft.Office.Interop.Word
         }
     }
 
-    /// <summary>A section's footers (or headers): each exists and is empty until text is put in it.</summary>
+    /// <summary>A section's footers (or headers): each exists and is empty (its paragraph mark alone) until text is put in it.</summary>
     public partial class HeadersFootersClass
     {
         readonly Dictionary<WdHeaderFooterIndex, HeaderFooter> items = new Dictionary<WdHeaderFooterIndex, HeaderFooter>();
@@ -132,7 +135,9 @@ namespace Microsoft.Office.Interop.Word
                 {
                     var f = new HeaderFooterClass();
                     var range = new RangeClass();
-                    range.Set("Text", "");
+                    // As in Word, the footer's story ends with its paragraph mark.
+                    range.Set("Text", "\r");
+                    range.Set("End", 1);
                     f.Set("Range", range);
                     f.Set("Exists", true);
                     f.Set("PageNumbers", new PageNumbersClass());
@@ -179,10 +184,29 @@ namespace Microsoft.Office.Interop.Word
         public IEnumerator GetEnumerator() => items.ToList().GetEnumerator();
     }
 
+
+    /// <summary>The document's tables of contents (References > Table of Contents), none until added.</summary>
     public partial class TablesOfContentsClass
     {
-        public int Count => 0;
-        public IEnumerator GetEnumerator() => new object[0].GetEnumerator();
+        readonly List<TableOfContents> items = new List<TableOfContents>();
+        public int Count => items.Count;
+        public IEnumerator GetEnumerator() => items.ToList().GetEnumerator();
+
+        public TableOfContents Add(Range Range, [Optional] ref object UseHeadingStyles, [Optional] ref object UpperHeadingLevel, [Optional] ref object LowerHeadingLevel, [Optional] ref object UseFields, [Optional] ref object TableID, [Optional] ref object RightAlignPageNumbers, [Optional] ref object IncludePageNumbers, [Optional] ref object AddedStyles, [Optional] ref object UseHyperlinks, [Optional] ref object HidePageNumbersInWeb, [Optional] ref object UseOutlineLevels)
+        {
+            var toc = new TableOfContentsClass();
+            items.Add(toc);
+            return toc;
+        }
+    }
+
+    /// <summary>A table of contents: the stand-in lays out no headings; it counts the updates asked of it.</summary>
+    public partial class TableOfContentsClass
+    {
+        public int Updated { get; private set; }
+        public int PageNumbersUpdated { get; private set; }
+        public void Update() => Updated++;
+        public void UpdatePageNumbers() => PageNumbersUpdated++;
     }
 
     /// <summary>A document that is no mail-merge main document; OpenDataSource/OpenHeaderSource attach the files named.</summary>
@@ -278,6 +302,7 @@ namespace Microsoft.Office.Interop.Word
             pane.Set("View", view);
             Set("ActivePane", pane);
             Set("Panes", new PanesClass(pane));
+            Set("Selection", new SelectionClass((DocumentClass)document));
         }
 
         public void Activate() => (Document as DocumentClass)?.Activate();

@@ -40,7 +40,7 @@ namespace Microsoft.Office.Interop.Word
     public enum WdGranularity { wdGranularityCharLevel = 0, wdGranularityWordLevel = 1 }
     public enum WdHeaderFooterIndex { wdHeaderFooterPrimary = 0 }
     public enum WdInformation { wdActiveEndPageNumber = 0, wdInWordMail = 1 }
-    public enum WdInlineShapeType { wdInlineShapeEmbeddedOLEObject = 0, wdInlineShapeLinkedOLEObject = 1 }
+    public enum WdInlineShapeType { wdInlineShapeEmbeddedOLEObject = 0, wdInlineShapeLinkedOLEObject = 1, wdInlineShapePicture = 3, wdInlineShapeLinkedPicture = 4 }
     public enum WdLinkType { wdLinkTypeOLE = 0, wdLinkTypePicture = 1, wdLinkTypeText = 2 }
     public enum WdMailMergeMainDocType { wdCatalog = 0, wdEnvelopes = 1, wdFormLetters = 2, wdMailingLabels = 3, wdNotAMergeDocument = 4 }
     public enum WdMailMergeState { wdDataSource = 0, wdMainAndDataSource = 1, wdMainAndHeader = 2, wdMainAndSourceAndHeader = 3, wdMainDocumentOnly = 4, wdNormalDocument = 5 }

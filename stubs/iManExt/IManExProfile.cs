@@ -59,12 +59,9 @@ namespace Com.Jaldenex.Worksite.IManExProfile
         {
             _groups.Clear();
             _prf = PrfPath(fileName);
+            // A file without a profile gives an empty one (its DocId ""), which Save then writes.
             if (!System.IO.File.Exists(_prf))
-            {
-                if (bCreateProfile != null && Convert.ToBoolean(bCreateProfile))
-                    return;
-                throw new FileNotFoundException("The file has no profile.", _prf);
-            }
+                return;
             Dictionary<string, string> group = null;
             foreach (string line in System.IO.File.ReadAllLines(_prf))
             {

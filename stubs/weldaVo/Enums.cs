@@ -1353,7 +1353,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         imProfileTypeDescription = 76,
         imProfileAttributeID_TYPENAME = 471,
         imProfileWorkspaceID = 472,
-        wsCheckOutUserID = 473,
+        wsCheckOutUserID = imProfileCheckOutUserID,   // the checkout user's ID under the add-in's name
     }
 
     public enum imSearchAttributeType

@@ -572,6 +572,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         {
             value = null;
             if (id == imProfileAttributeID.imProfileCheckedOut || id == imProfileAttributeID.imProfileDocLockState) { value = CheckedOut; return true; }
+            if (id == imProfileAttributeID.imProfileCheckOutUserID) { value = CheckedOut ? m_Rec.CheckedOutBy : null; return true; }
             if (id == imProfileAttributeID.imProfileDocEditDate) { value = m_Profile.GetAttributeByID(imProfileAttributeID.imProfileEditDate); return true; }
             if (id == imProfileAttributeID.imProfileEditTime) { value = m_Profile.GetAttributeByID(imProfileAttributeID.imProfileEditDate); return true; }   // the edit date with its time of day
             if (id == imProfileAttributeID.imPACreationDateTime) { value = m_Profile.GetAttributeByID(imProfileAttributeID.imProfileCreateDate); return true; }

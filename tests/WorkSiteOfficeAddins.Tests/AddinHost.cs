@@ -11,9 +11,19 @@ namespace WorkSiteOfficeAddins.Tests
     /// <summary>Connects the add-in to a stand-in host application as Office does at startup (OnConnection).</summary>
     static class AddinHost
     {
+        static Com.weldaVo.WorkSiteOfficeAddins.Connect s_connected;
+
         public static Com.weldaVo.WorkSiteOfficeAddins.Connect Connect(object application)
         {
             ComActivation.BuiltInCommands.Register();
+            // One Office at a time on this machine: the earlier test's host shuts down (its add-in's timers stop) first.
+            if (s_connected != null)
+            {
+                Array shutdown = Array.CreateInstance(typeof(object), new[] { 1 }, new[] { 1 });
+                s_connected.OnBeginShutdown(ref shutdown);
+                MethodInfo onDisconnection = s_connected.GetType().GetMethod("OnDisconnection");
+                onDisconnection.Invoke(s_connected, new object[] { Enum.ToObject(onDisconnection.GetParameters()[0].ParameterType, 0), shutdown });
+            }
             AnswerMessageBoxes();
             // Each test starts as a freshly started client does: no mode held yet (the DMS client is one per process).
             Jaldenex.Worksite.Common.WSApplication.GetWSApplication().ApplicationMode = Com.Jaldenex.Worksite.iManExt.enumAppMode.appnone;
@@ -24,7 +34,7 @@ namespace WorkSiteOfficeAddins.Tests
             MethodInfo onConnection = connect.GetType().GetMethod("OnConnection");
             // ext_cm_Startup (1): the add-in's own embedded copy of the Extensibility enum.
             onConnection.Invoke(connect, new object[] { application, Enum.ToObject(onConnection.GetParameters()[1].ParameterType, 1), new Microsoft.Office.Core.COMAddInClass("addin", "addin", connect), custom });
-            return connect;
+            return s_connected = connect;
         }
 
         static Timer s_user;

@@ -16,7 +16,7 @@ namespace Com.Jaldenex.Worksite.iManExt
         Cancel = imCancel,
         SaveAsNewVersion = imNewVersion,
         SaveToweldaVo = imNewDocument,
-        Continue = imLocal,
+        Continue = imNewDocument,
         noResponse = 10,
         saveasNewDoc = imNewDocument,
         saveasNewVersion = imNewVersion,

@@ -1,0 +1,194 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Com.Jaldenex.WorkSite.weldaVo;
+using Jaldenex.Worksite.Common;
+using Microsoft.Office.Core;
+using Xunit;
+using Word = Microsoft.Office.Interop.Word;
+
+namespace WorkSiteOfficeAddins.Tests
+{
+    /// <summary>
+    /// The document jobs of part 050 reached as Word reaches them, on a document the DMS client checked out for the add-in
+    /// (its portable folder, a profile beside the file): a ribbon button through the add-in's dispatch
+    /// (Connect.OnWorkSiteAction -> the command table's class, created by name from 050 -> its IWS* interface), or Word's
+    /// own events (open, close). Logged in to the DMS stand-in; each test logs out again.
+    /// </summary>
+    public class DocumentJobTests
+    {
+        [Fact]
+        public void DocumentCaption_ShowsNumberVersionDatabaseAndDescriptionOfTheOpenDmsDocument()
+        {
+            WithDmsDocument("Tender", null, (word, connect, document) =>
+            {
+                connect.OnWorkSiteAction(new RibbonControl("Jaldenex.DocumentCaption", null, word.ActiveWindow));
+
+                Assert.Equal("#" + document.Number + "v1<" + document.Database.Name + "> - Tender", word.ActiveWindow.Caption);
+            });
+        }
+
+        [Fact]
+        public void Caption_OfADocumentWithoutDescription_LeavesOutTheSeparator()
+        {
+            WithDmsDocument("", null, (word, connect, document) =>
+                Assert.Equal("#" + document.Number + "v1<" + document.Database.Name + ">", word.ActiveWindow.Caption));
+        }
+
+        [Fact]
+        public void Caption_OfADeclaredDocument_EndsWithTheDeclaredMarker()
+        {
+            WithDmsDocument("Lease", d => d.SetAttributeByID(imProfileAttributeID.imProfileIndexable, "Y"), (word, connect, document) =>
+                Assert.Equal("#" + document.Number + "v1<" + document.Database.Name + "> - Lease<Declared.>", word.ActiveWindow.Caption));
+        }
+
+        [Fact]
+        public void UnlockDocument_UndoesTheCheckout_AndWordGoesOnWithALocalCopy()
+        {
+            WithDmsDocument("Tender", null, (word, connect, document) =>
+            {
+                string checkedOut = word.ActiveDocument.FullName;
+
+                connect.OnWorkSiteAction(new RibbonControl("Jaldenex.UnlockDocument", null, word.ActiveWindow));
+
+                Assert.False(document.Database.GetDocument(document.Number, document.Version).CheckedOut);
+                Assert.NotEqual(checkedOut, word.ActiveDocument.FullName);
+                Assert.Equal(Path.GetFileName(checkedOut.Replace('\\', '/')), word.ActiveWindow.Caption);
+            });
+        }
+
+        [Fact]
+        public void EditWSProfile_SavesWhatTheUserChangedInTheProfileDialog()
+        {
+            ComActivation.HostSettings.Values["EditProfileDlg.Description"] = "Tender (signed)";
+            try
+            {
+                WithDmsDocument("Tender", null, (word, connect, document) =>
+                {
+                    connect.OnWorkSiteAction(new RibbonControl("Jaldenex.EditWSProfile", null, word.ActiveWindow));
+
+                    Assert.Equal("Tender (signed)", document.Database.GetDocument(document.Number, document.Version).Description);
+                });
+            }
+            finally
+            {
+                ComActivation.HostSettings.Values.Remove("EditProfileDlg.Description");
+            }
+        }
+
+        [Fact]
+        public void SendWorkSiteCopy_MailsACopyOfTheOpenDmsDocument()
+        {
+            string outbox = Path.Combine(Path.GetTempPath(), "worksiteofficeaddins-tests", Guid.NewGuid().ToString("N"));
+            ComActivation.HostSettings.Values["MailOutbox"] = outbox;
+            try
+            {
+                WithDmsDocument("Tender", null, (word, connect, document) =>
+                {
+                    connect.OnWorkSiteAction(new RibbonControl("Jaldenex.SendWorkSiteCopy2", null, word.ActiveWindow));
+
+                    string mail = Assert.Single(Directory.GetDirectories(outbox));
+                    Assert.StartsWith("Subject: Tender", File.ReadAllText(Path.Combine(mail, "message.txt")));
+                    string attachment = Assert.Single(Directory.GetFiles(mail), f => Path.GetFileName(f) != "message.txt");
+                    Assert.Equal("text of Tender", File.ReadAllText(attachment));
+                });
+            }
+            finally
+            {
+                ComActivation.HostSettings.Values.Remove("MailOutbox");
+            }
+        }
+
+        /// <summary>
+        /// Closing the document in Word queues it for the add-in's close handler (050 WSFilehandler), which runs from the
+        /// add-in's timer. Here the handler cannot resolve the document from its file name (see the report: the path is
+        /// split on Path.DirectorySeparatorChar, '/' under Mono, while Word names files with '\') and says so.
+        /// </summary>
+        [Fact]
+        public void Close_HandsTheClosedDmsDocumentToTheCloseHandler()
+        {
+            WithDmsDocument("Tender", null, (word, connect, document) =>
+            {
+                string name = word.ActiveDocument.FullName;
+                var said = new List<string>();
+                using (var user = new Timer { Interval = 100 })
+                {
+                    user.Tick += (sender, e) =>
+                    {
+                        foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name == "MessageBoxForm").ToList())
+                        {
+                            said.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
+                            box.Close();
+                        }
+                    };
+                    user.Start();
+                    object save = false, missing = Type.Missing;
+                    word.ActiveDocument.Close(ref save, ref missing, ref missing);
+                    for (int i = 0; i < 100 && said.Count == 0; i++)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(100);
+                    }
+                }
+
+                Assert.DoesNotContain(word.Documents.Cast<Word.Document>(), d => d.FullName == name);
+                Assert.StartsWith(name + " could not be found in WorkSite.", Assert.Single(said));
+            });
+        }
+
+        /// <summary>
+        /// Logs in, puts a new DMS document (description, profile changes) checked out in Word, runs the test, logs out.
+        /// </summary>
+        static void WithDmsDocument(string description, Action<IManDocument> profile, Action<Word.ApplicationClass, Com.weldaVo.WorkSiteOfficeAddins.Connect, IManDocument> test)
+        {
+            var word = AddinHost.InstalledWord();
+            var connect = AddinHost.Connect(word);
+            AddinHost.StartupComplete(connect);
+            connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, word.ActiveWindow));
+            try
+            {
+                test(word, connect, OpenFromPortable(word, description, profile));
+            }
+            finally
+            {
+                ComActivation.HostSettings.Values.Remove("PortableDir");
+                connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, word.ActiveWindow));
+            }
+        }
+
+        /// <summary>
+        /// A new DMS document checked out as the DMS client checks out for the add-in: into its portable folder
+        /// (&lt;portable&gt;/&lt;database&gt;/&lt;user&gt;/&lt;number&gt;_&lt;version&gt;.docx, the host setting PortableDir) beside its
+        /// profile, then opened in Word.
+        /// </summary>
+        internal static IManDocument OpenFromPortable(Word.ApplicationClass word, string description, Action<IManDocument> profileChange = null)
+        {
+            IManSession session = WSApplication.GetWSApplication().DMS.Sessions.Cast<IManSession>().First(s => s.Connected);
+            string portable = Path.Combine(Path.GetTempPath(), "worksiteofficeaddins-tests", Guid.NewGuid().ToString("N"));
+            ComActivation.HostSettings.Values["PortableDir"] = portable;
+            Directory.CreateDirectory(portable);
+            string file = Path.Combine(portable, "new.docx");
+            File.WriteAllText(file, "text of " + description);
+            IManDocument doc = session.PreferredDatabase.CreateDocument();
+            doc.SetAttributeByID(imProfileAttributeID.imProfileDescription, description);
+            profileChange?.Invoke(doc);
+            object errors = null;
+            doc = doc.CheckIn(file, imCheckinDisposition.imCheckinNewDocument, default(imCheckinOptions), ref errors);
+            File.Delete(file);
+
+            string dir = Path.Combine(portable, doc.Database.Name, session.UserID);
+            Directory.CreateDirectory(dir);
+            string local = Path.Combine(dir, doc.Number + "_" + doc.Version + ".docx");
+            ((DocumentImpl)doc).CheckOut(local, default(imCheckOutOptions), DateTime.MaxValue, null);
+            var prf = new Com.Jaldenex.Worksite.IManExProfile.ExProfileClass { File = Path.ChangeExtension(local, ".prf") };
+            prf.LoadProfile(doc, 0);
+            prf.Save(null);
+            object name = local;
+            word.Documents.Open(ref name);
+            return doc;
+        }
+    }
+}

@@ -1,0 +1,320 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Com.Jaldenex.WorkSite.weldaVo;
+using ComActivation;
+using Jaldenex.Worksite.Common;
+using Microsoft.Office.Core;
+using OfficeStandIn;
+using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
+using Word = Microsoft.Office.Interop.Word;
+
+namespace WorkSiteOfficeAddins.Tests
+{
+    /// <summary>
+    /// More of part 050's commands reached as Word reaches them: a ribbon button through the add-in's dispatch
+    /// (Connect.OnWorkSiteAction -> the command table's class, created by name from 050), with the DMS client installed
+    /// and the user logged in to the DMS stand-in; a document of the DMS is opened through the add-in's own open command
+    /// (the client's open dialog picks it: host setting FileOpenDlg.Documents).
+    /// </summary>
+    public class MiscJobTests
+    {
+        /// <summary>A document of the logged-in session's preferred database holding text.</summary>
+        static IManDocument StoredDocument(string text, string extension = ".docx")
+        {
+            string file = Path.Combine(Path.GetTempPath(), "worksiteofficeaddins-tests", Guid.NewGuid().ToString("N") + extension);
+            File.WriteAllText(file, text);
+            IManSession session = WSApplication.GetWSApplication().DMS.Sessions.Cast<IManSession>().First(s => s.Connected);
+            IManDocument document = session.PreferredDatabase.CreateDocument();
+            document.Description = text;
+            object errors = null;
+            document = document.CheckIn(file, imCheckinDisposition.imCheckinNewDocument, imCheckinOptions.imCheckinOptionDefault, ref errors);
+            File.Delete(file);
+            return document;
+        }
+
+        /// <summary>Opens the DMS document in Word as the user does: the add-in's open command, picked in the open dialog.</summary>
+        static void OpenFromDms(Com.weldaVo.WorkSiteOfficeAddins.Connect connect, Word.ApplicationClass word, IManDocument document)
+        {
+            HostSettings.Values["FileOpenDlg.Documents"] = document.Number.ToString();
+            try
+            {
+                connect.OnWorkSiteAction(new RibbonControl("Jaldenex.WorkSiteOpen2", null, word.ActiveWindow));
+            }
+            finally
+            {
+                HostSettings.Values.Remove("FileOpenDlg.Documents");
+            }
+        }
+
+        /// <summary>
+        /// Office's part when a built-in command runs (CommandBars.ExecuteMso): a command the add-in's ribbon takes over
+        /// (customUI commands/command idMso) goes to the add-in's onAction for it, with the built-in command's id.
+        /// </summary>
+        static bool RunBuiltInCommand(Com.weldaVo.WorkSiteOfficeAddins.Connect connect, string ribbonId, string idMso, object context)
+        {
+            XElement command = XDocument.Parse(connect.GetCustomUI(ribbonId)).Descendants()
+                .Single(e => e.Name.LocalName == "command" && (string)e.Attribute("idMso") == idMso);
+            object[] arguments = { new RibbonControl(idMso, null, context), false };
+            connect.GetType().GetMethod((string)command.Attribute("onAction")).Invoke(connect, arguments);
+            return (bool)arguments[1];
+        }
+
+        [Fact]
+        public void SaveAsNewVersion_StoresTheEditedDocumentAsTheNextVersion()
+        {
+            var word = AddinHost.InstalledWord();
+            var connect = AddinHost.Connect(word);
+            AddinHost.StartupComplete(connect);
+            connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, word.ActiveWindow));
+            try
+            {
+                IManDocument document = StoredDocument("first draft");
+                OpenFromDms(connect, word, document);
+                word.Selection.TypeText(", second draft");
+
+                connect.OnWorkSiteAction(new RibbonControl("Jaldenex.SaveAsNewVersion", null, word.ActiveWindow));
+
+                IManDocument version = document.Database.GetDocument(document.Number, 2);
+                Assert.NotNull(version);
+                string copy = Path.Combine(Path.GetTempPath(), "worksiteofficeaddins-tests", Guid.NewGuid().ToString("N") + ".docx");
+                version.GetCopy(copy, imGetCopyOptions.imNativeFormat);
+                Assert.Equal("first draft, second draft", File.ReadAllText(copy));
+                File.Delete(copy);
+            }
+            finally
+            {
+                connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, word.ActiveWindow));
+            }
+        }
+
+        /// <summary>
+        /// Convert on a DMS document in Word 97-2003 format: the ribbon's convert button runs Word's own upgrade command,
+        /// which the add-in takes over (WSCommandManager.OnActionConvert -> the command table's Jaldenex.FileConversion,
+        /// 050 WSFileConversion) and cancels, so Word does not upgrade the DMS document's local copy itself. (Under Mono
+        /// the conversion stops where 050 MiscUtil.2.cs:293 splits Word's Windows-style file name at '/', so the DMS
+        /// document is not found, WSFileConversion.cs:156.)
+        /// </summary>
+        [Fact]
+        public void Convert_OfADmsDocument_RunsWordsUpgradeThroughTheAddin_WhichCancelsWordsOwn()
+        {
+            var word = AddinHost.InstalledWord();
+            var connect = AddinHost.Connect(word);
+            AddinHost.StartupComplete(connect);
+            connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, word.ActiveWindow));
+            try
+            {
+                IManDocument document = StoredDocument("old format", ".doc");
+                OpenFromDms(connect, word, document);
+
+                connect.OnWorkSiteAction(new RibbonControl("Jaldenex.WorkSiteUpgradeDocument", null, word.ActiveWindow));
+                Assert.Equal("UpgradeDocument", ((CommandBarsClass)word.CommandBars).Executed.Last());
+                bool cancelled = RunBuiltInCommand(connect, "Microsoft.Word.Document", "UpgradeDocument", word.ActiveWindow);
+
+                Assert.True(cancelled);
+            }
+            finally
+            {
+                connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, word.ActiveWindow));
+            }
+        }
+
+        /// <summary>A field of a form, declared on its class or a base (the designer half).</summary>
+        static T Field<T>(object owner, string name)
+        {
+            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                if (field != null)
+                    return (T)field.GetValue(owner);
+            }
+            throw new MissingFieldException(owner.GetType().Name, name);
+        }
+
+        /// <summary>The texts of the message boxes the user closed while the job ran.</summary>
+        static readonly System.Collections.Generic.List<string> Messages = new System.Collections.Generic.List<string>();
+
+        /// <summary>
+        /// The user at the screen: answers each window named as it comes up while the job runs; a message box (Mono's or
+        /// the add-in's WSMessageBox) is read and closed.
+        /// </summary>
+        static Timer User(params (string form, Action<Form> answer)[] answers)
+        {
+            Messages.Clear();
+            var user = new Timer { Interval = 100 };
+            user.Tick += (sender, e) =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && (f.GetType().Name == "MessageBoxForm" || f.GetType().Name == "WSMessageBox")).ToList())
+                {
+                    FieldInfo text = box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                    Messages.Add(text != null ? (string)text.GetValue(box) : box.Text);
+                    box.Close();
+                }
+                foreach (var (form, answer) in answers)
+                {
+                    Form shown = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == form);
+                    if (shown != null)
+                        answer(shown);
+                }
+            };
+            user.Start();
+            return user;
+        }
+
+        /// <summary>A text of part 050's resources (the commands' messages).</summary>
+        static string Resource(string name)
+        {
+            return new System.Resources.ResourceManager("Com.weldaVo.WorkSiteOfficeAddinExt.Properties.LocalizableResources",
+                Assembly.Load("Com.weldaVo.WorkSiteOfficeAddinExt")).GetString(name);
+        }
+
+        /// <summary>
+        /// Mail merge with its data source from the DMS: in the data-source window the user picks "from the DMS" (050
+        /// WSSelectMailMergeSource through the command table's MailMergeDataHeaderSource), then the document in the client's
+        /// open dialog; the active document becomes a form letter whose data source is that DMS document's local copy.
+        /// </summary>
+        [Fact]
+        public void MailMergeSourceFromTheDms_MakesTheDmsDocumentTheFormLettersDataSource()
+        {
+            var word = AddinHost.InstalledWord();
+            var connect = AddinHost.Connect(word);
+            AddinHost.StartupComplete(connect);
+            connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, word.ActiveWindow));
+            try
+            {
+                IManDocument addresses = StoredDocument("Name\tCity\nAnn\tLeeds\n");
+                Word.Document letter = word.ActiveDocument;
+                connect.OnWorkSiteAction(new RibbonControl("Jaldenex.WorkSiteMailMerge", null, word.ActiveWindow));
+                Form mailMerge = Application.OpenForms.Cast<Form>().Single(f => f.Visible && f.GetType().Name == "WSMailMerge");
+
+                // The open dialog's first command (select the file) on the addresses document.
+                HostSettings.Values["FileOpenDlg.Documents"] = addresses.Number.ToString();
+                HostSettings.Values["FileOpenDlg.Command"] = "1";
+                using (User(("MMSelectMain", f => Field<Button>(f, "btnActive").PerformClick()),
+                            ("MMSelectDataHeaderDoc", f => Field<Button>(f, "cmdSelect").PerformClick()),
+                            ("MMEditMainDoc", f => Field<Button>(f, "IDOK").PerformClick())))
+                {
+                    Field<ToolStripMenuItem>(mailMerge, "mnuFormLetters").PerformClick();
+                    Field<Button>(mailMerge, "cmdDataDoc").PerformClick();
+                }
+
+                Assert.Equal(Word.WdMailMergeMainDocType.wdFormLetters, letter.MailMerge.MainDocumentType);
+                string source = letter.MailMerge.DataSource.Name;
+                Assert.Equal("Name\tCity\nAnn\tLeeds\n", File.ReadAllText(StandInFile.ToLocal(source)));
+            }
+            finally
+            {
+                HostSettings.Values.Remove("FileOpenDlg.Documents");
+                HostSettings.Values.Remove("FileOpenDlg.Command");
+                connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, word.ActiveWindow));
+            }
+        }
+
+        /// <summary>
+        /// Open and repair from the DMS in Excel: the user picks the open dialog's command 4 (offered to Word and Excel
+        /// only, 050 WSOpenFiles), the add-in asks whether to repair or extract the workbook (ExcelRepairExtractForm) and
+        /// Excel opens the checked-out copy.
+        /// </summary>
+        [Fact]
+        public void OpenAndRepair_InExcel_AsksToRepairOrExtract_ThenOpensTheCheckedOutWorkbook()
+        {
+            AddinHost.InstalledWord();  // the DMS client installed (its install root, automatic login), as for Word
+            var excel = new Excel.ApplicationClass();
+            var connect = AddinHost.Connect(excel);
+            AddinHost.StartupComplete(connect);
+            connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, excel.ActiveWindow));
+            try
+            {
+                IManDocument document = StoredDocument("figures", ".xlsx");
+                HostSettings.Values["FileOpenDlg.Documents"] = document.Number.ToString();
+                HostSettings.Values["FileOpenDlg.Command"] = "4";
+                bool asked = false;
+                using (User(("ExcelRepairExtractForm", f => { asked = true; Field<Button>(f, "buttonRepair").PerformClick(); })))
+                    connect.OnWorkSiteAction(new RibbonControl("Jaldenex.WorkSiteOpen2", null, excel.ActiveWindow));
+
+                Assert.True(asked);
+                document = document.Database.GetDocument(document.Number, document.Version);
+                Assert.True(document.CheckedOut);
+                Assert.Equal(StandInFile.FullHostName(document.CheckoutPath), excel.ActiveWorkbook.FullName);
+            }
+            finally
+            {
+                HostSettings.Values.Remove("FileOpenDlg.Documents");
+                HostSettings.Values.Remove("FileOpenDlg.Command");
+                connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, excel.ActiveWindow));
+            }
+        }
+
+        /// <summary>
+        /// Help (050 WSHelp) looks for the help file in the client's install folder; where none is installed the user is
+        /// told which file is missing. (With a help file installed, Help stops under Mono: the install folder's name holds
+        /// no '\', which WSHelp.cs:247 takes for a bare file name, and shell32's ShellExecute, WSHelp.cs:265, is not there.)
+        /// </summary>
+        [Fact]
+        public void Help_WithNoHelpFileInstalled_TellsTheUserItIsMissing()
+        {
+            var word = AddinHost.InstalledWord();
+            var connect = AddinHost.Connect(word);
+            AddinHost.StartupComplete(connect);
+
+            using (User())
+                connect.OnWorkSiteAction(new RibbonControl("Jaldenex.WorkSiteHelp", null, word.ActiveWindow));
+
+            string message = Assert.Single(Messages);
+            Assert.StartsWith(Resource("IDS_NO_HELP_FILE").Split('%')[0], message);
+        }
+
+        /// <summary>
+        /// Printing a DMS document in portable mode with Word set to update fields before printing: Word's print command,
+        /// which the add-in takes over (WSCommandManager.OnFilePrint -> ConnectWord.UpdateTOC), first asks whether to update
+        /// the document's tables of contents (frmUpdateTOC); the user's choice, the entire table, is carried out. (The
+        /// print dialog that follows is the stand-in's, cancelled with no one at the screen.) Portable mode is the user's
+        /// choice in the client's connect-mode dialog, which the client asks for when set to prompt for the mode.
+        /// </summary>
+        [Fact]
+        public void Print_InPortableMode_AsksToUpdateTheTableOfContents_AndUpdatesItAsChosen()
+        {
+            var word = AddinHost.InstalledWord();
+            var connect = AddinHost.Connect(word);
+            AddinHost.StartupComplete(connect);
+            connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, word.ActiveWindow));
+            OpenFromDms(connect, word, StoredDocument("chapter one"));
+            object x = Type.Missing;
+            Word.TableOfContents toc = ((Word.TablesOfContentsClass)word.ActiveDocument.TablesOfContents)
+                .Add(word.ActiveDocument.Content, ref x, ref x, ref x, ref x, ref x, ref x, ref x, ref x, ref x, ref x, ref x);
+            ((Word.DialogClass)word.Dialogs[Word.WdWordDialog.wdDialogToolsOptionsPrint]).UpdateFields = true;
+            connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, word.ActiveWindow));
+
+            const string Integration = @"Software\Jaldenex\WorkSite\8.0\INTEGRATION";
+            using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(Integration))
+                key.SetValue("PromptUserForSpecifiedConnectMode", 1, Microsoft.Win32.RegistryValueKind.DWord);
+            HostSettings.Values["O2KModeDlg.ConnectMode"] = "wscmCredentialed";
+            try
+            {
+                connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, word.ActiveWindow));
+                bool asked = false;
+                using (User(("frmUpdateTOC", f =>
+                {
+                    asked = true;
+                    Field<RadioButton>(f, "radioButton2").Checked = true;
+                    Field<Button>(f, "btnOK").PerformClick();
+                })))
+                    RunBuiltInCommand(connect, "Microsoft.Word.Document", "FilePrint", word.ActiveWindow);
+
+                Assert.True(asked);
+                Assert.Equal(1, ((Word.TableOfContentsClass)toc).Updated);
+                Assert.Equal(0, ((Word.TableOfContentsClass)toc).PageNumbersUpdated);
+            }
+            finally
+            {
+                HostSettings.Values.Remove("O2KModeDlg.ConnectMode");
+                using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(Integration))
+                    key.DeleteValue("PromptUserForSpecifiedConnectMode");
+            }
+        }
+    }
+}
