@@ -290,7 +290,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
             string sFile = string.Empty, sRootFolder = string.Empty, sDB = string.Empty, sPortable = string.Empty, dbno = string.Empty, docno = string.Empty;
             string[] arrayOfStrings = null;
 
-            arrayOfStrings = sDocPath.Split(Path.DirectorySeparatorChar);
+            arrayOfStrings = sDocPath.Split(new char[] { '/', '\\' });
             // The path needs more than three segments to fill file, root folder and database. For
             // C:\Dir\DB\Root\1_2.doc this gives file "1_2.doc", root "Root" and DB "DB". Shorter
             // paths leave them empty.

@@ -31,6 +31,8 @@ namespace ComActivation
             Command(typeof(CopyAndOpenCmdClass), () => new OpenCmdStandIn("IManExt.CopyAndOpenCmd"));
             Command(typeof(CopyNewVerOpenCmdClass), () => new NewVersionOpenCmdStandIn());
             Command(typeof(CheckinCmdClass), () => new CheckinCmdStandIn());
+            Command(typeof(Com.Jaldenex.Worksite.iManExt3.NonIntegratedCheckInCmdClass), () => new NonIntegratedCheckInCmdStandIn());
+            Command(typeof(Com.Jaldenex.Worksite.iManExt2.OffSiteCheckinCmdClass), () => new OffSiteCheckinCmdStandIn());
             Command(typeof(ImportCmdClass), () => new ImportCmdStandIn("IManExt.ImportCmd"));
             Command(typeof(Com.Jaldenex.Worksite.iManExt2.NewImportCmdClass), () => new ImportCmdStandIn("IManExt2.NewImportCmd"));
             Command(typeof(Com.Jaldenex.Worksite.iManExt2.OffsiteImportCmdClass), () => new ImportCmdStandIn("IManExt2.OffsiteImportCmd"));
@@ -50,6 +52,7 @@ namespace ComActivation
             ComFactory.Register(typeof(RenreDex.ReadRegCustomClass), () => new ReadRegCustomStandIn());
             ComFactory.Register(typeof(RenreDex.IDOLLanguageKeysClass), () => new IDOLLanguageKeysStandIn());
             ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManExt3.PortableDirClass), () => new PortableDirStandIn());
+            ComFactory.Register(typeof(PortableUpdateClass), () => new PortableUpdateStandIn());
             ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManExt2.TypeExtMapManClass), () => new TypeExtMapManStandIn());
             ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManLog.iManMsgLogClass), () => new iManMsgLogStandIn());
             ComFactory.Register(typeof(Com.weldaVo.WorkSiteAddinInterfacesEx.brameZaensibilityClass), () => new ExtensibilityPlusStandIn());

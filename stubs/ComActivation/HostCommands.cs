@@ -237,8 +237,8 @@ namespace ComActivation
     /// OpenCmd: opens the selected documents (SelectedNRTDocuments, else SelectedIManObjects): each
     /// is checked out to a local file, or copied read-only when the caller asks for read-only
     /// (IManExt.OpenCmd.ReadOnly / IManExt.OpenCmd.Integration.ReadOnly) or another user holds it.
-    /// The folder is IManExt2.DocOpenLocation, else the host setting OpenCmd.Folder, else
-    /// dms-open in the temp folder; the document's profile goes beside it (ExProfileClass). An application integration (IManExt.OpenCmd.Integration)
+    /// The folder is IManExt2.DocOpenLocation, else the client's portable folder (PortablePath);
+    /// the document's profile goes beside it (ExProfileClass). An application integration (IManExt.OpenCmd.Integration)
     /// opens the file itself; otherwise the client would start the document's application, which
     /// this host only reports. Reports IManExt.OpenCmd.ING.FileLocation and .ReadOnly (of the
     /// last document), iManExt.MonitorOpenDocs (the documents checked out) and IManExt.Refresh.
@@ -262,11 +262,18 @@ namespace ComActivation
             Open(selected);
         }
 
+        /// <summary>Where the client keeps a document's working copy: &lt;PortableDir&gt;/&lt;database&gt;/&lt;user&gt;/&lt;number&gt;_&lt;version&gt;.&lt;ext&gt;.</summary>
+        public static string PortablePath(IManDocument document)
+        {
+            string folder = Path.Combine(new PortableDirStandIn().PortableDir, document.Database.Name, document.Database.Session.UserID);
+            Directory.CreateDirectory(folder);
+            return Path.Combine(folder, document.Number + "_" + document.Version + "." + document.Extension);
+        }
+
         protected void Open(List<object> selected)
         {
             string folder = ContextValues.Get(Context, "IManExt2.DocOpenLocation") as string;
-            if (string.IsNullOrEmpty(folder))
-                folder = HostSettings.Get("OpenCmd.Folder") ?? Path.Combine(Path.GetTempPath(), "dms-open");
+
             bool askedReadOnly = ContextValues.Flag(Context, "IManExt.OpenCmd.ReadOnly") || ContextValues.Flag(Context, "IManExt.OpenCmd.Integration.ReadOnly");
             bool integration = ContextValues.Flag(Context, "IManExt.OpenCmd.Integration");
             var checkedOut = new List<object>();
@@ -274,8 +281,13 @@ namespace ComActivation
             bool readOnly = askedReadOnly;
             foreach (IManDocument document in selected.OfType<IManDocument>())
             {
-                Directory.CreateDirectory(folder);
-                path = Path.Combine(folder, document.Number + "-" + document.Version + "." + document.Extension);
+                if (string.IsNullOrEmpty(folder))
+                    path = PortablePath(document);
+                else
+                {
+                    Directory.CreateDirectory(folder);
+                    path = Path.Combine(folder, document.Number + "_" + document.Version + "." + document.Extension);
+                }
                 var stored = document as DocumentImpl;
                 readOnly = askedReadOnly || stored == null
                     || (document.CheckedOut && !string.Equals(document.InUseBy?.Name, document.Database.Session.UserID, StringComparison.OrdinalIgnoreCase));
@@ -313,8 +325,18 @@ namespace ComActivation
     [ComVisible(true), ClassInterface(ClassInterfaceType.None)]
     public class CheckinCmdStandIn : CommandStandIn, CheckinCmd
     {
-        public CheckinCmdStandIn() : base("IManExt.CheckinCmd")
+        public CheckinCmdStandIn() : this("IManExt.CheckinCmd")
         {
+        }
+
+        protected CheckinCmdStandIn(string name) : base(name)
+        {
+        }
+
+        /// <summary>How the document is stored, given the disposition asked for.</summary>
+        protected virtual imCheckinDisposition Disposition(imCheckinDisposition asked)
+        {
+            return asked;
         }
 
         private static string Choice(object value, Type names)
@@ -336,6 +358,7 @@ namespace ComActivation
                 how = imCheckinDisposition.imCheckinNewVersion;
             else if (disposition.IndexOf("DOCUMENT", StringComparison.OrdinalIgnoreCase) >= 0 || disposition.IndexOf("SAVE_AS", StringComparison.OrdinalIgnoreCase) >= 0)
                 how = imCheckinDisposition.imCheckinNewDocument;
+            how = Disposition(how);
             bool keepCheckedOut = (disposition + option).IndexOf("KeepCheckedOut", StringComparison.OrdinalIgnoreCase) >= 0;
             bool keepLocal = option.IndexOf("KEEP_LOCAL", StringComparison.OrdinalIgnoreCase) >= 0;
             imCheckinOptions options = keepCheckedOut ? imCheckinOptions.imCheckinKeepCheckedOut
@@ -364,6 +387,32 @@ namespace ComActivation
 
 namespace ComActivation
 {
+    /// <summary>
+    /// NonIntegratedCheckInCmd (the client's check-in of a declared document): checks in as CheckinCmd does; a declared
+    /// record is not replaced, so IManExt.CheckinCmd.NewVersion = true stores the file as a new version.
+    /// </summary>
+    [ComVisible(true), ClassInterface(ClassInterfaceType.None)]
+    public class NonIntegratedCheckInCmdStandIn : CheckinCmdStandIn, Com.Jaldenex.Worksite.iManExt3.NonIntegratedCheckInCmd
+    {
+        public NonIntegratedCheckInCmdStandIn() : base("IManExt3.NonIntegratedCheckInCmd")
+        {
+        }
+
+        protected override imCheckinDisposition Disposition(imCheckinDisposition asked)
+        {
+            return ContextValues.Flag(Context, "IManExt.CheckinCmd.NewVersion") ? imCheckinDisposition.imCheckinNewVersion : asked;
+        }
+    }
+
+    /// <summary>OffSiteCheckinCmd (the client's check-in of an off-site copy): checks in as CheckinCmd does.</summary>
+    [ComVisible(true), ClassInterface(ClassInterfaceType.None)]
+    public class OffSiteCheckinCmdStandIn : CheckinCmdStandIn, Com.Jaldenex.Worksite.iManExt2.OffSiteCheckinCmd
+    {
+        public OffSiteCheckinCmdStandIn() : base("IManExt2.OffSiteCheckinCmd")
+        {
+        }
+    }
+
     /// <summary>
     /// NewImportCmd / OffsiteImportCmd / ImportCmd: imports the file IManExt.Import.FileName as a new document
     /// into DestinationObject (a folder: a new document of the folder's database, filed in the

@@ -59,8 +59,8 @@ namespace ComActivation
     }
 
     /// <summary>
-    /// CheckoutCmd: checks each of SelectedNRTDocuments out to this user at the local path the open command uses (the
-    /// host setting OpenCmd.Folder, else dms-open in the temp folder), with its profile beside it.
+    /// CheckoutCmd: checks each of SelectedNRTDocuments out to this user at the client's portable path
+    /// (OpenCmdStandIn.PortablePath), with its profile beside it.
     /// </summary>
     [ComVisible(true), ClassInterface(ClassInterfaceType.None)]
     public class CheckoutCmdStandIn : CommandStandIn, CheckoutCmd
@@ -71,11 +71,9 @@ namespace ComActivation
 
         public override void Execute()
         {
-            string folder = HostSettings.Get("OpenCmd.Folder") ?? Path.Combine(Path.GetTempPath(), "dms-open");
             foreach (IManDocument document in ContextValues.List(Context, "SelectedNRTDocuments").OfType<IManDocument>())
             {
-                Directory.CreateDirectory(folder);
-                string path = Path.Combine(folder, document.Number + "-" + document.Version + "." + document.Extension);
+                string path = OpenCmdStandIn.PortablePath(document);
                 ((DocumentImpl)document).CheckOut(path, default(imCheckOutOptions), DateTime.MaxValue, null);
                 var profile = new ExProfileClass { File = Path.ChangeExtension(path, ".prf") };
                 profile.LoadProfile(document, 0);

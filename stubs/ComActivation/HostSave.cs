@@ -16,8 +16,9 @@ namespace ComActivation
     /// setting FileSaveDlg.Folder, else into the preferred database of a logged-in session of NRTDMS, or cancels
     /// with FileSaveDlg.Cancel=true (nothing is reported). The new document, not stored yet, is a virtual document
     /// (its number reserved, filed in the folder at check-in) when IManExt.NoZeroByteCreation is set, else a new
-    /// document of the database; it gets the profile of IManExt.Import.OriginalDocument, else the description
-    /// IManExt.Import.DocDescription, and the type IManExt.Import.DocType. Reports ImportedDocument, the file type
+    /// document of the database stored at once as an empty file and checked out to the user at the portable path; it
+    /// gets the profile of IManExt.Import.OriginalDocument, else the description IManExt.Import.DocDescription, and the
+    /// type picked (IManExt2.FileSaveCmd.ApplicationTypesArray), else IManExt.Import.DocType. Reports ImportedDocument, the file type
     /// picked (IManExt.SaveAsOptionCmd.SaveAsTypesIndex as given and SaveAsTypesString, its entry of
     /// SaveAsTypesArray), IManExt2.DocOpenLocation (the folder's ObjectID, else the database's) and IManExt.Refresh.
     /// </summary>
@@ -42,34 +43,56 @@ namespace ComActivation
             if (database == null)
                 throw new InvalidOperationException("FileSaveCmd: no folder and no logged-in session to save into.");
 
-            IManDocument document;
-            if (ContextValues.Flag(Context, "IManExt.NoZeroByteCreation"))
-            {
-                IManVirtualDocument reserved = ((IManVirtualDocDatabase)database).CreateVirtualDocument();
-                if (folder != null)
-                    reserved.TargetFolder = folder;
-                document = (IManDocument)reserved;
-            }
-            else
-                document = database.CreateDocument();
+            bool noZeroByte = ContextValues.Flag(Context, "IManExt.NoZeroByteCreation");
+            IManDocument document = noZeroByte ? (IManDocument)((IManVirtualDocDatabase)database).CreateVirtualDocument() : database.CreateDocument();
+            if (folder != null)
+                ((IManVirtualDocument)document).TargetFolder = folder;
             IManDocument original = ContextValues.Get(Context, "IManExt.Import.OriginalDocument") as IManDocument;
             if (original != null)
                 ImportCmdStandIn.CopyProfile(original, document);
             else if (description != null)
                 document.SetAttributeByID(imProfileAttributeID.imProfileDescription, description);
-            object type = ContextValues.Get(Context, "IManExt.Import.DocType");
-            if (type != null)
-                document.SetAttributeByID(imProfileAttributeID.imProfileType, type);
 
             object index = ContextValues.Get(Context, "IManExt.SaveAsOptionCmd.SaveAsTypesIndex");
             string[] types = ContextValues.List(Context, "IManExt.SaveAsOptionCmd.SaveAsTypesArray").Select(t => t.ToString()).ToArray();
             int picked = index != null ? Convert.ToInt32(index) : 0;
+            // The DMS type of the save-as type picked, else the caller's document type.
+            string[] applicationTypes = ContextValues.List(Context, "IManExt2.FileSaveCmd.ApplicationTypesArray").Select(t => t?.ToString()).ToArray();
+            object type = picked < applicationTypes.Length && !string.IsNullOrEmpty(applicationTypes[picked])
+                ? applicationTypes[picked] : ContextValues.Get(Context, "IManExt.Import.DocType");
+            if (type != null)
+                document.SetAttributeByID(imProfileAttributeID.imProfileType, type);
+            if (!noZeroByte)
+                document = StoreEmptyAndCheckOut(document, folder);
             HostSettings.Output.WriteLine("FileSaveCmd [" + (description ?? original?.Description) + "] -> " + (folder != null ? folder.Name : database.Name));
             Context.Add("ImportedDocument", document);
             Context.Add("IManExt.SaveAsOptionCmd.SaveAsTypesIndex", picked);
             Context.Add("IManExt.SaveAsOptionCmd.SaveAsTypesString", picked < types.Length ? types[picked] : "");
             Context.Add("IManExt2.DocOpenLocation", folder != null ? folder.ObjectID : database.ObjectID);
             Context.Add("IManExt.Refresh", true);
+        }
+
+        /// <summary>
+        /// Without NoZeroByteCreation the client stores the new document at once as an empty file and checks it out to the
+        /// user at the portable path (profile beside it), for the caller to fill.
+        /// </summary>
+        private static IManDocument StoreEmptyAndCheckOut(IManDocument document, IManFolder folder)
+        {
+            string extension = string.IsNullOrEmpty(document.Extension) ? "tmp" : document.Extension.ToLowerInvariant();
+            string empty = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + "." + extension);
+            File.WriteAllBytes(empty, new byte[0]);
+            IManCheckinResult result = ((DocumentImpl)document).CheckInExToFolderAsNewDocumentWithResults(empty, imCheckinOptions.imCheckinOptionDefault,
+                folder, imHistEvent.imHistEvCheckInNew, null, null, null);
+            File.Delete(empty);
+            IManDocument stored = result.Result;
+            if (!result.Succeeded || stored == null)
+                throw new InvalidOperationException("FileSaveCmd: the new document was not stored: " + result.ErrorMessage);
+            string path = OpenCmdStandIn.PortablePath(stored);
+            ((DocumentImpl)stored).CheckOut(path, default(imCheckOutOptions), DateTime.MaxValue, null);
+            var profile = new Com.Jaldenex.Worksite.IManExProfile.ExProfileClass { File = Path.ChangeExtension(path, ".prf") };
+            profile.LoadProfile(stored, 0);
+            profile.Save(null);
+            return stored;
         }
     }
 

@@ -82,10 +82,6 @@ namespace Microsoft.Office.Interop.Outlook
             return cancel;
         }
 
-        internal void RaiseNewMailEx(string entryIds) => NewMailEx?.Invoke(entryIds);
-
-        /// <summary>What the host does when it has loaded its add-ins.</summary>
-        public void RaiseStartup() => Startup?.Invoke();
     }
 
     public partial class NameSpaceClass
@@ -155,12 +151,8 @@ namespace Microsoft.Office.Interop.Outlook
             throw new COMException("The folder could not be found: " + EntryIDFolder, unchecked((int)0x8004010F));
         }
 
-        /// <summary>The folder the user picks in the host's folder dialog (set by the host example; null = the user cancelled).</summary>
-        public MAPIFolder FolderToPick { get; set; }
-
-        public MAPIFolder PickFolder() => FolderToPick;
-
-        public Recipient CreateRecipient(string RecipientName) => new RecipientClass(this, RecipientName, RecipientName, (int)OlMailRecipientType.olTo);
+        /// <summary>The host's folder dialog: the stand-in shows none, so the user cancels (null).</summary>
+        public MAPIFolder PickFolder() => null;
 
         internal IEnumerable<StoreClass> StoresFor(object storeId)
         {
@@ -185,7 +177,6 @@ namespace Microsoft.Office.Interop.Outlook
             Set("StoreID", Ids.NewStoreId());
             Set("ExchangeStoreType", storeType);
             Set("FilePath", filePath ?? string.Empty);
-            Set("IsDataFileStore", storeType == OlExchangeStoreType.olNotExchange);
             root = new FolderClass(session, this, null, displayName);
             AddDefault(OlDefaultFolders.olFolderInbox, "Inbox");
             AddDefault(OlDefaultFolders.olFolderSentMail, "Sent Items");
@@ -254,7 +245,6 @@ namespace Microsoft.Office.Interop.Outlook
         /// <summary>The icon the folder shows (kept; the host draws it).</summary>
         public stdole.StdPicture CustomIcon => Get<stdole.StdPicture>("CustomIcon");
         public void SetCustomIcon(stdole.StdPicture Picture) => Set("CustomIcon", Picture);
-        public int UnReadItemCount => items.List.Count(i => i is MailItem m && m.UnRead);
         internal IList<object> ItemList => items.List;
         internal StoreClass StoreObject => store;
 
@@ -525,10 +515,6 @@ namespace Microsoft.Office.Interop.Outlook
 
         public void Close(OlInspectorClose SaveMode)
         {
-            bool cancel = false;
-            Close_?.Invoke(ref cancel);
-            if (cancel)
-                return;
             if (SaveMode == OlInspectorClose.olSave)
                 Save();
             ((InspectorsClass)Core.App.Inspectors).CloseFor(this);
@@ -563,9 +549,7 @@ namespace Microsoft.Office.Interop.Outlook
         {
             if (recipients.Count == 0)
                 throw new COMException("Outlook does not recognize one or more names.", unchecked((int)0x80004005));
-            bool cancel = false;
-            Send_?.Invoke(ref cancel);
-            if (cancel || Core.App.RaiseItemSend(this))
+            if (Core.App.RaiseItemSend(this))
                 return;
             Set("Sent", true);
             Set("Submitted", true);
@@ -580,7 +564,7 @@ namespace Microsoft.Office.Interop.Outlook
         {
             var copy = new MailItemClass(Core.App);
             copy.Core.Props.CopyFrom(Core.Props, MapiProps.PR_ENTRYID);
-            foreach (string key in new[] { "SenderName", "SenderEmailAddress", "SenderEmailType", "Sender", "Sent", "SentOn", "ReceivedTime", "UnRead", "Categories", "HTMLBody", "BodyFormat", "SentOnBehalfOfName", "ReceivedByName", "FlagIcon" })
+            foreach (string key in new[] { "SenderName", "SenderEmailAddress", "SenderEmailType", "Sender", "Sent", "SentOn", "ReceivedTime", "Categories", "HTMLBody", "BodyFormat", "SentOnBehalfOfName", "ReceivedByName" })
                 if (Has(key))
                     copy.Set(key, Get<object>(key));
             foreach (Recipient r in recipients)
@@ -589,11 +573,6 @@ namespace Microsoft.Office.Interop.Outlook
                 copy.attachments.AddContent(a.FileName, a.Content);
             return copy;
         }
-
-        event ItemEvents_10_SendEventHandler Send_;
-        event ItemEvents_10_CloseEventHandler Close_;
-        event ItemEvents_10_SendEventHandler ItemEvents_10_Event.Send { add { Send_ += value; } remove { Send_ -= value; } }
-        event ItemEvents_10_CloseEventHandler ItemEvents_10_Event.Close { add { Close_ += value; } remove { Close_ -= value; } }
     }
 
     public partial class ExplorersClass : IEnumerable
@@ -795,11 +774,7 @@ namespace Microsoft.Office.Interop.Outlook
         internal void Closed()
         {
             ((InspectorsClass)app.Inspectors).Remove(this);
-            Close_?.Invoke();
         }
-
-        event InspectorEvents_10_CloseEventHandler Close_;
-        event InspectorEvents_10_CloseEventHandler InspectorEvents_10_Event.Close { add { Close_ += value; } remove { Close_ -= value; } }
     }
 
     public partial class StoresClass : IEnumerable
@@ -855,7 +830,6 @@ namespace Microsoft.Office.Interop.Outlook
         }
 
         public void Remove(int Index) => list.RemoveAt(Index - 1);
-        public bool ResolveAll() => list.All(r => r.Resolve());
 
         public Recipient AddRecipient(string name, string address, int type, string addressType = "SMTP")
         {
@@ -1110,12 +1084,6 @@ namespace Microsoft.Office.Interop.Outlook
         public void SetProperty(string SchemaName, object Value) => props.Set(Key(SchemaName), Value);
         public void DeleteProperty(string SchemaName) => props.Remove(Key(SchemaName));
 
-        public object GetProperties(object SchemaNames) => ((IEnumerable)SchemaNames).Cast<string>().Select(n => props.Get(Key(n))).ToArray();
-
-        public object BinaryToString(object Value) => Ids.Hex((byte[])Value);
-
-        public object StringToBinary(string Value) => Ids.Bytes(Value);
-
         const string NamedPrefix = "http://schemas.microsoft.com/mapi/string/";
 
         static object Key(string schemaName)
@@ -1131,26 +1099,6 @@ namespace Microsoft.Office.Interop.Outlook
             }
             return schemaName;
         }
-    }
-
-    public partial class AccountsClass : IEnumerable
-    {
-        readonly List<Account> list = new List<Account>();
-
-        public int Count => list.Count;
-        public IEnumerator GetEnumerator() => list.ToList().GetEnumerator();
-        [System.Runtime.CompilerServices.IndexerName("_Index")]
-        public Account this[object Index] => Item(Index);
-
-        public Account Item(object Index)
-        {
-            int i = Convert.ToInt32(Index);
-            if (i < 1 || i > list.Count)
-                throw new COMException("Array index out of bounds.", unchecked((int)0x8002000B));
-            return list[i - 1];
-        }
-
-        internal void AddItem(Account account) => list.Add(account);
     }
 
     public partial class SyncObjectsClass : IEnumerable
@@ -1393,50 +1341,6 @@ namespace Microsoft.Office.Interop.Outlook
     public partial class InspectorsClass
     {
         public Application Application => app;
-    }
-
-    public partial class PropertyPageSiteClass
-    {
-        readonly ApplicationClass app;
-        readonly PropertyPage page;
-
-        public PropertyPageSiteClass(ApplicationClass app, PropertyPage page)
-        {
-            this.app = app;
-            this.page = page;
-        }
-
-        public Application Application => app;
-
-        /// <summary>The page reports a change: the dialog's Apply becomes available (StatusChanges counts the reports).</summary>
-        public void OnStatusChange() => Set("StatusChanges", Get<int>("StatusChanges") + 1);
-    }
-
-    /// <summary>The pages of a folder's Properties dialog (NameSpace.OptionsPagesAdd hands it to add-ins).</summary>
-    public partial class PropertyPagesClass
-    {
-        readonly ApplicationClass app;
-        readonly List<KeyValuePair<string, object>> pages = new List<KeyValuePair<string, object>>();
-
-        public PropertyPagesClass(ApplicationClass app) { this.app = app; }
-
-        public Application Application => app;
-        public int Count => pages.Count;
-
-        /// <summary>1-based, or by title.</summary>
-        public object Item(object Index)
-        {
-            if (Index is string title)
-                return pages.FirstOrDefault(p => p.Key == title).Value;
-            int i = Convert.ToInt32(Index);
-            if (i < 1 || i > pages.Count)
-                throw new COMException("Array index out of bounds.", unchecked((int)0x8002000B));
-            return pages[i - 1].Value;
-        }
-
-        public void Add(object Page, string Title) => pages.Add(new KeyValuePair<string, object>(Title, Page));
-
-        public void Remove(object Index) => pages.Remove(pages.First(p => p.Value == Item(Index)));
     }
 
     /// <summary>Folder changes of a store, for Redemption's store events.</summary>

@@ -59,10 +59,8 @@ namespace Microsoft.Office.Interop.Outlook
         DateTime ReceivedTime { get; }
         DateTime SentOn { get; }
         OlSensitivity Sensitivity { get; set; }
-        bool UnRead { get; set; }
         string ReceivedByName { get; }
         string SentOnBehalfOfName { get; set; }
-        OlFlagIcon FlagIcon { get; set; }
         string ConversationID { get; }
         string ConversationTopic { get; }
         string ReceivedByEntryID { get; }
@@ -73,7 +71,7 @@ namespace Microsoft.Office.Interop.Outlook
 
     // standin: MailItemClass
     [ComImport, Guid("00063034-0000-0000-C000-000000000046")]
-    public partial interface MailItem : _MailItem, ItemEvents_10_Event
+    public partial interface MailItem : _MailItem
     {
     }
 
@@ -81,7 +79,6 @@ namespace Microsoft.Office.Interop.Outlook
     {
     }
 
-    // standin: AppointmentItemClass
     public partial interface AppointmentItem : _AppointmentItem
     {
     }
@@ -90,7 +87,6 @@ namespace Microsoft.Office.Interop.Outlook
     {
     }
 
-    // standin: ContactItemClass
     public partial interface ContactItem : _ContactItem
     {
     }
@@ -99,7 +95,6 @@ namespace Microsoft.Office.Interop.Outlook
     {
     }
 
-    // standin: DistListItemClass
     public partial interface DistListItem : _DistListItem
     {
     }
@@ -108,7 +103,6 @@ namespace Microsoft.Office.Interop.Outlook
     {
     }
 
-    // standin: DocumentItemClass
     public partial interface DocumentItem : _DocumentItem
     {
     }
@@ -117,7 +111,6 @@ namespace Microsoft.Office.Interop.Outlook
     {
     }
 
-    // standin: JournalItemClass
     public partial interface JournalItem : _JournalItem
     {
     }
@@ -126,7 +119,6 @@ namespace Microsoft.Office.Interop.Outlook
     {
     }
 
-    // standin: MeetingItemClass
     public partial interface MeetingItem : _MeetingItem
     {
     }
@@ -135,7 +127,6 @@ namespace Microsoft.Office.Interop.Outlook
     {
     }
 
-    // standin: NoteItemClass
     public partial interface NoteItem : _NoteItem
     {
     }
@@ -144,7 +135,6 @@ namespace Microsoft.Office.Interop.Outlook
     {
     }
 
-    // standin: PostItemClass
     public partial interface PostItem : _PostItem
     {
     }
@@ -153,7 +143,6 @@ namespace Microsoft.Office.Interop.Outlook
     {
     }
 
-    // standin: RemoteItemClass
     public partial interface RemoteItem : _RemoteItem
     {
     }
@@ -162,7 +151,6 @@ namespace Microsoft.Office.Interop.Outlook
     {
     }
 
-    // standin: ReportItemClass
     public partial interface ReportItem : _ReportItem
     {
     }
@@ -171,7 +159,6 @@ namespace Microsoft.Office.Interop.Outlook
     {
     }
 
-    // standin: SharingItemClass
     public partial interface SharingItem : _SharingItem
     {
     }
@@ -180,7 +167,6 @@ namespace Microsoft.Office.Interop.Outlook
     {
     }
 
-    // standin: TaskItemClass
     public partial interface TaskItem : _TaskItem
     {
     }
@@ -189,7 +175,6 @@ namespace Microsoft.Office.Interop.Outlook
     {
     }
 
-    // standin: TaskRequestAcceptItemClass
     public partial interface TaskRequestAcceptItem : _TaskRequestAcceptItem
     {
     }
@@ -198,7 +183,6 @@ namespace Microsoft.Office.Interop.Outlook
     {
     }
 
-    // standin: TaskRequestDeclineItemClass
     public partial interface TaskRequestDeclineItem : _TaskRequestDeclineItem
     {
     }
@@ -207,7 +191,6 @@ namespace Microsoft.Office.Interop.Outlook
     {
     }
 
-    // standin: TaskRequestItemClass
     public partial interface TaskRequestItem : _TaskRequestItem
     {
     }
@@ -216,7 +199,6 @@ namespace Microsoft.Office.Interop.Outlook
     {
     }
 
-    // standin: TaskRequestUpdateItemClass
     public partial interface TaskRequestUpdateItem : _TaskRequestUpdateItem
     {
     }
@@ -249,7 +231,6 @@ namespace Microsoft.Office.Interop.Outlook
         Application Application { get; }
         string Type { get; }
         Recipient CurrentUser { get; }
-        string CurrentProfileName { get; }
         OlExchangeConnectionMode ExchangeConnectionMode { get; }
         object MAPIOBJECT { get; }
         Stores Stores { get; }
@@ -260,7 +241,6 @@ namespace Microsoft.Office.Interop.Outlook
         MAPIFolder GetDefaultFolder(OlDefaultFolders FolderType);
         dynamic GetItemFromID(string EntryIDItem, object EntryIDStore = null);
         MAPIFolder GetFolderFromID(string EntryIDFolder, object EntryIDStore = null);
-        Recipient CreateRecipient(string RecipientName);
         MAPIFolder PickFolder();
     }
 
@@ -288,7 +268,6 @@ namespace Microsoft.Office.Interop.Outlook
         bool InAppFolderSyncObject { get; set; }
         object MAPIOBJECT { get; }
         PropertyAccessor PropertyAccessor { get; }
-        int UnReadItemCount { get; }
         void Delete();
         MAPIFolder CopyTo(MAPIFolder DestinationFolder);
         void MoveTo(MAPIFolder DestinationFolder);
@@ -341,7 +320,6 @@ namespace Microsoft.Office.Interop.Outlook
         string DisplayName { get; }
         string StoreID { get; }
         string FilePath { get; }
-        bool IsDataFileStore { get; }
         OlExchangeStoreType ExchangeStoreType { get; }
         NameSpace Session { get; }
         PropertyAccessor PropertyAccessor { get; }
@@ -419,7 +397,7 @@ namespace Microsoft.Office.Interop.Outlook
     }
 
     // standin: InspectorClass
-    public partial interface Inspector : _Inspector, InspectorEvents_10_Event
+    public partial interface Inspector : _Inspector
     {
     }
 
@@ -465,7 +443,6 @@ namespace Microsoft.Office.Interop.Outlook
         Recipient Item(object Index);
         Recipient Add(string Name);
         void Remove(int Index);
-        bool ResolveAll();
     }
 
     // standin: AddressEntryClass
@@ -497,17 +474,13 @@ namespace Microsoft.Office.Interop.Outlook
         string Alias { get; }
     }
 
-    // standin: AccountClass
     public partial interface Account
     {
         string DisplayName { get; }
         string SmtpAddress { get; }
         string UserName { get; }
-        OlAccountType AccountType { get; }
-        Store DeliveryStore { get; }
     }
 
-    // standin: AccountsClass
     public partial interface Accounts : IEnumerable
     {
         int Count { get; }
@@ -566,9 +539,6 @@ namespace Microsoft.Office.Interop.Outlook
         object GetProperty(string SchemaName);
         void SetProperty(string SchemaName, object Value);
         void DeleteProperty(string SchemaName);
-        object GetProperties(object SchemaNames);
-        object BinaryToString(object Value);
-        object StringToBinary(string Value);
     }
 
     // standin: PropertyAccessorClass
@@ -592,19 +562,16 @@ namespace Microsoft.Office.Interop.Outlook
         void Stop();
     }
 
-    // standin: PropertyPageClass
     public partial interface PropertyPage
     {
     }
 
-    // standin: PropertyPageSiteClass
     public partial interface PropertyPageSite
     {
         Application Application { get; }
         void OnStatusChange();
     }
 
-    // standin: PropertyPagesClass
     public partial interface PropertyPages
     {
         Application Application { get; }
@@ -614,11 +581,7 @@ namespace Microsoft.Office.Interop.Outlook
         void Remove(object Index);
     }
 
-    public delegate void ItemEvents_10_SendEventHandler(ref bool Cancel);
-    public delegate void ItemEvents_10_CloseEventHandler(ref bool Cancel);
-    public delegate void ItemEvents_10_WriteEventHandler(ref bool Cancel);
     public delegate void ApplicationEvents_11_ItemSendEventHandler(object Item, ref bool Cancel);
-    public delegate void ApplicationEvents_11_NewMailExEventHandler(string EntryIDCollection);
     public delegate void ApplicationEvents_11_StartupEventHandler();
     public delegate void ApplicationEvents_11_QuitEventHandler();
     public delegate void ExplorerEvents_10_SelectionChangeEventHandler();
@@ -626,24 +589,14 @@ namespace Microsoft.Office.Interop.Outlook
     public delegate void ExplorerEvents_10_CloseEventHandler();
     public delegate void ExplorerEvents_10_ActivateEventHandler();
     public delegate void ExplorersEvents_NewExplorerEventHandler(Explorer Explorer);
-    public delegate void InspectorEvents_10_CloseEventHandler();
     public delegate void InspectorEvents_CloseEventHandler();
     public delegate void InspectorsEvents_NewInspectorEventHandler(Inspector Inspector);
     public delegate void ItemsEvents_ItemAddEventHandler(object Item);
-
-    [ComImport, Guid("0006302B-0000-0000-C000-000000000046")]
-    public interface ItemEvents_10_Event
-    {
-        event ItemEvents_10_SendEventHandler Send;
-        event ItemEvents_10_CloseEventHandler Close;
-        event ItemEvents_10_WriteEventHandler Write;
-    }
 
     [ComImport, Guid("0006302C-0000-0000-C000-000000000046")]
     public interface ApplicationEvents_11_Event
     {
         event ApplicationEvents_11_ItemSendEventHandler ItemSend;
-        event ApplicationEvents_11_NewMailExEventHandler NewMailEx;
         event ApplicationEvents_11_StartupEventHandler Startup;
         event ApplicationEvents_11_QuitEventHandler Quit;
     }
@@ -667,12 +620,6 @@ namespace Microsoft.Office.Interop.Outlook
     public interface InspectorEvents_Event
     {
         event InspectorEvents_CloseEventHandler Close;
-    }
-
-    [ComImport, Guid("0006302A-0000-0000-C000-000000000046")]
-    public interface InspectorEvents_10_Event
-    {
-        event InspectorEvents_10_CloseEventHandler Close;
     }
 
     [ComImport, Guid("00063079-0000-0000-C000-000000000046")]

@@ -272,7 +272,6 @@ namespace Redemption
         public DateTime SentOn => Mail.SentOn;
         public DateTime ReceivedTime => Mail.ReceivedTime;
         public bool Sent => Mail.Sent;
-        public bool UnRead { get => Mail.UnRead; set => Mail.UnRead = value; }
         public string MessageClass { get => Mail.MessageClass; set => Mail.MessageClass = value; }
         public string Categories { get => Mail.Categories; set => Mail.Categories = value; }
         public string EntryID => fileName == null ? Mail.EntryID : string.Empty;

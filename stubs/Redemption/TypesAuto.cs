@@ -120,7 +120,6 @@ namespace Redemption
         DateTime SentOn { get; }
         DateTime ReceivedTime { get; }
         bool Sent { get; }
-        bool UnRead { get; set; }
         string MessageClass { get; set; }
         string Categories { get; set; }
         string StoreID { get; }

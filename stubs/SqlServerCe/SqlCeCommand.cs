@@ -14,14 +14,6 @@ namespace System.Data.SqlServerCe
 
         public SqlCeCommand() { }
 
-        public SqlCeCommand(string commandText) { CommandText = commandText; }
-
-        public SqlCeCommand(string commandText, SqlCeConnection connection)
-        {
-            CommandText = commandText;
-            _connection = connection;
-        }
-
         public override string CommandText { get; set; } = string.Empty;
         public override int CommandTimeout { get; set; }
         public override CommandType CommandType { get; set; } = CommandType.Text;

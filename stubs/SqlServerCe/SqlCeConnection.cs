@@ -11,8 +11,6 @@ namespace System.Data.SqlServerCe
         private SdfFile _file;
         private SqliteConnection _sqlite;
 
-        public SqlCeConnection() { }
-
         public SqlCeConnection(string connectionString)
         {
             ConnectionString = connectionString;

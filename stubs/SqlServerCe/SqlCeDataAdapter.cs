@@ -7,8 +7,6 @@ namespace System.Data.SqlServerCe
     {
         public event EventHandler<RowUpdatingEventArgs> RowUpdating;
 
-        public SqlCeDataAdapter() { }
-
         public SqlCeDataAdapter(SqlCeCommand selectCommand)
         {
             SelectCommand = selectCommand;

@@ -97,6 +97,8 @@ namespace Microsoft.Office.Interop.Word
             Set("MailMerge", new MailMergeClass());
             Set("Hyperlinks", new HyperlinksClass());
             Set("Final", false);
+            // Kept in memory only: the stand-in does not write them into the file.
+            Set("CustomDocumentProperties", new Microsoft.Office.Core.DocumentPropertiesClass());
         }
 
         /// <summary>The document's text as the stand-in reads it (its bytes as UTF-8).</summary>

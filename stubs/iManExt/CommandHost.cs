@@ -201,9 +201,24 @@ namespace Com.Jaldenex.Worksite.iManExt
         {
             if (Name == null)
                 throw new ArgumentNullException(nameof(Name));
-            // As COM marshals a VARIANT, the list keeps its own copy of an array (callers clear theirs after Add).
+            // As COM marshals a VARIANT: a DispatchWrapper arrives as the object it wraps (VT_DISPATCH), an array of them as
+            // an array of those objects; the list keeps its own copy of an array (callers clear theirs after Add).
+            if (Value is DispatchWrapper wrapper)
+                Value = wrapper.WrappedObject;
             if (Value is Array array)
+            {
                 Value = array.Clone();
+                if (array.Rank == 1 && array.Length > 0 && array.GetValue(array.GetLowerBound(0)) is DispatchWrapper)
+                {
+                    var unwrapped = new object[array.Length];
+                    for (int j = 0; j < array.Length; j++)
+                    {
+                        object element = array.GetValue(array.GetLowerBound(0) + j);
+                        unwrapped[j] = element is DispatchWrapper w ? w.WrappedObject : element;
+                    }
+                    Value = unwrapped;
+                }
+            }
             int i = IndexOf(Name);
             if (i >= 0)
                 _items[i].Value = Value;

@@ -73,8 +73,11 @@ namespace Com.Jaldenex.Worksite.IManExProfile
             }
         }
 
+        /// <summary>With no profile file loaded or named yet, the profile is the one beside the document's checkout path.</summary>
         public void LoadProfile(IManDocument pDoc, int loadMode)
         {
+            if (_prf == null && !string.IsNullOrEmpty(pDoc.CheckoutPath))
+                _prf = PrfPath(pDoc.CheckoutPath);
             Dictionary<string, string> profile = Group(ProfileGroup);
             profile["DOCID"] = pDoc.ObjectID;
             profile["DB"] = pDoc.Database.Name;

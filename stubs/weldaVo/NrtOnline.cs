@@ -155,7 +155,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
     {
         public void Add(HistEvent activity, int duration, int pagesPrinted, string application, string comment, string location, string s1, string s2, object n1, object n2, object n3)
         {
-            m_List.Add(new StoreHistory { Activity = (int)activity, When = DateTime.Now, User = m_Db.InternalSession.UserID, Application = application, Comment = comment, Location = location });
+            m_List.Add(new StoreHistory { Activity = (int)activity, When = DateTime.Now, User = m_Db.InternalSession.UserID, PagesPrinted = pagesPrinted, Application = application, Comment = comment, Location = location });
             m_Save();
         }
     }

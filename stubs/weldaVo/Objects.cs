@@ -876,9 +876,13 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         {
             switch (ext)
             {
-                case "DOC": case "DOCX": case "DOT": case "DOTX": case "RTF": return "WORD";
-                case "XLS": case "XLSX": case "XLSM": return "EXCEL";
-                case "PPT": case "PPTX": return "PPT";
+                // the earlier binary formats and the XML formats of Office 2007 on are types of their own
+                case "DOC": case "DOT": case "RTF": return "WORD";
+                case "DOCX": case "DOTX": case "DOCM": case "DOTM": return "WORDX";
+                case "XLS": return "EXCEL";
+                case "XLSX": case "XLSM": return "EXCELX";
+                case "PPT": return "PPT";
+                case "PPTX": return "PPTX";
                 case "MSG": case "EML": return "MIME";
                 case "PDF": return "ACROBAT";
                 case "TXT": return "ANSI";
@@ -1122,7 +1126,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         public IEnumerator GetEnumerator() { return m_List.GetEnumerator(); }
         public void Add(imHistEvent activity, int duration, int pagesPrinted, string application, string comment, string location, string s1, string s2, object n1, object n2, object n3)
         {
-            m_List.Add(new StoreHistory { Activity = (int)activity, When = DateTime.Now, User = m_Db.InternalSession.UserID, Application = application, Comment = comment, Location = location });
+            m_List.Add(new StoreHistory { Activity = (int)activity, When = DateTime.Now, User = m_Db.InternalSession.UserID, PagesPrinted = pagesPrinted, Application = application, Comment = comment, Location = location });
             m_Save();
         }
     }

@@ -38,6 +38,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         [XmlAttribute] public int Activity;
         [XmlAttribute] public DateTime When;
         [XmlAttribute] public string User;
+        [XmlAttribute] public int PagesPrinted;
         public string Application;
         public string Comment;
         public string Location;

@@ -104,45 +104,149 @@ namespace WorkSiteOfficeAddins.Tests
 
         /// <summary>
         /// Closing the document in Word queues it for the add-in's close handler (050 WSFilehandler), which runs from the
-        /// add-in's timer. Here the handler cannot resolve the document from its file name (see the report: the path is
-        /// split on Path.DirectorySeparatorChar, '/' under Mono, while Word names files with '\') and says so.
+        /// add-in's timer: the file as the user last saved it replaces the checked-out version in the DMS (no new version),
+        /// the checkout is released, and Word's recent files get a link file for the DMS document (made from the client's
+        /// "New" template).
         /// </summary>
         [Fact]
-        public void Close_HandsTheClosedDmsDocumentToTheCloseHandler()
+        public void Close_ChecksTheSavedDmsDocumentInOverTheOriginal_AndReleasesTheCheckout()
+        {
+            string templates = Path.Combine(Path.GetTempPath(), "worksiteofficeaddins-tests", "install", "New");
+            Directory.CreateDirectory(templates);
+            File.WriteAllText(Path.Combine(templates, "Blank.docx"), "");
+            try
+            {
+                WithDmsDocument("Tender", null, (word, connect, document) =>
+                {
+                    string name = word.ActiveDocument.FullName;
+                    ((Word.DocumentClass)word.ActiveDocument).Content_Bytes = System.Text.Encoding.UTF8.GetBytes("text of Tender, signed");
+
+                    CloseAnswering("Yes", word, document);
+
+                    Assert.DoesNotContain(word.Documents.Cast<Word.Document>(), d => d.FullName == name);
+                    IManDocument latest = document.Database.GetDocument(document.Number, 0);
+                    Assert.False(latest.CheckedOut);
+                    Assert.Equal(document.Version, latest.Version);
+                    Assert.Equal("text of Tender, signed", Content(latest));
+                    Assert.Equal(document.Number + "_" + document.Version + "_Tender.docx", word.RecentFiles.Cast<Word.RecentFile>().First().Name);
+                });
+            }
+            finally
+            {
+                Directory.Delete(templates, true);
+            }
+        }
+
+        [Fact]
+        public void Close_WithoutSavingTheChanges_ChecksTheDocumentInAsItWas()
         {
             WithDmsDocument("Tender", null, (word, connect, document) =>
             {
-                string name = word.ActiveDocument.FullName;
-                var said = new List<string>();
-                using (var user = new Timer { Interval = 100 })
-                {
-                    user.Tick += (sender, e) =>
-                    {
-                        foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name == "MessageBoxForm").ToList())
-                        {
-                            said.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
-                            box.Close();
-                        }
-                    };
-                    user.Start();
-                    object save = false, missing = Type.Missing;
-                    word.ActiveDocument.Close(ref save, ref missing, ref missing);
-                    for (int i = 0; i < 100 && said.Count == 0; i++)
-                    {
-                        Application.DoEvents();
-                        System.Threading.Thread.Sleep(100);
-                    }
-                }
+                ((Word.DocumentClass)word.ActiveDocument).Content_Bytes = System.Text.Encoding.UTF8.GetBytes("text of Tender, signed");
 
-                Assert.DoesNotContain(word.Documents.Cast<Word.Document>(), d => d.FullName == name);
-                Assert.StartsWith(name + " could not be found in WorkSite.", Assert.Single(said));
+                CloseAnswering("No", word, document);
+
+                IManDocument latest = document.Database.GetDocument(document.Number, 0);
+                Assert.False(latest.CheckedOut);
+                Assert.Equal(document.Version, latest.Version);
+                Assert.Equal("text of Tender", Content(latest));
+            });
+        }
+
+        /// <summary>A declared document is not replaced: closing it checks the saved file in as a new version.</summary>
+        [Fact]
+        public void Close_OfADeclaredDocument_ChecksTheSavedFileInAsANewVersion()
+        {
+            WithDmsDocument("Lease", d => d.SetAttributeByID(imProfileAttributeID.imProfileIndexable, "Y"), (word, connect, document) =>
+            {
+                ((Word.DocumentClass)word.ActiveDocument).Content_Bytes = System.Text.Encoding.UTF8.GetBytes("text of Lease, signed");
+
+                CloseAnswering("Yes", word, document);
+
+                IManDocument latest = document.Database.GetDocument(document.Number, 0);
+                Assert.Equal(document.Version + 1, latest.Version);
+                Assert.Equal("text of Lease, signed", Content(latest));
+                IManDocument original = document.Database.GetDocument(document.Number, document.Version);
+                Assert.False(original.CheckedOut);
+                Assert.Equal("text of Lease", Content(original));
             });
         }
 
         /// <summary>
-        /// Logs in, puts a new DMS document (description, profile changes) checked out in Word, runs the test, logs out.
+        /// Delete (ribbon Jaldenex.DeleteDocument -> 050 WSDeleteDoc) releases the open document's checkout and deletes it
+        /// from the DMS, with its local copy; from the ribbon only an empty document (the command's zero-byte condition).
         /// </summary>
-        static void WithDmsDocument(string description, Action<IManDocument> profile, Action<Word.ApplicationClass, Com.weldaVo.WorkSiteOfficeAddins.Connect, IManDocument> test)
+        [Fact]
+        public void DeleteDocument_DeletesTheOpenEmptyDmsDocumentAndItsLocalCopy()
+        {
+            WithDmsDocument("Draft", null, (word, connect, document) =>
+            {
+                string name = word.ActiveDocument.FullName;
+
+                connect.OnWorkSiteAction(new RibbonControl("Jaldenex.DeleteDocument", null, word.ActiveWindow));
+
+                Assert.Null(document.Database.GetDocument(document.Number, document.Version));
+                Assert.False(File.Exists(name));
+            }, "");
+        }
+
+        /// <summary>The ribbon leaves WSDeleteDoc's zero-byte condition on (WSDeleteDoc.cs:159): a document with content stays.</summary>
+        [Fact]
+        public void DeleteDocument_FromTheRibbon_LeavesADocumentWithContentCheckedOut()
+        {
+            WithDmsDocument("Tender", null, (word, connect, document) =>
+            {
+                connect.OnWorkSiteAction(new RibbonControl("Jaldenex.DeleteDocument", null, word.ActiveWindow));
+
+                IManDocument kept = document.Database.GetDocument(document.Number, document.Version);
+                Assert.NotNull(kept);
+                Assert.True(kept.CheckedOut);
+                Assert.Equal("text of Tender", Content(kept));
+            });
+        }
+
+        /// <summary>
+        /// Closes the open DMS document in Word, the user pressing the named button of the add-in's save prompt, and waits
+        /// (up to 10 s) for the add-in's timer to have handed it to the close handler.
+        /// </summary>
+        static void CloseAnswering(string button, Word.ApplicationClass word, IManDocument document)
+        {
+            using (var user = new Timer { Interval = 100 })
+            {
+                user.Tick += (sender, e) =>
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name == "MessageBoxForm").ToList())
+                        box.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == button).PerformClick();
+                };
+                user.Start();
+                object save = false, missing = Type.Missing;
+                word.ActiveDocument.Close(ref save, ref missing, ref missing);
+                for (int i = 0; i < 100 && document.Database.GetDocument(document.Number, document.Version).CheckedOut; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(100);
+                }
+            }
+        }
+
+        static string Content(IManDocument document)
+        {
+            string copy = Path.Combine(Path.GetTempPath(), "worksiteofficeaddins-tests", Guid.NewGuid().ToString("N") + "." + document.Extension);
+            document.GetCopy(copy, imGetCopyOptions.imNativeFormat);
+            try
+            {
+                return File.ReadAllText(copy);
+            }
+            finally
+            {
+                File.Delete(copy);
+            }
+        }
+
+        /// <summary>
+        /// Logs in, puts a new DMS document (description, profile changes, text) checked out in Word, runs the test, logs out.
+        /// </summary>
+        static void WithDmsDocument(string description, Action<IManDocument> profile, Action<Word.ApplicationClass, Com.weldaVo.WorkSiteOfficeAddins.Connect, IManDocument> test, string text = null)
         {
             var word = AddinHost.InstalledWord();
             var connect = AddinHost.Connect(word);
@@ -150,7 +254,7 @@ namespace WorkSiteOfficeAddins.Tests
             connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, word.ActiveWindow));
             try
             {
-                test(word, connect, OpenFromPortable(word, description, profile));
+                test(word, connect, OpenFromPortable(word, description, profile, text));
             }
             finally
             {
@@ -162,16 +266,16 @@ namespace WorkSiteOfficeAddins.Tests
         /// <summary>
         /// A new DMS document checked out as the DMS client checks out for the add-in: into its portable folder
         /// (&lt;portable&gt;/&lt;database&gt;/&lt;user&gt;/&lt;number&gt;_&lt;version&gt;.docx, the host setting PortableDir) beside its
-        /// profile, then opened in Word.
+        /// profile, then opened in Word. Its text is "text of " and the description unless given.
         /// </summary>
-        internal static IManDocument OpenFromPortable(Word.ApplicationClass word, string description, Action<IManDocument> profileChange = null)
+        internal static IManDocument OpenFromPortable(Word.ApplicationClass word, string description, Action<IManDocument> profileChange = null, string text = null)
         {
             IManSession session = WSApplication.GetWSApplication().DMS.Sessions.Cast<IManSession>().First(s => s.Connected);
             string portable = Path.Combine(Path.GetTempPath(), "worksiteofficeaddins-tests", Guid.NewGuid().ToString("N"));
             ComActivation.HostSettings.Values["PortableDir"] = portable;
             Directory.CreateDirectory(portable);
             string file = Path.Combine(portable, "new.docx");
-            File.WriteAllText(file, "text of " + description);
+            File.WriteAllText(file, text ?? "text of " + description);
             IManDocument doc = session.PreferredDatabase.CreateDocument();
             doc.SetAttributeByID(imProfileAttributeID.imProfileDescription, description);
             profileChange?.Invoke(doc);

@@ -95,12 +95,12 @@ namespace WorkSiteOfficeAddins.Tests
         /// <summary>
         /// Convert on a DMS document in Word 97-2003 format: the ribbon's convert button runs Word's own upgrade command,
         /// which the add-in takes over (WSCommandManager.OnActionConvert -> the command table's Jaldenex.FileConversion,
-        /// 050 WSFileConversion) and cancels, so Word does not upgrade the DMS document's local copy itself. (Under Mono
-        /// the conversion stops where 050 MiscUtil.2.cs:293 splits Word's Windows-style file name at '/', so the DMS
-        /// document is not found, WSFileConversion.cs:156.)
+        /// 050 WSFileConversion) and cancels, so Word does not upgrade the DMS document's local copy itself. The command
+        /// converts the copy, keeps it under its old name and notes the database's type for the new format; when the user
+        /// closes the document and checks it in (the close handler, 050 WSFilehandler), the DMS document takes that type.
         /// </summary>
         [Fact]
-        public void Convert_OfADmsDocument_RunsWordsUpgradeThroughTheAddin_WhichCancelsWordsOwn()
+        public void Convert_OfADmsDocument_GivesItTheNewFormatsTypeWhenCheckedInOnClose()
         {
             var word = AddinHost.InstalledWord();
             var connect = AddinHost.Connect(word);
@@ -110,12 +110,86 @@ namespace WorkSiteOfficeAddins.Tests
             {
                 IManDocument document = StoredDocument("old format", ".doc");
                 OpenFromDms(connect, word, document);
+                string name = word.ActiveDocument.FullName;
+                Assert.Equal("WORD", document.Type.Name);
 
                 connect.OnWorkSiteAction(new RibbonControl("Jaldenex.WorkSiteUpgradeDocument", null, word.ActiveWindow));
                 Assert.Equal("UpgradeDocument", ((CommandBarsClass)word.CommandBars).Executed.Last());
                 bool cancelled = RunBuiltInCommand(connect, "Microsoft.Word.Document", "UpgradeDocument", word.ActiveWindow);
 
                 Assert.True(cancelled);
+                Assert.Equal(name, word.ActiveDocument.FullName);
+                object save = false, missing = Type.Missing;
+                using (Press("Yes"))
+                {
+                    word.ActiveDocument.Close(ref save, ref missing, ref missing);
+                    for (int i = 0; i < 100 && document.CheckedOut; i++)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(100);
+                        document = document.Database.GetDocument(document.Number, document.Version);
+                    }
+                }
+                Assert.False(document.CheckedOut);
+                Assert.Equal("WORDX", document.Type.Name);
+            }
+            finally
+            {
+                connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, word.ActiveWindow));
+            }
+        }
+
+        /// <summary>The user at the screen presses the named button of each message box that comes up.</summary>
+        static Timer Press(string button)
+        {
+            var user = new Timer { Interval = 100 };
+            user.Tick += (sender, e) =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name == "MessageBoxForm").ToList())
+                    box.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == button).PerformClick();
+            };
+            user.Start();
+            return user;
+        }
+
+        /// <summary>
+        /// Recording a print (050 WSRecordFilePrint, the command table's WSRecordFilePrint that 052's FilePrintOut hands
+        /// the printed file to, its page count as the file type): online, the print goes into the DMS document's history
+        /// with the pages printed (MiscUtil.4.cs RecordAuditTrial). (Through Word's print command it is not reached here:
+        /// 052 hands prints over only in portable mode, WSCommandManager_0041.cs:558/:641-646, and the command records only
+        /// online, WSRecordFilePrint.cs:394; the mode is re-read only for a subscriber of its OnSnapConnect, :383, and 052
+        /// does not subscribe the print handler, :520-528.)
+        /// </summary>
+        [Fact]
+        public void RecordFilePrint_Online_PutsThePrintInTheDmsDocumentsHistory()
+        {
+            var word = AddinHost.InstalledWord();
+            var connect = AddinHost.Connect(word);
+            AddinHost.StartupComplete(connect);
+            connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, word.ActiveWindow));
+            try
+            {
+                IManDocument document = StoredDocument("to print");
+                OpenFromDms(connect, word, document);
+                var print = new Com.weldaVo.WorkSiteOfficeAddinExt.WSRecordFilePrint
+                {
+                    ApplicationObject = word,
+                    ApplicationName = "WORD",
+                    ApplicationMode = Com.weldaVo.WorkSiteAddinInterfaces.EnumApplicationMode.Online,
+                    ActiveFile = new Com.weldaVo.WorkSiteAddinInterfaces.WSFile { FullName = word.ActiveDocument.FullName, FileType = "3" },
+                };
+                bool cancel = false;
+
+                Assert.True(print.Execute(ref cancel));
+
+                document = document.Database.GetDocument(document.Number, document.Version);
+                var history = new System.Collections.Generic.List<StoreHistory>();
+                for (var entries = ((HistoryListImpl)document.HistoryList).GetEnumerator(); entries.MoveNext(); )
+                    history.Add((StoreHistory)entries.Current);
+                // the event the add-in records a print under (MiscUtil.4.cs:110)
+                StoreHistory printed = Assert.Single(history, h => h.Activity == 10);
+                Assert.Equal(3, printed.PagesPrinted);
+                Assert.Equal("WORD", printed.Application);
             }
             finally
             {

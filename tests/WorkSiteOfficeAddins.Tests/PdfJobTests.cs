@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Com.Jaldenex.WorkSite.weldaVo;
-using Jaldenex.Worksite.Common;
 using Microsoft.Office.Core;
 using Xunit;
 using Word = Microsoft.Office.Interop.Word;
@@ -14,60 +13,106 @@ namespace WorkSiteOfficeAddins.Tests
     /// <summary>
     /// The PDF jobs of part 050 reached as Word reaches them: a ribbon button through the add-in's dispatch
     /// (Connect.OnWorkSiteAction -> the command table's class, created by name from 050 -> its IWS* interface), on a DMS
-    /// document the client opened into Word. Logged in to the DMS stand-in; each test logs out again.
+    /// document the client checked out into Word (its portable folder). Logged in to the DMS stand-in; mails go to the
+    /// host's outbox folder (host setting MailOutbox); each test logs out again.
     /// </summary>
     public class PdfJobTests
     {
         [Fact]
-        public void SendAsPdf_AsksForThePdfOptionsOfTheOpenDmsDocument()
+        public void SendAsPdf_ChecksInThePdfAsANewVersion_AndMailsALinkToIt()
         {
+            WithDmsDocumentInWord((word, connect, source, outbox) =>
+            {
+                List<Form> shown = ClickAndPress(connect, word, "Jaldenex.SendAsPDF", "OK");
+
+                // obdaDex's options dialog with dortaLia's Word export options in it.
+                Form options = Assert.Single(shown, f => f is obdaDex.SaveAsPortableDocForm);
+                Assert.Equal("Send As PDF Options", options.Text);
+                Assert.Contains(All(options), c => c is dortaLia.WordOptionsForm);
+                // The PDF is the document's new version, and the mail links to that version.
+                Assert.StartsWith("%PDF", Content(source.Database.GetDocument(source.Number, 2), outbox));
+                string mail = Assert.Single(Directory.GetDirectories(outbox));
+                Assert.Contains(source.Database.Name + "!" + source.Number + ".2", File.ReadAllText(Path.Combine(mail, "message.txt")));
+            });
+        }
+
+        [Fact]
+        public void SendAsPdf_CancelledInTheOptions_ChecksInNothingAndMailsNothing()
+        {
+            WithDmsDocumentInWord((word, connect, source, outbox) =>
+            {
+                List<Form> shown = ClickAndPress(connect, word, "Jaldenex.SendAsPDF", "Cancel");
+
+                Assert.Single(shown, f => f is obdaDex.SaveAsPortableDocForm);
+                Assert.Null(source.Database.GetDocument(source.Number, 2));
+                Assert.False(Directory.Exists(outbox) && Directory.GetDirectories(outbox).Length > 0);
+            });
+        }
+
+        [Fact]
+        public void SaveAsPdf_StoresAPdfOfTheOpenDmsDocumentInTheDms()
+        {
+            WithDmsDocumentInWord((word, connect, source, outbox) =>
+            {
+                List<Form> shown = ClickAndPress(connect, word, "Jaldenex.WorkSiteSaveAsFixedFormatDoc", "OK");
+
+                // obdaDex's options dialog ("new document"), then the client's save dialog makes the next document, with the
+                // open document's profile, and the PDF is checked in as its content.
+                Assert.Single(shown, f => f is obdaDex.SaveAsPortableDocForm);
+                IManDocument pdf = source.Database.GetDocument(source.Number + 1, 1);
+                Assert.NotNull(pdf);
+                Assert.Equal("Tender", pdf.Description);
+                Assert.StartsWith("%PDF", Content(pdf, outbox));
+            });
+        }
+
+        [Fact]
+        public void SaveAsPdf_CancelledInTheOptions_StoresNothing()
+        {
+            WithDmsDocumentInWord((word, connect, source, outbox) =>
+            {
+                List<Form> shown = ClickAndPress(connect, word, "Jaldenex.WorkSiteSaveAsFixedFormatDoc", "Cancel");
+
+                Assert.Single(shown, f => f is obdaDex.SaveAsPortableDocForm);
+                Assert.Null(source.Database.GetDocument(source.Number + 1, 1));
+            });
+        }
+
+        /// <summary>Logs in, opens a new DMS document ("Tender") from the client's portable folder in Word, runs the test, logs out.</summary>
+        static void WithDmsDocumentInWord(Action<Word.ApplicationClass, Com.weldaVo.WorkSiteOfficeAddins.Connect, IManDocument, string> test)
+        {
+            string outbox = Path.Combine(Path.GetTempPath(), "worksiteofficeaddins-tests", Guid.NewGuid().ToString("N"));
+            ComActivation.HostSettings.Values["MailOutbox"] = outbox;
             var word = AddinHost.InstalledWord();
             var connect = AddinHost.Connect(word);
             AddinHost.StartupComplete(connect);
             connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, word.ActiveWindow));
             try
             {
-                OpenFromDms(word, "Tender", ".docx");
-
-                List<Form> shown = ClickAndPressOK(connect, word, "Jaldenex.SendAsPDF");
-
-                // obdaDex's options dialog with dortaLia's Word export options in it.
-                Form options = Assert.Single(shown, f => f is obdaDex.SaveAsPortableDocForm);
-                Assert.Equal("Send As PDF Options", options.Text);
-                Assert.Contains(All(options), c => c is dortaLia.WordOptionsForm);
+                test(word, connect, DocumentJobTests.OpenFromPortable(word, "Tender"), outbox);
             }
             finally
             {
+                ComActivation.HostSettings.Values.Remove("MailOutbox");
+                ComActivation.HostSettings.Values.Remove("PortableDir");
                 connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, word.ActiveWindow));
             }
         }
 
-        /// <summary>A new DMS document, opened in Word as the DMS client opens it for the add-in (checked out beside its profile).</summary>
-        static void OpenFromDms(Word.ApplicationClass word, string description, string extension)
+        /// <summary>The stored content of a DMS document version (fetched into the given folder).</summary>
+        static string Content(IManDocument document, string folder)
         {
-            IManSession session = WSApplication.GetWSApplication().DMS.Sessions.Cast<IManSession>().First(s => s.Connected);
-            string dir = Path.Combine(Path.GetTempPath(), "worksiteofficeaddins-tests", Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            string file = Path.Combine(dir, "new" + extension);
-            File.WriteAllText(file, description);
-            IManDocument doc = session.PreferredDatabase.CreateDocument();
-            doc.SetAttributeByID(imProfileAttributeID.imProfileDescription, description);
-            object errors = null;
-            doc = doc.CheckIn(file, imCheckinDisposition.imCheckinNewDocument, default(imCheckinOptions), ref errors);
-
-            Com.Jaldenex.Worksite.iManExt.ContextItems context = new Com.Jaldenex.Worksite.iManExt.ContextItemsClass();
-            context.Add("SelectedNRTDocuments", new object[] { doc });
-            context.Add("IManExt.OpenCmd.Integration", true);
-            context.Add("IManExt2.DocOpenLocation", dir);
-            Com.Jaldenex.Worksite.iManExt.ICommand open = new Com.Jaldenex.Worksite.iManExt.OpenCmdClass();
-            open.Initialize(context);
-            open.Execute();
-            object local = context.Item("IManExt.OpenCmd.ING.FileLocation");
-            word.Documents.Open(ref local);
+            Assert.NotNull(document);
+            Directory.CreateDirectory(folder);
+            string copy = Path.Combine(folder, document.Number + "_" + document.Version + ".copy");
+            document.GetCopy(copy, imGetCopyOptions.imNativeFormat);
+            string text = File.ReadAllText(copy);
+            File.Delete(copy);
+            return text;
         }
 
-        /// <summary>Clicks the ribbon button; the user presses OK in each window it shows (closes one without OK). Returns the windows.</summary>
-        static List<Form> ClickAndPressOK(Com.weldaVo.WorkSiteOfficeAddins.Connect connect, Word.ApplicationClass word, string id)
+        /// <summary>Clicks the ribbon button; the user presses the named button in each window it shows (closes one without it). Returns the windows.</summary>
+        static List<Form> ClickAndPress(Com.weldaVo.WorkSiteOfficeAddins.Connect connect, Word.ApplicationClass word, string id, string button)
         {
             var shown = new List<Form>();
             using (var user = new Timer { Interval = 100 })
@@ -77,9 +122,9 @@ namespace WorkSiteOfficeAddins.Tests
                     foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && !shown.Contains(f)).ToList())
                     {
                         shown.Add(form);
-                        Button ok = All(form).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "OK");
-                        if (ok != null)
-                            ok.PerformClick();
+                        Button pressed = All(form).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == button);
+                        if (pressed != null)
+                            pressed.PerformClick();
                         else
                             form.Close();
                     }

@@ -66,8 +66,6 @@ namespace SourceGrid2.Cells.Real
 
     public class Link : Cell
     {
-        public Link() { }
-
         public Link(object value, PositionEventHandler click) : base(value)
         {
             if (click != null) Click += click;
@@ -83,8 +81,6 @@ namespace SourceGrid2.Cells.Real
 
     public class ColumnHeader : Cell
     {
-        public ColumnHeader() { }
-
         public ColumnHeader(object value) : base(value) { }
 
         public bool SortAscending { get; private set; }

@@ -37,7 +37,6 @@ namespace SourceGrid2
         public int Width { get; set; }
 
         public static readonly RectangleBorder NoBorder = new RectangleBorder(Color.Transparent, 0);
-        public static readonly RectangleBorder RaisedBorder = new RectangleBorder(SystemColors.ControlDark, 1);
     }
 
     public class RowInfo

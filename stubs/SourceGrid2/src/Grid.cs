@@ -163,10 +163,6 @@ namespace SourceGrid2
                 SetFocusCell(p, true);
         }
 
-        public virtual void OnGridMouseUp(MouseEventArgs e)
-        {
-        }
-
         /// <summary>Runs the keys the grid handles itself.</summary>
         public virtual void OnGridKeyDown(KeyEventArgs e)
         {
@@ -328,12 +324,6 @@ namespace SourceGrid2
                 Focus();
                 base.OnMouseDown(e);
                 _grid.OnGridMouseDown(e);
-            }
-
-            protected override void OnMouseUp(MouseEventArgs e)
-            {
-                base.OnMouseUp(e);
-                _grid.OnGridMouseUp(e);
             }
 
             protected override void OnMouseClick(MouseEventArgs e)

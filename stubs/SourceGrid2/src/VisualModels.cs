@@ -72,8 +72,6 @@ namespace SourceGrid2.VisualModels
 
     public class Common : VisualModelBase
     {
-        public Common() : this(true) { }
-
         public Common(bool readOnly) : base(readOnly) { }
 
         public static readonly Common Default = new Common(true);

@@ -46,8 +46,7 @@ namespace Xceed.Grid
     {
         Normal,
         Selected,
-        InactiveSelected,
-        Highlighted
+        InactiveSelected
     }
 
     public enum SortDirection

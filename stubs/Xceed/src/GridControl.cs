@@ -352,11 +352,7 @@ namespace Xceed.Grid
             foreach (Group g in group.GroupList)
             {
                 foreach (Row h in g.HeaderRows) if (h.Visible) { h.Indent = indent; body.Add(new Entry { Row = h, Body = true }); }
-                if (!g.Collapsed)
-                {
-                    AddBody(g, level + 1, body);
-                    foreach (Row f in g.FooterRows) if (f.Visible) { f.Indent = indent; body.Add(new Entry { Row = f, Body = true }); }
-                }
+                if (!g.Collapsed) AddBody(g, level + 1, body);
             }
             foreach (DataRow r in group.DataRowList) if (r.Visible) { r.Indent = indent; body.Add(new Entry { Row = r, Body = true }); }
         }

@@ -15,7 +15,6 @@ namespace Xceed.Grid
         {
             SideMargin = new GroupMargin();
             HeaderRows = new RowList(null, this);
-            FooterRows = new RowList(null, this);
         }
 
         public virtual GridControl GridControl { get { return _grid ?? ParentGroup?.GridControl; } }
@@ -27,7 +26,6 @@ namespace Xceed.Grid
         public GroupMargin SideMargin { get; private set; }
 
         public RowList HeaderRows { get; private set; }
-        public RowList FooterRows { get; private set; }
 
         public bool Collapsed
         {
@@ -61,7 +59,6 @@ namespace Xceed.Grid
             SideMargin.Visible = template.SideMargin.Visible;
             SideMargin.BackColor = template.SideMargin.BackColor;
             foreach (Row r in template.HeaderRows) HeaderRows.Add(r.Clone());
-            foreach (Row r in template.FooterRows) FooterRows.Add(r.Clone());
         }
     }
 

@@ -57,14 +57,8 @@ namespace DevComponents.AdvTree
 
         public event AdvTreeNodeCancelEventHandler BeforeExpand;
         public event AdvTreeNodeEventHandler AfterExpand;
-        public event AdvTreeNodeCancelEventHandler BeforeCollapse;
         public event AdvTreeNodeEventHandler AfterCollapse;
-        public event AdvTreeNodeCancelEventHandler BeforeNodeSelect;
-        public event AdvTreeNodeEventHandler AfterNodeSelect;
         public event EventHandler SelectionChanged;
-        public event TreeNodeMouseEventHandler NodeClick;
-        public event TreeNodeMouseEventHandler NodeDoubleClick;
-        public event TreeNodeMouseEventHandler NodeMouseEnter;
         public event TreeNodeMouseEventHandler NodeMouseLeave;
         public event TreeNodeMouseEventHandler NodeMouseHover;
 
@@ -89,13 +83,9 @@ namespace DevComponents.AdvTree
         public void SelectNode(Node node, eTreeAction action)
         {
             if (node == _selected) return;
-            var before = new AdvTreeNodeCancelEventArgs(action, node);
-            BeforeNodeSelect?.Invoke(this, before);
-            if (before.Cancel) return;
             _selected = node;
             if (node != null) ScrollIntoView(node);
             Invalidate();
-            AfterNodeSelect?.Invoke(this, new AdvTreeNodeEventArgs(action, node));
             SelectionChanged?.Invoke(this, EventArgs.Empty);
         }
 
@@ -116,13 +106,6 @@ namespace DevComponents.AdvTree
         }
 
         internal void RaiseAfterExpand(Node node, eTreeAction action) { AfterExpand?.Invoke(this, new AdvTreeNodeEventArgs(action, node)); }
-
-        internal bool RaiseBeforeCollapse(Node node, eTreeAction action)
-        {
-            var e = new AdvTreeNodeCancelEventArgs(action, node);
-            BeforeCollapse?.Invoke(this, e);
-            return !e.Cancel;
-        }
 
         internal void RaiseAfterCollapse(Node node, eTreeAction action)
         {
@@ -329,7 +312,7 @@ namespace DevComponents.AdvTree
 
         private TreeNodeMouseEventArgs NodeArgs(Node node, MouseEventArgs e)
         {
-            return new TreeNodeMouseEventArgs(node, e.Button, e.Clicks, e.Delta, e.X, e.Y);
+            return new TreeNodeMouseEventArgs(node, e.Button, e.Clicks, e.X, e.Y);
         }
 
         protected override void OnMouseDown(MouseEventArgs e)
@@ -349,19 +332,11 @@ namespace DevComponents.AdvTree
             base.OnMouseDown(e);
         }
 
-        protected override void OnMouseClick(MouseEventArgs e)
-        {
-            base.OnMouseClick(e);
-            Node node = GetNodeAt(e.X, e.Y);
-            if (node != null) NodeClick?.Invoke(this, NodeArgs(node, e));
-        }
-
         protected override void OnMouseDoubleClick(MouseEventArgs e)
         {
             base.OnMouseDoubleClick(e);
             Node node = GetNodeAt(e.X, e.Y);
             if (node == null) return;
-            NodeDoubleClick?.Invoke(this, NodeArgs(node, e));
             if (node.HasExpandButton && e.Button == MouseButtons.Left)
             {
                 if (node.Expanded) node.Collapse(eTreeAction.Mouse); else node.Expand(eTreeAction.Mouse);
@@ -375,7 +350,6 @@ namespace DevComponents.AdvTree
             if (node == _hover) return;
             if (_hover != null) NodeMouseLeave?.Invoke(this, NodeArgs(_hover, e));
             _hover = node;
-            if (node != null) NodeMouseEnter?.Invoke(this, NodeArgs(node, e));
             ResetMouseEventArgs();
         }
 
@@ -384,7 +358,7 @@ namespace DevComponents.AdvTree
             base.OnMouseHover(e);
             if (_hover == null) return;
             Point p = PointToClient(Control.MousePosition);
-            NodeMouseHover?.Invoke(this, new TreeNodeMouseEventArgs(_hover, MouseButtons.None, 0, 0, p.X, p.Y));
+            NodeMouseHover?.Invoke(this, new TreeNodeMouseEventArgs(_hover, MouseButtons.None, 0, p.X, p.Y));
         }
 
         protected override void OnMouseLeave(EventArgs e)
@@ -394,7 +368,7 @@ namespace DevComponents.AdvTree
             Node left = _hover;
             _hover = null;
             Point p = PointToClient(Control.MousePosition);
-            NodeMouseLeave?.Invoke(this, new TreeNodeMouseEventArgs(left, MouseButtons.None, 0, 0, p.X, p.Y));
+            NodeMouseLeave?.Invoke(this, new TreeNodeMouseEventArgs(left, MouseButtons.None, 0, p.X, p.Y));
         }
 
         protected override void OnMouseWheel(MouseEventArgs e)

@@ -131,8 +131,6 @@ namespace DevComponents.AdvTree
             ImageIndex = -1;
         }
 
-        public Node(string text) : this() { Text = text; }
-
         /// <summary>The node's own text, which is the text of its first cell.</summary>
         public string Text
         {
@@ -208,7 +206,6 @@ namespace DevComponents.AdvTree
         {
             if (!_expanded) return;
             AdvTree tree = TreeControl;
-            if (tree != null && !tree.RaiseBeforeCollapse(this, action)) return;
             _expanded = false;
             tree?.NodesChanged();
             tree?.RaiseAfterCollapse(this, action);
@@ -221,8 +218,6 @@ namespace DevComponents.AdvTree
         {
             Siblings?.Remove(this);
         }
-
-        public void Remove(eTreeAction action) { Remove(); }
 
         public Node NextNode
         {
@@ -270,8 +265,6 @@ namespace DevComponents.AdvTree
     {
         public ColumnHeader() { Width = new ColumnWidth { Owner = this }; Visible = true; SortingEnabled = true; }
 
-        public ColumnHeader(string text) : this() { Text = text; }
-
         public string Text { get; set; }
         public string Name { get; set; }
         public Image Image { get; set; }
@@ -314,15 +307,10 @@ namespace DevComponents.AdvTree
 
     public class NodeConnector : Component
     {
-        public NodeConnector() { LineColor = SystemColors.ControlDark; LineWidth = 1; }
-
-        public NodeConnector(int lineWidth, eNodeConnectorType type) : this() { LineWidth = lineWidth; }
+        public NodeConnector() { LineColor = SystemColors.ControlDark; }
 
         public Color LineColor { get; set; }
-        public int LineWidth { get; set; }
     }
-
-    public enum eNodeConnectorType { Line, Curve }
 
     public class ElementStyleCollection : IEnumerable<ElementStyle>
     {
@@ -355,12 +343,11 @@ namespace DevComponents.AdvTree
 
     public class TreeNodeMouseEventArgs : EventArgs
     {
-        public TreeNodeMouseEventArgs(Node node, MouseButtons button, int clicks, int delta, int x, int y)
+        public TreeNodeMouseEventArgs(Node node, MouseButtons button, int clicks, int x, int y)
         {
             Node = node;
             Button = button;
             Clicks = clicks;
-            Delta = delta;
             X = x;
             Y = y;
         }
@@ -368,7 +355,6 @@ namespace DevComponents.AdvTree
         public Node Node { get; private set; }
         public MouseButtons Button { get; private set; }
         public int Clicks { get; private set; }
-        public int Delta { get; private set; }
         public int X { get; private set; }
         public int Y { get; private set; }
     }

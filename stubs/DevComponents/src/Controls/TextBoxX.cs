@@ -44,17 +44,13 @@ namespace DevComponents.DotNetBar.Controls
             set { _watermark = value ?? string.Empty; Invalidate(); }
         }
 
-        public Color WatermarkColor { get; set; } = SystemColors.GrayText;
-        public Font WatermarkFont { get; set; }
-        public bool WatermarkEnabled { get; set; } = true;
-
         protected override void WndProc(ref Message m)
         {
             base.WndProc(ref m);
             const int WM_PAINT = 0x000F;
-            if (m.Msg == WM_PAINT && WatermarkEnabled && TextLength == 0 && !Focused && _watermark.Length > 0)
+            if (m.Msg == WM_PAINT && TextLength == 0 && !Focused && _watermark.Length > 0)
                 using (Graphics g = CreateGraphics())
-                    TextRenderer.DrawText(g, _watermark, WatermarkFont ?? Font, ClientRectangle, WatermarkColor, TextFormatFlags.Left | TextFormatFlags.VerticalCenter);
+                    TextRenderer.DrawText(g, _watermark, Font, ClientRectangle, SystemColors.GrayText, TextFormatFlags.Left | TextFormatFlags.VerticalCenter);
         }
     }
 }

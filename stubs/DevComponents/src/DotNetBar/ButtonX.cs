@@ -85,8 +85,6 @@ namespace DevComponents.DotNetBar
 
         public event EventHandler PopupOpen;
 
-        public event EventHandler ExpandChange;
-
         protected override void OnClick(EventArgs e)
         {
             if (SubItems.Count > 0 && (AutoExpandOnClick || ArrowClicked()))
@@ -121,9 +119,7 @@ namespace DevComponents.DotNetBar
             _popup?.Dispose();
             _popup = new ContextMenuStrip();
             _popup.Items.AddRange(BaseItem.SubItemsToToolStripItems(SubItems).ToArray());
-            _popup.Closed += (s, e) => ExpandChange?.Invoke(this, EventArgs.Empty);
             _popup.Show(this, new Point(0, Height));
-            ExpandChange?.Invoke(this, EventArgs.Empty);
         }
 
         protected override void OnPaint(PaintEventArgs e)

@@ -46,11 +46,7 @@ namespace DevComponents.DotNetBar
             Changed?.Invoke(this, EventArgs.Empty);
         }
 
-        public void Remove(int index) { Remove(_list[index]); }
-
         public void RemoveAt(int index) { Remove(_list[index]); }
-
-        public void Remove(string name) { BaseItem i = this[name]; if (i != null) Remove(i); }
 
         public void Clear()
         {
@@ -73,10 +69,6 @@ namespace DevComponents.DotNetBar
             SubItems = new SubItemsCollection(this);
             SubItems.Changed += (s, e) => OnChanged();
         }
-
-        public BaseItem(string name) : this() { Name = name; }
-
-        public BaseItem(string name, string text) : this(name) { Text = text; }
 
         public string Name { get; set; }
         public object Tag { get; set; }
@@ -179,10 +171,6 @@ namespace DevComponents.DotNetBar
     {
         public PopupItem() { }
 
-        public PopupItem(string name) : base(name) { }
-
-        public PopupItem(string name, string text) : base(name, text) { }
-
         private ContextMenuStrip _popup;
 
         public ePopupType PopupType { get; set; }
@@ -192,7 +180,6 @@ namespace DevComponents.DotNetBar
         public bool ShowSubItems { get; set; } = true;
 
         public event DotNetBarManager.PopupOpenEventHandler PopupOpen;
-        public event EventHandler PopupClose;
 
         internal bool RaisePopupOpen()
         {
@@ -200,8 +187,6 @@ namespace DevComponents.DotNetBar
             PopupOpen?.Invoke(this, e);
             return !e.Cancel;
         }
-
-        internal void RaisePopupClose() { PopupClose?.Invoke(this, EventArgs.Empty); }
 
         /// <summary>Whether the item's sub-items are dropped down (under the control showing it).</summary>
         public bool Expanded
@@ -214,7 +199,6 @@ namespace DevComponents.DotNetBar
                 _popup?.Dispose();
                 _popup = new ContextMenuStrip();
                 _popup.Items.AddRange(SubItemsToToolStripItems(SubItems).ToArray());
-                _popup.Closed += (s, e) => RaisePopupClose();
                 _popup.Show(HostControl, new Point(0, HostControl.Height));
             }
         }
@@ -229,10 +213,7 @@ namespace DevComponents.DotNetBar
         {
             var menu = (ToolStripMenuItem)base.ToToolStripItems().First();
             if (SubItems.Count > 0)
-            {
                 menu.DropDownOpening += (s, e) => RaisePopupOpen();
-                menu.DropDownClosed += (s, e) => RaisePopupClose();
-            }
             yield return menu;
         }
     }
@@ -243,15 +224,10 @@ namespace DevComponents.DotNetBar
 
         public ButtonItem() { }
 
-        public ButtonItem(string name) : base(name) { }
-
-        public ButtonItem(string name, string text) : base(name, text) { }
-
         public Image Image { get; set; }
         public eButtonStyle ButtonStyle { get; set; }
         public eHotTrackingStyle HotTrackingStyle { get; set; }
         public bool AutoCheckOnClick { get; set; }
-        public string OptionGroup { get; set; }
         public eButtonColor ColorTable { get; set; }
         public bool SplitButton { get; set; }
 
@@ -264,9 +240,6 @@ namespace DevComponents.DotNetBar
             {
                 if (_checked == value) return;
                 _checked = value;
-                if (value && !string.IsNullOrEmpty(OptionGroup) && Parent != null)
-                    foreach (ButtonItem other in Parent.SubItems.OfType<ButtonItem>())
-                        if (other != this && other.OptionGroup == OptionGroup) other.Checked = false;
                 OnChanged();
                 CheckedChanged?.Invoke(this, EventArgs.Empty);
             }
@@ -274,7 +247,7 @@ namespace DevComponents.DotNetBar
 
         protected override void OnClick()
         {
-            if (AutoCheckOnClick) Checked = string.IsNullOrEmpty(OptionGroup) ? !Checked : true;
+            if (AutoCheckOnClick) Checked = !Checked;
             base.OnClick();
         }
 
@@ -290,8 +263,6 @@ namespace DevComponents.DotNetBar
     public class LabelItem : BaseItem
     {
         public LabelItem() { }
-
-        public LabelItem(string name, string text) : base(name, text) { }
 
         public eBorderSide BorderSide { get; set; }
         public Color SingleLineColor { get; set; }
