@@ -40,16 +40,21 @@ namespace WorkSiteOfficeAddins.Tests
         static Timer s_user;
 
         /// <summary>
-        /// A user at the screen: a message box left open (Mono's or the add-in's WSMessageBox) is printed and closed after a
-        /// while, so that no test waits for ever on one (tests that read message boxes answer them first).
+        /// A user at the screen: a message box left open (Mono's or the add-in's WSMessageBox) is printed and closed once it
+        /// has stood through a whole tick, so that no test waits for ever on one (tests that read message boxes answer them first).
         /// </summary>
         static void AnswerMessageBoxes()
         {
             s_user?.Dispose();
             s_user = new Timer { Interval = 2000 };
+            var seen = new System.Collections.Generic.List<Form>();
             s_user.Tick += (sender, e) =>
             {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && (f.GetType().Name == "MessageBoxForm" || f.GetType().Name == "WSMessageBox")).ToList())
+                var open = Application.OpenForms.Cast<Form>().Where(f => f.Visible && (f.GetType().Name == "MessageBoxForm" || f.GetType().Name == "WSMessageBox")).ToList();
+                var left = open.Where(seen.Contains).ToList();
+                seen.Clear();
+                seen.AddRange(open.Except(left));
+                foreach (Form box in left)
                 {
                     FieldInfo text = box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
                     Console.Error.WriteLine("message box closed: " + box.Text + ": " + (text != null ? text.GetValue(box) : ""));
