@@ -262,12 +262,23 @@ namespace ComActivation
             Open(selected);
         }
 
-        /// <summary>Where the client keeps a document's working copy: &lt;PortableDir&gt;/&lt;database&gt;/&lt;user&gt;/&lt;number&gt;_&lt;version&gt;.&lt;ext&gt;.</summary>
-        public static string PortablePath(IManDocument document)
+        /// <summary>
+        /// Where the client keeps a document's working copy: &lt;PortableDir&gt;/&lt;database&gt;/&lt;user&gt;/&lt;number&gt;_&lt;version&gt;.&lt;ext&gt;
+        /// (under root instead of PortableDir when given, e.g. the echo folder).
+        /// </summary>
+        public static string PortablePath(IManDocument document, string root = null)
         {
-            string folder = Path.Combine(new PortableDirStandIn().PortableDir, document.Database.Name, document.Database.Session.UserID);
+            string folder = Path.Combine(root ?? new PortableDirStandIn().PortableDir, document.Database.Name, document.Database.Session.UserID);
             Directory.CreateDirectory(folder);
             return Path.Combine(folder, document.Number + "_" + document.Version + "." + document.Extension);
+        }
+
+        /// <summary>The document's profile, saved beside its local copy at path (the .prf file the client reads).</summary>
+        public static void SaveProfile(IManDocument document, string path, object echo = null)
+        {
+            var profile = new ExProfileClass { File = Path.ChangeExtension(path, ".prf") };
+            profile.LoadProfile(document, 0);
+            profile.Save(echo);
         }
 
         protected void Open(List<object> selected)
@@ -298,9 +309,7 @@ namespace ComActivation
                     stored.CheckOut(path, default(imCheckOutOptions), DateTime.MaxValue, null);
                     checkedOut.Add(document);
                 }
-                var profile = new ExProfileClass { File = Path.ChangeExtension(path, ".prf") };
-                profile.LoadProfile(document, 0);
-                profile.Save(null);
+                SaveProfile(document, path);
                 if (!integration)
                     HostSettings.Output.WriteLine("OpenCmd: " + path + (readOnly ? " (read-only)" : ""));
             }
@@ -702,9 +711,7 @@ namespace ComActivation
                 if (File.Exists(path))
                     File.SetAttributes(path, FileAttributes.Normal);
                 document.GetCopy(path, imGetCopyOptions.imNativeFormat);
-                var profile = new ExProfileClass { File = Path.ChangeExtension(path, ".prf") };
-                profile.LoadProfile(document, 0);
-                profile.Save(null);
+                OpenCmdStandIn.SaveProfile(document, path);
             }
             // The predicted link is the name Office gives back for the linked file, in the Windows form Office uses.
             if (path != null)

@@ -7,7 +7,6 @@ using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using Com.Jaldenex.Worksite.iManExt;
-using Com.Jaldenex.Worksite.IManExProfile;
 using Com.Jaldenex.WorkSite.weldaVo;
 
 namespace ComActivation
@@ -75,9 +74,7 @@ namespace ComActivation
             {
                 string path = OpenCmdStandIn.PortablePath(document);
                 ((DocumentImpl)document).CheckOut(path, default(imCheckOutOptions), DateTime.MaxValue, null);
-                var profile = new ExProfileClass { File = Path.ChangeExtension(path, ".prf") };
-                profile.LoadProfile(document, 0);
-                profile.Save(null);
+                OpenCmdStandIn.SaveProfile(document, path);
                 HostSettings.Output.WriteLine("CheckoutCmd: " + path);
             }
             Context.Add("IManExt.Refresh", true);

@@ -4,7 +4,6 @@ using System;
 using System.IO;
 using System.Runtime.InteropServices;
 using Com.Jaldenex.Worksite.iManExt;
-using Com.Jaldenex.Worksite.IManExProfile;
 using Com.Jaldenex.WorkSite.weldaVo;
 
 namespace ComActivation
@@ -22,9 +21,7 @@ namespace ComActivation
             string path = string.IsNullOrEmpty(document.CheckoutPath) ? OpenCmdStandIn.PortablePath(document) : document.CheckoutPath;
             path = path.Replace('\\', Path.DirectorySeparatorChar);
             Directory.CreateDirectory(Path.GetDirectoryName(path));
-            var profile = new ExProfileClass { File = Path.ChangeExtension(path, ".prf") };
-            profile.LoadProfile(document, 0);
-            profile.Save(bEcho);
+            OpenCmdStandIn.SaveProfile(document, path, bEcho);
             if (File.Exists(path))
                 return;
             try
@@ -41,9 +38,7 @@ namespace ComActivation
         public void MoveToEcho(NRTDocument doc)
         {
             var document = (IManDocument)doc;
-            string folder = Path.Combine(new PortableDirStandIn().EchoDir, document.Database.Name, document.Database.Session.UserID);
-            Directory.CreateDirectory(folder);
-            string path = Path.Combine(folder, document.Number + "_" + document.Version + "." + document.Extension);
+            string path = OpenCmdStandIn.PortablePath(document, new PortableDirStandIn().EchoDir);
             ((DocumentImpl)document).CheckOut(path, default(imCheckOutOptions), DateTime.MaxValue, null);
         }
 

@@ -89,9 +89,7 @@ namespace ComActivation
                 throw new InvalidOperationException("FileSaveCmd: the new document was not stored: " + result.ErrorMessage);
             string path = OpenCmdStandIn.PortablePath(stored);
             ((DocumentImpl)stored).CheckOut(path, default(imCheckOutOptions), DateTime.MaxValue, null);
-            var profile = new Com.Jaldenex.Worksite.IManExProfile.ExProfileClass { File = Path.ChangeExtension(path, ".prf") };
-            profile.LoadProfile(stored, 0);
-            profile.Save(null);
+            OpenCmdStandIn.SaveProfile(stored, path);
             return stored;
         }
     }
