@@ -22,6 +22,9 @@ namespace HostExample
         {
             var app = new ApplicationClass();
             ApplicationClass.Running = app;
+            // Outlook is installed (its class registered) and running (in the running object table).
+            ComActivation.ComFactory.RegisterClass(new Guid("0006F03A-0000-0000-C000-000000000046"), typeof(ApplicationClass), "Outlook.Application");
+            ComActivation.ComFactory.SetActiveObject("Outlook.Application", app);
             var ns = (NameSpaceClass)app.Session;
             ns.SetCurrentUser(Environment.UserName, Environment.UserName + "@example.test");
             var inbox = (FolderClass)ns.AddStore("Mailbox - " + Environment.UserName).GetDefaultFolder(OlDefaultFolders.olFolderInbox);

@@ -15,14 +15,17 @@ namespace ComActivation
 
         private static void Command(Type comClass, Func<CommandStandIn> create)
         {
-            ComFactory.Register(comClass, create);
-            ByProgId[create().Name] = create;
+            string progId = create().Name;
+            ComFactory.Register(comClass, create, progId);
+            ByProgId[progId] = create;
         }
 
         public static void Register()
         {
             ComFactory.Install();
             ComFactory.Register(typeof(CommandMgrClass), () => new CommandMgrStandIn());
+            // The host's ContextItems class (its CLSID as ProcessManager names it); created directly, as the host's own.
+            ComFactory.RegisterClass(new Guid("62F8CCF6-3C71-11D2-8B38-00A0C970A730"), typeof(ContextItemsClass));
             Command(typeof(AppModeCmdClass), () => new AppModeCmdStandIn());
             Command(typeof(LoginCmdClass), () => new LoginCmdStandIn());
             Command(typeof(RegisterServerCmdClass), () => new RegisterServerCmdStandIn());

@@ -1,7 +1,8 @@
-// Stand-in for the system's COM activation (ole32's CoCreateInstance). Under Mono, `new X()` of a
-// [ComImport] class calls CoCreateInstance in ole32.dll; Install() maps that library to the
+// Stand-in for the system's COM activation (ole32's CoCreateInstance) and its class registry. Under Mono,
+// `new X()` of a [ComImport] class calls CoCreateInstance in ole32.dll; Install() maps that library to the
 // libole32.so built from native/ole32.c and gives it a factory that creates the managed stand-in
-// registered for the class's CLSID.
+// registered for the class's CLSID. The registry's ProgIDs, the running object table and the one rule for
+// what stands for a COM object are kept here too; ComRuntime answers the runtime's questions from them.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,6 +17,12 @@ namespace ComActivation
         private delegate int FactoryFn(ref Guid clsid, ref Guid iid, out IntPtr ppv);
 
         private static readonly Dictionary<Guid, Func<object>> s_classes = new Dictionary<Guid, Func<object>>();
+        // The class registry: the type each registered CLSID activates (HKCR\CLSID) and the CLSID of each ProgID
+        // (HKCR\<ProgID>\CLSID); the running object table by ProgID; the classes whose objects stand for COM objects.
+        private static readonly Dictionary<Guid, Type> s_types = new Dictionary<Guid, Type>();
+        private static readonly Dictionary<string, Guid> s_progIds = new Dictionary<string, Guid>(StringComparer.OrdinalIgnoreCase);
+        private static readonly Dictionary<string, object> s_running = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+        private static readonly HashSet<Type> s_comTypes = new HashSet<Type>();
         private static FactoryFn s_factory;
 
         private const int RTLD_NOW = 0x2, RTLD_GLOBAL = 0x100;
@@ -35,11 +42,81 @@ namespace ComActivation
 
         private delegate void SetFactoryFn(FactoryFn factory);
 
-        /// <summary>Makes `new` of the [ComImport] class comClass create what create returns.</summary>
-        public static void Register(Type comClass, Func<object> create)
+        /// <summary>Makes `new` of the [ComImport] class comClass create what create returns; the class is also
+        /// registered under its CLSID and the given ProgIDs.</summary>
+        public static void Register(Type comClass, Func<object> create, params string[] progIds)
         {
             lock (s_classes)
                 s_classes[comClass.GUID] = create;
+            RegisterClass(comClass.GUID, comClass, progIds);
+        }
+
+        /// <summary>Registers the class that activating clsid (or one of the ProgIDs) gives: a [ComImport] class
+        /// (created through CoCreateInstance) or a stand-in class created directly, whose objects stand for COM objects.</summary>
+        public static void RegisterClass(Guid clsid, Type type, params string[] progIds)
+        {
+            lock (s_classes)
+            {
+                s_types[clsid] = type;
+                foreach (string progId in progIds)
+                    s_progIds[progId] = clsid;
+                if (!type.IsImport)
+                    s_comTypes.Add(type);
+            }
+        }
+
+        /// <summary>Puts a running application in the running object table under its ProgID (as Office does at start).</summary>
+        public static void SetActiveObject(string progId, object running)
+        {
+            lock (s_classes)
+                s_running[progId] = running;
+        }
+
+        /// <summary>The type registered for a CLSID, or null.</summary>
+        internal static Type TypeOf(Guid clsid)
+        {
+            Type type;
+            lock (s_classes)
+                return s_types.TryGetValue(clsid, out type) ? type : null;
+        }
+
+        /// <summary>The type registered for a ProgID, or null.</summary>
+        internal static Type TypeOf(string progId)
+        {
+            Guid clsid;
+            lock (s_classes)
+            {
+                if (progId == null || !s_progIds.TryGetValue(progId, out clsid))
+                    return null;
+            }
+            return TypeOf(clsid);
+        }
+
+        /// <summary>The running object registered under a ProgID, or null.</summary>
+        internal static object ActiveObject(string progId)
+        {
+            object running;
+            lock (s_classes)
+                return progId != null && s_running.TryGetValue(progId, out running) ? running : null;
+        }
+
+        /// <summary>
+        /// The one rule for what stands for a COM object: an object of a stand-in of a COM type library (an assembly
+        /// marked, as type-library imports are, with ImportedFromTypeLib), of this assembly's stand-ins of the client's
+        /// COM servers, or of a class registered here or created by the factory.
+        /// </summary>
+        public static bool StandsForComObject(object o)
+        {
+            if (o == null)
+                return false;
+            Type type = o.GetType();
+            lock (s_classes)
+            {
+                if (s_comTypes.Contains(type))
+                    return true;
+            }
+            return type.Assembly == typeof(ComFactory).Assembly
+                || type.Assembly.IsDefined(typeof(ImportedFromTypeLibAttribute), false);
         }
 
         /// <summary>Routes CoCreateInstance to the registered stand-ins (once per process).</summary>
@@ -59,6 +136,7 @@ namespace ComActivation
                 FactoryFn factory = Create;
                 setFactory(factory);
                 s_factory = factory;
+                ComRuntime.Install();
             }
         }
 
@@ -92,6 +170,8 @@ namespace ComActivation
             try
             {
                 instance = create();
+                lock (s_classes)
+                    s_comTypes.Add(instance.GetType());
             }
             catch (Exception ex)
             {

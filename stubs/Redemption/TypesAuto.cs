@@ -4,6 +4,8 @@ using System.Collections;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
+[assembly: ImportedFromTypeLib("Redemption")]
+
 namespace Redemption
 {
     /// <summary>What every MAPI object of the library offers.</summary>

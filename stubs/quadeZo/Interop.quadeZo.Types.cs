@@ -4,6 +4,8 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
 
+[assembly: ImportedFromTypeLib("quadeZo")]
+
 namespace Interop.quadeZo
 {
     [ComVisible(false)]

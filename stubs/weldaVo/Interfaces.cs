@@ -4,6 +4,8 @@ using System;
 using System.Collections;
 using System.Runtime.InteropServices;
 
+[assembly: ImportedFromTypeLib("weldaVo")]
+
 namespace Com.Jaldenex.WorkSite.weldaVo
 {
     public interface IEMFilingRequest : IManObject

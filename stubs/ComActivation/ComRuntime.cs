@@ -1,0 +1,110 @@
+// Stand-in for the COM runtime's answers about objects and classes, which Windows gives and Mono refuses for the
+// managed stand-ins: the wrappers' reference counts (Marshal.ReleaseComObject, FinalReleaseComObject,
+// IsComObject), the class registry (Type.GetTypeFromProgID, Type.GetTypeFromCLSID, Marshal.GetTypeFromCLSID) and
+// the running object table (Marshal.GetActiveObject). Lib.Harmony puts a prefix on each of Mono's methods that
+// answers for stand-in objects and registered classes (ComFactory) and hands everything else to Mono's method.
+// IsComObject is one of Mono's internal calls, which has no body for a prefix to wrap: it is detoured whole to a
+// method that answers for stand-ins and, for any other object, as Mono does (true only for a runtime-callable
+// wrapper). Mono's own marshalling asks it too, to tell a wrapper from a managed object: it gets Mono's answer.
+using System;
+using System.Diagnostics;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using HarmonyLib;
+
+namespace ComActivation
+{
+    internal static class ComRuntime
+    {
+        private const int CO_E_CLASSSTRING = unchecked((int)0x800401F3);
+        private const int MK_E_UNAVAILABLE = unchecked((int)0x800401E3);
+        private const int REGDB_E_CLASSNOTREG = unchecked((int)0x80040154);
+
+        private static object s_isComObjectDetour;
+
+        internal static void Install()
+        {
+            var harmony = new Harmony("ComActivation.ComRuntime");
+            Prefix(harmony, typeof(Marshal).GetMethod("ReleaseComObject"), nameof(Release));
+            Prefix(harmony, typeof(Marshal).GetMethod("FinalReleaseComObject"), nameof(Release));
+            Prefix(harmony, typeof(Marshal).GetMethod("GetTypeFromCLSID"), nameof(TypeFromClsid));
+            Prefix(harmony, typeof(Marshal).GetMethod("GetActiveObject"), nameof(ActiveObject));
+            foreach (MethodInfo method in typeof(Type).GetMethods(BindingFlags.Public | BindingFlags.Static))
+            {
+                if (method.Name == "GetTypeFromProgID")
+                    Prefix(harmony, method, nameof(TypeFromProgId));
+                else if (method.Name == "GetTypeFromCLSID")
+                    Prefix(harmony, method, nameof(TypeFromClsid));
+            }
+            // Harmony's own detour (MonoMod), which it keeps internal, replaces the body-less internal call.
+            Type factory = typeof(Harmony).Assembly.GetType("MonoMod.Core.DetourFactory", true);
+            const BindingFlags any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static;
+            s_isComObjectDetour = factory.GetMethod("CreateDetour", any).Invoke(null, new object[]
+            {
+                factory.GetProperty("Current", any).GetValue(null),
+                typeof(Marshal).GetMethod("IsComObject"),
+                typeof(ComRuntime).GetMethod(nameof(IsComObject), any),
+                true,
+            });
+        }
+
+        private static void Prefix(Harmony harmony, MethodInfo original, string prefix)
+        {
+            harmony.Patch(original, new HarmonyMethod(typeof(ComRuntime).GetMethod(prefix, BindingFlags.NonPublic | BindingFlags.Static)));
+        }
+
+        private static bool IsComObject(object o)
+        {
+            if (o != null && o.GetType().IsCOMObject)
+                return true;
+            return new StackFrame(1).GetMethod()?.DeclaringType?.Assembly != typeof(Marshal).Assembly && ComFactory.StandsForComObject(o);
+        }
+
+        /// <summary>A stand-in's last reference is released (0) and the object stays as it is.</summary>
+        private static bool Release(object o, ref int __result)
+        {
+            if (!ComFactory.StandsForComObject(o))
+                return true;
+            __result = 0;
+            return false;
+        }
+
+        /// <summary>The registered class of a ProgID; unregistered: null, or CO_E_CLASSSTRING when asked to throw.</summary>
+        private static bool TypeFromProgId(MethodBase __originalMethod, object[] __args, ref Type __result)
+        {
+            __result = ComFactory.TypeOf((string)__args[0]);
+            if (__result == null && ThrowOnError(__originalMethod, __args))
+                throw new COMException("Invalid class string", CO_E_CLASSSTRING);
+            return false;
+        }
+
+        /// <summary>The registered class of a CLSID; unregistered: null, or REGDB_E_CLASSNOTREG when asked to throw.</summary>
+        private static bool TypeFromClsid(MethodBase __originalMethod, object[] __args, ref Type __result)
+        {
+            __result = ComFactory.TypeOf((Guid)__args[0]);
+            if (__result == null && ThrowOnError(__originalMethod, __args))
+                throw new COMException("Class not registered", REGDB_E_CLASSNOTREG);
+            return false;
+        }
+
+        private static bool ThrowOnError(MethodBase method, object[] args)
+        {
+            ParameterInfo[] parameters = method.GetParameters();
+            for (int i = 0; i < parameters.Length; i++)
+            {
+                if (parameters[i].Name == "throwOnError")
+                    return (bool)args[i];
+            }
+            return false;
+        }
+
+        /// <summary>The running stand-in registered under the ProgID, else MK_E_UNAVAILABLE as Windows gives.</summary>
+        private static bool ActiveObject(string progID, ref object __result)
+        {
+            __result = ComFactory.ActiveObject(progID);
+            if (__result == null)
+                throw new COMException("Operation unavailable", MK_E_UNAVAILABLE);
+            return false;
+        }
+    }
+}
