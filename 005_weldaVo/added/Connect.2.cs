@@ -1,6 +1,7 @@
-// The rest of Connect (missing from the first commit): OnStartupComplete wires Outlook's explorers, inspectors and
-// ItemSend to the add-in and starts the inbox and sent-items filers; OnDisconnection undoes it; HookFolderEvents hooks
-// the folder events of the mailbox stores folder linking works on; HookNewFolderAction is the ribbon's New Folder command.
+// The rest of Connect (missing from the first commit): OnStartupComplete makes the tables of open mails, wires Outlook's
+// explorers, inspectors and ItemSend to the add-in and starts the inbox and sent-items filers; OnDisconnection undoes it;
+// HookFolderEvents hooks the folder events of the mailbox stores folder linking works on; HookNewFolderAction is the
+// ribbon's New Folder command.
 using System;
 using Microsoft.Office.Core;
 using Outlook = Microsoft.Office.Interop.Outlook;
@@ -14,6 +15,10 @@ namespace weldaVo.Worksite.Common.EmailAssist
             try
             {
                 m_namespace = ((Outlook._Application)applicationObject).GetNamespace("MAPI");
+                // The open mails the add-in keeps track of (by the mail's hash code): their place and their wrappers.
+                openMailItemObjects = new System.Collections.Hashtable();
+                if (activeInspectorItems == null)
+                    activeInspectorItems = new System.Collections.Hashtable(50);
                 activeExplorers = new ActiveExplorers(Log);
 
                 explorers = ((Outlook._Application)applicationObject).Explorers;

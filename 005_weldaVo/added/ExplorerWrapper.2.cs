@@ -32,6 +32,8 @@ namespace weldaVo.Worksite.Common.EmailAssist
             m_OutlookVersion = (OutlookVersion)(connect != null ? connect.Version : 0);
             m_nInlineResponse = -1;
             s_nRefCount++;
+            // The add-in's settings are read once, by the first wrapper (RetrieveSettings returns at once after that).
+            registry.RetrieveSettings(log);
 
             if (explorer != null)
             {
@@ -41,6 +43,8 @@ namespace weldaVo.Worksite.Common.EmailAssist
                 _explorerEvent.Close += new Outlook.ExplorerEvents_10_CloseEventHandler(Explorer_ExplorerEvents_Event_Close);
                 _explorerEvent.Activate += new Outlook.ExplorerEvents_10_ActivateEventHandler(ExplorerWrapper_Activate);
             }
+            // The first look at the servers logs in to them (later looks wait for a refresh).
+            m_bRefreshDMS = true;
             GetConnectedServers();
         }
 

@@ -1,6 +1,7 @@
 // A member of SendFileDialog that its files call and that is missing from the first commit: the browse for a filing
 // location (the dialog's browse handlers in
-// SendFileDialog.3.cs check the pick and keep the workspace's default e-mail folder, which is then listed).
+// SendFileDialog.3.cs check the pick and keep the workspace's default e-mail folder; a folder picked is taken as it
+// is), which is then listed.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -20,6 +21,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
         {
             bBrowseCmdCancelled = false;
             objDefaultEmailFolder = null;
+            iManExt.ContextItems context = null;
             try
             {
                 iManExt.ICommand browseCmd = (iManExt.ICommand)new iManExt2.IManBrowseCmdClass();
@@ -37,7 +39,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
                         sessions.Add(new DispatchWrapper(session));
                 }
 
-                iManExt.ContextItems context = new iManExt.ContextItemsClass();
+                context = new iManExt.ContextItemsClass();
                 context.Add(DalvaVel.Constants.SelectedNRTSessions, sessions.ToArray());
                 context.Add(DalvaVel.Constants.ParentWindow, this.Handle);
                 context.Add(DalvaVel.Constants.IManExt2_BrowseCmd_SelectableObjectTypes, new int[] { 32, 24, 55, 141 });
@@ -52,7 +54,9 @@ namespace weldaVo.Worksite.Common.EmailAssist
                 return false;
             }
 
-            IManFolder folder = objDefaultEmailFolder;
+            // A workspace's pick is its default e-mail folder (PostOnOK finds it); a folder picked is the folder itself.
+            object[] picked = bBrowseCmdCancelled ? null : context.Item(DalvaVel.Constants.IManExt2_BrowseCmd_SelectedObjects) as object[];
+            IManFolder folder = objDefaultEmailFolder ?? (picked != null && picked.Length > 0 ? picked[picked.Length - 1] as IManDocumentFolder : null);
             if (bBrowseCmdCancelled || folder == null)
                 return false;
 
@@ -60,6 +64,8 @@ namespace weldaVo.Worksite.Common.EmailAssist
             string strClient = workspace != null ? Convert.ToString(workspace.GetAttributeValueByID(imProfileAttributeID.imProfileCustom1)) : string.Empty;
             string strMatter = workspace != null ? Convert.ToString(workspace.GetAttributeValueByID(imProfileAttributeID.imProfileCustom2)) : string.Empty;
             string strDisplayPath = GetDisplayPath(folder, folder.Database);
+            // The pick replaces the listed locations: it becomes the first (selected) one.
+            ClearAdvTreeWorkSpaceLocations();
             FillBrowseLocationsTreeView(strDisplayPath, strClient, strMatter, folder.FolderID.ToString(), folder, workspace != null ? (IManObject)workspace : folder);
             return true;
         }

@@ -1,6 +1,6 @@
 // Added: the program's start (missing from the first commit). WESMainForm creates the DMS (NRTDMSClass), the
 // registry reader (ReadRegCustomClass) and the host's login and register-server commands with `new` of their
-// [ComImport] classes; here no DMS client registers them, so the start registers the stand-ins first.
+// [ComImport] classes: the installed DMS client registers them (here the host example's `run` mode stands in for it).
 using System;
 using System.Windows.Forms;
 
@@ -11,7 +11,6 @@ namespace WESClient
 		[STAThread]
 		static void Main()
 		{
-			ComActivation.BuiltInCommands.Register();
 			Application.EnableVisualStyles();
 			Application.Run(new WESMainForm());
 		}

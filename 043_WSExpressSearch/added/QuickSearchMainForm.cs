@@ -72,7 +72,11 @@ namespace WorkSiteExpressSearch
             {
                 queryBox.Session = session;
                 queryBox.InitializeDatabaseIfEmpty(session);
+                // As the search pane does for a new session: the builder lays out its fields, its events muted meanwhile.
                 queryBuilder.Session = session;
+                queryBuilder.bEvents = false;
+                queryBuilder.RefreshView();
+                queryBuilder.bEvents = true;
             }
 
             string searchText = contexts.Item(ContextItemNames.strSearchString) as string;
@@ -153,7 +157,9 @@ namespace WorkSiteExpressSearch
             this.topPanel.Controls.Add(this.toolStrip);
 
             this.queryBuilder.Name = "queryBuilder";
-            this.queryBuilder.Dock = DockStyle.Fill;
+            // The builder sets its own height to its fields (docked to fill, its resize and the docking undo each other).
+            this.queryBuilder.Dock = DockStyle.Top;
+            this.queryBuilder.PanelFlowDirection = FlowDirection.LeftToRight;
             this.queryBuilder.EnterKeyPressed += new EventHandler(this.queryBuilder_EnterKeyPressed);
             this.queryBuilder.QueryBuilderTextChanged += new EventHandler(this.queryBuilder_QueryBuilderTextChanged);
             this.queryBuilder.ExpandQueryBuilderEvent += new EventHandler(this.ExpandQueryBuilder);
@@ -171,6 +177,7 @@ namespace WorkSiteExpressSearch
             this.splitContainer.FixedPanel = FixedPanel.Panel1;
             this.splitContainer.Height = 160;
             this.splitContainer.SplitterDistance = 120;
+            this.splitContainer.Panel1.AutoScroll = true;
             this.splitContainer.Panel1.Controls.Add(this.queryBuilder);
             this.splitContainer.Panel2.Controls.Add(this.resultGrid);
             this.splitContainer.Panel1Collapsed = true;
@@ -187,6 +194,8 @@ namespace WorkSiteExpressSearch
             this.FormClosing += new FormClosingEventHandler(this.QuickSearchMainForm_FormClosing);
             this.Shown += new EventHandler(this.QuickSearchMainForm_Shown);
             this.ResumeLayout(false);
+            // Laid out before the handles exist: the query box sizes its text box to its own width when it loads.
+            this.PerformLayout();
         }
 
         #region Members the search thread and the grid use

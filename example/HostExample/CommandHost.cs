@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using ComActivation;
@@ -94,10 +95,22 @@ namespace HostExample
             command.Initialize(context);
             command.Update();
             output.WriteLine("Update: " + Describe(command.Status));
-            command.Execute();
+            // The client's message loop reports an error a hosted window's event raises and the window stays open.
+            System.Threading.ThreadExceptionEventHandler report = (sender, e) => output.WriteLine("window error: " + e.Exception.GetType().FullName + ": " + e.Exception.Message);
+            Application.ThreadException += report;
+            try
+            {
+                command.Execute();
+            }
+            catch (Exception e)
+            {
+                // The client hears of it as the failing result of Execute and carries on.
+                output.WriteLine("Execute failed: " + e.GetType().FullName + ": " + e.Message);
+            }
             // A window the command left open (modeless) runs on the client's message loop until it closes.
             for (Form open = OpenWindow(); open != null; open = OpenWindow())
                 Application.Run(open);
+            Application.ThreadException -= report;
             output.WriteLine("Execute: done, " + Describe(command.Status));
             foreach (KeyValuePair<string, object> item in Snapshot(context))
             {
@@ -110,6 +123,9 @@ namespace HostExample
                 if (context.Item(name) == null)
                     output.WriteLine("removed " + name);
             }
+            IManFolder filedInto = context.Item("DestinationObject") as IManFolder;
+            if (filedInto != null)
+                output.WriteLine("DMS folder " + filedInto.Name + ": " + string.Join(", ", filedInto.Contents.Cast<IManDocument>().Select(d => d.Number + " " + d.Description)));
             ReportHostObjects(output);
             MessageBoxes.Stop();
             return 0;

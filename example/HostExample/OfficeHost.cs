@@ -98,6 +98,8 @@ namespace HostExample
                     connectClass = value;
                 else if (name == "mails" && host == "outlook")
                     mails = int.Parse(value);
+                else if (host == "outlook" && CommandHost.IsOutlookAction(name))
+                    ribbonIds.Add(args[i]);
                 else
                 {
                     output.WriteLine("unknown argument: " + args[i]);
@@ -152,31 +154,53 @@ namespace HostExample
                             object fileName = path;
                             word.Documents.Open(ref fileName);
                         };
+                        started.Close = () =>
+                        {
+                            // Word quitting asks to save a changed document (the stand-in does not save then).
+                            object save = Word.WdSaveOptions.wdPromptToSaveChanges, missing = Type.Missing;
+                            foreach (Word.Document d in word.Documents.Cast<Word.Document>().ToList())
+                                d.Close(ref save, ref missing, ref missing);
+                        };
                         break;
                     case "excel":
                         var excel = new Excel.ApplicationClass();
                         started = new HostApplication(excel, "Microsoft.Excel.Workbook", () => excel.ActiveWindow,
                             () => excel.Workbooks.Cast<Excel.Workbook>().Select(w => w.FullName + (w.Saved ? "" : " (changed)")));
                         started.Open = () => excel.Workbooks.Open(path);
+                        started.Close = () => excel.Workbooks.Cast<Excel.Workbook>().ToList().ForEach(w => w.Close());
                         break;
                     case "powerpoint":
                         var powerPoint = new PowerPoint.ApplicationClass();
                         started = new HostApplication(powerPoint, "Microsoft.PowerPoint.Presentation", () => powerPoint.ActiveWindow,
                             () => powerPoint.Presentations.Cast<PowerPoint.Presentation>().Select(p => p.FullName + (p.Saved != MsoTriState.msoFalse ? "" : " (changed)")));
                         started.Open = () => powerPoint.Presentations.Open(path);
+                        started.Close = () => powerPoint.Presentations.Cast<PowerPoint.Presentation>().ToList().ForEach(p => p.Close());
                         break;
                     case "visio":
                         var visio = new Visio.ApplicationClass();
                         started = new HostApplication(visio, "Microsoft.Visio.Drawing", () => visio.ActiveWindow,
                             () => visio.Documents.Cast<Visio.Document>().Select(d => d.FullName + (d.Saved ? "" : " (changed)")));
                         started.Open = () => visio.Documents.Open(path);
+                        started.Close = () => visio.Documents.Cast<Visio.Document>().ToList().ForEach(d => d.Close());
                         break;
                     default:
                         Outlook.ApplicationClass outlook = CommandHost.StartOutlook(mails);
-                        started = new HostApplication(outlook, "Microsoft.Outlook.Explorer", () => outlook.ActiveExplorer(), null);
-                        started.Report = () => CommandHost.ReportMailbox(outlook, log);
+                        started = new HostApplication(outlook, "Microsoft.Outlook.Explorer", () => outlook.ActiveWindow(), null);
+                        started.Report = () =>
+                        {
+                            CommandHost.ReportMailbox(outlook, log);
+                            CommandHost.ReportFolderLinks(outlook, log);
+                        };
+                        started.StartupMilliseconds = 3000;
+                        started.Act = action => CommandHost.OutlookAction(outlook, action, log);
+                        started.Selected = () => outlook.ActiveExplorer()?.CurrentFolder;
+                        // An open mail (the active window an inspector) has the read-message ribbon.
+                        started.WindowRibbonId = () => outlook.ActiveInspector() != null ? "Microsoft.Outlook.Mail.Read" : null;
+                        CommandHost.AnswerDialogs(log);
                         break;
                 }
+                // The application is running: the running object table has it under its ProgID (e.g. Word.Application).
+                ComFactory.SetActiveObject(started.Application.GetType().Namespace.Split('.').Last() + ".Application", started.Application);
                 return started;
             }
         }
@@ -190,9 +214,9 @@ namespace HostExample
         {
             using (RegistryKey root = Registry.CurrentUser.CreateSubKey(@"Software\Jaldenex\WorkSite\8.0\Common\InstallRoot"))
             {
-                // In the form an installed client writes it (Windows separators, ending in one); the add-in appends to it.
+                // As this machine names the folder, ending in a separator as an installed client writes it; the add-in appends to it.
                 if (root.GetValue("Path") == null)
-                    root.SetValue("Path", StandInFile.ToHost(Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory)).TrimEnd('\\') + "\\");
+                    root.SetValue("Path", Path.GetDirectoryName(typeof(OfficeHost).Assembly.Location) + Path.DirectorySeparatorChar);
             }
             using (RegistryKey servers = Registry.CurrentUser.CreateSubKey(ServerLogin.RegisteredServersKey))
             {
@@ -212,8 +236,17 @@ namespace HostExample
             public readonly Func<object> ActiveWindow;
             public readonly Func<IEnumerable<string>> OpenFiles;
             public Action Open;
+            public Action Close;
             public Action Report;
+            // A user's or another program's action given among the ribbon ids; false when it is none.
+            public Func<string, bool> Act;
+            // What the user selected (Outlook: the explorer's folder), for a context menu's controls.
+            public Func<object> Selected;
+            // The ribbon of the active window where it is not the application's first one (Outlook: an open mail's).
+            public Func<string> WindowRibbonId;
             public COMAddInClass AddIn;
+            // How long the user waits after the start before the first action (Outlook's add-in loads its explorer on a timer).
+            public int StartupMilliseconds = IdleMilliseconds;
 
             public HostApplication(object application, string ribbonId, Func<object> activeWindow, Func<IEnumerable<string>> openFiles)
             {
@@ -285,11 +318,13 @@ namespace HostExample
             }
 
             Step(output, "OnStartupComplete", () => Call(connect, Method(connect, IDTExtensibility2, "OnStartupComplete"), custom));
-            Idle();
+            Idle(app.StartupMilliseconds);
 
             foreach (string id in ribbonIds)
             {
-                Click(connect, ribbon, id, app.ActiveWindow(), output);
+                string windowRibbonId = app.WindowRibbonId?.Invoke();
+                if (app.Act == null || !app.Act(id))
+                    Click(connect, windowRibbonId == null ? ribbon : XDocument.Parse((string)Call(connect, getCustomUI, windowRibbonId)), id, app.ActiveWindow(), app.Selected?.Invoke(), output);
                 Idle();
             }
 
@@ -299,6 +334,15 @@ namespace HostExample
                     output.WriteLine("open: " + open);
             }
             app.Report?.Invoke();
+
+            // Office quitting closes every open file (the add-in hears of each; its close handler runs from its timer).
+            if (app.Close != null)
+            {
+                string open = string.Join(", ", app.OpenFiles());
+                app.Close();
+                Idle();
+                output.WriteLine("closed: " + open);
+            }
 
             Step(output, "OnBeginShutdown", () => Call(connect, Method(connect, IDTExtensibility2, "OnBeginShutdown"), custom));
             MethodInfo onDisconnection = Method(connect, IDTExtensibility2, "OnDisconnection");
@@ -327,15 +371,24 @@ namespace HostExample
         /// control (its id and tag; the active window as context) and, for a repurposed built-in command, CancelDefault.
         /// A control whose getEnabled callback says no (or enabled="false") cannot be clicked.
         /// </summary>
-        private static void Click(object connect, XDocument ribbon, string id, object window, TextWriter output)
+        private static void Click(object connect, XDocument ribbon, string id, object window, object selected, TextWriter output)
         {
-            XElement element = ribbon?.Descendants().FirstOrDefault(e => ControlId(e) == id);
+            // menu/item: an item of the content a dynamic menu's getContent callback gives when it drops down.
+            string[] path = id.Split('/');
+            XElement element = ribbon?.Descendants().FirstOrDefault(e => ControlId(e) == path[0]);
+            for (int i = 1; element != null && i < path.Length; i++)
+            {
+                var menu = new RibbonControl(ControlId(element), (string)element.Attribute("tag"), window);
+                element = XDocument.Parse((string)Callback(connect, (string)element.Attribute("getContent"), menu)).Descendants().FirstOrDefault(e => ControlId(e) == path[i]);
+            }
             if (element == null)
             {
                 output.WriteLine("click " + id + ": not on the ribbon");
                 return;
             }
-            var control = new RibbonControl(id, (string)element.Attribute("tag"), window);
+            // A context menu's control acts on what was right-clicked (the selected folder).
+            bool contextMenu = element.Ancestors().Any(a => a.Name.LocalName == "contextMenu");
+            var control = new RibbonControl(id, (string)element.Attribute("tag"), contextMenu && selected != null ? selected : window);
             bool enabled = !string.Equals((string)element.Attribute("enabled"), "false", StringComparison.OrdinalIgnoreCase);
             string getEnabled = (string)element.Attribute("getEnabled");
             try
@@ -468,9 +521,9 @@ namespace HostExample
         }
 
         /// <summary>Lets the messages that wait (the add-in's timers) run, as Office's message loop does while the user thinks.</summary>
-        private static void Idle()
+        private static void Idle(int milliseconds = IdleMilliseconds)
         {
-            DateTime until = DateTime.Now.AddMilliseconds(IdleMilliseconds);
+            DateTime until = DateTime.Now.AddMilliseconds(milliseconds);
             while (DateTime.Now < until)
             {
                 System.Windows.Forms.Application.DoEvents();

@@ -32,6 +32,7 @@ namespace HostExample
             output.WriteLine("usage: HostExample command <assembly> <class> [doc=number[,version] ...] [folder=id] [dest=folder id] [name=value ...]");
             output.WriteLine(OfficeHost.Usage);
             output.WriteLine(RunHost.Usage);
+            output.WriteLine("       HostExample sync");
             return 2;
         }
     }

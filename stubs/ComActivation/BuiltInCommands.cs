@@ -47,6 +47,7 @@ namespace ComActivation
             ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManExt2.IManFileSaveDlgClass), () => new FileSaveDlgStandIn());
             ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManExt2.OffSiteFileSaveDlgClass), () => new FileSaveDlgStandIn());
             Command(typeof(DefaultEmailProfileCmdClass), () => new DefaultEmailProfileCmdStandIn());
+            Command(typeof(DefaultProfileCmdClass), () => new DefaultEmailProfileCmdStandIn("IManExt.DefaultProfileCmd", "DefaultProfile"));
             Command(typeof(O2KModeCmdClass), () => new O2KModeCmdStandIn());
             ComFactory.Register(typeof(Com.Jaldenex.Worksite.iIntegrationDlg.ImportLinksDlgClass), () => new ImportLinksDlgStandIn());
             ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManExt2.ManBrowseDlgClass), () => new BrowseDlgStandIn());
@@ -59,6 +60,8 @@ namespace ComActivation
             ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManExt2.TypeExtMapManClass), () => new TypeExtMapManStandIn());
             ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManLog.iManMsgLogClass), () => new iManMsgLogStandIn());
             ComFactory.Register(typeof(Com.weldaVo.WorkSiteAddinInterfacesEx.brameZaensibilityClass), () => new ExtensibilityPlusStandIn());
+            ComFactory.Register(typeof(WSMAPIEx.MAPIExFolderClass), () => new WSMAPIEx.MAPIExFolderStandIn());
+            ComFactory.Register(typeof(AutoCompleteClass), () => new AutoCompleteStandIn());
             Command(typeof(Com.Jaldenex.Worksite.IManSyncCheckin.SynchCheckinCmdClass), () => new SynchCheckinCmdStandIn());
             Command(typeof(UnlockCmdClass), () => new UnlockCmdStandIn());
             Command(typeof(EditProfileCmdClass), () => new EditProfileCmdStandIn());
@@ -66,6 +69,17 @@ namespace ComActivation
             Command(typeof(SendDocCopyCmdClass), () => new SendDocCopyCmdStandIn());
             Command(typeof(SendLinkCmdClass), () => new SendLinkCmdStandIn("IManExt.SendLinkCmd"));
             Command(typeof(SendDocLinkCmdClass), () => new SendLinkCmdStandIn("IManExt.SendDocLinkCmd"));
+            // The mail-command library (part 029).
+            ComFactory.Register(typeof(Interop.quadeZo.MailItemCopyCmdClass), () => new MailItemCopyCmdStandIn(false));
+            ComFactory.Register(typeof(Interop.quadeZo.MailItemMoveCmdClass), () => new MailItemCopyCmdStandIn(true));
+            ComFactory.Register(typeof(Interop.quadeZo.SelectAttachsCmdClass), () => new SelectAttachsCmdStandIn());
+            ComFactory.Register(typeof(Interop.quadeZo.SaveAttachmentsCmdClass), () => new SaveAttachmentsCmdStandIn(false));
+            ComFactory.Register(typeof(Interop.quadeZo.SaveAttsAsVersCmdClass), () => new SaveAttachmentsCmdStandIn(true));
+            ComFactory.Register(typeof(Interop.quadeZo.WhereFiledCmdClass), () => new WhereFiledCmdStandIn());
+            ComFactory.Register(typeof(Interop.quadeZo.FilingPropertiesCmdClass), () => new FilingPropertiesCmdStandIn());
+            ComFactory.Register(typeof(Interop.quadeZo.GetDefaultEmailFolderCmdClass), () => new GetDefaultEmailFolderCmdStandIn());
+            ComFactory.Register(typeof(Interop.quadeZo.InsertDocumentCmdClass), () => new InsertDocumentCmdStandIn(), "quadeZo.InsertDocumentCmd");
+            ComFactory.Register(typeof(Interop.quadeZo.AttachmentMenuMgrCmdClass), () => new AttachmentMenuMgrCmdStandIn(), "quadeZo.AttachmentMenuMgrCmd");
         }
     }
 

@@ -519,36 +519,41 @@ namespace ComActivation
 namespace ComActivation
 {
     /// <summary>
-    /// DefaultEmailProfileCmd: the dialog where the user sets the profile values filed e-mails get
-    /// by default. What the user enters are the host settings DefaultEmailProfile.&lt;value name&gt;
-    /// (the dialog's field ids, e.g. DefaultEmailProfile.5300=ACME); OK stores them where the
-    /// client keeps them, HKCU\Software\Jaldenex\WorkSite\8.0\iManExt\DefaultEmailProfile. With
-    /// none given the user closes the dialog without changes. Reports IManExt.Refresh.
+    /// DefaultEmailProfileCmd (and DefaultProfileCmd for documents): the dialog where the user sets the profile values
+    /// filed e-mails (documents) get by default. What the user enters are the host settings &lt;dialog&gt;.&lt;value name&gt;
+    /// (the dialog's field ids, e.g. DefaultEmailProfile.5300=ACME, DefaultProfile.5300=ACME); OK stores them where
+    /// the client keeps them, HKCU\Software\Jaldenex\WorkSite\8.0\iManExt\&lt;dialog&gt;. With none given the user
+    /// closes the dialog without changes. Reports IManExt.Refresh.
     /// </summary>
     [ComVisible(true), ClassInterface(ClassInterfaceType.None)]
-    public class DefaultEmailProfileCmdStandIn : CommandStandIn, DefaultEmailProfileCmd
+    public class DefaultEmailProfileCmdStandIn : CommandStandIn, DefaultEmailProfileCmd, DefaultProfileCmd
     {
-        public const string ProfileKey = @"Software\Jaldenex\WorkSite\8.0\iManExt\DefaultEmailProfile";
-        private const string Prefix = "DefaultEmailProfile.";
+        private readonly string dialog;
 
-        public DefaultEmailProfileCmdStandIn() : base("IManExt.DefaultEmailProfileCmd")
+        public DefaultEmailProfileCmdStandIn() : this("IManExt.DefaultEmailProfileCmd", "DefaultEmailProfile")
         {
+        }
+
+        public DefaultEmailProfileCmdStandIn(string name, string dialog) : base(name)
+        {
+            this.dialog = dialog;
         }
 
         public override void Execute()
         {
+            string prefix = dialog + ".";
             List<KeyValuePair<string, string>> entered = HostSettings.Values
-                .Where(v => v.Key.StartsWith(Prefix, StringComparison.OrdinalIgnoreCase))
+                .Where(v => v.Key.StartsWith(prefix, StringComparison.OrdinalIgnoreCase))
                 .ToList();
             if (entered.Count > 0)
             {
-                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(ProfileKey))
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\Jaldenex\WorkSite\8.0\iManExt\" + dialog))
                 {
                     foreach (KeyValuePair<string, string> value in entered)
-                        key.SetValue(value.Key.Substring(Prefix.Length), value.Value);
+                        key.SetValue(value.Key.Substring(prefix.Length), value.Value);
                 }
             }
-            HostSettings.Output.WriteLine("DefaultEmailProfileDlg -> " + (entered.Count > 0 ? "OK, " + entered.Count + " value(s)" : "Cancel"));
+            HostSettings.Output.WriteLine(dialog + "Dlg -> " + (entered.Count > 0 ? "OK, " + entered.Count + " value(s)" : "Cancel"));
             Context.Add("IManExt.Refresh", entered.Count > 0);
         }
     }

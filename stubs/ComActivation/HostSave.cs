@@ -98,7 +98,8 @@ namespace ComActivation
     /// NewVersionCmd: makes a new version of IManExt.NewVersion.Document, or nothing when the user cancels its
     /// dialog (host setting NewVersionDlg.Cancel=true). With IManExt.NoZeroByteCreation the version is virtual (not
     /// stored until checked in); otherwise the document's content is checked in as a new version, which is checked
-    /// out to the folder the OpenCmd stand-in uses. Reports IManExt.NewVersionCmd.Document, and for a stored version
+    /// out to the folder the OpenCmd stand-in uses; it takes the type IManExt.Import.DocType when given. Reports
+    /// IManExt.NewVersionCmd.Document, and for a stored version
     /// IManExt.NewVer.FileLocation (its checkout path).
     /// </summary>
     [ComVisible(true), ClassInterface(ClassInterfaceType.None)]
@@ -125,13 +126,28 @@ namespace ComActivation
                 Context.Add("IManExt.NewVersionCmd.Document", version);
                 return;
             }
-            string copy = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + "." + document.Extension);
+            // The version gets the document type the caller hands over, and its file that type's extension (as the
+            // database names a new document of the type).
+            object type = ContextValues.Get(Context, "IManExt.Import.DocType");
+            string extension = document.Extension;
+            if (type != null)
+            {
+                IManDocument typed = document.Database.CreateDocument();
+                typed.SetAttributeByID(imProfileAttributeID.imProfileType, type);
+                extension = typed.Extension;
+            }
+            string copy = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + "." + extension);
             document.GetCopy(copy, imGetCopyOptions.imNativeFormat);
             object errors = null;
             IManDocument stored = document.CheckIn(copy, imCheckinDisposition.imCheckinNewVersion, imCheckinOptions.imCheckinOptionDefault, ref errors);
             File.Delete(copy);
             if (stored == null)
                 throw new InvalidOperationException("NewVersionCmd: no new version of " + document.Number + ": " + errors);
+            if (type != null)
+            {
+                stored.SetAttributeByID(imProfileAttributeID.imProfileType, type);
+                stored.Update();
+            }
             HostSettings.Output.WriteLine("NewVersionDlg [" + document.Number + "] -> version " + stored.Version);
             Open(new System.Collections.Generic.List<object> { stored });
             Context.Add("IManExt.NewVersionCmd.Document", stored);

@@ -90,7 +90,8 @@ namespace Com.Jaldenex.WorkSite.DmsCOM
             configuration = new NRServerConfigurationImpl
             {
                 ServerName = ServerName,
-                ServerRegistryKeyList = new NRNameValuePairListImpl(ReadSettings(DmsStore.ServerSettingsFile(ServerName))),
+                ServerRegistryKeyList = new NRNameValuePairListImpl(ReadSettings(DmsStore.ServerSettingsFile(ServerName)).Concat(ServerDefaults)
+                    .GroupBy(p => p.Name, StringComparer.OrdinalIgnoreCase).Select(g => g.First())),
                 DatabaseConfigurationList = new NRDatabaseConfigurationListImpl(DmsStore.DatabaseNames.Select(n => (NRDatabaseConfiguration)new NRDatabaseConfigurationImpl
                 {
                     DatabaseName = n,
@@ -98,6 +99,10 @@ namespace Com.Jaldenex.WorkSite.DmsCOM
                 })),
             };
         }
+
+        /// <summary>Server settings a server always answers, with the value it has when server.ini leaves them out
+        /// (e-mail is the stand-in's document type MIME).</summary>
+        static readonly NRNameValuePair[] ServerDefaults = { new NRNameValuePairImpl("Email Types", "MIME") };
 
         /// <summary>Server and database registry keys: "Name=Value" lines in &lt;data dir&gt;/&lt;server&gt;/server.ini and &lt;database&gt;.ini.</summary>
         static IEnumerable<NRNameValuePair> ReadSettings(string file)

@@ -1,7 +1,7 @@
 /*
  * Stand-in for the native document export engine (the conversion core of kvhtml and kvxml).
- * It converts plain text only: each line becomes an escaped paragraph, the first line the
- * heading. Formats are detected by content (text, HTML, XML, and a few magic numbers of binary
+ * It converts plain text, and HTML by the text of its elements: each line becomes an escaped
+ * paragraph, the first line the heading. Formats are detected by content (text, HTML, XML, and a few magic numbers of binary
  * formats, which it cannot convert). Callbacks and streams are the ones the managed wrapper passes.
  */
 #include "engine.h"
@@ -11,6 +11,7 @@
 #include <string.h>
 #include <strings.h>
 #include <unistd.h>
+#include <ctype.h>
 
 static char *dupstr(const char *s) { return s ? strdup(s) : NULL; }
 
@@ -162,6 +163,69 @@ void engine_detect(const Buffer *b, AutoDetectInfo *info)
         info->eFormat = FMT_Html; info->eClass = CLS_Markup;
     } else { info->eFormat = FMT_Text; info->eClass = CLS_Text; }
     info->ulAttributes |= KVAttr_Convertible;
+}
+
+/* HTML input by its content: the text of its elements in place of the buffer, one line per block element
+   (title, headings, paragraphs, list items, rows, breaks), white space collapsed, script and style dropped,
+   character references decoded; what is left converts as text does. */
+static void html_text(Buffer *b)
+{
+    static const char *blocks[] = { "title", "h1", "h2", "h3", "h4", "h5", "h6", "p", "div", "br", "li", "tr", "pre", "blockquote", "table", NULL };
+    char *s = (char *)b->data, *o = s;
+    size_t n = b->len, i = 0;
+    while (i < n) {
+        char ch = s[i];
+        if (ch == '<') {
+            size_t e = i + 1;
+            while (e < n && s[e] != '>') e++;
+            int closing = i + 1 < n && s[i + 1] == '/';
+            const char *name = s + i + 1 + closing;
+            size_t nl = 0;
+            while (name + nl < s + e && isalnum((unsigned char)name[nl])) nl++;
+            for (int k = 0; blocks[k]; k++)
+                if (strlen(blocks[k]) == nl && strncasecmp(name, blocks[k], nl) == 0) {
+                    if (o > s && o[-1] == ' ') o--;
+                    *o++ = '\n';
+                    break;
+                }
+            if (!closing && ((nl == 6 && strncasecmp(name, "script", 6) == 0) || (nl == 5 && strncasecmp(name, "style", 5) == 0))) {
+                char end[9] = "</";
+                memcpy(end + 2, name, nl);
+                while (e + nl + 2 <= n && strncasecmp(s + e, end, nl + 2) != 0) e++;
+                while (e < n && s[e] != '>') e++;
+            }
+            i = e + 1;
+            continue;
+        }
+        if (ch == ' ' || ch == '\t' || ch == '\r' || ch == '\n' || ch == '\f') {
+            if (o > s && o[-1] != ' ' && o[-1] != '\n') *o++ = ' ';
+            i++;
+            continue;
+        }
+        unsigned long c = 0;
+        size_t e = i + 1;
+        if (ch == '&') {
+            while (e < n && e - i < 12 && s[e] != ';') e++;
+            if (e < n && s[e] == ';') {
+                int hex = s[i + 1] == '#' && (s[i + 2] == 'x' || s[i + 2] == 'X');
+                if (s[i + 1] == '#') c = strtoul(s + i + 2 + hex, NULL, hex ? 16 : 10);
+                else if (e - i == 3 && strncmp(s + i, "&lt", 3) == 0) c = '<';
+                else if (e - i == 3 && strncmp(s + i, "&gt", 3) == 0) c = '>';
+                else if (e - i == 4 && strncmp(s + i, "&amp", 4) == 0) c = '&';
+                else if (e - i == 5 && strncmp(s + i, "&quot", 5) == 0) c = '"';
+                else if (e - i == 5 && strncmp(s + i, "&apos", 5) == 0) c = '\'';
+                else if (e - i == 5 && strncmp(s + i, "&nbsp", 5) == 0) c = ' ';
+            }
+        }
+        if (c == 0 || c > 0x10FFFF) { *o++ = ch; i++; continue; }
+        /* UTF-8, never longer than the reference it replaces */
+        if (c < 0x80) *o++ = (char)c;
+        else if (c < 0x800) { *o++ = (char)(0xC0 | c >> 6); *o++ = (char)(0x80 | (c & 0x3F)); }
+        else if (c < 0x10000) { *o++ = (char)(0xE0 | c >> 12); *o++ = (char)(0x80 | (c >> 6 & 0x3F)); *o++ = (char)(0x80 | (c & 0x3F)); }
+        else { *o++ = (char)(0xF0 | c >> 18); *o++ = (char)(0x80 | (c >> 12 & 0x3F)); *o++ = (char)(0x80 | (c >> 6 & 0x3F)); *o++ = (char)(0x80 | (c & 0x3F)); }
+        i = e + 1;
+    }
+    b->len = (size_t)(o - s);
 }
 
 /* ---- output ---- */
@@ -370,6 +434,7 @@ BOOL engine_convert(EngineCtx *ctx, const char *inFile, KVInputStream *in, const
         AutoDetectInfo info;
         engine_detect(&b, &info);
         if (!(info.ulAttributes & KVAttr_Convertible)) err = KVERR_FormatNotSupported;
+        else if (info.eFormat == FMT_Html) html_text(&b);
     }
     if (err == KVERR_Success) {
         Out o = { out, NULL, 0 };
@@ -423,6 +488,7 @@ BOOL engine_summary(EngineCtx *ctx, KVInputStream *in, KVSummaryInfoEx *s, BOOL 
     if (read_input(in, &b) != KVERR_Success) { free(b.data); return FALSE; }
     engine_detect(&b, &info);
     if (!(info.ulAttributes & KVAttr_Convertible)) { free(b.data); return FALSE; }
+    if (info.eFormat == FMT_Html) html_text(&b);
 
     size_t start = text_start(&b);
     const char *t = (const char *)b.data + start;

@@ -628,6 +628,9 @@ namespace Microsoft.Office.Interop.Outlook
             Set("WindowState", OlWindowState.olMaximized);
         }
 
+        /// <summary>As .NET Framework gives an object's hash code: never negative (Mono's may be).</summary>
+        public override int GetHashCode() => base.GetHashCode() & int.MaxValue;
+
         public Application Application => app;
         public NameSpace Session => app.Session;
         public string Caption => currentFolder == null ? "Outlook" : currentFolder.Name + " - Outlook";
@@ -742,7 +745,7 @@ namespace Microsoft.Office.Interop.Outlook
         }
     }
 
-    public partial class InspectorClass
+    public partial class InspectorClass : InspectorEvents_Event
     {
         readonly ApplicationClass app;
         readonly object item;
@@ -774,7 +777,11 @@ namespace Microsoft.Office.Interop.Outlook
         internal void Closed()
         {
             ((InspectorsClass)app.Inspectors).Remove(this);
+            Close_?.Invoke();
         }
+
+        event InspectorEvents_CloseEventHandler Close_;
+        event InspectorEvents_CloseEventHandler InspectorEvents_Event.Close { add { Close_ += value; } remove { Close_ -= value; } }
     }
 
     public partial class StoresClass : IEnumerable
@@ -1334,8 +1341,8 @@ namespace Microsoft.Office.Interop.Outlook
 
     public partial class InspectorClass
     {
-        /// <summary>The stand-in's inspector edits with its own editor, not Word.</summary>
-        public bool IsWordMail() => false;
+        /// <summary>Since Outlook 2007 Word is the editor of every mail.</summary>
+        public bool IsWordMail() => item is MailItem;
     }
 
     public partial class InspectorsClass

@@ -88,8 +88,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 
     public partial class ProtectedViewWindowsClass : StandInObject, ProtectedViewWindows
     {
-        public int Count { get => Get<int>("Count"); }
-        public IEnumerator GetEnumerator() { throw new NotSupportedException("ProtectedViewWindowsClass.GetEnumerator"); }
+
     }
 
     public partial class SelectionClass : StandInObject, Selection

@@ -167,6 +167,13 @@ namespace Microsoft.Office.Interop.PowerPoint
         }
     }
 
+    /// <summary>The stand-in opens no presentation in Protected View: its list of protected-view windows is empty.</summary>
+    public partial class ProtectedViewWindowsClass
+    {
+        public int Count => 0;
+        public IEnumerator GetEnumerator() => new object[0].GetEnumerator();
+    }
+
     /// <summary>The stand-in keeps no slide content: a presentation's slide list is empty.</summary>
     public partial class SlidesClass
     {

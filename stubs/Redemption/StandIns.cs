@@ -375,7 +375,8 @@ namespace Redemption
         public object Item
         {
             get => mail;
-            set => mail = Mapi.MailOf(value);
+            // null lets the item go.
+            set => mail = value == null ? null : Mapi.MailOf(value);
         }
 
         MailItemClass Mail => mail ?? throw new COMException("Item is not set.", unchecked((int)0x80004005));

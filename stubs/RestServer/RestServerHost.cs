@@ -261,6 +261,7 @@ namespace RestServer
       if (Is(s, i, "documents") && c.Method == "GET") return SearchDocuments(c, lib);
       if (s.Length - i >= 2 && string.Equals(s[i], "documents", StringComparison.OrdinalIgnoreCase)) return RouteDocument(c, lib, i + 1);
       if (s.Length - i == 3 && string.Equals(s[i], "folders", StringComparison.OrdinalIgnoreCase)) return RouteFolder(c, lib, s[i + 1], s[i + 2].ToLowerInvariant());
+      if (Is(s, i, "folders", null) && c.Method == "GET") return Folder(lib, s[i + 1]);
       if (Is(s, i, "filing-folders") || Is(s, i, "filing-folder")) return FilingFolders(c, lib);
       if (Is(s, i, "filing-folders", null) || Is(s, i, "filing-folder", null)) return FilingFolder(c, lib, s[i + 1]);
       if (Is(s, i, "email", "filing-request") && c.Method == "POST") return FilingRequest(c, lib);
@@ -789,6 +790,15 @@ namespace RestServer
         return Data(folder["name_value_pairs"] ?? new JObject());
       }
       return Error(404, "not_found", sub);
+    }
+
+    /// <summary>
+    /// A folder's node (database, type, id, name) by its id.
+    /// </summary>
+    private Reply Folder(string lib, string id)
+    {
+      JObject f = Store.FindFolder(lib, id);
+      return f == null ? Error(404, "not_found", "no such folder: " + id) : Data(Node(lib, f));
     }
 
     /// <summary>

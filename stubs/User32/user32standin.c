@@ -5,7 +5,10 @@
  * The clipboard calls succeed without a clipboard; key states are "up". Unicode entry points take UTF-16 strings,
  * the others UTF-8 (Mono's marshalling of CharSet.Ansi). A failing RegisterClass sets errno, which Mono hands to
  * Marshal.GetLastWin32Error. The search tray program (part 041) registers a hot key (kept, never pressed: no keyboard
- * reaches it) and sets its window's extended style (kept and read back). */
+ * reaches it) and sets its window's extended style (kept and read back). The Outlook add-in (part 005) enumerates
+ * windows and asks their class, title, parent and size (those it made here; any other handle, e.g. a WinForms
+ * control's, is unknown: FALSE / NULL / 0), the foreground, active and focus windows (the last one made foreground
+ * or focused, NULL before that), and posts messages (handed to the window procedure: there is no message loop). */
 #include <errno.h>
 #include <stdint.h>
 #include <stddef.h>
@@ -32,7 +35,7 @@ typedef struct {
 #define ERROR_CANNOT_FIND_WND_CLASS 1407
 
 static struct { char name[MAX_NAME]; wndproc_fn proc; int used; } classes[MAX_CLASSES];
-static struct { char cls[MAX_NAME]; char title[MAX_NAME]; wndproc_fn proc; int used; } windows[MAX_WINDOWS];
+static struct { char cls[MAX_NAME]; char title[MAX_NAME]; wndproc_fn proc; int used; int x, y, width, height; void *parent; } windows[MAX_WINDOWS];
 
 /* UTF-16 to UTF-8 (names are short; anything longer is cut). */
 static void from_utf16(const wch *s, char *out)
@@ -55,9 +58,10 @@ static void from_utf16(const wch *s, char *out)
     out[n] = 0;
 }
 
+/* Only the handle's low 32 bits count: some callers pass it as an int. */
 static int window_index(void *hwnd)
 {
-    intptr_t i = (intptr_t)hwnd - FIRST_HWND;
+    intptr_t i = (intptr_t)(uint32_t)(uintptr_t)hwnd - FIRST_HWND;
     return (i >= 0 && i < MAX_WINDOWS && windows[i].used) ? (int)i : -1;
 }
 
@@ -106,6 +110,8 @@ void *CreateWindowExW(uint32_t ex_style, const wch *class_name, const wch *windo
     from_utf16(window_name, windows[w].title);
     windows[w].proc = classes[c].proc;
     windows[w].used = 1;
+    windows[w].x = x; windows[w].y = y; windows[w].width = width; windows[w].height = height;
+    windows[w].parent = parent;
     return (void *)(intptr_t)(FIRST_HWND + w);
 }
 
@@ -232,3 +238,107 @@ int32_t SetWindowLong(void *hwnd, int32_t index, int32_t value)
     longs[i].value = value;
     return previous;
 }
+
+/* Window enumeration, names, sizes and relations, over the windows made here. */
+typedef int (*enum_fn)(void *hwnd, intptr_t lparam);
+typedef struct { int32_t left, top, right, bottom; } rect32;
+typedef struct { int32_t x, y; } point32;
+
+static void *foreground, *focus;
+
+static void *handle(int i) { return (void *)(intptr_t)(FIRST_HWND + i); }
+
+static int enum_children(void *parent, enum_fn proc, intptr_t lparam)
+{
+    for (int i = 0; i < MAX_WINDOWS; i++)
+        if (windows[i].used && windows[i].parent == parent && !proc(handle(i), lparam))
+            return 0;
+    return 1;
+}
+
+int EnumWindows(enum_fn proc, intptr_t lparam) { enum_children(NULL, proc, lparam); return 1; }
+int EnumChildWindows(void *parent, enum_fn proc, intptr_t lparam) { enum_children(parent, proc, lparam); return 1; }
+
+static int copy_name(const char *name, char *buf, int max)
+{
+    int n = (int)strlen(name);
+    if (!buf || max <= 0)
+        return 0;
+    if (n >= max)
+        n = max - 1;
+    memcpy(buf, name, (size_t)n);
+    buf[n] = 0;
+    return n;
+}
+
+int GetClassName(void *hwnd, char *buf, int max) { int i = window_index(hwnd); return i < 0 ? 0 : copy_name(windows[i].cls, buf, max); }
+int GetWindowText(void *hwnd, char *buf, int max) { int i = window_index(hwnd); return i < 0 ? 0 : copy_name(windows[i].title, buf, max); }
+int GetWindowTextLength(void *hwnd) { int i = window_index(hwnd); return i < 0 ? 0 : (int)strlen(windows[i].title); }
+
+int GetClientRect(void *hwnd, rect32 *r)
+{
+    int i = window_index(hwnd);
+    if (i < 0 || !r)
+        return 0;
+    r->left = 0; r->top = 0; r->right = windows[i].width; r->bottom = windows[i].height;
+    return 1;
+}
+
+int GetWindowRect(void *hwnd, rect32 *r)
+{
+    int i = window_index(hwnd);
+    if (i < 0 || !r)
+        return 0;
+    r->left = windows[i].x; r->top = windows[i].y; r->right = windows[i].x + windows[i].width; r->bottom = windows[i].y + windows[i].height;
+    return 1;
+}
+
+void *GetParent(void *hwnd) { int i = window_index(hwnd); return i < 0 ? NULL : windows[i].parent; }
+
+#define GW_HWNDFIRST 0
+#define GW_HWNDNEXT 2
+#define GW_OWNER 4
+#define GW_CHILD 5
+
+/* The next window (from index `from`) with the given parent. */
+static void *sibling(int from, void *parent)
+{
+    for (int i = from; i >= 0 && i < MAX_WINDOWS; i++)
+        if (windows[i].used && windows[i].parent == parent)
+            return handle(i);
+    return NULL;
+}
+
+void *GetWindow(void *hwnd, uint32_t cmd)
+{
+    int i = window_index(hwnd);
+    if (i < 0)
+        return NULL;
+    switch (cmd) {
+    case GW_HWNDFIRST: return sibling(0, windows[i].parent);
+    case GW_HWNDNEXT: return sibling(i + 1, windows[i].parent);
+    case GW_OWNER: return windows[i].parent;
+    case GW_CHILD: return sibling(0, hwnd);
+    default: return NULL;
+    }
+}
+
+int SetForegroundWindow(void *hwnd) { if (window_index(hwnd) < 0) return 0; foreground = hwnd; return 1; }
+int BringWindowToTop(void *hwnd) { return SetForegroundWindow(hwnd); }
+void *GetForegroundWindow(void) { return window_index(foreground) < 0 ? NULL : foreground; }
+void *GetActiveWindow(void) { return GetForegroundWindow(); }
+void *GetFocus(void) { return window_index(focus) < 0 ? GetForegroundWindow() : focus; }
+void *SetFocus(void *hwnd) { void *previous = GetFocus(); focus = hwnd; return previous; }
+int IsGUIThread(int convert) { return 1; }
+
+int PostMessage(void *hwnd, uint32_t msg, intptr_t wparam, intptr_t lparam)
+{
+    int i = window_index(hwnd);
+    if (i < 0 || !windows[i].proc)
+        return 0;
+    windows[i].proc(hwnd, msg, wparam, lparam);
+    return 1;
+}
+
+int GetCursorPos(point32 *p) { if (p) { p->x = 0; p->y = 0; } return 1; }
+void *WindowFromPoint(point32 p) { return NULL; }

@@ -144,7 +144,7 @@ namespace Microsoft.Office.Interop.Word
         public int End { get => doc == null ? 0 : global::System.Text.Encoding.UTF8.GetString(doc.Content_Bytes).Length; set { } }
 
         /// <summary>Types at the selection: in the document, or at the end of the first section's primary footer (before its
-        /// closing paragraph mark) while the active pane shows the footer (View.SeekView).</summary>
+        /// closing paragraph mark) while the active pane shows the footer (View.SeekView). The document is then unsaved.</summary>
         public void TypeText(string Text)
         {
             if (doc != null && doc.ActiveWindow.ActivePane.View.SeekView == WdSeekView.wdSeekCurrentPageFooter)
@@ -153,6 +153,7 @@ namespace Microsoft.Office.Interop.Word
                 string text = footer.Text ?? "";
                 footer.Text = text.EndsWith("\r") ? text.Substring(0, text.Length - 1) + Text + "\r" : text + Text;
                 footer.End = footer.Text.Length;
+                doc.Set("Saved", false);
                 return;
             }
             Insert(global::System.Text.Encoding.UTF8.GetBytes(Text ?? ""));

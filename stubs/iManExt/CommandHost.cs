@@ -164,7 +164,7 @@ namespace Com.Jaldenex.Worksite.iManExt
 
     /// <summary>The host's ContextItems: a keyed collection kept in the order items were added.</summary>
     [ComVisible(true), ClassInterface(ClassInterfaceType.None), Guid("62F8CCF4-3C71-11D2-8B38-00A0C970A730")]
-    public class ContextItemsClass : ContextItems, IContextItems
+    public class ContextItemsClass : ContextItems, IContextItems, Interop.quadeZo.IContextItems
     {
         private readonly List<Entry> _items = new List<Entry>();
 
@@ -244,6 +244,11 @@ namespace Com.Jaldenex.Worksite.iManExt
         }
 
         public int Count => _items.Count;
+
+        // The same collection as the mail-command library's context (its commands take it by that interface).
+        object Interop.quadeZo.IContextItems.Item(string Name) => Item(Name);
+        void Interop.quadeZo.IContextItems.Add(string Name, object Value) => Add(Name, Value);
+        void Interop.quadeZo.IContextItems.Remove(string Name) => Remove(Name);
 
         /// <summary>Enumerates a snapshot, so items may be removed while enumerating.</summary>
         public IEnumerator GetEnumerator()

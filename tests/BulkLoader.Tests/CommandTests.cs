@@ -21,49 +21,60 @@ namespace BulkLoader.Tests
             Assert.Equal(2, mailbox.Count(OlDefaultFolders.olFolderInbox));
         }
 
-        [Fact]
-        public void FileFilesTheSelectedMail()
+        /// <summary>
+        /// The wrappers file through a cmdBulkLoader they create with `new` and then hand it to Marshal.ReleaseComObject
+        /// (Commands.cs:101, 209, 315), which refuses a managed object, as .NET does on Windows: Execute ends with
+        /// ArgumentException after the filing.
+        /// </summary>
+        private static void RunWrapper(Mailbox mailbox, Com.Jaldenex.Worksite.iManExt.ICommand wrapper)
         {
-            var mailbox = new Mailbox(1, "Contract draft");
+            Assert.IsType<ArgumentException>(Record.Exception(() => mailbox.Run(wrapper)));
+        }
+
+        [Fact]
+        public void FileFilesTheSelectedMails()
+        {
+            var mailbox = new Mailbox(2, "Contract draft");
 
             mailbox.Run(new cmdFile());
 
-            Assert.Equal(new[] { "Contract draft 1" }, mailbox.FiledDescriptions());
+            Assert.Equal(new[] { "Contract draft 1", "Contract draft 2" }, mailbox.FiledDescriptions());
         }
 
         [Fact]
-        public void FileDeleteMovesTheFiledMailToDeletedItems()
+        public void FileDeleteMovesTheFiledMailsToDeletedItems()
         {
-            var mailbox = new Mailbox(1, "Invoice");
+            var mailbox = new Mailbox(2, "Invoice");
 
-            mailbox.Run(new cmdFileDelete());
+            RunWrapper(mailbox, new cmdFileDelete());
 
-            Assert.Equal(new[] { "Invoice 1" }, mailbox.FiledDescriptions());
+            Assert.Equal(new[] { "Invoice 1", "Invoice 2" }, mailbox.FiledDescriptions());
             Assert.Equal(0, mailbox.Count(OlDefaultFolders.olFolderInbox));
-            Assert.Equal(1, mailbox.Count(OlDefaultFolders.olFolderDeletedItems));
+            Assert.Equal(2, mailbox.Count(OlDefaultFolders.olFolderDeletedItems));
         }
 
         [Fact]
-        public void FilePrintPrintsTheFiledMail()
+        public void FilePrintPrintsTheFiledMails()
         {
-            var mailbox = new Mailbox(1, "Minutes");
+            var mailbox = new Mailbox(2, "Minutes");
 
-            mailbox.Run(new cmdFilePrint());
+            RunWrapper(mailbox, new cmdFilePrint());
 
-            Assert.Equal(new[] { "Minutes 1" }, mailbox.FiledDescriptions());
-            Assert.Single(mailbox.Outlook.Printed);
+            Assert.Equal(new[] { "Minutes 1", "Minutes 2" }, mailbox.FiledDescriptions());
+            Assert.Equal(2, mailbox.Outlook.Printed.Count);
+            Assert.Equal(2, mailbox.Count(OlDefaultFolders.olFolderInbox));
         }
 
         [Fact]
-        public void FilePrintDeletePrintsAndMovesTheFiledMail()
+        public void FilePrintDeletePrintsAndMovesTheFiledMails()
         {
-            var mailbox = new Mailbox(1, "Agenda");
+            var mailbox = new Mailbox(2, "Agenda");
 
-            mailbox.Run(new cmdFilePrintDelete());
+            RunWrapper(mailbox, new cmdFilePrintDelete());
 
-            Assert.Equal(new[] { "Agenda 1" }, mailbox.FiledDescriptions());
-            Assert.Single(mailbox.Outlook.Printed);
-            Assert.Equal(1, mailbox.Count(OlDefaultFolders.olFolderDeletedItems));
+            Assert.Equal(new[] { "Agenda 1", "Agenda 2" }, mailbox.FiledDescriptions());
+            Assert.Equal(2, mailbox.Outlook.Printed.Count);
+            Assert.Equal(2, mailbox.Count(OlDefaultFolders.olFolderDeletedItems));
         }
 
         [Fact]

@@ -10,13 +10,23 @@ namespace EmailFiler.Tests
         public void ASecondInstanceExitsAtOnce()
         {
             Client.Ready();
+            // The log of this test process (one per process), from here on.
+            LogManager.GetInstance();
+            int start = Client.Log().Length;
             // The first instance holds the program's named mutex while it runs.
             using (new Mutex(false, "EmailFiler_ElbeNex"))
             {
-                Assert.Equal(0, MainApp.Main());
+                try
+                {
+                    Assert.Equal(0, MainApp.Main());
+                }
+                finally
+                {
+                    Client.EmailFilerEnded();
+                }
             }
 
-            string log = Client.Log();
+            string log = Client.Log().Substring(start);
             Assert.Contains("Process is already running", log);
             Assert.DoesNotContain("Begin EmailFiler", log);
         }

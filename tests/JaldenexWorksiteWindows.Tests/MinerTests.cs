@@ -5,24 +5,70 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Com.Jaldenex.Worksite.Search;
+using Com.Jaldenex.WorkSite.weldaVo;
 using Jaldenex.Worksite.Windows;
+using Microsoft.Win32;
 using Xunit;
 
 namespace JaldenexWorksiteWindows.Tests
 {
     public class MinerTests
     {
+        // The client's menu of a result: its first command is the default one (a double-click runs it).
+        private const string DocumentMenuKey = @"Software\Jaldenex\Worksite\8.0\iManExt\Express Search\Popup Menus\Document";
+
         private static T Field<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
         }
 
+        /// <summary>
+        /// Runs the client's search command for the query through the host example; once the search has filled the grid,
+        /// the step gets the grid on each tick of the client's loop until it says it is done; then the window is closed.
+        /// The host's output.
+        /// </summary>
+        private static string Search(string query, Func<WSGridControl, bool> step)
+        {
+            DateTime deadline = DateTime.Now.AddSeconds(30);
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                WSMinerForm form = Application.OpenForms.OfType<WSMinerForm>().FirstOrDefault();
+                if (DateTime.Now > deadline)
+                {
+                    timer.Stop();
+                    foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
+                        open.Close();
+                    return;
+                }
+                if (form == null || !form.Visible || Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker").IsBusy)
+                    return;
+                WSGridControl grid = Field<WSGridControl>(form, "wsGridControl");
+                if (grid.GetRowCount() == 0)
+                    return;
+                if (!step(grid))
+                    return;
+                timer.Stop();
+                form.Close();
+            };
+            timer.Start();
+            var output = new StringWriter();
+            try
+            {
+                Assert.Equal(0, HostExample.Program.Run(new[] { "command", typeof(SDSearchCmd).Assembly.Location,
+                    "Com.Jaldenex.Worksite.Search.SDSearchCmd", "IManExtSearch.SearchString=" + query, "NewInstance=true" }, output));
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+            return output.ToString();
+        }
+
         // Job: the client's search command opens the Miner window with the typed query; the search runs
-        // against the DMS and its hits show in the grid.
-        // Under Mono the search finds the document, then stops at WSMinerForm.cs:781
-        // (Marshal.ReleaseComObject of the DMS stand-in's search parameters: "Value must be a Com object"), so no row
-        // reaches the grid: the open decision on ReleaseComObject (notes/closing.md).
-        [Fact(Skip = "stops at Marshal.ReleaseComObject under Mono (WSMinerForm.cs:781), the open ReleaseComObject decision")]
+        // against the DMS and its hits show in the grid. The reading pane's ActiveX viewer throws when the window loads
+        // (AxHost under Mono): the host example's message loop reports it and the window stays.
+        [Fact]
         public void SearchCommandShowsTheDocumentsTheQueryFinds()
         {
             using (var dms = new Dms())
@@ -31,48 +77,53 @@ namespace JaldenexWorksiteWindows.Tests
                 string minutes = dms.CheckIn("board minutes", "MARY").ObjectID;
 
                 string[] shown = null;
-                DateTime deadline = DateTime.Now.AddSeconds(30);
-                var timer = new Timer { Interval = 200 };
-                timer.Tick += (s, e) =>
+                string output = Search("lease", grid =>
                 {
-                    WSMinerForm form = Application.OpenForms.OfType<WSMinerForm>().FirstOrDefault();
-                    if (DateTime.Now > deadline)
-                    {
-                        timer.Stop();
-                        foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
-                            open.Close();
-                        return;
-                    }
-                    if (form == null || !form.Visible || Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker").IsBusy)
-                        return;
-                    WSGridControl grid = Field<WSGridControl>(form, "wsGridControl");
-                    if (grid.GetRowCount() == 0)
-                        return;
-                    timer.Stop();
                     shown = grid.XceedGridControl.DataRows.Select(r => (string)r.Cells["moniker"].Value).ToArray();
-                    form.Close();
-                };
-                // The reading pane's ActiveX viewer throws when the window loads (AxHost under Mono): the client's
-                // message loop reports such an error and goes on.
-                System.Threading.ThreadExceptionEventHandler report = (s, e) => Console.Error.WriteLine(e.Exception.Message);
-                Application.ThreadException += report;
-                timer.Start();
-                var output = new StringWriter();
+                    return true;
+                });
+
+                Assert.Contains("set IManExtSearch.SearchKeeper", output);
+                Assert.True(shown != null, output);
+                Assert.Contains(lease, shown);
+                Assert.DoesNotContain(minutes, shown);
+            }
+        }
+
+        // Job: a double-click on a document the search found runs the client's default command on it (the result menu's
+        // first: open), which checks the document out.
+        [Fact]
+        public void DoubleClickOnAResultRunsTheDefaultCommand()
+        {
+            using (var dms = new Dms())
+            {
+                IManDocument lease = dms.CheckIn("lease agreement", "JSMITH");
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(DocumentMenuKey))
+                    key.SetValue("1", "IManExt.OpenCmd");
+                string output;
                 try
                 {
-                    Assert.Equal(0, HostExample.Program.Run(new[] { "command", typeof(SDSearchCmd).Assembly.Location,
-                        "Com.Jaldenex.Worksite.Search.SDSearchCmd", "IManExtSearch.SearchString=lease", "NewInstance=true" }, output));
+                    bool clicked = false;
+                    // The command runs on a worker; the window is disabled until it has finished.
+                    output = Search("lease", grid =>
+                    {
+                        if (clicked)
+                            return grid.FindForm().Enabled;
+                        var xceed = grid.XceedGridControl;
+                        xceed.CurrentRow = xceed.DataRows.Single();
+                        typeof(Control).GetMethod("OnDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(xceed, new object[] { EventArgs.Empty });
+                        clicked = true;
+                        return false;
+                    });
                 }
                 finally
                 {
-                    timer.Dispose();
-                    Application.ThreadException -= report;
+                    Registry.CurrentUser.DeleteSubKeyTree(DocumentMenuKey, false);
                 }
 
-                Assert.Contains("set IManExtSearch.SearchKeeper", output.ToString());
-                Assert.True(shown != null, output.ToString());
-                Assert.Contains(lease, shown);
-                Assert.DoesNotContain(minutes, shown);
+                Assert.Contains("OpenCmd: ", output);
+                lease.Refresh();
+                Assert.True(lease.CheckedOut, output);
             }
         }
     }

@@ -47,6 +47,23 @@ namespace LorronoAPIExport.Tests
         }
 
         [Fact]
+        public void ConvertHtmlByItsContent()
+        {
+            MemoryStream output = new MemoryStream();
+            using (HtmlExport export = new HtmlExport())
+            {
+                export.Convert(Utf8("<!DOCTYPE html>\n<html><head><title>Board memo</title><style>p { }</style></head>\n<body><p>Sales &lt; costs &amp;\n  more</p><p>See&nbsp;you</p></body></html>"), output);
+            }
+            string html = Encoding.UTF8.GetString(output.ToArray());
+            Assert.Contains("<title>Board memo</title>", html);
+            Assert.Contains("<h1>Board memo</h1>", html);
+            Assert.Contains("<p>Sales &lt; costs &amp; more</p>", html);
+            Assert.Contains("<p>See you</p>", html);
+            Assert.DoesNotContain("&lt;p&gt;", html);
+            Assert.DoesNotContain("p { }", html);
+        }
+
+        [Fact]
         public void ConvertStreamToHtmlStream()
         {
             MemoryStream output = new MemoryStream();

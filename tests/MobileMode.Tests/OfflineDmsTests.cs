@@ -42,10 +42,15 @@ namespace MobileMode.Tests
                     db.Sessions.InsertOnSubmit(new Sessions { SessionID = 701, SessionName = Server });
                     db.ServerDatabaseMap.InsertOnSubmit(new ServerDatabaseMap { SessionDatabaseMapID = 702, SessionID = 701, DatabaseName = DbName });
                     db.Databases.InsertOnSubmit(new Databases { DatabaseName = DbName, PrimaryDatabaseName = DbName, GUID = "{0F0F}" });
-                    db.SessionAdditionalProperties.InsertOnSubmit(new SessionAdditionalProperties { SessionID = 701, SID = 1, Name = "Email Types", Value = "MIME,EML" });
                     db.PrimaryDatabases.InsertOnSubmit(new PrimaryDatabases { PrimaryDatabaseName = DbName, UserName = User, WasSyncCompleted = "Y", IsFullSyncNeeded = "N" });
                     return true;
                 }));
+                // The server's settings, kept as a sync keeps them: asked of the DMS server (stand-in).
+                var server = new Com.Jaldenex.WorkSite.DmsCOM.DmsClass { Server = Server };
+                server.TrustedLogonNoTimeZone(null, false, 1033, null);
+                var settings = new Com.Jaldenex.MobileMode.AdditionalPropertiesSettings();
+                settings.LoadFromOnline(new Connection { Dms = server });
+                settings.SaveToOffline_Session(Server);
                 Assert.True(DBManager.RunTrans(DbName, db =>
                 {
                     foreach (string table in new[] { "DORVIZO_DOCMASTER", "DORVIZO_CHECKOUT", "DORVIZO_QUICK_RETRIEVE", "DORVIZO_PROJECTS", "DORVIZO_PROJECT_ITEMS" })

@@ -36,11 +36,13 @@ namespace Offsite.Tests
                 Registry.SetValue(@"HKEY_CURRENT_USER\Software\Jaldenex\WorkSite\OffSite", "DatabaseConnectionType", (int)DBConnectionType.Compact);
                 OffSiteRepository.init();
                 string user = Environment.UserName;
+                string guid;
+                new Com.Jaldenex.WorkSite.DmsCOM.DmsClass { Server = Server }.SelectDatabaseGuid(DbName, out guid);
                 Assert.True(DBManager.RunMainTrans(db =>
                 {
                     db.Sessions.InsertOnSubmit(new Sessions { SessionID = 801, SessionName = Server });
                     db.ServerDatabaseMap.InsertOnSubmit(new ServerDatabaseMap { SessionDatabaseMapID = 802, SessionID = 801, DatabaseName = DbName });
-                    db.Databases.InsertOnSubmit(new Databases { DatabaseName = DbName, PrimaryDatabaseName = DbName, GUID = "{0A0A}" });
+                    db.Databases.InsertOnSubmit(new Databases { DatabaseName = DbName, PrimaryDatabaseName = DbName, GUID = guid });
                     db.PrimaryDatabases.InsertOnSubmit(new PrimaryDatabases { PrimaryDatabaseName = DbName, UserName = user, WasSyncCompleted = "Y", IsFullSyncNeeded = "N" });
                     return true;
                 }));

@@ -36,17 +36,20 @@ namespace WESClient.Tests
         public void MessageOpensTheExpressSearchScopedToTheObject()
         {
             using (var tray = new Tray("127.0.0.1"))
-            using (var client = new PipeClient())
-            {
-                string matter = Workspace("Harbour lease");
-                Tray.Wait(client.Receive());
+                tray.Run(() =>
+                {
+                    using (var client = new PipeClient())
+                    {
+                        string matter = Workspace("Harbour lease");
+                        Tray.Wait(client.Receive());
 
-                Assert.Equal("", Tray.Wait(client.Send(matter + @"\127.0.0.1\WES")));
+                        Assert.Equal("", Tray.Wait(client.Send(matter + @"\127.0.0.1\WES")));
 
-                Assert.IsType<QuickSearchMainForm>(tray.Search);
-                Assert.Equal("127.0.0.1", Tray.Field<QueryBox>(tray.Search, "queryBox").Session.ServerName);
-                Assert.Equal(matter, Scope());
-            }
+                        Assert.IsType<QuickSearchMainForm>(tray.Search);
+                        Assert.Equal("127.0.0.1", Tray.Field<QueryBox>(tray.Search, "queryBox").Session.ServerName);
+                        Assert.Equal(matter, Scope());
+                    }
+                });
         }
 
         // Job: a message while the express search is open scopes that same window to the new object.
@@ -54,18 +57,21 @@ namespace WESClient.Tests
         public void MessageScopesTheOpenSearch()
         {
             using (var tray = new Tray("127.0.0.1"))
-            using (var client = new PipeClient())
-            {
-                string first = Workspace("Harbour lease"), second = Workspace("Mill merger");
-                Tray.Wait(client.Receive());
-                Tray.Wait(client.Send(first + @"\127.0.0.1\WES"));
-                Form opened = tray.Search;
+                tray.Run(() =>
+                {
+                    using (var client = new PipeClient())
+                    {
+                        string first = Workspace("Harbour lease"), second = Workspace("Mill merger");
+                        Tray.Wait(client.Receive());
+                        Tray.Wait(client.Send(first + @"\127.0.0.1\WES"));
+                        Form opened = tray.Search;
 
-                Assert.Equal("", Tray.Wait(client.Send(second + @"\127.0.0.1\WES")));
+                        Assert.Equal("", Tray.Wait(client.Send(second + @"\127.0.0.1\WES")));
 
-                Assert.Same(opened, tray.Search);
-                Assert.Equal(second, Scope());
-            }
+                        Assert.Same(opened, tray.Search);
+                        Assert.Equal(second, Scope());
+                    }
+                });
         }
 
         // Rule: a server that is not registered for the user gets ServerNotAvailable, and no window opens.
@@ -73,15 +79,18 @@ namespace WESClient.Tests
         public void UnregisteredServerAnswersServerNotAvailable()
         {
             using (var tray = new Tray("127.0.0.1"))
-            using (var client = new PipeClient())
-            {
-                string matter = Workspace("Harbour lease");
-                Tray.Wait(client.Receive());
+                tray.Run(() =>
+                {
+                    using (var client = new PipeClient())
+                    {
+                        string matter = Workspace("Harbour lease");
+                        Tray.Wait(client.Receive());
 
-                Assert.Equal("ServerNotAvailable", Tray.Wait(client.Send(matter + @"\localhost\WES")));
+                        Assert.Equal("ServerNotAvailable", Tray.Wait(client.Send(matter + @"\localhost\WES")));
 
-                Assert.Null(tray.Search);
-            }
+                        Assert.Null(tray.Search);
+                    }
+                });
         }
 
         // Rule: a message without an object id is ignored: no answer, no window.
@@ -89,14 +98,17 @@ namespace WESClient.Tests
         public void MessageWithoutObjectIsIgnored()
         {
             using (var tray = new Tray("127.0.0.1"))
-            using (var client = new PipeClient())
-            {
-                Tray.Wait(client.Receive());
+                tray.Run(() =>
+                {
+                    using (var client = new PipeClient())
+                    {
+                        Tray.Wait(client.Receive());
 
-                Assert.Equal("", Tray.Wait(client.Send(@"\127.0.0.1\WES")));
+                        Assert.Equal("", Tray.Wait(client.Send(@"\127.0.0.1\WES")));
 
-                Assert.Null(tray.Search);
-            }
+                        Assert.Null(tray.Search);
+                    }
+                });
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -14,8 +15,8 @@ using WESClient;
 namespace WESClient.Tests
 {
     /// <summary>
-    /// The tray program as its start makes it (the COM stand-ins registered, WESMainForm shown, so its Load handler
-    /// runs), over a DMS stand-in folder of its own, per-user settings in a folder of their own (ApplicationData is
+    /// The tray program started through the host example's `run` mode (the COM stand-ins in place, its Main shows
+    /// WESMainForm, so its Load handler runs), over a DMS stand-in folder of its own, per-user settings in a folder of their own (ApplicationData is
     /// XDG_CONFIG_HOME under Mono), its pipe's socket in a folder of its own (the pipe stand-in keeps it in
     /// XDG_RUNTIME_DIR), the client's install root pointing at the search configuration files beside the test assembly,
     /// the servers registered for the user, and their service port up.
@@ -26,7 +27,7 @@ namespace WESClient.Tests
         private const string OptionsKey = @"Software\Jaldenex\WorkSite\8.0\Common\Options";
         private const string RegisteredServersKey = @"Software\Jaldenex\WorkSite\8.0\Common\Login\RegisteredServers";
         public readonly string Root = Path.Combine(Path.GetTempPath(), "h041-tests-" + Guid.NewGuid().ToString("N"));
-        public readonly WESMainForm Form;
+        private Form form;
         private readonly TcpListener service = new TcpListener(IPAddress.Loopback, 0);
 
         /// <summary>
@@ -47,7 +48,6 @@ namespace WESClient.Tests
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(InstallRootKey))
             {
                 key.SetValue("Path", Path.GetDirectoryName(new Uri(typeof(Tray).Assembly.CodeBase).LocalPath));
-                key.SetValue("InstallLanguage", "en");
             }
             foreach (string server in servers)
                 using (RegistryKey key = Registry.CurrentUser.CreateSubKey(RegisteredServersKey + @"\" + server))
@@ -56,9 +56,53 @@ namespace WESClient.Tests
             service.Start();
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(OptionsKey))
                 key.SetValue("Service Port", ((IPEndPoint)service.LocalEndpoint).Port.ToString());
-            ComActivation.BuiltInCommands.Register();
-            Form = new WESMainForm();
-            Form.Show();
+        }
+
+        /// <summary>
+        /// The program's main window (null before it has started). Found by its type's name: the program's assembly is
+        /// loaded from its path (Mono loads it beside the copy this test assembly references).
+        /// </summary>
+        public Form Form { get { return form; } }
+
+        /// <summary>
+        /// Starts the program as the user does (`HostExample run WESClient.exe`); once its window has loaded, the steps
+        /// run on its message loop; then "Exit" in the tray menu ends it. A failure of the steps is thrown here. Steps that
+        /// end the program themselves run no messages after that (the program's loop ends on the message its end leaves).
+        /// </summary>
+        public void Run(Action steps)
+        {
+            Exception failure = null;
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().FullName == typeof(WESMainForm).FullName);
+                if (form == null || !form.IsHandleCreated)
+                    return;
+                timer.Stop();
+                try { steps(); }
+                catch (Exception ex) { failure = ex; }
+                if (!form.IsDisposed)
+                {
+                    if (Search != null)
+                        Search.Close();
+                    Item("Exit").PerformClick();
+                }
+            };
+            timer.Start();
+            var output = new StringWriter();
+            int exit;
+            try
+            {
+                exit = HostExample.Program.Run(new[] { "run", typeof(WESMainForm).Assembly.Location }, output);
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+            if (failure != null)
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
+            if (exit != 0)
+                throw new InvalidOperationException("the program ended with " + exit + ": " + output);
         }
 
         public static T Field<T>(object owner, string name)
@@ -109,10 +153,6 @@ namespace WESClient.Tests
 
         public void Dispose()
         {
-            if (Search != null)
-                Search.Close();
-            if (!Form.IsDisposed)
-                Form.Close();
             service.Stop();
             try { Registry.CurrentUser.DeleteSubKeyTree(InstallRootKey); } catch { }
             try { Registry.CurrentUser.DeleteSubKeyTree(OptionsKey); } catch { }

@@ -106,5 +106,46 @@ namespace WorkSiteExpressSearch.Tests
                 Assert.True(budget.CheckedOut);
             }
         }
+
+        // Job: the express search's query builder (the button beside the query box) opens with the fields its
+        // configuration names (DefaultQueryBuilder.xml: author, description, edit date, after the type), and the query
+        // box's text area spans the box.
+        [Fact]
+        public void QueryBuilderOpensWithTheConfiguredFields()
+        {
+            using (var dms = new Dms())
+            {
+                string[] fields = null;
+                int textWidth = 0, boxWidth = 0;
+                var timer = new System.Windows.Forms.Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    QuickSearchMainForm form = Application.OpenForms.OfType<QuickSearchMainForm>().FirstOrDefault();
+                    if (form == null || !form.Visible)
+                        return;
+                    timer.Stop();
+                    Field<ToolStripButton>(form, "btnQueryBuilder").PerformClick();
+                    QueryBox box = Field<QueryBox>(form, "queryBox");
+                    textWidth = Field<Control>(box, "queryTextBox").Width;
+                    boxWidth = box.ClientSize.Width;
+                    fields = Field<FlowLayoutPanel>(Field<QueryBuilderControl>(form, "queryBuilder"), "flowLayoutPanel1")
+                        .Controls.Cast<Control>().Select(c => c.GetType().Name).ToArray();
+                    form.Close();
+                };
+                timer.Start();
+                try
+                {
+                    Assert.Equal(0, HostExample.Program.Run(new[] { "command", typeof(QuickSearchMainForm).Assembly.Location,
+                        "Com.Jaldenex.Worksite.Search.ExpressSearchCmd" }, new StringWriter()));
+                }
+                finally
+                {
+                    timer.Dispose();
+                }
+
+                Assert.Equal(new[] { "QueryBuilderTypeControl", "QueryBuilderCriteriaControl", "QueryBuilderCriteriaControl", "QueryBuilderComboBox" }, fields);
+                Assert.True(textWidth > boxWidth / 2, "query text " + textWidth + " of " + boxWidth);
+            }
+        }
     }
 }

@@ -26,6 +26,8 @@ namespace FilingFolderCmd.Tests
         {
             Environment.SetEnvironmentVariable("DMS_STANDIN_DIR", Path.Combine(Path.GetTempPath(), "WorkSiteFilingFolderCmd.Tests"));
             ServerSideFiling("Y");
+            // The COM runtime's part (the host installs it), also for the tests that call the command's members.
+            BuiltInCommands.Register();
             IManDMS dms = new ManDMSClass();
             session = dms.Sessions.Add(DmsStore.DefaultServer);
             session.TrustedLogin();
@@ -43,8 +45,13 @@ namespace FilingFolderCmd.Tests
 
         private string RunHost(params string[] extra)
         {
+            return RunHost(folder, extra);
+        }
+
+        private static string RunHost(IManFolder selected, params string[] extra)
+        {
             var output = new StringWriter();
-            string[] args = new[] { "command", typeof(Command).Assembly.Location, typeof(Command).FullName, "folder=" + folder.FolderID, "mails=0" }
+            string[] args = new[] { "command", typeof(Command).Assembly.Location, typeof(Command).FullName, "folder=" + selected.FolderID, "mails=0" }
                 .Concat(extra).ToArray();
             Assert.Equal(0, HostExample.Program.Run(args, output));
             return output.ToString();
@@ -64,19 +71,38 @@ namespace FilingFolderCmd.Tests
         }
 
         [Fact]
-        public void WithoutUiExecuteCreatesTheOutlookFolderAndItsMapping()
+        public void WithoutUiExecuteCreatesTheOutlookFolderAndItsMappingForEachFolderAdded()
         {
-            string output = RunHost("AddToFilingFolders.NoUI=true");
+            IManDocumentFolder billing = ((IManDocumentFolders)workspace.SubFolders).AddNewDocumentFolder("Billing", "");
 
-            Assert.Contains("Update: status", output);
+            string output = RunHost("AddToFilingFolders.NoUI=true");
+            RunHost(billing, "AddToFilingFolders.NoUI=true");
+
             Assert.Contains("(enabled)", output.Split('\n')[0]);
             // The default formula: workspace name, folder name; the suffix marks it as a filing folder.
-            MAPIFolder created = FilingFolderNamed(workspace.Name + " Mail [WorkSite]");
-            Assert.NotNull(created);
-            IEMFolderMapping mapping = MappingOf(created);
-            Assert.NotNull(mapping);
-            Assert.Equal(folder.FolderID, mapping.FolderID);
-            Assert.Equal(EMOperation.olLeaveMessage, mapping.Operation);
+            foreach (IManFolder added in new IManFolder[] { folder, billing })
+            {
+                MAPIFolder created = FilingFolderNamed(workspace.Name + " " + added.Name + " [WorkSite]");
+                Assert.NotNull(created);
+                IEMFolderMapping mapping = MappingOf(created);
+                Assert.NotNull(mapping);
+                Assert.Equal(added.FolderID, mapping.FolderID);
+                Assert.Equal(EMOperation.olLeaveMessage, mapping.Operation);
+            }
+        }
+
+        [Fact]
+        public void AddingTheSameFolderAgainWarnsAndKeepsItsOneOutlookFolder()
+        {
+            RunHost("AddToFilingFolders.NoUI=true");
+
+            string output = RunHost("AddToFilingFolders.NoUI=true", "host.MessageBox=OK");
+
+            Assert.Contains(WorkSiteFilingFolderCmd.Properties.Resources.MultipleFilingWarningMessage + " -> OK", output);
+            MAPIFolder inbox = new ApplicationClass().Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox);
+            MAPIFolder parent = inbox.Folders.Cast<MAPIFolder>().First(f => f.Name == "WorkSite Filing Folders");
+            Assert.Single(parent.Folders.Cast<MAPIFolder>(), f => f.Name == workspace.Name + " Mail [WorkSite]");
+            Assert.Equal(folder.FolderID, MappingOf(FilingFolderNamed(workspace.Name + " Mail [WorkSite]")).FolderID);
         }
 
         [Fact]

@@ -29,8 +29,12 @@ namespace WorkSiteOfficeAddins.Tests
                 Form options = Assert.Single(shown, f => f is obdaDex.SaveAsPortableDocForm);
                 Assert.Equal("Send As PDF Options", options.Text);
                 Assert.Contains(All(options), c => c is dortaLia.WordOptionsForm);
-                // The PDF is the document's new version, and the mail links to that version.
-                Assert.StartsWith("%PDF", Content(source.Database.GetDocument(source.Number, 2), outbox));
+                // The PDF is the document's new version, of the type the code hands the client's new-version command, and the
+                // mail links to that version.
+                IManDocument pdf = source.Database.GetDocument(source.Number, 2);
+                Assert.StartsWith("%PDF", Content(pdf, outbox));
+                Assert.Equal("ACROBAT", pdf.Type.Name);
+                Assert.Equal("PDF", pdf.Extension, StringComparer.OrdinalIgnoreCase);
                 string mail = Assert.Single(Directory.GetDirectories(outbox));
                 Assert.Contains(source.Database.Name + "!" + source.Number + ".2", File.ReadAllText(Path.Combine(mail, "message.txt")));
             });

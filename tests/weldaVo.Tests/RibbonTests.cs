@@ -27,10 +27,5 @@ namespace weldaVo.Tests
             foreach (string action in actions)
                 Assert.Contains(action, methods);
         }
-
-        [Fact(Skip = "OnConnection stops at Marshal.ReleaseComObject(comAddIns) under Mono (Connect.cs:253, 'Value must be a Com object'), the open ReleaseComObject decision; its catch then shows a message box")]
-        public void OnConnectionConnectsToTheStandInOutlook()
-        {
-        }
     }
 }

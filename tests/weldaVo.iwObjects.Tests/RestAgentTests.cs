@@ -49,6 +49,15 @@ namespace weldaVo.iwObjects.Tests
         }
 
         [Fact]
+        public void FolderAgentReadsAFolder()
+        {
+            IWFolder folder = ServerFixture.LoggedInServer().RestAgency.FolderAgent.GetFolder(Lib, "LIB1!11");
+
+            Assert.Equal("LIB1!11", folder.ID);
+            Assert.Equal("Letters", folder.Name);
+        }
+
+        [Fact]
         public void ListsChildrenCreatesSubfolderReadsNameValuePairs()
         {
             var c = ServerFixture.Connector(ServerFixture.LoggedInServer());

@@ -414,8 +414,8 @@ namespace EmailFiler
                 serverConnectCmd = (RSDMSCmd)Activator.CreateInstance( Type.GetTypeFromCLSID( new Guid( "C96AD43F-6268-11D3-80D9-00C04F610D7A" ) ) );
                 serverConnectCmd.Initialize( contextItems );
                 serverConnectCmd.Update();
-                // Execute runs only when Update has not already left the command active.
-                if( serverConnectCmd.Status != (int)CommandStatus.nrActiveCommand )
+                // Execute runs when Update leaves the command active (enabled).
+                if( serverConnectCmd.Status == (int)CommandStatus.nrActiveCommand )
                     serverConnectCmd.Execute();
                 // Success is judged by the session's Connected flag after the command runs, not by
                 // the command's result.

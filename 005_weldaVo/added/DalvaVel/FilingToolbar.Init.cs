@@ -14,6 +14,8 @@ using weldaVo.Worksite.Common.EmailAssist;
 
 namespace DalvaVel
 {
+    /// <summary>The pane's registered ActiveX class: Outlook's task-pane factory creates it by this ProgID.</summary>
+    [System.Runtime.InteropServices.ComVisible(true), System.Runtime.InteropServices.ProgId("DalvaVel.FilingToolbar")]
     public partial class FilingToolbar
     {
         public FilingToolbar()
