@@ -24,8 +24,6 @@ namespace HostExample
         /// </summary>
         internal static ApplicationClass StartOutlook(int count)
         {
-            // A new start: an Outlook started before (by an earlier run in this process) has quit.
-            ApplicationClass.Running = null;
             var app = new ApplicationClass();
             ApplicationClass.Running = app;
             // Outlook is installed (its class registered) and running (in the running object table).

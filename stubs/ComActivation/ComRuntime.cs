@@ -5,7 +5,8 @@
 // answers for stand-in objects and registered classes (ComFactory) and hands everything else to Mono's method.
 // IsComObject is one of Mono's internal calls, which has no body for a prefix to wrap: it is detoured whole to a
 // method that answers for stand-ins and, for any other object, as Mono does (true only for a runtime-callable
-// wrapper). Mono's own marshalling asks it too, to tell a wrapper from a managed object: it gets Mono's answer.
+// wrapper). The framework's own code (Mono's marshalling, WinForms, component model) asks it too, to tell a wrapper
+// from a managed object: it gets Mono's answer.
 using System;
 using System.Diagnostics;
 using System.Reflection;
@@ -57,7 +58,8 @@ namespace ComActivation
         {
             if (o != null && o.GetType().IsCOMObject)
                 return true;
-            return new StackFrame(1).GetMethod()?.DeclaringType?.Assembly != typeof(Marshal).Assembly && ComFactory.StandsForComObject(o);
+            Assembly caller = new StackFrame(1).GetMethod()?.DeclaringType?.Assembly;
+            return caller != null && caller != typeof(object).Assembly && !caller.GlobalAssemblyCache && ComFactory.StandsForComObject(o);
         }
 
         /// <summary>A stand-in's last reference is released (0) and the object stays as it is.</summary>

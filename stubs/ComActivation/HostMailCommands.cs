@@ -1,7 +1,8 @@
 // Stand-ins for the DMS desktop client's mail-command library (the [ComImport] classes of part 029, Interop.quadeZo)
 // that the Outlook add-in creates with `new` or by ProgID: file the mails selected in Outlook into a DMS folder (copy,
 // move), save attachments as new documents or new versions, choose attachments, find where a mail was filed and show
-// its filed profile. They take their context by the library's IContextItems; what the user picks in their dialogs comes
+// its filed profile, find a workspace's default e-mail folder, attach DMS documents to an open mail, and the attachments
+// menu's command. They take their context by the library's IContextItems; what the user picks in their dialogs comes
 // from host settings (the browse dialog's BrowseDlg.Folder / BrowseDlg.Document); the documents are the DMS stand-in's
 // (stubs/weldaVo), the mails the Outlook stand-in's (stubs/Outlook).
 using System;
@@ -42,8 +43,7 @@ namespace ComActivation
 
         protected object Get(string item)
         {
-            object value = Context.Item(item);
-            return value is DispatchWrapper wrapper ? wrapper.WrappedObject : value;
+            return Context.Item(item);
         }
 
         /// <summary>A session of the context's DMS (IManDMS) that is logged in.</summary>

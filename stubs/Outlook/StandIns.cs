@@ -24,6 +24,8 @@ namespace Microsoft.Office.Interop.Outlook
         readonly InspectorsClass inspectors;
         internal Explorer activeExplorer;
         internal Inspector activeInspector;
+        // The running instance whose windows these are (an instance sharing its mailbox shares its windows).
+        readonly ApplicationClass windows;
 
         /// <summary>
         /// The Outlook the host example started, if any. Outlook runs once per user: `new Application()` while it runs
@@ -42,6 +44,7 @@ namespace Microsoft.Office.Interop.Outlook
             session = running?.session ?? new NameSpaceClass(this);
             explorers = running?.explorers ?? new ExplorersClass(this);
             inspectors = running?.inspectors ?? new InspectorsClass(this);
+            windows = running?.windows ?? this;
             Printed = running?.Printed ?? new List<object>();
         }
 
@@ -49,8 +52,8 @@ namespace Microsoft.Office.Interop.Outlook
         public NameSpace Session => session;
         public Explorers Explorers => explorers;
         public Inspectors Inspectors => inspectors;
-        public Explorer ActiveExplorer() => activeExplorer;
-        public Inspector ActiveInspector() => activeInspector;
+        public Explorer ActiveExplorer() => windows.activeExplorer;
+        public Inspector ActiveInspector() => windows.activeInspector;
 
         public NameSpace GetNamespace(string Type)
         {
@@ -1278,7 +1281,7 @@ namespace Microsoft.Office.Interop.Outlook
         public COMAddIns COMAddIns => Running != null && Running != this ? Running.COMAddIns : comAddIns ?? (comAddIns = new COMAddInsClass());
 
         /// <summary>The topmost window: the active inspector, else the active explorer.</summary>
-        public object ActiveWindow() => (object)activeInspector ?? activeExplorer;
+        public object ActiveWindow() => (object)ActiveInspector() ?? ActiveExplorer();
     }
 
     public partial class MailItemClass

@@ -994,7 +994,20 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         public bool LoginEnabled { get { return true; } }
         public IManGroups Groups { get { return new GroupsImpl(m_Rec.Groups.Select(g => (IManGroup)new GroupImpl(g))); } }
         public IManSecurityTemplate DefaultSecurityTemplate { get { return new SecurityTemplateImpl(new SecurityImpl(m_Db, new List<StoreAcl>(), null)); } }
-        public IManRole Role { get { return null; } }
+        /// <summary>The user's role: the stand-in's users have one that restricts no search field.</summary>
+        public IManRole Role { get { return new RoleImpl(); } }
+    }
+
+    public partial class RoleImpl : DmsObject, IManRole
+    {
+        public override string ObjectID { get { return null; } }
+        public override IManObjectType ObjectType { get { return new ObjectTypeImpl(imObjectType.imTypeUser); } }
+        public IManRoleSearchProfiles SearchValues { get { return new RoleSearchProfilesImpl(); } }
+    }
+
+    public partial class RoleSearchProfilesImpl : DmsList<IManRoleSearchProfile>, IManRoleSearchProfiles
+    {
+        public RoleSearchProfilesImpl() : base(new IManRoleSearchProfile[0], imObjectType.imTypeUser) { }
     }
 
     public partial class GroupImpl : DmsObject, IManGroup

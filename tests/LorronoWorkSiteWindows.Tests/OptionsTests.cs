@@ -71,8 +71,9 @@ namespace LorronoWorkSiteWindows.Tests
                     dialog.ShowDialog();
                 }
 
+                // (056's DefaultGroupBy.xml, when it lies beside the program, adds its empty <Selected> as an entry 0.)
                 Assert.Equal(new[] { imProfileAttributeID.imProfileEditDate, imProfileAttributeID.imProfileAuthor },
-                    new WSOptions().GroupByCols.Select(c => c.AttrId).ToArray());
+                    new WSOptions().GroupByCols.Select(c => c.AttrId).Where(id => id != 0).ToArray());
             }
         }
 

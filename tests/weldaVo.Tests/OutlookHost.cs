@@ -27,9 +27,11 @@ namespace weldaVo.Tests
                 key.SetValue("Commands", "@6001@Send &Only,@6002@Send and &File");
         }
 
-        /// <summary>Runs the host example's outlook mode; every message box is answered OK. Returns what it printed.</summary>
+        /// <summary>Runs the host example's outlook mode in a new Outlook; every message box is answered OK. Returns what it printed.</summary>
         public static string Run(params string[] args)
         {
+            // Each run starts Outlook anew: the Outlook of a run before has quit (its mailbox is not shared).
+            Microsoft.Office.Interop.Outlook.ApplicationClass.Running = null;
             var output = new StringWriter();
             string[] all = new[] { "outlook", "host.MessageBox=OK" }.Concat(args).ToArray();
             Assert.Equal(0, HostExample.Program.Run(all, output));
