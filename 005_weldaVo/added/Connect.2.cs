@@ -26,6 +26,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
                 inspectors = ((Outlook._Application)applicationObject).Inspectors;
                 ((Outlook.InspectorsEvents_Event)inspectors).NewInspector += new Outlook.InspectorsEvents_NewInspectorEventHandler(Inspectors_NewInspector);
                 ((Outlook.ApplicationEvents_11_Event)applicationObject).ItemSend += new Outlook.ApplicationEvents_11_ItemSendEventHandler(applicationObject_ItemSend);
+                ((Outlook.NameSpaceEvents_Event)m_namespace).OptionsPagesAdd += new Outlook.NameSpaceEvents_OptionsPagesAddEventHandler(m_namespace_OptionsPagesAdd);
 
                 // The explorers open before the add-in loaded get their wrappers now.
                 foreach (Outlook.Explorer explorer in explorers)
@@ -58,6 +59,8 @@ namespace weldaVo.Worksite.Common.EmailAssist
                     ((Outlook.InspectorsEvents_Event)inspectors).NewInspector -= new Outlook.InspectorsEvents_NewInspectorEventHandler(Inspectors_NewInspector);
                 if (applicationObject != null)
                     ((Outlook.ApplicationEvents_11_Event)applicationObject).ItemSend -= new Outlook.ApplicationEvents_11_ItemSendEventHandler(applicationObject_ItemSend);
+                if (m_namespace != null)
+                    ((Outlook.NameSpaceEvents_Event)m_namespace).OptionsPagesAdd -= new Outlook.NameSpaceEvents_OptionsPagesAddEventHandler(m_namespace_OptionsPagesAdd);
                 ClearSubscribeItemAddEvent();
                 foreach (StoreWithFolderEventHooks hooks in storesWithFolderEventHooks.Values)
                 {

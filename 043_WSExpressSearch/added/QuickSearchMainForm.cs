@@ -410,7 +410,7 @@ namespace WorkSiteExpressSearch
         private void queryBuilder_QueryBuilderTextChanged(object sender, EventArgs e)
         {
             updateFromQueryBuilder = true;
-            queryBox.SetQueryBuilderText(((SearchEventArgs)e).Text);
+            queryBox.SearchText = ((QueryBuilderArgs)e).QueryBuilderText.Trim();
             updateFromQueryBuilder = false;
         }
 

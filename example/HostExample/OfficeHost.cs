@@ -226,6 +226,20 @@ namespace HostExample
                         server.SetValue("AutoLogin", "Y");
                 }
             }
+            // The Outlook add-in's filing-pane command list (EMM\FilingToolbar, read by the client's command manager; its
+            // form: CommandMgrStandIn): the explorer pane's File button and its toolbar's Actions menu.
+            const string filingToolbar = @"Software\Jaldenex\WorkSite\8.0\EMM\FilingToolbar";
+            if (Registry.CurrentUser.OpenSubKey(filingToolbar)?.GetValue("1") != null)
+                return;
+            foreach (string entry in new[] { "1=ExplorerActions|ExplorerActions", "2=EMMToolbarOnly|EMMToolbarOnly", @"ExplorerActions\1=5001|File",
+                @"EMMToolbarOnly\1=Actions|Actions", @"EMMToolbarOnly\Actions\1=1004|Move Email", @"EMMToolbarOnly\Actions\2=1005|Copy Email",
+                @"EMMToolbarOnly\Actions\3=1006|Move Folder", @"EMMToolbarOnly\Actions\4=1007|Copy Folder", @"EMMToolbarOnly\Actions\5=1003|Add Document",
+                @"EMMToolbarOnly\Actions\6=1017|Properties", @"EMMToolbarOnly\Actions\7=1015|Where Filed" })
+            {
+                int eq = entry.IndexOf('='), slash = entry.LastIndexOf('\\', eq);
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(slash < 0 ? filingToolbar : filingToolbar + @"\" + entry.Substring(0, slash)))
+                    key.SetValue(entry.Substring(slash + 1, eq - slash - 1), entry.Substring(eq + 1));
+            }
         }
 
         /// <summary>The stand-in application the add-in is loaded into.</summary>

@@ -83,10 +83,18 @@ namespace HostExample
         /// automation=Method[,argument...]: another program calls the add-in's automation object (EMMAutomation), begun
         /// behind the add-in's key check (see OutlookAction), then the method. An argument is folder:&lt;id&gt; (a DMS folder of
         /// the preferred database), document:&lt;number&gt;[,version] (a DMS document), outlook:&lt;path&gt; (a mailbox folder
-        /// below the root, e.g. Inbox\Projects, made if missing), true/false, a number (also for an enumeration), or text.
+        /// below the root, e.g. Inbox\Projects, made if missing), list:a|b (an array of such arguments), true/false, a number
+        /// (also for an enumeration), or text. DMS folders in an array result are printed by name.
         /// </summary>
         internal static bool OutlookAction(ApplicationClass app, string action, TextWriter output)
         {
+            if (action == "FolderProperties")
+            {
+                // Outlook's own Folder Properties command on the selected folder: its dialog, with the add-ins' pages.
+                MAPIFolder selected = app.ActiveExplorer().CurrentFolder;
+                output.WriteLine("folder properties " + selected.FolderPath + ": " + ((NameSpaceClass)app.Session).ShowFolderProperties(selected));
+                return true;
+            }
             int eq = action.IndexOf('=');
             if (eq < 0 || !IsOutlookAction(action.Substring(0, eq)))
                 return false;
@@ -139,7 +147,9 @@ namespace HostExample
                 System.Reflection.MethodInfo method = automation.GetType().GetMethods()
                     .First(m => m.Name == parts[0] && m.GetParameters().Length == args.Length);
                 object result = method.Invoke(automation, args);
-                output.WriteLine("automation " + parts[0] + ": " + (method.ReturnType == typeof(void) ? "done" : "returned " + result));
+                // An array result (e.g. WhereFiled's locations) is printed by its elements.
+                output.WriteLine("automation " + parts[0] + ": " + (method.ReturnType == typeof(void) ? "done"
+                    : "returned " + (result is Array array ? string.Join(", ", array.Cast<object>().Select(o => o is IManFolder f ? f.Name : o)) : result)));
             }
             catch (Exception e)
             {
@@ -156,6 +166,8 @@ namespace HostExample
                 return Select(Login(new ContextItemsClass()), DocumentArgument, text.Substring("document:".Length));
             if (text.StartsWith("outlook:"))
                 return MailboxFolder(app, text.Substring("outlook:".Length));
+            if (text.StartsWith("list:"))
+                return text.Substring("list:".Length).Split('|').Select(a => AutomationArgument(app, a)).ToArray();
             bool flag;
             int number;
             return bool.TryParse(text, out flag) ? flag : int.TryParse(text, out number) ? (object)number : text;
@@ -183,8 +195,9 @@ namespace HostExample
         /// <summary>
         /// The user at the screen in the add-in's own dialogs: for a dialog class with the host setting
         /// &lt;class&gt;.Press=button[,button...] (e.g. SendFileDialog.Press=Browse,Send and File), those buttons are pressed
-        /// in order (by caption, without the &amp;), each printed, after what its lists show. A dialog without the setting
-        /// waits for someone.
+        /// in order (by caption, without the &amp;; an option is chosen, a check box flipped), each printed, after what its
+        /// lists show. Also Outlook's folder Properties dialog with the add-in's page (FolderPropertiesDialog.Press). A
+        /// dialog without the setting waits for someone.
         /// </summary>
         internal static void AnswerDialogs(TextWriter output)
         {
@@ -203,17 +216,23 @@ namespace HostExample
                         output.WriteLine("dialog " + form.GetType().Name + " [" + form.Text + "] lists: " + string.Join("; ", list.Items.Cast<Forms.ListViewItem>().Select(i => i.Text)));
                     foreach (string caption in press.Split(','))
                     {
-                        Forms.Button button = Buttons(form).FirstOrDefault(b => b.Visible && string.Equals(b.Text.Replace("&", ""), caption, StringComparison.OrdinalIgnoreCase));
+                        Forms.ButtonBase button = Buttons(form).FirstOrDefault(b => b.Visible && string.Equals(b.Text.Replace("&", ""), caption, StringComparison.OrdinalIgnoreCase));
                         output.WriteLine("dialog " + form.GetType().Name + ": " + caption + (button != null ? " pressed"
                             : " is not there (" + string.Join(", ", Buttons(form).Where(b => b.Visible).Select(b => b.Text.Replace("&", ""))) + ")"));
-                        button?.PerformClick();
+                        // An option button is chosen, a check box ticked or cleared, a button clicked.
+                        if (button is Forms.RadioButton option)
+                            option.PerformClick();
+                        else if (button is Forms.CheckBox check)
+                            check.Checked = !check.Checked;
+                        else
+                            (button as Forms.Button)?.PerformClick();
                     }
                 }
             };
             s_dialogUser.Start();
         }
 
-        private static System.Collections.Generic.IEnumerable<Forms.Button> Buttons(Forms.Control parent) => Controls<Forms.Button>(parent);
+        private static System.Collections.Generic.IEnumerable<Forms.ButtonBase> Buttons(Forms.Control parent) => Controls<Forms.ButtonBase>(parent);
 
         private static System.Collections.Generic.IEnumerable<T> Controls<T>(Forms.Control parent) where T : Forms.Control
         {

@@ -72,6 +72,8 @@ namespace ComActivation
             // The mail-command library (part 029).
             ComFactory.Register(typeof(Interop.quadeZo.MailItemCopyCmdClass), () => new MailItemCopyCmdStandIn(false));
             ComFactory.Register(typeof(Interop.quadeZo.MailItemMoveCmdClass), () => new MailItemCopyCmdStandIn(true));
+            ComFactory.Register(typeof(Interop.quadeZo.MailFolderCopyCmdClass), () => new MailItemCopyCmdStandIn(false, true));
+            ComFactory.Register(typeof(Interop.quadeZo.MailFolderMoveCmdClass), () => new MailItemCopyCmdStandIn(true, true));
             ComFactory.Register(typeof(Interop.quadeZo.SelectAttachsCmdClass), () => new SelectAttachsCmdStandIn());
             ComFactory.Register(typeof(Interop.quadeZo.SaveAttachmentsCmdClass), () => new SaveAttachmentsCmdStandIn(false));
             ComFactory.Register(typeof(Interop.quadeZo.SaveAttsAsVersCmdClass), () => new SaveAttachmentsCmdStandIn(true));

@@ -111,6 +111,7 @@ namespace ComActivation
             var dialog = new BrowseDlgStandIn();
             dialog.SetWindowTitle(ContextValues.Get(Context, "IManExt2.BrowseCmd.WindowTitle") as string);
             HostSettings.Output.WriteLine("BrowseDlg [" + dialog.Title + "] -> " + (folder != null ? folder.Name : "Cancel"));
+            Context.Add("IManExt.Refresh", folder != null);
             if (folder == null)
             {
                 OnCancel?.Invoke(dialog);

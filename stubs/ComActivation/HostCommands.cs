@@ -596,11 +596,17 @@ namespace ComActivation
 namespace ComActivation
 {
     /// <summary>
-    /// The client's CommandMgr: Load(path) reads a menu from the registry, as the client keeps its
-    /// menus: the key (for the current user, else the machine; "HKEY_LOCAL_MACHINE\" or
-    /// "HKEY_CURRENT_USER\" in front is allowed) has values "1", "2", ... in that order, each the
-    /// ProgID of a built-in command (e.g. IManExt.OpenCmd) or "-" for a separator; unknown
-    /// ProgIDs are left out. Commands are the loaded commands; Update updates each.
+    /// The client's CommandMgr: Load(path) reads a menu from the registry, as the client keeps its menus: the key (for
+    /// the current user, else the machine; "HKEY_LOCAL_MACHINE\", "HKLM\" or "HKEY_CURRENT_USER\" in front is
+    /// allowed) has values "1", "2", ... in that order, one command each:
+    ///   "-": a separator;
+    ///   "name|menu text": a popup (IX_CMD_TYPE_POPUP) when the key has a subkey of that name, whose values are the
+    ///     popup's SubCommands, read the same way; else a command its caller runs by its name (e.g. the filing pane's
+    ///     "5001|File");
+    ///   anything else: the ProgID of a built-in command (e.g. IManExt.OpenCmd); unknown ProgIDs are left out.
+    /// E.g. the filing pane's list: EMM\FilingToolbar "1"="EMMToolbarOnly|EMMToolbarOnly"; its subkey EMMToolbarOnly
+    /// "1"="Actions|Actions"; EMMToolbarOnly\Actions "1"="1004|Move Email". Commands are the loaded commands; Update
+    /// updates each.
     /// </summary>
     [ComVisible(true), ClassInterface(ClassInterfaceType.None)]
     public class CommandMgrStandIn : ICommandMgr, CommandMgr
@@ -612,7 +618,7 @@ namespace ComActivation
         public void Load(object Source)
         {
             string path = (Source as string ?? "").Trim('\\');
-            foreach (string hive in new[] { @"HKEY_LOCAL_MACHINE\", @"HKEY_CURRENT_USER\" })
+            foreach (string hive in new[] { @"HKEY_LOCAL_MACHINE\", @"HKLM\", @"HKEY_CURRENT_USER\" })
             {
                 if (path.StartsWith(hive, StringComparison.OrdinalIgnoreCase))
                     path = path.Substring(hive.Length);
@@ -623,17 +629,34 @@ namespace ComActivation
                 {
                     if (key == null)
                         continue;
-                    foreach (string name in key.GetValueNames().Where(n => n.All(char.IsDigit) && n.Length > 0).OrderBy(n => int.Parse(n)))
-                    {
-                        string progId = key.GetValue(name) as string;
-                        Func<CommandStandIn> create;
-                        if (progId == "-")
-                            _commands.Add(new SeparatorStandIn(), null);
-                        else if (progId != null && BuiltInCommands.ByProgId.TryGetValue(progId, out create))
-                            _commands.Add(create(), null);
-                    }
+                    Read(key, _commands);
                     return;
                 }
+            }
+        }
+
+        private static void Read(RegistryKey key, CommandsStandIn commands)
+        {
+            foreach (string name in key.GetValueNames().Where(n => n.All(char.IsDigit) && n.Length > 0).OrderBy(n => int.Parse(n)))
+            {
+                string value = key.GetValue(name) as string;
+                int bar = value?.IndexOf('|') ?? -1;
+                Func<CommandStandIn> create;
+                if (value == "-")
+                    commands.Add(new MenuCommandStandIn("-", "-", CommandType.nrSeparatorCommand), null);
+                else if (bar > 0)
+                {
+                    using (RegistryKey sub = key.OpenSubKey(value.Substring(0, bar), false))
+                    {
+                        var command = new MenuCommandStandIn(value.Substring(0, bar), value.Substring(bar + 1),
+                            sub == null ? CommandType.nrStandardCommand : CommandType.IX_CMD_TYPE_POPUP);
+                        if (sub != null)
+                            Read(sub, (CommandsStandIn)(command.SubCommands = new CommandsStandIn()));
+                        commands.Add(command, null);
+                    }
+                }
+                else if (value != null && BuiltInCommands.ByProgId.TryGetValue(value, out create))
+                    commands.Add(create(), null);
             }
         }
 
@@ -671,13 +694,14 @@ namespace ComActivation
         public IEnumerator GetEnumerator() => _items.ToList().GetEnumerator();
     }
 
-    /// <summary>A separator line of a menu.</summary>
+    /// <summary>A menu's separator, popup or command that its caller runs by its name (nothing to execute here).</summary>
     [ComVisible(true), ClassInterface(ClassInterfaceType.None)]
-    public class SeparatorStandIn : CommandStandIn
+    public class MenuCommandStandIn : CommandStandIn
     {
-        public SeparatorStandIn() : base("-")
+        public MenuCommandStandIn(string name, string menuText, CommandType type) : base(name)
         {
-            Type = CommandType.nrSeparatorCommand;
+            MenuText = menuText;
+            Type = type;
         }
 
         public override void Execute()

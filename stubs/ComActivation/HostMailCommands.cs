@@ -89,10 +89,10 @@ namespace ComActivation
             return Path.GetFileName(path.Replace('\\', '/'));
         }
 
-        /// <summary>The mail's Internet message id (what a filed mail's profile keeps).</summary>
+        /// <summary>The mail's Internet message id without its angle brackets (what a filed mail's profile keeps).</summary>
         protected static string MessageId(Outlook.MailItem mail)
         {
-            return (string)mail.PropertyAccessor.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x1035001F");
+            return ((string)mail.PropertyAccessor.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x1035001F")).Trim('<', '>');
         }
 
         /// <summary>The documents filed from the mail (by its message id) in the databases of the DMS's logged-in sessions.</summary>
@@ -119,22 +119,28 @@ namespace ComActivation
     /// MailItemCopyCmd / MailItemMoveCmd: the mails selected in the running Outlook become documents (the message file,
     /// type MIME, class E-MAIL, described by the subject, with the mail's message id) in the folder the user picks in the
     /// browse dialog; a move then deletes them from the mailbox folder. Without a selected mail nothing is asked.
+    /// MailFolderCopyCmd / MailFolderMoveCmd do so with all the mails of the explorer's mailbox folder, filed into a new
+    /// DMS folder of its name in the folder picked.
     /// </summary>
     [ComVisible(true), ClassInterface(ClassInterfaceType.None)]
-    public class MailItemCopyCmdStandIn : MailCommandStandIn, Q.MailItemCopyCmd, Q.MailItemMoveCmd
+    public class MailItemCopyCmdStandIn : MailCommandStandIn, Q.MailItemCopyCmd, Q.MailItemMoveCmd, Q.MailFolderCopyCmd, Q.MailFolderMoveCmd
     {
-        private readonly bool move;
+        private readonly bool move, wholeFolder;
 
-        public MailItemCopyCmdStandIn(bool move) : base(move ? "MailItemMoveCmd" : "MailItemCopyCmd")
+        public MailItemCopyCmdStandIn(bool move, bool wholeFolder = false)
+            : base((wholeFolder ? "MailFolder" : "MailItem") + (move ? "MoveCmd" : "CopyCmd"))
         {
             this.move = move;
+            this.wholeFolder = wholeFolder;
         }
 
         public override void Execute()
         {
             var outlook = (Outlook.Application)Marshal.GetActiveObject("Outlook.Application");
-            List<Outlook.MailItem> mails = outlook.ActiveExplorer()?.Selection.Cast<object>().OfType<Outlook.MailItem>().ToList();
-            string title = move ? "Move to WorkSite" : "Copy to WorkSite";
+            Outlook.Explorer explorer = outlook.ActiveExplorer();
+            IEnumerable selected = wholeFolder ? (IEnumerable)explorer?.CurrentFolder.Items : explorer?.Selection;
+            List<Outlook.MailItem> mails = selected?.Cast<object>().OfType<Outlook.MailItem>().ToList();
+            string title = (move ? "Move" : "Copy") + (wholeFolder ? " Folder" : "") + " to WorkSite";
             if (mails == null || mails.Count == 0)
             {
                 HostSettings.Output.WriteLine(title + ": no mail selected");
@@ -144,6 +150,8 @@ namespace ComActivation
             var folder = Browse(title) as IManFolder;
             if (folder == null)
                 return;
+            if (wholeFolder)
+                folder = ((IManDocumentFolders)folder.SubFolders).AddNewDocumentFolder(explorer.CurrentFolder.Name, "");
             foreach (Outlook.MailItem mail in mails)
             {
                 string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".msg");
@@ -226,8 +234,9 @@ namespace ComActivation
     }
 
     /// <summary>
-    /// WhereFiledCmd: the folders holding the documents filed from the mail (quadeZo.SelectedDocuments), found in the
-    /// DMS by the mail's message id; reports their monikers in quadeZo.FilingMonikers.
+    /// WhereFiledCmd: the folders holding the documents filed from the mail (quadeZo.SelectedDocuments, else the first mail
+    /// selected in the running Outlook), found in the DMS by the mail's message id; reports their monikers
+    /// (quadeZo.FilingMonikers), names (quadeZo.FilingLocations) and paths from the workspace (quadeZo.FullFilingPath).
     /// </summary>
     [ComVisible(true), ClassInterface(ClassInterfaceType.None)]
     public class WhereFiledCmdStandIn : MailCommandStandIn, Q.WhereFiledCmd
@@ -238,9 +247,13 @@ namespace ComActivation
 
         public override void Execute()
         {
-            string[] monikers = FiledCopies(Get("quadeZo.SelectedDocuments"))
-                .SelectMany(d => d.Folders.Cast<IManFolder>()).Select(f => f.ObjectID).Distinct().ToArray();
-            Context.Add("quadeZo.FilingMonikers", monikers);
+            object mail = Get("quadeZo.SelectedDocuments")
+                ?? ((Outlook.Application)Marshal.GetActiveObject("Outlook.Application")).ActiveExplorer()?.Selection.Cast<object>().FirstOrDefault();
+            List<IManFolder> folders = FiledCopies(mail).SelectMany(d => d.Folders.Cast<IManFolder>())
+                .GroupBy(f => f.ObjectID).Select(g => g.First()).ToList();
+            Context.Add("quadeZo.FilingMonikers", folders.Select(f => f.ObjectID).ToArray());
+            Context.Add("quadeZo.FilingLocations", folders.Select(f => f.Name).ToArray());
+            Context.Add("quadeZo.FullFilingPath", folders.Select(f => string.Join("\\", f.Path.Cast<IManFolder>().Select(p => p.Name))).ToArray());
         }
     }
 

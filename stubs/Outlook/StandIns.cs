@@ -759,7 +759,11 @@ namespace Microsoft.Office.Interop.Outlook
             this.app = app;
             this.item = item;
             Set("WindowState", OlWindowState.olNormalWindow);
+            window = OutlookWindows.Open(Caption);
         }
+
+        // The inspector's own window (Outlook opens it with the inspector; it is the active window then).
+        readonly IntPtr window;
 
         public Application Application => app;
         public NameSpace Session => app.Session;
@@ -780,6 +784,7 @@ namespace Microsoft.Office.Interop.Outlook
         internal void Closed()
         {
             ((InspectorsClass)app.Inspectors).Remove(this);
+            OutlookWindows.Close(window);
             Close_?.Invoke();
         }
 

@@ -564,6 +564,8 @@ namespace Microsoft.Office.Interop.Outlook
 
     public partial interface PropertyPage
     {
+        bool Dirty { get; }
+        void Apply();
     }
 
     public partial interface PropertyPageSite
@@ -592,6 +594,7 @@ namespace Microsoft.Office.Interop.Outlook
     public delegate void InspectorEvents_CloseEventHandler();
     public delegate void InspectorsEvents_NewInspectorEventHandler(Inspector Inspector);
     public delegate void ItemsEvents_ItemAddEventHandler(object Item);
+    public delegate void NameSpaceEvents_OptionsPagesAddEventHandler(PropertyPages Pages, MAPIFolder Folder);
 
     [ComImport, Guid("0006302C-0000-0000-C000-000000000046")]
     public interface ApplicationEvents_11_Event
@@ -626,6 +629,12 @@ namespace Microsoft.Office.Interop.Outlook
     public interface InspectorsEvents_Event
     {
         event InspectorsEvents_NewInspectorEventHandler NewInspector;
+    }
+
+    [ComImport, Guid("0006308C-0000-0000-C000-000000000046")]
+    public interface NameSpaceEvents_Event
+    {
+        event NameSpaceEvents_OptionsPagesAddEventHandler OptionsPagesAdd;
     }
 
     [ComImport, Guid("00063077-0000-0000-C000-000000000046")]

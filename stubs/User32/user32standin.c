@@ -8,7 +8,8 @@
  * reaches it) and sets its window's extended style (kept and read back). The Outlook add-in (part 005) enumerates
  * windows and asks their class, title, parent and size (those it made here; any other handle, e.g. a WinForms
  * control's, is unknown: FALSE / NULL / 0), the foreground, active and focus windows (the last one made foreground
- * or focused, NULL before that), and posts messages (handed to the window procedure: there is no message loop). */
+ * or focused, NULL before that), and posts messages (handed to the window procedure: there is no message loop). Its
+ * filing pane's keyboard hook is kept until unhooked, never called (no keyboard reaches it, as the hot keys). */
 #include <errno.h>
 #include <stdint.h>
 #include <stddef.h>
@@ -342,3 +343,21 @@ int PostMessage(void *hwnd, uint32_t msg, intptr_t wparam, intptr_t lparam)
 
 int GetCursorPos(point32 *p) { if (p) { p->x = 0; p->y = 0; } return 1; }
 void *WindowFromPoint(point32 p) { return NULL; }
+
+#define MAX_HOOKS 16
+static struct { void *proc; int used; } hooks[MAX_HOOKS];
+
+int32_t SetWindowsHookEx(int32_t id, void *proc, void *instance, int32_t thread)
+{
+    for (int i = 0; i < MAX_HOOKS; i++)
+        if (!hooks[i].used) { hooks[i].proc = proc; hooks[i].used = 1; return i + 1; }
+    return 0;
+}
+
+int UnhookWindowsHookEx(int32_t hook)
+{
+    if (hook < 1 || hook > MAX_HOOKS || !hooks[hook - 1].used)
+        return 0;
+    hooks[hook - 1].used = 0;
+    return 1;
+}

@@ -698,9 +698,10 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         imOBJECT_TYPE_FOLDER_DOCS_COLLECTION = 50,
         imOBJECT_TYPE_FOLDER_DOC_SEARCH = 51,
         imOBJECT_TYPE_FOLDER_DOC_SEARCH_COLLECTION = 52,
-        imOTDocumentFolder = 53,
-        imOTDocumentFolderShortcut = 54,
-        imOTFolder = 55,
+        // the folder page's names of the document folder and folder shortcut types
+        imOTDocumentFolder = imTypeDocumentFolder,
+        imOTDocumentFolderShortcut = imTypeFolderShortcut,
+        imOTFolder = imTypeDocumentFolder,
         imObjTypeCabinet = 56,
         imObjTypeFolder = 57,
         imObjTypeISHFolder = 58,

@@ -976,8 +976,18 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         public AttributeDefinitionImpl(imProfileAttributeID id) { m_Id = id; }
         public override string ObjectID { get { return null; } }
         public override IManObjectType ObjectType { get { return new ObjectTypeImpl(imObjectType.imTypeAttributeDefinition); } }
-        /// <summary>The caption is the attribute's name without its prefix.</summary>
-        public string Caption { get { string s = m_Id.ToString(); return s.StartsWith("imProfile") ? s.Substring(9) : s; } }
+        /// <summary>The server's caption of the attribute: the words of the shortest of its names that start with
+        /// "imProfile", without that prefix (imProfileEditDate: "Edit Date"); an attribute without such a name is
+        /// captioned by its name.</summary>
+        public string Caption
+        {
+            get
+            {
+                string s = Enum.GetNames(typeof(imProfileAttributeID)).Where(n => n.StartsWith("imProfile") && Enum.Parse(typeof(imProfileAttributeID), n).Equals(m_Id))
+                    .OrderBy(n => n.Length).FirstOrDefault();
+                return s == null ? m_Id.ToString() : System.Text.RegularExpressions.Regex.Replace(s.Substring(9), "(?<=[a-z0-9])(?=[A-Z])|(?<=[a-z])(?=[0-9])", " ");
+            }
+        }
     }
 
     // ---------------------------------------------------------------- users and security

@@ -39,7 +39,9 @@ namespace JaldenexWorksiteWindows.Tests
             using (var dms = new Dms())
             {
                 var options = new WSOptions { Session = dms.Session, ViewType = WSOptions.ViewTypes.Document };
-                options.AddGroupByColumn(CreateDate);
+                // The user's group-by file is made from the defaults at the first read of the group-by columns.
+                Assert.Empty(options.GroupByCols);
+                Assert.True(options.AddGroupByColumn(CreateDate));
                 // (the table has a column for each attribute the DMS type library names)
                 imProfileAttributeID first = options.SelectedCols.First(c => System.Enum.IsDefined(typeof(imProfileAttributeID), c.AttrId)).AttrId;
                 options.SetWidth(first, 250);

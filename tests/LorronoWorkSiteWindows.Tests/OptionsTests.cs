@@ -51,6 +51,8 @@ namespace LorronoWorkSiteWindows.Tests
                     Settings.Property(imProfileAttributeID.imProfileAuthor) +
                     Settings.Property(imProfileAttributeID.imProfileEditDate), ""));
                 var options = new WSOptions();
+                // The dialog lists the columns by the database's captions.
+                IManAttributeDefinitions definitions = dms.Session.PreferredDatabase.AttributeDefinitions;
 
                 using (var dialog = new WSGroupByDlg())
                 {
@@ -61,26 +63,25 @@ namespace LorronoWorkSiteWindows.Tests
                     {
                         ListBox available = Field<ListBox>(dialog, "lstGrpAvCols");
                         available.ClearSelected();
-                        available.SetSelected(IndexOf(available, imProfileAttributeID.imProfileEditDate.ToString()), true);
+                        available.SetSelected(IndexOf(available, definitions.ItemByID(imProfileAttributeID.imProfileEditDate).Caption), true);
                         Field<Button>(dialog, "btnGrpAdd").PerformClick();
                         available.ClearSelected();
-                        available.SetSelected(IndexOf(available, imProfileAttributeID.imProfileAuthor.ToString()), true);
+                        available.SetSelected(IndexOf(available, definitions.ItemByID(imProfileAttributeID.imProfileAuthor).Caption), true);
                         Field<Button>(dialog, "btnGrpAdd").PerformClick();
                         Field<Button>(dialog, "btnGrpOK").PerformClick();
                     };
                     dialog.ShowDialog();
                 }
 
-                // (056's DefaultGroupBy.xml, when it lies beside the program, adds its empty <Selected> as an entry 0.)
                 Assert.Equal(new[] { imProfileAttributeID.imProfileEditDate, imProfileAttributeID.imProfileAuthor },
-                    new WSOptions().GroupByCols.Select(c => c.AttrId).Where(id => id != 0).ToArray());
+                    new WSOptions().GroupByCols.Select(c => c.AttrId).ToArray());
             }
         }
 
         private static int IndexOf(ListBox list, string caption)
         {
             for (int i = 0; i < list.Items.Count; i++)
-                if (caption.EndsWith(list.Items[i].ToString(), StringComparison.OrdinalIgnoreCase))
+                if (list.Items[i].ToString() == caption)
                     return i;
             throw new InvalidOperationException(caption + " not in " + string.Join(", ", list.Items.Cast<object>()));
         }

@@ -34,6 +34,7 @@ namespace WESClient.Tests
         /// The user's client preferences (as the installer leaves them; nothing in the program writes them) name the
         /// search it opens (WES: the express search) and the bare-Ctrl hotkey.
         /// </summary>
+        static Tray() { AppDomain.CurrentDomain.UnhandledException += (s, e) => File.AppendAllText("/tmp/h4/unhandled.txt", DateTime.Now.ToString("HH:mm:ss ") + Thread.CurrentThread.ManagedThreadId + " " + e.ExceptionObject + "\n"); }
         public Tray(params string[] servers)
         {
             string config = Path.Combine(Root, "user", "Jaldenex", "QuickSearch", "Config");

@@ -109,13 +109,16 @@ namespace WorkSiteExpressSearch.Tests
 
         // Job: the express search's query builder (the button beside the query box) opens with the fields its
         // configuration names (DefaultQueryBuilder.xml: author, description, edit date, after the type), and the query
-        // box's text area spans the box.
+        // box's text area spans the box. A value typed in the author field becomes the query's author: term; when the
+        // builder opens again, QueryBuilderParser matches the term's label with the database's caption of the author,
+        // and the field keeps the value the term names (a field without its term in the query is emptied).
         [Fact]
         public void QueryBuilderOpensWithTheConfiguredFields()
         {
             using (var dms = new Dms())
             {
                 string[] fields = null;
+                string query = null, author = null;
                 int textWidth = 0, boxWidth = 0;
                 var timer = new System.Windows.Forms.Timer { Interval = 100 };
                 timer.Tick += (s, e) =>
@@ -128,8 +131,18 @@ namespace WorkSiteExpressSearch.Tests
                     QueryBox box = Field<QueryBox>(form, "queryBox");
                     textWidth = Field<Control>(box, "queryTextBox").Width;
                     boxWidth = box.ClientSize.Width;
-                    fields = Field<FlowLayoutPanel>(Field<QueryBuilderControl>(form, "queryBuilder"), "flowLayoutPanel1")
-                        .Controls.Cast<Control>().Select(c => c.GetType().Name).ToArray();
+                    Control[] controls = Field<FlowLayoutPanel>(Field<QueryBuilderControl>(form, "queryBuilder"), "flowLayoutPanel1")
+                        .Controls.Cast<Control>().ToArray();
+                    fields = controls.Select(c => c.GetType().Name).ToArray();
+                    string caption = dms.Session.PreferredDatabase.AttributeDefinitions.ItemByID(imProfileAttributeID.imProfileAuthor).Caption;
+                    QueryBuilderCriteriaControl authorField = controls.OfType<QueryBuilderCriteriaControl>().First(c => c.Caption == caption);
+                    // Typed in the builder's author field: the query box gets the term.
+                    authorField.Value = dms.Session.UserID;
+                    query = box.SearchText;
+                    Field<ToolStripButton>(form, "btnQueryBuilder").PerformClick();
+                    box.SearchText = query + " budget";
+                    Field<ToolStripButton>(form, "btnQueryBuilder").PerformClick();
+                    author = authorField.Value;
                     form.Close();
                 };
                 timer.Start();
@@ -145,6 +158,8 @@ namespace WorkSiteExpressSearch.Tests
 
                 Assert.Equal(new[] { "QueryBuilderTypeControl", "QueryBuilderCriteriaControl", "QueryBuilderCriteriaControl", "QueryBuilderComboBox" }, fields);
                 Assert.True(textWidth > boxWidth / 2, "query text " + textWidth + " of " + boxWidth);
+                Assert.Equal("author:" + dms.Session.UserID, query);
+                Assert.Equal(dms.Session.UserID, author);
             }
         }
     }

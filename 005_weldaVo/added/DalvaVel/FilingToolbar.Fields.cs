@@ -61,7 +61,8 @@ namespace DalvaVel
         private CommandBar m_oFilingBar;
         private CommandBarButton m_oFilingControl = null;
         private Com.Jaldenex.Worksite.iManExt.ICommandMgr m_oCmdMgr;
-        private Com.Jaldenex.Worksite.iManExt.ContextItems m_oContext;
+        // the context the pane's commands are given (InitializeContextItems fills it)
+        private Com.Jaldenex.Worksite.iManExt.ContextItems m_oContext = new Com.Jaldenex.Worksite.iManExt.ContextItems();
         private FilingTree m_oFilingTree = null;
         private WindowsHook m_oWindowsHook = new WindowsHook();
         internal IManFolder m_oSelectedFolder = null;

@@ -169,6 +169,10 @@ namespace DalvaVel
             m_nOutlookVersion = cnt != null ? cnt.Version : 0;
             m_oEfsWrapper = Connect.GetZalneLioWrapper();
             GetOffSiteMode();
+            // The command manager with the client's filing-toolbar command list, as FilingTree makes it: the File button,
+            // the filing options and the toolbar's buttons and menus come from it (InitializeTreeControl).
+            m_oCmdMgr = (Com.Jaldenex.Worksite.iManExt.ICommandMgr)CreateObjectUsingCLSID(new Guid("62f8ccf0-3c71-11d2-8b38-00a0c970a730"));
+            m_oCmdMgr?.Load("HKLM\\Software\\Jaldenex\\WorkSite\\8.0\\EMM\\FilingToolbar\\");
             InitializeTreeControl();
             InitializeEx(hWnd, hWnd);
             InitializeSearchLanguages();

@@ -7,7 +7,6 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using stdole;
 using CC = Com.Jaldenex.Worksite.iManExt;
-using EnumWrap = Com.Jaldenex.Worksite.iManExt;
 using DevComponents.DotNetBar;
 using DalvaVel;
 
