@@ -1,7 +1,6 @@
 // The rest of Connect (missing from the first commit): OnStartupComplete makes the tables of open mails, wires Outlook's
-// explorers, inspectors and ItemSend to the add-in and starts the inbox and sent-items filers; OnDisconnection undoes it;
-// HookFolderEvents hooks the folder events of the mailbox stores folder linking works on; HookNewFolderAction is the
-// ribbon's New Folder command.
+// explorers, inspectors and ItemSend to the add-in; OnDisconnection undoes it; HookFolderEvents hooks the folder events
+// of the mailbox stores folder linking works on; HookNewFolderAction is the ribbon's New Folder command.
 using System;
 using Microsoft.Office.Core;
 using Outlook = Microsoft.Office.Interop.Outlook;
@@ -34,13 +33,6 @@ namespace weldaVo.Worksite.Common.EmailAssist
                     activeExplorers.Add(explorer, registry, this);
                 }
 
-                // The background filers watch the inbox and sent items while an explorer is open.
-                ExplorerWrapper wrapper = activeExplorers.CurrentExplorerWrapper;
-                if (wrapper != null)
-                {
-                    WorkSiteEmailManagement.CInboxFiler.Instance.Start(ref applicationObject, wrapper, ref registry);
-                    WorkSiteEmailManagement.CSentItemsFiler.Instance.Start(ref applicationObject, wrapper, ref registry);
-                }
                 Log.Add(LogType.Verbose, "OnStartupComplete - done", "Connect");
             }
             catch (Exception ex)

@@ -1,6 +1,6 @@
 // The parts of ExplorerWrapper missing from the first commit: its constructor (the explorer's events wired to the
-// handlers the class has), the disconnection of those events, the Closed notification, the OIM command-bar buttons
-// and the watch on Sent Items for mails to print once sent.
+// handlers the class has, the explorer counted by the background filers), the disconnection of those events, the
+// Closed notification, the OIM command-bar buttons and the watch on Sent Items for mails to print once sent.
 using System;
 using Microsoft.Office.Core;
 using Outlook = Microsoft.Office.Interop.Outlook;
@@ -46,6 +46,15 @@ namespace weldaVo.Worksite.Common.EmailAssist
             // The first look at the servers logs in to them (later looks wait for a refresh).
             m_bRefreshDMS = true;
             GetConnectedServers();
+            // Each explorer counts for the background filers (the first starts them; the last to close stops them), for
+            // those the settings do not disable (DisableInboxFiler, DisableSentFiler).
+            if (explorer != null)
+            {
+                if (!registry.GetInboxFilerStatus())
+                    WorkSiteEmailManagement.CInboxFiler.Instance.Start(ref applicationObject, this, ref registry);
+                if (!registry.GetSentFilerStatus())
+                    WorkSiteEmailManagement.CSentItemsFiler.Instance.Start(ref applicationObject, this, ref registry);
+            }
         }
 
         private void DisconnectEvents()

@@ -322,8 +322,9 @@ namespace HostExample
             }
 
             MethodInfo ctpFactoryAvailable = Method(connect, ICustomTaskPaneConsumer, "CTPFactoryAvailable");
+            CTPFactory taskPanes = new CTPFactory(app.Application);
             if (ctpFactoryAvailable != null)
-                Step(output, "CTPFactoryAvailable", () => Call(connect, ctpFactoryAvailable, Cast(new CTPFactory(app.Application), ctpFactoryAvailable.GetParameters()[0].ParameterType)));
+                Step(output, "CTPFactoryAvailable", () => Call(connect, ctpFactoryAvailable, Cast(taskPanes, ctpFactoryAvailable.GetParameters()[0].ParameterType)));
 
             if (app.Open != null)
             {
@@ -361,6 +362,9 @@ namespace HostExample
             Step(output, "OnBeginShutdown", () => Call(connect, Method(connect, IDTExtensibility2, "OnBeginShutdown"), custom));
             MethodInfo onDisconnection = Method(connect, IDTExtensibility2, "OnDisconnection");
             Step(output, "OnDisconnection", () => Call(connect, onDisconnection, Enum.ToObject(onDisconnection.GetParameters()[0].ParameterType, ext_dm_HostShutdown), custom));
+            // Office then deletes the task panes the add-in made (their controls are disposed).
+            foreach (CustomTaskPane pane in taskPanes.Panes.ToList())
+                pane.Delete();
             return 0;
         }
 

@@ -1,5 +1,6 @@
 // Stand-ins for the DMS desktop client's built-in commands that the project's code creates with
 // `new` (the [ComImport] classes of the command-host type library, part 016).
+extern alias AddIn;
 using System;
 using System.Runtime.InteropServices;
 using Com.Jaldenex.Worksite.iManExt;
@@ -60,7 +61,8 @@ namespace ComActivation
             ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManExt2.TypeExtMapManClass), () => new TypeExtMapManStandIn());
             ComFactory.Register(typeof(Com.Jaldenex.Worksite.iManLog.iManMsgLogClass), () => new iManMsgLogStandIn());
             ComFactory.Register(typeof(Com.weldaVo.WorkSiteAddinInterfacesEx.brameZaensibilityClass), () => new ExtensibilityPlusStandIn());
-            ComFactory.Register(typeof(WSMAPIEx.MAPIExFolderClass), () => new WSMAPIEx.MAPIExFolderStandIn());
+            ComFactory.Register(typeof(AddIn::Interop.WSMAPIEx.MAPIExFolderClass), () => new WSMAPIEx.MAPIExFolderStandIn());
+            ComFactory.Register(typeof(AddIn::Interop.WSMAPIEx.MAPIExSessionClass), () => new WSMAPIEx.MAPIExSessionStandIn());
             ComFactory.Register(typeof(AutoCompleteClass), () => new AutoCompleteStandIn());
             Command(typeof(Com.Jaldenex.Worksite.IManSyncCheckin.SynchCheckinCmdClass), () => new SynchCheckinCmdStandIn());
             Command(typeof(UnlockCmdClass), () => new UnlockCmdStandIn());

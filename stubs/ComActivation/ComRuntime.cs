@@ -1,8 +1,9 @@
 // Stand-in for the COM runtime's answers about objects and classes, which Windows gives and Mono refuses for the
 // managed stand-ins: the wrappers' reference counts (Marshal.ReleaseComObject, FinalReleaseComObject,
 // IsComObject), the class registry (Type.GetTypeFromProgID, Type.GetTypeFromCLSID, Marshal.GetTypeFromCLSID) and
-// the running object table (Marshal.GetActiveObject). Lib.Harmony puts a prefix on each of Mono's methods that
-// answers for stand-in objects and registered classes (ComFactory) and hands everything else to Mono's method.
+// the running object table (Marshal.GetActiveObject), and late binding by name (Type.InvokeMember reaches a wrapper's
+// IDispatch, which finds instance members without BindingFlags.Instance). Lib.Harmony puts a prefix on each of Mono's
+// methods that answers for stand-in objects and registered classes (ComFactory) and hands everything else to Mono's method.
 // IsComObject is one of Mono's internal calls, which has no body for a prefix to wrap: it is detoured whole to a
 // method that answers for stand-ins and, for any other object, as Mono does (true only for a runtime-callable
 // wrapper). The framework's own code (Mono's marshalling, WinForms, component model) asks it too, to tell a wrapper
@@ -37,6 +38,8 @@ namespace ComActivation
                 else if (method.Name == "GetTypeFromCLSID")
                     Prefix(harmony, method, nameof(TypeFromClsid));
             }
+            Prefix(harmony, typeof(Type).Assembly.GetType("System.RuntimeType").GetMethod("InvokeMember", new[] { typeof(string), typeof(BindingFlags),
+                typeof(Binder), typeof(object), typeof(object[]), typeof(ParameterModifier[]), typeof(System.Globalization.CultureInfo), typeof(string[]) }), nameof(LateBound));
             // Harmony's own detour (MonoMod), which it keeps internal, replaces the body-less internal call.
             Type factory = typeof(Harmony).Assembly.GetType("MonoMod.Core.DetourFactory", true);
             const BindingFlags any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static;
@@ -98,6 +101,13 @@ namespace ComActivation
                     return (bool)args[i];
             }
             return false;
+        }
+
+        /// <summary>A stand-in is bound late as IDispatch binds: by name, among its instance members.</summary>
+        private static void LateBound(ref BindingFlags __1, object __3)
+        {
+            if (ComFactory.StandsForComObject(__3))
+                __1 |= BindingFlags.Instance;
         }
 
         /// <summary>The running stand-in registered under the ProgID, else MK_E_UNAVAILABLE as Windows gives.</summary>

@@ -280,7 +280,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         /// <summary>The words of the full-text criterion (a search result's SearchTerms).</summary>
         internal List<string> SearchTerms() { return m_FullText.SelectMany(FullTextQuery.Terms).Distinct().ToList(); }
 
-        internal bool Match(List<StoreAttr> attrs, string contentPath)
+        internal bool Match(List<StoreAttr> attrs, string contentPath, string[] target = null)
         {
             foreach (var p in m_Items)
             {
@@ -289,7 +289,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
                 if (a == null || !Like(a.Value, p.Value)) return false;
             }
             foreach (string t in m_FullText)
-                if (!FullTextQuery.Matches(t, attrs, contentPath)) return false;
+                if (!FullTextQuery.Matches(t, attrs, contentPath, target)) return false;
             return true;
         }
 

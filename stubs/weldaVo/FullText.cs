@@ -2,6 +2,7 @@
 // string): words and "quoted phrases" must occur in some profile value or in the content file; NAME:(v1 OR v2 ...)
 // tests the profile field NAME (the imProfileAttributeID member without "imProfile", any case; * is a wildcard);
 // NAME_GE:("date") / NAME_LT:("date") compare a date field; NAME:("d1_d2") on a date field is d1 <= date < d2;
+// FILE_TARGET:(...) tests a word of a folder's or workspace's name or description (a filing target; documents have none);
 // AND, OR, NOT and parentheses combine terms, adjacent terms mean AND. An unknown field name matches nothing.
 using System;
 using System.Collections.Generic;
@@ -18,20 +19,22 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         int m_Pos;
         readonly List<StoreAttr> m_Attrs;
         readonly string m_ContentPath;
+        readonly string[] m_Target;   // a folder's name and description
         string m_Content;
         List<string> m_Terms;   // collects the free words and phrases (see Terms)
         int m_Negated;
 
-        FullTextQuery(string query, List<StoreAttr> attrs, string contentPath)
+        FullTextQuery(string query, List<StoreAttr> attrs, string contentPath, string[] target = null)
         {
             m_Attrs = attrs;
             m_ContentPath = contentPath;
+            m_Target = target;
             Tokenize(query ?? "");
         }
 
-        public static bool Matches(string query, List<StoreAttr> attrs, string contentPath)
+        public static bool Matches(string query, List<StoreAttr> attrs, string contentPath, string[] target)
         {
-            var q = new FullTextQuery(query, attrs, contentPath);
+            var q = new FullTextQuery(query, attrs, contentPath, target);
             if (q.m_Tokens.Count == 0) return true;
             return q.Or(null);
         }
@@ -117,7 +120,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
                 return Primary(f);
             }
             string value = t.StartsWith("\"") ? t.Substring(1) : t;
-            return field == null ? Anywhere(value) : field.Test(m_Attrs, value);
+            return field == null ? Anywhere(value) : field.Test(m_Attrs, m_Target, value);
         }
 
         bool Anywhere(string value)
@@ -133,11 +136,12 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         sealed class Field
         {
             int? m_Id;
+            bool m_FileTarget;
             string m_Compare;   // null, "GE" or "LT"
 
             public static Field Parse(string name)
             {
-                var f = new Field();
+                var f = new Field { m_FileTarget = string.Equals(name, "FILE_TARGET", StringComparison.OrdinalIgnoreCase) };
                 string n = name;
                 if (n.EndsWith("_GE", StringComparison.OrdinalIgnoreCase)) { f.m_Compare = "GE"; n = n.Substring(0, n.Length - 3); }
                 else if (n.EndsWith("_LT", StringComparison.OrdinalIgnoreCase)) { f.m_Compare = "LT"; n = n.Substring(0, n.Length - 3); }
@@ -152,8 +156,9 @@ namespace Com.Jaldenex.WorkSite.weldaVo
                     || DateTime.TryParse(s, CultureInfo.CurrentCulture, DateTimeStyles.None, out d);
             }
 
-            public bool Test(List<StoreAttr> attrs, string value)
+            public bool Test(List<StoreAttr> attrs, string[] target, string value)
             {
+                if (m_FileTarget) return target != null && target.Any(t => Words(t, value));
                 if (m_Id == null) return false;
                 var a = attrs.FirstOrDefault(x => x.Id == m_Id.Value);
                 if (a == null || a.Value == null) return false;
@@ -163,9 +168,16 @@ namespace Com.Jaldenex.WorkSite.weldaVo
                 int us = value.IndexOf('_');
                 if (us > 0 && TryDate(a.Value, out stored) && TryDate(value.Substring(0, us), out q1) && TryDate(value.Substring(us + 1), out q2))
                     return stored >= q1 && stored < q2;
-                if (ProfileSearchParametersImpl.Like(a.Value, value)) return true;
+                return Words(a.Value, value);
+            }
+
+            /// <summary>The whole text is like the value, or one of its words is the value.</summary>
+            static bool Words(string text, string value)
+            {
+                if (text == null) return false;
+                if (ProfileSearchParametersImpl.Like(text, value)) return true;
                 string v = value.Trim('*');
-                return v.Length > 0 && a.Value.Split(new[] { ' ', ',', ';', '.', '-', '_', '/', '\\' }, StringSplitOptions.RemoveEmptyEntries)
+                return v.Length > 0 && text.Split(new[] { ' ', ',', ';', '.', '-', '_', '/', '\\' }, StringSplitOptions.RemoveEmptyEntries)
                     .Any(w => string.Equals(w, v, StringComparison.OrdinalIgnoreCase));
             }
         }

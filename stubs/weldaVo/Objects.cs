@@ -450,7 +450,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
             {
                 if (kind != null && rec.Kind != kind) continue;
                 if (kind == null && rec.Kind == "shortcut") continue;
-                if (p != null && !p.Match(rec.Attrs, null)) continue;
+                if (p != null && !p.Match(rec.Attrs, null, new[] { rec.Name, rec.Description })) continue;
                 if (f != null && !f.Match(rec)) continue;
                 yield return FolderImpl.Wrap(this, rec);
             }

@@ -34,7 +34,6 @@ namespace WESClient.Tests
         /// The user's client preferences (as the installer leaves them; nothing in the program writes them) name the
         /// search it opens (WES: the express search) and the bare-Ctrl hotkey.
         /// </summary>
-        static Tray() { AppDomain.CurrentDomain.UnhandledException += (s, e) => File.AppendAllText("/tmp/h4/unhandled.txt", DateTime.Now.ToString("HH:mm:ss ") + Thread.CurrentThread.ManagedThreadId + " " + e.ExceptionObject + "\n"); }
         public Tray(params string[] servers)
         {
             string config = Path.Combine(Root, "user", "Jaldenex", "QuickSearch", "Config");
@@ -72,6 +71,11 @@ namespace WESClient.Tests
         /// </summary>
         public void Run(Action steps)
         {
+            if (!Program.OwnProcess)
+            {
+                RunInOwnProcess();
+                return;
+            }
             Exception failure = null;
             var timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += (s, e) =>
@@ -104,6 +108,31 @@ namespace WESClient.Tests
                 System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
             if (exit != 0)
                 throw new InvalidOperationException("the program ended with " + exit + ": " + output);
+        }
+
+        /// <summary>
+        /// The program runs once per process, as on Windows. Run again in the test host's process, it met what earlier
+        /// runs left (pipe listener and read threads, the connection manager's status thread, which a static starts once
+        /// per process), and about one whole-project run in five failed: no "ServerReady" for a client, a connection closed
+        /// after a message, no search opened, or a hang. So the test that calls Run runs again, whole, in a process of its
+        /// own (Program.Main), where Run starts the program.
+        /// </summary>
+        private static void RunInOwnProcess()
+        {
+            MethodBase test = new StackTrace().GetFrames().Select(f => f.GetMethod()).First(m => m.IsDefined(typeof(Xunit.FactAttribute), false));
+            var start = new ProcessStartInfo(Process.GetCurrentProcess().MainModule.FileName,
+                "\"" + typeof(Tray).Assembly.Location + "\" " + test.DeclaringType.FullName + " " + test.Name)
+            { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+            using (Process child = Process.Start(start))
+            {
+                Task<string> output = child.StandardOutput.ReadToEndAsync(), errors = child.StandardError.ReadToEndAsync();
+                // a bound for a run that hangs (a test takes seconds), so the whole run does not hang with it
+                if (!child.WaitForExit(5 * 60 * 1000))
+                    child.Kill();
+                child.WaitForExit();
+                if (child.ExitCode != 0)
+                    throw new Xunit.Sdk.XunitException("in its own process (exit " + child.ExitCode + "): " + output.Result + errors.Result);
+            }
         }
 
         public static T Field<T>(object owner, string name)

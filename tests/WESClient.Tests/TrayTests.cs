@@ -103,11 +103,10 @@ namespace WESClient.Tests
                         tray.Item("Preferences").PerformClick();
 
                         timer.Dispose();
+                        Assert.Equal("127.0.0.1", server);
+                        Assert.Equal("ClientBusy", answer);
                     }
                 });
-
-                Assert.Equal("127.0.0.1", server);
-                Assert.Equal("ClientBusy", answer);
             }
         }
 

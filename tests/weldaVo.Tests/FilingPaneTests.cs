@@ -9,7 +9,7 @@ namespace weldaVo.Tests
     /// The explorer's filing pane (FilingToolbar): its File button and Actions menu, built from the client's filing-toolbar
     /// command list, as a program automating the add-in (EMMAutomation) clicks them.
     /// </summary>
-    public class FilingPaneTests
+    public partial class FilingPaneTests
     {
         public FilingPaneTests()
         {
