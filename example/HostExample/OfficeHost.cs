@@ -2,7 +2,7 @@
 // with a file does it: start the stand-in application (Outlook with its mailbox), create the add-in's Connect class,
 // connect it (OnConnection, GetCustomUI, the ribbon's onLoad, CTPFactoryAvailable), open the file (the add-in hears
 // of it through the application's events), OnStartupComplete; then click each ribbon id given through the callback
-// the ribbon XML names for it, and shut down (OnBeginShutdown, OnDisconnection). Where the registry lacks them, it first writes
+// the ribbon XML names for it (idle=seconds among them: the user leaves the application open that long), and shut down (OnBeginShutdown, OnDisconnection). Where the registry lacks them, it first writes
 // what an installed DMS client has: its install root (this example's folder) and the DMS server as a registered server.
 // Usage:
 //   HostExample word|excel|powerpoint|visio <file> [addin=<assembly>] [connect=<class>] [host.name=value ...] [ribbon-id ...]
@@ -98,7 +98,7 @@ namespace HostExample
                     connectClass = value;
                 else if (name == "mails" && host == "outlook")
                     mails = int.Parse(value);
-                else if (host == "outlook" && CommandHost.IsOutlookAction(name))
+                else if (name == "idle" || host == "outlook" && CommandHost.IsOutlookAction(name))
                     ribbonIds.Add(args[i]);
                 else
                 {
@@ -186,6 +186,8 @@ namespace HostExample
                     default:
                         Outlook.ApplicationClass outlook = CommandHost.StartOutlook(mails);
                         started = new HostApplication(outlook, "Microsoft.Outlook.Explorer", () => outlook.ActiveWindow(), null);
+                        // Outlook quitting closes its explorers (the add-in's filers stop with the last).
+                        started.Close = () => outlook.Explorers.Cast<Outlook.Explorer>().ToList().ForEach(e => e.Close());
                         started.Report = () =>
                         {
                             CommandHost.ReportMailbox(outlook, log);
@@ -337,6 +339,12 @@ namespace HostExample
 
             foreach (string id in ribbonIds)
             {
+                // idle=seconds: the user leaves the application open that long (its timers and threads work on).
+                if (id.StartsWith("idle=", StringComparison.Ordinal))
+                {
+                    Idle(int.Parse(id.Substring("idle=".Length)) * 1000);
+                    continue;
+                }
                 string windowRibbonId = app.WindowRibbonId?.Invoke();
                 if (app.Act == null || !app.Act(id))
                     Click(connect, windowRibbonId == null ? ribbon : XDocument.Parse((string)Call(connect, getCustomUI, windowRibbonId)), id, app.ActiveWindow(), app.Selected?.Invoke(), output);
@@ -353,10 +361,11 @@ namespace HostExample
             // Office quitting closes every open file (the add-in hears of each; its close handler runs from its timer).
             if (app.Close != null)
             {
-                string open = string.Join(", ", app.OpenFiles());
+                string open = app.OpenFiles != null ? string.Join(", ", app.OpenFiles()) : null;
                 app.Close();
                 Idle();
-                output.WriteLine("closed: " + open);
+                if (open != null)
+                    output.WriteLine("closed: " + open);
             }
 
             Step(output, "OnBeginShutdown", () => Call(connect, Method(connect, IDTExtensibility2, "OnBeginShutdown"), custom));

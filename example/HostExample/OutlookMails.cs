@@ -72,12 +72,13 @@ namespace HostExample
         /// <summary>Whether a name=value argument of the outlook mode is an action of the user or of another program (see OutlookAction).</summary>
         internal static bool IsOutlookAction(string name)
         {
-            return name == "automation" || name == "send" || name == "folder" || name == "open" || name == "attach";
+            return name == "automation" || name == "send" || name == "receive" || name == "folder" || name == "open" || name == "attach";
         }
 
         /// <summary>
         /// folder=path: the user selects that mailbox folder (below the root, e.g. Inbox\Projects; made if missing).
         /// send=subject: the user writes a mail with that subject and sends it.
+        /// receive=subject: a mail with that subject arrives in the Inbox.
         /// open=n: the user opens the n-th mail of the selected folder in its own window (an inspector).
         /// attach=file: the selected mails carry that file as an attachment (as received).
         /// automation=Method[,argument...]: another program calls the add-in's automation object (EMMAutomation), begun
@@ -131,6 +132,19 @@ namespace HostExample
                 mail.Send();
                 output.WriteLine("send " + mail.Subject + ": " + (mail.Sent ? "sent to " : "not sent to ")
                     + string.Join("; ", mail.Recipients.Cast<Recipient>().Select(r => r.Address)));
+                return true;
+            }
+            if (action.StartsWith("receive="))
+            {
+                var inbox = (FolderClass)app.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox);
+                var mail = (MailItemClass)inbox.Items.Add();
+                mail.Subject = action.Substring(eq + 1);
+                mail.Body = "Text of " + mail.Subject + ".";
+                mail.SetSender("Sender", "sender@example.test");
+                mail.To = app.Session.CurrentUser.Address;
+                mail.SetReceived(DateTime.Now, DateTime.Now);
+                mail.Save();
+                output.WriteLine("receive " + mail.Subject + ": in " + inbox.Name);
                 return true;
             }
             string[] parts = action.Substring(eq + 1).Split(',');

@@ -103,11 +103,11 @@ namespace ComActivation
             return false;
         }
 
-        /// <summary>A stand-in is bound late as IDispatch binds: by name, among its instance members.</summary>
+        /// <summary>A stand-in is bound late as IDispatch binds: by name, among its public instance members.</summary>
         private static void LateBound(ref BindingFlags __1, object __3)
         {
             if (ComFactory.StandsForComObject(__3))
-                __1 |= BindingFlags.Instance;
+                __1 |= BindingFlags.Instance | BindingFlags.Public;
         }
 
         /// <summary>The running stand-in registered under the ProgID, else MK_E_UNAVAILABLE as Windows gives.</summary>

@@ -227,11 +227,22 @@ namespace ComActivation.WSMAPIEx
         public void Detach() => mail = null;
 
         public MAPIExSession Session { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
-        public bool GetFileAsPrivate(string FolderId) => throw new NotSupportedException();
-        public string GetActors(int MaxActors, string CurrentUserAddress, string Domains) => throw new NotSupportedException();
+        /// <summary>Whether the message is marked to be filed as private (its FileAsPrivate property) for the folder it is filed to.</summary>
+        public bool GetFileAsPrivate(string FolderId) => FileAsPrivate;
+
+        /// <summary>The people a mail is between: its sender and recipients, without the current user and the addresses of
+        /// the given domains (";"-joined, e.g. the DMS's filing addresses), at most MaxActors, ";"-joined.</summary>
+        public string GetActors(int MaxActors, string CurrentUserAddress, string Domains)
+        {
+            string[] domains = (Domains ?? string.Empty).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+            return string.Join(";", new[] { Mail.SenderEmailAddress }.Concat(Mail.Recipients.Cast<Outlook.Recipient>().Select(r => r.Address))
+                .Where(a => !string.IsNullOrEmpty(a) && !string.Equals(a, CurrentUserAddress, StringComparison.OrdinalIgnoreCase)
+                    && !domains.Any(d => a.EndsWith("@" + d, StringComparison.OrdinalIgnoreCase) || a.EndsWith("." + d, StringComparison.OrdinalIgnoreCase)))
+                .Distinct(StringComparer.OrdinalIgnoreCase).Take(MaxActors));
+        }
         public void LoadFromFile(string sFileToLoad, bool bOpenReadWrite) => throw new NotSupportedException();
         public object GetAttachments() => throw new NotSupportedException();
         public MAPIExAttachment OpenAttach(uint AttachNum) => throw new NotSupportedException();
-        public string ConversationIndex => throw new NotSupportedException();
+        public string ConversationIndex => Mail.ConversationIndex;
     }
 }

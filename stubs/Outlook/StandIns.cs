@@ -472,7 +472,17 @@ namespace Microsoft.Office.Interop.Outlook
         public OlObjectClass Class => OlObjectClass.olMail;
         public string EntryID => Core.Folder == null ? string.Empty : Core.EntryID;
         public string MessageClass { get => (string)Core.Props.Get(MapiProps.PR_MESSAGE_CLASS); set => Core.Props.Set(MapiProps.PR_MESSAGE_CLASS, value); }
-        public string Subject { get => (string)Core.Props.Get(MapiProps.PR_SUBJECT) ?? string.Empty; set => Core.Props.Set(MapiProps.PR_SUBJECT, value); }
+        public string Subject
+        {
+            get => (string)Core.Props.Get(MapiProps.PR_SUBJECT) ?? string.Empty;
+            set
+            {
+                Core.Props.Set(MapiProps.PR_SUBJECT, value);
+                // As MAPI sets it with the subject: a prefix of one to three letters before ": " (e.g. "Re: "), else empty.
+                int colon = value?.IndexOf(": ", StringComparison.Ordinal) ?? -1;
+                Core.Props.Set(MapiProps.PR_SUBJECT_PREFIX, colon >= 1 && colon <= 3 && value.Take(colon).All(char.IsLetter) ? value.Substring(0, colon + 2) : value == null ? null : string.Empty);
+            }
+        }
         public string Body { get => (string)Core.Props.Get(MapiProps.PR_BODY) ?? string.Empty; set => Core.Props.Set(MapiProps.PR_BODY, value); }
         public string ConversationIndex => (string)Core.Props.Get(MapiProps.PR_CONVERSATION_INDEX);
         public DateTime CreationTime => (DateTime)Core.Props.Get(MapiProps.PR_CREATION_TIME);
@@ -1151,6 +1161,7 @@ namespace Microsoft.Office.Interop.Outlook
     {
         public const int PR_MESSAGE_CLASS = 0x001A001E;
         public const int PR_SUBJECT = 0x0037001E;
+        public const int PR_SUBJECT_PREFIX = 0x003D001E;
         public const int PR_SENSITIVITY = 0x00360003;
         public const int PR_BODY = 0x1000001E;
         public const int PR_INTERNET_MESSAGE_ID = 0x1035001E;

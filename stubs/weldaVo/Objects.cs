@@ -159,7 +159,8 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         public IManDMS DMS { get { return m_Dms; } }
         public bool Connected { get { return m_Connected; } }
         public string UserID { get { return m_User; } }
-        public string Password { get { return m_Password; } }
+        /// <summary>The password the session logged in with; empty for a trusted login.</summary>
+        public string Password { get { return m_Password ?? string.Empty; } }
         public bool AllVersions { get; set; }
         public int MaxRowsForSearch { get; set; }
         public int MaxRowsNonSearch { get; set; }

@@ -1,6 +1,5 @@
 using System;
-using System.Diagnostics;
-using System.Threading;
+using System.Linq;
 using Com.Jaldenex.WorkSite.weldaVo;
 using Microsoft.Office.Interop.Outlook;
 using Microsoft.Win32;
@@ -29,26 +28,54 @@ namespace weldaVo.Tests
                 config.SetValue("SentFilerInterval", 200);
                 config.SetValue("UnSyncedSentItemsInterval", 1);
             }
-            ApplicationClass outlook = null;
             try
             {
-                OutlookHost.Run("mails=1", "host.BrowseDlg.Folder=" + folder.FolderID, "host.SendFileDialog.Press=Browse,Send and File", "send=Offer");
-                outlook = ApplicationClass.Running;
-                var sent = (MailItem)outlook.Session.GetDefaultFolder(OlDefaultFolders.olFolderSentMail).Items[1];
-                Stopwatch waited = Stopwatch.StartNew();
-                while (sent.MessageClass == "IPM.Note" && waited.Elapsed < TimeSpan.FromMinutes(4))
-                    Thread.Sleep(1000);
+                // The user leaves Outlook open while the filer waits for the mail's server copy; quitting closes the explorer.
+                string output = OutlookHost.Run("mails=1", "host.BrowseDlg.Folder=" + folder.FolderID, "host.SendFileDialog.Press=Browse,Send and File", "send=Offer", "idle=120");
+                var sent = (MailItem)ApplicationClass.Running.Session.GetDefaultFolder(OlDefaultFolders.olFolderSentMail).Items[1];
 
                 Assert.Equal("IPM.Note.WorkSite.Ems.Sent", sent.MessageClass);
                 Assert.Equal("IPM.Note", Named(sent, "FilingOriginalClass"));
                 Assert.Equal("Sent", Named(sent, "FilingStatus"));
+                Assert.Contains("OnDisconnection: done", output);
             }
             finally
             {
-                // Outlook closes its explorer: the filers stop.
-                outlook?.ActiveExplorer()?.Close();
                 using (RegistryKey config = Registry.CurrentUser.CreateSubKey(Config))
                     config.DeleteValue("DisableSentFiler", false);
+            }
+        }
+
+        /// <summary>
+        /// With the inbox filer on, a mail that arrives with a luggage tag naming a DMS folder ([firm-database.FIDid]) is
+        /// imported into that folder and marked as filed; a mail without a tag, and one whose tag names no folder of the
+        /// database, stay as they are.
+        /// </summary>
+        [Fact]
+        public void InboxFilerFilesAMailThatArrivesWithALuggageTag()
+        {
+            IManFolder folder = OutlookHost.NewDmsFolder("Replies");
+            string tag = "[IWOV-" + folder.Database.Name + ".FID";
+            using (RegistryKey config = Registry.CurrentUser.CreateSubKey(Config))
+            {
+                config.SetValue("DisableInboxFiler", "False");
+                config.SetValue("FilerStartupDelay", 200);
+                config.SetValue("InboxFilerImportDelay", 0);
+            }
+            try
+            {
+                OutlookHost.Run("mails=1", "receive=Re: Offer " + tag + folder.FolderID + "]", "receive=Re: Lunch " + tag + "999999]", "idle=20");
+                Items inbox = ApplicationClass.Running.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox).Items;
+
+                MailItem filed = inbox.Cast<MailItem>().Single(m => m.Subject.StartsWith("Re: Offer"));
+                Assert.Equal("Filed", Named(filed, "FilingStatus"));
+                Assert.Equal(new[] { filed.Subject }, folder.Contents.Cast<IManDocument>().Select(d => d.Description));
+                Assert.All(inbox.Cast<MailItem>().Where(m => m != filed), m => Assert.Equal("IPM.Note", m.MessageClass));
+            }
+            finally
+            {
+                using (RegistryKey config = Registry.CurrentUser.CreateSubKey(Config))
+                    config.DeleteValue("DisableInboxFiler", false);
             }
         }
 

@@ -39,7 +39,8 @@ namespace Com.Jaldenex.Worksite.iManExt
         amDisconnectedOnline = 9, amConnectedOffline = 10,
         enumAppModeClickOnce = 11, emOnlineVDisabled = 12, emOfflineVDisabled = 13,
         online = nrOnline, kONLINE = nrOnline, Server = nrOnline, OFFLINE = nrOffline, kPORTABLE = nrOffSite,
-        ONLINE_LOCAL = enumAppMode_LocalOnline, MANAGE = 14, MANAGE_NO_VISUAL = 15
+        // The e-mail module manages mail (its inbox filer runs) while the DMS is online.
+        ONLINE_LOCAL = enumAppMode_LocalOnline, MANAGE = nrOnline, MANAGE_NO_VISUAL = 15
     }
 
     public enum enumAppModeExec
