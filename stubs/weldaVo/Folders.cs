@@ -29,10 +29,10 @@ namespace Com.Jaldenex.WorkSite.weldaVo
             {
                 switch (m_Rec.Kind)
                 {
-                    case "workspace": return new ObjectTypeImpl(imObjectType.imTypeWorkspace, imObjectType.imWorkspace, imObjectType.imTypeFolder);
-                    case "tab": return new ObjectTypeImpl(imObjectType.imTypeTab, imObjectType.imTypeFolder);
-                    case "search": return new ObjectTypeImpl(imObjectType.imTypeDocumentSearchFolder, imObjectType.imTypeFolder);
-                    default: return new ObjectTypeImpl(imObjectType.imTypeDocumentFolder, imObjectType.imDocumentFolder, imObjectType.imTypeFolder);
+                    case "workspace": return new ObjectTypeImpl(imObjectType.imTypeWorkspace, imObjectType.imWorkspace, imObjectType.imTypeFolder, imObjectType.imFolder);
+                    case "tab": return new ObjectTypeImpl(imObjectType.imTypeTab, imObjectType.imTypeFolder, imObjectType.imFolder);
+                    case "search": return new ObjectTypeImpl(imObjectType.imTypeDocumentSearchFolder, imObjectType.imTypeFolder, imObjectType.imFolder);
+                    default: return new ObjectTypeImpl(imObjectType.imTypeDocumentFolder, imObjectType.imDocumentFolder, imObjectType.imTypeFolder, imObjectType.imFolder);
                 }
             }
         }

@@ -311,7 +311,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         }
 
         public override string ObjectID { get { return m_Session.ObjectID + "!database:" + m_Name + ":"; } }
-        public override IManObjectType ObjectType { get { return new ObjectTypeImpl(imObjectType.imTypeDatabase); } }
+        public override IManObjectType ObjectType { get { return new ObjectTypeImpl(imObjectType.imTypeDatabase, imObjectType.imDatabase); } }
         public string Name { get { return m_Name; } }
         public IManSession Session { get { return m_Session; } }
         internal SessionImpl InternalSession { get { return m_Session; } }

@@ -1,4 +1,5 @@
 using Com.Jaldenex.WorkSite.weldaVo;
+using Microsoft.Office.Interop.Outlook;
 using Xunit;
 
 namespace weldaVo.Tests
@@ -8,7 +9,7 @@ namespace weldaVo.Tests
         /// <summary>
         /// The user sends a mail: ItemSend opens the send-and-file dialog; Send and File without a location is refused
         /// with a warning, then the user browses to a DMS folder and sends: the mail leaves tagged with the folder and
-        /// addressed to the DMS folder's filing address too.
+        /// addressed to the DMS folder's filing address too, and keeps the folder's path as its filing location.
         /// </summary>
         [Fact]
         public void ItemSendOpensTheDialogAndTheMailIsSentToTheFolderPicked()
@@ -22,6 +23,9 @@ namespace weldaVo.Tests
             Assert.Contains("BrowseDlg [Select Destination] -> Offers", output);
             Assert.Contains("send Offer [IWOV-ACTIVE.FID" + folder.FolderID + "]: sent to recipient@example.test; {F" + folder.FolderID + "}.ACTIVE@dms.example.test", output);
             Assert.Contains("Outlook Sent Items: 1 mail(s)", output);
+            // The sent mail carries the folder's path as its filing location.
+            var sent = (MailItem)ApplicationClass.Running.Session.GetDefaultFolder(OlDefaultFolders.olFolderSentMail).Items[1];
+            Assert.Equal(@"\\Offers", sent.PropertyAccessor.GetProperty("http://schemas.microsoft.com/mapi/string/{00020329-0000-0000-C000-000000000046}/FilingLocation"));
         }
 
         /// <summary>

@@ -23,15 +23,17 @@ namespace DalvaVel
         MailFolderCopyWindowsMessage = 1007,
         RefreshWindowsMessage = 1008,
         ViewChangeMessage = 1009,
-        HelpWindowsMessage = 1010,
-        DMOptionsWindowsMessage = 1011,
+        DMOptionsWindowsMessage = 1010,
+        // The help button's command (FilingToolbar.cs:394).
+        HelpWindowsMessage = 1011,
         ToolbarOptionsWindowsMessage = 1012,
-        InsertWorksiteAttachmentMessage = 1013,
+        BulkLoaderButtonMessage = 1013,
         SyncOverlayStatusMessage = 1014,
         WhereFiledWindowsMessage = 1015,
         WhereUsedWindowsMessage = 1016,
         FilingPropertiesWindowsMessage = 1017,
-        BulkLoaderButtonMessage = 1018,
+        // The insert button's command (FilingToolbar.cs:426; its caption resource InsertAttachment_1018).
+        InsertWorksiteAttachmentMessage = 1018,
     }
 
     /// <summary>Messages the pane sends to the filing view's window (WM_APP range).</summary>
