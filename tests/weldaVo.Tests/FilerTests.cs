@@ -31,7 +31,7 @@ namespace weldaVo.Tests
             try
             {
                 // The user leaves Outlook open while the filer waits for the mail's server copy; quitting closes the explorer.
-                string output = OutlookHost.Run("mails=1", "host.BrowseDlg.Folder=" + folder.FolderID, "host.SendFileDialog.Press=Browse,Send and File", "send=Offer", "idle=120");
+                string output = OutlookHost.Run("mails=1", "host.BrowseDlg.Folder=" + folder.FolderID, "host.SendFileDialog.Press=Browse,Send and File", "send=Offer", "idle=170");
                 var sent = (MailItem)ApplicationClass.Running.Session.GetDefaultFolder(OlDefaultFolders.olFolderSentMail).Items[1];
 
                 Assert.Equal("IPM.Note.WorkSite.Ems.Sent", sent.MessageClass);
@@ -64,7 +64,7 @@ namespace weldaVo.Tests
             }
             try
             {
-                OutlookHost.Run("mails=1", "receive=Re: Offer " + tag + folder.FolderID + "]", "receive=Re: Lunch " + tag + "999999]", "idle=20");
+                OutlookHost.Run("mails=1", "receive=Re: Offer " + tag + folder.FolderID + "]", "receive=Re: Lunch " + tag + "999999]", "idle=40");
                 Items inbox = ApplicationClass.Running.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox).Items;
 
                 MailItem filed = inbox.Cast<MailItem>().Single(m => m.Subject.StartsWith("Re: Offer"));

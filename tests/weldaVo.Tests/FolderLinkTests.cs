@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Com.Jaldenex.WorkSite.weldaVo;
 using weldaVo.Worksite.Common.EmailAssist;
 using Xunit;
@@ -23,6 +25,27 @@ namespace weldaVo.Tests
             Assert.Contains(@"Outlook Inbox\Projects [WorkSite]: linked to DMS folder " + folder.FolderID + " Correspondence", output);
             Assert.Contains("automation CreateLinkFolder: returned False", output);
             Assert.DoesNotContain("Outlook Inbox: linked", output);
+        }
+
+        /// <summary>
+        /// Go To on a linked mailbox folder's context menu opens its DMS folder in the DMS desktop client (the client's link
+        /// handler, IwlProtocol.exe in its install folder, gets the folder's iwl: link).
+        /// </summary>
+        [Fact]
+        public void GoToOpensTheLinkedDmsFolderInTheClient()
+        {
+            IManFolder folder = OutlookHost.NewDmsFolder("Correspondence");
+            string log = Path.Combine(Path.GetDirectoryName(typeof(OutlookHost).Assembly.Location), "IwlProtocol.log");
+            File.Delete(log);
+
+            OutlookHost.Run("mails=1", @"automation=CreateLinkFolder,outlook:Inbox\Projects,folder:" + folder.FolderID + ",false,false,true",
+                @"folder=Inbox\Projects [WorkSite]", "GoToFolder");
+
+            // The link handler runs on its own; wait (bounded) for its report.
+            for (int i = 0; i < 300 && !File.Exists(log); i++)
+                System.Threading.Thread.Sleep(100);
+            Assert.Equal("iwl: opened folder " + folder.FolderID + " Correspondence (" + folder.Database.Name + " on " + DmsStore.DefaultServer + ")",
+                File.ReadAllText(log).Trim());
         }
 
         /// <summary>The add-in hands its automation object only to a program that gives the add-in's key.</summary>
