@@ -199,6 +199,7 @@ namespace HostExample
                         // An open mail (the active window an inspector) has the read-message ribbon.
                         started.WindowRibbonId = () => outlook.ActiveInspector() != null ? "Microsoft.Outlook.Mail.Read" : null;
                         CommandHost.AnswerDialogs(log);
+                        DmsClientWindow.Open(log);
                         break;
                 }
                 // The application is running: the running object table has it under its ProgID (e.g. Word.Application).

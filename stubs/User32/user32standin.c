@@ -9,7 +9,8 @@
  * windows and asks their class, title, parent and size (those it made here; any other handle, e.g. a WinForms
  * control's, is unknown: FALSE / NULL / 0), the foreground, active and focus windows (the last one made foreground
  * or focused, NULL before that), and posts messages (handed to the window procedure: there is no message loop). Its
- * filing pane's keyboard hook is kept until unhooked, never called (no keyboard reaches it, as the hot keys). */
+ * filing pane's keyboard hook is kept until unhooked, never called (no keyboard reaches it, as the hot keys). Another
+ * program's window (the DMS desktop client's, which the host example makes) is one of these windows too. */
 #include <errno.h>
 #include <stdint.h>
 #include <stddef.h>
@@ -60,6 +61,8 @@ static void from_utf16(const wch *s, char *out)
 }
 
 /* Only the handle's low 32 bits count: some callers pass it as an int. */
+static void *handle(int i);
+
 static int window_index(void *hwnd)
 {
     intptr_t i = (intptr_t)(uint32_t)(uintptr_t)hwnd - FIRST_HWND;
@@ -156,15 +159,16 @@ void *FindWindowEx(void *parent, void *after, const char *cls, const char *title
 }
 void *FindWindowExA(void *parent, void *after, const char *cls, const char *title) { return FindWindowEx(parent, after, cls, title); }
 
-/* The message goes straight to the window procedure, as SendMessage does for a window of the calling thread. */
-int32_t SendMessage(int32_t hwnd, uint32_t msg, int32_t wparam, int32_t lparam)
+/* The message goes straight to the window procedure, as SendMessage does for a window of the calling thread. wParam and
+ * lParam are pointer-sized, as user32's WPARAM and LPARAM (WM_COPYDATA's lParam is a COPYDATASTRUCT's address). */
+intptr_t SendMessage(void *hwnd, uint32_t msg, intptr_t wparam, intptr_t lparam)
 {
-    int i = window_index((void *)(intptr_t)hwnd);
+    int i = window_index(hwnd);
     if (i < 0 || !windows[i].proc)
         return 0;
-    return (int32_t)windows[i].proc((void *)(intptr_t)hwnd, msg, wparam, lparam);
+    return windows[i].proc(handle(i), msg, wparam, lparam);
 }
-int32_t SendMessageA(int32_t hwnd, uint32_t msg, int32_t wparam, int32_t lparam) { return SendMessage(hwnd, msg, wparam, lparam); }
+intptr_t SendMessageA(void *hwnd, uint32_t msg, intptr_t wparam, intptr_t lparam) { return SendMessage(hwnd, msg, wparam, lparam); }
 
 uint32_t GetWindowThreadProcessId(void *hwnd, uint32_t *process_id)
 {

@@ -28,6 +28,21 @@ namespace weldaVo.Tests
         }
 
         /// <summary>
+        /// Show Contents on a linked mailbox folder's context menu hands its DMS folder to the DMS desktop client running
+        /// beside Outlook (its hidden window gets the folder's moniker).
+        /// </summary>
+        [Fact]
+        public void ShowContentsHandsTheLinkedDmsFolderToTheClient()
+        {
+            IManFolder folder = OutlookHost.NewDmsFolder("Correspondence");
+
+            string output = OutlookHost.Run("mails=1", @"automation=CreateLinkFolder,outlook:Inbox\Projects,folder:" + folder.FolderID + ",false,false,true",
+                @"folder=Inbox\Projects [WorkSite]", "ShowFolderContents");
+
+            Assert.Contains("DMS client: contents of " + folder.ObjectID, output);
+        }
+
+        /// <summary>
         /// Go To on a linked mailbox folder's context menu opens its DMS folder in the DMS desktop client (the client's link
         /// handler, IwlProtocol.exe in its install folder, gets the folder's iwl: link).
         /// </summary>
