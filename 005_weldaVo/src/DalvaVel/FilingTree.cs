@@ -748,9 +748,11 @@ namespace DalvaVel
                     advTree1.Nodes.Clear();
                     advTree1.EndUpdate();
                     advTree1.BeginUpdate();
+                    // The folders found below the workspaces are the search's result (SearchResults).
+                    _searchResults = new List<IManFolder>();
                     foreach (IManFolder oFolder in list)
                     {
-                        SearchSubFolders(null, oFolder, strChildFolderSearch);
+                        _searchResults.AddRange(SearchSubFolders(null, oFolder, strChildFolderSearch));
                     }
                     advTree1.ExpandLineColorSchemePart = (DevComponents.DotNetBar.eColorSchemePart)(62);
                     advTree1.EndUpdate();
@@ -887,7 +889,7 @@ namespace DalvaVel
                             }
                             else
                             {
-                                SearchSubFolders(treeParent, oFol, strChildFolderSearch);
+                                list.AddRange(SearchSubFolders(treeParent, oFol, strChildFolderSearch));
                             }
 
 
