@@ -1,6 +1,6 @@
-// Added: the Load handler InitializeComponent names (missing from the first commit): starts the pipe server
-// MessageFromCommand answers on, the connection manager and the application-mode monitor whose events the form
-// handles, and applies the preferences (hotkey, tray icon and menu).
+// Added: the Load handler InitializeComponent names (missing from the first commit): starts the connection manager
+// and the application-mode monitor whose events the form handles, applies the preferences (hotkey, tray icon and
+// menu), then starts the pipe server MessageFromCommand answers on.
 using System;
 using Jaldenex.Worksite.Common;
 using Com.Jaldenex.WorkSite.weldaVo;
@@ -13,10 +13,6 @@ namespace WESClient
 		{
 			try
 			{
-				ipcServer.PipeName = PIPENAME;
-				ipcServer.MainForm = this;
-				ipcServer.Start();
-
 				_conManager = new ConnectionManager((IManDMS)gIWOVDMS);
 				_conManager.ConnectionStateChanged += new ConnectionStateChangedHandler(_conManager_ConnectionStateChanged);
 				conState = _conManager.State;
@@ -26,6 +22,11 @@ namespace WESClient
 				_AppMonitor.Start();
 
 				ApplyPreferenceSettings(true);
+
+				// Last: MessageFromCommand answers from the monitor's mode and the registered servers of the menu just built.
+				ipcServer.PipeName = PIPENAME;
+				ipcServer.MainForm = this;
+				ipcServer.Start();
 			}
 			catch
 			{

@@ -166,11 +166,12 @@ void engine_detect(const Buffer *b, AutoDetectInfo *info)
 }
 
 /* HTML input by its content: the text of its elements in place of the buffer, one line per block element
-   (title, headings, paragraphs, list items, rows, breaks), white space collapsed, script and style dropped,
-   character references decoded; what is left converts as text does. */
+   (title, headings, paragraphs, lists and their items, rows, breaks, sections), a row's cells apart by a space,
+   white space collapsed, script and style dropped, character references decoded; what is left converts as text does. */
 static void html_text(Buffer *b)
 {
-    static const char *blocks[] = { "title", "h1", "h2", "h3", "h4", "h5", "h6", "p", "div", "br", "li", "tr", "pre", "blockquote", "table", NULL };
+    static const char *blocks[] = { "title", "h1", "h2", "h3", "h4", "h5", "h6", "p", "div", "br", "li", "tr", "pre", "blockquote", "table",
+                                   "ul", "ol", "dl", "dt", "dd", "hr", "caption", "section", "article", "header", "footer", "address", NULL };
     char *s = (char *)b->data, *o = s;
     size_t n = b->len, i = 0;
     while (i < n) {
@@ -188,6 +189,10 @@ static void html_text(Buffer *b)
                     *o++ = '\n';
                     break;
                 }
+            /* a table cell: a space from the text before it on its row */
+            if (!closing && nl == 2 && (strncasecmp(name, "td", 2) == 0 || strncasecmp(name, "th", 2) == 0)
+                && o > s && o[-1] != ' ' && o[-1] != '\n')
+                *o++ = ' ';
             if (!closing && ((nl == 6 && strncasecmp(name, "script", 6) == 0) || (nl == 5 && strncasecmp(name, "style", 5) == 0))) {
                 char end[9] = "</";
                 memcpy(end + 2, name, nl);

@@ -52,13 +52,16 @@ namespace LorronoAPIExport.Tests
             MemoryStream output = new MemoryStream();
             using (HtmlExport export = new HtmlExport())
             {
-                export.Convert(Utf8("<!DOCTYPE html>\n<html><head><title>Board memo</title><style>p { }</style></head>\n<body><p>Sales &lt; costs &amp;\n  more</p><p>See&nbsp;you</p></body></html>"), output);
+                export.Convert(Utf8("<!DOCTYPE html>\n<html><head><title>Board memo</title><style>p { }</style></head>\n<body><p>Sales &lt; costs &amp;\n  more</p><p>See&nbsp;you</p>\n<table><tr><th>Unit</th><th>Rent</th></tr><tr><td>Unit 9</td><td>1200</td></tr></table><dl><dt>Term</dt><dd>10 years</dd></dl></body></html>"), output);
             }
             string html = Encoding.UTF8.GetString(output.ToArray());
             Assert.Contains("<title>Board memo</title>", html);
             Assert.Contains("<h1>Board memo</h1>", html);
             Assert.Contains("<p>Sales &lt; costs &amp; more</p>", html);
             Assert.Contains("<p>See you</p>", html);
+            Assert.Contains("<p>Unit Rent</p>", html);
+            Assert.Contains("<p>Unit 9 1200</p>", html);
+            Assert.Contains("<p>Term</p>\n<p>10 years</p>", html);
             Assert.DoesNotContain("&lt;p&gt;", html);
             Assert.DoesNotContain("p { }", html);
         }

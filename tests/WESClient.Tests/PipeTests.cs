@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Com.Jaldenex.WorkSite.weldaVo;
 using Jaldenex.Worksite.Windows;
@@ -31,25 +32,32 @@ namespace WESClient.Tests
             return scope == null ? null : scope.ObjectID;
         }
 
-        // Job: a message for the express search (WES) logs in to the server and opens the express search scoped to the object.
+        // Job: a message for the express search (WES), sent as soon as the pipe appears (the program's first message),
+        // logs in to the server and opens the express search scoped to the object.
         [Fact]
         public void MessageOpensTheExpressSearchScopedToTheObject()
         {
             using (var tray = new Tray("127.0.0.1"))
+            {
+                // in the test's own process (Tray.Run): the client waits for the pipe before the program has started
+                string matter = Program.OwnProcess ? Workspace("Harbour lease") : null;
+                PipeClient client = null;
+                Task<string> answer = Program.OwnProcess ? Task.Run(() =>
+                {
+                    client = new PipeClient();
+                    client.Receive().Wait();
+                    return client.Send(matter + @"\127.0.0.1\WES").Result;
+                }) : null;
                 tray.Run(() =>
                 {
-                    using (var client = new PipeClient())
-                    {
-                        string matter = Workspace("Harbour lease");
-                        Tray.Wait(client.Receive());
+                    Assert.Equal("", Tray.Wait(answer));
 
-                        Assert.Equal("", Tray.Wait(client.Send(matter + @"\127.0.0.1\WES")));
-
-                        Assert.IsType<QuickSearchMainForm>(tray.Search);
-                        Assert.Equal("127.0.0.1", Tray.Field<QueryBox>(tray.Search, "queryBox").Session.ServerName);
-                        Assert.Equal(matter, Scope());
-                    }
+                    Assert.IsType<QuickSearchMainForm>(tray.Search);
+                    Assert.Equal("127.0.0.1", Tray.Field<QueryBox>(tray.Search, "queryBox").Session.ServerName);
+                    Assert.Equal(matter, Scope());
+                    client.Dispose();
                 });
+            }
         }
 
         // Job: a message while the express search is open scopes that same window to the new object.
