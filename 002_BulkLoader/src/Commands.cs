@@ -98,7 +98,8 @@ namespace BulkLoader
                 {
                     // The COM wrapper of the loader is released even on failure, so it does not
                     // hold on to the shared context.
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(oBulkLoader);
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(oBulkLoader))
+                        System.Runtime.InteropServices.Marshal.ReleaseComObject(oBulkLoader);
                     oBulkLoader = null;
                 }
             }
@@ -206,7 +207,8 @@ namespace BulkLoader
             {
                 if (oBulkLoader != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(oBulkLoader);
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(oBulkLoader))
+                        System.Runtime.InteropServices.Marshal.ReleaseComObject(oBulkLoader);
                     oBulkLoader = null;
                 }
             }
@@ -312,7 +314,8 @@ namespace BulkLoader
             {
                 if (oBulkLoader != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(oBulkLoader);
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(oBulkLoader))
+                        System.Runtime.InteropServices.Marshal.ReleaseComObject(oBulkLoader);
                     oBulkLoader = null;
                 }
             }

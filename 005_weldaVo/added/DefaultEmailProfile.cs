@@ -14,13 +14,13 @@ namespace WorkSiteEmailManagement
 
         private readonly string[] m_values = new string[(int)DefaultEmailProfileFields.DefaultEmailProfileFieldsCount];
 
-        /// <summary>Reads the stored values; false when no default profile was ever stored.</summary>
+        /// <summary>Reads the stored values; a user who never stored defaults has none (every field empty).</summary>
         public bool Load()
         {
             using (RegistryKey key = Registry.CurrentUser.OpenSubKey(KeyPath))
             {
                 if (key == null)
-                    return false;
+                    return true;
                 for (int i = 0; i < m_values.Length; i++)
                 {
                     object value = key.GetValue(FieldIds[i].ToString());

@@ -21,16 +21,6 @@ namespace BulkLoader.Tests
             Assert.Equal(2, mailbox.Count(OlDefaultFolders.olFolderInbox));
         }
 
-        /// <summary>
-        /// The wrappers file through a cmdBulkLoader they create with `new` and then hand it to Marshal.ReleaseComObject
-        /// (Commands.cs:101, 209, 315), which refuses a managed object, as .NET does on Windows: Execute ends with
-        /// ArgumentException after the filing.
-        /// </summary>
-        private static void RunWrapper(Mailbox mailbox, Com.Jaldenex.Worksite.iManExt.ICommand wrapper)
-        {
-            Assert.IsType<ArgumentException>(Record.Exception(() => mailbox.Run(wrapper)));
-        }
-
         [Fact]
         public void FileFilesTheSelectedMails()
         {
@@ -46,7 +36,7 @@ namespace BulkLoader.Tests
         {
             var mailbox = new Mailbox(2, "Invoice");
 
-            RunWrapper(mailbox, new cmdFileDelete());
+            mailbox.Run(new cmdFileDelete());
 
             Assert.Equal(new[] { "Invoice 1", "Invoice 2" }, mailbox.FiledDescriptions());
             Assert.Equal(0, mailbox.Count(OlDefaultFolders.olFolderInbox));
@@ -58,7 +48,7 @@ namespace BulkLoader.Tests
         {
             var mailbox = new Mailbox(2, "Minutes");
 
-            RunWrapper(mailbox, new cmdFilePrint());
+            mailbox.Run(new cmdFilePrint());
 
             Assert.Equal(new[] { "Minutes 1", "Minutes 2" }, mailbox.FiledDescriptions());
             Assert.Equal(2, mailbox.Outlook.Printed.Count);
@@ -70,7 +60,7 @@ namespace BulkLoader.Tests
         {
             var mailbox = new Mailbox(2, "Agenda");
 
-            RunWrapper(mailbox, new cmdFilePrintDelete());
+            mailbox.Run(new cmdFilePrintDelete());
 
             Assert.Equal(new[] { "Agenda 1", "Agenda 2" }, mailbox.FiledDescriptions());
             Assert.Equal(2, mailbox.Outlook.Printed.Count);

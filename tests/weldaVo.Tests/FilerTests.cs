@@ -49,11 +49,12 @@ namespace weldaVo.Tests
         /// <summary>
         /// With the inbox filer on, a mail that arrives with a luggage tag naming a DMS folder ([firm-database.FIDid]) is
         /// imported into that folder and marked as filed; a mail without a tag, and one whose tag names no folder of the
-        /// database, stay as they are.
+        /// database, stay as they are. The user never saved Email Profile Defaults: the document's author is the user.
         /// </summary>
         [Fact]
         public void InboxFilerFilesAMailThatArrivesWithALuggageTag()
         {
+            Registry.CurrentUser.DeleteSubKeyTree(@"Software\Jaldenex\WorkSite\8.0\iManExt\DefaultEmailProfile", false);
             IManFolder folder = OutlookHost.NewDmsFolder("Replies");
             string tag = "[IWOV-" + folder.Database.Name + ".FID";
             using (RegistryKey config = Registry.CurrentUser.CreateSubKey(Config))
@@ -69,7 +70,9 @@ namespace weldaVo.Tests
 
                 MailItem filed = inbox.Cast<MailItem>().Single(m => m.Subject.StartsWith("Re: Offer"));
                 Assert.Equal("Filed", Named(filed, "FilingStatus"));
-                Assert.Equal(new[] { filed.Subject }, folder.Contents.Cast<IManDocument>().Select(d => d.Description));
+                IManDocument document = folder.Contents.Cast<IManDocument>().Single();
+                Assert.Equal(filed.Subject, document.Description);
+                Assert.Equal(folder.Database.Session.UserID, document.Author.Name);
                 Assert.All(inbox.Cast<MailItem>().Where(m => m != filed), m => Assert.Equal("IPM.Note", m.MessageClass));
             }
             finally

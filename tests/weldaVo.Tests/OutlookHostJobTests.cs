@@ -11,15 +11,14 @@ namespace weldaVo.Tests
     {
         /// <summary>
         /// A program automating the add-in inserts a DMS document into the open mail: the open mail's filing pane (bound to
-        /// the mail's window) runs the insert command, and the document the user picks becomes an attachment of the mail.
+        /// the mail's window) runs the insert command with the document it names, which becomes an attachment of the mail.
         /// </summary>
         [Fact]
         public void AutomationInsertsADmsDocumentIntoTheOpenMail()
         {
             IManDocument document = NewDmsDocument("Engagement letter", "text of the letter");
 
-            string output = OutlookHost.Run("mails=1", "host.FileOpenDlg.Documents=" + document.Number, "open=1",
-                "automation=InsertWorkSiteAttachment,1,document:" + document.Number);
+            string output = OutlookHost.Run("mails=1", "open=1", "automation=InsertWorkSiteAttachment,1,document:" + document.Number);
 
             Assert.Contains("Engagement letter.txt -> attached to Mail 1", output);
         }
