@@ -10,11 +10,15 @@
  * control's, is unknown: FALSE / NULL / 0), the foreground, active and focus windows (the last one made foreground
  * or focused, NULL before that), and posts messages (handed to the window procedure: there is no message loop). Its
  * filing pane's keyboard hook is kept until unhooked, never called (no keyboard reaches it, as the hot keys). Another
- * program's window (the DMS desktop client's, which the host example makes) is one of these windows too. */
+ * program's window (the DMS desktop client's, which the host example makes) is one of these windows too. The offline
+ * DMS (part 040) tells the client's windows of a check-in: it finds them by class, enumerates windows and asks their
+ * class and process, and posts each a global atom holding the document's id: kernel32's global atom table is here too,
+ * one per process (on Windows all programs share it). */
 #include <errno.h>
 #include <stdint.h>
 #include <stddef.h>
 #include <string.h>
+#include <strings.h>
 
 typedef uint16_t wch;
 typedef intptr_t (*wndproc_fn)(void *hwnd, uint32_t msg, intptr_t wparam, intptr_t lparam);
@@ -364,4 +368,41 @@ int UnhookWindowsHookEx(int32_t hook)
         return 0;
     hooks[hook - 1].used = 0;
     return 1;
+}
+
+/* kernel32's global atoms: a string (up to 255 bytes, matched in any case) gets a number from 0xC000 up; adding it again
+ * counts one more reference, and each GlobalDeleteAtom releases one (0 on success, the atom when it is unknown). An atom
+ * is 16 bits; callers declare it as int or ushort, so it travels in 32 bits and only its low 16 bits are read. */
+#define MAX_ATOMS 256
+#define FIRST_STRING_ATOM 0xC000
+
+static struct { char name[MAX_NAME]; int count; } atoms[MAX_ATOMS];
+
+uint32_t GlobalAddAtom(const char *name)
+{
+    int i, free_slot = -1;
+    if (!name || !name[0] || strlen(name) >= MAX_NAME)
+        return 0;
+    for (i = 0; i < MAX_ATOMS; i++) {
+        if (atoms[i].count && strcasecmp(atoms[i].name, name) == 0) {
+            atoms[i].count++;
+            return FIRST_STRING_ATOM + i;
+        }
+        if (!atoms[i].count && free_slot < 0)
+            free_slot = i;
+    }
+    if (free_slot < 0)
+        return 0;
+    strcpy(atoms[free_slot].name, name);
+    atoms[free_slot].count = 1;
+    return FIRST_STRING_ATOM + free_slot;
+}
+
+uint32_t GlobalDeleteAtom(uint32_t atom)
+{
+    int i = (int)(atom & 0xFFFF) - FIRST_STRING_ATOM;
+    if (i < 0 || i >= MAX_ATOMS || !atoms[i].count)
+        return atom & 0xFFFF;
+    atoms[i].count--;
+    return 0;
 }

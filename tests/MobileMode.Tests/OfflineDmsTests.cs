@@ -173,6 +173,22 @@ namespace MobileMode.Tests
             Assert.Equal(new[] { 1 }, list.Cast<IManDocument>().Select(d => d.Number).ToArray());
         }
 
+        /// <summary>An offline check-in stores the file as the document's content and ends after telling the client's windows (user32).</summary>
+        [Fact]
+        public void AnOfflineCheckInStoresTheFileAsTheDocumentsContent()
+        {
+            Seed();
+            IManDocument doc = Session(CreateDms()).Databases.ItemByName(DbName).GetDocument(3, 1);
+            // The file transaction takes a Windows path (a backslash before the file name); MONO_IOMAP maps it.
+            string file = TestRepository.Use() + @"\letter.doc";
+            File.WriteAllText(file, "signed letter");
+            object errors = null;
+
+            doc.CheckIn(file, imCheckinDisposition.imCheckinReplaceOnly, imCheckinOptions.imcheckin_None, ref errors);
+
+            Assert.Equal("signed letter", File.ReadAllText(FileTransfer.contentPath(DbName, 3, 1)));
+        }
+
         [Fact]
         public void TheModifiedDocumentsAreThoseEditedOffline()
         {
