@@ -587,7 +587,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             bool boolDocNew = false;
             // Any path separator in the name means a saved file. A bare name such as "Book1" means
             // an unsaved new workbook. A null name would throw an exception here.
-            if (strFileName.IndexOf(Path.DirectorySeparatorChar) >= 0)
+            if (strFileName.IndexOfAny(new char[] { '/', '\\' }) >= 0)
             {
                 boolDocNew = false;
             }

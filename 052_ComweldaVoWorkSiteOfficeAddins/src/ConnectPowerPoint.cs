@@ -2602,7 +2602,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
         {
             bool bRetVal = false;
 
-            if (strFileName.IndexOf(System.IO.Path.DirectorySeparatorChar) >= 0)
+            if (strFileName.IndexOfAny(new char[] { '/', '\\' }) >= 0)
             {
                 bRetVal = false;
             }

@@ -24,6 +24,11 @@ namespace WorkSiteOfficeAddins.Tests
                 MethodInfo onDisconnection = s_connected.GetType().GetMethod("OnDisconnection");
                 onDisconnection.Invoke(s_connected, new object[] { Enum.ToObject(onDisconnection.GetParameters()[0].ParameterType, 0), shutdown });
             }
+            // Office is one application per process, and 050's MiscUtil keeps the first host it is handed for the process
+            // (MiscUtil.SetupApplication): each test's Office starts as a new process does, with no host kept from an earlier
+            // test (an Excel kept from an earlier test makes Word's insert file, compare and combine do nothing).
+            foreach (string host in new[] { "wordApplication", "excelApplication", "powerPointApplication", "visioApplication" })
+                typeof(Com.weldaVo.WorkSiteOfficeAddinExt.MiscUtil).GetField(host, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             AnswerMessageBoxes();
             // Each test starts as a freshly started client does: no mode held yet (the DMS client is one per process).
             Jaldenex.Worksite.Common.WSApplication.GetWSApplication().ApplicationMode = Com.Jaldenex.Worksite.iManExt.enumAppMode.appnone;

@@ -11,6 +11,7 @@ using Microsoft.Office.Core;
 using OfficeStandIn;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
+using PowerPoint = Microsoft.Office.Interop.PowerPoint;
 using Word = Microsoft.Office.Interop.Word;
 
 namespace WorkSiteOfficeAddins.Tests
@@ -321,6 +322,71 @@ namespace WorkSiteOfficeAddins.Tests
                 HostSettings.Values.Remove("FileOpenDlg.Command");
                 connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, excel.ActiveWindow));
             }
+        }
+
+        /// <summary>
+        /// Excel closes a workbook opened from the DMS, edited and saved: the add-in's close handler checks the workbook in
+        /// over the original and releases the checkout.
+        /// </summary>
+        [Fact]
+        public void Close_InExcel_ChecksTheEditedDmsWorkbookIn()
+        {
+            AddinHost.InstalledWord();  // the DMS client installed (its install root, automatic login), as for Word
+            var excel = new Excel.ApplicationClass();
+            var connect = AddinHost.Connect(excel);
+            AddinHost.StartupComplete(connect);
+            connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, excel.ActiveWindow));
+            try
+            {
+                IManDocument document = StoredDocument("figures", ".xlsx");
+                HostSettings.Values["FileOpenDlg.Documents"] = document.Number.ToString();
+                connect.OnWorkSiteAction(new RibbonControl("Jaldenex.WorkSiteOpen2", null, excel.ActiveWindow));
+                ((Excel.WorkbookClass)excel.ActiveWorkbook).Content_Bytes = System.Text.Encoding.UTF8.GetBytes("figures, checked");
+                excel.ActiveWorkbook.Save();
+
+                excel.ActiveWorkbook.Close();
+                for (int i = 0; i < 100 && document.CheckedOut; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(100);
+                    document = document.Database.GetDocument(document.Number, document.Version);
+                }
+
+                Assert.False(document.CheckedOut);
+                string copy = Path.Combine(Path.GetTempPath(), "worksiteofficeaddins-tests", Guid.NewGuid().ToString("N") + ".xlsx");
+                document.GetCopy(copy, imGetCopyOptions.imNativeFormat);
+                Assert.Equal("figures, checked", File.ReadAllText(copy));
+                File.Delete(copy);
+            }
+            finally
+            {
+                HostSettings.Values.Remove("FileOpenDlg.Documents");
+                connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, excel.ActiveWindow));
+            }
+        }
+
+        /// <summary>
+        /// PowerPoint closes an edited presentation that has a file: the add-in offers to save a presentation into the DMS on
+        /// close only where it was never saved (or is read-only), so it asks nothing here (PowerPoint asks itself).
+        /// </summary>
+        [Fact]
+        public void Close_InPowerPoint_OfAnEditedPresentationWithAFile_DoesNotOfferToSaveItIntoTheDms()
+        {
+            AddinHost.InstalledWord();  // the DMS client installed, as for Word
+            string file = Path.Combine(Path.GetTempPath(), "worksiteofficeaddins-tests", "install", "deck.pptx");
+            File.WriteAllText(file, "slides");
+            var powerPoint = new PowerPoint.ApplicationClass();
+            powerPoint.Presentations.Open(file);
+            var connect = AddinHost.Connect(powerPoint);
+            AddinHost.StartupComplete(connect);
+            var deck = (PowerPoint.PresentationClass)powerPoint.ActivePresentation;
+            deck.Content_Bytes = System.Text.Encoding.UTF8.GetBytes("slides, edited");
+
+            using (User())
+                deck.Close();
+
+            Assert.Empty(Messages);
+            Assert.Equal(0, powerPoint.Presentations.Count);
         }
 
         /// <summary>
