@@ -276,8 +276,8 @@ namespace ComActivation
                 HostSettings.Output.WriteLine(title + "-> this message has not been filed");
             foreach (IManDocument d in documents)
                 HostSettings.Output.WriteLine(title + d.Database.Name + "!" + d.Number + "." + d.Version + ": " + d.Description
-                    + ", " + d.GetAttributeByID(imProfileAttributeID.imProfileClass) + ", " + d.GetAttributeByID(imProfileAttributeID.imProfileType)
-                    + ", author " + d.GetAttributeByID(imProfileAttributeID.imProfileAuthor) + ", in " + string.Join("; ", d.Folders.Cast<IManFolder>().Select(f => f.Name)));
+                    + ", " + d.GetAttributeValueByID(imProfileAttributeID.imProfileClass) + ", " + d.GetAttributeValueByID(imProfileAttributeID.imProfileType)
+                    + ", author " + d.GetAttributeValueByID(imProfileAttributeID.imProfileAuthor) + ", in " + string.Join("; ", d.Folders.Cast<IManFolder>().Select(f => f.Name)));
         }
     }
 }

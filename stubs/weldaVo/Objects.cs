@@ -370,11 +370,14 @@ namespace Com.Jaldenex.WorkSite.weldaVo
             return new DocumentTypeImpl(DocumentTypeImpl.TypeForExtension(ext), ext);
         }
 
+        /// <summary>The types by extension (one per extension), then the other types of the database's documents (a type
+        /// the server does not know is named by its file's extension); found by extension (imSearchForApplicationExtension) or name.</summary>
         public IManDocumentTypes SearchDocumentTypes(string criteria, imSearchAttributeType searchType, bool searchAtBegin)
         {
-            var types = Store.Load().Docs.Select(d => Attr(d.Attrs, imProfileAttributeID.imProfileType)).Where(t => !string.IsNullOrEmpty(t)).Distinct()
-                .Where(t => Matches(t, criteria, searchAtBegin)).Select(t => (IManDocumentType)new DocumentTypeImpl(t, t));
-            return new DocumentTypesImpl(types);
+            var others = Store.Load().Docs.Select(d => Attr(d.Attrs, imProfileAttributeID.imProfileType)).Where(t => !string.IsNullOrEmpty(t) && !DocumentTypeImpl.ByExtension.ContainsValue(t)).Distinct();
+            var types = DocumentTypeImpl.ByExtension.Select(e => new DocumentTypeImpl(e.Value, e.Key)).Concat(others.Select(t => new DocumentTypeImpl(t, t)))
+                .Where(t => Matches(searchType == imSearchAttributeType.imSearchForApplicationExtension ? t.ApplicationExtension : t.Name, criteria, searchAtBegin));
+            return new DocumentTypesImpl(types.Cast<IManDocumentType>());
         }
 
         public IManDocumentClasses SearchDocumentClasses(string criteria, imSearchAttributeType searchType, bool searchAtBegin)
@@ -518,7 +521,7 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         public int Version { get { return m_Rec == null ? m_VirtualVersion : m_Rec.Version; } }
         public IManDatabase Database { get { return m_Db; } }
         public IManProfile Profile { get { return m_Profile; } }
-        public string Name { get { return Get(imProfileAttributeID.imProfileName) ?? Get(imProfileAttributeID.imProfileDescription); } }
+        public string Name { get { return m_Profile.Text(imProfileAttributeID.imProfileName); } }
         public string Description { get { return Get(imProfileAttributeID.imProfileDescription); } set { SetAttributeByID(imProfileAttributeID.imProfileDescription, value); } }
         public string Comment { get { return Get(imProfileAttributeID.imProfileComment); } set { SetAttributeByID(imProfileAttributeID.imProfileComment, value); } }
         public string Extension { get { return m_Rec == null || m_Rec.ContentFile == null ? PlannedExtension : Path.GetExtension(m_Rec.ContentFile).TrimStart('.'); } }
@@ -563,9 +566,9 @@ namespace Com.Jaldenex.WorkSite.weldaVo
 
         string Get(imProfileAttributeID id) { return DatabaseImpl.Attr(m_Pending, id); }
         DateTime Date(imProfileAttributeID id) { DateTime d; return DateTime.TryParse(Get(id), null, System.Globalization.DateTimeStyles.RoundtripKind, out d) ? d : DateTime.MinValue; }
-        IManUser UserAttr(imProfileAttributeID id) { string u = Get(id); return u == null ? null : (m_Db.GetUser(u) ?? new UserImpl(m_Db, new StoreUser { Id = u, FullName = u })); }
+        IManUser UserAttr(imProfileAttributeID id) { return m_Profile.GetAttributeByID(id) as IManUser; }
 
-        public object GetAttributeByID(imProfileAttributeID id) { object v; return Computed(id, out v) ? v : m_Profile.GetAttributeByID(id); }
+        public object GetAttributeByID(imProfileAttributeID id) { object v; return Computed(id, out v) ? m_Profile.Typed(id, v) : m_Profile.GetAttributeByID(id); }
         public object GetAttributeValueByID(imProfileAttributeID id) { object v; return Computed(id, out v) ? v : m_Profile.GetAttributeValueByID(id); }
 
         /// <summary>Fields the server computes rather than stores: the check-out (lock) state.</summary>
@@ -786,11 +789,33 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         public ProfileImpl(DatabaseImpl db, List<StoreAttr> attrs) { m_Db = db; m_Attrs = attrs; }
         public override string ObjectID { get { return null; } }
         public override IManObjectType ObjectType { get { return new ObjectTypeImpl(imObjectType.imTypeProfile); } }
-        /// <summary>The typed value, as GetAttributeByID gives it (dates as DateTime, number and version as int).</summary>
-        public object GetAttributeValueByID(imProfileAttributeID id) { return GetAttributeByID(id); }
-        public object GetAttributeByID(imProfileAttributeID id)
+        /// <summary>The users callers read from GetAttributeByID as IManUser (author, operator, typist, check-in user, ...).</summary>
+        static readonly imProfileAttributeID[] s_Users =
         {
-            string v = DatabaseImpl.Attr(m_Attrs, id);
+            imProfileAttributeID.imProfileAuthor, imProfileAttributeID.imProfileOperator, imProfileAttributeID.imProfileLastUser,
+            imProfileAttributeID.imProfileInUseBy, imProfileAttributeID.imProfileCheckOutUserID, imProfileAttributeID.imPrAttrNrTypist,
+            imProfileAttributeID.imPrAttrNrCheckInUser, imProfileAttributeID.imProfileOwner, imProfileAttributeID.imProfileAssignedTo,
+        };
+        /// <summary>The object: the users as IManUser and the class and subclass as IManDocumentClass; else as GetAttributeValueByID.</summary>
+        public object GetAttributeByID(imProfileAttributeID id) { return Typed(id, GetAttributeValueByID(id)); }
+        internal object Typed(imProfileAttributeID id, object value)
+        {
+            string s = value as string;
+            if (s == null) return value;
+            if (s_Users.Contains(id)) return m_Db.GetUser(s) ?? new UserImpl(m_Db, new StoreUser { Id = s, FullName = s });
+            if (id == imProfileAttributeID.imProfileClass) return new DocumentClassImpl(m_Db, s, null);
+            if (id == imProfileAttributeID.imProfileSubClass) return new DocumentClassImpl(m_Db, s, DatabaseImpl.Attr(m_Attrs, imProfileAttributeID.imProfileClass));
+            return value;
+        }
+        /// <summary>The stored text (users by ID, classes by name); the name is the description when none is set.</summary>
+        internal string Text(imProfileAttributeID id)
+        {
+            return DatabaseImpl.Attr(m_Attrs, id) ?? (id == imProfileAttributeID.imProfileName ? DatabaseImpl.Attr(m_Attrs, imProfileAttributeID.imProfileDescription) : null);
+        }
+        /// <summary>The value: the stored text, dates as DateTime, number, version and size as int, flags as bool.</summary>
+        public object GetAttributeValueByID(imProfileAttributeID id)
+        {
+            string v = Text(id);
             bool b;
             if (IsFlag(id)) return bool.TryParse(v, out b) && b;   // the DMS gives false for an unset flag
             if (v == null) return null;
@@ -873,22 +898,21 @@ namespace Com.Jaldenex.WorkSite.weldaVo
         public string Name { get { return m_Name; } }
         public string Description { get { return m_Name; } }
         public string ApplicationExtension { get { return m_Ext; } }
+        /// <summary>The server's document types by file extension.</summary>
+        internal static readonly Dictionary<string, string> ByExtension = new Dictionary<string, string>
+        {
+            // the earlier binary formats and the XML formats of Office 2007 on are types of their own
+            { "DOC", "WORD" }, { "DOT", "WORD" }, { "RTF", "WORD" },
+            { "DOCX", "WORDX" }, { "DOTX", "WORDX" }, { "DOCM", "WORDX" }, { "DOTM", "WORDX" },
+            { "XLS", "EXCEL" }, { "XLSX", "EXCELX" }, { "XLSM", "EXCELX" },
+            { "PPT", "PPT" }, { "PPTX", "PPTX" },
+            { "MSG", "MIME" }, { "EML", "MIME" },
+            { "PDF", "ACROBAT" }, { "TXT", "ANSI" },
+        };
         internal static string TypeForExtension(string ext)
         {
-            switch (ext)
-            {
-                // the earlier binary formats and the XML formats of Office 2007 on are types of their own
-                case "DOC": case "DOT": case "RTF": return "WORD";
-                case "DOCX": case "DOTX": case "DOCM": case "DOTM": return "WORDX";
-                case "XLS": return "EXCEL";
-                case "XLSX": case "XLSM": return "EXCELX";
-                case "PPT": return "PPT";
-                case "PPTX": return "PPTX";
-                case "MSG": case "EML": return "MIME";
-                case "PDF": return "ACROBAT";
-                case "TXT": return "ANSI";
-                default: return string.IsNullOrEmpty(ext) ? "ANSI" : ext;
-            }
+            string type;
+            return ByExtension.TryGetValue(ext ?? "", out type) ? type : string.IsNullOrEmpty(ext) ? "ANSI" : ext;
         }
     }
 

@@ -19,6 +19,8 @@ namespace BulkLoader.Tests
 
             Assert.Equal(new[] { "Quarterly report 1", "Quarterly report 2" }, mailbox.FiledDescriptions());
             Assert.Equal(2, mailbox.Count(OlDefaultFolders.olFolderInbox));
+            // each gets the database's document type of the message file the loader saves (.MSG)
+            Assert.All(mailbox.Destination.Contents.Cast<Com.Jaldenex.WorkSite.weldaVo.IManDocument>(), d => Assert.Equal("MIME", d.Type.Name));
         }
 
         [Fact]

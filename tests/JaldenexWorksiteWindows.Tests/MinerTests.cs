@@ -90,6 +90,25 @@ namespace JaldenexWorksiteWindows.Tests
             }
         }
 
+        // Job: the grid's Author column shows the author of each document found.
+        [Fact]
+        public void TheGridShowsTheAuthorOfADocumentFound()
+        {
+            using (var dms = new Dms())
+            {
+                dms.CheckIn("lease agreement", "JSMITH");
+
+                object author = null;
+                Search("lease", grid =>
+                {
+                    author = grid.XceedGridControl.DataRows.Single().Cells[((int)imProfileAttributeID.imProfileAuthor).ToString()].Value;
+                    return true;
+                });
+
+                Assert.Equal("JSMITH", author as string);
+            }
+        }
+
         // Job: a double-click on a document the search found runs the client's default command on it (the result menu's
         // first: open), which checks the document out.
         [Fact]

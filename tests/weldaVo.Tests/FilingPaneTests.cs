@@ -37,7 +37,7 @@ namespace weldaVo.Tests
 
             Assert.Contains("BrowseDlg [File] -> Cancel", cancelled);
             Assert.Equal(new[] { "Mail 1", "Mail 2" }, Filed(folder));
-            Assert.All(folder.Contents.Cast<IManDocument>(), d => Assert.Equal("E-MAIL", d.GetAttributeByID(imProfileAttributeID.imProfileClass)));
+            Assert.All(folder.Contents.Cast<IManDocument>(), d => Assert.Equal("E-MAIL", d.GetAttributeValueByID(imProfileAttributeID.imProfileClass)));
         }
 
         /// <summary>The Actions menu's Copy Email and Move Email: both file the selected mails into the folder browsed to; the move takes them out of the Inbox.</summary>

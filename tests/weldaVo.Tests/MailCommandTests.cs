@@ -24,7 +24,7 @@ namespace weldaVo.Tests
             Assert.Contains("BrowseDlg [Copy to WorkSite] -> !session:127.0.0.1:!database:ACTIVE:!folder:" + folder.FolderID + ":", output);
             var filed = folder.Contents.Cast<IManDocument>().ToList();
             Assert.Equal(new[] { "Mail 1", "Mail 2" }, filed.Select(d => d.Description).OrderBy(d => d));
-            Assert.All(filed, d => Assert.Equal("E-MAIL", d.GetAttributeByID(imProfileAttributeID.imProfileClass)));
+            Assert.All(filed, d => Assert.Equal("E-MAIL", d.GetAttributeValueByID(imProfileAttributeID.imProfileClass)));
             Assert.Contains("Outlook Inbox: 2 mail(s)", output);
         }
 
