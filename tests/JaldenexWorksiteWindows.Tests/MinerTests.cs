@@ -77,9 +77,11 @@ namespace JaldenexWorksiteWindows.Tests
                 string minutes = dms.CheckIn("board minutes", "MARY").ObjectID;
 
                 string[] shown = null;
+                object author = null;
                 string output = Search("lease", grid =>
                 {
                     shown = grid.XceedGridControl.DataRows.Select(r => (string)r.Cells["moniker"].Value).ToArray();
+                    author = grid.XceedGridControl.DataRows.Single().Cells[((int)imProfileAttributeID.imProfileAuthor).ToString()].Value;
                     return true;
                 });
 
@@ -87,24 +89,6 @@ namespace JaldenexWorksiteWindows.Tests
                 Assert.True(shown != null, output);
                 Assert.Contains(lease, shown);
                 Assert.DoesNotContain(minutes, shown);
-            }
-        }
-
-        // Job: the grid's Author column shows the author of each document found.
-        [Fact]
-        public void TheGridShowsTheAuthorOfADocumentFound()
-        {
-            using (var dms = new Dms())
-            {
-                dms.CheckIn("lease agreement", "JSMITH");
-
-                object author = null;
-                Search("lease", grid =>
-                {
-                    author = grid.XceedGridControl.DataRows.Single().Cells[((int)imProfileAttributeID.imProfileAuthor).ToString()].Value;
-                    return true;
-                });
-
                 Assert.Equal("JSMITH", author as string);
             }
         }

@@ -37,24 +37,9 @@ namespace Offsite.Tests
             string copy = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
             online.Sessions.ItemByName(OfflineStore.Server).Databases.ItemByName(OfflineStore.DbName).GetDocument(onlineDoc.Number, onlineDoc.Version).GetCopy(copy, imGetCopyOptions.imNativeFormat);
             Assert.Equal("edited offline", File.ReadAllText(copy));
-        }
-
-        // Job: after a sync publishes the offline edit, the offline store's copy keeps the document's name.
-        [Fact]
-        public void APublishedOfflineEditKeepsTheDocumentsNameOffline()
-        {
-            IManDMS online = new ManDMSClass();
-            IManDocument onlineDoc = OfflineStore.CreateOnlineDocument(online, "Service contract", "first draft");
-            IManDatabase offDb = ((IManDMS)new OfflineDMS()).Sessions.ItemByName(OfflineStore.Server).Databases.ItemByName(OfflineStore.DbName);
-            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
-            File.WriteAllText(file, "edited offline");
-            ((IOSDatabase)offDb).InsertOffline(onlineDoc, file, null);
-
-            IManDocument updated;
-            Assert.True(new SynchronousChangeApplier(online).ApplyChanges(OfflineStore.DbName, onlineDoc.Number, onlineDoc.Version, new int[0], out updated));
-
+            // the offline store's copy keeps the document's name
             offDb = ((IManDMS)new OfflineDMS()).Sessions.ItemByName(OfflineStore.Server).Databases.ItemByName(OfflineStore.DbName);
-            Assert.Equal("Service contract", offDb.GetDocument(onlineDoc.Number, onlineDoc.Version).Name);
+            Assert.Equal("Lease agreement", offDb.GetDocument(onlineDoc.Number, onlineDoc.Version).Name);
         }
     }
 }
