@@ -1,5 +1,5 @@
 // The DMS desktop client's part for a command plug-in: create the command, give it the
-// ContextItems, call Initialize, Update and Execute, and show what it reports.
+// ContextItems, call Initialize, Update and (when Update left it enabled) Execute, and show what it reports.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -95,23 +95,11 @@ namespace HostExample
             command.Initialize(context);
             command.Update();
             output.WriteLine("Update: " + Describe(command.Status));
-            // The client's message loop reports an error a hosted window's event raises and the window stays open.
-            System.Threading.ThreadExceptionEventHandler report = (sender, e) => output.WriteLine("window error: " + e.Exception.GetType().FullName + ": " + e.Exception.Message);
-            Application.ThreadException += report;
-            try
-            {
-                command.Execute();
-            }
-            catch (Exception e)
-            {
-                // The client hears of it as the failing result of Execute and carries on.
-                output.WriteLine("Execute failed: " + e.GetType().FullName + ": " + e.Message);
-            }
-            // A window the command left open (modeless) runs on the client's message loop until it closes.
-            for (Form open = OpenWindow(); open != null; open = OpenWindow())
-                Application.Run(open);
-            Application.ThreadException -= report;
-            output.WriteLine("Execute: done, " + Describe(command.Status));
+            // The client greys out a command that Update left disabled (or hides it): the user cannot choose it.
+            if (Enabled(command.Status))
+                Execute(command, output);
+            else
+                output.WriteLine("Execute: not run, the client greys the command out");
             foreach (KeyValuePair<string, object> item in Snapshot(context))
             {
                 object old;
@@ -129,6 +117,27 @@ namespace HostExample
             ReportHostObjects(output);
             MessageBoxes.Stop();
             return 0;
+        }
+
+        private static void Execute(ICommand command, TextWriter output)
+        {
+            // The client's message loop reports an error a hosted window's event raises and the window stays open.
+            System.Threading.ThreadExceptionEventHandler report = (sender, e) => output.WriteLine("window error: " + e.Exception.GetType().FullName + ": " + e.Exception.Message);
+            Application.ThreadException += report;
+            try
+            {
+                command.Execute();
+            }
+            catch (Exception e)
+            {
+                // The client hears of it as the failing result of Execute and carries on.
+                output.WriteLine("Execute failed: " + e.GetType().FullName + ": " + e.Message);
+            }
+            // A window the command left open (modeless) runs on the client's message loop until it closes.
+            for (Form open = OpenWindow(); open != null; open = OpenWindow())
+                Application.Run(open);
+            Application.ThreadException -= report;
+            output.WriteLine("Execute: done, " + Describe(command.Status));
         }
 
         /// <summary>
@@ -224,10 +233,15 @@ namespace HostExample
             return items;
         }
 
-        private static string Describe(int status)
+        private static bool Enabled(int status)
         {
             const int off = (int)(CommandStatus.nrGrayedCommand | CommandStatus.nrDisabledCommand | CommandStatus.nrInactiveCommand);
-            return "status " + status + ((status & off) == 0 ? " (enabled)" : " (disabled)");
+            return (status & off) == 0;
+        }
+
+        private static string Describe(int status)
+        {
+            return "status " + status + (Enabled(status) ? " (enabled)" : " (disabled)");
         }
 
         private static string Format(object value)

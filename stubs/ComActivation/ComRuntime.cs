@@ -8,7 +8,12 @@
 // method that answers for stand-ins and, for any other object, as Mono does (true only for a runtime-callable
 // wrapper). The framework's own code (Mono's marshalling, WinForms, component model) asks it too, to tell a wrapper
 // from a managed object: it gets Mono's answer.
+// Mono finalizes every object when the process ends, reachable or not, in no set order, and a detour's finalizer
+// (MonoMod's, inside Harmony) undoes it: a finalizer that ran after it (one releasing a stand-in) met Mono's method.
+// The detours stay in force until the process ends, as the COM runtime's answers do on Windows.
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Reflection;
 using System.Runtime.InteropServices;
@@ -50,6 +55,27 @@ namespace ComActivation
                 typeof(ComRuntime).GetMethod(nameof(IsComObject), any),
                 true,
             });
+            var detours = (IDictionary)typeof(Harmony).Assembly.GetType("HarmonyLib.PatchTools", true).GetField("detours", any).GetValue(null);
+            var kept = new HashSet<object>();
+            foreach (object detour in detours.Values)
+                KeepToTheEnd(detour, kept);
+            KeepToTheEnd(s_isComObjectDetour, kept);
+        }
+
+        /// <summary>A detour and the objects of Harmony's assembly that it holds are not finalized.</summary>
+        private static void KeepToTheEnd(object o, HashSet<object> kept)
+        {
+            if (o == null || o.GetType().Assembly != typeof(Harmony).Assembly || !kept.Add(o))
+                return;
+            GC.SuppressFinalize(o);
+            for (Type type = o.GetType(); type != null; type = type.BaseType)
+            {
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!field.FieldType.IsValueType)
+                        KeepToTheEnd(field.GetValue(o), kept);
+                }
+            }
         }
 
         private static void Prefix(Harmony harmony, MethodInfo original, string prefix)

@@ -12,7 +12,8 @@ namespace ComActivation
     /// <summary>
     /// Reads a value of the client's settings. A name is "Key\...\Value" below
     /// Software\Jaldenex\WorkSite\8.0, looked up for the current user first, then for the machine;
-    /// the caller's default comes back when neither holds it.
+    /// the caller's default comes back when neither holds it. Value names match in any case, as in
+    /// the Windows registry (Mono's matches them case-sensitively).
     /// </summary>
     [ComVisible(true), ClassInterface(ClassInterfaceType.None)]
     public class ReadRegCustomStandIn : IRegReadWrapper, ReadRegCustom, IRegReadSpecialized
@@ -65,11 +66,13 @@ namespace ComActivation
             if (parts.Length == 0)
                 return null;
             string keyName = string.Join(@"\", new[] { ClientKey }.Concat(parts.Take(parts.Length - 1)));
+            string valueName = parts[parts.Length - 1];
             foreach (RegistryKey hive in new[] { Registry.CurrentUser, Registry.LocalMachine })
             {
                 using (RegistryKey key = hive.OpenSubKey(keyName, false))
                 {
-                    object value = key?.GetValue(parts[parts.Length - 1]);
+                    string stored = key?.GetValueNames().FirstOrDefault(n => string.Equals(n, valueName, StringComparison.OrdinalIgnoreCase));
+                    object value = stored != null ? key.GetValue(stored) : null;
                     if (value != null)
                         return value;
                 }

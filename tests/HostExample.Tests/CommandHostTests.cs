@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using Com.Jaldenex.WorkSite.weldaVo;
 using Xunit;
 
 namespace HostExample.Tests
@@ -33,6 +35,26 @@ namespace HostExample.Tests
             string output = RunHost("command", "Com.Jaldenex.Worksite", "Com.Jaldenex.Worksite.iManExt.AppModeCmdClass", "host.IManExt.AppMode=2");
 
             Assert.Contains("set IManExt.AppMode = 2", output);
+        }
+
+        /// <summary>
+        /// The client greys out a command that its Update disabled and does not run it: WorkSiteFilingFolderCmd on a DMS
+        /// server that does not file server-side makes no filing folder in Outlook.
+        /// </summary>
+        [Fact]
+        public void ACommandThatUpdateDisabledIsNotExecuted()
+        {
+            IManSession session = new ManDMSClass().Sessions.Add(DmsStore.DefaultServer);
+            session.TrustedLogin();
+            IManWorkspace workspace = ((DatabaseImpl)session.PreferredDatabase).CreateWorkspace();
+            workspace.Name = "Matter " + Guid.NewGuid().ToString("N");
+            IManFolder folder = ((IManDocumentFolders)workspace.SubFolders).AddNewDocumentFolder("Mail", "");
+
+            string output = RunHost("command", typeof(WorkSiteFilingFolderCmd.WorkSiteFilingFolderCmd).Assembly.Location,
+                "WorkSiteFilingFolderCmd.WorkSiteFilingFolderCmd", "folder=" + folder.FolderID, "mails=0", "AddToFilingFolders.NoUI=true");
+
+            Assert.Contains("Update: status 2 (disabled)", output);
+            Assert.DoesNotContain("WorkSite Filing Folders", output);
         }
     }
 }

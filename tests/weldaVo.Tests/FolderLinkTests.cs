@@ -1,6 +1,10 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Text;
 using Com.Jaldenex.WorkSite.weldaVo;
+using Microsoft.Win32;
 using weldaVo.Worksite.Common.EmailAssist;
 using Xunit;
 
@@ -44,23 +48,69 @@ namespace weldaVo.Tests
 
         /// <summary>
         /// Go To on a linked mailbox folder's context menu opens its DMS folder in the DMS desktop client (the client's link
-        /// handler, IwlProtocol.exe in its install folder, gets the folder's iwl: link).
+        /// handler, IwlProtocol.exe in its install folder, gets the folder's iwl: link), whichever folder Outlook started in.
         /// </summary>
         [Fact]
         public void GoToOpensTheLinkedDmsFolderInTheClient()
         {
             IManFolder folder = OutlookHost.NewDmsFolder("Correspondence");
-            string log = Path.Combine(Path.GetDirectoryName(typeof(OutlookHost).Assembly.Location), "IwlProtocol.log");
+            // The client is installed beside the tests, its link handler too.
+            string install = Path.GetDirectoryName(typeof(OutlookHost).Assembly.Location);
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\Jaldenex\WorkSite\8.0\Common\InstallRoot"))
+                key.SetValue("Path", install + Path.DirectorySeparatorChar);
+            string log = Path.Combine(install, "IwlProtocol.log");
             File.Delete(log);
 
-            OutlookHost.Run("mails=1", @"automation=CreateLinkFolder,outlook:Inbox\Projects,folder:" + folder.FolderID + ",false,false,true",
-                @"folder=Inbox\Projects [WorkSite]", "GoToFolder");
+            string started = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = Path.GetTempPath();
+            try
+            {
+                OutlookHost.Run("mails=1", @"automation=CreateLinkFolder,outlook:Inbox\Projects,folder:" + folder.FolderID + ",false,false,true",
+                    @"folder=Inbox\Projects [WorkSite]", "GoToFolder");
+            }
+            finally
+            {
+                Environment.CurrentDirectory = started;
+            }
 
             // The link handler runs on its own; wait (bounded) for its report.
             for (int i = 0; i < 300 && !File.Exists(log); i++)
                 System.Threading.Thread.Sleep(100);
             Assert.Equal("iwl: opened folder " + folder.FolderID + " Correspondence (" + folder.Database.Name + " on " + DmsStore.DefaultServer + ")",
                 File.ReadAllText(log).Trim());
+        }
+
+        /// <summary>
+        /// View Link Folder, run from the README's command line (a process of its own): the folder's page keeps the DMS session
+        /// and releases it in its finalizer, which Mono runs when the process ends; the process ends without an error.
+        /// </summary>
+        [Fact]
+        public void AutomationViewsTheLinkAndOutlookEndsWell()
+        {
+            IManFolder folder = OutlookHost.NewDmsFolder("Correspondence");
+            string example = Path.Combine(Path.GetDirectoryName(typeof(OutlookHost).Assembly.Location), "HostExample.exe");
+            string[] args = { example, "outlook", "mails=1", "host.MessageBox=OK",
+                @"automation=CreateLinkFolder,outlook:Inbox\Projects,folder:" + folder.FolderID + ",false,false,true",
+                @"automation=ViewLinkFolder,outlook:Inbox\Projects [WorkSite]" };
+            var start = new ProcessStartInfo("mono", string.Join(" ", args.Select(a => "\"" + a + "\"")))
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            };
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            var output = new StringBuilder();
+            using (Process outlook = Process.Start(start))
+            {
+                outlook.OutputDataReceived += (sender, e) => { lock (output) output.AppendLine(e.Data); };
+                outlook.ErrorDataReceived += (sender, e) => { lock (output) output.AppendLine(e.Data); };
+                outlook.BeginOutputReadLine();
+                outlook.BeginErrorReadLine();
+                Assert.True(outlook.WaitForExit(180000), "Outlook did not end: " + output);
+                outlook.WaitForExit();
+                Assert.True(outlook.ExitCode == 0, output.ToString());
+            }
+            Assert.Contains("automation ViewLinkFolder: returned True", output.ToString());
         }
 
         /// <summary>The add-in hands its automation object only to a program that gives the add-in's key.</summary>
