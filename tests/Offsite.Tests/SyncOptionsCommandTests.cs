@@ -48,7 +48,7 @@ namespace Offsite.Tests
         }
 
         /// <summary>
-        /// Runs the command as the client does; the host example calls Execute whatever Update said, so the dialog
+        /// Runs the command as the client does; when Update leaves it enabled, the dialog
         /// Execute opens is handed to <paramref name="user"/> (or cancelled) once it is shown.
         /// </summary>
         private static string RunCommand(Action<WsSyncOptionsForm> user, params string[] extra)
