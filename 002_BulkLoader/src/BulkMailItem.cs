@@ -255,7 +255,7 @@ namespace BulkLoader
 		{
 			get
 			{
-				return m_rdoMail.Attachments.Item(0).FileName;
+				return m_rdoMail.Attachments.Item(1).FileName;
 			}
 		}
 
@@ -2200,7 +2200,7 @@ namespace BulkLoader
 				}
 				else
 				{
-					m_rdoMail.Attachments.Item(0).SaveAsFile(sFileName);
+					m_rdoMail.Attachments.Item(1).SaveAsFile(sFileName);
 				}
 			}
 			catch (Exception e)
