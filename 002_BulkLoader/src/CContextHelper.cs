@@ -280,8 +280,8 @@ namespace BulkLoader
             m_bIsFileAsPrivate = Helper.ExtractBooleanValueFromContextItem(m_contextItems, Constants.IMANEXT_FILE_AS_PRIVATE, false);
             // The current field value is the default, which is false at construction.
             m_bInOffSiteMode = Helper.ExtractBooleanValueFromContextItem(m_contextItems, Constants.OFFSITE, m_bInOffSiteMode);
-            if (!m_bInOffSiteMode)
-                IsMobileModeDMS(m_oNRTDMS);
+            if (!m_bInOffSiteMode && null != m_oNRTDMS)
+                m_bInOffSiteMode = IsMobileModeDMS(m_oNRTDMS);
 
             m_bIsPrinting = Helper.ExtractBooleanValueFromContextItem(m_contextItems, Constants.ISPRINTING, false);
 
