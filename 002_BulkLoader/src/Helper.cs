@@ -345,34 +345,39 @@ namespace BulkLoader
                     {
                         oLog.Add(4, "DupDetection called 2", "cmdBulkLoader.DetectDupes");
                         // Only the first match is used, so the session row limit is dropped to 1
-                        // for this search and restored afterwards; if the search throws, the
-                        // restore is skipped and the session keeps the limit of 1.
+                        // for this search and restored afterwards, even if the search throws.
                         oSession.MaxRowsForSearch = 1;
-                        manDocuments = manDatabase.SearchDocuments(manProfileSearchParameters, bLimitToFolder);
-                        if (manDocuments.Count > 0)
+                        try
                         {
-                            // Contents are indexed from 1, not 0.
-                            oReturnedDocument = (NRTDocument)manDocuments.ItemByIndex(1);
-                            if (oOptions.CompareReceiveTimeOnDuplicateDetection == true)
+                            manDocuments = manDatabase.SearchDocuments(manProfileSearchParameters, bLimitToFolder);
+                            if (manDocuments.Count > 0)
                             {
-                                // With receive-time comparison on, a message-ID match only counts
-                                // when the receive dates also agree, otherwise the returned
-                                // document becomes null and the item is imported.
-                                oReturnedDocument = CompareReceiveTime(oReturnedDocument, oMailItem, oOptions);
-                            }
-                            if (oReturnedDocument != null)
-                            {
-                                bDupFound = true;
-                                if (DestinationType == imObjectType.imFolder)
+                                // Contents are indexed from 1, not 0.
+                                oReturnedDocument = (NRTDocument)manDocuments.ItemByIndex(1);
+                                if (oOptions.CompareReceiveTimeOnDuplicateDetection == true)
                                 {
-                                    // A folder destination gets a reference to the existing
-                                    // document, so the message appears in the folder without a
-                                    // second copy being inserted.
-                                    Helper.AddDocumentToFolder(manDocuments.ItemByIndex(1), oParent as IManFolder);
+                                    // With receive-time comparison on, a message-ID match only counts
+                                    // when the receive dates also agree, otherwise the returned
+                                    // document becomes null and the item is imported.
+                                    oReturnedDocument = CompareReceiveTime(oReturnedDocument, oMailItem, oOptions);
+                                }
+                                if (oReturnedDocument != null)
+                                {
+                                    bDupFound = true;
+                                    if (DestinationType == imObjectType.imFolder)
+                                    {
+                                        // A folder destination gets a reference to the existing
+                                        // document, so the message appears in the folder without a
+                                        // second copy being inserted.
+                                        Helper.AddDocumentToFolder(manDocuments.ItemByIndex(1), oParent as IManFolder);
+                                    }
                                 }
                             }
                         }
-                        oSession.MaxRowsForSearch = iMaxRows;
+                        finally
+                        {
+                            oSession.MaxRowsForSearch = iMaxRows;
+                        }
                     }
                 }
             }
