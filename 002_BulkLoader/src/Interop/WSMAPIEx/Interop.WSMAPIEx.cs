@@ -14,6 +14,7 @@ namespace Interop.WSMAPIEx
   /// renumbered.
   /// </summary>
   [ComImport]
+  [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
   [Guid("65256F81-2CE5-4F19-A150-3F2277A4608D")]
   [TypeIdentifier]
   public interface IMAPIExMessage
