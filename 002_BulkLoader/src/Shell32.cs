@@ -8,7 +8,7 @@ namespace BulkLoader
   /// </summary>
   public class Shell32
   {
-    public const int MAX_PATH = 256;
+    public const int MAX_PATH = 260;
 
     /// <summary>
     /// Field order and fixed string sizes must match the native layout, since Marshal.SizeOf(info)
