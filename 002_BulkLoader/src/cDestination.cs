@@ -75,7 +75,7 @@ namespace BulkLoader
 
                 //if target is workspace, call list default folder command and resolve destination
                 if (
-                   (oDest.ObjectType.SupportsType(imObjectType.imWorkspace))
+                   (oDest != null && oDest.ObjectType.SupportsType(imObjectType.imWorkspace))
                    &&
                    initialize == false
                    )
