@@ -120,6 +120,7 @@ namespace BulkLoader
                 catch { }
             }
             m_oSelection = m_oExplorer.Selection;
+            lSelectionCount = m_oSelection.Count;
             return m_oSelection;
         }
 
