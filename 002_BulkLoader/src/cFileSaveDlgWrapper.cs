@@ -418,7 +418,8 @@ namespace BulkLoader
                 ContextItems oCheckinContextItems = new ContextItemsClass();
 
                 oCheckinContextItems.Add("IManExt.CheckinCmd.NoCmdUI", true);
-                // The document is checked in but kept checked out. SafeDocCheckin then reads
+                // The command checks the document in and keeps it checked out, and the checkout is
+                // released once the command has run. SafeDocCheckin then reads
                 // CheckedOut after Refresh to judge success, so only a document left checked out
                 // counts as failed.
                 oCheckinContextItems.Add("iManExt.CheckinCmd.CheckinDisposition", CheckinDisposition.imCheckinStdAndKeepCheckedOut);
@@ -457,6 +458,7 @@ namespace BulkLoader
 
                 oCheckin.Update();
                 oCheckin.Execute();
+                SafeUnlockDoc(oDoc as IManDocument);
             }
             catch (Exception ex)
             {
