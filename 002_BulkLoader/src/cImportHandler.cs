@@ -197,6 +197,7 @@ namespace BulkLoader
                 // for consistency with the case where cmdDestination is false
                 else if (!retVal.Valid)
                 {
+                    retVal = null;
                     ResetStartTime();
                 }
             }
