@@ -312,8 +312,8 @@ namespace BulkLoader
         }
 
         /// <summary>
-        /// Starts true, so a null target database counts as valid. A user that exists but has login
-        /// disabled is also left valid; only a missing user or an exception yields false.
+        /// Starts true, so a null target database counts as valid. A missing user, a user with login
+        /// disabled, or an exception yields false.
         /// </summary>
         bool ValidateAuthor(ref cDestination oDestination, ref RegistryHelper oOptions)
         {
@@ -335,7 +335,10 @@ namespace BulkLoader
                     {
                         m_log.Add(4, "User exists in database", "cServerSideFilingHandler.ValidateAuthor");
                         if (!(iUser.LoginEnabled))
+                        {
                             m_log.Add(4, "Login has been disabled for user", "cServerSideFilingHandler.ValidateAuthor");
+                            bResult = false;
+                        }
                         else
                             bResult = true;
                     }
