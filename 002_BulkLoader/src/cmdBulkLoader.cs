@@ -441,7 +441,8 @@ namespace BulkLoader
                 // to apply to the whole selection.
                 if (m_oContextHelper.Mailitem == null)
                 {
-                    oneMsgitem = new OutlookItem(m_oExplorerWrapper.Selection()[1], m_log);
+                    if (m_oExplorerWrapper.SelectionCount > 0)
+                        oneMsgitem = new OutlookItem(m_oExplorerWrapper.Selection()[1], m_log);
                 }
                 else
                 {
@@ -512,9 +513,10 @@ namespace BulkLoader
                     bRefresh = ProcessSelection(ref m_oExplorerWrapper, bDoServerSideFiling);
                 }
 
-                // The refresh suggestion is set after every attempted filing, even when nothing
-                // was filed.
-                RegistryHelper.SetRefreshSuggestionFlag();
+                // The refresh flag is passed to the context, and the refresh suggestion is set
+                // only when the filing asks for a refresh.
+                m_oContextHelper.SetRefreshFlag(bRefresh);
+                if (bRefresh) RegistryHelper.SetRefreshSuggestionFlag();
 
                 // After server-side filing the current folder is synchronised.
                 if (bDoServerSideFiling) SyncFolder();
