@@ -246,20 +246,24 @@ namespace Lorrono.weldaVo.WorkSite.Windows
 
         private void UpdateDocument(IManDocument doc)
         {
+            buttonSave.Enabled = false;
+            _description = _comments = _c13 = _c14 = _c15 = _c16 = string.Empty;
             try
             {
-                // A failure partway through keeps the earlier document's values for the fields not
-                // yet read, and keeps the old title too.
+                // A failure partway through leaves the fields not yet read empty, keeps the old
+                // title, and keeps saving disabled for this document.
                 _description = doc.Description;
                 _comments = doc.Comment;
-                _c13 = doc.GetAttributeValueByID(imProfileAttributeID.imProfileCustom13).ToString();
-                _c14 = doc.GetAttributeValueByID(imProfileAttributeID.imProfileCustom14).ToString();
-                _c15 = doc.GetAttributeValueByID(imProfileAttributeID.imProfileCustom15).ToString();
-                _c16 = doc.GetAttributeValueByID(imProfileAttributeID.imProfileCustom16).ToString();
+                _c13 = Convert.ToString(doc.GetAttributeValueByID(imProfileAttributeID.imProfileCustom13));
+                _c14 = Convert.ToString(doc.GetAttributeValueByID(imProfileAttributeID.imProfileCustom14));
+                _c15 = Convert.ToString(doc.GetAttributeValueByID(imProfileAttributeID.imProfileCustom15));
+                _c16 = Convert.ToString(doc.GetAttributeValueByID(imProfileAttributeID.imProfileCustom16));
                 this.Text = string.Format("#{0}v{1}{2}", doc.Number, doc.Version, _caption);
+                buttonSave.Enabled = true;
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show("Failed to read the document profile: " + ex.Message, "weldaVo Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -286,7 +290,7 @@ namespace Lorrono.weldaVo.WorkSite.Windows
         /// </summary>
         private string Recover(Encoding from, Encoding to, string source)
         {
-            byte[] bytes = Encoding.Unicode.GetBytes(source);
+            byte[] bytes = Encoding.Unicode.GetBytes(source ?? string.Empty);
             byte[] fromBytes = Encoding.Convert(Encoding.Unicode, from, bytes);
             byte[] toBytes = Encoding.Convert(to, Encoding.Unicode, fromBytes);
 
@@ -391,8 +395,9 @@ namespace Lorrono.weldaVo.WorkSite.Windows
                 // Set even when the update fails, so the caller still refreshes.
                 _isDirty = true;
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show("Failed to apply the changes to the document: " + ex.Message, "weldaVo Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 

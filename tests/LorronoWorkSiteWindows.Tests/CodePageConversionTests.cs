@@ -60,5 +60,49 @@ namespace LorronoWorkSiteWindows.Tests
                 Assert.Equal("C13", saved.GetAttributeValueByID(imProfileAttributeID.imProfileCustom13));
             }
         }
+
+        [Fact]
+        public void SavingTheNextDocumentKeepsItsUnsetCustomFieldsEmpty()
+        {
+            using (var dms = new Dms())
+            {
+                IManDocument first = dms.CheckIn("First", "ok");
+                first.SetAttributeByID(imProfileAttributeID.imProfileCustom13, "C13");
+                first.SetAttributeByID(imProfileAttributeID.imProfileCustom14, "C14");
+                first.SetAttributeByID(imProfileAttributeID.imProfileCustom15, "C15");
+                first.SetAttributeByID(imProfileAttributeID.imProfileCustom16, "C16");
+                first.Update();
+                IManDocument second = dms.CheckIn("Second", "ok");
+                File.AppendAllText(DmsStore.Get(dms.Session.ServerName, dms.Session.PreferredDatabase.Name).SettingsFile, "Locale=1033\n");
+
+                var timer = new Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    Form1 form = Application.OpenForms.OfType<Form1>().FirstOrDefault();
+                    if (form == null || !form.Visible)
+                        return;
+                    timer.Stop();
+                    foreach (string handler in new[] { "buttonNext_Click", "buttonSave_Click" })
+                        typeof(Form1).GetMethod(handler, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                            .Invoke(form, new object[] { null, EventArgs.Empty });
+                    form.Close();
+                };
+                timer.Start();
+                try
+                {
+                    Assert.Equal(0, HostExample.Program.Run(new[] { "command", typeof(CodePageConversionCmd).Assembly.Location,
+                    "Lorrono.weldaVo.WorkSite.Windows.CodePageConversionCmd", "doc=" + first.Number, "doc=" + second.Number }, new StringWriter()));
+                }
+                finally
+                {
+                    timer.Dispose();
+                }
+
+                // The second document has no custom 13: the first document's value is not written onto it.
+                IManDocument saved = dms.Session.PreferredDatabase.GetDocument(second.Number, second.Version);
+                Assert.Equal("Second", saved.Description);
+                Assert.True(string.IsNullOrEmpty(Convert.ToString(saved.GetAttributeValueByID(imProfileAttributeID.imProfileCustom13))));
+            }
+        }
     }
 }
