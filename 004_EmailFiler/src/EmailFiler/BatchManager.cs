@@ -689,7 +689,7 @@ namespace EmailFiler
                     DupNotificationStatus.DupCount = DupesList.Count;
 
                     // The notice names the subject of the first duplicate only.
-                    DupNotificationStatus.MessageSubject = this.GetSubjectByID(DupesList[0].ToString(), this.StoreID.ToString()).ToString();
+                    DupNotificationStatus.MessageSubject = Convert.ToString(this.GetSubjectByID(DupesList[0].ToString(), this.StoreID.ToString()));
 
                     DupNotificationStatus.ShowDupForm(m_objProgressBarForm);
 
@@ -830,7 +830,7 @@ namespace EmailFiler
             get
             {
                 // return TRUE if timeout has not yet elapsed and retries have not yet been exceeded
-                return ((DateTime.Now - m_dtLastErrTime).Seconds < RetryDelay) && (m_nErrCount <= RetryTimes);
+                return ((DateTime.Now - m_dtLastErrTime).TotalSeconds < RetryDelay) && (m_nErrCount <= RetryTimes);
             }
         }
         //====================================================================================
@@ -838,10 +838,10 @@ namespace EmailFiler
         {
             get
             {
-                // In server-side filing this always reports false, even after the setter ran.
+                // In server-side filing this reports only the value given to the setter.
                 // Otherwise it reads the progress form, so the form must exist before it is
                 // queried.
-                return this.IsServerSideFiling == false && (m_objProgressBarForm.PBCancelled || m_bCancelClicked);
+                return m_bCancelClicked || (this.IsServerSideFiling == false && m_objProgressBarForm.PBCancelled);
                 
             }
             set { m_bCancelClicked = value; }
