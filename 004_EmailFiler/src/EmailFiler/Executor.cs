@@ -997,9 +997,9 @@ namespace EmailFiler
                 {
                     if (arrNameAndValue.GetUpperBound(0) > arrNameAndValue.GetLowerBound(0))
                     {
-                        // The value is everything from the first ':' found at index 1 or later,
-                        // including that ':'. For example, "25:ABC" gives ":ABC".
-                        strRetVal = StringHelper.Right(strMapping, strMapping.Length - strMapping.IndexOf(":", 1));
+                        // The value is everything after the first ':' found at index 1 or later.
+                        // For example, "25:ABC" gives "ABC".
+                        strRetVal = StringHelper.Right(strMapping, strMapping.Length - strMapping.IndexOf(":", 1) - 1);
                     }
                 }
                 return strRetVal;
