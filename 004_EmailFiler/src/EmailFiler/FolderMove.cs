@@ -243,7 +243,7 @@ namespace EmailFiler
                 // This is the count of whichever folder the first item came from, which is a
                 // subfolder when the root holds no items.
                 m_nIemCount = m_outlookItems.Count;
-                m_htFolderMap.Add(m_mapiWorkingSourceFolder.EntryID, m_iManWorkingDestFolder);
+                m_htFolderMap.Add(m_mapiSourceRootFolder.EntryID, m_iManDestRootFolder);
                 return true;
             }
             catch (Exception e)
