@@ -63,6 +63,7 @@ namespace EmailFiler
                 ButtonClickedEvent((DlgButton)DlgButton.dbButtonSkip);
 
             // Listeners are notified before the form closes, so they still see it open.
+            m_bUnloadExpected = true;
             Close();
         }
 
@@ -71,6 +72,7 @@ namespace EmailFiler
             if (ButtonClickedEvent is object)
                 ButtonClickedEvent((DlgButton)DlgButton.dbButtonCancel);
 
+            m_bUnloadExpected = true;
             Close();
         }
 
