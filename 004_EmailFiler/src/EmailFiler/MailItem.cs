@@ -199,6 +199,9 @@ public bool SetItembyID(string strEntryID, string strStoreID)
     // lookup runs.
     m_strEntryID = "";
     m_rdoMailItem = null;
+    m_strParentFolderEntryId = string.Empty;
+    m_strParentFolderName = string.Empty;
+    m_sParentEntryID = string.Empty;
     
 		Microsoft.Office.Interop.Outlook.Application oOlApp = null;
 		if (m_OutlookHelper != null)
