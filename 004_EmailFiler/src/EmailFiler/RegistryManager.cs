@@ -636,7 +636,7 @@ namespace EmailFiler
                 HKEY_CURRENT_USER + SEPARATOR + INTEGRATION_OPTIONS + SEPARATOR,
                     DISABLE_DUP_MESSAGE, ""), false);
                 ClientField = (int)oRegReadW.QueryDWORDValue(@"EMM\ClientField", 0x00000019);
-                MatterField = (int)oRegReadW.QueryDWORDValue(@"MatterField", 0x0000001A);
+                MatterField = (int)oRegReadW.QueryDWORDValue(@"EMM\MatterField", 0x0000001A);
                 FirmID = oRegReadW.QueryStringValue(@"EMM\FirmID", "IWOV");
 
                 CustomImportCmd = ReturnValueIfBlank(Microsoft.Win32.Registry.GetValue(
@@ -846,7 +846,7 @@ namespace EmailFiler
                 }
                 else
                 {
-                    return false;
+                    return bDefault;
                 }
             }
             else
