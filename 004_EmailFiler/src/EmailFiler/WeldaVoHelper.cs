@@ -198,10 +198,9 @@ namespace EmailFiler
                 // not a DateTime.
                 DateTime objCurrDocReceiveTime = (DateTime)iManReturnedDoc.GetAttributeByID((imProfileAttributeID)nReceiveDateFieldMapping);
                 TimeSpan objTimeDiff = objMailItem.ReceiveDate - objCurrDocReceiveTime;
-                // TimeSpan.Seconds is only the seconds component (0-59, signed), not the total
-                // difference. A 2 min 3 s gap gives 3 and matches, and any negative gap (document
-                // newer than the mail) matches too.
-                if (objTimeDiff.Seconds < 5)
+                // The total difference is compared in either direction, so only dates within
+                // 5 seconds of the mail count as matching.
+                if (Math.Abs(objTimeDiff.TotalSeconds) < 5)
                 {
                     objRemalingInDocList = iManReturnedDoc;
                 }
