@@ -187,7 +187,7 @@ namespace DalvaVel
 				}
 				else
 				{
-					if(m_oMailItemWrapper != null)
+					if(m_oMailItemWrapper != null || (m_bNewEmail && !m_bInlineResponse))
 					{
 						EnableFilingOptions(false);
 						if(m_strText != "")
@@ -654,6 +654,7 @@ namespace DalvaVel
 
 				
 				oAttachment.SaveAs(strDoc);
+				bResult = true;
 
 				System.IO.FileInfo fi = new System.IO.FileInfo(strDoc);
 				if (fi != null)
