@@ -279,6 +279,9 @@ namespace DalvaVel
             return buttonItem;
         }
 
+        [DllImport("user32.dll", EntryPoint = "DestroyIcon")]
+        private static extern bool DestroyShellIcon(IntPtr hIcon);
+
         private Bitmap GetIconFromFileExtension(string sExtension)
         {
             Bitmap attachmentIcon = null;
@@ -324,6 +327,7 @@ namespace DalvaVel
                 if (IntPtr.Zero != hIcon)
                 {
                     attachmentIcon = Bitmap.FromHicon(oShFileInfo.hIcon);
+                    DestroyShellIcon(oShFileInfo.hIcon);
                     if (attachmentIcon != null)
                     {
                         attachmentIcon.MakeTransparent();
