@@ -66,7 +66,12 @@ namespace DalvaVel
                         {
                             // PR_ATTACH_CONTENT_ID is read as a string. A content id holding
                             // "###_" marks an attachment this pass leaves out of m_oAttachments.
-                            string ContentId = (string)(oAtt.PropertyAccessor.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x3712001E"));
+                            string ContentId = null;
+                            try
+                            {
+                                ContentId = (string)(oAtt.PropertyAccessor.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x3712001E"));
+                            }
+                            catch { }
 
                             if (ContentId != null && string.Empty != ContentId)
                             {
@@ -503,8 +508,9 @@ namespace DalvaVel
             {
                 m_oActiveButtonX = (ButtonX)sender;
 
-                // A handler is added on every lost focus. After several focus losses, PopupOpen
-                // fires SaveAttachments_PopupOpen once per added handler.
+                // The handler is removed before it is added, so after several focus losses
+                // PopupOpen still fires SaveAttachments_PopupOpen once.
+                m_oSaveAttachments.PopupOpen -= new System.EventHandler(this.SaveAttachments_PopupOpen);
                 m_oSaveAttachments.PopupOpen += new System.EventHandler(this.SaveAttachments_PopupOpen);
 
                 ToolbarOptionsClicked = true;
@@ -793,7 +799,7 @@ namespace DalvaVel
 
 				oButton.Visible = true;
 				// bChangeAction is always false, so this branch always runs. Only commands 5002 to
-				// 5005 and 5009 reach the panel; the others get a button that is never shown.
+				// 5005, 5009, 5011 and 5012 reach the panel; the others get a button that is never shown.
 				if (bChangeAction == false)
 				{
 					if (oCmd.Name == "5009")
@@ -823,7 +829,7 @@ namespace DalvaVel
                     }
                     else if (oCmd.Name == "5002" || oCmd.Name == "5003" ||
 						oCmd.Name == "5004" || oCmd.Name == "5005"
-                        || oCmd.Name == "5009")
+                        || oCmd.Name == "5009" || oCmd.Name == "5011" || oCmd.Name == "5012")
                     {
 
 						this.itemPanel1.Items.Add(oButton);
