@@ -59,7 +59,7 @@ namespace DalvaVel {
                     oContext.Add(Constants.IMANDMS, oDms);
                     oContext.Add(Constants.PARENTWINDOW, Handle);
                     //this is redundant but used in iManExt.WorkSiteProperties class 
-                    m_oContext.Add(Constants.OFFSITEDMS, m_oOffSiteDMS);
+                    oContext.Add(Constants.OFFSITEDMS, m_oOffSiteDMS);
                     sMoniker = GetSelectedDocumentID();
                     oContext.Add("quadeZo.SelectedDocumentID", sMoniker);
                     oFileSiteProperty.Initialize(oContext as Interop.quadeZo.IContextItems);
