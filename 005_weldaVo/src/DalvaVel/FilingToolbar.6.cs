@@ -452,8 +452,8 @@ namespace DalvaVel
                             string.Compare(fullPath, tmpFullPath, true) != 0
                             )
                         {
-                            // The folder name is passed for both the folder and the last argument.
-                            m_oEfsWrapper.UpdateLocation(nrtId, workspaceName, folderName, tmpClientAtt, tmpMatterAtt, folderName);
+                            // The computed full path is passed as the last argument.
+                            m_oEfsWrapper.UpdateLocation(nrtId, workspaceName, folderName, tmpClientAtt, tmpMatterAtt, tmpFullPath);
                         }
                     }
 
