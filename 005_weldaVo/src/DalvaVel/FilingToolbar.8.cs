@@ -913,19 +913,20 @@ namespace DalvaVel
               }
             }
 
+            string strServer = strDBServer;
             foreach (IManDatabase oDatabase in oSession.Databases)
             {
               if (oDatabase != null)
               {
-                if (string.IsNullOrEmpty(strDBServer))
+                if (string.IsNullOrEmpty(strServer))
                 {
-                  strDBServer = oSession.ServerName;
+                  strServer = oSession.ServerName;
                 }
 
                 // A database matches only when both its name and its server agree, compared
                 // without regard to case; the server is the one given in brackets, or else this
                 // session's server.
-                if ((oDatabase.Name.ToLower().CompareTo(strDb.ToLower()) == 0) && (strDBServer.ToLower() == oDatabase.Session.ServerName.ToLower()))
+                if ((oDatabase.Name.ToLower().CompareTo(strDb.ToLower()) == 0) && (strServer.ToLower() == oDatabase.Session.ServerName.ToLower()))
                 {
                   bDBsearched = true;
                   break;
