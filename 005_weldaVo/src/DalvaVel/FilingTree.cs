@@ -1788,6 +1788,30 @@ namespace DalvaVel
                     // Enter and Space run the same workspace-to-default-folder step as the
                     // double-click, then fill the text box and hide the panel.
                     m_oSelectedFolder = GetSelectedItem();
+                    if (IsOperationAllowed() == false)
+                    {
+                        m_oFilingToolbar.m_oTextBoxX1.Text = "";
+                        m_oFilingToolbar.m_oSelectedFolder = null;
+                        break;
+                    }
+                    if (!m_oSelectedFolder.ObjectType.SupportsType(imObjectType.imTypeWorkspace))
+                    {
+                        AccessRight permission = m_oSelectedFolder.EffectiveAccess;
+                        if (permission != AccessRight.imRightReadWrite
+                            && permission != AccessRight.imRightAll)
+                        {
+                            string warningMessage = string.Format(Resources.FolderPermissionWarningMessage, m_oSelectedFolder.Name);
+                            MessageBox.Show(warningMessage, WorkSiteEmailManagement.Properties.Resources.WorkSite_SubMenu_Caption, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
+                            m_oFilingToolbar.m_oTextBoxX1.Text = "";
+                            m_oFilingToolbar.m_oSelectedFolder = null;
+                            if (m_oMailItemWrapper != null)
+                                m_oMailItemWrapper.SelectedFolder = null;
+                            this.UserSelected = false;
+                            m_bSelectedNode = false;
+                            m_oSelectedFolder = null;
+                            return;
+                        }
+                    }
                     if (m_oSelectedFolder != null)
                     {
                         // Check the File New Email Check Box if new email.
@@ -4312,6 +4336,11 @@ namespace DalvaVel
                         item.Enabled = true;
                     else
                         item.Enabled = false;
+                    if (!(item.Tag is ICommand))
+                    {
+                        nNonSeparators++;
+                        continue;
+                    }
                     /// OPEN IN WORKSPACE ACTION SHOULD ALSO BE DISABLED IF THE WORKSPACE IS DISABLED
                     if ("5006" == ((ICommand)(item.Tag)).Name)
                     {
