@@ -494,6 +494,11 @@ namespace Jaldenex.WorkSite.EMOutlook
                 this.searchTimer.Stop();
             }
 
+            if (this.sendAndFileForm == null)
+            {
+                return;
+            }
+
             // The tree is cleared before searching because DoIndexSearch only adds nodes and never
             // removes old results.
             this.sendAndFileForm.ClearAdvTreeWorkSpaceLocations();
