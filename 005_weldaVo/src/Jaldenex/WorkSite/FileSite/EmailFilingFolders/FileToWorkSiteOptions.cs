@@ -383,9 +383,9 @@ namespace Jaldenex.WorkSite.FileSite.EmailFilingFolders
 
                     this.Log.Add(Debug.Model.Level.eDebug, "Creating Folder Mapping...", "FileToWorkSiteOptions::UpdateiManFolderRelationship()");
 
-                    // The mapping is looked up by this.folderEntryID, but EMFolder is then set to
-                    // the entryID argument. For the docketing folder these are different IDs.
-                    IEMFolderMapping folderMap = databaseEM.EMFolderMappingForEMFolder(this.folderEntryID);
+                    // The mapping is looked up by the entryID argument, the same ID that is
+                    // written to EMFolder below.
+                    IEMFolderMapping folderMap = databaseEM.EMFolderMappingForEMFolder(entryID);
 
                     if (folderMap != null)
                     {
@@ -900,7 +900,7 @@ namespace Jaldenex.WorkSite.FileSite.EmailFilingFolders
                             NameSpace outlookMapiSession = outlookApp.GetNamespace("MAPI");
                             if (outlookMapiSession != null)
                             {
-                                Outlook.MAPIFolder folder = outlookMapiSession.GetFolderFromID(this.folderEntryID, this.storeID);
+                                Outlook.MAPIFolder folder = outlookMapiSession.GetFolderFromID(entryID, this.storeID);
 
                                 if (folder != null)
                                 {

@@ -865,7 +865,7 @@ namespace Jaldenex.WorkSite.FileSite.EmailFilingFolders
                     Log.Add(4, "Creating Folder Mapping...", "FileToWorkSiteTabPage::UpdateiManFolderRelationship()");
 
                     //Get the existing Folder Mapping from Server
-                    IEMFolderMapping folderMapping = database.EMFolderMappingForEMFolder(folderEntryID);
+                    IEMFolderMapping folderMapping = database.EMFolderMappingForEMFolder(entryID);
 
                     if (null != folderMapping)
                     {
@@ -982,7 +982,7 @@ namespace Jaldenex.WorkSite.FileSite.EmailFilingFolders
                             Outlook.NameSpace oNS = outlookApp.GetNamespace("MAPI");
                             if (null != oNS)
                             {
-                                Outlook.MAPIFolder oFolder = oNS.GetFolderFromID(this.folderEntryID, this.storeID);
+                                Outlook.MAPIFolder oFolder = oNS.GetFolderFromID(entryID, this.storeID);
                                 if (null != oFolder)
                                 {
                                     // After the commit, the Outlook item-add subscription is
@@ -1453,7 +1453,7 @@ namespace Jaldenex.WorkSite.FileSite.EmailFilingFolders
                             Outlook.NameSpace oNS = outlookApp.GetNamespace("MAPI");
                             if (null != oNS)
                             {
-                                Outlook.MAPIFolder oFolder = oNS.GetFolderFromID(this.folderEntryID, this.storeID);
+                                Outlook.MAPIFolder oFolder = oNS.GetFolderFromID(entryID, this.storeID);
                                 if (null != oFolder)
                                 {
                                     _cnt.SubscribeItemAdd(oFolder, folderMapping);
