@@ -14,21 +14,26 @@ namespace weldaVo.Tests
     {
         /// <summary>
         /// A program automating the add-in (COMAddIn.Object, EMMAutomation) links a mailbox folder to a DMS folder: the
-        /// DMS gets the folder mapping and the Outlook folder is marked; a default folder (the Inbox) is refused.
+        /// DMS gets the folder mapping and the Outlook folder is marked; a default folder (the Inbox) is refused. Its
+        /// subfolders are linked only when the program asks for it.
         /// </summary>
         [Fact]
         public void AutomationLinksAMailboxFolderToADmsFolderButNotTheInbox()
         {
             IManFolder folder = OutlookHost.NewDmsFolder("Correspondence");
+            IManFolder letters = OutlookHost.NewDmsFolder("Letters");
 
             string output = OutlookHost.Run("mails=1",
                 @"automation=CreateLinkFolder,outlook:Inbox\Projects,folder:" + folder.FolderID + ",false,false,true",
-                "automation=CreateLinkFolder,outlook:Inbox,folder:" + folder.FolderID + ",false,false,true");
+                "automation=CreateLinkFolder,outlook:Inbox,folder:" + folder.FolderID + ",false,false,true",
+                @"folder=Inbox\Letters\Drafts", @"automation=CreateLinkFolder,outlook:Inbox\Letters,folder:" + letters.FolderID + ",false,false,false");
 
             Assert.Contains("automation CreateLinkFolder: returned True", output);
             Assert.Contains(@"Outlook Inbox\Projects [WorkSite]: linked to DMS folder " + folder.FolderID + " Correspondence", output);
             Assert.Contains("automation CreateLinkFolder: returned False", output);
             Assert.DoesNotContain("Outlook Inbox: linked", output);
+            Assert.Contains(@"Outlook Inbox\Letters [WorkSite]: linked to DMS folder " + letters.FolderID + " Letters", output);
+            Assert.DoesNotContain(@"Drafts [WorkSite]: linked", output);
         }
 
         /// <summary>

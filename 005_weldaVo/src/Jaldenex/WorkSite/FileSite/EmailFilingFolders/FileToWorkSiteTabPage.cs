@@ -1818,8 +1818,8 @@ namespace Jaldenex.WorkSite.FileSite.EmailFilingFolders
 
 
 
-            // Automated linking always maps the subfolders, whatever the checkbox says.
-            if (this.checkBoxMapAllSubfolders.Checked ||  automation) 
+            // Automated linking maps the subfolders when its caller asks for it, whatever the checkbox says.
+            if (this.checkBoxMapAllSubfolders.Checked || (automation && m_mapAllSubfolders)) 
             {
                 MapAllSubFolders();
             }
@@ -2110,6 +2110,7 @@ namespace Jaldenex.WorkSite.FileSite.EmailFilingFolders
                     {
                         bool isRootFolder = false;
                         bool setInherit = true;
+                        bool folderCreated = false;
                         imSecurityType newType = imSecurityType.imSTPersonal;
 
                         //if the folder already exist, do not create a new one...
@@ -2159,10 +2160,13 @@ namespace Jaldenex.WorkSite.FileSite.EmailFilingFolders
                             {
                                 newFolder = subfolders.AddNewDocumentFolder(wsFolderName, wsFolderName);
                             }
+                            folderCreated = true;
                         }
                         if (null != newFolder)
                         {
-                            UpdateSecurityOnNewFolder(parentDocFolder, newFolder, setInherit, newType);
+                            // An existing folder keeps its own visibility and rights.
+                            if (folderCreated)
+                                UpdateSecurityOnNewFolder(parentDocFolder, newFolder, setInherit, newType);
                             UpdateProfileOnFolder(parentDocFolder, newFolder);
                             newFolder.Update();
                         }
@@ -3000,10 +3004,9 @@ namespace Jaldenex.WorkSite.FileSite.EmailFilingFolders
                                 //Populate Profile
                                 ProfileMetaData profile = new ProfileMetaData(existingFolderMap.Profile);
                                 folderFilingOptions.SynchData = existingFolderMap.SyncState;
-                                // This check only tests for an empty sync state. A stored "0"
-                                // counts as enabled here, whereas RestoreiManState treats "0" as
-                                // disabled.
-                                if (existingFolderMap.SyncState != "")
+                                // As in RestoreiManState, "" and "0" both mean no sync
+                                // checkpoint.
+                                if ((existingFolderMap.SyncState != "") && existingFolderMap.SyncState != "0")
                                 {
                                     folderFilingOptions.EnableSynchData = true;
                                 }
@@ -3168,7 +3171,7 @@ namespace Jaldenex.WorkSite.FileSite.EmailFilingFolders
                                 checkBoxOnlyFileMessages.Checked = folderFilingOptions.FileExternalPartiesMessages;
                                 checkBoxFileMessages.Checked = folderFilingOptions.FileMessagesAsPrivate;
 
-                                if (folderFilingOptions.SynchData != "")
+                                if (folderFilingOptions.SynchData != "" && folderFilingOptions.SynchData != "0")
                                 {
                                     checkBoxDonotfilemessages.Checked = true;
                                 }
