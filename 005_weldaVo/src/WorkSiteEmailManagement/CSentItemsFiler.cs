@@ -436,6 +436,8 @@ namespace WorkSiteEmailManagement
                                     break;
                                 }
 
+                                string sEntryId = message.EntryId;
+
                                 //Save Changes
                                 if (!filingSuccessful)
                                 {
@@ -466,7 +468,7 @@ namespace WorkSiteEmailManagement
 
                                 // The message leaves the unsynced cache once it has been marked,
                                 // whether or not it was ever added to it.
-                                m_oReg.RemoveFromSentFilerCache(message.EntryId);
+                                m_oReg.RemoveFromSentFilerCache(sEntryId);
                             } // using (new SmartMAPIExMessage(ref message))
 
                             //Check if we need to delete the message after filing
@@ -600,10 +602,14 @@ namespace WorkSiteEmailManagement
 
                                 if (delete)
                                 {
-                                    // Here the delete runs on the same message object after
-                                    // SaveChanges, unlike the folder-level delete by entry ID in
-                                    // ProcessItems.
-                                    message.Delete((0 < m_oReg.DeletePermanently));
+                                    // Here the delete runs on the message reopened by its entry ID
+                                    // after SaveChanges, unlike the folder-level delete by entry ID
+                                    // in ProcessItems.
+                                    Interop.WSMAPIEx.MAPIExMessage savedMessage = m_MXDefaultStore.OpenMessage(messageEntryId);
+                                    using (new SmartMAPIExMessage(ref savedMessage))
+                                    {
+                                        savedMessage.Delete((0 < m_oReg.DeletePermanently));
+                                    }
                                 }
 
                                 m_oReg.RemoveFromSentFilerCache(messageEntryId);
