@@ -333,8 +333,14 @@ namespace WorkSiteEmailManagement
                             // Elapsed handler, so the next interval is counted from the end of
                             // this pass and passes never overlap.
                             Events(EventTypes.eProcessUnSyncedItems).Reset();
-                            ProcessUnSyncedItems();
-                            m_ProcessUnSyncedItemsTimer.Start();
+                            try
+                            {
+                                ProcessUnSyncedItems();
+                            }
+                            finally
+                            {
+                                m_ProcessUnSyncedItemsTimer.Start();
+                            }
                         }
                     }
                     catch (Exception ex)
@@ -681,7 +687,7 @@ namespace WorkSiteEmailManagement
                 }
                 else
                 {
-                    bIsAllowedMessageClass = m_AllowedMessageClasses.ContainsKey(currentMessageClass);
+                    bIsAllowedMessageClass = (0 == m_AllowedMessageClasses.Count) || m_AllowedMessageClasses.ContainsKey(currentMessageClass);
                 }
             }
             return bIsAllowedMessageClass;
