@@ -15,7 +15,7 @@ namespace weldaVo.Tests
         /// <summary>
         /// A program automating the add-in (COMAddIn.Object, EMMAutomation) links a mailbox folder to a DMS folder: the
         /// DMS gets the folder mapping and the Outlook folder is marked; a default folder (the Inbox) is refused. Its
-        /// subfolders are linked only when the program asks for it.
+        /// subfolders are linked only when the program asks for it; a new folder made to be linked is reported made.
         /// </summary>
         [Fact]
         public void AutomationLinksAMailboxFolderToADmsFolderButNotTheInbox()
@@ -26,7 +26,8 @@ namespace weldaVo.Tests
             string output = OutlookHost.Run("mails=1",
                 @"automation=CreateLinkFolder,outlook:Inbox\Projects,folder:" + folder.FolderID + ",false,false,true",
                 "automation=CreateLinkFolder,outlook:Inbox,folder:" + folder.FolderID + ",false,false,true",
-                @"folder=Inbox\Letters\Drafts", @"automation=CreateLinkFolder,outlook:Inbox\Letters,folder:" + letters.FolderID + ",false,false,false");
+                @"folder=Inbox\Letters\Drafts", @"automation=CreateLinkFolder,outlook:Inbox\Letters,folder:" + letters.FolderID + ",false,false,false",
+                @"folder=Inbox\Notes", "automation=CreateNewLinkFolder,Minutes,folder:" + letters.FolderID + ",false,false");
 
             Assert.Contains("automation CreateLinkFolder: returned True", output);
             Assert.Contains(@"Outlook Inbox\Projects [WorkSite]: linked to DMS folder " + folder.FolderID + " Correspondence", output);
@@ -34,6 +35,7 @@ namespace weldaVo.Tests
             Assert.DoesNotContain("Outlook Inbox: linked", output);
             Assert.Contains(@"Outlook Inbox\Letters [WorkSite]: linked to DMS folder " + letters.FolderID + " Letters", output);
             Assert.DoesNotContain(@"Drafts [WorkSite]: linked", output);
+            Assert.Contains("automation CreateNewLinkFolder: returned True", output);
         }
 
         /// <summary>

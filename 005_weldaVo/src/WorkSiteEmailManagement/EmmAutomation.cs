@@ -490,8 +490,8 @@ namespace WorkSiteEmailManagement
         }//View link folder
 
         /// <summary>
-        /// The result of CreateNewLinkFolder is not captured, so this method returns the initial
-        /// false.
+        /// Returns the result of CreateNewLinkFolder, or false when _connect is null or the call
+        /// throws.
         /// </summary>
         public bool CreateNewLinkFolder(string newOutlookFolderName, object destinationFolder, bool leaveMessagesInOutlookAfterFiling, bool fileAsPrivate)
         {
@@ -500,7 +500,7 @@ namespace WorkSiteEmailManagement
             {
                 if (_connect != null)
                 {
-                    _connect.CreateNewLinkFolder(newOutlookFolderName, destinationFolder, leaveMessagesInOutlookAfterFiling, fileAsPrivate);
+                    bRetVal = _connect.CreateNewLinkFolder(newOutlookFolderName, destinationFolder, leaveMessagesInOutlookAfterFiling, fileAsPrivate);
                 }
             }
             catch
@@ -1921,13 +1921,13 @@ namespace WorkSiteEmailManagement
                     if ( htParams[iCounter] != null )
                     {
                         // A key that is missing from an entry makes ToString throw here.
-                        sReturn += string.Format( "<location><moniker>{0}</moniker>", htParams[iCounter]["Moniker"].ToString() );
-                        sReturn += string.Format( "<foldername>{0}</foldername>", htParams[iCounter]["FolderName"].ToString() );
-                        sReturn += string.Format( "<folderpath>{0}</folderpath>", htParams[iCounter]["FolderPath"].ToString() );
-                        sReturn += string.Format( "<workspacename>{0}</workspacename>", htParams[iCounter]["WorkspaceName"].ToString() );
-                        sReturn += string.Format( "<client>{0}</client>", htParams[iCounter]["Client"].ToString() );
-                        sReturn += string.Format( "<matter>{0}</matter>", htParams[iCounter]["Matter"].ToString() );
-                        sReturn += string.Format( "<database>{0}</database></location>", htParams[iCounter]["Database"].ToString() );
+                        sReturn += string.Format( "<location><moniker>{0}</moniker>", System.Security.SecurityElement.Escape( htParams[iCounter]["Moniker"].ToString() ) );
+                        sReturn += string.Format( "<foldername>{0}</foldername>", System.Security.SecurityElement.Escape( htParams[iCounter]["FolderName"].ToString() ) );
+                        sReturn += string.Format( "<folderpath>{0}</folderpath>", System.Security.SecurityElement.Escape( htParams[iCounter]["FolderPath"].ToString() ) );
+                        sReturn += string.Format( "<workspacename>{0}</workspacename>", System.Security.SecurityElement.Escape( htParams[iCounter]["WorkspaceName"].ToString() ) );
+                        sReturn += string.Format( "<client>{0}</client>", System.Security.SecurityElement.Escape( htParams[iCounter]["Client"].ToString() ) );
+                        sReturn += string.Format( "<matter>{0}</matter>", System.Security.SecurityElement.Escape( htParams[iCounter]["Matter"].ToString() ) );
+                        sReturn += string.Format( "<database>{0}</database></location>", System.Security.SecurityElement.Escape( htParams[iCounter]["Database"].ToString() ) );
                     }
                 }
             }

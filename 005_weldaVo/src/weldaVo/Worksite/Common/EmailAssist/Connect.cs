@@ -2064,7 +2064,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
             Log.Add(LogType.Verbose, "##End DeleteThisFolderAction()", "DeleteThisFolderAction");
         }
 
-        public void CreateNewLinkFolder(string newOutlookFolderName, object destinationFolder,
+        public bool CreateNewLinkFolder(string newOutlookFolderName, object destinationFolder,
             bool leaveMessagesInOutlookAfterFiling, bool fileAsPrivate) {
             // These values are kept in fields because the folder-created handler reads them once
             // the new folder raises its event.
@@ -2079,11 +2079,13 @@ namespace weldaVo.Worksite.Common.EmailAssist
                         Outlook.MAPIFolder olCurrentFolder = oExplorer.CurrentFolder;
                         if (null != olCurrentFolder) {
                             olCurrentFolder.Folders.Add(newOutlookFolderName, Type.Missing);
+                            return true;
                         }
                     }
                 }
             }
             catch { }
+            return false;
         }
 
         private void exchMailStore_OnFolderCreated(string EntryID) {
