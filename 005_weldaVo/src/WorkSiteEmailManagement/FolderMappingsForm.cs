@@ -156,9 +156,9 @@ namespace WorkSiteEmailManagement
                         ListViewItem lvItem = listViewLocations.Items[i];
                         if (lvItem != null)
                         {
-                            // Every unselected row is removed, so if nothing is selected all
-                            // listed links are deleted.
-                            if (lvItem.Selected != true)
+                            // Every unselected row is removed, but only when one row is
+                            // selected, so if nothing is selected all listed links are kept.
+                            if (lvItem.Selected != true && listViewLocations.SelectedItems.Count > 0)
                             {
                                 FileToWorkSiteTabPage.TagData tag = lvItem.Tag as FileToWorkSiteTabPage.TagData;
                                 if (tag != null)
