@@ -50,12 +50,14 @@ namespace weldaVo.Tests
         /// With the inbox filer on, a mail that arrives with a luggage tag naming a DMS folder ([firm-database.FIDid]) is
         /// imported into that folder and marked as filed; a mail without a tag, and one whose tag names no folder of the
         /// database, stay as they are. The user never saved Email Profile Defaults: the document's author is the user.
+        /// With no old firm id set, other bracketed text before the tag ([External]) does not hide the tag.
         /// </summary>
         [Fact]
         public void InboxFilerFilesAMailThatArrivesWithALuggageTag()
         {
             Registry.CurrentUser.DeleteSubKeyTree(@"Software\Jaldenex\WorkSite\8.0\iManExt\DefaultEmailProfile", false);
             IManFolder folder = OutlookHost.NewDmsFolder("Replies");
+            IManFolder terms = OutlookHost.NewDmsFolder("Terms");
             string tag = "[IWOV-" + folder.Database.Name + ".FID";
             using (RegistryKey config = Registry.CurrentUser.CreateSubKey(Config))
             {
@@ -63,9 +65,12 @@ namespace weldaVo.Tests
                 config.SetValue("FilerStartupDelay", 200);
                 config.SetValue("InboxFilerImportDelay", 0);
             }
+            using (RegistryKey emm = Registry.CurrentUser.CreateSubKey(@"Software\Jaldenex\WorkSite\8.0\EMM"))
+                emm.SetValue("OldFirmID", "");
             try
             {
-                OutlookHost.Run("mails=1", "receive=Re: Offer " + tag + folder.FolderID + "]", "receive=Re: Lunch " + tag + "999999]", "idle=40");
+                OutlookHost.Run("mails=1", "receive=Re: Offer " + tag + folder.FolderID + "]", "receive=Re: Lunch " + tag + "999999]",
+                    "receive=Re: Terms [External] " + tag + terms.FolderID + "]", "idle=40");
                 Items inbox = ApplicationClass.Running.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox).Items;
 
                 MailItem filed = inbox.Cast<MailItem>().Single(m => m.Subject.StartsWith("Re: Offer"));
@@ -73,12 +78,17 @@ namespace weldaVo.Tests
                 IManDocument document = folder.Contents.Cast<IManDocument>().Single();
                 Assert.Equal(filed.Subject, document.Description);
                 Assert.Equal(folder.Database.Session.UserID, document.Author.Name);
-                Assert.All(inbox.Cast<MailItem>().Where(m => m != filed), m => Assert.Equal("IPM.Note", m.MessageClass));
+                MailItem termsMail = inbox.Cast<MailItem>().Single(m => m.Subject.StartsWith("Re: Terms"));
+                Assert.Equal("Filed", Named(termsMail, "FilingStatus"));
+                Assert.Equal(termsMail.Subject, terms.Contents.Cast<IManDocument>().Single().Description);
+                Assert.All(inbox.Cast<MailItem>().Where(m => m != filed && m != termsMail), m => Assert.Equal("IPM.Note", m.MessageClass));
             }
             finally
             {
                 using (RegistryKey config = Registry.CurrentUser.CreateSubKey(Config))
                     config.DeleteValue("DisableInboxFiler", false);
+                using (RegistryKey emm = Registry.CurrentUser.CreateSubKey(@"Software\Jaldenex\WorkSite\8.0\EMM"))
+                    emm.DeleteValue("OldFirmID", false);
             }
         }
 

@@ -90,9 +90,9 @@ namespace WorkSiteEmailManagement
                     string FirmIDStr = RegistryHandler.FirmID;
                     if (!string.IsNullOrEmpty(FirmIDStr))
                     {
-                        // The old firm id is used as the second prefix. It must not be null,
-                        // because its Length is read below.
-                        string OldFirmIDStr = RegistryHandler.GetOldFirmID(Log);
+                        // The old firm id is used as the second prefix. A null value is taken as
+                        // empty, because its Length is read below.
+                        string OldFirmIDStr = RegistryHandler.GetOldFirmID(Log) ?? string.Empty;
                         if (!string.IsNullOrEmpty(OldFirmIDStr))
                             OldFirmIDStr.Trim();
 
@@ -126,19 +126,19 @@ namespace WorkSiteEmailManagement
                                     if (Tag.Length > 0)
                                     {
                                         // Substring below needs the tag to be at least as long as
-                                        // each prefix. This check passes when the tag is longer
-                                        // than just one of them, so a short tag can throw here and
-                                        // is then caught by the outer catch.
+                                        // the prefix it is compared with, so each prefix is only
+                                        // compared when the tag is longer than it. An empty old
+                                        // firm id is not compared.
                                         if ((Tag.Length > FirmIDStr.Length) || (Tag.Length > OldFirmIDStr.Length))
                                         {
-                                            if ((0 == string.Compare(FirmIDStr, Tag.Substring(0, FirmIDStr.Length), true))
-                                                    || (0 == string.Compare(OldFirmIDStr, Tag.Substring(0, OldFirmIDStr.Length), true)))
+                                            if (((Tag.Length > FirmIDStr.Length) && (0 == string.Compare(FirmIDStr, Tag.Substring(0, FirmIDStr.Length), true)))
+                                                    || ((OldFirmIDStr.Length > 0) && (Tag.Length > OldFirmIDStr.Length) && (0 == string.Compare(OldFirmIDStr, Tag.Substring(0, OldFirmIDStr.Length), true))))
                                             {
                                                 //we found the valid firm id.
                                                 //add it to the same tag in the email subject we found. This will update subject with new tag
                                                 this.Tag = "[" + Tag + "]";
                                                 //if the email has no toolbar, use old weldaVo firm id if available. 
-                                                if (Tag.StartsWith(FirmIDStr))
+                                                if (Tag.StartsWith(FirmIDStr, StringComparison.CurrentCultureIgnoreCase))
                                                 {
                                                     this.TagWithFirmID = "[" + Tag.Replace(FirmIDStr, OldFirmIDStr).Trim() + "]";
                                                     Tag = Tag.Substring(FirmIDStr.Length).Trim();
