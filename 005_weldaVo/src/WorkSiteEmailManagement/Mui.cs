@@ -54,7 +54,7 @@ namespace WorkSiteEmailManagement
         private XmlNode						m_hLanguageNode             = null;
         private bool                        m_bPrimaryLanguage          = false;
         /// <summary>
-        /// Holds either the Office install LCID or the thread LCID, depending on which one
+        /// Holds the Office install LCID, the thread LCID or LANG_ENGLISH, depending on which one
         /// DetermineLCID found a node for; GetLocaleString rebuilds its lookup key from it.
         /// </summary>
         private int                         m_nLanguageId               = 0;
@@ -332,9 +332,9 @@ namespace WorkSiteEmailManagement
                 // LANG_ENGLISH which will be used to get the string from that stringtable.
                 if (m_hLanguageNode == null)
                 {
-                    // m_bPrimaryLanguage stays true here while m_nLanguageId may be non-English,
-                    // so GetLocaleString looks under another language's name, finds nothing, and
-                    // returns the key names.
+                    // m_bPrimaryLanguage stays true here and m_nLanguageId is set to English,
+                    // so GetLocaleString looks under the LANG_ENGLISH name.
+                    m_nLanguageId = (int)PrimaryLanguageIDs.LANG_ENGLISH;
                     m_hLanguageNode = m_oOfficeMui.SelectSingleNode("//Languages/Language[@Name='LANG_ENGLISH']");
                 }
             }
