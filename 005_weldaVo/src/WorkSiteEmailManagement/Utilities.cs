@@ -462,8 +462,8 @@ namespace WorkSiteEmailManagement
             {
                 log.Add(0, "Releasing Database, spDatabases,spSession, and spSessions", "GetDatabase");
                 // Only the last item of each kind is released here. The matching database is
-                // handed back through spDatabase, and that same object is released here too.
-                if(null!=spDb)
+                // handed back through spDatabase, so it is not released here.
+                if(null!=spDb && !ret)
                 {
                     Marshal.ReleaseComObject(spDb);
                 }
