@@ -206,7 +206,7 @@ namespace WorkSiteEmailManagement
                 {
                     if (m_sServers != null)
                     {
-                        foreach (string _server in m_sServers)
+                        foreach (string _server in new List<string>(m_sServers))
                         {
                             bool bConnected = false;
                             foreach (Com.Jaldenex.WorkSite.weldaVo.IManSession session in dms.Sessions)
@@ -227,10 +227,8 @@ namespace WorkSiteEmailManagement
                                 }
                                 else
                                 {
-                                    // Removing from m_sServers while the foreach enumerates it
-                                    // makes List throw InvalidOperationException on the next step.
-                                    // The catch below logs that, and the remaining servers and the
-                                    // store-back step are skipped.
+                                    // The loop walks a copy of m_sServers, so removing here does
+                                    // not disturb it and the remaining servers are still tried.
                                     m_sServers.Remove(_server);
                                 }
                             }
