@@ -339,7 +339,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
                 foreach (Com.Jaldenex.WorkSite.weldaVo.IManFolder item in searchResults)
                 {
                     savefolder = FindSaveFolder(item);
-                    if (savefolder != 0)
+                    if (savefolder > 0)
                     {
                         Com.Jaldenex.WorkSite.weldaVo.IManFolder entryfolder = Database.GetFolder(savefolder);
                         workspace = entryfolder.Workspace;
@@ -404,7 +404,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
                                 foreach (Com.Jaldenex.WorkSite.weldaVo.IManFolder item in searchResults)
                                 {
                                     savefolder = FindSaveFolder(item);
-                                    if (savefolder != 0)
+                                    if (savefolder > 0)
                                     {
                                         Com.Jaldenex.WorkSite.weldaVo.IManFolder entryfolder = database.GetFolder(savefolder);
                                         workspace = entryfolder.Workspace;
