@@ -665,7 +665,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
                 // it does not have it yet.
                 if (iCount >= 1) {
                     if (!IsOutlookFolderSuffixExists(folderEntryID, olFolder.StoreID)) {
-                        AppendOutlookFolderSuffix();
+                        AppendOutlookFolderSuffix(folderEntryID, olFolder.StoreID);
                     }
                 }
                 // With more than one mapping the user picks one in a dialog; a single mapping is
@@ -676,9 +676,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
                     frmFolderMapping.InsertFolderLocations(_arrDatabase, _arrFolderPath, _arrLinkOwner, _arrTagData);
                     DialogResult result = frmFolderMapping.ShowDialog();
                     if (result == DialogResult.OK) {
-                        if (this.EnumerateFolderMappings(ref olFolder, olFolder.Name, ref folderMapping)) {
-                            frmFolderMapping.getSelectedFolderMapping(ref folderMapping);
-                        }
+                        frmFolderMapping.getSelectedFolderMapping(ref folderMapping);
                     }
                     else {
                         frmFolderMapping.getSelectedFolderMapping(ref folderMapping);
@@ -698,15 +696,13 @@ namespace weldaVo.Worksite.Common.EmailAssist
             return rslt;
         }
 
-        protected void AppendOutlookFolderSuffix()
+        protected void AppendOutlookFolderSuffix(string sEntryID, string sStoreID)
         {
             
             if (null != applicationObject) {
                 Outlook.NameSpace oApp = applicationObject.GetNamespace("MAPI");
                 if (null != oApp) {
-                    // This reads the folderEntryID and m_sInContextStoreID fields, so they must be
-                    // set for the target folder before calling.
-                    Outlook.MAPIFolder olCurrentFolder = oApp.GetFolderFromID(folderEntryID, m_sInContextStoreID);
+                    Outlook.MAPIFolder olCurrentFolder = oApp.GetFolderFromID(sEntryID, sStoreID);
                     if (null != olCurrentFolder) {
                         string outlookFolderName = olCurrentFolder.Name;
                         // An existing suffix prevents a second one being appended. This check is
@@ -1654,10 +1650,10 @@ namespace weldaVo.Worksite.Common.EmailAssist
                             catch { }
                             Log.Add(LogType.Verbose, string.Format("Database: {0}, FolderMappingCount: {1}, DirtyFoldersCountForNotification: {2}",
                                 pDB.Name, nCount, RegistryHandler.DirtyFoldersCountForNotification), "Connect.SubscribeItemAdd");
-                            // A database with no mappings ends the whole scan, including the
+                            // A database with no mappings is skipped; the scan goes on with the
                             // databases after it.
                             if (0 >= nCount) {
-                                break;
+                                continue;
                             }
                             // The setting caps how many folders are watched: 40 mappings with a
                             // cap of 25 watch 25, and a cap of 0 or less watches all 40.
@@ -2233,8 +2229,8 @@ namespace weldaVo.Worksite.Common.EmailAssist
                     Log.Add(LogType.Verbose, "Outlook Special Folders. Skip", "Connect.exchMailStore_OnFolderCreated");
                     return;
                 }
-                // These fields feed AppendOutlookFolderSuffix and IsOutlookFolderExists, which
-                // read them instead of taking arguments.
+                // These fields feed IsOutlookFolderExists, which reads them instead of taking
+                // arguments.
                 folderName = mapiFolder.Name;
                 folderEntryID = mapiFolder.EntryID;
                 string sMessage = string.Format(WorkSiteEmailManagement.Properties.Resources.LinkNewFolderWithWorkSiteFolderMessage, mapiFolder.Name);
