@@ -881,9 +881,9 @@ namespace weldaVo.Worksite.Common.EmailAssist
                     Marshal.ReleaseComObject(database);
                 }
 
-                // After this, any method that iterates databases throws until the list is rebuilt;
+                // After this, the databases list is empty until a later login fills it again;
                 // sessions keeps its entries.
-                databases = null;
+                databases = new ArrayList();
 
                 if (dms != null && appMode != 2)
                 {
