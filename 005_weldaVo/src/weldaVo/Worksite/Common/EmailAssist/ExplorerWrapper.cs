@@ -860,8 +860,9 @@ namespace weldaVo.Worksite.Common.EmailAssist
 
                     if (m_vConnectedServers != null && m_vConnectedServers.Count > 0)
                     {
-                        // lstConnSrvrs refers to the same list as m_vConnectedServers, not a copy.
-                        List<string> lstConnSrvrs = m_vConnectedServers;
+                        // lstConnSrvrs is a copy of m_vConnectedServers, so removing from
+                        // m_vConnectedServers does not disturb the loop below.
+                        List<string> lstConnSrvrs = new List<string>(m_vConnectedServers);
 
                         if (m_oFileSite.Folders.Count > 0 && m_oFileSite.Folders.Count < lstConnSrvrs.Count)
                         {
@@ -1149,6 +1150,10 @@ namespace weldaVo.Worksite.Common.EmailAssist
                     {
                         if (NewServerList != null)
                         {
+                            if (m_sServers == null)
+                            {
+                                m_sServers = new List<string>();
+                            }
                             foreach (string s in NewServerList)
                             {
                                 m_sServers.Add(s);
