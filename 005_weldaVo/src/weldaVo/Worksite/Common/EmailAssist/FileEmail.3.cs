@@ -75,6 +75,8 @@ private void btItem_CheckedChanged(object sender, System.EventArgs e)
         m_bPrevFileAsPrivate      = btFileAsPrivate.Checked;
      if(null != btPrint)
         m_bPrevPrint              = btPrint.Checked;
+     if(null != btCustom)
+        m_bPrevCustom             = btCustom.Checked;
  }
 }
   private void ReadCustomCaptionsFromDatabase()

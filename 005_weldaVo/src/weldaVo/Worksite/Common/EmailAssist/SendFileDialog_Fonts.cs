@@ -614,6 +614,10 @@ namespace weldaVo.Worksite.Common.EmailAssist
                 {
                     m_bPrevPrint = btPrint.Checked;
                 }
+                if (btCustom != null)
+                {
+                    m_bPrevCustom = btCustom.Checked;
+                }
             }
         }
 
