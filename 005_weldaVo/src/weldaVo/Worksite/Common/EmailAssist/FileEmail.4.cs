@@ -111,6 +111,8 @@ namespace weldaVo.Worksite.Common.EmailAssist
                     {
                         //If escape is pressed, not to display any other pop-up
                         ex.Cancel = true;
+                        cancelButtonClicked = false;
+                        return;
                     }
                     else
                     {
