@@ -114,9 +114,10 @@ namespace weldaVo.Worksite.Common.EmailAssist
                 }
                 
                 // dispWrapperObjList stays null when no database in databasesList is non-null, so
-                // indexing [0] throws here; only the first database is passed as the selection
-                // object.
-                contextItems.Add("IManExt.SelectionDlg.Object", dispWrapperObjList[0]);
+                // no selection object is passed then; otherwise only the first database is passed
+                // as the selection object.
+                if (dispWrapperObjList != null)
+                    contextItems.Add("IManExt.SelectionDlg.Object", dispWrapperObjList[0]);
 
                 try
                 {

@@ -70,7 +70,11 @@ namespace weldaVo.Worksite.Common.EmailAssist
                     wrapperDB = new DispatchWrapper[dispatchWrapperArray.Count];
                     dispatchWrapperArray.CopyTo(wrapperDB);
                 }
-                ((IContextItems)ctx).Add("IManExt.SelectionDlg.Object", wrapperDB[0]);
+                // No selection object is passed when databasesList holds no database.
+                if (wrapperDB != null)
+                {
+                    ((IContextItems)ctx).Add("IManExt.SelectionDlg.Object", wrapperDB[0]);
+                }
                 //Custom Matter Dialog role conditions...
                 //Check Profile Roles: if user has rw permissions, then restrict to profile values
                 //only. Else leave as is(ie. can be any alias for custom alias)
