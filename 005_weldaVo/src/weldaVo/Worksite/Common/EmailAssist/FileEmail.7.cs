@@ -121,9 +121,11 @@ namespace weldaVo.Worksite.Common.EmailAssist
 					m_custom1Databases_tmp2=new DispatchWrapper[m_custom1Databases_tmp.Count];
 					m_custom1Databases_tmp.CopyTo(m_custom1Databases_tmp2);
 				}
-				// This uses index 0 with no check. If no database in databasesList is non-null,
-				// m_custom1Databases_tmp2 stays null here.
-				contextItems.Add("IManExt.SelectionDlg.Object", m_custom1Databases_tmp2[0]);
+				// Index 0 is used only when at least one database in databasesList is non-null.
+				// Otherwise m_custom1Databases_tmp2 stays null and no object is added.
+				if (m_custom1Databases_tmp2 != null) {
+					contextItems.Add("IManExt.SelectionDlg.Object", m_custom1Databases_tmp2[0]);
+				}
 
 				try {
 					CRoleField roleField = (CRoleField)dictRoles[custom1];

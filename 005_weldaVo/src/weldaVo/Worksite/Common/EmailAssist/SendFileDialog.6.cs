@@ -90,9 +90,12 @@ namespace weldaVo.Worksite.Common.EmailAssist
 
 
                 // The lookup dialog is given only the first database, even when several are
-                // selected. If no database is selected, exposedDBs stays null and this line
-                // throws, so callers need databasesList to hold at least one non-null database.
-                context.Add("IManExt.SelectionDlg.Object", (object)exposedDBs[0]);
+                // selected. If no database is selected, exposedDBs stays null and no object is
+                // passed.
+                if (exposedDBs != null)
+                {
+                    context.Add("IManExt.SelectionDlg.Object", (object)exposedDBs[0]);
+                }
                 CRoleField crole;
                 try
                 {
