@@ -978,7 +978,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
         }
 
         /// <summary>
-        /// Repeats the last chosen action. Plain send-and-file always turns approval off, and the
+        /// Repeats the last chosen action. Plain send-and-file reads approval from the custom option, and the
         /// approve variant always turns it on. Docket is not re-read here, so the value from the
         /// last button click is kept.
         /// </summary>
@@ -1017,7 +1017,14 @@ namespace weldaVo.Worksite.Common.EmailAssist
                 {
                     print = false;
                 }
-                approve = false;
+                if (btCustom != null && btCustom.Enabled && (Boolean)btCustom.Checked)
+                {
+                    approve = true;
+                }
+                else
+                {
+                    approve = false;
+                }
                 DoSendAndFile();
             }
             else if (currentFilingAction == enumFilingOptions.SendFileApprove)

@@ -1005,9 +1005,9 @@ namespace weldaVo.Worksite.Common.EmailAssist
 
         private void splitButtonSendAndFile_Click(object sender, EventArgs e)
         {
-            // The split button repeats whichever action was last chosen. Only the approve path
-            // sets approve; send-and-file here always clears it, and neither path touches the
-            // docket flag.
+            // The split button repeats whichever action was last chosen. Send-and-file reads
+            // approve from the custom option, the approve path always sets it, and neither path
+            // touches the docket flag.
             if (currentFilingAction == enumFilingOptions.SendOnlyAndSkipFiling)
             {
                 DoSendOnly();
@@ -1038,7 +1038,14 @@ namespace weldaVo.Worksite.Common.EmailAssist
                 {
                     print = false;
                 }
-                approve = false;
+                if ((btCustom != null) && (btCustom.Enabled) && (btCustom.Checked))
+                {
+                    approve = true;
+                }
+                else
+                {
+                    approve = false;
+                }
                 DoSendAndFile();
             }
             else if (currentFilingAction == enumFilingOptions.SendFileApprove)
