@@ -160,11 +160,12 @@ namespace weldaVo.Worksite.Common.EmailAssist
                 }
                 switch (m.Msg)
                 {
-                    // Both end-session messages call End, so objects are released before the base
-                    // handler sees the message.
+                    // Both end-session messages go to the base handler first, then End releases
+                    // the objects.
                     case (int)UnManagedMethods.WM.WM_QUERYENDSESSION:
                     case (int)UnManagedMethods.WM.WM_ENDSESSION:
                         Debug.Log.Add(Debug.Log.mts_Error, "%%%%%%%%%%%%END SESSION%%%%%%%%%%%%%%%%%", "WndProc");
+                        base.WndProc(ref m);
                         End();
                         break;
                     case (int)UnManagedMethods.WM.WM_PAINT:
@@ -225,8 +226,8 @@ namespace weldaVo.Worksite.Common.EmailAssist
                     }
                     if (bVisible == false)
                     {
-                        // m_Log is not null-checked on this line, unlike the lines around it.
-                        m_Log.Add(Debug.Log.mts_Debug, "(Filing Suggestions - Hide toolbar)", "ShowFilingSuggestions");
+                        if (m_Log != null)
+                            m_Log.Add(Debug.Log.mts_Debug, "(Filing Suggestions - Hide toolbar)", "ShowFilingSuggestions");
                         m_oFilingBar.Visible = true;
                         // Locks the visible state after forcing it on.
                         m_oFilingBar.Protection = MsoBarProtection.msoBarNoChangeVisible;
@@ -263,9 +264,9 @@ namespace weldaVo.Worksite.Common.EmailAssist
         {
             try
             {
-                // This log call runs before any null check, so a null log throws and the catch
-                // skips all the releasing.
-                m_Log.Add(Debug.Log.mts_Debug, "FilingTBWnd.End started", "FilingTBWnd");
+                // Every log call is guarded, so a null log does not skip the releasing.
+                if (m_Log != null)
+                    m_Log.Add(Debug.Log.mts_Debug, "FilingTBWnd.End started", "FilingTBWnd");
                 m_bStopped = true;
                 if (m_Log != null)
                     m_Log.Add(Debug.Log.mts_Debug, "UNSubclassed Explorer or Inspector Window *****",
@@ -273,7 +274,8 @@ namespace weldaVo.Worksite.Common.EmailAssist
                 // Handle is read before ReleaseHandle, which resets it.
                 EnumWindows.windowHanleList.Remove(Handle);
                 ReleaseHandle();
-                m_Log.Add(Debug.Log.mts_Debug, "FilingTBWnd.ReleaseHandle called", "FilingTBWnd");
+                if (m_Log != null)
+                    m_Log.Add(Debug.Log.mts_Debug, "FilingTBWnd.ReleaseHandle called", "FilingTBWnd");
                 if (m_oMailItem != null)
                 {
                     Marshal.ReleaseComObject(m_oMailItem);
@@ -300,7 +302,8 @@ namespace weldaVo.Worksite.Common.EmailAssist
                     Marshal.ReleaseComObject(explorer);
                     explorer = null;
                 }
-                m_Log.Add(Debug.Log.mts_Debug, "FilingTBWnd.End finished", "FilingTBWnd");
+                if (m_Log != null)
+                    m_Log.Add(Debug.Log.mts_Debug, "FilingTBWnd.End finished", "FilingTBWnd");
             }
             catch (Exception ex)
             {
