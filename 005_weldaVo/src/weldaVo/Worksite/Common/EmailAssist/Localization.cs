@@ -96,10 +96,11 @@ namespace weldaVo.Worksite.Common.EmailAssist
             CultureInfo culture = new CultureInfo((int)1033);
             if (!string.IsNullOrWhiteSpace(installLanguage))
             {
-                // An unrecognised locale name makes the call return 0, which CultureInfo maps to
-                // the invariant culture.
+                // An unrecognised locale name makes the call return 0, in which case the US English
+                // default is kept.
                 int lcid = LocaleNameToLCID(installLanguage, 0);
-                culture = new CultureInfo(lcid);
+                if (lcid != 0)
+                    culture = new CultureInfo(lcid);
             }
 
             return culture;
