@@ -810,9 +810,9 @@ namespace weldaVo.Worksite.Common.EmailAssist
                         }
                         else if (mailItem.BodyFormat == Outlook.OlBodyFormat.olFormatRichText)
                         {
-                            // Uses the cached SafeMail wrapper field directly, which is still null
-                            // unless SafeMail has been read before.
-                            safeItem.Item = mailItem;
+                            // Goes through the SafeMail property so the cached wrapper is created
+                            // before it is used.
+                            SafeMail.Item = mailItem;
                             if (safeItem.RTFBody != null)
                             {
                                 int tagPos = safeItem.RTFBody.LastIndexOf("}}");
@@ -1067,8 +1067,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
                 {
                     if (Registry.Databases.ContainsKey(Database.Name.ToUpper()))
                     {
-                        if ((string)arrayCustom.GetValue(i) == Registry.Databases[Database.Name.ToUpper()].ToString()
-                                + "." + arrCustom)
+                        if ((string)arrayCustom.GetValue(i) == Registry.Databases[Database.Name.ToUpper()].ToString())
                         {
                             bFile = true;
                         }
@@ -1100,7 +1099,8 @@ namespace weldaVo.Worksite.Common.EmailAssist
                                 }
                                 catch{}
 
-                                Subject = Subject.Remove((foundPos - occurrences), (value.Length + occurrences + 1));
+                                int removeStart = Math.Max(foundPos - occurrences, 0);
+                                Subject = Subject.Remove(removeStart, (foundPos + value.Length + 1 - removeStart));
                             }
                         }
                     }
