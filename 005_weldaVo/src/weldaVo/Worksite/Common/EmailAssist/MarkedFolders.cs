@@ -221,11 +221,12 @@ namespace weldaVo.Worksite.Common.EmailAssist
                             // Any error while reading one attribute is ignored, and that attribute
                             // counts as empty.
                             object oValue = folderMap.Profile.GetAttributeByID(nID[i].attrID);
-                            // A value that is not a string becomes null here. The Length check
-                            // below then throws into the outer catch, which stops the rest of the
-                            // loop.
-                            if (oValue != null)
-                                sText = oValue as string;
+                            // A value that is not a string is turned into its text form here;
+                            // a bool becomes "Y" or "N", as ConvertStringToBool reads it.
+                            if (oValue is bool)
+                                sText = (bool)oValue ? "Y" : "N";
+                            else if (oValue != null)
+                                sText = oValue.ToString();
                         }
                         catch
                         {
