@@ -55,7 +55,8 @@ namespace weldaVo.Tests
 
         /// <summary>
         /// Go To on a linked mailbox folder's context menu opens its DMS folder in the DMS desktop client (the client's link
-        /// handler, IwlProtocol.exe in its install folder, gets the folder's iwl: link), whichever folder Outlook started in.
+        /// handler, IwlProtocol.exe in its install folder, gets the folder's iwl: link), whichever folder Outlook started in,
+        /// also where the add-in's configuration keeps FollowSuggestionsForAttachments as a DWORD.
         /// </summary>
         [Fact]
         public void GoToOpensTheLinkedDmsFolderInTheClient()
@@ -67,6 +68,8 @@ namespace weldaVo.Tests
                 key.SetValue("Path", install + Path.DirectorySeparatorChar);
             string log = Path.Combine(install, "IwlProtocol.log");
             File.Delete(log);
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\Jaldenex\WorkSite\8.0\EMM\Config"))
+                key.SetValue("FollowSuggestionsForAttachments", 1);
 
             string started = Environment.CurrentDirectory;
             Environment.CurrentDirectory = Path.GetTempPath();
@@ -78,6 +81,8 @@ namespace weldaVo.Tests
             finally
             {
                 Environment.CurrentDirectory = started;
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\Jaldenex\WorkSite\8.0\EMM\Config"))
+                    key.DeleteValue("FollowSuggestionsForAttachments", false);
             }
 
             // The link handler runs on its own; wait (bounded) for its report.

@@ -268,7 +268,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
                 }
                 // A missing value means suggestions are followed for attachments. Only a stored
                 // value that converts to false turns this off.
-                m_bFollowSuggestionsForAttachments = (config.GetValue(@"FollowSuggestionsForAttachments") == null || (bool)config.GetValue(@"FollowSuggestionsForAttachments"));
+                m_bFollowSuggestionsForAttachments = RegValueToBool(config.GetValue(@"FollowSuggestionsForAttachments"), true);
                 m_nDirtyFoldersCountForNotification = config.GetValue(@"DirtyFoldersCountForNotification") == null ? 0 : (int)config.GetValue(@"DirtyFoldersCountForNotification");
 
                 // These start at 0 and are only read again in RetrieveSettings. UseRDO stays false
@@ -2603,13 +2603,12 @@ namespace weldaVo.Worksite.Common.EmailAssist
                 RegistryKey rkLMachineFileSite = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Jaldenex\WorkSite\Client\FileSite");
                 if (rkLMachineFileSite != null)
                 {
-                    // The GetValue defaults are bool, but a stored registry value is a DWORD or
-                    // string. A stored value therefore fails the (bool) cast and ends the load
-                    // through the outer catch.
-                    bDisableEmailProfileDefault = (bool)rkLMachineFileSite.GetValue("DisableEmailProfileDefault", false);
-                    bDisableDocumentProfileDefault = (bool)rkLMachineFileSite.GetValue("DisableDocumentProfileDefault", false);
-                    bDisableRegisterUnregisterServer = (bool)rkLMachineFileSite.GetValue("DisableRegisterUnregisterServer", false);
-                    bDisableSaveToWorkSite = (bool)rkLMachineFileSite.GetValue("DisableSaveToWorkSite", false);
+                    // A stored registry value is a DWORD or string, so it is converted to bool;
+                    // a missing value means false.
+                    bDisableEmailProfileDefault = RegValueToBool(rkLMachineFileSite.GetValue("DisableEmailProfileDefault"), false);
+                    bDisableDocumentProfileDefault = RegValueToBool(rkLMachineFileSite.GetValue("DisableDocumentProfileDefault"), false);
+                    bDisableRegisterUnregisterServer = RegValueToBool(rkLMachineFileSite.GetValue("DisableRegisterUnregisterServer"), false);
+                    bDisableSaveToWorkSite = RegValueToBool(rkLMachineFileSite.GetValue("DisableSaveToWorkSite"), false);
 
                     rkLMachineFileSite.Close();
                 }
@@ -6900,6 +6899,22 @@ namespace weldaVo.Worksite.Common.EmailAssist
             }
         }
 
+        private static bool RegValueToBool(object oValue, bool bDefault)
+        {
+            if (oValue == null)
+            {
+                return bDefault;
+            }
+            string sValue = oValue.ToString().Trim();
+            int nValue;
+            if (int.TryParse(sValue, out nValue))
+            {
+                return nValue != 0;
+            }
+            bool bValue;
+            return bool.TryParse(sValue, out bValue) ? bValue : bDefault;
+        }
+
         #region "Public static properties"
         /// <summary>
         /// InstallHook property.
@@ -7369,7 +7384,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
 
                 RenreDex.IRegReadWrapper regRead = new RenreDex.ReadRegCustomClass();
                 string strKeyUrl = @"integration\Custom Fields Map\" + sFieldName;
-                dwValue = regRead.QueryDWORDValue(sFieldName, 0);
+                dwValue = regRead.QueryDWORDValue(strKeyUrl, 0);
                 if (dwValue >= 21 && dwValue <= 24)
                 {
                     switch (dwValue)
