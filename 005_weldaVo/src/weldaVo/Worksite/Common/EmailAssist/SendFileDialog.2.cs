@@ -743,6 +743,8 @@ namespace weldaVo.Worksite.Common.EmailAssist
                     }
 
                     cancelButtonClicked = false;
+                    if (ex.Cancel)
+                        return;
                 }
                 else if (saveFolder > 1 && m_selectedDatabase != null && registry.Databases.ContainsKey(m_selectedDatabase.Name.ToUpper()))
                 {
