@@ -630,16 +630,15 @@ namespace weldaVo.Worksite.Common.EmailAssist
             // The stored size and the DPI it was saved at overwrite the current values. If nothing
             // is stored, the current size and 96 remain.
             RegistryHandler.GetSendFileDialogSize(ref iWidth, ref iHeight, ref ultimateDPI);
-            int gain = 1;
-            // This uses integer division, so the gain is truncated. For example, 144/96 gives 1
-            // (no scaling) and 192/96 gives 2. A current DPI below the stored DPI gives 0, which
-            // would zero the size.
-            gain = this._currentDPI / ultimateDPI;
+            double gain = 1;
+            // The gain is the ratio of the current DPI to the stored DPI. For example, 144/96
+            // gives 1.5 and 96/192 gives 0.5.
+            gain = (double)this._currentDPI / ultimateDPI;
 
             if (ultimateDPI != _currentDPI)
             {
-                iWidth *= gain;
-                iHeight *= gain;
+                iWidth = (int)(iWidth * gain);
+                iHeight = (int)(iHeight * gain);
             }
             this.Width = iWidth;
             this.Height = iHeight;
