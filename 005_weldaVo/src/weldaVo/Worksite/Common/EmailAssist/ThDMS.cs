@@ -263,6 +263,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
                     // process it
                     if (null != spSession)
                     {
+                        spCurSess = new _TheSession();
                         spCurSess.m_sServerName = spSession.ServerName;
                         spDatabases = spSession.Databases;
                         for (j = 1; j <= spDatabases.Count; j++)
