@@ -85,9 +85,12 @@ namespace weldaVo.Worksite.Common.EmailAssist
                 dms = Dms;
                 string retVal = "";
                 bool next = false;
+                // Set when the reader already sits on the next node.
+                bool skipRead = false;
                 //For each XML node.
-                while (xmlFile.Read())
+                while (skipRead || xmlFile.Read())
                 {
+                    skipRead = false;
                     //Element
                     if (xmlFile.NodeType == System.Xml.XmlNodeType.Element)
                     {
@@ -117,6 +120,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
                             // A section with any placeholder that resolves empty comes back as "",
                             // and it is skipped here.
                             string resolveMe = GetSection(xmlFile.ReadElementContentAsString());
+                            skipRead = true;
                             if (resolveMe != "")
                             {
                                 if (retVal != "")
