@@ -952,18 +952,17 @@ namespace weldaVo.Worksite.Common.EmailAssist
                             htLocations = m_SingletonEFS.GetHistoricalSuggestions(htGetParams);
                             
                             
-                            // Count() is never negative, so "0 > Count()" is false for any
-                            // non-null array. The firm ID retry, and the server query beneath it,
-                            // run only when the tag lookup returns null.
-                            if (htLocations == null || 0 > htLocations.Count())
+                            // The firm ID retry, and the server query beneath it, run only when
+                            // the tag lookup returns null or no locations.
+                            if (htLocations == null || 0 == htLocations.Count())
                             {
                                 Debug.Log.Add(4, "##### Trying to get filing location using other firmID = " + tag.TagWithFirmID, "zalneLioWrapper::GetFilingSuggestion");
                                 SetInputParam(ref htGetParams, DalvaVel.Constants.LUGGAGE_TAG, tag.TagWithFirmID);
                                 htLocations = m_SingletonEFS.GetHistoricalSuggestions(htGetParams);
 
-                                // The same null-only test applies here. The server is queried only
-                                // when both local tag lookups return null and IsForce is set.
-                                if (htLocations == null || 0 > htLocations.Count())
+                                // The same test applies here. The server is queried only when both
+                                // local tag lookups find nothing and IsForce is set.
+                                if (htLocations == null || 0 == htLocations.Count())
                                 {
                                     if (IsForce)
                                     {
@@ -1014,11 +1013,9 @@ namespace weldaVo.Worksite.Common.EmailAssist
                                 SetInputParam(ref htGetParams, DalvaVel.Constants.CONVERSATION_THREAD, mConversationThread);
                                 htLocations = m_SingletonEFS.GetHistoricalSuggestions(htGetParams);
 
-                                // The test "0 <= Count()" is true for any non-null array, even an
-                                // empty one. So once the store returns an array for the
-                                // conversation thread, the people-based lookup in step 4 is
-                                // skipped.
-                                if (htLocations != null && 0 <= htLocations.Count())
+                                // A non-empty result for the conversation thread ends the search;
+                                // otherwise the people-based lookup in step 4 runs.
+                                if (htLocations != null && 0 < htLocations.Count())
                                 {
                                     goto ExitMethod;
                                 }
@@ -1360,12 +1357,11 @@ namespace weldaVo.Worksite.Common.EmailAssist
                 }
 
                 string convThread = oMessage.ConversationIndex;
-                if (convThread != null)
+                if (convThread != null && convThread.Length > 44)
                 {
                     // Keeps only the first 44 characters of the conversation index, so replies in
                     // one conversation share a thread key with the message that started it. An
-                    // index shorter than 44 characters makes Substring throw, and the catch below
-                    // then returns false without caching anything.
+                    // index of 44 characters or fewer is kept whole.
                     convThread = convThread.Substring(0, 44);
                 }
 
