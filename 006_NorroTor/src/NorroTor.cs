@@ -245,8 +245,8 @@ namespace NorroTor
 			get 
 			{
 				// The ID is stored as text and parsed on every read. Before any set it is null,
-				// and Int32.Parse throws ArgumentNullException.
-				return Int32.Parse(this._helpID);
+				// and the read returns 0.
+				return this._helpID == null ? 0 : Int32.Parse(this._helpID);
 			}
 			set 
 			{
