@@ -362,13 +362,13 @@ namespace zalneLio
                     if (htParams[i] != null)
                     {
                         // Every entry must contain all six keys, or ToString on a missing one
-                        // throws. Values are inserted into the markup as-is, without escaping.
-                        sRetVal += String.Format("<location><moniker>{0}</moniker>", htParams[i]["Moniker"].ToString());
-                        sRetVal += String.Format("<fldrname>{0}</fldrname>", htParams[i]["FolderName"].ToString());
-                        sRetVal += String.Format("<wsname>{0}</wsname>", htParams[i]["WorkspaceName"].ToString());
-                        sRetVal += String.Format("<client>{0}</client>", htParams[i]["Client"].ToString());
-                        sRetVal += String.Format("<matter>{0}</matter>", htParams[i]["Matter"].ToString());
-                        sRetVal += String.Format("<database>{0}</database></location>", htParams[i]["Database"].ToString());
+                        // throws. Values are escaped before they are inserted into the markup.
+                        sRetVal += String.Format("<location><moniker>{0}</moniker>", System.Security.SecurityElement.Escape(htParams[i]["Moniker"].ToString()));
+                        sRetVal += String.Format("<fldrname>{0}</fldrname>", System.Security.SecurityElement.Escape(htParams[i]["FolderName"].ToString()));
+                        sRetVal += String.Format("<wsname>{0}</wsname>", System.Security.SecurityElement.Escape(htParams[i]["WorkspaceName"].ToString()));
+                        sRetVal += String.Format("<client>{0}</client>", System.Security.SecurityElement.Escape(htParams[i]["Client"].ToString()));
+                        sRetVal += String.Format("<matter>{0}</matter>", System.Security.SecurityElement.Escape(htParams[i]["Matter"].ToString()));
+                        sRetVal += String.Format("<database>{0}</database></location>", System.Security.SecurityElement.Escape(htParams[i]["Database"].ToString()));
                     }
                 }
             }
@@ -393,6 +393,7 @@ namespace zalneLio
                 // Any exception maps to -1. Otherwise the database result is returned unchanged.
                 iRetVal = -1;
             }
+            _metaDataEncoded = false;
             return iRetVal;
         }
 
@@ -428,8 +429,8 @@ namespace zalneLio
                     else
                         htParams.Add("Moniker", "");
 
-                    // The flag is set before the call, but RemoveSuggestion does not read or clear
-                    // it.
+                    // The flag is set before the call. RemoveSuggestion does not read it, but
+                    // clears it.
                     _metaDataEncoded = true;
                     iRetVal = RemoveSuggestion(htParams);
                 }
@@ -458,6 +459,7 @@ namespace zalneLio
             {
                 iRetVal = -1;
             }
+            _metaDataEncoded = false;
             return iRetVal;
         }
 
@@ -513,7 +515,7 @@ namespace zalneLio
                     else
                         htParams.Add("Matter", "");
 
-                    // UpdateLocation does not clear this flag, so it stays set for the next call
+                    // UpdateLocation clears this flag, so it does not stay set for the next call
                     // on this instance.
                     _metaDataEncoded = true;
                     iRetVal = UpdateLocation(htParams);

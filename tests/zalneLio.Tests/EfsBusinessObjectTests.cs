@@ -119,6 +119,18 @@ namespace zalneLio.Tests
         }
 
         [Fact]
+        public void XmlLocationsKeepAFolderNameWithAnAmpersand()
+        {
+            efsBusinessObject bo = NewObjectOverTempDatabase();
+            bo.CacheEmailMetaData(new[] { Mail("81", "Smith & Jones", "LT-81", "conv-9", "i@example.com") });
+
+            var xml = new System.Xml.XmlDocument();
+            xml.LoadXml(bo._GetLastFrequentLocations(1));
+
+            Assert.Equal("Smith & Jones", xml.SelectSingleNode("/locations/location/fldrname").InnerText);
+        }
+
+        [Fact]
         public void ResetFullHistoryEmptiesTheDatabase()
         {
             efsBusinessObject bo = NewObjectOverTempDatabase();
