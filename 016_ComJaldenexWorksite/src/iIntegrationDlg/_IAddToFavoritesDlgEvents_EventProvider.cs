@@ -295,11 +295,39 @@ namespace Com.Jaldenex.Worksite.iIntegrationDlg
             m_wkConnectionPointContainer = new System.WeakReference(((IConnectionPointContainer)(A_1)), false);
         }
 
+        private void Cleanup()
+        {
+            bool tmp_LockTaken = false;
+            try
+            {
+                System.Threading.Monitor.Enter(this, ref tmp_LockTaken);
+                if ((this.m_ConnectionPoint != null))
+                {
+                    int tmp_Count = m_aEventSinkHelpers.Count;
+                    for (int i = 0; (i < tmp_Count); i = (i + 1))
+                    {
+                        _IAddToFavoritesDlgEvents_SinkHelper tmp_SinkHelper = ((_IAddToFavoritesDlgEvents_SinkHelper)(m_aEventSinkHelpers[i]));
+                        m_ConnectionPoint.Unadvise(tmp_SinkHelper.m_dwCookie);
+                    }
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                    m_ConnectionPoint = null;
+                    this.m_aEventSinkHelpers = null;
+                }
+            }
+            finally
+            {
+                if (tmp_LockTaken)
+                {
+                    System.Threading.Monitor.Exit(this);
+                }
+            }
+        }
+
         public void Dispose()
         {
             // Cleanup runs once here, and SuppressFinalize stops the GC from running the finalizer
             // again.
-            this.Finalize();
+            this.Cleanup();
             System.GC.SuppressFinalize(this);
         }
     }
