@@ -364,11 +364,41 @@ namespace Com.Jaldenex.Worksite.iManExt
         }
 
         /// <summary>
-        /// Only suppresses finalization. It neither unadvises sinks nor releases the connection
-        /// point.
+        /// Unadvises every sink, releases the connection point and suppresses finalization. A
+        /// later add reconnects through Init.
         /// </summary>
         public void Dispose()
         {
+            bool lockTaken = false;
+            try
+            {
+                System.Threading.Monitor.Enter(this, ref lockTaken);
+                if ((m_ConnectionPoint != null))
+                {
+                    int aCount = m_aEventSinkHelpers.Count;
+                    int i = 0;
+                    if ((0 < aCount))
+                    {
+                        do
+                        {
+                            _ICommandEvents_SinkHelper aSinkHelper = ((_ICommandEvents_SinkHelper)(m_aEventSinkHelpers[i]));
+                            m_ConnectionPoint.Unadvise(aSinkHelper.m_dwCookie);
+                            i = (i + 1);
+                        }
+                        while ((i < aCount));
+                    }
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                    m_ConnectionPoint = null;
+                    m_aEventSinkHelpers = null;
+                }
+            }
+            finally
+            {
+                if (lockTaken)
+                {
+                    System.Threading.Monitor.Exit(this);
+                }
+            }
             System.GC.SuppressFinalize(this);
         }
     }
