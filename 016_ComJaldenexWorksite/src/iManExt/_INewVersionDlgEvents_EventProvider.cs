@@ -115,8 +115,28 @@ namespace Com.Jaldenex.Worksite.iManExt {
         }
 
         public void Dispose() {
-            this.Finalize();
+            this.ReleaseSinks();
             GC.SuppressFinalize(this);
+        }
+
+        private void ReleaseSinks() {
+            bool flag = false;
+            try {
+                Monitor.Enter(this, ref flag);
+                if (this.m_ConnectionPoint != null) {
+                    foreach (_INewVersionDlgEvents_SinkHelper helper in this.m_aEventSinkHelpers) {
+                        this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                    }
+                    Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                    this.m_ConnectionPoint = null;
+                    this.m_aEventSinkHelpers = null;
+                }
+            }
+            finally {
+                if (flag) {
+                    Monitor.Exit(this);
+                }
+            }
         }
 
         private void Init() {

@@ -601,38 +601,6 @@ namespace Com.Jaldenex.Worksite.iManExt
         public virtual extern object SmallIcon { [DispId(30)] [MethodImpl(MethodImplOptions.InternalCall)] get; }
     }
 
-    partial class _INewVersionDlgEvents_EventProvider
-    {
-        /// <summary>Unadvises every sink still connected and lets the connection point go.</summary>
-        public void Finalize()
-        {
-            bool taken = false;
-            try
-            {
-                System.Threading.Monitor.Enter(this, ref taken);
-                if (m_ConnectionPoint != null)
-                {
-                    if (m_aEventSinkHelpers != null)
-                    {
-                        foreach (object sink in m_aEventSinkHelpers)
-                            m_ConnectionPoint.Unadvise((int)sink.GetType().GetField("m_dwCookie").GetValue(sink));
-                        m_aEventSinkHelpers.Clear();
-                    }
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
-                    m_ConnectionPoint = null;
-                }
-            }
-            catch (System.Exception)
-            {
-            }
-            finally
-            {
-                if (taken)
-                    System.Threading.Monitor.Exit(this);
-            }
-        }
-    }
-
     partial class SendDocCopyCmdClass
     {
         public virtual extern string Name { [DispId(1)] [MethodImpl(MethodImplOptions.InternalCall)] get; [DispId(1)] [MethodImpl(MethodImplOptions.InternalCall)] set; }
