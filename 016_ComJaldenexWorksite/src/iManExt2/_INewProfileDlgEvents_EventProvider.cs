@@ -418,8 +418,36 @@ namespace Com.Jaldenex.Worksite.iManExt2 {
 			this.m_wkConnectionPointContainer = new System.WeakReference(((IConnectionPointContainer)(A_1)), false);
 		}
 		
+		/// <summary>
+		/// Unadvises every sink and releases the connection point, under the same lock as the add
+		/// and remove methods. A later add connects again through Init.
+		/// </summary>
+		private void Cleanup() {
+			bool tmpd = false;
+			try {
+				System.Threading.Monitor.Enter(this, ref tmpd);
+				if ((this.m_ConnectionPoint != null)) {
+					int tmpNumEvents;
+					tmpNumEvents = this.m_aEventSinkHelpers.Count;
+					for (int tmpCounter = 0; (tmpCounter < tmpNumEvents); tmpCounter = (tmpCounter + 1)) {
+						_INewProfileDlgEvents_SinkHelper tmpEvent;
+						tmpEvent = ((_INewProfileDlgEvents_SinkHelper)(this.m_aEventSinkHelpers[tmpCounter]));
+						this.m_ConnectionPoint.Unadvise(tmpEvent.m_dwCookie);
+					}
+					Marshal.ReleaseComObject(this.m_ConnectionPoint);
+					this.m_ConnectionPoint = null;
+					this.m_aEventSinkHelpers = null;
+				}
+			}
+			finally {
+				if (tmpd) {
+					System.Threading.Monitor.Exit(this);
+				}
+			}
+		}
+		
 		public void Dispose() {
-			this.Finalize();
+			this.Cleanup();
 			System.GC.SuppressFinalize(this);
 		}
 	}
