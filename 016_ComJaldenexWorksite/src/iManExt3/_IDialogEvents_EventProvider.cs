@@ -338,9 +338,38 @@ namespace Com.Jaldenex.Worksite.iManExt3 {
 			this.m_wkConnectionPointContainer = new System.WeakReference(((IConnectionPointContainer)(A_1)), false);
 		}
 		
+		~_IDialogEvents_EventProvider() {
+			this.Cleanup();
+		}
+		
 		public void Dispose() {
-			this.Finalize();
+			this.Cleanup();
 			System.GC.SuppressFinalize(this);
+		}
+		
+		private void Cleanup() {
+			bool tmpd = false;
+			try {
+				System.Threading.Monitor.Enter(this, ref tmpd);
+				if ((this.m_ConnectionPoint == null)) {
+					return;
+				}
+				int tmpNumEvents = this.m_aEventSinkHelpers.Count;
+				for (int tmpCounter = 0; (tmpCounter < tmpNumEvents); tmpCounter = (tmpCounter + 1)) {
+					_IDialogEvents_SinkHelper tmpEvent = ((_IDialogEvents_SinkHelper)(this.m_aEventSinkHelpers[tmpCounter]));
+					this.m_ConnectionPoint.Unadvise(tmpEvent.m_dwCookie);
+				}
+				Marshal.ReleaseComObject(this.m_ConnectionPoint);
+				this.m_ConnectionPoint = null;
+				this.m_aEventSinkHelpers = null;
+			}
+			catch (System.Exception) {
+			}
+			finally {
+				if (tmpd) {
+					System.Threading.Monitor.Exit(this);
+				}
+			}
 		}
 	}
 }

@@ -357,38 +357,6 @@ namespace Com.Jaldenex.Worksite.iManExt3
         public virtual extern global::Com.Jaldenex.Worksite.iManExt.ContextItems Context { [DispId(13)] [MethodImpl(MethodImplOptions.InternalCall)] get; }
     }
 
-    partial class _IDialogEvents_EventProvider
-    {
-        /// <summary>Unadvises every sink still connected and lets the connection point go.</summary>
-        public void Finalize()
-        {
-            bool taken = false;
-            try
-            {
-                System.Threading.Monitor.Enter(this, ref taken);
-                if (m_ConnectionPoint != null)
-                {
-                    if (m_aEventSinkHelpers != null)
-                    {
-                        foreach (object sink in m_aEventSinkHelpers)
-                            m_ConnectionPoint.Unadvise((int)sink.GetType().GetField("m_dwCookie").GetValue(sink));
-                        m_aEventSinkHelpers.Clear();
-                    }
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
-                    m_ConnectionPoint = null;
-                }
-            }
-            catch (System.Exception)
-            {
-            }
-            finally
-            {
-                if (taken)
-                    System.Threading.Monitor.Exit(this);
-            }
-        }
-    }
-
     partial class _ICommandEvents_EventProvider
     {
         /// <summary>Unadvises every sink still connected and lets the connection point go.</summary>
