@@ -478,6 +478,10 @@ namespace weldaVo.Utilities
         {
             try
             {
+                if (message == null)
+                {
+                    message = exception.Message;
+                }
                 // Every call takes the lock on the current logger instance, so callers are
                 // serialized per logger.
                 lock (log)
@@ -485,8 +489,7 @@ namespace weldaVo.Utilities
                     switch (logType)
                     {
                         case ExceptionType.Fatal:
-                            // A null message throws on ToString; the outer catch swallows that and
-                            // nothing is logged.
+                            // A null message has already been replaced by the exception message.
                             Fatal(message.ToString(), exception);
                             break;
 
