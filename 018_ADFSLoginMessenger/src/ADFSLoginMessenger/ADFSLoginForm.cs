@@ -97,6 +97,9 @@ namespace ADFSLoginMessenger
             {
                 // The timeout is in seconds. For example, 30 gives an interval of 30000 ms.
                 timer1.Interval = m_timeout * 1000;
+                // Subscribed on each load, as the first completed page and the tick unsubscribe it
+                // and the form is shown again for later logins.
+                timer1.Tick += new EventHandler(timer1_Tick);
                 timer1.Enabled = true;
             }
             
@@ -302,8 +305,11 @@ namespace ADFSLoginMessenger
             if (disposing && (components != null))
             {
                 components.Dispose();
-                // Assumes the browser was created, since a null browser would throw here.
-                m_browser.Dispose();
+                // The browser may be null when its creation failed.
+                if (m_browser != null)
+                {
+                    m_browser.Dispose();
+                }
             }
             base.Dispose(disposing);
         }
