@@ -35,6 +35,7 @@ namespace Jaldenex.Worksite.Common
 			new ManualResetEvent(false),    //  eNetworkChanged
     };
     private ManualResetEvent m_eThreadExit = new ManualResetEvent(false);
+    private bool m_bOwnsThread = false;
     private ManualResetEvent m_eventNetworkChanged = (ManualResetEvent)s_ExitThreadEvent[(int)EventTypes.eNetworkChanged];
     private ManualResetEvent m_eventStop = (ManualResetEvent)s_ExitThreadEvent[(int)EventTypes.eStop];
 
@@ -92,6 +93,7 @@ namespace Jaldenex.Worksite.Common
       {
         s_oThread = new System.Threading.Thread(this.ThreadProc_CheckDMSStatus);
         s_oThread.Priority = ThreadPriority.Lowest;
+        m_bOwnsThread = true;
         s_oThread.Start(this);
       }
 
@@ -203,8 +205,7 @@ namespace Jaldenex.Worksite.Common
                   wr.Proxy = new WebProxy(_strProxy);
 
                 #region [NOTE] : enable SSL to allow multiple SSL implementation
-                System.Net.ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3
-                                        | SecurityProtocolType.Tls
+                System.Net.ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls
                                         | SecurityProtocolType.Tls11
                                         | SecurityProtocolType.Tls12;
                 #endregion
@@ -266,6 +267,8 @@ namespace Jaldenex.Worksite.Common
 
     public void Dispose()
     {
+		if (m_bOwnsThread)
+		{
 			m_eventStop.Set();
 
 			bool bCompleted = m_eThreadExit.WaitOne(3000);
@@ -279,6 +282,10 @@ namespace Jaldenex.Worksite.Common
 			catch (Exception e)
 			{
 			}
+			m_eventStop.Reset();
+			s_oThread = null;
+			m_bOwnsThread = false;
+		}
 
       Dispose(true);
       GC.SuppressFinalize(this);
@@ -356,8 +363,7 @@ namespace Jaldenex.Worksite.Common
                 wr.Timeout = 5000;
                 wr.ServicePoint.Expect100Continue = false;
                 #region [NOTE] : enable SSL to allow multiple SSL implementation
-                System.Net.ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3
-                                        | SecurityProtocolType.Tls
+                System.Net.ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls
                                         | SecurityProtocolType.Tls11
                                         | SecurityProtocolType.Tls12;
                 #endregion
