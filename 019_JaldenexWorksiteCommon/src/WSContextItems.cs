@@ -315,6 +315,8 @@ namespace Jaldenex.Worksite.Common
 		{
 			this.Remove(g_strSearchString);
 			this.Remove(g_strSearchScoe);
+			this.Remove(g_bstrSearchParameters);
+			this.Remove(g_bstrIManFolderSearchParameters);
 			this.Remove(g_bstrSerializedSearchParameters);
 			this.Remove(g_bstrSerializedIManFolderSearchParameters);
 			this.Remove(g_strCheckedoutDocuments);

@@ -212,6 +212,8 @@ namespace Lorrono.weldaVo.WorkSite.Windows {
             // Each Remove swallows errors, so keys that are not present are skipped.
             Remove(g_strSearchString);
             Remove(g_strSearchScoe);
+            Remove(g_bstrSearchParameters);
+            Remove(g_bstrIManFolderSearchParameters);
             Remove(g_bstrSerializedSearchParameters);
             Remove(g_bstrSerializedIManFolderSearchParameters);
             Remove(g_strCheckedoutDocuments);
