@@ -140,11 +140,12 @@ namespace dortaLia
                         case Microsoft.Office.Interop.Excel.XlFixedFormatType.xlTypeXPS:
                             groupBoxPDF.Visible = false;
                             groupBoxXPS.Visible = true;
-                            // Only the enabled state follows KeepIRM here. The checked state stays
-                            // as designed, and updateParams saves that checked state.
+                            // The enabled and checked states follow KeepIRM here, and
+                            // updateParams saves that checked state.
                             if (m_exportParameters.KeepIRM)
                             {
                                 checkBoxPreserve.Enabled = true;
+                                checkBoxPreserve.Checked = true;
                             }
                             break;
                         default:
@@ -209,6 +210,7 @@ namespace dortaLia
             }
 
 
+            m_exportParameters.IgnorePrintAreas = checkBoxIgnorePrintAreas.Checked;
             m_exportParameters.IncludeDocProperties = checkBoxDocumentProperties.Checked;
             m_exportParameters.KeepIRM = checkBoxPreserve.Checked;
             m_exportParameters.UseISO19005_1 = checkBoxISO.Checked;
