@@ -512,8 +512,8 @@ namespace dortaLia
         /// <summary>
         /// Standalone conversion from a path. It starts a new Office application for each call and
         /// quits it in every outcome. The output goes next to the source with a changed extension,
-        /// for example C:\docs\memo.docx becomes C:\docs\memo.PDF. The method returns that path
-        /// even when the Word or Excel branch swallowed a failure, and even for unrecognised
+        /// for example C:\docs\memo.docx becomes C:\docs\memo.PDF. The method returns an empty
+        /// path when the Word or Excel branch fails, but returns the path even for unrecognised
         /// formats where nothing was written, so the returned path does not prove the file exists.
         /// </summary>
         public string ConvertDocument(string sourceDocPath, string targetFormat)
@@ -608,8 +608,8 @@ namespace dortaLia
                     object oMissing = System.Type.Missing;
                     object objFilePath;
                     object objConfirmConversions;
-                    // Exceptions from opening or converting are swallowed. The finally block still
-                    // quits Word, and the method goes on to return the output path.
+                    // Exceptions from opening or converting are swallowed and the path is emptied,
+                    // so the caller leaves this document out. The finally block still quits Word.
                     try
                     {
                         objFilePath = sourceDocPath;
@@ -645,6 +645,7 @@ namespace dortaLia
                     }
                     catch
                     {
+                        strOutputPath = string.Empty;
                     }
                     finally
                     {
@@ -680,8 +681,8 @@ namespace dortaLia
                     Microsoft.Office.Interop.Excel.Workbook excelWorkbook = null;
                     object oExcelMissing = System.Type.Missing;
                     object excelConfirmConversions = true;        // make sure that the conversion dialog will pop up and prompt the user first
-                    // Failures are swallowed here as in the Word branch, and Excel is still quit
-                    // in the finally block.
+                    // Failures empty the path as in the Word branch, and Excel is still quit in
+                    // the finally block.
                     try
                     {
                         excelWorkbook = appExcel.Workbooks.Open(
@@ -712,6 +713,7 @@ namespace dortaLia
                     }
                     catch
                     {
+                        strOutputPath = string.Empty;
                     }
                     finally
                     {
@@ -850,7 +852,8 @@ namespace dortaLia
 
         /// <summary>
         /// Exports a Word document either by printing PostScript to the "Adobe PDF" printer and
-        /// distilling it, when the registry option is on and Distiller is registered, or through
+        /// distilling it, when the registry option is on, the target is PDF and Distiller is
+        /// registered, or through
         /// Word's ExportAsFixedFormat. bCleanup = true closes the document afterwards. The caller
         /// always remains responsible for quitting the application.
         /// </summary>
@@ -883,12 +886,12 @@ namespace dortaLia
                 if (wordDocument != null)
                 {
                     // When this is true the built-in ExportAsFixedFormat runs. It becomes true
-                    // whenever the registry option is off, the Distiller ProgID is not registered,
-                    // or the Distiller object cannot be created.
+                    // whenever the registry option is off, the target is not PDF, the Distiller
+                    // ProgID is not registered, or the Distiller object cannot be created.
                     bool bUseAdobeDistiller = false;
 
                     // If the registry key for using Adobe was set, then try and get the Distiller type
-                    if (UseAdobeNativeConversion)
+                    if (UseAdobeNativeConversion && ExportParams.ExportFormat == WdExportFormat.wdExportFormatPDF)
                     {
                         // GetTypeFromProgID returns null when the ProgID is not registered, and
                         // that case falls back to the built-in export.
@@ -1042,7 +1045,7 @@ namespace dortaLia
                     bool bUseAdobeDistiller = false;
 
                     // If the registry key for using Adobe was set, then try and get the Distiller type
-                    if (UseAdobeNativeConversion)
+                    if (UseAdobeNativeConversion && ExportParams.ExportFormat == XlFixedFormatType.xlTypePDF)
                     {
                         Type Distiller = Type.GetTypeFromProgID("PdfDistiller.PdfDistiller");
                         if (Distiller != null)
@@ -1134,7 +1137,7 @@ namespace dortaLia
                                     // window. This may belong to a different workbook if another
                                     // one is in front.
                                     object selection = excelDocument.Application.Selection;
-                                    if (selection != null)
+                                    if (selection is Microsoft.Office.Interop.Excel.Range)
                                     {
                                         Microsoft.Office.Interop.Excel.Range selectedRange = selection as Microsoft.Office.Interop.Excel.Range;
                                         selectedRange.ExportAsFixedFormat(ExportParams.ExportFormat, ExportParams.OutputFileName.ToString(), ExportParams.Quality,
@@ -1214,7 +1217,7 @@ namespace dortaLia
                     bool bUseAdobeDistiller = false;
 
                     // If the registry key for using Adobe was set, then try and get the Distiller type
-                    if (UseAdobeNativeConversion)
+                    if (UseAdobeNativeConversion && ExportParams.ExportFormat == PpFixedFormatType.ppFixedFormatTypePDF)
                     {
                         Type Distiller = Type.GetTypeFromProgID("PdfDistiller.PdfDistiller");
                         if (Distiller != null)
