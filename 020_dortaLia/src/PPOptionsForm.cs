@@ -234,11 +234,12 @@ namespace dortaLia
                         {
                             this.groupBoxPDF.Visible = false;
                             this.groupBoxXPS.Visible = true;
-                            // This only enables the box; its checked state is not restored from
-                            // the stored value.
+                            // This enables the box and restores its checked state from the stored
+                            // value.
                             if (this.m_exportParameters.KeepIRM)
                             {
                                 this.checkBoxPreserve.Enabled = true;
+                                this.checkBoxPreserve.Checked = true;
                             }
                             break;
                         }
@@ -380,9 +381,8 @@ namespace dortaLia
             else if (this.radioButtonCustom.Checked == true)
             {
                 this.m_exportParameters.RangeType = PpPrintRangeType.ppPrintNamedSlideShow;
-                // SelectedText is the highlighted part of the combo text, not the chosen item, so
-                // it can be empty.
-                this.m_exportParameters.SlideShowName = this.comboBoxCustom.SelectedText;
+                // Text holds the chosen or typed show name, matching what Load places there.
+                this.m_exportParameters.SlideShowName = this.comboBoxCustom.Text;
             }
             #endregion
 
