@@ -121,11 +121,13 @@ namespace dortaLia
                 m_reg = Registry.CurrentUser.OpenSubKey(ExportAsFixedFormatPath, true);
                 if (m_reg != null)
                 {
-                    // OpenAfterExport is never read back here, so m_OpenAfterExport always keeps
-                    // its constructor default after Load.
+                    // General options
                     RegistryKey subkey = m_reg.OpenSubKey(GeneralSubkey);
                     if (subkey != null)
                     {
+                        tryParseBool = false;
+                        if (bool.TryParse((string)subkey.GetValue(strOpenAfterExport), out tryParseBool))
+                            m_OpenAfterExport = tryParseBool;
                         subkey.Close();
                     }
 

@@ -30,5 +30,31 @@ namespace dortaLia.Tests
                 Directory.Delete(dir, true);
             }
         }
+
+        [Fact]
+        public void ExportOptionsSavedWithOpenAfterExportOffAreLoadedOff()
+        {
+            try
+            {
+                // The options dialogs save with Persist on OK and read back with Load when shown again.
+                var saved = new ExportWordParameters();
+                saved.OpenAfterExport = false;
+                Call(saved, "Persist");
+
+                var loaded = new ExportWordParameters();
+                Call(loaded, "Load");
+
+                Assert.False(loaded.OpenAfterExport);
+            }
+            finally
+            {
+                Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(@"SOFTWARE\Jaldenex\WorkSite\8.0\lanleBex\ExportAsFixedFormat", false);
+            }
+        }
+
+        private static void Call(object target, string method)
+        {
+            target.GetType().GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(target, null);
+        }
     }
 }
