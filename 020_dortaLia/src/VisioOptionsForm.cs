@@ -29,6 +29,7 @@ namespace dortaLia
             // The OK button is wired here; nothing else in this form saves the settings.
             this.buttonOK.Click += new EventHandler(this.buttonOK_Click);
             this.Load +=new EventHandler(this.VisioOptionsForm_Load);
+            this.checkBoxISO.CheckedChanged += new EventHandler(this.checkBoxISO_CheckedChanged);
         }
 
         #region "UI hook handlers"
@@ -163,10 +164,11 @@ namespace dortaLia
                     {
                         groupBoxPDF.Visible = false;
                         groupBoxXPS.Visible = true;
-                        // This only enables the box; its checked state is not restored.
+                        // This enables the box and restores its checked state.
                         if (m_exportParameters.KeepIRM)
                         {
                             checkBoxPreserve.Enabled = true;
+                            checkBoxPreserve.Checked = true;
                         }
                         break;
                     }
