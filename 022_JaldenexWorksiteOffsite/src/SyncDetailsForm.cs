@@ -543,8 +543,9 @@ namespace Jaldenex.Worksite.Offsite
 				{
 					// Saves the width and height too, but LoadWindowPlacement restores only the
 					// position.
-					key.SetValue("SyncStatusForm", string.Format("{0} {1} {2} {3}", Location.X, Location.Y,
-						Size.Width, Size.Height), RegistryValueKind.String);
+					Rectangle bounds = (WindowState == FormWindowState.Normal) ? Bounds : RestoreBounds;
+					key.SetValue("SyncStatusForm", string.Format("{0} {1} {2} {3}", bounds.X, bounds.Y,
+						bounds.Width, bounds.Height), RegistryValueKind.String);
 				}
 			}
 		}
