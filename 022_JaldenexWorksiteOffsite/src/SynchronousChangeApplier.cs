@@ -621,7 +621,7 @@ namespace Jaldenex.Worksite.Offsite
 				catch (System.Runtime.InteropServices.COMException ex_commit)
 				{
 					// Only this specific COM error code is offered to subscribers for correction
-					// and a retry; other COM errors are swallowed here, so newDoc stays null.
+					// and a retry; other COM errors are rethrown to the caller.
 					if (ex_commit.ErrorCode == -2147221200)
 					{
 						Common.SynchronizationResult synrslt = new Common.SynchronizationResult(newOnlineDoc, onlineFolder as IManDocumentFolder, profials, imCheckinDisposition.imCheckinNewDocument);
@@ -664,6 +664,8 @@ namespace Jaldenex.Worksite.Offsite
 							}
 						}
 					}
+					else
+						throw;
 				}
 
 				// If neither check-in path produced a document, the temp copy is removed and null
