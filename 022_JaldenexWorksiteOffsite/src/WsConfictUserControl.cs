@@ -972,10 +972,10 @@ namespace Jaldenex.Worksite.Offsite
                         else
                             this.rdAsNewDoc.Enabled = false;
                         this.rdAsLocalCopy.Enabled = true;
-                        // imandoc is dereferenced here without a null check, so this branch
-                        // expects the online document to be present. Overwriting online is offered
-                        // only when the online document is not indexable.
-                        if (((syncactions & SYNCHRONIZATION_ACTIONS.SYNCH_REPLACE_ORIGINAL) != 0) && !imandoc.Indexable)
+                        // imandoc may be null here when the online document is missing. Overwriting
+                        // online is offered only when the online document is present and
+                        // not indexable.
+                        if (((syncactions & SYNCHRONIZATION_ACTIONS.SYNCH_REPLACE_ORIGINAL) != 0) && imandoc != null && !imandoc.Indexable)
                             this.rdOverwriteOnline.Enabled = true;
                         else
                             this.rdOverwriteOnline.Enabled = false;
