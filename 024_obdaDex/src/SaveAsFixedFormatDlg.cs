@@ -99,9 +99,14 @@ namespace obdaDex
             frmPortableDoc.EnableNewDocument = _bEnableNewDocument;
             frmPortableDoc.EnableNewVersion = _bEnableNewVersion;
 
-            // For an application type without a control this returns null, and the next assignment
-            // throws.
+            // For an application type without a control this returns null, and the dialog is
+            // treated as cancelled.
             IExportOptionsCntrl optionsCntrl = GetOptionsCntrl(_applicationType);
+            if (optionsCntrl == null)
+            {
+                cmdSaveAsOption.SaveAsOption = SaveAsDisposition.saveAsOptionInvalid;
+                return;
+            }
             frmPortableDoc.ExportOptionsCntrl = optionsCntrl;
             optionsCntrl.ActiveDocument = _ActiveDocument;
 
