@@ -458,7 +458,7 @@ namespace Com.weldaVo.iManLibraryPicker
             // 
             // iManLibraryPickerDlg
             // 
-            this.AcceptButton = this.buttonCancel;
+            this.AcceptButton = this.buttonOK;
             resources.ApplyResources(this, "$this");
             this.AutoScaleMode = AutoScaleMode.Font;
             this.CancelButton = this.buttonCancel;

@@ -74,6 +74,36 @@ namespace iManLibraryPicker.Tests
             }
         }
 
+        [Fact]
+        public void EnterInTheDialogSavesTheTickedLibraryAsOKDoes()
+        {
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                iManLibraryPickerDlg dlg = Application.OpenForms.OfType<iManLibraryPickerDlg>().FirstOrDefault();
+                if (dlg == null || !dlg.Visible)
+                    return;
+                timer.Stop();
+                TreeNode server = Field<TreeView>(dlg, "treeView").Nodes[0];
+                server.Nodes.Cast<TreeNode>().First(n => n.Text == "Archive").Checked = true;
+                // The user presses Enter.
+                typeof(Form).GetMethod("ProcessDialogKey", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dlg, new object[] { Keys.Enter });
+            };
+            timer.Start();
+            try
+            {
+                Assert.Equal(0, HostExample.Program.Run(new[] { "command", typeof(iManLibraryPickerCmd).Assembly.Location,
+                    "Com.weldaVo.iManLibraryPicker.iManLibraryPickerCmd" }, new StringWriter()));
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(Key))
+                Assert.Equal("Archive", key.GetValue("RecentDatabases"));
+        }
+
         // Rule: the libraries the server names for link sites are not offered; a saved name ticks its
         // library whatever its case.
         [Fact]
