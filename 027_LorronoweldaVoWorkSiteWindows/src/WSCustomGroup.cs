@@ -155,12 +155,14 @@ namespace Lorrono.weldaVo.WorkSite.Windows
 							firstDayOfWeek = (firstDayOfWeek - 6) % 7;
 							break;
 						case DayOfWeek.Sunday:
-							// With Sunday today, the offset is zero whatever the culture's first
-							// weekday, so the current week starts today.
-							firstDayOfWeek = 0;
+							// With Sunday today, the offset is the culture's first weekday number,
+							// brought to zero or below after the switch.
+							firstDayOfWeek = firstDayOfWeek % 7;
 							break;
 					}
 
+					if (firstDayOfWeek > 0)
+						firstDayOfWeek -= 7;
 					newTime = DateTime.Today.AddDays(firstDayOfWeek);
 
 					originalDayOfWeek = newTime;
@@ -217,10 +219,8 @@ namespace Lorrono.weldaVo.WorkSite.Windows
 					if ((cellValue.Year == DateTime.Today.AddMonths(-1).Year) && (cellValue.Month == DateTime.Today.AddMonths(-1).Month))
 					{
 						lastMonth = DateTime.Today.AddMonths(-1);
-						// Subtracting today's day-of-month from a date one month back gives the
-						// first of last month, e.g. today on the 15th, one month earlier minus 14
-						// days is the 1st.
-						processedDate = lastMonth.AddDays(-DateTime.Today.Day + 1);
+						// The key is the first of last month.
+						processedDate = new DateTime(lastMonth.Year, lastMonth.Month, 1);
 						_wsKey = DateToDateRange(processedDate, processedDate.AddMonths(1).AddDays(-1));
 						return WSMLocalizableResources.IDS_LAST_MONTH;
 					}
