@@ -596,8 +596,10 @@ namespace Lorrono.weldaVo.WorkSite.Windows
                     {
                         if (regKey == null)
                         {
-                            // Returning here leaves the grid and this control hidden, because the
-                            // visibility lines below are skipped. EndInit still runs in finally.
+                            // The visibility lines below are skipped when returning here, so the
+                            // grid and this control are shown first. EndInit still runs in finally.
+                            this.XceedGridControl.Visible = true;
+                            this.Visible = true;
                             return;
                         }
                         if (regKey.GetValue(_sortingKey.ToString()) != null)
