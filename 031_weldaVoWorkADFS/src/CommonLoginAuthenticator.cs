@@ -156,6 +156,7 @@ namespace weldaVo.Work.ADFS
                 Logger.LogMessage(string.Format("Unexpected error encounted, {0} - {1}", ex.Message, ex.StackTrace));
                 LastErrorCode = 1;
                 LastError = ex.Message;
+                token = "";
             }
             finally
             {

@@ -164,5 +164,19 @@ namespace weldaVo.Work.ADFS.Tests
                 Assert.NotEqual(revoked.Token, new RefreshToken(server.Url).Token);
             }
         }
+
+        [Fact]
+        public void CommonLoginExecute_KeyThatCannotEncrypt_ReturnsNoTokenWithError()
+        {
+            using (var server = new StandInServer(StandInServer.User("jsmith", "secret")))
+            {
+                Assert.True(new CredentialSaver().Save(server.Url, "jsmith", "secret"));
+                var auth = NewCommonLogin(server, CommonLoginTypes.Virtual);
+                auth.PublicKey = "not a key";
+
+                Assert.Equal("", RunSta(() => auth.Execute()));
+                Assert.Equal(1, auth.LastErrorCode);
+            }
+        }
     }
 }
