@@ -97,7 +97,7 @@ namespace weldaVo.Work.ADFS
 
                 var data = rawdata.Data;
 
-                var pos = data.IndexOf("samlresponse=", StringComparison.OrdinalIgnoreCase);
+                var pos = data == null ? -1 : data.IndexOf("samlresponse=", StringComparison.OrdinalIgnoreCase);
 
                 if (pos < 0)
                 {
