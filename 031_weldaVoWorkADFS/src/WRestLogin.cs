@@ -192,11 +192,10 @@ namespace weldaVo.Work.ADFS {
             // ?features=true. This means the cache only ever holds the pre-login form of the
             // response.
             var errorCode = Api(hostUri, null, out jsonOutput, out jsonResponse);
-            // Any non-empty body is cached, including error bodies from non-200 replies. A later
-            // call then finds that body in the cache. If it parses to a non-null object, it is
-            // returned as a 200 result. If it does not parse, the call falls through to the server
-            // again.
-            if (!string.IsNullOrEmpty(jsonResponse)) {
+            // Only a non-empty body from a 200 reply is cached. A later call then finds that body
+            // in the cache. If it parses to a non-null object, it is returned as a 200 result. If
+            // it does not parse, the call falls through to the server again.
+            if (errorCode == 200 && !string.IsNullOrEmpty(jsonResponse)) {
                ResponseCache.AddPreLoginApiResponse(hostUri, jsonResponse);
             }
 
