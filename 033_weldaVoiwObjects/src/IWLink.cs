@@ -165,7 +165,7 @@ namespace weldaVo.iwObjects
             {
                 IWLink iwLink = new IWLink();
                 // The folder field is the database, "!" and the number, e.g. "LIB!7".
-                iwLink.Value = string.Format("iwl:dms={0}&lib ={1}&folder={2}!{3}", server, database, database, folderNum);
+                iwLink.Value = string.Format("iwl:dms={0}&lib={1}&folder={2}!{3}", server, database, database, folderNum);
                 return iwLink;
             }
 
