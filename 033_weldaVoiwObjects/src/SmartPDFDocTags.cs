@@ -109,7 +109,7 @@ namespace weldaVo.iwObjects
 
                 // FromXml can return null for a malformed child, and IsEmailDomainMatched throws
                 // if either address cannot be parsed by MailAddress.
-                if (tag.IsEmailDomainMatched(docTag.SenderEmail))
+                if (docTag != null && tag.IsEmailDomainMatched(docTag.SenderEmail))
                 {
                     matchedTags.Add(element);
                 }
@@ -132,7 +132,7 @@ namespace weldaVo.iwObjects
             {
                 IWMailFileProperties t = WMailFileProperties.FromXml(element.ToString());
 
-                if (tag.IsEmailDomainMatched(t.SenderEmail))
+                if (t != null && tag.IsEmailDomainMatched(t.SenderEmail))
                 {
                     return true;
                 }

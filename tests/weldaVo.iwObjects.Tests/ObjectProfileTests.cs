@@ -10,5 +10,18 @@ namespace weldaVo.iwObjects.Tests
         {
             Assert.Equal("iwl:dms=srv&lib=LIB1&folder=LIB1!7", IWLink.FromFolderProfile("srv", "LIB1", 7).ToString());
         }
+
+        [Fact]
+        public void MailTagsSkipAChildThatIsNoTag()
+        {
+            var tags = SmartPDFDocTags.Create("<im><note /></im>");
+            Assert.True(tags.Add(new WMailFileProperties { DocumentId = "LIB1!100.1", SenderId = "JSMITH", SenderEmail = "jsmith@example.com", Database = "LIB1" }));
+            var sameDomain = new WMailFileProperties { SenderEmail = "ann@example.com" };
+
+            Assert.True(tags.FindMatch(sameDomain));
+            tags.RemoveAllMatches(sameDomain);
+            Assert.Empty(tags.Tags);
+            Assert.False(tags.FindMatch(sameDomain));
+        }
     }
 }
