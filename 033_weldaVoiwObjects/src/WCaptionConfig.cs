@@ -115,7 +115,7 @@ namespace weldaVo.iwObjects
 
                             try
                             {
-                                IWEnumCaptionID idEnum = (IWEnumCaptionID)Convert.ChangeType(id, typeof(IWEnumCaptionID));
+                                IWEnumCaptionID idEnum = (IWEnumCaptionID)Enum.Parse(typeof(IWEnumCaptionID), id);
                                 _captionIDList += WCaptionInfo.GetIDByEnumID(idEnum);
                             }
                             catch
