@@ -111,7 +111,7 @@ namespace weldaVo.iwObjects
             root.AppendChild(homeServerNameNode);
 
             XmlElement homeServerLastAccessedDateTimeDataNode = xmlDocument.CreateElement(string.Empty, HOME_SERVER_LAST_ACCESSED_DATE_TIME_XML_ELEMENT, string.Empty);
-            // Written in the current culture's format and read back with DateTime.Parse, so the
+            // Written in the current culture's format and read back with DateTime.TryParse, so the
             // file only round-trips under the same culture settings.
             XmlText homeServerLastAccessedDateTimeTextNode = xmlDocument.CreateTextNode(lastAccessedDateTime.ToString());
             homeServerLastAccessedDateTimeDataNode.AppendChild(homeServerLastAccessedDateTimeTextNode);
@@ -181,9 +181,11 @@ namespace weldaVo.iwObjects
             if (homeServerConfigurationXmlDocument != null)
             {
                 string homeServerName = homeServerConfigurationXmlDocument.SelectSingleNode(HOME_SERVER_NAME_XPATH).InnerText;
-                // Both nodes must exist and the date must parse, or this throws instead of
-                // returning null.
-                DateTime lastAccessedDateTime = DateTime.Parse(homeServerConfigurationXmlDocument.SelectSingleNode(HOME_SERVER_LAST_ACCESSED_TIME).InnerText);
+                // Both nodes must exist, or this throws instead of returning null. A date that
+                // cannot be read is left as MinValue and counts as long expired.
+                string lastAccessedText = homeServerConfigurationXmlDocument.SelectSingleNode(HOME_SERVER_LAST_ACCESSED_TIME).InnerText;
+                DateTime lastAccessedDateTime;
+                DateTime.TryParse(lastAccessedText, out lastAccessedDateTime);
                 homeServer = new HomeServer(homeServerName, lastAccessedDateTime);
             }
 
