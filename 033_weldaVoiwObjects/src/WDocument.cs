@@ -1288,7 +1288,9 @@ namespace weldaVo.iwObjects
                 checkout_date = checkout_date,
                 checkout_comments = checkout_comments,
                 documentSecurity = documentSecurity == null ? null : documentSecurity.Clone(),
-                VirtualID = VirtualID
+                VirtualID = VirtualID,
+                Hash = Hash,
+                RequiredFields = RequiredFields
             };
             object val;
 

@@ -6,12 +6,6 @@ namespace weldaVo.iwObjects.Tests
     public class ObjectProfileTests
     {
         [Fact]
-        public void FolderLinkNamesItsLibrary()
-        {
-            Assert.Equal("iwl:dms=srv&lib=LIB1&folder=LIB1!7", IWLink.FromFolderProfile("srv", "LIB1", 7).ToString());
-        }
-
-        [Fact]
         public void MailTagsSkipAChildThatIsNoTag()
         {
             var tags = SmartPDFDocTags.Create("<im><note /></im>");
@@ -22,6 +16,19 @@ namespace weldaVo.iwObjects.Tests
             tags.RemoveAllMatches(sameDomain);
             Assert.Empty(tags.Tags);
             Assert.False(tags.FindMatch(sameDomain));
+        }
+
+        [Fact]
+        public void FolderLinkNamesItsLibrary()
+        {
+            Assert.Equal("iwl:dms=srv&lib=LIB1&folder=LIB1!7", IWLink.FromFolderProfile("srv", "LIB1", 7).ToString());
+        }
+
+        [Fact]
+        public void DocumentCopyKeepsItsHash()
+        {
+            var doc = new WDocument("{\"database\":\"LIB1\",\"id\":\"LIB1!100.1\",\"document_number\":100,\"version\":1,\"hash\":\"9f86d081\"}");
+            Assert.Equal("9f86d081", ((WDocument)doc.Clone()).Hash);
         }
     }
 }
