@@ -129,7 +129,7 @@ namespace weldaVo.iwObjects
             }
 
             if (BaseVersion == 0)
-                BaseVersion = Conver2Long(Regex.Match(strID, "\\.([0-9]+)"));
+                BaseVersion = Conver2Long(Regex.Match(strID, "(?:!|\\()[0-9]+\\.([0-9]+)"));
 
             if (bAddServer)
             {
@@ -257,7 +257,7 @@ namespace weldaVo.iwObjects
                 if (BaseVersion == 0)
                     BaseVersion = Conver2Long(Regex.Match(iwlID, "ver=([0-9]+)"));
 
-                if(string.IsNullOrEmpty(ObjectID))
+                if(string.IsNullOrEmpty(ObjectID) || ObjectID == iwlID)
                     _id = string.Format("{0}!{1}.{2}", Database, BaseNumber, BaseVersion);
             }
         }

@@ -6,6 +6,16 @@ namespace weldaVo.iwObjects.Tests
     public class ObjectProfileTests
     {
         [Fact]
+        public void ObjectIdIsReadFromLegacyLinkAndDottedServerName()
+        {
+            Assert.Equal("LIB1!12.3", new WObject(null, "iwl:dms=srv&lib=LIB1&num=12&ver=3").ObjectID);
+
+            var obj = new WObject(null, "dms.2:LIB1!12.3");
+            Assert.Equal(3, obj.BaseVersion);
+            Assert.Equal("LIB1!12.3", obj.ObjectID);
+        }
+
+        [Fact]
         public void MailTagsSkipAChildThatIsNoTag()
         {
             var tags = SmartPDFDocTags.Create("<im><note /></im>");
