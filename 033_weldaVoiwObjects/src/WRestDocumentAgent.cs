@@ -438,7 +438,7 @@ namespace weldaVo.iwObjects
             (WGlobals.PlugInHost as IWPlugInHostCallback)?.OnBeforeDocumentDownload(wDoc, wDoc.Server?.Display_name, downloadFilePath);
 
             // Only a warning; the download still goes ahead.
-            if (Path.GetDirectoryName(downloadFilePath).EndsWith(@"work\recent", StringComparison.OrdinalIgnoreCase))
+            if (Path.GetDirectoryName(downloadFilePath)?.EndsWith(@"work\recent", StringComparison.OrdinalIgnoreCase) == true)
             {
                 Log.Warn($"!!! download document to the root of work recent, doc id: {wDoc.ID}, workspace id: {wDoc.workspace_id}, workspace name: {wDoc.workspace_name}");
             }
