@@ -37,8 +37,8 @@ namespace weldaVo.iwObjects
 
             if (QueryBuilder == null)
             {
-                // Created lazily on the first Add. Enumerating before any Add throws, because
-                // QueryBuilder is still null.
+                // Created lazily on the first Add. Enumerating before any Add yields an empty
+                // sequence.
                 QueryBuilder = new Dictionary<string, string>();
             }
             // Dictionary.Add throws ArgumentException on a duplicate name, so each parameter can
@@ -78,12 +78,12 @@ namespace weldaVo.iwObjects
         /// <returns></returns>
         public IEnumerator<KeyValuePair<string, string>> GetEnumerator()
         {
-            return QueryBuilder.GetEnumerator();
+            return (QueryBuilder ?? new Dictionary<string, string>()).GetEnumerator();
         }
 
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
         {
-            return QueryBuilder.GetEnumerator();
+            return (QueryBuilder ?? new Dictionary<string, string>()).GetEnumerator();
         }
         #endregion
     }

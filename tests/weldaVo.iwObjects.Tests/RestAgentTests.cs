@@ -37,6 +37,14 @@ namespace weldaVo.iwObjects.Tests
         }
 
         [Fact]
+        public void ListsDocumentsWithAQueryThatHasNoParameters()
+        {
+            var server = ServerFixture.LoggedInServer();
+            var docs = server.RestAgency.DocumentAgent.GetDocuments(Lib, new WRestQuery());
+            Assert.Contains(docs, d => d.DocNum == 100);
+        }
+
+        [Fact]
         public void ReadsOperationsAndPath()
         {
             var c = ServerFixture.Connector(ServerFixture.LoggedInServer());
