@@ -176,9 +176,9 @@ namespace weldaVo.iwObjects
 
             lock (m_lockobj)
             {
-                // The returned task is not awaited, so for a URL already tested the result may not
-                // be set yet when it is read below.
-                TestConnection1();
+                // The test runs on a pool thread and is waited for, so the result is set before it
+                // is read below.
+                Task.Run(() => TestConnection1()).Wait();
             }
 
             if (!m_bReachable)
