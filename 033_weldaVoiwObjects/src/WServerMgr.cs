@@ -1265,7 +1265,7 @@ namespace weldaVo.iwObjects
 			{
 				// Note, offline doc has IID like offline://abc.doc
 				// so the DB name is missing
-				if (string.Compare(dbName, "offline", StringComparison.OrdinalIgnoreCase) != 0 && !server.DatabaseExists(dbName))
+				if (!string.IsNullOrEmpty(dbName) && string.Compare(dbName, "offline", StringComparison.OrdinalIgnoreCase) != 0 && !server.DatabaseExists(dbName))
 				{
 					// Connected, but no such document data. retry
 					if (contextItems != null)
@@ -1500,11 +1500,13 @@ namespace weldaVo.iwObjects
 
 			// The user file is not read when it is the same path as the roaming file, so each
 			// server is not listed twice.
-			if (bGetUserConfig && !string.IsNullOrEmpty(_userConfigFile) && FileUtil.FileExists(_userConfigFile) == 1 &&
+			if ((bGetUserConfig || bGetServerConfig) && !string.IsNullOrEmpty(_userConfigFile) && FileUtil.FileExists(_userConfigFile) == 1 &&
 				string.Compare(_userConfigFile, _roamingConfigFile, StringComparison.OrdinalIgnoreCase) != 0)
 			{
 				_servers = GetServersByConfig(_userConfigFile);
 			}
+			else if (bGetServerConfig)
+				_servers = null;
 			
 			// Roaming servers are appended after user servers, so user entries come first, and
 			// Item(0) becomes the default preferred server.
@@ -1866,7 +1868,7 @@ namespace weldaVo.iwObjects
                 {
                     case -1:
                         // status unknown: follow the preferred server's status
-                        if (candidate != _preferredServer && _preferredServer.LastReachableStatus == 1)
+                        if (candidate != _preferredServer && _preferredServer?.LastReachableStatus == 1)
                         {
                             maybeReachable = true;
                             return true;
