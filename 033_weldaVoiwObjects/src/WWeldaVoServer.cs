@@ -86,6 +86,7 @@ namespace weldaVo.iwObjects
 					Authentication = null;
 
 					_initGetDB = false;
+					_port = 0;
 					_failedCount = 0;
 					_lastFailedTime = DateTime.MinValue;
 				}
