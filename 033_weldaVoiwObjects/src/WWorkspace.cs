@@ -673,10 +673,10 @@ namespace weldaVo.iwObjects
             SetAttributeByID(WSProfileAttributeID.imProfileAttrRetainDays, obj.SelectToken("retain_days"));
 
             // owner
-            Owner = obj.SelectToken("owner")?.ToString();
+            if (obj.SelectToken("owner") != null) Owner = obj.SelectToken("owner").ToString();
 
-            // operator_description
-            Owner_Description = obj.SelectToken("operator_description")?.ToString();
+            // owner_description
+            if (obj.SelectToken("owner_description") != null) Owner_Description = obj.SelectToken("owner_description").ToString();
 
             // size
             SetAttributeByID(WSProfileAttributeID.imProfileAttrSize, obj.SelectToken("size"));

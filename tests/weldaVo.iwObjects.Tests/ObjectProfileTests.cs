@@ -16,6 +16,15 @@ namespace weldaVo.iwObjects.Tests
         }
 
         [Fact]
+        public void WorkspaceProfileWithoutOwnerKeepsItsAuthor()
+        {
+            var ws = new WWorkspace("{\"wstype\":\"workspace\",\"database\":\"LIB1\",\"id\":\"LIB1!5\",\"author\":\"JSMITH\"," +
+                "\"author_description\":\"John Smith\",\"operator\":\"AJONES\",\"operator_description\":\"Ann Jones\"}");
+            Assert.Equal("JSMITH", ws.Owner);
+            Assert.Equal("John Smith", ws.Owner_Description);
+        }
+
+        [Fact]
         public void MailTagsSkipAChildThatIsNoTag()
         {
             var tags = SmartPDFDocTags.Create("<im><note /></im>");
