@@ -683,8 +683,12 @@ namespace pelvoTra
                 {
                     Directory.CreateDirectory(DBFilePath);
                 }
+                DBFilePath = Path.Combine(DBFilePath, "zalneLioDB.sdf");
             }
-            DBFilePath = Path.Combine(DBFilePath, "zalneLioDB.sdf");
+            else
+            {
+                DBFilePath = BackUpSourceSDFPath;
+            }
 
             if (IsBackup)
             {
@@ -941,9 +945,9 @@ namespace pelvoTra
             }
             finally
             {
-                objSourceFile.Close();
-                objDeCompressionStream.Close();
-                objDestinationFile.Close();
+                if (objSourceFile != null) objSourceFile.Close();
+                if (objDeCompressionStream != null) objDeCompressionStream.Close();
+                if (objDestinationFile != null) objDestinationFile.Close();
             }
 
         }

@@ -104,6 +104,17 @@ namespace pelvoTra.Tests
         }
 
         [Fact]
+        public void BackupOfTheDatabaseFileGivenAfterB()
+        {
+            Seed();
+            // the database the restore made, named in full
+            string sdf = Path.Combine(_dir, "appdata", "Jaldenex", "WorkSite", "zalneLioDB.sdf");
+            string given = Path.Combine(_dir, "given.bkp");
+            Assert.Contains("Operation completed succesfully", Run(given, "/B", sdf));
+            Assert.Equal(Expected, ReadBackup(given));
+        }
+
+        [Fact]
         public void FolderArgumentGetsTheFixedBackupName()
         {
             Seed();
