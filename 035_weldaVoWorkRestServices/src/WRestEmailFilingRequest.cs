@@ -442,14 +442,15 @@ namespace weldaVo.Work.RestServices
         get; set;
       }
       /// <summary>
-      /// The wire form of the submit date; nothing in this class copies SubmitDate into it, so it
-      /// must be set directly to reach the body.
+      /// The wire form of the submit date; when not set directly, it is taken from SubmitDate.
       /// </summary>
       [DataMember(Name = "submit_date", EmitDefaultValue = false)]
       public string submit_date
       {
-        get; set;
+        get { return submitDate ?? WRestJsonConvert.SerializeDateTime(SubmitDate); }
+        set { submitDate = value; }
       }
+      private string submitDate;
       /// <summary>
       /// Required for POST.
       /// Date and time the email was submitted.
@@ -457,7 +458,7 @@ namespace weldaVo.Work.RestServices
       [IgnoreDataMember]
       public DateTime? SubmitDate
       {
-        // Not serialized; setting only this property sends no submit_date.
+        // Not serialized itself; it is sent through submit_date.
         get; set;
       }
       /// <summary>
