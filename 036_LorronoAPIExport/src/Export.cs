@@ -545,7 +545,9 @@ namespace Lorrono.API.Export{
       {
         throw new ExportException("Export Error: Invalid option type.");
       }
-      else if(config.ConfigOptionValue != 1 && config.ConfigOptionValue != 0)
+      else if(config.ConfigOptionValue != 1 && config.ConfigOptionValue != 0 &&
+              !(config.ConfigOptionType == KVCFG_LOGICALPDF &&
+                (config.ConfigOptionValue == PDF_LOGICAL_ORDER_RTL || config.ConfigOptionValue == PDF_LOGICAL_ORDER_AUTO)))
       {
         throw new ExportException("Export Error: Invalid option value.");
       }

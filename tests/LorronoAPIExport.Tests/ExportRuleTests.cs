@@ -66,6 +66,18 @@ namespace LorronoAPIExport.Tests
         }
 
         [Fact]
+        public void PdfLogicalOrderTakesRightToLeftAndAutoModes()
+        {
+            using (HtmlExport export = new HtmlExport())
+            {
+                export.SetConfigOption(new ConfigOption(Export.KVCFG_LOGICALPDF, Export.PDF_LOGICAL_ORDER_RTL));
+                export.SetConfigOption(new ConfigOption(Export.KVCFG_LOGICALPDF, Export.PDF_LOGICAL_ORDER_AUTO));
+                Assert.Equal(Export.PDF_LOGICAL_ORDER_AUTO, export.GetConfigOption(Export.KVCFG_LOGICALPDF).ConfigOptionValue);
+                Assert.Contains("<p>See you</p>", ToHtml(export, "Memo\nSee you\n"));
+            }
+        }
+
+        [Fact]
         public void CancelledByContinueCallback()
         {
             using (HtmlExport export = new HtmlExport())
