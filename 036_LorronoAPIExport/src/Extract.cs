@@ -831,6 +831,7 @@ namespace Lorrono.API.Export
 			catch (Exception ex)
 			{
 				Console.WriteLine(ex.Message + "\n" + ex.StackTrace);
+				throw;
 			}
 			finally
 			{
