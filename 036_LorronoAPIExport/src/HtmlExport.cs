@@ -320,6 +320,7 @@ namespace Lorrono.API.Export
                 // the same context down twice.
                 m_KVHTMLInterfaceEx.fpShutDown(m_exportCtx);
                 m_exportCtx = new HandleRef(this, IntPtr.Zero);
+                m_extractAPI = null;
             }
             // Once Dispose has run, the finalizer is no longer called.
             GC.SuppressFinalize(this);
@@ -1543,8 +1544,8 @@ namespace Lorrono.API.Export
         {
             if (m_extractAPI == null)
             {
-                // The Extract helper is built once and receives the context handle as it is at
-                // that moment. Every Extract entry point calls InitExportSession first, so the
+                // The Extract helper is built once per context and receives the context handle as
+                // it is at that moment. Every Extract entry point calls InitExportSession first, so the
                 // handle the helper receives is never zero.
                 m_extractAPI = new Extract(this, this.m_exportCtx, m_streamIO);
             }
