@@ -918,10 +918,10 @@ namespace Lorrono.API.Export
                                 break;
                             case SummaryInfoType.KV_IEEE8:
                                 {
-                                    // The eight bytes are kept as their integer bit pattern.
-                                    // Nothing here reinterprets them as a double.
+                                    // The eight bytes are the bit pattern of a double and are
+                                    // reinterpreted as one, not converted as an integer.
                                     Int64 val64 = Marshal.ReadInt64(sum.data);
-                                    sumInfoElement.DataIEEE8 = val64;
+                                    sumInfoElement.DataIEEE8 = BitConverter.Int64BitsToDouble(val64);
                                 }
                                 break;
                             case SummaryInfoType.KV_Other:

@@ -176,6 +176,7 @@ namespace Lorrono.API.Export {
             if (m_exportCtx.Handle != IntPtr.Zero) {
                 m_KVXMLInterface.fpShutDown(m_exportCtx);
                 m_exportCtx = new HandleRef(this, IntPtr.Zero);
+                m_extractAPI = null;
             }
             GC.SuppressFinalize(this);
         }
@@ -621,7 +622,7 @@ namespace Lorrono.API.Export {
                                 break;
                             case SummaryInfoType.KV_IEEE8:
                                 tmp = Marshal.ReadInt64(element.data);
-                                sumInfoElem.DataIEEE8 = tmp;
+                                sumInfoElem.DataIEEE8 = BitConverter.Int64BitsToDouble(tmp);
                                 break;
                             case SummaryInfoType.KV_Other:
                                 sumInfoElem.Data = "";
@@ -896,7 +897,7 @@ namespace Lorrono.API.Export {
          * Extract API
          **********************/
         private void InitExtractAPI() {
-            // Created once per object, with the context that exists at that moment; every caller
+            // Created once per context, with the context that exists at that moment; every caller
             // runs InitExportSession first, so that context is not zero.
             if (m_extractAPI == null) {
                 m_extractAPI = new Extract(this, this.m_exportCtx, this.m_streamIO);
