@@ -49,16 +49,17 @@ namespace LNDViewer
                     {
                         if (File.Exists(arg))
                         {
-                            viewerForm = new LNDViewForm(this, arg, bPrint);
-                            viewerForm.Show();
+                            LNDViewForm newForm = new LNDViewForm(this, arg, bPrint);
+                            newForm.Show();
+                            viewerForm = newForm;
                             // This counts the open viewer forms. Each form calls ReduceRefCount
                             // when it closes.
                             _refCount += 1;
                         }
                     }
-                    catch
+                    catch (Exception ex)
                     {
-                        viewerForm = null;
+                        MessageBox.Show(ex.Message, arg);
                     }
                 }
             }
