@@ -267,6 +267,8 @@ namespace Com.Jaldenex.MobileMode
             if (log.IsDebugEnabled) log.Debug("Configure: Attempt #" + attempts);
             // Up to 5 attempts with a 1000 ms sleep between failures; the fifth failure rethrows,
             // so a caller can block for about 4 seconds before seeing the error.
+            lock (this)
+            {
             while (!this.m_Configured && attempts < 5)
             {
                 try
@@ -351,6 +353,7 @@ namespace Com.Jaldenex.MobileMode
                     if (retriesLeft == 0) throw e;
                     Thread.Sleep(1000);
                 }
+            }
             }
 
 
@@ -808,8 +811,8 @@ namespace Com.Jaldenex.MobileMode
         void IOSDMS.VerifyInitialized()
         {
             // The lock serialises callers coming through this path, such as BeginVerifyInitialized
-            // on the thread pool, so that configuration runs once; other members call Configure
-            // without locking.
+            // on the thread pool, so that configuration runs once; Configure takes the same lock
+            // for other members.
             lock (this)
             {
                 if (!this.m_Configured)
