@@ -39,8 +39,9 @@ namespace Com.Jaldenex.MobileMode
             // constructor call with the same SID would try to add the same moniker again.
             m_DMSed.DMS.Cache.Add(this.Monikered, this);
 
-            // The SID is used only for the moniker. m_SID is not set here, so Number does not
-            // return the sid passed in.
+            // The SID is used for the moniker and stored in m_SID, so Number returns the sid
+            // passed in.
+            m_SID = sid;
             Initialize(name, val);
         }
 
@@ -161,7 +162,7 @@ namespace Com.Jaldenex.MobileMode
         #region Number
 
         /// <summary>
-        /// Returns m_SID, which the constructor shown never assigns.
+        /// Returns m_SID, which the constructor assigns from the sid passed in.
         /// </summary>
         public int Number
         {
