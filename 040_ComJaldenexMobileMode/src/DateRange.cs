@@ -242,12 +242,13 @@ namespace Com.Jaldenex.MobileMode
 				}
 				case imGranularity.kimGranularityQuarter:
 				{
-					// Starts from the last day of the month before moving to the quarter's last
-					// month: May gives 2-(5-1)%3 = 1, so 1 month ahead to June. AddMonths clips
-					// the day to that month's length.
-					DateTime dt = new DateTime( dtBase.Year, dtBase.Month, DateTime.DaysInMonth( dtBase.Year, dtBase.Month ), 23, 59, 59, 999 );
+					// Starts from the first day of the month before moving to the quarter's last
+					// month: May gives 2-(5-1)%3 = 1, so 1 month ahead to June. The day is then
+					// moved to that month's last day.
+					DateTime dt = new DateTime( dtBase.Year, dtBase.Month, 1, 23, 59, 59, 999 );
 					int num_virtual_days = 2-(dt.Month-1)%3 ;
-					return dt.AddMonths( num_virtual_days );
+					dt = dt.AddMonths( num_virtual_days );
+					return dt.AddDays( DateTime.DaysInMonth( dt.Year, dt.Month ) - 1 );
 				}
 				case imGranularity.kimGranularityYear:
 				{
@@ -548,24 +549,24 @@ namespace Com.Jaldenex.MobileMode
 				string strDateRange = "";
 				if( AbsoluteStartDate.IsSet )
 				{
-					strDateRange = AbsoluteStartDate.Value.ToString( s_DateFormat );
+					strDateRange = AbsoluteStartDate.Value.ToString( s_DateFormat, System.Globalization.CultureInfo.InvariantCulture );
 				}
 				else
 				{
 					// An unset bound is written as DateTime.MinValue or MaxValue, so the output
 					// always has two dates.
-					strDateRange = GetTheBeginningOfAllTime().ToString( s_DateFormat );
+					strDateRange = GetTheBeginningOfAllTime().ToString( s_DateFormat, System.Globalization.CultureInfo.InvariantCulture );
 				}
 
 				strDateRange += s_Separator ;
 
 				if( AbsoluteEndDate.IsSet )
 				{
-					strDateRange += AbsoluteEndDate.Value.ToString( s_DateFormat );
+					strDateRange += AbsoluteEndDate.Value.ToString( s_DateFormat, System.Globalization.CultureInfo.InvariantCulture );
 				}
 				else
 				{
-					strDateRange += GetTheEndOfAllTime().ToString( s_DateFormat );
+					strDateRange += GetTheEndOfAllTime().ToString( s_DateFormat, System.Globalization.CultureInfo.InvariantCulture );
 				}
 
 				return strDateRange ;
@@ -591,7 +592,7 @@ namespace Com.Jaldenex.MobileMode
 				if( InternalRelativeEndDate.IsSet )
 				{
 					DateTime dtEnd = GetEndOfInterval( DateTime.Now, InternalRelativeGranularity );
-					DateTime dtEndAbs = AddUnitOfGranularity( dtEnd, InternalRelativeGranularity, InternalRelativeEndDate.Value );
+					DateTime dtEndAbs = GetEndOfInterval( AddUnitOfGranularity( dtEnd, InternalRelativeGranularity, InternalRelativeEndDate.Value ), InternalRelativeGranularity );
 					strDateRange += dtEndAbs.ToString();
 				}
 				else
@@ -636,13 +637,13 @@ namespace Com.Jaldenex.MobileMode
 					if( AbsoluteStartDate.IsSet )
 					{
 						DateTime dt = AbsoluteStartDate.Value ;
-						strDateRange = dt.ToString( s_DateFormat );
+						strDateRange = dt.ToString( s_DateFormat, System.Globalization.CultureInfo.InvariantCulture );
 					}
 					strDateRange += s_Separator ;
 					if( AbsoluteEndDate.IsSet )
 					{
 						DateTime dt = AbsoluteEndDate.Value ;
-						strDateRange += dt.ToString( s_DateFormat );
+						strDateRange += dt.ToString( s_DateFormat, System.Globalization.CultureInfo.InvariantCulture );
 					}
 
 					return strDateRange ;

@@ -243,5 +243,28 @@ namespace MobileMode.Tests
             Assert.Equal(0, relative.RelativeEndDate.Value);
             Assert.Equal(imGranularity.kimGranularityDay, relative.RelativeGranularity);
         }
+
+        /// <summary>An absolute range reads back in its fixed "MM/dd/yyyy" pattern whatever the current culture's date separator.</summary>
+        [Fact]
+        public void AnAbsoluteRangeReadsBackInItsFixedPattern()
+        {
+            Seed();
+            var dms = (OfflineDMS)CreateDms();
+            dms.LocaleID = 1033;
+            IManDateRange absolute = dms.CreateDateRange();
+            absolute.Value = "05/06/2024 - 05/08/2024";
+
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                Assert.Equal("05/06/2024 - 05/08/2024", absolute.Value);
+                Assert.Equal("05/06/2024 - 05/08/2024", ((Com.Jaldenex.MobileMode.DateRange)absolute).AgnosticValue);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
 }
 }
