@@ -701,6 +701,8 @@ namespace Com.Jaldenex.MobileMode
 
             newDocument.m_Profile.CopyFrom(this.m_Profile);
 
+            newDocument.m_Profile.PopulateOffsiteDocument();
+
             newDocument.m_Profile.InternalOffsiteDocument.VERSION = newVersion;
 
             bool bReturn = false;
