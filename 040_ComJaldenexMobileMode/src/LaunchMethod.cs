@@ -452,7 +452,7 @@ namespace Com.Jaldenex.MobileMode
 			// Both the id map and the ordered list are updated so that they stay in step. The map
 			// is asked to drop the element read from the list, before the list entry is removed by
 			// position.
-			m_LaunchMethodsByID.Remove( m_LaunchMethods[OneBasedIndex-1] );
+			m_LaunchMethodsByID.Remove( ((LaunchMethod) m_LaunchMethods[OneBasedIndex-1]).ObjectID );
 			m_LaunchMethods.RemoveAt(OneBasedIndex-1);
 		}
 		internal void InternalRemoveByID(string mk)
@@ -598,21 +598,19 @@ namespace Com.Jaldenex.MobileMode
 		}
 		
 		/// <summary>
-		/// This does not populate the list first, so it reads 0 until an accessor that populates
-		/// has run.
+		/// This populates the list first if it has not been populated yet.
 		/// </summary>
 		public int Count
 		{
-			get { return this.InternalCount; }
+			get { LazyPopulateIfNotAlready(); return this.InternalCount; }
 		}
 
 		/// <summary>
-		/// This reads the list as it currently stands and does not populate it first, the same as
-		/// Count.
+		/// This populates the list first if it has not been populated yet, the same as Count.
 		/// </summary>
 		public bool Empty
 		{
-			get { return this.InternalEmpty; }
+			get { LazyPopulateIfNotAlready(); return this.InternalEmpty; }
 		}
 		
 		public bool Overflow

@@ -244,6 +244,26 @@ namespace MobileMode.Tests
             Assert.Equal(imGranularity.kimGranularityDay, relative.RelativeGranularity);
         }
 
+        /// <summary>A database's launch methods as counted before any item is read: one primary, one other.</summary>
+        [Fact]
+        public void LaunchMethodsAreCountedBeforeAnyItemIsRead()
+        {
+            Seed();
+            Assert.True(DBManager.RunTrans(DbName, db =>
+            {
+                db.ExecuteCommand("DELETE FROM DORVIZO_APPS");
+                db.DORVIZO_APPS.InsertOnSubmit(new DORVIZO_APPS { APPNAME = "WINWORD", T_ALIAS = "WORD", PRIMARYAPP = "Y", DDE = "N", ODMA = "N" });
+                db.DORVIZO_APPS.InsertOnSubmit(new DORVIZO_APPS { APPNAME = "WORDPAD", T_ALIAS = "WORD", PRIMARYAPP = "N", DDE = "N", ODMA = "N" });
+                return true;
+            }));
+            var database = (Com.Jaldenex.MobileMode.Database)Session(CreateDms()).Databases.Cast<IManDatabase>().First(d => d.Name == DbName);
+
+            var primary = (Com.Jaldenex.MobileMode.LaunchMethods)database.PrimaryApplications;
+            Assert.Equal(1, primary.Count);
+            var others = (Com.Jaldenex.MobileMode.LaunchMethods)database.NonPrimaryApplications;
+            Assert.False(others.Empty);
+        }
+
         /// <summary>An absolute range reads back in its fixed "MM/dd/yyyy" pattern whatever the current culture's date separator.</summary>
         [Fact]
         public void AnAbsoluteRangeReadsBackInItsFixedPattern()
