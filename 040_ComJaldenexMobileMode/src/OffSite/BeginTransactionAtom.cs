@@ -81,7 +81,7 @@ namespace Com.Jaldenex.MobileMode.OffSite
                 // Only text ended by a tab counts as a field. The newline after the last tab is
                 // never read as a field, and a line with no tab yields zero fields.
                 iEnd = strBeginAtomDesc_.IndexOf(strDelimitingChar, iStart);
-                IM_ASSERT(iStart <= iEnd);
+                IM_ASSERT(iEnd == -1 || iStart <= iEnd);
                 if (iEnd == -1)
                 {
                     bValid = false;
@@ -203,6 +203,7 @@ namespace Com.Jaldenex.MobileMode.OffSite
                 System.Text.ASCIIEncoding encoder = new System.Text.ASCIIEncoding();
                 byte[] bArr = encoder.GetBytes(strWrite);
                 fileTransactionStream_.Write(bArr, 0, bArr.Length);
+                iBytesWritten = bArr.Length;
             }
             catch (Exception e)
             {
