@@ -475,7 +475,9 @@ namespace Com.Jaldenex.MobileMode.OffSite
                 UpgradeDB(strDBPath);
                 // UpgradeDB must run before the SqlCeConnection is opened, or a 3.5 file would
                 // fail to open under the 4.0 engine.
-                Com.Jaldenex.MobileMode.Db.Iman db = (new Com.Jaldenex.MobileMode.Db.Iman(new SqlCeConnection(makeConnectionString(strDbName_, strDBPath))))
+                Com.Jaldenex.MobileMode.Db.Iman db = (new Com.Jaldenex.MobileMode.Db.Iman(DBConnectionType.Compact == ms_DBConnectionType
+                        ? (IDbConnection)new SqlCeConnection(makeConnectionString(strDbName_, strDBPath))
+                        : new SqlConnection(makeConnectionString(strDbName_, strDBPath))))
                     .initDatabase(strDbName_, strDBPath, strLogPath, makeDatabaseExistenceTest<Com.Jaldenex.MobileMode.Db.Iman>(), createImanDatabase, bWriteable_);
 
                 // Only the connection is cached. Later callers wrap it in a new DataContext, so
@@ -583,7 +585,9 @@ namespace Com.Jaldenex.MobileMode.OffSite
                 if (ms_log.IsDebugEnabled) { ms_log.Debug("Making new connection to main offsite database."); }
 				UpgradeDB(strDBPath);
                 Com.Jaldenex.MobileMode.Db.OffSiteMain db = 
-                    (new Com.Jaldenex.MobileMode.Db.OffSiteMain(new SqlCeConnection(makeConnectionString("OffSiteMain", strDBPath))))
+                    (new Com.Jaldenex.MobileMode.Db.OffSiteMain(DBConnectionType.Compact == ms_DBConnectionType
+                        ? (IDbConnection)new SqlCeConnection(makeConnectionString("OffSiteMain", strDBPath))
+                        : new SqlConnection(makeConnectionString("OffSiteMain", strDBPath))))
                     .initDatabase("OffSiteMain", strDBPath, strLogPath, makeDatabaseExistenceTest<Com.Jaldenex.MobileMode.Db.OffSiteMain>(), getCreateMainDatabaseFunc(dbver), bWriteable_);
 
                 // make sure the main database has the correct version.  If it's wrong, abort.
