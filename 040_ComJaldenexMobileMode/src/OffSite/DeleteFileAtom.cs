@@ -74,7 +74,7 @@ namespace Com.Jaldenex.MobileMode.OffSite
             while (bValid)
             {
                 iEnd = strDeleteFileAtomDesc_.IndexOf(strDelimitingChar, iStart);
-                IM_ASSERT(iStart <= iEnd);
+                IM_ASSERT(iEnd == -1 || iStart <= iEnd);
                 if (iEnd == -1)
                 {
                     bValid = false;
@@ -279,6 +279,7 @@ namespace Com.Jaldenex.MobileMode.OffSite
                 System.Text.ASCIIEncoding encoder = new System.Text.ASCIIEncoding();
                 byte[] bArr = encoder.GetBytes(strWrite);
                 fileTransactionStream_.Write(bArr, 0, bArr.Length);
+                iBytesWritten = bArr.Length;
             }
             catch (Exception e)
             {
