@@ -22,16 +22,19 @@ namespace Com.Jaldenex.MobileMode.OffSite
         internal static void ForceRelogon() { lock (ms_locker) { ms_forcerelogon = true; } }
         internal static bool AnyConnections() { lock (ms_locker) { return ms_connections.Any(); } }
         /// <summary>
-        /// Logs off every connection and resets the pool, the database list and the registered
-        /// server list to empty.
+        /// Logs off every idle connection and resets the database list and the registered
+        /// server list to empty. Borrowed connections are marked dead and logged off on release.
         /// </summary>
         internal static void logoff() {
+            lock (ms_locker) {
             foreach(Connection c in ms_connections) {
-                if (c.Dms != null) { c.Dms.Logoff(); c.Dms = null; }
+                c.Connected = false;
+                if (!c.InUse && c.Dms != null) { c.Dms.Logoff(); c.Dms = null; }
             }
-            ms_connections = new Connection[] {};
+            ms_connections = ms_connections.Where(c => c.InUse).ToList();
             ms_databases = new Database[] {};
             ms_registeredDmsList = new List<string>();
+            }
 
         }
 
@@ -87,7 +90,7 @@ namespace Com.Jaldenex.MobileMode.OffSite
                 // Connections that dropped, or whose server is no longer registered, are marked
                 // dead. Only idle ones are logged off now; borrowed ones are handled when
                 // released.
-                foreach (Connection db in ms_connections.Where(c1 => !c1.Connected || !reg.Servers.Any(x => x.ServerName == c1.Key.ServerName)))
+                foreach (Connection db in ms_connections.Where(c1 => !c1.Connected || !reg.Servers.Any(x => x.ServerName.ToUpper() == c1.Key.ServerName)))
                 {
                     if (shouldCancel()) return false;
 
@@ -110,7 +113,7 @@ namespace Com.Jaldenex.MobileMode.OffSite
                 // with zero successful logons is skipped. The first connection supplies the
                 // default database name, the database list and the server configuration.
                 var newwithnewandlatelybroken
-                    = reg.Servers.Where(serverreg => !alreadyConnectedServerNames.Contains(serverreg.ServerName))
+                    = reg.Servers.Where(serverreg => !alreadyConnectedServerNames.Contains(serverreg.ServerName.ToUpper()))
                     .OrderBy(serverreg => serverreg.ServerName)
                     .Select(serverreg => new { serverreg, dmsconnections = getDmsConnections(serverreg, reg, callback_) })
                     .Where(b => b.dmsconnections.Any())
@@ -193,8 +196,8 @@ namespace Com.Jaldenex.MobileMode.OffSite
                 var errors
                 = ms_databases.SelectMany(d1 => ms_databases, (d1, d2) => new { d1, d2 })
                               .Select(b => new { b, badPrimary = b.d1.DatabaseName == b.d2.DatabaseName && b.d1.PrimaryDatabaseName != b.d2.PrimaryDatabaseName })
-                              .Where(b => b.badPrimary || (b.b.d1.DatabaseName == b.b.d2.DatabaseName
-                                    && b.b.d1.PrimaryDatabaseName != b.b.d2.PrimaryDatabaseName))
+                              .Where(b => b.badPrimary || (b.b.d1.PrimaryDatabaseName == b.b.d2.PrimaryDatabaseName
+                                    && b.b.d1.UserName != b.b.d2.UserName))
                               .Select(b => b.badPrimary ? new { error = SyncException.SyncErrors.TooManyDefaultDatabases, exception = eSyncError.TooManyDefaultDatabases }
                                                         : new { error = SyncException.SyncErrors.TooManyAutoLoginUsers, exception = eSyncError.TooManyAutoLoginUsers })
                               .ToList();
