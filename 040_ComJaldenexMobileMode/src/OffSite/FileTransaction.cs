@@ -322,7 +322,7 @@ namespace Com.Jaldenex.MobileMode.OffSite
                 
                 try
                 {
-                    hTransLogFile = File.Create(strFileName_);
+                    hTransLogFile = File.Open(strFileName_, FileMode.Open, FileAccess.ReadWrite);
                 }
                 catch (Exception)
                 {
@@ -591,7 +591,7 @@ namespace Com.Jaldenex.MobileMode.OffSite
         }
         
         /// <summary>
-        /// Does nothing unless a transaction is in progress. Atoms are undone in the order they
+        /// Does nothing unless a transaction is in progress. Atoms are undone in reverse of the order they
         /// were journaled. As with commit, failures are logged and the state is reset regardless.
         /// </summary>
         internal void rollback()
@@ -607,7 +607,7 @@ namespace Com.Jaldenex.MobileMode.OffSite
 
                 // The first undo that returns false stops the loop. The list is then not cleared
                 // here, but resetTrans clears it anyway.
-                foreach (FileTransactionAtom pCurrentAtom in _lstTransLog)
+                foreach (FileTransactionAtom pCurrentAtom in _lstTransLog.Reverse())
                 {
                     if (! pCurrentAtom.undo())
                     {
@@ -930,7 +930,7 @@ namespace Com.Jaldenex.MobileMode.OffSite
 
                 try
                 {
-                    strLogContents += _hTransLogFile.Read(aData, 0, iBytesToRead);
+                    iBytesRead = _hTransLogFile.Read(aData, 0, iBytesToRead);
                 }
                 catch (Exception)
                 {
@@ -943,7 +943,7 @@ namespace Com.Jaldenex.MobileMode.OffSite
                 }
                 else
                 {
-                    strLogContents += aData;
+                    strLogContents += System.Text.Encoding.UTF8.GetString(aData, 0, iBytesRead);
                 }
             }
         
@@ -962,7 +962,7 @@ namespace Com.Jaldenex.MobileMode.OffSite
             {
                 iLineEnd = strLogContents.IndexOf(strLineEndRecSep, iLineStart);
                 
-                IM_ASSERT(iLineStart <= iLineEnd);
+                IM_ASSERT(iLineEnd == -1 || iLineStart <= iLineEnd);
 
                 if (iLineEnd != -1)
                 {
@@ -985,6 +985,11 @@ namespace Com.Jaldenex.MobileMode.OffSite
                         pFileTransactionAtomToAdd = CopyFileAtom.createCopyFileAtomFromStream(this,
                             strLogContents.Substring(iLineStart, iLineEnd - iLineStart));
                     }
+                    else if (strFileTransactionAtom == DeleteFileAtom._strDeleteFileAtom)
+                    {
+                        pFileTransactionAtomToAdd = DeleteFileAtom.createDeleteFileAtomFromStream(this,
+                            strLogContents.Substring(iLineStart, iLineEnd - iLineStart));
+                    }
                     else if (strFileTransactionAtom == NewFileAtom._strNewFileAtom)
                     {
                         pFileTransactionAtomToAdd = NewFileAtom.createNewFileAtomFromStream(this,
@@ -998,9 +1003,13 @@ namespace Com.Jaldenex.MobileMode.OffSite
                     else
                     {
                         IM_ASSERT(false);
+                        pFileTransactionAtomToAdd = null;
                     }
 
-                    _lstTransLog.Add(pFileTransactionAtomToAdd);
+                    if (pFileTransactionAtomToAdd != null)
+                    {
+                        _lstTransLog.Add(pFileTransactionAtomToAdd);
+                    }
                     
                     // Advance past the "\n" so the next search starts at the following record.
                     iLineStart = iLineEnd + 1;

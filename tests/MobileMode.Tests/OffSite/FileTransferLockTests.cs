@@ -1,8 +1,10 @@
+using System.IO;
 using Com.Jaldenex.MobileMode.OffSite;
 using Xunit;
 
 namespace MobileMode.Tests.OffSite
 {
+    [Collection("offsite repository")]
     public class FileTransferLockTests
     {
         [Fact]
@@ -18,6 +20,28 @@ namespace MobileMode.Tests.OffSite
 
             FileTransfer.unlockProfile("LOCKDB", 17, 1, null);
             FileTransfer.unlockProfile("LOCKDB", 17, 2, null);
+        }
+
+        /// <summary>Replacing a content file as putContent does (the old copy aside, the new one moved in) and then rolling
+        /// back, as when the rows fail, puts both files back where they were.</summary>
+        [Fact]
+        public void ARolledBackContentReplaceLeavesTheOldContentInPlace()
+        {
+            // The file transaction atoms take Windows paths (a backslash before the file name); MONO_IOMAP maps them.
+            string dir = TestRepository.Use();
+            string target = dir + @"\replaced.txt", incoming = dir + @"\incoming.txt", aside = dir + @"\aside.txt";
+            File.WriteAllText(target, "old");
+            File.WriteAllText(incoming, "new");
+            Directory.CreateDirectory(OffSiteDirectories.subDB(OffSiteDirectories.Trans, "ROLLBACKDB"));   // the journal's folder, as opening the database makes it
+
+            var trans = new FileTransaction();
+            trans.begin("replace", "ROLLBACKDB", "5", "1", "2024-05-06T07:08:09", "ft");
+            trans.deleteFile(target, aside);
+            trans.moveFile(incoming, target, null);
+            trans.rollback();
+
+            Assert.Equal("old", File.ReadAllText(target));
+            Assert.Equal("new", File.ReadAllText(incoming));
         }
     }
 }
