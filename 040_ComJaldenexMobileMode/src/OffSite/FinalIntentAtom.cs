@@ -73,6 +73,7 @@ namespace Com.Jaldenex.MobileMode.OffSite
                 // The line is ASCII-only, so each character becomes exactly one byte.
                 byte[] bytes = new ASCIIEncoding().GetBytes(strToWrite);
                 fileTransLog.Write( bytes, 0, bytes.Length );
+                iResult = bytes.Length;
             }
             catch ( System.Exception x )
             {
