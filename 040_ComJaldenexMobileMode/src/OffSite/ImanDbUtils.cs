@@ -1548,10 +1548,9 @@ namespace Com.Jaldenex.MobileMode.OffSite
 
             DBManager.RunTrans(strDatabaseName_, db =>
             {
-                // The rows are only read once ToList runs below, after the DELETE. Whether the old
-                // rows are still visible at that point depends on how ExecuteQuery streams its
-                // results.
-                IEnumerable<OldTypeMap> oldTypemaps = db.ExecuteQuery<OldTypeMap>(@"SELECT DESCRIPTION, DETECT_TYPE, DETECT_VALUE, TYPEALIAS FROM DORVIZO_TYPEMAP");
+                // The rows are read into a list before the DELETE runs, so the old rows are all
+                // kept for the rebuild below.
+                IEnumerable<OldTypeMap> oldTypemaps = db.ExecuteQuery<OldTypeMap>(@"SELECT DESCRIPTION, DETECT_TYPE, DETECT_VALUE, TYPEALIAS FROM DORVIZO_TYPEMAP").ToList();
                 db.ExecuteCommand(@"DELETE FROM DORVIZO_TYPEMAP");
                 db.SubmitChanges();
                 List<DORVIZO_TYPEMAP> typemaps = oldTypemaps.Select((oldtypemap, n) => new DORVIZO_TYPEMAP()
