@@ -64,7 +64,7 @@ namespace Com.Jaldenex.MobileMode.OffSite
             while (bValid)
             {
                 iEnd = strMoveFileAtomDesc_.IndexOf(strDelimitingChar, iStart);
-                IM_ASSERT(iStart <= iEnd);
+                IM_ASSERT(iEnd == -1 || iStart <= iEnd);
                 if (iEnd == -1)
                 {
                     bValid = false;
@@ -84,11 +84,11 @@ namespace Com.Jaldenex.MobileMode.OffSite
                             strOldPath = strSubstr;
                             break;
                         //"<strNewPath>"
-                        case 5:
+                        case 3:
                             strNewPath = strSubstr;
                             break;
                         //"<b8NewFileCreated>"
-                        case 6:
+                        case 4:
                             IM_ASSERT(strSubstr == "FALSE" || strSubstr == "TRUE");
                             if (strSubstr == "FALSE")
                             {
@@ -107,7 +107,7 @@ namespace Com.Jaldenex.MobileMode.OffSite
                 iStart = iEnd + 1;
             }//while
 
-            IM_ASSERT(iWordCount == 6);
+            IM_ASSERT(iWordCount == 4);
 
             MoveFileAtom moveFileAtom_ = new MoveFileAtom(
               fileTransaction_,
@@ -223,6 +223,7 @@ namespace Com.Jaldenex.MobileMode.OffSite
                 System.Text.ASCIIEncoding encoder = new System.Text.ASCIIEncoding();
                 byte[] bArr = encoder.GetBytes(strWrite);
                 fileTransactionStream_.Write(bArr, 0, bArr.Length);
+                iBytesWritten = bArr.Length;
             }
             catch (Exception e)
             {
