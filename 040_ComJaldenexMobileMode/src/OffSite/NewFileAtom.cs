@@ -59,7 +59,7 @@ namespace Com.Jaldenex.MobileMode.OffSite
             while (bValid)
             {
                 iEnd = strNewFileAtomDesc_.IndexOf(strDelimitingChar, iStart);
-                IM_ASSERT(iStart <= iEnd);
+                IM_ASSERT(iEnd == -1 || iStart <= iEnd);
                 if (iEnd == -1)
                 {
                     bValid = false;
@@ -119,6 +119,7 @@ namespace Com.Jaldenex.MobileMode.OffSite
                     // The handle is closed at once so the empty file is not held open for later
                     // steps.
                     File.Create(_strNewPath).Close();
+                    _bNewFileCreated = true;
                 }
                 catch (Exception)
                 {
@@ -207,6 +208,7 @@ namespace Com.Jaldenex.MobileMode.OffSite
                 System.Text.ASCIIEncoding encoder = new System.Text.ASCIIEncoding();
                 byte[] bArr = encoder.GetBytes(strWrite);
                 fileTransactionStream_.Write(bArr, 0, bArr.Length);
+                iBytesWritten = bArr.Length;
             }
             catch (Exception e)
             {
