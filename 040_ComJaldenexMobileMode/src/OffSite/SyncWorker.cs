@@ -152,10 +152,9 @@ namespace Com.Jaldenex.MobileMode.OffSite
             {
                try
                {
-                  // The inner ShouldStop test repeats the outer condition, so only the full-sync
-                  // branch can run here; a task is still set only when an exception left the loop
-                  // mid-task.
-                  if( task != null && SyncManager.ShouldStop == false)
+                  // During a stop the task is retried later, otherwise the full-sync branch runs;
+                  // a task is still set only when an exception left the loop mid-task.
+                  if( task != null )
                   {
                      if( SyncManager.ShouldStop )
                      {
