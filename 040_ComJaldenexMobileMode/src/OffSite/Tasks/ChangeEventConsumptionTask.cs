@@ -570,7 +570,8 @@ namespace Com.Jaldenex.MobileMode.OffSite.Tasks
                                             // Links to documents in this library are stored with
                                             // an empty or null ITEM_DB. Links to other libraries
                                             // store the database name in upper case.
-                                            if (docdb.Length == 0 || docdb == TaskDesc.Item_db)
+                                            bool bSameLibrary = docdb.Length == 0 || docdb == TaskDesc.Item_db;
+                                            if (bSameLibrary)
                                             {
                                                 dbwhere = delegate (DORVIZO_PROJECT_ITEMS pi)
                                                           {
@@ -607,9 +608,9 @@ namespace Com.Jaldenex.MobileMode.OffSite.Tasks
                                                     PRJ_ID = nrChangeEvent.objectId,
                                                     ITEM_ID = nDocnum.Value,
                                                     VERSION = nVersion > 0 ? nVersion : null,
-                                                    ITEMTYPE = docdb.Length > 0 ? "" : "D",
-                                                    REFERENCE_TYPE = docdb.Length > 0 ? "D" : "",
-                                                    ITEM_DB = docdb.Length > 0 ? docdb : null,
+                                                    ITEMTYPE = !bSameLibrary ? "" : "D",
+                                                    REFERENCE_TYPE = !bSameLibrary ? "D" : "",
+                                                    ITEM_DB = !bSameLibrary ? docdb : null,
                                                     INSERT_TS = DateTime.Now,
                                                     OFFSITE_INSERT_TS = DateTime.Now,
                                                     IGNORE_DURING_SYNC = "N",
