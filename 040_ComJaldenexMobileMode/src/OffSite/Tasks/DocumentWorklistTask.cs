@@ -150,7 +150,7 @@ namespace Com.Jaldenex.MobileMode.OffSite.Tasks
                 // Only entries whose profile lives in the task's own database are kept. Profiles
                 // from other databases add no quick-retrieve rows.
                 var quickretrieveentries = profileLists
-                                                    .Where(g => g.Key == TaskDesc.Item_db)
+                                                    .Where(g => g.Key == TaskDesc.Item_db.ToUpper())
                                                     .SelectMany(g => g.Select(
                                                         gelt => gelt.QuickRetrieve))
                                                     .ToList();
