@@ -440,7 +440,7 @@ namespace Com.Jaldenex.MobileMode.OffSite.Tasks
                }
                return null;
            }
-           if(nrFolderExList == null && shouldStop_()) {
+           if(nrFolderExList == null || shouldStop_()) {
                return null;
            }
            // An empty result means the root folder no longer exists on the server, so its local
@@ -459,7 +459,7 @@ namespace Com.Jaldenex.MobileMode.OffSite.Tasks
                   .Append("PRJ_ID = ")
                   .Append(nRootFolderID_).ToString();
                
-               DBManager.RunTrans(TaskDesc.Item_db, delegate(Iman db)
+               DBManager.RunTrans(strDatabaseName_, delegate(Iman db)
                {
                   db.ExecuteCommand(deleteCommandProjects);
                   db.ExecuteCommand(deleteCommandProjectItems);
