@@ -26,6 +26,7 @@ namespace Com.Jaldenex.MobileMode.OffSite.Tasks
 		private int myFavoritesID = -1;
 		private int myFavoritesTreeID = -1;
 		private Func<bool> stop = () => false;
+		private bool fullSyncSeeded;
 		private static object m_locker = new object();
 
 		override protected void InternalPerform([NotNull] Func<bool> shouldStop_)
@@ -81,6 +82,7 @@ namespace Com.Jaldenex.MobileMode.OffSite.Tasks
 			if (SyncTaskUtils.shouldFullSync(PrimaryDatabaseName))
 			{
 				fullSync();
+				return fullSyncSeeded;
 			}
 			else
 			{
@@ -92,6 +94,7 @@ namespace Com.Jaldenex.MobileMode.OffSite.Tasks
 		
 		internal void fullSync()
 		{
+			fullSyncSeeded = false;
 			SyncManager.ShouldRunCleanup = true;
 			SyncManager.ShouldRunPostHocPaths = true;
 
@@ -118,7 +121,7 @@ namespace Com.Jaldenex.MobileMode.OffSite.Tasks
 			{
 				return;
 			}
-			seedFullSyncTasks();
+			fullSyncSeeded = seedFullSyncTasks();
 		}
 		
 		internal bool resetEventQueues()
@@ -460,7 +463,7 @@ namespace Com.Jaldenex.MobileMode.OffSite.Tasks
 
 			// Without sync preferences for the primary database no doc filter can be set, so the
 			// reset fails.
-			var primarySyncPref = allSyncPrefs_.Where(x => x.DatabaseName == PrimaryDatabaseName);
+			var primarySyncPref = allSyncPrefs_.Where(x => x.DatabaseName == PrimaryDatabaseName && x.SyncPref != null);
 			if (!primarySyncPref.Any())
 			{
 				return false;
@@ -717,9 +720,10 @@ namespace Com.Jaldenex.MobileMode.OffSite.Tasks
 
 		private static bool shouldCreateNewGroup([NotNull] SyncItemInfo item)
 		{
-			// DocWorkspace and CheckedOutDocuments items have no folder of their own, so they stay
-			// in the current group and are never treated as missing online.
-			return item.SyncItem.ItemType != SyncItemType.DocWorkspace && item.SyncItem.ItemType != SyncItemType.CheckedOutDocuments;
+			// DocWorkspace, CheckedOutDocuments and Document items have no folder of their own, so
+			// they stay in the current group and are never treated as missing online.
+			return item.SyncItem.ItemType != SyncItemType.DocWorkspace && item.SyncItem.ItemType != SyncItemType.CheckedOutDocuments
+				&& item.SyncItem.ItemType != SyncItemType.Document;
 		}
 
 		private static bool pointsToNonExistentFolderOnline([NotNull] SyncItemInfo item)
