@@ -1018,7 +1018,7 @@ namespace Com.Jaldenex.MobileMode.OffSite.Tasks
                 // This matches groups on item id and database name only, not on name or type.
                 // ms_progress is never null, but Groups can be null if no group has been loaded or
                 // created yet.
-                if (ms_progress != null && ms_progress.Groups.Any(
+                if (ms_progress != null && ms_progress.Groups != null && ms_progress.Groups.Any(
                     x => ((OSProgressGroup)x).InternalItemID == itemid_ &&
                         ((OSProgressGroup)x).InternalDatabaseName == strDatabaseName_))
                 {
