@@ -908,12 +908,12 @@ namespace Com.Jaldenex.MobileMode
         public Session InternalItemByName(string Index)
         {
             // The portable session is matched against ServerName, while ordinary sessions are
-            // matched against the lower-cased Alias key. The name is lower-cased here but
-            // ServerName is not, so a portable session whose server name has upper-case letters
-            // can only be found through the hash table.
+            // matched against the lower-cased Alias key. The name and ServerName are both
+            // lower-cased here, so the portable session matches whatever the case of its
+            // server name.
             Index = Index.ToLower();
             //Need to special case this, the portable session is not in the sessions collection
-            if ((m_ConsolidatedSession != null) &&  (Index == (m_ConsolidatedSession.ServerName)) )
+            if ((m_ConsolidatedSession != null) &&  (Index == (m_ConsolidatedSession.ServerName.ToLower())) )
             {
                 return m_ConsolidatedSession;
             }
