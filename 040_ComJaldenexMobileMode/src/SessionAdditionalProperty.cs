@@ -51,8 +51,8 @@ namespace Com.Jaldenex.MobileMode
 			m_Sessioned = new Sessioned(session);
 			m_Sessioned.DMS.Cache.Add(Monikered, this);
 
-			// The SID is used only in the moniker, and m_SID is never set here, so Number reads
-			// the field's existing value.
+			// The SID is used in the moniker and stored in m_SID so Number can report it.
+			m_SID = sid;
 			Initialize(name, val);
 		}
 
