@@ -178,9 +178,11 @@ namespace Com.Jaldenex.MobileMode
 			session.Dms.GetSystemPreferenceList(primaryDbName, out list1);
 			foreach (NRPreference itm2 in list1)
 			{
-				// Unknown node types fall back to checked-out documents in ConvertNodeType, which
-				// can collide with the real checked-out entry in Add.
+				// Unknown node types fall back to checked-out documents in ConvertNodeType, so they
+				// are skipped here rather than colliding with the real checked-out entry in Add.
 				imPreferenceType nodeEnum = ConvertNodeType((NRPreferenceNodesType)itm2.Sid);
+				if(nodeEnum == imPreferenceType.imPreferenceCheckedOutDocuments && (NRPreferenceNodesType)itm2.Sid != NRPreferenceNodesType.iwSystemPreferenceMyCheckedOutDocs)
+					continue;
 				modifiable.Add(nodeEnum, itm2.IsEnabled != 0);
 			}
 
@@ -190,6 +192,8 @@ namespace Com.Jaldenex.MobileMode
 			foreach (NRPreference itm in list)
 			{
 				imPreferenceType nodeEnum = ConvertNodeType((NRPreferenceNodesType)itm.Sid);
+				if(nodeEnum == imPreferenceType.imPreferenceCheckedOutDocuments && (NRPreferenceNodesType)itm.Sid != NRPreferenceNodesType.iwSystemPreferenceMyCheckedOutDocs)
+					continue;
 				visible.Add(nodeEnum, itm.IsEnabled != 0);
 				alias.Add(nodeEnum, itm.Alias);
 				sid.Add(nodeEnum, itm.Sid);
