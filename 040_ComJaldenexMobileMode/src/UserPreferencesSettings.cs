@@ -74,8 +74,9 @@ namespace Com.Jaldenex.MobileMode
             // Don't add the session, if it has no primary database
             if (tmpPrimaryDatabase_ == "")
             {
-                // Returning here leaves the object with its constructor values, so all its fields
-                // stay at those defaults; SessionsSettings still adds it if Name is not empty.
+                // Clearing the name here makes SessionsSettings skip this session; the other
+                // fields stay at their constructor defaults.
+                m_Name = "";
                 return;
             }
             // Otherwise just add the session and its user
