@@ -79,6 +79,7 @@ namespace WESClient
         public void Start()
         {
             listenThread = new Thread(ListenForClients);
+            listenThread.IsBackground = true;
             listenThread.Start();
             running = true;
         }

@@ -7,10 +7,9 @@ namespace WESClient.Tests
     /// <summary>
     /// The test assembly's start when one test runs in a process of its own (see Tray.Run):
     /// `mono WESClient.Tests.exe &lt;class&gt; &lt;test&gt;` runs that test there; its outcome is the exit code and what it prints.
-    /// The process ends with the test, as a test runner's does, by _exit: a pipe listener thread (a foreground thread)
-    /// that the program's closing did not stop would keep it alive, and Mono's Environment.Exit waits for that thread in
-    /// its blocking accept (IPCServer.Stop does not run when the closing's "ServerStop" goes to a client that has just
-    /// gone, before the program's read thread has dropped it).
+    /// The process ends with the test, as a test runner's does, by _exit: no thread the program leaves running keeps it
+    /// alive (its pipe read threads are foreground threads, and IPCServer.Stop does not run when the closing's
+    /// "ServerStop" goes to a client that has just gone, before the program's read thread has dropped it).
     /// </summary>
     internal static class Program
     {
