@@ -1022,7 +1022,7 @@ namespace WESClient
 			try
 			{
 				SetWindowLong(this.Handle, GWL_EXSTYLE, 
-					~(WS_EX_APPWINDOW));
+					GetWindowLong(this.Handle, GWL_EXSTYLE) & ~(WS_EX_APPWINDOW));
 				// Re-registers the hotkey from preferences once the search form closes.
 				this.RegisterAppropriateHotKeys();
 			}
@@ -1414,13 +1414,27 @@ namespace WESClient
 
 					NRTSessions sessions = this.gIWOVDMS.Sessions;
 
-					// defaultSession becomes the first session in the collection, which need not
-					// be the preferred server when other sessions exist. This path returns before
+					// defaultSession becomes the connected session of the preferred server. If
+					// there is none, login is reported as failed. This path returns before
 					// SetAllVersionsFlag.
+					INRTSession preferredSession = null;
 					IEnumerator enumerator = sessions.GetEnumerator();
-					if (enumerator.MoveNext())
+					while (enumerator.MoveNext())
 					{
-						defaultSession = (NRTSession)enumerator.Current;
+						INRTSession curSession = (INRTSession)enumerator.Current;
+						if (curSession.ServerName.ToLower() == strPreferredServer.ToLower())
+						{
+							preferredSession = curSession;
+							break;
+						}
+					}
+					if (preferredSession == null || !preferredSession.Connected)
+					{
+						bLogin = false;
+					}
+					else
+					{
+						defaultSession = preferredSession;
 					}
 					return bLogin;
 				}
@@ -2197,7 +2211,7 @@ namespace WESClient
 				strRegisteredServers.Close();
 				// Returns the first registered server whose AutoLogin is "Y" in any letter case,
 				// in the order the registry lists subkeys. A server without an AutoLogin value
-				// throws, which ends the scan with an empty result.
+				// is skipped.
 				for (int i = 0; i < subKeyNames.GetLength(0); i++)
 				{
 					string regServer = pathRegisteredServers;
@@ -2205,7 +2219,7 @@ namespace WESClient
 					regServer += subKeyNames[i];
 					Microsoft.Win32.RegistryKey strRegiseteredServer =
 						Microsoft.Win32.Registry.CurrentUser.OpenSubKey(regServer);
-					if (((string)(strRegiseteredServer.GetValue("AutoLogin"))).ToUpper() == "Y")
+					if (string.Compare((string)(strRegiseteredServer.GetValue("AutoLogin")), "Y", true) == 0)
 					{
 						strAutoLoginServerName = subKeyNames[i];
 						break;
