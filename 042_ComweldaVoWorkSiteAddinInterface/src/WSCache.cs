@@ -394,7 +394,7 @@ namespace Com.weldaVo.WorkSiteAddinInterfaces
                     {
                         combinedKey = GetHashKey(wsObject.Key, wsObject.Name);
                     }
-                    RemoveCachedObject(combinedKey, wsObject.Key, wsObject.Name);
+                    RemoveCachedObject(combinedKey, key, wsObject.Name);
                 }
             }
             else
