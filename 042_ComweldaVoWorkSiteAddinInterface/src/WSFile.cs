@@ -60,8 +60,8 @@ namespace Com.weldaVo.WorkSiteAddinInterfaces
                 _sPath = (value == null) ? value : value.Trim();
                 if (string.IsNullOrEmpty(_sPath)) return;
 
-                // The last character of the trimmed input, taken before any name is stripped,
-                // decides below whether a separator is appended.
+                // The last character of the trimmed input; it is taken again after any name is
+                // stripped, and that value decides below whether a separator is appended.
                 string ss = _sPath.Substring(_sPath.Length - 1, 1);
 
                 // If the path already ends with the file name, e.g. "C:\Docs\a.doc" with Name
@@ -81,7 +81,7 @@ namespace Com.weldaVo.WorkSiteAddinInterfaces
                 }
                 // A folder without a trailing separator gets one, so "C:\Docs" becomes "C:\Docs\"
                 // and FullName joins cleanly.
-                if (_sPath.Length>0 && ss != @"\" && ss != "/")
+                if (_sPath.Length>0 && (ss = _sPath.Substring(_sPath.Length - 1, 1)) != @"\" && ss != "/")
                 {
                     _sPath = _sPath + @"\";
                 }
