@@ -131,14 +131,13 @@ namespace Com.weldaVo.WorkSiteAddinInterfaces
             {
                 throw new RangeException(RangeException.RangeErrors.IndexOutOfRange);
             }
-            // The entry is cast to IWSItem, not IWSOption, so an entry that is not an IWSItem is
-            // left in both list and hash.
-            IWSItem oWSItem = m_aWSOption[index] as IWSItem;
+            // The entry is removed from the hash under the same key Add computed, then from the list.
+            IWSOption oWSItem = m_aWSOption[index] as IWSOption;
             if (oWSItem == null)
             {
                 return;
             }
-            m_aWSOptionHash.Remove(oWSItem.Name.ToLowerInvariant());
+            m_aWSOptionHash.Remove(oWSItem.Name.Trim().ToLowerInvariant());
             m_aWSOption.RemoveAt(index);
         }
 
