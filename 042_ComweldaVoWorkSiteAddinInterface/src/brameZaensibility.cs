@@ -748,6 +748,7 @@ namespace Com.weldaVo.WorkSiteAddinInterfaces
 					{
 						if (oCheckSession.Connected)
 						{
+							sCheckUserid = string.Empty;
 							// With shortened IDs, a user name of at most 8 characters is compared
 							// with the first 8 characters of the session's user ID. For example,
 							// session user "jsmithlong" is compared as "jsmithlo".
@@ -1009,7 +1010,8 @@ namespace Com.weldaVo.WorkSiteAddinInterfaces
 			}
 
 			bool isPathPortable = false;
-			if (string.Compare(sDocPath,GetPortableDirectory(),StringComparison.OrdinalIgnoreCase) > 0)
+			string sPortableDirectory = GetPortableDirectory();
+			if (!string.IsNullOrEmpty(sPortableDirectory) && sDocPath.StartsWith(sPortableDirectory, StringComparison.OrdinalIgnoreCase))
 			{
 				isPathPortable = true; 
 			}
@@ -1017,8 +1019,8 @@ namespace Com.weldaVo.WorkSiteAddinInterfaces
 			if(!isPathPortable)
 			{
 				string sDocFolder = sDocParts[sDocParts.GetLowerBound(0) + 1];
-				if (string.Compare(sDocParts[sDocParts.GetLowerBound(0)].Substring(0,1),GetPortableDrive(),StringComparison.OrdinalIgnoreCase) > 0 &&
-					string.Compare(sDocFolder,PORTABLE_DIR,StringComparison.OrdinalIgnoreCase) > 0)
+				if (string.Compare(sDocParts[sDocParts.GetLowerBound(0)].Substring(0,1),GetPortableDrive(),StringComparison.OrdinalIgnoreCase) == 0 &&
+					string.Compare(sDocFolder,PORTABLE_DIR,StringComparison.OrdinalIgnoreCase) == 0)
 				{
 					isPathPortable = true;
 				}
@@ -1128,7 +1130,8 @@ namespace Com.weldaVo.WorkSiteAddinInterfaces
 			}
 
 			bool isPathPortable = false;
-			if (string.Compare(sDocPath,GetPortableDirectory(),StringComparison.OrdinalIgnoreCase) > 0)
+			string sPortableDirectory = GetPortableDirectory();
+			if (!string.IsNullOrEmpty(sPortableDirectory) && sDocPath.StartsWith(sPortableDirectory, StringComparison.OrdinalIgnoreCase))
 			{
 				isPathPortable = true; 
 			}
@@ -1136,8 +1139,8 @@ namespace Com.weldaVo.WorkSiteAddinInterfaces
 			if(!isPathPortable)
 			{
 				string sDocFolder = sDocParts[sDocParts.GetLowerBound(0) + 1];
-				if (string.Compare(sDocParts[sDocParts.GetLowerBound(0)].Substring(0,1),GetPortableDrive(),StringComparison.OrdinalIgnoreCase) > 0 &&
-					string.Compare(sDocFolder,PORTABLE_DIR,StringComparison.OrdinalIgnoreCase) > 0)
+				if (string.Compare(sDocParts[sDocParts.GetLowerBound(0)].Substring(0,1),GetPortableDrive(),StringComparison.OrdinalIgnoreCase) == 0 &&
+					string.Compare(sDocFolder,PORTABLE_DIR,StringComparison.OrdinalIgnoreCase) == 0)
 				{
 					isPathPortable = true;                
 				}
