@@ -617,16 +617,23 @@ namespace WSExpressSearch
 
                 if (listTobeRemoved.Count > 0)
                 {
-                    // Row indices shift after each Remove, so later entries of SelectedRows may no
-                    // longer point at the rows they referred to.
+                    // Row indices shift after each Remove, so the rows are collected first and
+                    // removed from the highest index down.
+                    List<int> rowsToRemove = new List<int>();
                     foreach (RowInfo rowinfo in selection.SelectedRows)
                     {
                         int row = rowinfo.Index;
                         string strMoniker = (string)this[rowinfo.Index, 0].Tag;
                         if (listTobeRemoved.Contains(strMoniker) == true)
                         {
-                            Rows.Remove(row);
+                            rowsToRemove.Add(row);
                         }
+                    }
+                    rowsToRemove.Sort();
+                    rowsToRemove.Reverse();
+                    foreach (int removeRow in rowsToRemove)
+                    {
+                        Rows.Remove(removeRow);
                     }
                     bool bRowPresent = IsRowPresent();
                     {
