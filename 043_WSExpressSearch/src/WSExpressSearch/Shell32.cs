@@ -108,7 +108,7 @@ namespace WSExpressSearch
         [DllImport("User32.dll")]
         public static extern int DestroyIcon(IntPtr hIcon);
 
-        [DllImport("User32.dll")]
+        [DllImport("Kernel32.dll", EntryPoint = "CloseHandle", SetLastError = true)]
         public static extern int DestroyHandle(IntPtr handle);
 
 
