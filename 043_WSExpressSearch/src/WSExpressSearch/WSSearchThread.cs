@@ -142,10 +142,10 @@ namespace WSExpressSearch
                 {
                     imanFolderParameter = queryBox.WorkspaceSearchParameter;
                 }
-                // A search with no author criterion is dropped, unless it is a checked-out or
+                // A search without profile parameters is dropped, unless it is a checked-out or
                 // worklist search. The timer and spinner are stopped and the button is shown
                 // again, and no message is displayed.
-                if (!imanProfilesParameter.Contains(imProfileAttributeID.imProfileDocAuthor) && !(bIsCOLSearch || bIsWorklistSearch))
+                if (imanProfilesParameter == null && !(bIsCOLSearch || bIsWorklistSearch))
                 {
                     StopSearchTimer();
 
@@ -190,9 +190,9 @@ namespace WSExpressSearch
                 }
 
 
-                // The full-text permission check covers only plain document searches. If any
-                // listed database refuses full text, the whole search is refused.
-                if ((!bIsCOLSearch) && (!bIsWorklistSearch) && (!bIsWorkspaceSearch))
+                // The full-text permission check covers only plain document searches with a
+                // full-text term. If any listed database refuses full text, the whole search is refused.
+                if ((!bIsCOLSearch) && (!bIsWorklistSearch) && (!bIsWorkspaceSearch) && Common.FullTextFound)
                 {
                     if (!this.IsFullTextSearchAllowed(imanSession, imstrDefaultDatabases))
                     {
