@@ -52,6 +52,7 @@ namespace WorkSiteExpressSearch
         private Hashtable tableIndexToProperty = new Hashtable();
         private Hashtable cmbServerIndexToInfo = new Hashtable();
         ArrayList listDiscarded = new ArrayList();        
+        private bool queryBuilderLoaded = false;
 
         /// <summary>
         /// InitializeFiles must run before the parsers are built, because each parser takes its
@@ -333,6 +334,7 @@ namespace WorkSiteExpressSearch
                         resultIndex++;
                     }
                 }
+                queryBuilderLoaded = true;
             }
             catch (Exception)
             {
@@ -349,6 +351,7 @@ namespace WorkSiteExpressSearch
             try
             {
                 tableIndexToProperty.Clear();
+                chLBQueryBuilder.Items.Clear();
                 IEnumerator enumr = chLBQueryBuilder.CheckedIndices.GetEnumerator();
                 while (enumr.MoveNext())
                 {
@@ -497,6 +500,10 @@ namespace WorkSiteExpressSearch
                 // Saving clears the section and then writes the checked indices in ascending
                 // order. The saved order therefore matches the order shown on screen, and
                 // unchecked fields are not stored.
+                if (!queryBuilderLoaded)
+                {
+                    return;
+                }
                 CommonxmlParser.DeleteAllChildren("QueryBuilder");
                 foreach (int i in chLBQueryBuilder.CheckedIndices)
                 {                
