@@ -207,7 +207,7 @@ namespace Jaldenex.WorkSite.FileSite.EmailFilingFolders
         }
 
         /// <summary>
-        /// Each entry has the control type its value is read as. 0 is text, 1 is bool, 2 and 3 are
+        /// Each entry has the control type its value is read as. 0 is text, 2 is bool, 3 is
         /// date, and 4 is combo. The list order sets the order of the collected strings.
         /// </summary>
         private static void initializeDefaultNewProfileItems()
@@ -260,14 +260,14 @@ namespace Jaldenex.WorkSite.FileSite.EmailFilingFolders
             // The loader has no branch for type 4, so this entry never sets an attribute or adds a
             // string.
             metaDataItems.Add(new MetaDataItem(EDEFAULTSECURITY, imProfileAttributeID.imProfileAttrSecurity, 4));
-            metaDataItems.Add(new MetaDataItem(EC17, imProfileAttributeID.imProfileAttrExtendedClass16, 1));
-            metaDataItems.Add(new MetaDataItem(EC18, imProfileAttributeID.imProfileAttrExtendedClass17, 1));
-            metaDataItems.Add(new MetaDataItem(EC19, imProfileAttributeID.imProfileAttrExtendedClass18, 1));
-            metaDataItems.Add(new MetaDataItem(EC20, imProfileAttributeID.imProfileAttrExtendedClass19, 1));
-            metaDataItems.Add(new MetaDataItem(QCFR23, imProfileAttributeID.imProfileAttrExtendedClass24, 2));
-            metaDataItems.Add(new MetaDataItem(QCTO23, imProfileAttributeID.imProfileAttrExtendedClass25, 2));
-            metaDataItems.Add(new MetaDataItem(QCFR24, imProfileAttributeID.imProfileAttrExtendedClass26, 2));
-            metaDataItems.Add(new MetaDataItem(QCTO24, imProfileAttributeID.imProfileAttrExtendedClass27, 2));
+            metaDataItems.Add(new MetaDataItem(EC17, imProfileAttributeID.imProfileAttrExtendedClass16, 2));
+            metaDataItems.Add(new MetaDataItem(EC18, imProfileAttributeID.imProfileAttrExtendedClass17, 2));
+            metaDataItems.Add(new MetaDataItem(EC19, imProfileAttributeID.imProfileAttrExtendedClass18, 2));
+            metaDataItems.Add(new MetaDataItem(EC20, imProfileAttributeID.imProfileAttrExtendedClass19, 2));
+            metaDataItems.Add(new MetaDataItem(QCFR23, imProfileAttributeID.imProfileAttrExtendedClass24, 3));
+            metaDataItems.Add(new MetaDataItem(QCTO23, imProfileAttributeID.imProfileAttrExtendedClass25, 3));
+            metaDataItems.Add(new MetaDataItem(QCFR24, imProfileAttributeID.imProfileAttrExtendedClass26, 3));
+            metaDataItems.Add(new MetaDataItem(QCTO24, imProfileAttributeID.imProfileAttrExtendedClass27, 3));
             metaDataItems.Add(new MetaDataItem(QCFR21, imProfileAttributeID.imProfileAttrExtendedClass20, 3));
             metaDataItems.Add(new MetaDataItem(QCTO21, imProfileAttributeID.imProfileAttrExtendedClass21, 3));
             metaDataItems.Add(new MetaDataItem(QCFR22, imProfileAttributeID.imProfileAttrExtendedClass22, 3));
