@@ -59,6 +59,7 @@ namespace Jaldenex.WorkSite.FileSite.WorkSiteFilingFolderExt
         private string worksitePassword = "<password>";
         private string folderSuffix = " [WorkSite]";
         private bool _noUI;
+        private bool locationPicked = false;
         private bool _leaveMessagesInOutlook = true; 
         private bool _fileAsPrivate = true;        
         private FolderFilingOptions folderFilingOptions = new FolderFilingOptions();
@@ -1398,6 +1399,7 @@ namespace Jaldenex.WorkSite.FileSite.WorkSiteFilingFolderExt
             if (nms != null)
             {        
                 selectedOutlookfolder = nms.PickFolder();
+                locationPicked = true;
                 if (selectedOutlookfolder != null)
                 {
                     if (IsAllowedStoreID(ref selectedOutlookfolder))
@@ -1796,7 +1798,8 @@ namespace Jaldenex.WorkSite.FileSite.WorkSiteFilingFolderExt
         }
 
         /// <summary>
-        /// When the dialog really closes, the location folder is deleted if it has no subfolders.
+        /// When the dialog really closes, the location folder is deleted if it has no subfolders
+        /// and was not picked by the user.
         /// That removes a default folder created for a dialog that ended with nothing added under
         /// it.
         /// </summary>
@@ -1812,7 +1815,7 @@ namespace Jaldenex.WorkSite.FileSite.WorkSiteFilingFolderExt
             }
             if (!e.Cancel)
             {
-                if (selectedOutlookfolder != null && selectedOutlookfolder.Folders != null
+                if (!locationPicked && selectedOutlookfolder != null && selectedOutlookfolder.Folders != null
                     && selectedOutlookfolder.Folders.Count == 0)
                 {
                     selectedOutlookfolder.Delete();
