@@ -197,7 +197,7 @@ namespace Com.weldaVo.WorkSiteLib
           // returns 0 on failure, so the comparison runs only when both calls succeed. Buffers
           // hold LARGE_SIZE characters.
           StringBuilder sbLongPathPrf = new StringBuilder(LARGE_SIZE);
-          uint res = NativeMethods.GetLongPathName(oFileProperty.ToString(),
+          uint res = NativeMethods.GetLongPathName(Convert.ToString(oFileProperty),
                                           sbLongPathPrf, (UInt32)sbLongPathPrf.Capacity);
           if (sbLongPathPrf != null)
           {
@@ -436,14 +436,14 @@ namespace Com.weldaVo.WorkSiteLib
           }
           // A non-empty DOCID under DOCPROF is enough. Otherwise DOCID under the DOCPRF heading is
           // tried.
-          bDocumentHasProfile2 = ((String.IsNullOrEmpty(oDocId_2.ToString())) == false);
+          bDocumentHasProfile2 = ((String.IsNullOrEmpty(Convert.ToString(oDocId_2))) == false);
 
           LogHelper.Debug("FileUtil DocumentHasProfile first bDocumentHasProfile2 = " + bDocumentHasProfile2.ToString());
 
           if (bDocumentHasProfile2 == false)
           {
             exProfileClass.GetAdditionalProp(EXPROFILE_DOCID, ref oDocId_2, DOCUMENT_ID_HEADING);
-            bDocumentHasProfile2 = ((String.IsNullOrEmpty(oDocId_2.ToString())) == false);
+            bDocumentHasProfile2 = ((String.IsNullOrEmpty(Convert.ToString(oDocId_2))) == false);
 
             if (oDocId_2 != null)
             {
@@ -571,7 +571,7 @@ namespace Com.weldaVo.WorkSiteLib
 
 			// structSize holds room for one entry. When the adapter list needs more,
 			// GetAdaptersInfo returns ERROR_BUFFER_OVERFLOW and writes the required byte count
-			// back into structSize. Only that result leads to the scan below; any other first
+			// back into structSize. Success or that result leads to the scan below; any other first
 			// result returns false.
 			int ret = NativeMethods.GetAdaptersInfo(pArray, ref structSize);
 
@@ -586,8 +586,9 @@ namespace Com.weldaVo.WorkSiteLib
 					throw new System.InvalidOperationException("GetAdaptersInfo failed: " + ret);
 				}
 			}
-			else
+			else if(ret != 0)
 			{
+				Marshal.FreeHGlobal(pArray);
 				return false;
 			}
 
@@ -610,6 +611,7 @@ namespace Com.weldaVo.WorkSiteLib
 					// loop starts with a non-zero pointer; later nodes are read through their Next
 					// pointers.
 					pIpAddrsList = Marshal.AllocHGlobal(new System.IntPtr(Marshal.SizeOf(typeof(NativeMethods.IP_ADDR_STRING))));
+					IntPtr pIpAddrsListOrig = pIpAddrsList;
 					Marshal.StructureToPtr(ipAddrsList, pIpAddrsList, true);                
 
 					while(pIpAddrsList != System.IntPtr.Zero)
@@ -621,14 +623,15 @@ namespace Com.weldaVo.WorkSiteLib
 							IntPtr pIpAddrStrsList=System.IntPtr.Zero;
 
 							pIpAddrStrsList = Marshal.AllocHGlobal(new System.IntPtr(Marshal.SizeOf(typeof(NativeMethods.IP_ADDR_STRING))));
+							IntPtr pIpAddrStrsListOrig = pIpAddrStrsList;
 							Marshal.StructureToPtr(ipAddrStrsList, pIpAddrStrsList, true);      
 
 							while(pIpAddrStrsList != System.IntPtr.Zero)
 							{
 								if(!ipAddrStrsList.IpAddress.Address.ToString().Equals("0.0.0.0"))
 								{
-									Marshal.FreeHGlobal(pIpAddrsList);
-									Marshal.FreeHGlobal(pIpAddrStrsList);
+									Marshal.FreeHGlobal(pIpAddrsListOrig);
+									Marshal.FreeHGlobal(pIpAddrStrsListOrig);
 									return true;
 								}
 								pIpAddrStrsList = ipAddrStrsList.Next;
@@ -638,7 +641,7 @@ namespace Com.weldaVo.WorkSiteLib
 								}
 								ipAddrStrsList = (NativeMethods.IP_ADDR_STRING)Marshal.PtrToStructure(pIpAddrStrsList, typeof(NativeMethods.IP_ADDR_STRING));
 							}
-							Marshal.FreeHGlobal(pIpAddrStrsList);
+							Marshal.FreeHGlobal(pIpAddrStrsListOrig);
 						}
 						pIpAddrsList = ipAddrsList.Next;
 						if(pIpAddrsList == System.IntPtr.Zero)
@@ -647,7 +650,7 @@ namespace Com.weldaVo.WorkSiteLib
 						}
 						ipAddrsList = (NativeMethods.IP_ADDR_STRING)Marshal.PtrToStructure(pIpAddrsList, typeof(NativeMethods.IP_ADDR_STRING));
 					}
-					Marshal.FreeHGlobal(pIpAddrsList);
+					Marshal.FreeHGlobal(pIpAddrsListOrig);
 
 					pArray = adptInfo.Next;
 				} // while(pArray != System.IntPtr.Zero)
