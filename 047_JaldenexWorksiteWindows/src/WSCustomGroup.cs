@@ -91,7 +91,8 @@ namespace Jaldenex.Worksite.Windows
             }
 
             // Column 13 holds the size, which is grouped into size classes
-            if( int.Parse(GroupBy) == 13 )
+            int columnNumber;
+            if( int.TryParse(GroupBy, out columnNumber) && columnNumber == 13 )
             {
                 // Each size becomes the upper bound of its class, for example 20000 gives 25600
                 // and 6000000 gives long.MaxValue. DefaultTitle compares against exactly these
@@ -149,9 +150,9 @@ namespace Jaldenex.Worksite.Windows
                         // Determine the offset from today to the first day of the week
                         int diffBetweenFirstDay = (int)DateTimeFormatInfo.CurrentInfo.FirstDayOfWeek;
                         // Subtracting today's weekday gives the offset back to the culture's first
-                        // day of the week. C# % keeps the sign, so the result stays at or below
-                        // zero. Example: first day Monday (1), today Thursday (4), (1 - 4) % 7 =
-                        // -3.
+                        // day of the week. C# % keeps the sign, and a positive result is moved back
+                        // one week, so the offset stays at or below zero. Example: first day Monday
+                        // (1), today Thursday (4), (1 - 4) % 7 = -3.
                         switch (DateTime.Today.DayOfWeek)
                         {
                             case DayOfWeek.Monday:
@@ -173,10 +174,12 @@ namespace Jaldenex.Worksite.Windows
                                 diffBetweenFirstDay = (diffBetweenFirstDay - 6) % 7;
                                 break;
                             case DayOfWeek.Sunday:
-                                // On Sunday the offset is 0 whatever the culture's first day is.
-                                diffBetweenFirstDay = 0;
+                                // Sunday is day 0, so the offset is the culture's first day itself.
+                                diffBetweenFirstDay = diffBetweenFirstDay % 7;
                                 break;
                         }
+                        if (diffBetweenFirstDay > 0)
+                            diffBetweenFirstDay -= 7;
 
                         DateTime beginDate = DateTime.Today.AddDays(diffBetweenFirstDay);
                         // endDate always holds the start of the window just checked, so each
@@ -244,9 +247,9 @@ namespace Jaldenex.Worksite.Windows
 
                         // 3. 'Last month'?
                         int cellYear = cellValue.Year;
-                        // Only the same calendar year is checked, so in January December of the
-                        // previous year never matches and falls to Older.
-                        if ((cellYear == DateTime.Today.Year) && (cellValue.Month == DateTime.Today.AddMonths(-1).Month))
+                        // The year and month are both taken from the previous month, so in January
+                        // December of the previous year matches.
+                        if ((cellYear == DateTime.Today.AddMonths(-1).Year) && (cellValue.Month == DateTime.Today.AddMonths(-1).Month))
                         {
                             DateTime date2 = DateTime.Today.AddMonths(-1);
                             processedDate = date2.AddDays(-date2.Day + 1);

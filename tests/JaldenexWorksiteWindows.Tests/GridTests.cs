@@ -61,5 +61,34 @@ namespace JaldenexWorksiteWindows.Tests
                 }
             }
         }
+
+        private class DateGroup : WSCustomGroup
+        {
+            public string Title(System.DateTime date)
+            {
+                System.DateTime key;
+                return DateToGroup(date, out key);
+            }
+        }
+
+        // Rule: the current week starts on the culture's first weekday at or before today, so two days ago
+        // is in it whichever weekday the culture starts with (here the weekday after today's).
+        [Fact]
+        public void DatesOfTheCurrentWeekAreTitledByTheirWeekday()
+        {
+            System.Globalization.CultureInfo saved = System.Threading.Thread.CurrentThread.CurrentCulture;
+            var culture = (System.Globalization.CultureInfo)saved.Clone();
+            culture.DateTimeFormat.FirstDayOfWeek = (System.DayOfWeek)(((int)System.DateTime.Today.DayOfWeek + 1) % 7);
+            System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            try
+            {
+                System.DateTime date = System.DateTime.Today.AddDays(-2);
+                Assert.Equal(date.DayOfWeek.ToString(), new DateGroup().Title(date));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = saved;
+            }
+        }
     }
 }
