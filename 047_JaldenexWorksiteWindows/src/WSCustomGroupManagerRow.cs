@@ -63,8 +63,8 @@ namespace Jaldenex.Worksite.Windows
             Borders borders = this.Borders;
             int nLeftEdgeX = e.ClientRectangle.Left;
 
-            // This is always rect.Bottom, because the border is added and then subtracted.
-            int nBottomBorderY = rect.Bottom + borders.Bottom - borders.Bottom;
+            // The bottom border occupies the last rows inside the display rectangle.
+            int nBottomBorderY = rect.Bottom - borders.Bottom;
 
             if (borders.Bottom > 0)
             {
