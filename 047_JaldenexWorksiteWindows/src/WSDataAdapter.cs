@@ -126,8 +126,10 @@ namespace Jaldenex.Worksite.Windows
                 // Passing a null list refreshes every column of the table, not a chosen subset.
                 Update(ref row, imObj, _backgroundWorker);
                 // Release happens only after a successful update; on the deleted path and the skip
-                // paths above, the object is not released here.
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(imObj);
+                // paths above, the object is not released here. A content document is already
+                // released by the inner update.
+                if (doc == null || !(imObj is IManContent))
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(imObj);
             }
         }
         private void FillContents(ref WorkSiteDataSet.WSMinerDataTable table, List<imProfileAttributeID> list, BackgroundWorker _backgroundWorker)
@@ -141,11 +143,12 @@ namespace Jaldenex.Worksite.Windows
 
             foreach (IManContent content in _contents)
             {
-                // Insert uses the content and then releases its document reference, so the second
-                // release just below is a further decrement on the same runtime wrapper.
+                // Insert uses the content and then releases its document reference, so the
+                // release just below applies only to content that is not a document.
                 Insert(ref table, content, list, _backgroundWorker);
 
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(content);
+                if (!(content is IManDocument))
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(content);
                 if (System.Threading.Thread.CurrentThread.IsBackground && _backgroundWorker != null && _backgroundWorker.CancellationPending)
                     return;
             }
