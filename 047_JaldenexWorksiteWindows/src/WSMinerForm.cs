@@ -1178,7 +1178,7 @@ namespace Jaldenex.Worksite.Windows
                         help.CreateControl();
                         help.ShowInTaskbar = false;
                         help.ShowIcon = false;
-                        Help.ShowHelp(help, helpProvider1.HelpNamespace, HelpNavigator.TopicId, helpProvider1.GetHelpKeyword(this));
+                        Help.ShowHelp(help, helpProvider1.HelpNamespace, HelpNavigator.Topic, helpProvider1.GetHelpKeyword(this));
                     }
                     catch
                     { }
