@@ -781,8 +781,8 @@ namespace Jaldenex.Worksite.Windows
             Boolean bFound = false;
            
             ToolStripMenuItem mnuAll = new ToolStripMenuItem();
-            // The "All databases" item is only added when the session has databases. Note the loop
-            // below still dereferences m_imanSession without a null check.
+            // The "All databases" item is only added when the session has databases. The loop
+            // below is skipped when no session is set.
             if (m_imanSession != null && m_imanSession.Databases.Count > 0)
             {
                 mnuAll.CheckOnClick = true;
@@ -792,6 +792,7 @@ namespace Jaldenex.Worksite.Windows
             }
 
             int checkedCount = 0;
+            if (m_imanSession != null)
             foreach (IManDatabase db in m_imanSession.Databases)
             {
                 ToolStripMenuItem mnuSub = new ToolStripMenuItem();
@@ -813,7 +814,7 @@ namespace Jaldenex.Worksite.Windows
 
             // If no default database matched this session, the preferred database is checked and
             // the default list is rebuilt from the session.
-            if (!bFound)
+            if (!bFound && m_imanSession != null)
             {
                 
                 foreach (ToolStripMenuItem it in mnuDatabases.DropDownItems)
@@ -834,7 +835,7 @@ namespace Jaldenex.Worksite.Windows
             // "All" is checked only when every database is a default and the user has not turned
             // "All" off earlier. For example, 3 of 3 checked with _allDatabaseChecked true gives a
             // check; 3 of 3 after unchecking "All" with no saved list gives none.
-            if (checkedCount == m_imanSession.Databases.Count && _allDatabaseChecked)
+            if (m_imanSession != null && checkedCount == m_imanSession.Databases.Count && _allDatabaseChecked)
             {
                 mnuAll.Checked = true;
             }
@@ -1905,14 +1906,13 @@ namespace Jaldenex.Worksite.Windows
                         {
                             lEnd = dateRange.RelativeEndDate.Value;
                         }
-                        // A relative offset of 0 (today) is treated like unset and keeps the
-                        // Min/Max sentinel. For example, #r0:7# is shown as "(MM/dd/yyyy -
-                        // today+7)" with start DateTime.MinValue, because bStart stays true.
-                        if (lStart != 0)
+                        // A relative offset of 0 means today. For example, #r0:7# is shown as
+                        // "(today - today+7)".
+                        if (bStart)
                         {
                             startDateTime = DateTime.Today.AddDays(lStart);
                         }
-                        if (lEnd != 0)
+                        if (bEnd)
                         {
                             endDateTime = DateTime.Today.AddDays(lEnd);
                         }
