@@ -572,11 +572,11 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                 objLinkManager.ReplaceLink(m_strContainerDocument, i, strLinkFilename,
                 strDocID, boolLatestVersionAlways);
                 LinkInCollection objEditStructure = GetKeyFromValue (strLinkFilename);
-                objEditStructure.Latest = boolLatestVersionAlways;
                 // The collection copy is updated by remove and re-add, because the flags are part
                 // of the Hashtable key.
-                objEditStructure.Written = true;
                 m_objLinksCollection.Remove(objEditStructure);
+                objEditStructure.Latest = boolLatestVersionAlways;
+                objEditStructure.Written = true;
                 m_objLinksCollection.Add(objEditStructure, objEditStructure.FileName);
             }
             else
@@ -584,27 +584,32 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                 // This branch also runs when the committed link was found but the flag already
                 // matched.
                 objLinkManager.GetUncommittedLinkCount(m_strContainerDocument, out intCount);
-                for (i = 1; i < intCount; i++)
+                // Only a link found among the uncommitted ones is replaced there; a committed link
+                // whose flag already matched is left alone.
+                bool bIsUncommittedLink = false;
+                for (i = 1; i <= intCount; i++)
                 {
 
-                    objLinkManager.GetUncommittedLink(i, m_strContainerDocument, out strDocID, out strFileName ,out boolLatestVersionAlways);
+                    objLinkManager.GetUncommittedLink(i, m_strContainerDocument, out strDocID, out strFileName ,out bLatestVersionAlways);
                     if (strLinkFilename == strFileName)
                     {
                         bIsInLinkProfiler = true;
+                        bIsUncommittedLink = true;
+                        break;
                     }
                 }
-                if (boolLatestVersionAlways == bLatestVersionAlways)
+                if (boolLatestVersionAlways != bLatestVersionAlways)
                 {
-                    if (bIsInLinkProfiler)
+                    if (bIsUncommittedLink)
                     {
-                        // After the loop, i holds the loop's end value, and that value is the
-                        // index passed to ReplaceUncommittedLink.
+                        // After the loop, i holds the index of the matching link, and that value
+                        // is the index passed to ReplaceUncommittedLink.
                         objLinkManager.ReplaceUncommittedLink(m_strContainerDocument, i, strLinkFilename,
                             strDocID, boolLatestVersionAlways);
                         LinkInCollection objEditStructure = GetKeyFromValue(strLinkFilename);
+                        m_objLinksCollection.Remove(objEditStructure);
                         objEditStructure.Latest = boolLatestVersionAlways;
                         objEditStructure.Written = true;
-                        m_objLinksCollection.Remove(objEditStructure);
                         m_objLinksCollection.Add(objEditStructure, objEditStructure.FileName);
                     }
                 }
