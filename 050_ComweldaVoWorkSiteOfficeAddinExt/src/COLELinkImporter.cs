@@ -747,8 +747,14 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
             objCommand.Initialize(objContextItems);
             // Office windows are disabled while the command runs and enabled again afterwards.
             MiscUtil.EnableOfficeWindows(false);
-            objCommand.Execute();
-            MiscUtil.EnableOfficeWindows(true);
+            try
+            {
+                objCommand.Execute();
+            }
+            finally
+            {
+                MiscUtil.EnableOfficeWindows(true);
+            }
             IManDocument objImportedDocument = oCtx.Item(global::Jaldenex.Worksite.Common.WSContextItems.g_bstrImportedDocument) as Com.Jaldenex.WorkSite.weldaVo.IManDocument; //will be null if import cancelled
             if (objImportedDocument != null)
             {
