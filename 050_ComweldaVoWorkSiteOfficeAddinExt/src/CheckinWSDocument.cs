@@ -64,6 +64,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
         protected WSOptions _wsOptions;
         protected string m_helpFile;
         protected string m_helpID;
+        private bool m_documentDipFailed;
 
         /// <summary>
         /// Value the save-as option dialog leaves in its result when the user cancels;
@@ -740,11 +741,17 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                 this.SetContextItem(contextItems, WSContextItems.g_bstrSaveAsOptionCmdFileFormatForReplaceOriginal, m_originalFormatSaveAsTypesIndex);
 
                 // Office windows are disabled while the modal dialog runs so the user cannot edit
-                // the document underneath it. The re-enable is not in a finally block, so an
-                // exception from Execute leaves them disabled.
+                // the document underneath it. The re-enable is in a finally block, so an
+                // exception from Execute does not leave them disabled.
                 MiscUtil.EnableOfficeWindows(false);
-                saveAsOptionCommand.Execute();
-                MiscUtil.EnableOfficeWindows(true);
+                try
+                {
+                    saveAsOptionCommand.Execute();
+                }
+                finally
+                {
+                    MiscUtil.EnableOfficeWindows(true);
+                }
 
                 retValue = (CheckinDisposition)GetContextValue(contextItems, WSContextItems.g_bstrSaveAsOptionCmdSaveAsOption);
 
@@ -1121,8 +1128,14 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                     MiscUtil.EndWaitCursor();
 
                     MiscUtil.EnableOfficeWindows(false);
-                    importCommand.Execute();
-                    MiscUtil.EnableOfficeWindows(true);
+                    try
+                    {
+                        importCommand.Execute();
+                    }
+                    finally
+                    {
+                        MiscUtil.EnableOfficeWindows(true);
+                    }
 
                     MiscUtil.BeginWaitCursor();
                     // A missing "IManExt.Refresh" item gives null, and unboxing it throws; the
@@ -1317,8 +1330,14 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                     {
                         serverSelectionCommand.Initialize(contextItems);                        
                         MiscUtil.EnableOfficeWindows(false);
-                        serverSelectionCommand.Execute();
-                        MiscUtil.EnableOfficeWindows(true);
+                        try
+                        {
+                            serverSelectionCommand.Execute();
+                        }
+                        finally
+                        {
+                            MiscUtil.EnableOfficeWindows(true);
+                        }
                         destinationObject = GetContextValue(contextItems, "DestinationObject");
                     }
                 }
@@ -1326,8 +1345,14 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                 {
                     serverSelectionCommand.Initialize(contextItems);
                     MiscUtil.EnableOfficeWindows(false);
-                    serverSelectionCommand.Execute();
-                    MiscUtil.EnableOfficeWindows(true);
+                    try
+                    {
+                        serverSelectionCommand.Execute();
+                    }
+                    finally
+                    {
+                        MiscUtil.EnableOfficeWindows(true);
+                    }
                     destinationObject = GetContextValue(contextItems, "DestinationObject");
                 }
             }
@@ -1429,8 +1454,14 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                     SetContextItem(contextItems, "IManExt.Import.DocType", matchedApplicationType);
 
                 MiscUtil.EnableOfficeWindows(false);
-                newVersionCommand.Execute();
-                MiscUtil.EnableOfficeWindows(true);
+                try
+                {
+                    newVersionCommand.Execute();
+                }
+                finally
+                {
+                    MiscUtil.EnableOfficeWindows(true);
+                }
 
                 NRTDocument newVersionDocument = (NRTDocument)GetContextValue(contextItems, "IManExt.NewVersionCmd.Document");
                 if (bNoZeroByteCreation)
@@ -1885,13 +1916,15 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
         }
 
         /// <summary>
-        /// Always returns true. Check-in errors are swallowed in DocumentDip, and a non-WorkSite
-        /// temp file is deleted either way.
+        /// Returns false and keeps the temp file when the check-in in DocumentDip fails. Otherwise
+        /// a non-WorkSite temp file is deleted and true is returned.
         /// </summary>
         protected virtual bool ImportDocument(string sTempPath)
         {
             DocumentDip(this.m_wsNewFile.FullName, sTempPath, CheckinDisposition.imCheckinOverwriteOriginal);
-            if (_fileUtil.IsWorkSiteDocument(sTempPath) == false)
+            if (m_documentDipFailed)
+                return false;
+            if (sTempPath != null && _fileUtil.IsWorkSiteDocument(sTempPath) == false)
             {
                 File.Delete(sTempPath);
             }
@@ -1907,6 +1940,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
         protected virtual string DocumentDip(string fileName, string temporaryFileName, CheckinDisposition checkinOption)
         {
             string retString = "";
+            m_documentDipFailed = false;
             try
             {
                 if (_appMode == EnumApplicationMode.imPortable)
@@ -1994,8 +2028,14 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                         newVersionCommand.Initialize(contextItems);
 
                         MiscUtil.EnableOfficeWindows(false);
-                        newVersionCommand.Execute();
-                        MiscUtil.EnableOfficeWindows(true);
+                        try
+                        {
+                            newVersionCommand.Execute();
+                        }
+                        finally
+                        {
+                            MiscUtil.EnableOfficeWindows(true);
+                        }
 
                         oNRTDocument.CheckoutPath = tempCheckOutPath;
 
@@ -2038,6 +2078,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
             catch (Exception exc)
             {
                 string exceptionMsg = exc.Message;
+                m_documentDipFailed = true;
+                LogHelper.PublishException(Com.weldaVo.WorkSiteLib.ExceptionType.Io, exc);
             }
                 
             return retString;
@@ -2249,7 +2291,9 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
         protected virtual bool SaveAsNewVersion(string sTempFile, string[] OleLinks, bool forceAutoversionAfterClose, string matchedApplicationType, ref bool Cancel)
         {   
             DocumentDip(this.m_wsNewFile.FullName, sTempFile, CheckinDisposition.imCheckinOverwriteOriginal);
-            if (_fileUtil.IsWorkSiteDocument(sTempFile) == false)
+            if (m_documentDipFailed)
+                return false;
+            if (sTempFile != null && _fileUtil.IsWorkSiteDocument(sTempFile) == false)
             {
                 File.Delete(sTempFile);
             }
@@ -2443,11 +2487,17 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
 
                     checkinCommand.Initialize(contextItems);
                     MiscUtil.EnableOfficeWindows(false);
-                    checkinCommand.Execute();
-                    // The document type is fixed up while Office windows are still disabled,
-                    // straight after the command.
-                    UpdateDocumentTypeToMatchConvertedFileFormat(nativeDocument);
-                    MiscUtil.EnableOfficeWindows(true);
+                    try
+                    {
+                        checkinCommand.Execute();
+                        // The document type is fixed up while Office windows are still disabled,
+                        // straight after the command.
+                        UpdateDocumentTypeToMatchConvertedFileFormat(nativeDocument);
+                    }
+                    finally
+                    {
+                        MiscUtil.EnableOfficeWindows(true);
+                    }
 
                     if (_appMode != EnumApplicationMode.imOfficeIntegratedMode && !offSiteMode && nativeDocument.CheckedOut )
                     {
@@ -3079,9 +3129,15 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
 
                 checkinCommand.Initialize(contextItems);
                 MiscUtil.EnableOfficeWindows(false);
-                checkinCommand.Execute();
-                UpdateDocumentTypeToMatchConvertedFileFormat(nativeDocument);
-                MiscUtil.EnableOfficeWindows(true);
+                try
+                {
+                    checkinCommand.Execute();
+                    UpdateDocumentTypeToMatchConvertedFileFormat(nativeDocument);
+                }
+                finally
+                {
+                    MiscUtil.EnableOfficeWindows(true);
+                }
 
                 if (bChangedTempFile)
                 {
@@ -3206,8 +3262,14 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                     SetContextItem(contextItems, "IManExt.Import.DocType", matchedApplicationType);
 
                 MiscUtil.EnableOfficeWindows(false);
-                newVersionCommand.Execute();
-                MiscUtil.EnableOfficeWindows(true);
+                try
+                {
+                    newVersionCommand.Execute();
+                }
+                finally
+                {
+                    MiscUtil.EnableOfficeWindows(true);
+                }
 
                 NRTDocument newVersionDocument = (NRTDocument)GetContextValue(contextItems, "IManExt.NewVersionCmd.Document");
                 if (bNoZeroByteCreation)

@@ -57,5 +57,33 @@ namespace WorkSiteOfficeAddins.Tests
                 Registry.CurrentUser.DeleteSubKeyTree(ClientOptions, false);
             }
         }
+
+        [Fact]
+        public void SaveAsNew_WhoseDmsCheckinFails_ReportsFailure_AndKeepsTheLocalFile()
+        {
+            // The check-in object as the command manager hands it a saved document (WSCommandManager.6.cs SaveToWorkSite),
+            // in Word with the add-in connected: here a local file no DMS document owns, so its DMS check-in cannot happen.
+            AddinHost.Connect(new Microsoft.Office.Interop.Word.ApplicationClass());
+            string dir = Path.Combine(Path.GetTempPath(), "worksiteofficeaddins-tests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string file = Path.Combine(dir, "memo.docx");
+            File.WriteAllText(file, "memo");
+            try
+            {
+                Com.weldaVo.WorkSiteAddinInterfaces.IWSCheckinDocument checkin = new Com.weldaVo.WorkSiteOfficeAddinExt.CheckinWSDocument();
+                checkin.ActiveFile = new Com.weldaVo.WorkSiteAddinInterfaces.WSFile { FullName = file };
+                checkin.WSNewFile = new Com.weldaVo.WorkSiteAddinInterfaces.WSFile { FullName = file };
+                checkin.FileSaveDisposition = Com.weldaVo.WorkSiteAddinInterfaces.EnumCheckinDisposition.imEnumCheckinSaveAsNew;
+                checkin.ApplicationMode = Com.weldaVo.WorkSiteAddinInterfaces.EnumApplicationMode.imDesktopMode;
+                bool cancel = false;
+
+                Assert.False(checkin.Execute(ref cancel));
+                Assert.Equal("memo", File.ReadAllText(file));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }
