@@ -107,7 +107,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
             {
               // Only the first "@" splits the value, so a menu text may itself contain "@".
               int nPos = sCmdGuid.IndexOf("@");
-              string sProgID = sCmdGuid.Substring(0, nPos-1);
+              string sProgID = sCmdGuid.Substring(0, nPos);
               // The menu text is everything after the "@". For example, "A.B x@Open" gives "Open".
               sMenuText = sCmdGuid.Substring(nPos+1, sCmdGuid.Length-nPos-1);
               NativeMethods.CLSIDFromProgID(sProgID, ref clsid);
@@ -237,12 +237,11 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
       #region GetOfflineCommand
 
       /// <summary>
-      /// Despite its name, this method looks the command up in the online set, because the
-      /// one-argument overload is used.
+      /// Looks the command up in the offline set.
       /// </summary>
       public object GetOfflineCommand(string sCmdName)
       {
-        return GetCustomCommand(sCmdName);
+        return GetCustomCommand(sCmdName, false);
       }
       #endregion
       #region GetImportCommand
