@@ -139,14 +139,14 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
             if (nPos < 0)
                 throw new Exception("Unable to convert " + sDateTime + " to UTC format: Unrecognized format.");
             string sValue = sDateTime.Substring(0, nPos);
-            currDateTime.AddYears((int)Convert.ChangeType(sValue, typeof(int)));
+            currDateTime = currDateTime.AddYears((int)Convert.ChangeType(sValue, typeof(int)) - 1);
 
             string sNextValue = sDateTime.Substring(nPos + 1);
             nPos = sNextValue.IndexOf(@"-");
             if (nPos < 0)
                 throw new Exception("Unable to convert " + sDateTime + " to UTC format: Unrecognized format.");
             sValue = sNextValue.Substring(0, nPos);
-            currDateTime.AddMonths((int)Convert.ChangeType(sValue, typeof(int)));
+            currDateTime = currDateTime.AddMonths((int)Convert.ChangeType(sValue, typeof(int)) - 1);
 
             sNextValue = sNextValue.Substring(nPos + 1);
             // The time part after 'T' is optional. Without it, the remainder is read as the day.
@@ -154,19 +154,19 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
 
             if (nPos < 0)
             {
-                currDateTime.AddDays((int)Convert.ChangeType(sNextValue, typeof(int)));
+                currDateTime = currDateTime.AddDays((int)Convert.ChangeType(sNextValue, typeof(int)) - 1);
             }
             else
             {
                 sValue = sNextValue.Substring(0, nPos);
-                currDateTime.AddDays((int)Convert.ChangeType(sValue, typeof(int)));
+                currDateTime = currDateTime.AddDays((int)Convert.ChangeType(sValue, typeof(int)) - 1);
 
                 sNextValue = sNextValue.Substring(nPos + 1);
                 nPos = sNextValue.IndexOf(@":");
                 if (nPos >= 0)
                 {
                     sValue = sNextValue.Substring(0, nPos);
-                    currDateTime.AddHours((int)Convert.ChangeType(sValue, typeof(int)));
+                    currDateTime = currDateTime.AddHours((int)Convert.ChangeType(sValue, typeof(int)));
                     sNextValue = sNextValue.Substring(nPos + 1);
                 }
 
@@ -174,13 +174,13 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                 if (nPos >= 0)
                 {
                     sValue = sNextValue.Substring(0, nPos);
-                    currDateTime.AddMinutes((int)Convert.ChangeType(sValue, typeof(int)));
+                    currDateTime = currDateTime.AddMinutes((int)Convert.ChangeType(sValue, typeof(int)));
                     sNextValue = sNextValue.Substring(nPos + 1);
                 }
 
                 if (sNextValue.Length > 0)
                 {
-                    currDateTime.AddHours((int)Convert.ChangeType(sNextValue, typeof(int)));
+                    currDateTime = currDateTime.AddSeconds((int)Convert.ChangeType(sNextValue, typeof(int)));
                 }
             }
 
