@@ -138,8 +138,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                     EnableOfficeWindows(false);
                     FileOpenCmd.Execute();
 
-                    // If Execute throws, the empty catch below swallows it and this line is never
-                    // reached.
+                    // If Execute throws, this line is skipped and the finally block below
+                    // re-enables the windows.
                     EnableOfficeWindows(true);
                     object objSelectedIManObjects = null;
                     // The open location is read and thrown away; the Item call still has to
@@ -168,7 +168,14 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                         }
                     }
                 }
-                catch { }
+                catch (Exception eSelLink)
+                {
+                    LogHelper.PublishException(ExceptionType.Error, eSelLink, string.Empty);
+                }
+                finally
+                {
+                    EnableOfficeWindows(true);
+                }
             }
             catch (Exception eSelLinkInit)
             {
@@ -220,8 +227,14 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
             cmd.Initialize(con);
             //Disable Word Window so that shortkeys doesn't get passed to Word
             MiscUtil.EnableOfficeWindows(false);
-            cmd.Execute();
-            MiscUtil.EnableOfficeWindows(true);
+            try
+            {
+                cmd.Execute();
+            }
+            finally
+            {
+                MiscUtil.EnableOfficeWindows(true);
+            }
 
             object obj = cons.Item("iManO2K.ConnectMode");
 
