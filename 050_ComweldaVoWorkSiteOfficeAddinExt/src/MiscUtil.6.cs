@@ -860,6 +860,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                 {
                     throw new Exception(Properties.LocalizableResources.IDS_MSG_INFO18 + "PortableGetFilePathFromDocument");
                 }
+                return new WSAddinInterfaces.WSFile { FullName = strDocPath, ReadOnly = readOnly };
             }
             else  //check out the doc and return the new path
             {
