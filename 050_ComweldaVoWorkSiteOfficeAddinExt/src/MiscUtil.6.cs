@@ -571,6 +571,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                     {
                         oExProfile.SetAdditionalProp(EXPROFILE_AUTONEWVERSION, null, EXPROFILE_DOCPROF);
                     }
+                    oExProfile.Save(false);
                     bSuccess = true;
                 }
             }

@@ -552,8 +552,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
 
         /// <summary>
         /// Works on the profile file that sits with a checked-out copy. It returns false when no
-        /// profile exists for the path and true once the property has been set, so a true result
-        /// says nothing about whether the value was persisted.
+        /// profile exists for the path and true once the property has been set and the profile
+        /// saved.
         /// </summary>
         internal bool SetNewVersionFlagOff2(string strFileCheckoutPath, bool bTurnOnFlag)
         {
@@ -564,8 +564,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
             if (epProfile.ProfileExists(strFileCheckoutPath) == true)
             {
                 // The profile is loaded first so that SetAdditionalProp acts on the existing
-                // profile for this file rather than on an empty one. Nothing in this method saves
-                // it afterwards, and unlike PortableUpdateProfile it does not catch exceptions.
+                // profile for this file rather than on an empty one. It is saved once the property
+                // is set, and unlike PortableUpdateProfile it does not catch exceptions.
                 epProfile.LoadFromFile(strFileCheckoutPath, false);
 
                 // Turning the flag on stores "N" under the auto-new-version property. Turning it
@@ -579,6 +579,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                 {
                     epProfile.SetAdditionalProp(EXPROFILE_AUTONEWVERSION, null, EXPROFILE_DOCPROF);
                 }
+
+                epProfile.Save(false);
 
                 bSuccess = true;
             }
