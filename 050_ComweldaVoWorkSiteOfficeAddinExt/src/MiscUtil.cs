@@ -122,8 +122,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
         internal void PortablePostFileSave(string strFileName)
         {
             iPortable.INRTDocument objDoc = null;
-            // A null result from the lookup reaches objDoc below; only the echo check tolerates
-            // it.
+            // A null result from the lookup reaches objDoc below; it is neither echoed nor
+            // updated.
             objDoc = (iPortable.INRTDocument)GetPortableDocumentFromPath(strFileName);
             // Echo copies only raise the shared modified flag; other portable documents get their
             // index updated from the saved path.
@@ -131,7 +131,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
             {
                 SetEchoModified();
             }
-            else
+            else if (objDoc != null)
             {
                 //CR 20100415: Ensure carrier code has updated indexes of local modifications, for ACL/Workspace filtering.
                 object ErrMsg = null;
