@@ -260,10 +260,10 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
             {
                 strReturnString = strReturnString.Substring(0, strReturnString.IndexOf("!"));
             }
-            // When a quote remains, only the last character of the string is kept.
+            // When a quote remains, the quotes around the file part are removed.
             if (strReturnString.Contains("'"))
             {
-                strReturnString = strReturnString.Substring(strReturnString.Length - 1);
+                strReturnString = strReturnString.Trim('\'');
             }
             return strReturnString;
         }
