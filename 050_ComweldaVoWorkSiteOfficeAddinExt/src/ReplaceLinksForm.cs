@@ -281,7 +281,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
             // The file name is both the row key and its text, so the Items[strFileName] lookups in
             // the Populate methods find this row, and two links with the same file name in
             // different folders share one row.
-            oListItemForLink = this.lstLinks.Items.Add(strFileName, strFileName);
+            oListItemForLink = this.lstLinks.Items.Add(strFileName, strFileName, -1);
 
             if (oListItemForLink == null)
             {
