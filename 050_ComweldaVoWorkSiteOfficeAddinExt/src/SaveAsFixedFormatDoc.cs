@@ -66,6 +66,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
         private const string EXTENSION_PDF = "pdf";
         private bool m_bIsOperatingIn2007OrLater;
         private bool m_bEnableNewVersion;
+        private bool m_bDocumentDipFailed = false;
         #endregion
 
         /// <summary>
@@ -735,15 +736,22 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                 // Office windows are disabled so the user cannot edit the document while the modal
                 // command runs.
                 MiscUtil.EnableOfficeWindows(false);
-                using (new Com.weldaVo.WorkSiteLib.EnableThemingInScope(true))
+                try
                 {
-                    command.Execute();
+                    using (new Com.weldaVo.WorkSiteLib.EnableThemingInScope(true))
+                    {
+                        command.Execute();
+                    }
                 }
-                MiscUtil.EnableOfficeWindows(true);
+                finally
+                {
+                    MiscUtil.EnableOfficeWindows(true);
+                }
 
                 // The command writes the user's choice back into the same context under the option
                 // key.
                 saveAsDisposition = (Com.Jaldenex.Worksite.iManExt.SaveAsDisposition)GetContextValue(contextItems, global::Jaldenex.Worksite.Common.WSContextItems.g_bstrSaveAsOptionCmdSaveAsOption);
+                Cancel = (saveAsDisposition == Com.Jaldenex.Worksite.iManExt.SaveAsDisposition.Cancel);
 
                 if (saveAsDisposition != Com.Jaldenex.Worksite.iManExt.SaveAsDisposition.Cancel)
                 {
@@ -1131,8 +1139,14 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
 
                     MiscUtil.EndWaitCursor();
                     MiscUtil.EnableOfficeWindows(false);
-                    command.Execute();
-                    MiscUtil.EnableOfficeWindows(true);
+                    try
+                    {
+                        command.Execute();
+                    }
+                    finally
+                    {
+                        MiscUtil.EnableOfficeWindows(true);
+                    }
                     MiscUtil.BeginWaitCursor();
                     // The cast assumes the command always sets IManExt.Refresh. A missing item
                     // throws and lands in the catch below.
@@ -1339,8 +1353,14 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                 browseCommand.Initialize(contextItems);
 
                 MiscUtil.EnableOfficeWindows(false);
-                browseCommand.Execute();
-                MiscUtil.EnableOfficeWindows(true);
+                try
+                {
+                    browseCommand.Execute();
+                }
+                finally
+                {
+                    MiscUtil.EnableOfficeWindows(true);
+                }
 
                 destinationObject = GetContextValue(contextItems, "DestinationObject");
             }
@@ -1423,8 +1443,14 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                 if (!string.IsNullOrEmpty(matchedApplicationType))
                     SetContextItem(ci, "IManExt.Import.DocType", matchedApplicationType);
                 MiscUtil.EnableOfficeWindows(false);
-                command2.Execute();
-                MiscUtil.EnableOfficeWindows(true);
+                try
+                {
+                    command2.Execute();
+                }
+                finally
+                {
+                    MiscUtil.EnableOfficeWindows(true);
+                }
 
                 if ((Com.Jaldenex.WorkSite.weldaVo.NRTDocument)GetContextValue(ci, 
                             "IManExt.NewVersionCmd.Document") != null)
@@ -1815,7 +1841,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
 
                     // The local file is deleted only when it is the temp file itself and no
                     // process holds it.
-                    if (String.Compare(strLocation, sTempFile, true) == 0 && !_fileUtil.IsFileInUse(strLocation))
+                    if (String.Compare(strLocation, sTempFile, true) == 0 && _miscUtil.IsTempFile(strLocation) && !_fileUtil.IsFileInUse(strLocation))
                     {
                         File.Delete(strLocation);
                     }
@@ -1845,7 +1871,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
         }
 
         /// <summary>
-        /// Always returns true. Errors inside DocumentDip are swallowed there.
+        /// Returns false when DocumentDip reports an error, and true otherwise.
         /// </summary>
         private bool ImportDocument(string sTempPath)
         {
@@ -1857,6 +1883,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
 
             strFileName = m_wsNewFile.FullName;
             // Do the Import. Specify Save As option.
+            m_bDocumentDipFailed = false;
             DocumentDip(strFileName, sTempPath, checkinOption, "");
 
 
@@ -1871,7 +1898,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                 {
                 }
             }
-            return true;
+            return !m_bDocumentDipFailed;
         }
 
         /// <summary>
@@ -1973,8 +2000,14 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                         SetContextItem(oParams, "IManExt.OpenCmd.ReadOnly", true);
                         oCommand.Initialize(oParams);
                         MiscUtil.EnableOfficeWindows(false);
-                        oCommand.Execute();
-                        MiscUtil.EnableOfficeWindows(true);
+                        try
+                        {
+                            oCommand.Execute();
+                        }
+                        finally
+                        {
+                            MiscUtil.EnableOfficeWindows(true);
+                        }
 
                         bool? bRefresh = GetContextValue(oParams, "IManExt.Refresh") as bool?;
                         if (bRefresh.HasValue)
@@ -2040,8 +2073,14 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
 
                         checkinCmdClass.Initialize(contextItems);
                         MiscUtil.EnableOfficeWindows(false);
-                        checkinCmdClass.Execute();
-                        MiscUtil.EnableOfficeWindows(true);
+                        try
+                        {
+                            checkinCmdClass.Execute();
+                        }
+                        finally
+                        {
+                            MiscUtil.EnableOfficeWindows(true);
+                        }
 
                         bool? bRefresh = GetContextValue(contextItems, "IManExt.Refresh") as bool?;
                         if (bRefresh.HasValue)
@@ -2085,6 +2124,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
             catch (Exception ex)
             {
                 string message = ex.Message;
+                m_bDocumentDipFailed = true;
+                _logEvent.LogErrorEvent(ex.ToString());
             }
 
             return exisitingCheckOutPath;
@@ -2174,6 +2215,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                 else
                     sourceTempFileName = strFileName;
             }
+            else
+                sourceTempFileName = strFileName;
 
             // Save As new document
             if (_enumFileCheckinType == EnumCheckinDisposition.FileSaveAs)
@@ -2206,7 +2249,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                 // Adds a history entry to the active file's document after every path that reaches
                 // this point.
                 Com.Jaldenex.WorkSite.weldaVo.IManDocument docInfo = MiscUtil.GetDocumentFromFilename(m_wsFile.FullName) as Com.Jaldenex.WorkSite.weldaVo.IManDocument;
-                Com.Jaldenex.WorkSite.weldaVo.IManHistoryList histoty = docInfo.HistoryList;
+                Com.Jaldenex.WorkSite.weldaVo.IManHistoryList histoty = docInfo != null ? docInfo.HistoryList : null;
                 if (histoty != null)
                 {
                     string sHisComment = "Convert to PDF "
@@ -2247,7 +2290,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
             //Check whether the new version is a locked profile.
             //If it is Save As though.
             Com.Jaldenex.Worksite.IManExProfile.ExProfileClass profileObj = new Com.Jaldenex.Worksite.IManExProfile.ExProfileClass();
-            bool locked = profileObj.ProfileExists(m_wsNewFile.FullName);
+            bool locked = m_wsNewFile != null && profileObj.ProfileExists(m_wsNewFile.FullName);
             if(locked == false)
                 checkinOption = GetCheckinDisposition();
             
@@ -2576,8 +2619,14 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                     importCommand.Initialize(DocCheckinParam);
 
                     MiscUtil.EnableOfficeWindows(false);
-                    importCommand.Execute();
-                    MiscUtil.EnableOfficeWindows(true);
+                    try
+                    {
+                        importCommand.Execute();
+                    }
+                    finally
+                    {
+                        MiscUtil.EnableOfficeWindows(true);
+                    }
 
                     // In no-zero-byte mode the ID of the checked-in document is left in the cache
                     // for later steps.
