@@ -250,8 +250,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                 }
 
                 // The local copy is only made when the undo checkout reports success; a false
-                // result skips straight to returning true, so callers cannot tell a declined undo
-                // from a completed one by the return value.
+                // result makes the command report false.
                 if (UnlockDocument())
                 {
                     // The temp copy keeps the document's own file name, so any earlier file of
@@ -334,6 +333,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                     }
 
                 }
+                else
+                    return false;
 
                 return true;
             }
