@@ -274,7 +274,10 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
 			{
 				// Raised directly here rather than through the background worker, since Execute
 				// already runs on the caller's thread.
-				OnStatusChanged(this, null);
+				if (OnStatusChanged != null)
+				{
+					OnStatusChanged(this, null);
+				}
 			}
 			return success;
 		}
