@@ -705,7 +705,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
 				// type at 1. Empty names are dropped.
 				string[] attrs = ((string)o).Split(';');
 				int type = 1;
-				Int32.TryParse(attrs[0].Trim(), out type);	// 0 - Viewers; 1 - Editors - default (backward compatible)
+				if (!Int32.TryParse(attrs[0].Trim(), out type))	// 0 - Viewers; 1 - Editors - default (backward compatible)
+					type = 1;
 				accessList = new List<string>();
 				for (int i = 1; i < attrs.Length; i++)
 				{
