@@ -403,6 +403,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                     {
                         WSMessageBox.Show(LocalizableResources.ERROR_COMPARE + Environment.NewLine, ex.GetType().ToString() + Environment.NewLine + ex.Message, ExceptionHelper.GetCompleteStackTrace(ex));
                     }
+                    return false;
                 }
             }
             return true;

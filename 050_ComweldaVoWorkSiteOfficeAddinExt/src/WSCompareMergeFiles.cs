@@ -589,7 +589,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
 					}
 				}						
 
-				return true;
+				return false;
 			}
 		}
 
