@@ -270,10 +270,13 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
 
             // SelectedCommands is the zero-based index of the chosen entry in astrOption. The
             // fixed checks below treat 0 as edit, 1 as read-only, 2 as copy, 3 as new version, 4
-            // as copy-and-edit, 5 as local open and 6 as co-authoring. Those meanings hold only
-            // when every optional entry is present, because entries are appended conditionally and
-            // a missing one shifts the index of every later entry.
+            // as copy-and-edit, 5 as local open and 6 as co-authoring. Because entries are appended
+            // conditionally, the chosen entry is first mapped back to that fixed number by its text.
             int nCommand = Convert.ToInt32(_miscUtil.SelectedCommands);
+            if (nCommand >= 0 && nCommand < iCount)
+            {
+                nCommand = Array.IndexOf(new string[] { LocalizableResources.IDS_OPEN_CMD1, LocalizableResources.IDS_OPEN_CMD2, LocalizableResources.IDS_OPEN_CMD3, LocalizableResources.IDS_OPEN_CMD4, LocalizableResources.IDS_OPEN_CMD5, LocalizableResources.IDS_OPEN_CMD6, LocalizableResources.IDS_OPEN_CMD7 }, astrOption[nCommand]);
+            }
 
             //Enter the coauthoring open function
             if (nCommand == 6)
