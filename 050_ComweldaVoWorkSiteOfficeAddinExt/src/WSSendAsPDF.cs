@@ -323,12 +323,12 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                     // bFlag comes back true unless the user's registry setting says "N", so true
                     // sends a link and false sends a copy. isr receives the open-after-export
                     // choice, but nothing here reads it.
-                    SaveAsFixedFormatDocument(this.m_wsNewFile.FullName, ref isr, ref bFlag);
-                    if (bFlag)
+                    bool bExported = SaveAsFixedFormatDocument(this.m_wsNewFile.FullName, ref isr, ref bFlag);
+                    if (bExported && bFlag)
                     {
                         SendDocumentLink();
                     }
-                    else
+                    else if (bExported)
                     {
                         OnlineSendDocumentCopy();
                     }
@@ -615,7 +615,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                     }
 
                     // The version-editing check looks the document up by its checkout path.
-                    bool bVersionAllowed = NewVersionPermittedByServerVersionEditing(wsCache, ((weldaVoLib.INRTDocument)activeDoc).CheckoutPath);
+                    bool bVersionAllowed = NewVersionPermittedByServerVersionEditing(wsCache, (activeDoc != null) ? ((weldaVoLib.INRTDocument)activeDoc).CheckoutPath : oFileName);
 
                     documentserverVersionstate = 0;
 
@@ -686,11 +686,17 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                         saveAsCmd.Initialize(ctxCmd);
 
                         MiscUtil.EnableOfficeWindows(false);
-                        using (new EnableThemingInScope(true))
+                        try
                         {
-                            saveAsCmd.Execute();
+                            using (new EnableThemingInScope(true))
+                            {
+                                saveAsCmd.Execute();
+                            }
                         }
-                        MiscUtil.EnableOfficeWindows(true);
+                        finally
+                        {
+                            MiscUtil.EnableOfficeWindows(true);
+                        }
                     // The dialog writes the chosen option into the context. If no value is found,
                     // unboxing null throws, and the outer catch then returns noResponse.
                     saveAsDispostion = (SaveAsDisposition)GetContextValue(ctxCmd, WSContextItems.g_bstrSaveAsOptionCmdSaveAsOption);
@@ -938,8 +944,14 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                 }
 
                 MiscUtil.EnableOfficeWindows(false);
-                newVersionCmd.Execute();
-                MiscUtil.EnableOfficeWindows(true);
+                try
+                {
+                    newVersionCmd.Execute();
+                }
+                finally
+                {
+                    MiscUtil.EnableOfficeWindows(true);
+                }
 
                 // A null result means the new-version command produced no document, which is
                 // treated as a user cancel.
@@ -1220,8 +1232,14 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                     checkinCommand.Initialize(ctxCmd);
 
                     MiscUtil.EnableOfficeWindows(false);
-                    checkinCommand.Execute();
-                    MiscUtil.EnableOfficeWindows(true);
+                    try
+                    {
+                        checkinCommand.Execute();
+                    }
+                    finally
+                    {
+                        MiscUtil.EnableOfficeWindows(true);
+                    }
 
                     // We just want to intercept this if we are NetOnline (we don't want to check it back in because we're in Mobile Mode)
                     //

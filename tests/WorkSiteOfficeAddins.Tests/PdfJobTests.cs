@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Com.Jaldenex.WorkSite.weldaVo;
 using Microsoft.Office.Core;
 using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
 using Word = Microsoft.Office.Interop.Word;
 
 namespace WorkSiteOfficeAddins.Tests
@@ -82,6 +83,47 @@ namespace WorkSiteOfficeAddins.Tests
             });
         }
 
+        /// <summary>
+        /// Send as PDF in Excel: the options dialog and the new version as in Word, but the export reads only Word's document
+        /// (050 WSSendAsPDF.GetActiveFile), so the new version holds no PDF and no link to it is mailed.
+        /// </summary>
+        [Fact]
+        public void SendAsPdf_InExcel_MailsNoLinkToAVersionWithoutThePdf()
+        {
+            string outbox = Path.Combine(Path.GetTempPath(), "worksiteofficeaddins-tests", Guid.NewGuid().ToString("N"));
+            ComActivation.HostSettings.Values["MailOutbox"] = outbox;
+            AddinHost.InstalledWord();  // the DMS client installed (its install root, automatic login), as for Word
+            var excel = new Excel.ApplicationClass();
+            var connect = AddinHost.Connect(excel);
+            AddinHost.StartupComplete(connect);
+            connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, excel.ActiveWindow));
+            try
+            {
+                IManSession session = Jaldenex.Worksite.Common.WSApplication.GetWSApplication().DMS.Sessions.Cast<IManSession>().First(s => s.Connected);
+                string file = outbox + ".xlsx";
+                File.WriteAllText(file, "figures");
+                IManDocument document = session.PreferredDatabase.CreateDocument();
+                document.Description = "figures";
+                object errors = null;
+                document = document.CheckIn(file, imCheckinDisposition.imCheckinNewDocument, imCheckinOptions.imCheckinOptionDefault, ref errors);
+                File.Delete(file);
+                ComActivation.HostSettings.Values["FileOpenDlg.Documents"] = document.Number.ToString();
+                connect.OnWorkSiteAction(new RibbonControl("Jaldenex.WorkSiteOpen2", null, excel.ActiveWindow));
+
+                List<Form> shown = ClickAndPress(connect, excel.ActiveWindow, "Jaldenex.SendAsPDF", "OK");
+
+                Assert.Single(shown, f => f is obdaDex.SaveAsPortableDocForm);
+                bool mailed = Directory.Exists(outbox) && Directory.GetDirectories(outbox).Length > 0;
+                Assert.False(mailed && !Content(document.Database.GetDocument(document.Number, 2), outbox).StartsWith("%PDF"));
+            }
+            finally
+            {
+                ComActivation.HostSettings.Values.Remove("MailOutbox");
+                ComActivation.HostSettings.Values.Remove("FileOpenDlg.Documents");
+                connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, excel.ActiveWindow));
+            }
+        }
+
         /// <summary>Logs in, opens a new DMS document ("Tender") from the client's portable folder in Word, runs the test, logs out.</summary>
         static void WithDmsDocumentInWord(Action<Word.ApplicationClass, Com.weldaVo.WorkSiteOfficeAddins.Connect, IManDocument, string> test)
         {
@@ -118,6 +160,11 @@ namespace WorkSiteOfficeAddins.Tests
         /// <summary>Clicks the ribbon button; the user presses the named button in each window it shows (closes one without it). Returns the windows.</summary>
         static List<Form> ClickAndPress(Com.weldaVo.WorkSiteOfficeAddins.Connect connect, Word.ApplicationClass word, string id, string button)
         {
+            return ClickAndPress(connect, (object)word.ActiveWindow, id, button);
+        }
+
+        static List<Form> ClickAndPress(Com.weldaVo.WorkSiteOfficeAddins.Connect connect, object window, string id, string button)
+        {
             var shown = new List<Form>();
             using (var user = new Timer { Interval = 100 })
             {
@@ -134,7 +181,7 @@ namespace WorkSiteOfficeAddins.Tests
                     }
                 };
                 user.Start();
-                connect.OnWorkSiteAction(new RibbonControl(id, null, word.ActiveWindow));
+                connect.OnWorkSiteAction(new RibbonControl(id, null, window));
             }
             return shown;
         }
