@@ -609,8 +609,14 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                     MiscUtil.SetupApplication(m_OfficeApplicationObject);
 
                     MiscUtil.EnableOfficeWindows(false);
-                    (synchCheckinCmd as ICommand).Execute();
-                    MiscUtil.EnableOfficeWindows(true);
+                    try
+                    {
+                        (synchCheckinCmd as ICommand).Execute();
+                    }
+                    finally
+                    {
+                        MiscUtil.EnableOfficeWindows(true);
+                    }
                 }
             }
         }
