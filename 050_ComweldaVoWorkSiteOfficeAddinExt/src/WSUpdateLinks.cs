@@ -190,7 +190,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                 {
                     // The "%1" placeholder in the localized message is replaced with the file
                     // path.
-                    WSMessageBox.Show(LocalizableResources.ERROR_UPDATELINKS.Replace("%1", this.m_wsFile.FullName) + Environment.NewLine, exception.GetType().ToString() + Environment.NewLine + exception.Message, ExceptionHelper.GetCompleteStackTrace(exception));
+                    WSMessageBox.Show(LocalizableResources.ERROR_UPDATELINKS.Replace("%1", (this.m_wsFile != null) ? this.m_wsFile.FullName : string.Empty) + Environment.NewLine, exception.GetType().ToString() + Environment.NewLine + exception.Message, ExceptionHelper.GetCompleteStackTrace(exception));
                 }
             }
             finally
@@ -332,11 +332,6 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                                 continue;
                             }
                             if (((field2.LinkFormat.Type != WdLinkType.wdLinkTypeOLE) && (field2.LinkFormat.Type != WdLinkType.wdLinkTypeText)) && (field2.LinkFormat.Type != WdLinkType.wdLinkTypePicture))
-                            {
-                                continue;
-                            }
-                            // Once any write has returned true, every remaining field is skipped.
-                            if (flag4)
                             {
                                 continue;
                             }
