@@ -464,15 +464,15 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             {
                 string resMask = string.Empty;
                 // The mask is looked up with the same three-step key order as the image.
-                if (this.cImageList.ContainsKey(imageMaskName))
+                if (this.cImageList != null && this.cImageList.ContainsKey(imageMaskName))
                 {
                     resMask = imageMaskName;
                 }
-                else if (this.cImageList.ContainsKey(@"Com.weldaVo.WorkSiteOfficeAddins.Images." + imageMaskName))
+                else if (this.cImageList != null && this.cImageList.ContainsKey(@"Com.weldaVo.WorkSiteOfficeAddins.Images." + imageMaskName))
                 {
                     resMask = @"Com.weldaVo.WorkSiteOfficeAddins.Images." + imageMaskName;
                 }
-                else if (this.cImageList.ContainsKey(@"Com.weldaVo.WorkSiteOfficeAddins.Images." + imageMaskName + ".bmp"))
+                else if (this.cImageList != null && this.cImageList.ContainsKey(@"Com.weldaVo.WorkSiteOfficeAddins.Images." + imageMaskName + ".bmp"))
                 {
                     resMask = @"Com.weldaVo.WorkSiteOfficeAddins.Images." + imageMaskName + ".bmp";
                 }
