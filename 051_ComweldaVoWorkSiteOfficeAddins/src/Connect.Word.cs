@@ -425,6 +425,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                     else if (_fileUtil.IsWorkSiteDocument(docProtected.FullName))
                     {
                         Jaldenex.Worksite.Common.WSApplication.GetWSApplication().SuspendSwitchManager();
+                        try
+                        {
 
                         // A connection is made only in online mode. In the remaining modes,
                         // EditWSProtectedFile is called without connecting first.
@@ -442,9 +444,13 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                         {
                             Cancel = false;
                         }
-                        // If EditWSProtectedFile throws, this resume is skipped and control jumps
-                        // to the catch blocks, which only log and show the error.
-                        Jaldenex.Worksite.Common.WSApplication.GetWSApplication().ResumeSwitchManager();
+                        }
+                        finally
+                        {
+                            // The resume runs even when EditWSProtectedFile throws; the catch
+                            // blocks below then only log and show the error.
+                            Jaldenex.Worksite.Common.WSApplication.GetWSApplication().ResumeSwitchManager();
+                        }
                     }
                 }
                 catch (COMException comEx)

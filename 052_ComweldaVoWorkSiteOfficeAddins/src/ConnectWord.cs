@@ -524,6 +524,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                             if (_fileUtil.IsWorkSiteDocument(doc.FullName))
                             {
                                 WSApplication.GetWSApplication().SuspendSwitchManager();
+                                try
+                                {
                                 // Reconnects only when disconnected. In other modes the existing
                                 // session is used as is.
                                 if (_wsCmdMgr.GetConnectionMode() == EnumApplicationMode.Disconnected)
@@ -542,7 +544,13 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                                 {
                                     Cancel = false;
                                 }
-                                WSApplication.GetWSApplication().ResumeSwitchManager();
+                                }
+                                finally
+                                {
+                                    // The resume runs even when EditWSProtectedFile throws; the
+                                    // catch blocks below then only log and show the error.
+                                    WSApplication.GetWSApplication().ResumeSwitchManager();
+                                }
                             }
                         }
                     }
