@@ -917,11 +917,20 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                     object oLocaleID = true;
                     // The last argument is Local = true, so the file is saved using the user's
                     // locale settings. The access mode is left unchanged.
-                    Wb.SaveAs(Wb.FullName, missing, missing, missing, missing, missing, Excel.XlSaveAsAccessMode.xlNoChange, missing, missing, missing, missing, oLocaleID);
-                    // The flag and alerts are restored only if SaveAs returns. If SaveAs throws,
-                    // both stay off.
-                    bSaveWithLocale = true;
-                    m_xlApp.DisplayAlerts = true;
+                    try
+                    {
+                        Wb.SaveAs(Wb.FullName, missing, missing, missing, missing, missing, Excel.XlSaveAsAccessMode.xlNoChange, missing, missing, missing, missing, oLocaleID);
+                    }
+                    catch (Exception e)
+                    {
+                        LogHelper.PublishException(ExceptionType.Error, e, string.Empty);
+                    }
+                    finally
+                    {
+                        // The flag and alerts are restored whether or not SaveAs succeeds.
+                        bSaveWithLocale = true;
+                        m_xlApp.DisplayAlerts = true;
+                    }
                 }
 
                 if (_wsCmdMgr != null)
