@@ -47,9 +47,14 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                         object linkedFile = wsFile.FullName;
                         object linkFile = true;
                         object displAsIcon = false;
-                        wrkSht.Shapes.AddOLEObject(missing, linkedFile, linkFile, displAsIcon, missing, missing, missing, missing, missing, missing, missing);
-
-                        _fileUtil.UnsetShouldNotBeCheckedIn(wsFile.FullName);
+                        try
+                        {
+                            wrkSht.Shapes.AddOLEObject(missing, linkedFile, linkFile, displAsIcon, missing, missing, missing, missing, missing, missing, missing);
+                        }
+                        finally
+                        {
+                            _fileUtil.UnsetShouldNotBeCheckedIn(wsFile.FullName);
+                        }
 
                         string docLinkPath = string.Empty;
                         object linkSrcArray = null;
@@ -473,13 +478,13 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             //Also, Name will not be available if IsInplace = true
             try
             {
-                // Name is read first, so a workbook whose Name is unavailable throws straight into
-                // the catch and is treated as not embedded.
-                string strName = oWB.Name;
+                // IsInplace is checked before Name is read, because Name is unavailable for an
+                // in-place workbook.
                 if (oWB.IsInplace)
                 {
                     return true;
                 }
+                string strName = oWB.Name;
                 if (strName == "Object")
                 {
                     return true;
@@ -679,7 +684,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                         //the last workbook being marked saved in the MonitorMarkedSavedDocuments
                         //and will be missing the corollary m_arMonitorMarkedSavedDocuments.Remove(m_arMonitorMarkedSavedDocuments[0]);
                         //since once we turn around the away that places these documents in this list (WorkbookBeforeClose), we cancel the close.
-                        m_arMonitorMarkedSavedDocumentsHash.Remove(oDirtyWb.FullName);
+                        m_arMonitorMarkedSavedDocumentsHash.Remove(GetCustomFullName(oDirtyWb));
                         m_arMonitorMarkedSavedDocuments.Remove(oDirtyWb);
                         ComRelease(oDirtyWb);
                     }
@@ -726,6 +731,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                     sLogMessage = @"Excel::LegalFileCloseHelper";
                     sLogMessage = sLogMessage + @" - Locally Save the dirty workbook because weldaVo or Portable is not running";
                     LogHelper.Debug(sLogMessage);
+                    CanExcelClose = true;
                     Cancel = false;
                     return;
                 }

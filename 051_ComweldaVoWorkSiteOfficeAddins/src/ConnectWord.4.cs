@@ -53,16 +53,21 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                             return;
                         }
                         // Marks the file so it is not checked in while the field is being pointed
-                        // at it, and clears the mark afterwards. If the field calls throw, the
-                        // clear is skipped.
+                        // at it, and clears the mark afterwards, also when the field calls throw.
                         _fileUtil.SetShouldNotBeCheckedIn(wsFile.FullName);
-                        Microsoft.Office.Interop.Word.Range wdRange = m_wdApp.Application.Selection.Range;
-                        object oPlaceHolderField = WdFieldType.wdFieldIncludeText;
-                        // Adds an INCLUDETEXT field and then sets its source path. The document
-                        // shows a live link to the file instead of a copy of it.
-                        Microsoft.Office.Interop.Word.Field fld = m_wdApp.ActiveDocument.Fields.Add(wdRange, ref oPlaceHolderField, ref missing, ref missing);
-                        fld.LinkFormat.SourceFullName = wsFile.FullName;
-                        _fileUtil.UnsetShouldNotBeCheckedIn(wsFile.FullName);
+                        try
+                        {
+                            Microsoft.Office.Interop.Word.Range wdRange = m_wdApp.Application.Selection.Range;
+                            object oPlaceHolderField = WdFieldType.wdFieldIncludeText;
+                            // Adds an INCLUDETEXT field and then sets its source path. The document
+                            // shows a live link to the file instead of a copy of it.
+                            Microsoft.Office.Interop.Word.Field fld = m_wdApp.ActiveDocument.Fields.Add(wdRange, ref oPlaceHolderField, ref missing, ref missing);
+                            fld.LinkFormat.SourceFullName = wsFile.FullName;
+                        }
+                        finally
+                        {
+                            _fileUtil.UnsetShouldNotBeCheckedIn(wsFile.FullName);
+                        }
                     }
                 }
                 catch (System.Runtime.InteropServices.COMException comEx)

@@ -484,13 +484,14 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
         {
             try
             {
-                String sName = oWB.Name;
                 // The checks run cheapest first. Any exception, such as a property Excel refuses
-                // to give, counts as "not embedded".
+                // to give, counts as "not embedded". IsInplace is read before Name, because Name
+                // is not available for an in-place workbook.
                 if (oWB.IsInplace)
                 {
                     return true;
                 }
+                String sName = oWB.Name;
                 if (sName == "Object")
                 {
                     return true;
@@ -684,9 +685,9 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                     {
                         Microsoft.Office.Interop.Excel.Workbook oExcelWorkbook = (Microsoft.Office.Interop.Excel.Workbook)m_arMonitorMarkedSavedDocuments[0];
                         oExcelWorkbook.Saved = false;
-                        // The hash is keyed by GetCustomFullName but removed here by FullName. If
-                        // the two differ, the entry stays in the hash while the list entry goes.
-                        m_arMonitorMarkedSavedDocumentsHash.Remove(oExcelWorkbook.FullName);
+                        // The hash is keyed by GetCustomFullName, so the entry is removed by the
+                        // same name.
+                        m_arMonitorMarkedSavedDocumentsHash.Remove(GetCustomFullName(oExcelWorkbook));
                         m_arMonitorMarkedSavedDocuments.Remove(oExcelWorkbook);
                         ComRelease(oExcelWorkbook);
                     }
