@@ -762,10 +762,10 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                     Microsoft.Office.Interop.Excel.Workbook objWorkbook = null;
                     try
                     {
-                        // Looks the workbook up by full path in the open Workbooks collection. If
+                        // Looks the workbook up by file name in the open Workbooks collection. If
                         // it is not open, the lookup throws, which is treated as not open and
                         // therefore writable.
-                        objWorkbook = m_xlApp.Workbooks[filePathToCheck];
+                        objWorkbook = m_xlApp.Workbooks[strShortFileName];
                     }
                     catch
                     {

@@ -735,9 +735,10 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                     Excel.Workbook wb = null;
                     try
                     {
-                        // A workbook that is not open makes the lookup throw. That is treated as
-                        // not open, and the path counts as writable.
-                        wb = m_xlApp.Workbooks.get__Default(filePathToCheck);
+                        // Workbooks are looked up by file name. A workbook that is not open makes
+                        // the lookup throw. That is treated as not open, and the path counts as
+                        // writable.
+                        wb = m_xlApp.Workbooks.get__Default(fileName);
                     }
                     catch
                     {
