@@ -240,9 +240,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
         }
 
         /// <summary>
-        /// Returns true when the active sheet has no non-blank cells and no shapes. Only
-        /// m_xlApp.ActiveSheet is inspected, not the passed workbook, so the result depends on
-        /// which workbook is active. A null workbook throws.
+        /// Returns true when the passed workbook's active sheet has no non-blank cells and no
+        /// shapes. An active sheet that is not a worksheet counts as empty. A null workbook throws.
         /// </summary>
         internal bool IsWorkbookEmpty(Office.Workbook pwb)
         {
@@ -252,8 +251,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 
             Office.Worksheet pws = null;
 
-            // The cast throws if the active sheet is a chart sheet rather than a worksheet.
-            pws = (Office.Worksheet)m_xlApp.ActiveSheet;
+            // The result is null if the active sheet is a chart sheet rather than a worksheet.
+            pws = pwb.ActiveSheet as Office.Worksheet;
             if (pws != null)
             {
                 if (m_xlApp.WorksheetFunction.CountA(pws.UsedRange) > 0 || pws.Shapes.Count > 0)
@@ -358,7 +357,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
         {
             try
             {
-                if (_wsCmdMgr.GetConnectionMode() != EnumApplicationMode.WatchDog || _wsCmdMgr.GetConnectionMode() != EnumApplicationMode.Passive)
+                if (_wsCmdMgr.GetConnectionMode() != EnumApplicationMode.WatchDog && _wsCmdMgr.GetConnectionMode() != EnumApplicationMode.Passive)
                 {
                     // Per Interactive Locator MRU cleanup explained in JIRA ticket WORKSH-2
                     if (m_arMonitorMarkedSavedDocuments.Count > 0)

@@ -338,9 +338,9 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
         {
             try
             {
-                // With || this condition is true for every mode, because a mode cannot equal both
-                // values at once. The block therefore always runs.
-                if (_wsCmdMgr.GetConnectionMode() != EnumApplicationMode.enumExportImportMode || _wsCmdMgr.GetConnectionMode() != EnumApplicationMode.enumUnknownMode)
+                // The cleanup and check-in below are skipped in export/import mode and in
+                // unknown mode.
+                if (_wsCmdMgr.GetConnectionMode() != EnumApplicationMode.enumExportImportMode && _wsCmdMgr.GetConnectionMode() != EnumApplicationMode.enumUnknownMode)
                 {
                     if (m_arMonitorMarkedSavedDocuments.Count > 0)
                     {
