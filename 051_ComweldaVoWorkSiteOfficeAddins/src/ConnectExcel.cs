@@ -831,10 +831,10 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                     LogHelper.Debug(strDebugMessage);
                 }
 
-                // Both key states must have the 0x1000 bit set for this to be true. The value is
+                // Both key states must have the high (key-down) bit set for this to be true. The value is
                 // used only for workbooks that are not server documents, where it decides,
                 // together with SaveAsUI, whether the save is handed to the FileSave command.
-                bool boolEvent = (GetKeyState(17) & 0x1000) != 0 && (GetKeyState(83) & 0x1000) != 0;
+                bool boolEvent = (GetKeyState(17) & 0x8000) != 0 && (GetKeyState(83) & 0x8000) != 0;
 
                 if (m_xlApp.Visible)
                 {
