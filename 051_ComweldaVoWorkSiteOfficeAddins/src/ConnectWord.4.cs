@@ -434,11 +434,12 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                     // Keeps the first 250 characters plus the extension from the last dot, e.g. a
                     // 300-character name ending ".docx" becomes 255 characters. The shortened name
                     // is only stored in oFileName and never saved, because this branch skips the
-                    // whole save and still reaches bRet = true. If the name has no dot,
+                    // whole save and returns false. If the name has no dot,
                     // lastDotIndex is -1 and Substring throws, which the generic catch below
                     // reports.
                     oFileName = NewFileName.Substring(0, 250) + NewFileName.Substring(lastDotIndex);
                     LogHelper.Debug("*** New file name is longer than 255 characters, aborting.");
+                    return bRet;
                 }
                 else
                 {

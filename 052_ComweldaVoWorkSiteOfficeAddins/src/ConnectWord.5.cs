@@ -374,9 +374,10 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                     // last dot on. For example, a 300-character name ending in ".docx" becomes 250
                     // + 5 = 255 characters. A name with no dot makes LastIndexOf return -1, and
                     // Substring(-1) then throws into the general catch below. This branch does not
-                    // save the document.
+                    // save the document and returns false.
                     filename = NewFileName.Substring(0, 250) + NewFileName.Substring(nSuffixPos);
                     LogHelper.Debug("*** New file name is longer than 255 characters, aborting.");
+                    return ret;
                 }
                 else
                 {
