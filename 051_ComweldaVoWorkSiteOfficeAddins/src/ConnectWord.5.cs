@@ -384,7 +384,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             {
                 if (pageFrom) //pageFrom
                 {
-                    if (dashPos >= 0)
+                    if (dashPos > 0)
                     {
                         string str1 = strRange.Substring(0, dashPos).ToLowerInvariant();  //section might also include p
                         if (IsNumeric(str1))
@@ -414,7 +414,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                 }
                 else //pagesTo
                 {
-                    if (dashPos < strRange.Length)
+                    if (dashPos < strRange.Length - 1)
                     {
                         string str1 = strRange.Substring(dashPos + 1).ToLowerInvariant(); //section might also include p
                         if (IsNumeric(str1))
@@ -437,7 +437,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                                 return page;
                         }
                     }
-                    else if (dashPos == strRange.Length)
+                    else if (dashPos == strRange.Length - 1)
                     {
                         int sPos = strRange.ToLowerInvariant().IndexOf("s");
                         int pPos = strRange.ToLowerInvariant().IndexOf("p");
@@ -533,7 +533,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                     ComputeStatistics(Word.WdStatistic.wdStatisticPages);
                 if ((sNum < m_wdApp.ActiveDocument.Sections.Count) && (nSessionPages > 1))
                 {
-                    return nSessionPages--;
+                    return nSessionPages - 1;
                 }
                 else
                     return nSessionPages;

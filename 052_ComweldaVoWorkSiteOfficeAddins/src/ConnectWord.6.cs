@@ -136,9 +136,9 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                 }
                 else
                 {   //page #
-                    // dashPos equal to the length means there is no right half. That case falls
+                    // A dash as the last character means there is no right half. That case falls
                     // through to the document's last page.
-                    if (dashPos < strRange.Length)
+                    if (dashPos < strRange.Length - 1)
                     {
                         string strRightHalf = strRange.Substring(dashPos + 1).ToLowerInvariant();
                         if (IsNumeric(strRightHalf))
@@ -162,7 +162,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                                 return pageNum;
                         }
                     }
-                    else if (dashPos == strRange.Length)
+                    else if (dashPos == strRange.Length - 1)
                     {
                         int posS = strRange.ToLowerInvariant().IndexOf("s");
                         int posP = strRange.ToLowerInvariant().IndexOf("p");
