@@ -482,7 +482,6 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                 {
                     _wsCmdMgr.RequestClose(wsCurrentFile.FullName, wsCurrentFile.ReadOnly, false, false, false);
                 }
-                _wsCmdMgr.RequestClose(wsCurrentFile.FullName, wsCurrentFile.ReadOnly, false, false, false);
                 if (!bCheckinResult)
                 {
                     // On a failed check-in the document has already been written locally under the

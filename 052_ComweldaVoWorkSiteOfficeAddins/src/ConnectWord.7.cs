@@ -116,11 +116,6 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                 else
                     _wsCmdMgr.RequestClose(wsCurrentFile.FullName, wsCurrentFile.ReadOnly, false, false, false);
 
-                // The first RequestClose above is followed unconditionally by this second call
-                // with the original-name flag false, so after a new-document save both requests
-                // are made for the same path.
-                _wsCmdMgr.RequestClose(wsCurrentFile.FullName, wsCurrentFile.ReadOnly, false, false, false);
-
                 // A failed check-in leaves the file saved only locally; the auxiliary files are
                 // removed and the user is told to add it manually, and false is returned.
                 if (!bChecked)
