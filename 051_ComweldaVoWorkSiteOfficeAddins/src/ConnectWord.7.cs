@@ -60,7 +60,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 				else if (disp == EnumCheckinDisposition.ckdpo_NewVersion)
 				{
 					// check in the opened document as a new version
-					SaveWorkSiteAsNewVersion(document, wsDoc, wsCheckinDoc, lSaveAsTypesIndex, ref CancelDefault, ref handled);
+					SaveLocalAsNewVersion(document, wsDoc, wsCheckinDoc, lSaveAsTypesIndex, ref CancelDefault, ref handled);
 				}
 			}
 			catch (System.Exception ex)
