@@ -254,7 +254,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                 {
                     WSApplication clsWSAppWord = WSApplication.GetWSApplication();
                     // The switch manager is suspended while links are rewritten. If an exception
-                    // is thrown before the resume, the catch does not resume it.
+                    // is thrown before the resume, the catch resumes it.
                     clsWSAppWord.SuspendSwitchManager();
 
                     LogHelper.Debug("Word::DocumentBeforeSave x03");
@@ -283,6 +283,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             catch (Exception ex)
             {
                 LogHelper.PublishException(ExceptionType.WS_ERROR, ex, string.Empty);
+                WSApplication.GetWSApplication().ResumeSwitchManager();
             }
 
             SaveSnapshot(Doc, "beforesave_end");
@@ -608,8 +609,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
         }
 
         /// <summary>
-        /// Returns true once a copy has been attempted. A failure in the plain file copy is only
-        /// logged, so true can come back even though no copy exists. A null or non-Word argument
+        /// Returns true once a copy has been made. A failure in the plain file copy is logged
+        /// and, like a null or non-Word argument,
         /// ends in the general catch, a message box, and false.
         /// </summary>
         internal virtual bool SaveDocumentCopyAs(object objDocument, string newFileName)
@@ -657,6 +658,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                     {
                         LogHelper.Error("Error create a file copy doc.FullName=" + objWordDocument.FullName);
                         LogHelper.PublishException(ExceptionType.WS_WARN, ex, "SaveDocumentAsCopy");
+                        throw;
                     }
                 }
                 else 

@@ -248,7 +248,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                 {
                     WSApplication wsapp = global::Jaldenex.Worksite.Common.WSApplication.GetWSApplication();
                     // The switch manager is suspended while links are rewritten. If the rewrite
-                    // throws, the resume call below is skipped.
+                    // throws, the catch resumes it.
                     wsapp.SuspendSwitchManager();
                     LogHelper.Debug("Word::DocumentBeforeSave x03");
                     if (_fileUtil.IsWorkSiteDocument(Doc.FullName))
@@ -278,6 +278,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                 // Errors are only logged; Cancel is never set here, so Word always goes on with
                 // the save.
                 LogHelper.PublishException(ExceptionType.ERROR, ex, "");
+                global::Jaldenex.Worksite.Common.WSApplication.GetWSApplication().ResumeSwitchManager();
             }
             SaveSnapshot(Doc, "beforesave_end");
             ComRelease(Doc);
