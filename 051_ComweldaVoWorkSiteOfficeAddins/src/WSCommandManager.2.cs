@@ -76,9 +76,10 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                             // The switch manager stays suspended from here until
                             // ResumeSwitchManager below, covering the connect and the
                             // OnOpenDocument call. If OnOpenDocument or the caption assignment
-                            // throws, resume is never reached, because only the connect calls are
-                            // inside the try.
+                            // throws, resume is still reached through the finally below.
                             WSApplication.GetWSApplication().SuspendSwitchManager();
+                            try
+                            {
                             try
                             {
                                 // A failure to connect is logged as a warning and does not stop
@@ -100,7 +101,11 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                             {
                                 pvWindow.Caption = caption;
                             }
+                            }
+                            finally
+                            {
                             WSApplication.GetWSApplication().ResumeSwitchManager();
+                            }
                         }
                     }
                 }
@@ -117,6 +122,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                         {
                             _logEvent.LogWarningEvent("wb.FullName: " + wb.FullName);
                             WSApplication.GetWSApplication().SuspendSwitchManager();
+                            try
+                            {
                             try
                             {
                                 SnapConnect();
@@ -143,7 +150,11 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                                 }
                                 pvWindow.Caption = caption;
                             }
+                            }
+                            finally
+                            {
                             WSApplication.GetWSApplication().ResumeSwitchManager();
+                            }
                         }
                     }
                 }
@@ -159,6 +170,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                     if (_fileUtil.IsWorkSiteDocument(prst.FullName) == true)
                     {
                         WSApplication.GetWSApplication().SuspendSwitchManager();
+                        try
+                        {
                         try
                         {
                             SnapConnect();
@@ -189,7 +202,11 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                             // last one handled wins.
                             pvWindow.Application.Caption = caption;
                         }
+                        }
+                        finally
+                        {
                         WSApplication.GetWSApplication().ResumeSwitchManager();
+                        }
                     }
                 }
             }
@@ -510,10 +527,11 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                         if (this._applicationHelper.IsRibbonControl())
                         {
                             // Ribbon hosts only accept the generic config file. If it is missing,
-                            // the name stays as the directory path, which fails later in
-                            // RetrieveConfigInformation and is caught below.
+                            // the name is cleared so the embedded configuration is used.
                             if (File.Exists(strConfigFileKey.ToString() + @"config\WSOfficeAddinsConfig.xml"))
                                 strConfigFileName = strConfigFileKey.ToString() + @"config\WSOfficeAddinsConfig.xml";
+                            else
+                                strConfigFileName = "";
                         }
                         else if (g_IngegrationMode == EnumIntegrationMode.wsPassiveMode &&
                                  File.Exists(strConfigFileKey.ToString() + @"config\WSOfficeAddinsConfig-PassiveMode.xml"))

@@ -58,30 +58,35 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                             // Need to suspend switch manager because it raises an exception from _docProps.Item(weldaVoPropertyDocnum)
                             // because it is null, when the mouse is around in the edit dms location (hyperlink action)
                             global::Jaldenex.Worksite.Common.WSApplication.GetWSApplication().SuspendSwitchManager();
-
-                            String caption = string.Empty;
-                            // Connection failures are logged and swallowed. OnOpenDocument still
-                            // runs, so the caption is still attempted without a live session.
+                            // Every SuspendSwitchManager in this method is paired with a resume in
+                            // a finally block, so a failure such as a rejected caption still
+                            // resumes the switch manager.
                             try
                             {
-                                SnapConnect();
-                                ConnectAnyRegisteredSession(doc.FullName);
+                                String caption = string.Empty;
+                                // Connection failures are logged and swallowed. OnOpenDocument still
+                                // runs, so the caption is still attempted without a live session.
+                                try
+                                {
+                                    SnapConnect();
+                                    ConnectAnyRegisteredSession(doc.FullName);
+                                }
+                                catch (Exception E)
+                                {
+                                    string strTraceInfo = string.Empty;
+                                    LogHelper.PublishException(ExceptionType.tagSysException, E, strTraceInfo);
+                                }
+                                // An empty or null caption leaves the window caption unchanged.
+                                caption = OnOpenDocument(doc.FullName, doc, false);
+                                if (!string.IsNullOrEmpty(caption))
+                                {
+                                    window.Caption = caption;
+                                }
                             }
-                            catch (Exception E)
+                            finally
                             {
-                                string strTraceInfo = string.Empty;
-                                LogHelper.PublishException(ExceptionType.tagSysException, E, strTraceInfo);
+                                global::Jaldenex.Worksite.Common.WSApplication.GetWSApplication().ResumeSwitchManager();
                             }
-                            // An empty or null caption leaves the window caption unchanged.
-                            caption = OnOpenDocument(doc.FullName, doc, false);
-                            if (!string.IsNullOrEmpty(caption))
-                            {
-                                window.Caption = caption;
-                            }
-                            // Every SuspendSwitchManager in this method is paired with this
-                            // resume. Adding an early return between the two would leave the
-                            // switch manager suspended.
-                            global::Jaldenex.Worksite.Common.WSApplication.GetWSApplication().ResumeSwitchManager();
                         }
                     }
                 }
@@ -101,40 +106,45 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                             // Need to suspend switch manager because it raises an exception from _docProps.Item(weldaVoPropertyDocnum)
                             // because it is null, when the mouse is around in the edit dms location (hyperlink action)
                             global::Jaldenex.Worksite.Common.WSApplication.GetWSApplication().SuspendSwitchManager();
-
-                            String caption = string.Empty;
                             try
                             {
-                                SnapConnect();
-                                ConnectAnyRegisteredSession(book.FullName);
-                            }
-                            catch (Exception E)
-                            {
-                                string strTraceInfo = string.Empty;
-                                LogHelper.PublishException(ExceptionType.tagSysException, E, strTraceInfo);
-                            }
-
-                            // Unlike Word, the Excel caption gets a localized protected-view
-                            // suffix.
-                            caption = OnOpenDocument(book.FullName, book, false);
-                            if (!string.IsNullOrEmpty(caption))
-                            {
-                                // The suffix is added before the length limit is applied. For
-                                // example, 195 characters of details plus the suffix gives more
-                                // than 200, and the cut at 200 removes the end of the suffix.
-                                caption += " [" + LocalizableResources.IDS_PROTECTED_VIEW + "]";
-                                // Since we are adding the file details/properties to the caption we are limitting it to 200 chars.
-                                // This will avoid an exception that says the property is too long, trying to save the file
-                                if (caption.Length > 200)
+                                String caption = string.Empty;
+                                try
                                 {
-                                    // Substring(0, 200) is reached only when the length is over
-                                    // 200, so it cannot throw.
-                                    caption = caption.Substring(0, 200);
+                                    SnapConnect();
+                                    ConnectAnyRegisteredSession(book.FullName);
+                                }
+                                catch (Exception E)
+                                {
+                                    string strTraceInfo = string.Empty;
+                                    LogHelper.PublishException(ExceptionType.tagSysException, E, strTraceInfo);
                                 }
 
-                                window.Caption = caption;
+                                // Unlike Word, the Excel caption gets a localized protected-view
+                                // suffix.
+                                caption = OnOpenDocument(book.FullName, book, false);
+                                if (!string.IsNullOrEmpty(caption))
+                                {
+                                    // The suffix is added before the length limit is applied. For
+                                    // example, 195 characters of details plus the suffix gives more
+                                    // than 200, and the cut at 200 removes the end of the suffix.
+                                    caption += " [" + LocalizableResources.IDS_PROTECTED_VIEW + "]";
+                                    // Since we are adding the file details/properties to the caption we are limitting it to 200 chars.
+                                    // This will avoid an exception that says the property is too long, trying to save the file
+                                    if (caption.Length > 200)
+                                    {
+                                        // Substring(0, 200) is reached only when the length is over
+                                        // 200, so it cannot throw.
+                                        caption = caption.Substring(0, 200);
+                                    }
+
+                                    window.Caption = caption;
+                                }
                             }
-                            global::Jaldenex.Worksite.Common.WSApplication.GetWSApplication().ResumeSwitchManager();
+                            finally
+                            {
+                                global::Jaldenex.Worksite.Common.WSApplication.GetWSApplication().ResumeSwitchManager();
+                            }
                         }
                     }
                 }
@@ -152,39 +162,44 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                         // Need to suspend switch manager because it raises an exception from _docProps.Item(weldaVoPropertyDocnum)
                         // because it is null, when the mouse is around in the edit dms location (hyperlink action)
                         global::Jaldenex.Worksite.Common.WSApplication.GetWSApplication().SuspendSwitchManager();
-
-                        String caption = string.Empty;
                         try
                         {
-                            SnapConnect();
-                            ConnectAnyRegisteredSession(presentation.FullName);
-                        }
-                        catch (Exception E)
-                        {
-                            string strTraceInfo = string.Empty;
-                            LogHelper.PublishException(ExceptionType.tagSysException, E, strTraceInfo);
-                        }
+                            String caption = string.Empty;
+                            try
+                            {
+                                SnapConnect();
+                                ConnectAnyRegisteredSession(presentation.FullName);
+                            }
+                            catch (Exception E)
+                            {
+                                string strTraceInfo = string.Empty;
+                                LogHelper.PublishException(ExceptionType.tagSysException, E, strTraceInfo);
+                            }
 
-                        // fullNameValue is assigned but not read in this method.
-                        object fullNameValue = presentation.FullName;
-                        caption = OnOpenDocument(presentation.FullName, presentation, false);
+                            // fullNameValue is assigned but not read in this method.
+                            object fullNameValue = presentation.FullName;
+                            caption = OnOpenDocument(presentation.FullName, presentation, false);
 
-                        // PowerPoint falls back to the presentation name. A presentation therefore
-                        // always gets a caption, even when OnOpenDocument returns nothing.
-                        if (string.IsNullOrEmpty(caption))
-                        {
-                            caption = presentation.Name;
-                        }
+                            // PowerPoint falls back to the presentation name. A presentation therefore
+                            // always gets a caption, even when OnOpenDocument returns nothing.
+                            if (string.IsNullOrEmpty(caption))
+                            {
+                                caption = presentation.Name;
+                            }
 
-                        if (!string.IsNullOrEmpty(caption))
-                        {
-                            caption += " [" + LocalizableResources.IDS_PROTECTED_VIEW + "]";
-                            // This sets the PowerPoint application caption, not the window
-                            // caption. With several protected presentations, the last one
-                            // processed wins.
-                            window.Application.Caption = caption;
+                            if (!string.IsNullOrEmpty(caption))
+                            {
+                                caption += " [" + LocalizableResources.IDS_PROTECTED_VIEW + "]";
+                                // This sets the PowerPoint application caption, not the window
+                                // caption. With several protected presentations, the last one
+                                // processed wins.
+                                window.Application.Caption = caption;
+                            }
                         }
-                        global::Jaldenex.Worksite.Common.WSApplication.GetWSApplication().ResumeSwitchManager();
+                        finally
+                        {
+                            global::Jaldenex.Worksite.Common.WSApplication.GetWSApplication().ResumeSwitchManager();
+                        }
                     }
                 }
             }
