@@ -101,7 +101,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 
                             // Any exception in the scan, such as a control that cannot be cast to
                             // a button, stops it and leaves later controls unchanged.
-                            for (int i = 0; i < objCommandBarEditPopup.Controls.Count; i++)
+                            for (int i = 1; i <= objCommandBarEditPopup.Controls.Count; i++)
                             {
                                 objCommandBarButton = (CommandBarButton)objCommandBarEditPopup.Controls[i];
                                 // IndexOf matches the marker anywhere in the tag, so any tag
@@ -799,6 +799,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             }
 
             //subscribe for onsnap connect event
+            g_objWSExtensibility.OnSnapConnect -=
+                new EventHandler(OnSnapConnect);
             g_objWSExtensibility.OnSnapConnect +=
                 new EventHandler(OnSnapConnect);
 
