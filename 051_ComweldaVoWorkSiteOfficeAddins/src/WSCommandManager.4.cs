@@ -566,6 +566,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 
 
                 global::Jaldenex.Worksite.Common.WSApplication.GetWSApplication().SuspendSwitchManager(); // synch switch manager with me object in WSAPI
+                try
+                {
                 FirePreCommandExecute(baseObject);
                 if (baseObject.ToString().ToLower().Contains("wslocalopen"))
                 {
@@ -575,10 +577,14 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                 }
                 bool retValue = baseObject.Execute(ref Cancel); // Execute the command, if returns success.  
                 FirePostCommandExecute(Cancel, baseObject);
+                return retValue;
+                }
+                finally
+                {
                 bEnableInvokeBuildInOp = false;
                 
                 global::Jaldenex.Worksite.Common.WSApplication.GetWSApplication().ResumeSwitchManager();
-                return retValue;
+                }
             }
 
             // A disabled object returns false with CancelDefault false, so the host runs its own

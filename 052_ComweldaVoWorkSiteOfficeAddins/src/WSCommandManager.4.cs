@@ -582,19 +582,25 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                 else
                 {
                     WSApplication.GetWSApplication().SuspendSwitchManager();
-                    FirePreCommandExecute(baseObject);
+                    try
+                    {
+                        FirePreCommandExecute(baseObject);
 
-                    //BUG-9928 - Open in Embedded dialogon excel worksheet on selecting active document during open
-                    if (baseObject.ToString().ToLower().Contains("wslocalopen"))
-                        bEnableInvokeBuildInOp = true;
+                        //BUG-9928 - Open in Embedded dialogon excel worksheet on selecting active document during open
+                        if (baseObject.ToString().ToLower().Contains("wslocalopen"))
+                            bEnableInvokeBuildInOp = true;
 
-                    // bEnableInvokeBuildInOp is true only while a local-open command executes. It
-                    // is cleared straight after the post-command event.
-                    bRetValue = baseObject.Execute(ref Cancel);
-                    FirePostCommandExecute(Cancel, baseObject);
-                    bEnableInvokeBuildInOp = false;
+                        // bEnableInvokeBuildInOp is true only while a local-open command executes.
+                        // It is cleared after the post-command event, or when the command throws.
+                        bRetValue = baseObject.Execute(ref Cancel);
+                        FirePostCommandExecute(Cancel, baseObject);
+                    }
+                    finally
+                    {
+                        bEnableInvokeBuildInOp = false;
 
-                    WSApplication.GetWSApplication().ResumeSwitchManager();
+                        WSApplication.GetWSApplication().ResumeSwitchManager();
+                    }
 
                     return bRetValue;
                 }
