@@ -259,7 +259,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 
         internal virtual bool SaveToWorkSiteOnClose(WSFile wsCurrentFile, EnumCheckinDisposition checkinType, EnumCheckinOption checkinOption, IWSCheckinDocument wsCheckinDoc, int saveAsTypeIndex, ref Boolean CancelDefault, ref Boolean Cancel)
         {
-            return SaveToWorkSite(wsCurrentFile, checkinType, checkinOption, wsCheckinDoc, saveAsTypeIndex, ref  Cancel, ref  Cancel, true);
+            return SaveToWorkSite(wsCurrentFile, checkinType, checkinOption, wsCheckinDoc, saveAsTypeIndex, ref  CancelDefault, ref  Cancel, true);
         }
         #endregion
     }

@@ -290,10 +290,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             EnumCheckinDisposition checkinType, EnumCheckinOption checkinOption, IWSCheckinDocument wsCheckinDoc, int saveAsTypeIndex,
             ref bool CancelDefault, ref bool Cancel)
         {
-            // The same Cancel variable is passed for both the CancelDefault and Cancel parameters,
-            // so the caller's CancelDefault is never written here and Cancel ends up with
-            // whichever value is written last.
-            return this.SaveToWorkSite(wsCurrentFile, checkinType, checkinOption, wsCheckinDoc, saveAsTypeIndex, ref Cancel, ref Cancel, true);
+            return this.SaveToWorkSite(wsCurrentFile, checkinType, checkinOption, wsCheckinDoc, saveAsTypeIndex, ref CancelDefault, ref Cancel, true);
         }
     }
 }
