@@ -46,7 +46,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 
                 // From this point on, Office's own save is suppressed. Every later false return
                 // has to reset CancelDefault itself if Office should save after all; only the
-                // macro path does that.
+                // save-sync and macro paths do that.
                 CancelDefault = true;
 
                 if (!_applicationHelper.IsSaveAllowed(LocalizableResources.IDS_NO_ACTIVE_DOCUMENT_SAVE, true))
@@ -71,6 +71,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                     bool bIsWorkSiteDocument = _fileUtil.IsWorkSiteDocument(ItemFullName);
                     if (!bIsWorkSiteDocument)
                     {
+                        CancelDefault = false;
                         return false;
                     }
                 }

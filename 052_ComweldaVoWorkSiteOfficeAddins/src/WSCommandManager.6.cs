@@ -36,9 +36,9 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                         return false;
                 }
 
-                // From this point on the host's built-in save is suppressed. The only path that
-                // gives the save back to the host is the billOverrun branch, which resets this
-                // flag to false.
+                // From this point on the host's built-in save is suppressed. The paths that give
+                // the save back to the host are the sync-save branch for a plain local file and
+                // the billOverrun branch, which reset this flag to false.
                 CancelDefault = true;
 
                 if (!_applicationHelper.IsSaveAllowed(LocalizableResources.IDS_NO_ACTIVE_DOCUMENT_SAVE, true))
@@ -60,13 +60,13 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                 LogHelper.Debug("WSCommandManager.SaveToWorkSite m_bSaveSync=" + m_bSaveSync.ToString());
 
                 // In sync-save mode only documents that already come from the repository are
-                // handled here. A plain local file returns false, with CancelDefault already set
-                // to true.
+                // handled here. A plain local file is left to the host's own save.
                 if (m_bSaveSync)
                 {
                     bool bolWorkSiteFile = _fileUtil.IsWorkSiteDocument(strCurrentFullName);
                     if (!bolWorkSiteFile)
                     {
+                        CancelDefault = false;
                         return false;
                     }
                 }
