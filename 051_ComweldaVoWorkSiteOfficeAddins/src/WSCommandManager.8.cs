@@ -62,15 +62,22 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                     wsCheckinDoc = wsBase as IWSCheckinDocument;
                     
                     WSApplication.GetWSApplication().SuspendSwitchManager();
-                    bool bRet = wsCheckinDoc.GetFilePathForCheckin(ref Cancel);
-                    WSApplication.GetWSApplication().ResumeSwitchManager();
+                    bool bRet;
+                    try
+                    {
+                        bRet = wsCheckinDoc.GetFilePathForCheckin(ref Cancel);
+                    }
+                    finally
+                    {
+                        WSApplication.GetWSApplication().ResumeSwitchManager();
+                    }
 
-                    wsBase = _wsFileCloseHandler;
+                    wsBase = wsCheckinDoc;
                     if (Cancel)
                         GetWSExtensibility().FireCommandPostGetFileCheckinPathOnCancel(wsBase);
                     else
                         GetWSExtensibility().FireCommandPostGetFileCheckinPathOnOK(wsBase);
-                    _wsFileCloseHandler = wsBase as IWSFileCloseHandler;
+                    wsCheckinDoc = wsBase as IWSCheckinDocument;
 
                     // The disposition is written back through the ref so the caller sees what was
                     // chosen in the dialog.

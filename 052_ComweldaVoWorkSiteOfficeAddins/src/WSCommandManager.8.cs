@@ -58,12 +58,17 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 				// IWSCheckinDocument, the cast gives null and the next member access throws into
 				// the catch.
 				wsCheckinDoc = _wsFileCloseHandler as IWSCheckinDocument;
-				// The switch manager is suspended only around the check-in path call. An exception
-				// thrown by GetFilePathForCheckin skips the resume below, and the catch does not
-				// resume it either.
+				// The switch manager is suspended only around the check-in path call, and is
+				// resumed even when GetFilePathForCheckin throws.
 				global::Jaldenex.Worksite.Common.WSApplication.GetWSApplication().SuspendSwitchManager();
-				getFilePathForCheckin = wsCheckinDoc.GetFilePathForCheckin(ref Cancel);
-				global::Jaldenex.Worksite.Common.WSApplication.GetWSApplication().ResumeSwitchManager();
+				try
+				{
+					getFilePathForCheckin = wsCheckinDoc.GetFilePathForCheckin(ref Cancel);
+				}
+				finally
+				{
+					global::Jaldenex.Worksite.Common.WSApplication.GetWSApplication().ResumeSwitchManager();
+				}
 				// The extensibility post events are raised with the stored close handler, not with
 				// the check-in document object that went through the pre event. Whatever the
 				// handlers leave there is stored back as the close handler.
