@@ -189,9 +189,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                 return true;
             }
 
-            // The match requires the label at index 1, not at index 0, so a name that starts with
-            // the label itself is not treated as embedded.
-            if (Wb.Name.IndexOf(LocalizableResources.IDS_WORKSHEETIN) == 1)
+            // An embedded workbook's name starts with the label.
+            if (Wb.Name.IndexOf(LocalizableResources.IDS_WORKSHEETIN) == 0)
             {
                 return true;
             }

@@ -474,7 +474,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                         return true;
                     }
                     //NT-59154
-                    if (workbook.Name.IndexOf(LocalizableResources.IDS_WORKSHEETIN) == 1)
+                    if (workbook.Name.IndexOf(LocalizableResources.IDS_WORKSHEETIN) == 0)
                     {
                         return true;
                     }

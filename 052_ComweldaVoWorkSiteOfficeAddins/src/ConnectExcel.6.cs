@@ -165,9 +165,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             {
                 return true;
             }
-            // The match must be at index 1, not 0 and not merely present. Names where the resource
-            // text starts at another position are not treated as embedded.
-            if (Wb.Name.IndexOf(Com.weldaVo.WorkSiteOfficeAddins.Properties.LocalizableResources.IDS_WORKSHEETIN) == 1)
+            // An embedded workbook's name starts with the resource text.
+            if (Wb.Name.IndexOf(Com.weldaVo.WorkSiteOfficeAddins.Properties.LocalizableResources.IDS_WORKSHEETIN) == 0)
                 return true;
 			return false;
 		}

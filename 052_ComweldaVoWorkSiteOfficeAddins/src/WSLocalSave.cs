@@ -414,7 +414,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                     {
                         return true;
                     }
-                    else if (workbook.Name.IndexOf(Com.weldaVo.WorkSiteOfficeAddins.Properties.LocalizableResources.IDS_WORKSHEETIN) == 1 /* Worksheet in */)
+                    else if (workbook.Name.IndexOf(Com.weldaVo.WorkSiteOfficeAddins.Properties.LocalizableResources.IDS_WORKSHEETIN) == 0 /* Worksheet in */)
                     {
                         return true;
                     }
