@@ -1574,12 +1574,12 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
     private void SetPropertiesBarCtrlCaptions(IPropertiesBarControl ctrl, ArrayList items)
     {
       LogHelper.TraceEnter();
-      // The foreach cast throws if the list holds a non-WSItem entry. Names that are not integers,
-      // and empty captions, are skipped.
+      // The foreach cast throws if the list holds a non-WSItem entry. Null entries, names that
+      // are not integers, and empty captions, are skipped.
       foreach (WorkSiteAddinInterfaces.WSItem item in items)
       {
         int controlID = -1;
-        if (int.TryParse(item.Name, out controlID))
+        if (null != item && int.TryParse(item.Name, out controlID))
         {
           if (item.Caption != null && item.Caption.Length > 0)
             ctrl.SetCaption(item.Caption, controlID);

@@ -1898,7 +1898,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             foreach (WSItem item in items)
             {
                 int index = -1;
-                if (int.TryParse(item.Name, out index)
+                if (null != item && int.TryParse(item.Name, out index)
                      && item.Caption != null && item.Caption.Length > 0)
                 {
                     ctrl.SetCaption(item.Caption, index);
