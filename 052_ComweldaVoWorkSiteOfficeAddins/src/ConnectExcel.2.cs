@@ -839,15 +839,25 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             if (Success && bSaveWithLocale && null != m_xlApp)
             {
                 // Alerts are turned off so that overwriting the same path does not prompt. If
-                // SaveAs throws, both the flag and DisplayAlerts stay in their cleared state.
+                // SaveAs throws, the error is logged and both the flag and DisplayAlerts are restored.
                 m_xlApp.DisplayAlerts = false;
                 bSaveWithLocale = false;
                 object notprompforformat = true;
                 // The workbook is saved to its own full name with the format left unchanged. The
                 // last argument is passed as true.
-                Wb.SaveAs(Wb.FullName, missing, missing, missing, missing, missing, Microsoft.Office.Interop.Excel.XlSaveAsAccessMode.xlNoChange, missing, missing, missing, missing, notprompforformat);
-                bSaveWithLocale = true;
-                m_xlApp.DisplayAlerts = true;
+                try
+                {
+                    Wb.SaveAs(Wb.FullName, missing, missing, missing, missing, missing, Microsoft.Office.Interop.Excel.XlSaveAsAccessMode.xlNoChange, missing, missing, missing, missing, notprompforformat);
+                }
+                catch (Exception exp)
+                {
+                    LogHelper.PublishException(ExceptionType.EXCEPTIONTYPE_ALL_ERROR, exp, string.Empty);
+                }
+                finally
+                {
+                    bSaveWithLocale = true;
+                    m_xlApp.DisplayAlerts = true;
+                }
             }
             if (_wsCmdMgr != null)
             {
