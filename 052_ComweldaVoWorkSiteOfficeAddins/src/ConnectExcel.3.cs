@@ -38,14 +38,18 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                     if (enumAttemptFileOperation == (Com.weldaVo.WorkSiteAddinInterfaces.EnumAttemptFileOperation)EXCEL2007FORMATINDEX_ADDIN_97)
                     {
                         // The check-in suppression is set only for the time Excel opens the file
-                        // to create the link. If AddOLEObject throws, the unset call is skipped
-                        // and the flag stays on.
+                        // to create the link. The unset call runs even if AddOLEObject throws.
                         _fileUtil.SetShouldNotBeCheckedIn(wsFile.FullName);
                         Microsoft.Office.Interop.Excel.Worksheet oWorkSheet;
-                        oWorkSheet = (Microsoft.Office.Interop.Excel.Worksheet)m_xlApp.ActiveSheet;
-                        oWorkSheet.Shapes.AddOLEObject(missing, wsFile.FullName, true, false, missing, missing, missing, missing, missing, missing, missing);
-
-                        _fileUtil.UnsetShouldNotBeCheckedIn(wsFile.FullName);
+                        try
+                        {
+                            oWorkSheet = (Microsoft.Office.Interop.Excel.Worksheet)m_xlApp.ActiveSheet;
+                            oWorkSheet.Shapes.AddOLEObject(missing, wsFile.FullName, true, false, missing, missing, missing, missing, missing, missing, missing);
+                        }
+                        finally
+                        {
+                            _fileUtil.UnsetShouldNotBeCheckedIn(wsFile.FullName);
+                        }
                         string strToFind = string.Empty;
 
                         // get all links from the workbook
@@ -726,8 +730,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             }
 
             // A new, dirty workbook closes locally without any prompt when the connection mode is
-            // NO_APP_RUNNING or ERROR. In that case only Cancel is set to false. CanExcelClose
-            // stays false, so the caller keeps the close cancelled.
+            // NO_APP_RUNNING or ERROR. In that case Cancel is set to false and CanExcelClose to
+            // true, so the caller lets the close go ahead.
             if (IsDocumentNew(sCustomFullName))
             {
                 if (Wb.Saved)
@@ -744,6 +748,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                         sDebug += " - Locally Save the dirty workbook because weldaVo or Portable is not running";
                         LogHelper.Debug(sDebug);
 
+                        CanExcelClose = true;
                         Cancel = false;
                         return;
                     }

@@ -737,18 +737,23 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                                         return;
                                     }
                                     // Marks the file so that it is not checked in while the
-                                    // include field points to it, and clears the mark afterwards.
-                                    // An exception between the two leaves the mark in place,
-                                    // because the catch blocks do not clear it.
+                                    // include field points to it, and clears the mark afterwards,
+                                    // also when adding the field throws.
                                     _fileUtil.SetShouldNotBeCheckedIn(wsFile.FullName);
-                                    Microsoft.Office.Interop.Word.Range selRange = m_wdApp.Application.Selection.Range;
-                                    Object fieldType = Microsoft.Office.Interop.Word.WdFieldType.wdFieldIncludeText;
-                                    // Adds an INCLUDETEXT field and then points its link at the
-                                    // file, so the document pulls in the file's text through a
-                                    // field rather than as a pasted copy.
-                                    Microsoft.Office.Interop.Word.Field includeDocField = m_wdApp.ActiveDocument.Fields.Add(selRange, ref fieldType, ref missing, ref missing);
-                                    includeDocField.LinkFormat.SourceFullName = wsFile.FullName;
-                                    _fileUtil.UnsetShouldNotBeCheckedIn(wsFile.FullName);
+                                    try
+                                    {
+                                        Microsoft.Office.Interop.Word.Range selRange = m_wdApp.Application.Selection.Range;
+                                        Object fieldType = Microsoft.Office.Interop.Word.WdFieldType.wdFieldIncludeText;
+                                        // Adds an INCLUDETEXT field and then points its link at the
+                                        // file, so the document pulls in the file's text through a
+                                        // field rather than as a pasted copy.
+                                        Microsoft.Office.Interop.Word.Field includeDocField = m_wdApp.ActiveDocument.Fields.Add(selRange, ref fieldType, ref missing, ref missing);
+                                        includeDocField.LinkFormat.SourceFullName = wsFile.FullName;
+                                    }
+                                    finally
+                                    {
+                                        _fileUtil.UnsetShouldNotBeCheckedIn(wsFile.FullName);
+                                    }
                                 }
                                 break;
                         }		// end of the switch statement

@@ -390,6 +390,26 @@ namespace WorkSiteOfficeAddins.Tests
         }
 
         /// <summary>
+        /// Excel closes a new workbook with unsaved edits while the DMS client is not connected: the add-in leaves the
+        /// close to Excel (ConnectExcel.3.cs ActiveModeFileCloseHelper), and the workbook closes.
+        /// </summary>
+        [Fact]
+        public void Close_InExcel_OfANewEditedWorkbookWhileNotConnected_ClosesIt()
+        {
+            var excel = new Excel.ApplicationClass();
+            var connect = AddinHost.Connect(excel);
+            AddinHost.StartupComplete(connect);
+            Excel.Workbook book = excel.Workbooks.Add();
+            book.Saved = false;
+
+            using (User())
+                book.Close();
+
+            Assert.Empty(Messages);
+            Assert.Equal(0, excel.Workbooks.Count);
+        }
+
+        /// <summary>
         /// Help (050 WSHelp) looks for the help file in the client's install folder; where none is installed the user is
         /// told which file is missing. (With a help file installed, Help stops under Mono: the install folder's name holds
         /// no '\', which WSHelp.cs:247 takes for a bare file name, and shell32's ShellExecute, WSHelp.cs:265, is not there.)
