@@ -216,9 +216,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 
         /// <summary>
         /// Returns true when the active sheet has no non-blank cells and no shapes. The check reads
-        /// m_xlApp.ActiveSheet, not a sheet of pwb, so the result describes whichever workbook is
-        /// active. Throws ArgumentNullException for a null pwb even though pwb is not read after
-        /// that.
+        /// the active sheet of pwb, so the result describes pwb. Throws ArgumentNullException for
+        /// a null pwb.
         /// </summary>
         internal bool IsWorkbookEmpty(global::Microsoft.Office.Interop.Excel.Workbook pwb)
         {
@@ -228,7 +227,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             if (pwb == null)
                 throw new ArgumentNullException();
 
-            Excel.Worksheet pws = (Excel.Worksheet)m_xlApp.ActiveSheet;
+            Excel.Worksheet pws = pwb.ActiveSheet as Excel.Worksheet;
 
             if (pws != null)
             {
