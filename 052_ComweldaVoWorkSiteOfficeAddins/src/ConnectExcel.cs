@@ -786,9 +786,9 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                 }
 
                 // GetKeyState sets the high-order bit (0x8000) while a key is down. This test uses
-                // 0x1000, so it is true only when that bit is set in the returned value for both
+                // 0x8000, so it is true only when that bit is set in the returned value for both
                 // Ctrl and S; SaveAsUI alone does not trigger the branch below.
-                bool bCTRL_S_KEY = ((GetKeyState((uint)System.Windows.Forms.Keys.ControlKey) & 0x1000) != 0 && (GetKeyState((uint)System.Windows.Forms.Keys.S) & 0x1000) != 0);
+                bool bCTRL_S_KEY = ((GetKeyState((uint)System.Windows.Forms.Keys.ControlKey) & 0x8000) != 0 && (GetKeyState((uint)System.Windows.Forms.Keys.S) & 0x8000) != 0);
                 if (m_xlApp.Visible)
                 {
                     if (_fileUtil.IsWorkSiteDocument(GetCustomFullName(Wb)))
