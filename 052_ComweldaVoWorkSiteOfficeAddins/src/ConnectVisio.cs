@@ -273,7 +273,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                 // selected file is opened with the same option.
                 short iOpenOption = 12;
 
-                if (wsOpenType == EnumFileOpenType.EXTERNAL ||_fileUtil.IsReadOnly(strFile))
+                if (wsOpenType == EnumFileOpenType.EXTERNAL ||_fileUtil.IsReadOnly(saFiles.ItemByIndex(0).FullName))
                 {
                     // Files opened as EXTERNAL always get the read-only open option.
                     iOpenOption = (short)(iOpenOption + 2);	// Open in readonly
@@ -872,7 +872,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             try
             {
                 string extStr = System.IO.Path.GetExtension(m_visioApp.ActiveDocument.FullName);
-                if (extStr == VISIO2013EXTENSION_DRAWING)
+                if (string.Equals(extStr, "." + VISIO2013EXTENSION_DRAWING, StringComparison.OrdinalIgnoreCase))
                 {
                     return true;
                 }
