@@ -607,7 +607,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                         {
                             LogHelper.Error("Error create a file copy doc.FullName=" + doc.FullName);
                             LogHelper.PublishException(ExceptionType.INFO, exCopy, "SaveDocumentAsCopy");
-
+                            throw;
                         }
                     }
                 }
