@@ -41,7 +41,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 				int AvailablePages = 0;
 				if (sPos >= 0)
 				{
-					AvailablePages = this.GetAvailablePages((int)Convert.ChangeType(str, typeof(int)), TotalPages, pageFrom, (int)Convert.ChangeType(pagesRange.Substring(sPos), typeof(int)));
+					AvailablePages = this.GetAvailablePages((int)Convert.ChangeType(str, typeof(int)), TotalPages, pageFrom, (int)Convert.ChangeType(pagesRange.Substring(sPos + 1), typeof(int)));
 				}
 				else
 				{
@@ -93,7 +93,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                 // the right side, the last page.
                 if (pageFrom)
                 {
-                    if (dashPos >= 0)
+                    if (dashPos > 0)
                     {
                         // The left half is lower-cased so that "P" and "S" are found the same as
                         // "p" and "s".
@@ -241,11 +241,14 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 					{
 						sNum = rightHalfRange.Substring(posS + 1);
 					}
-					// The right half must be a bare number to count. A right half such as "s3"
-					// leaves the total at 0.
-					if (IsNumeric(rightHalfRange))
+					else
 					{
-						int endIdx = (int)Convert.ChangeType(rightHalfRange, typeof(int));
+						sNum = rightHalfRange;
+					}
+					// The right half must be a number, with or without a leading "s", to count.
+					if (IsNumeric(sNum))
+					{
+						int endIdx = (int)Convert.ChangeType(sNum, typeof(int));
 						//NT 20057
 						if (endIdx > this.m_wdApp.ActiveDocument.Sections.Count) { endIdx = this.m_wdApp.ActiveDocument.Sections.Count; }
 						// A reversed range such as "s3-1" counts nothing.
@@ -280,7 +283,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 				int pp = this.m_wdApp.ActiveDocument.Sections[sNum].Range.ComputeStatistics(WdStatistic.wdStatisticPages);
 				if (sNum < this.m_wdApp.ActiveDocument.Sections.Count && pp > 1)
 				{
-					return pp--;
+					return pp - 1;
 				}
 				return pp;
 			}
