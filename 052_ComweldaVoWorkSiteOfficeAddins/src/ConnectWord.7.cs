@@ -517,7 +517,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                 }
                 else if (checkinDisposition == EnumCheckinDisposition.CHECKIN_DISPOSITION_AS_NEW_VERSION)
                 {
-                    SaveWorkSiteAsNewVersion(document, wsCurrentFile, wsCheckinDoc, lSaveAsTypesIndex, ref CancelDefault, ref handled);
+                    SaveLocalAsNewVersion(document, wsCurrentFile, wsCheckinDoc, lSaveAsTypesIndex, ref CancelDefault, ref handled);
                 }
             }
             catch (Exception ex)
