@@ -154,6 +154,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             }
             docHash.Clear();
             _aDocList.Clear();
+            lstOpenDocs.Items.Clear();
 
             strMMReturnFilename = null;
 
