@@ -772,7 +772,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
             }
 
             //alternatively, check "All Filesystem Objects\shell" for OneDrive
-            using (RegistryKey key = Registry.ClassesRoot.OpenSubKey(@"software\classes\AllFilesystemObjects\shell"))
+            using (RegistryKey key = Registry.ClassesRoot.OpenSubKey(@"AllFilesystemObjects\shell"))
             {
                 if (key != null)
                 {

@@ -1022,7 +1022,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                                                            
                     // Check if path for source file on server drive exists
                     // Create path for this file on ECHO if not exists
-                    strSubPath = strDrivePath.Substring(strDrivePath.LastIndexOf(Path.DirectorySeparatorChar));
+                    strSubPath = strDrivePath.LastIndexOf(Path.DirectorySeparatorChar) >= 0 ? strDrivePath.Substring(strDrivePath.LastIndexOf(Path.DirectorySeparatorChar)) : string.Empty;
                     if (!Directory.Exists(strDir + strSubPath + strDrive))
                     {
                         Directory.CreateDirectory(strDir + strSubPath + strDrive);
@@ -1338,7 +1338,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                     if (File.Exists(strFile))
                     {
                         string strCmdName = this.GetInstallPath() + @"Nrl.exe";
-                        string strArgs =  " /IManExt.OpenCmd /l " + strFile;
+                        string strArgs =  " /IManExt.OpenCmd /l \"" + strFile + "\"";
                         Process process = new Process();
                         process.StartInfo.FileName = strCmdName;
                         process.StartInfo.Arguments = strArgs;
@@ -2455,7 +2455,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                 return strODMountingPath;
 
             // try to find by SPFS (GetMountingPath): KB 4502737
-            using (RegistryKey rKey = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey("software\\classes\\AllFilesystemObjects\\shell", false))
+            using (RegistryKey rKey = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey("AllFilesystemObjects\\shell", false))
             {
                 if (rKey != null)
                 {
