@@ -99,6 +99,12 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             /// </summary>
             private WndProc m_WndProc;
 
+            /// <summary>
+            /// Procedures given to registered classes are kept for the life of the process, because
+            /// the classes stay registered that long.
+            /// </summary>
+            private static readonly System.Collections.Generic.List<WndProc> s_ClassProcs = new System.Collections.Generic.List<WndProc>();
+
             public CustomWindow(string class_name)
             {
                 if (class_name == null)
@@ -128,6 +134,10 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                 if (class_atom == 0 && last_error != ERROR_CLASS_ALREADY_EXISTS)
                 {
                     throw new Exception("Could not register window class");
+                }
+                if (class_atom != 0)
+                {
+                    lock (s_ClassProcs) { s_ClassProcs.Add(m_WndProc); }
                 }
 
                 //Create window
@@ -176,6 +186,10 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                 {
                     throw new Exception("Could not register window class");
                 }
+                if (class_atom != 0)
+                {
+                    lock (s_ClassProcs) { s_ClassProcs.Add(m_WndProc); }
+                }
 
                 //Create window
                 m_hwnd = CreateWindowEx(
@@ -191,6 +205,28 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                     IntPtr.Zero,
                     IntPtr.Zero,
                     IntPtr.Zero);
+
+                // The class may carry another instance's procedure, so this window is given its own.
+                if (class_atom == 0 && m_hwnd != IntPtr.Zero)
+                {
+                    SetWndProc(m_hwnd, m_WndProc);
+                }
+            }
+
+            private const int GWLP_WNDPROC = -4;
+
+            [DllImport("user32.dll", EntryPoint = "SetWindowLongPtrW", SetLastError = true)]
+            private static extern IntPtr SetWindowLongPtr64(IntPtr hWnd, int nIndex, WndProc dwNewLong);
+
+            [DllImport("user32.dll", EntryPoint = "SetWindowLongW", SetLastError = true)]
+            private static extern IntPtr SetWindowLong32(IntPtr hWnd, int nIndex, WndProc dwNewLong);
+
+            private static void SetWndProc(IntPtr hWnd, WndProc proc)
+            {
+                if (IntPtr.Size == 8)
+                    SetWindowLongPtr64(hWnd, GWLP_WNDPROC, proc);
+                else
+                    SetWindowLong32(hWnd, GWLP_WNDPROC, proc);
             }
 
             [DllImport("user32.dll", CharSet = CharSet.Unicode, SetLastError = true)]

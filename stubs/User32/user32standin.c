@@ -1,7 +1,8 @@
 /* Stand-in for the window-manager calls of user32 that the Office add-in (part 052) makes, for code run under Mono on
  * Linux, where there is no user32: windows registered and created by class name (the add-in's hidden message windows),
- * found by class and title, and sent messages, which reach the window procedure the class was registered with. No
- * window is ever shown and there are no other programs' windows (FindWindowEx for a host's main window finds none).
+ * found by class and title, and sent messages, which reach the window procedure the class was registered with (or the
+ * one set since with SetWindowLongPtr). No window is ever shown and there are no other programs' windows (FindWindowEx
+ * for a host's main window finds none).
  * The clipboard calls succeed without a clipboard; key states are "up". Unicode entry points take UTF-16 strings,
  * the others UTF-8 (Mono's marshalling of CharSet.Ansi). A failing RegisterClass sets errno, which Mono hands to
  * Marshal.GetLastWin32Error. The search tray program (part 041) registers a hot key (kept, never pressed: no keyboard
@@ -247,6 +248,23 @@ int32_t SetWindowLong(void *hwnd, int32_t index, int32_t value)
     longs[i].value = value;
     return previous;
 }
+
+/* GWLP_WNDPROC (-4) gives a window made here another procedure, which its messages then reach; other indexes are kept
+ * as SetWindowLong keeps them. */
+static intptr_t set_window_long_ptr(void *hwnd, int32_t index, intptr_t value)
+{
+    int i = window_index(hwnd);
+    if (index == -4) {
+        if (i < 0)
+            return 0;
+        intptr_t previous = (intptr_t)windows[i].proc;
+        windows[i].proc = (wndproc_fn)value;
+        return previous;
+    }
+    return SetWindowLong(hwnd, index, (int32_t)value);
+}
+intptr_t SetWindowLongPtrW(void *hwnd, int32_t index, intptr_t value) { return set_window_long_ptr(hwnd, index, value); }
+int32_t SetWindowLongW(void *hwnd, int32_t index, int32_t value) { return (int32_t)set_window_long_ptr(hwnd, index, value); }
 
 /* Window enumeration, names, sizes and relations, over the windows made here. */
 typedef int (*enum_fn)(void *hwnd, intptr_t lparam);
