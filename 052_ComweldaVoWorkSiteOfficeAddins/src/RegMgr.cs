@@ -27,7 +27,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
         /// </summary>
         ~RegMgr()
         {
-            _wsOptions.Clear();
+            // The options collection may still be held by callers, so it is left intact here.
         }
         
         /// <summary>
@@ -102,10 +102,9 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
         private void GetHKCRSettings()
         {
             bool odmaInstalled = false;
-            // The key is opened writable so that deleting it is possible. If the process lacks
-            // write access to HKCR, the open throws, and that exception escapes this method
-            // because it is outside the try block.
-            using ( RegistryKey key = Registry.ClassesRoot.OpenSubKey("ODMA32\\MHODMA\\DEFAULT", true) )
+            // The key is opened read-only to test for its existence. Deleting it is done
+            // separately below, where a failure is caught.
+            using ( RegistryKey key = Registry.ClassesRoot.OpenSubKey("ODMA32\\MHODMA\\DEFAULT", false) )
             {
                 if (key != null)
                 {
@@ -413,9 +412,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                 if (integrationOptionsSubKeys != null)
                 {
                     string strDefault = "Y";
-                    // The value returned by GetValue is discarded, so strDefault stays "Y" and
-                    // this comparison is always true.
-                    integrationOptionsSubKeys.GetValue("INTEGRATION", strDefault);
+                    // A missing value keeps the default of "Y".
+                    strDefault = Convert.ToString(integrationOptionsSubKeys.GetValue("INTEGRATION", strDefault));
                     result = string.Compare(strDefault, "Y", StringComparison.OrdinalIgnoreCase) == 0;
                 }
                 else
@@ -424,7 +422,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                     {
                         string strDefault = "Y";
                         if (Client != null)
-                            Client.GetValue("INTEGRATION", strDefault);
+                            strDefault = Convert.ToString(Client.GetValue("INTEGRATION", strDefault));
                         result = string.Compare(strDefault, "Y", StringComparison.OrdinalIgnoreCase) == 0;
                     }
                 }

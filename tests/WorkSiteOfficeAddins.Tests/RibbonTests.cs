@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Xml.Linq;
+using Microsoft.Win32;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
 using Word = Microsoft.Office.Interop.Word;
@@ -20,6 +21,25 @@ namespace WorkSiteOfficeAddins.Tests
 
             Assert.Contains(buttons, b => (string)b.Attribute("id") == "Jaldenex.InsertFooter");
             Assert.All(buttons, b => Assert.Equal("OnWorkSiteAction", (string)b.Attribute("onAction")));
+        }
+
+        [Fact]
+        public void GetCustomUI_WithIntegrationTurnedOffForTheMachine_GivesNoRibbon()
+        {
+            const string Options = @"Software\Jaldenex\WorkSite\8.0\integration\Options";
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(Options))
+                key.SetValue("INTEGRATION", "N");
+            try
+            {
+                var connect = AddinHost.Connect(new Word.ApplicationClass());
+
+                Assert.Equal("", connect.GetCustomUI("Microsoft.Word.Document"));
+            }
+            finally
+            {
+                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(Options, true))
+                    key.DeleteValue("INTEGRATION");
+            }
         }
 
         [Fact]
