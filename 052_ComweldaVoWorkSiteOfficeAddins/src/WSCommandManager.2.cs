@@ -1061,7 +1061,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                             Microsoft.Office.Core.CommandBarButton cmdBtnTest = null;
                             // The items are found by a tag substring rather than by name, so any
                             // item whose tag contains the marker is affected.
-                            for (int nID = 0; nID < cmdBarAttch.Controls.Count; nID++)
+                            for (int nID = 1; nID <= cmdBarAttch.Controls.Count; nID++)
                             {
                                 // A control that is not a CommandBarButton makes the cast throw,
                                 // which ends the loop for the remaining items.
