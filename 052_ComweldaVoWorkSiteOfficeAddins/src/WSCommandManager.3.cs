@@ -682,10 +682,10 @@ namespace Com.weldaVo.WorkSiteOfficeAddins {
                 g_objWSExtensibilityPlus = new brameZaensibilityClass();
                 brameZaensibility1 extensibilitySink = g_objWSExtensibilityPlus as brameZaensibility1;
                 extensibilitySink.SetSink(GetWSExtensibility());
+                // Subscribed once, together with the creation of the plus object.
+                if (g_objWSExtensibility != null)
+                    g_objWSExtensibility.OnSnapConnect += OnSnapConnect;
             }
-            // Runs on every call, so each call adds another OnSnapConnect subscription. It also
-            // requires g_objWSExtensibility to be non-null.
-            g_objWSExtensibility.OnSnapConnect += OnSnapConnect;
             return g_objWSExtensibilityPlus;
         }
 
