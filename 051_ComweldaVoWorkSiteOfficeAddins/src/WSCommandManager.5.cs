@@ -84,9 +84,10 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             // a failure.
             UpdateGlobalCache(wsOpenFiles.WSCache);
 
-            // Files is read only when bDone is true and Cancel is false. A local open goes ahead
-            // even when no repository files were picked.
-            if (Cancel || !bDone || (Files.Count == 0 && enumFileOpenType != EnumFileOpenType.EnumFileOpenTypeLocal))
+            // Files is set only when Execute succeeded, was not cancelled and no later step threw,
+            // so it is checked for null before Files.Count is read. A local open goes ahead even
+            // when no repository files were picked.
+            if (Cancel || !bDone || ((Files == null || Files.Count == 0) && enumFileOpenType != EnumFileOpenType.EnumFileOpenTypeLocal))
             {
                 return;
             }

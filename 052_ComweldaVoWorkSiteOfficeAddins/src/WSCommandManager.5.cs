@@ -96,10 +96,9 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             // return.
             this.UpdateGlobalCache(wsOpenFiles.WSCache);
 
-            // files is only assigned when Execute succeeded and was not cancelled, so the earlier
-            // Cancel and bExecuted checks are what keep files.Count from being read on a null
-            // collection.
-            if (Cancel || !bExecuted || (files.Count == 0 && enumOpenType !=
+            // files is only assigned when Execute succeeded, was not cancelled and no later step
+            // threw, so it is checked for null before files.Count is read.
+            if (Cancel || !bExecuted || ((files == null || files.Count == 0) && enumOpenType !=
                 EnumFileOpenType.FileOpenType_UseLocalOpen))
             {
                 return;
