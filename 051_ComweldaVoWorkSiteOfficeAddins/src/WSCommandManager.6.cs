@@ -336,6 +336,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                         bool breturnVal = wsCheckinDoc.Execute(ref Cancel);
                         FirePostCommandExecute(Cancel, wsCheckinDoc);
                         g_GlobalCache.RemoveByName("ImportOriginalFileName");
+                        if (!breturnVal || Cancel)
+                            return false;
                     }
 
                     LogHelper.Debug("WSCommandManager.SaveToWorkSite 101");

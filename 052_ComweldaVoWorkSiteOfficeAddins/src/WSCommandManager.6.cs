@@ -325,6 +325,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                         bool boolResult = wsCheckinDoc.Execute(ref Cancel);
                         FirePostCommandExecute(Cancel, wsCheckinDoc);
                         g_GlobalCache.RemoveByName("ImportOriginalFileName");
+                        if (!boolResult || Cancel)
+                            return false;
                     }
 
                     LogHelper.Debug("WSCommandManager.SaveToWorkSite 101");
