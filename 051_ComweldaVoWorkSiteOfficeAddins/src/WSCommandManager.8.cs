@@ -88,11 +88,11 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                     //Get back from the cache it which might have been modified for the next command execute or other commands downstream.
                     UpdateGlobalCache(wsCheckinDoc.WSCache);                    
 
-                    // Cancel, or a replace, new-version or new-document disposition that came back
-                    // with no target path, ends the check-in. Other dispositions go on with
-                    // whatever wsNewFile holds.
-                    if (Cancel || 
-                        ((wsNewFile == null || string.IsNullOrEmpty(wsNewFile.Path)) && (checkinType == EnumCheckinDisposition.wsdReplaceDocument || 
+                    // Cancel, no new file object at all, or a replace, new-version or new-document
+                    // disposition that came back with no target path, ends the check-in. Other
+                    // dispositions go on with whatever wsNewFile holds.
+                    if (Cancel || wsNewFile == null ||
+                        (string.IsNullOrEmpty(wsNewFile.Path) && (checkinType == EnumCheckinDisposition.wsdReplaceDocument || 
                         checkinType == EnumCheckinDisposition.wsdCreateNewVersion || checkinType == EnumCheckinDisposition.wsdCreateNewDoc)))
                     {
                         return false;

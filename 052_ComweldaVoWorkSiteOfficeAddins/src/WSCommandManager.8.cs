@@ -69,10 +69,10 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 				{
 					global::Jaldenex.Worksite.Common.WSApplication.GetWSApplication().ResumeSwitchManager();
 				}
-				// The extensibility post events are raised with the stored close handler, not with
-				// the check-in document object that went through the pre event. Whatever the
-				// handlers leave there is stored back as the close handler.
-				_wsFileCloseHandler = this._wsFileCloseHandler;
+				// The extensibility post events are raised with the check-in document object that
+				// went through the pre event. Whatever the handlers leave there is taken as the
+				// check-in document.
+				_wsFileCloseHandler = (IWSBaseInterface)wsCheckinDoc;
 				if (!Cancel)
 				{
 					this.GetWSExtensibility().FireCommandPostGetFileCheckinPathOnOK(_wsFileCloseHandler);
@@ -81,7 +81,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 				{
 					this.GetWSExtensibility().FireCommandPostGetFileCheckinPathOnCancel(_wsFileCloseHandler);
 				}
-				this._wsFileCloseHandler = _wsFileCloseHandler as IWSFileCloseHandler;
+				wsCheckinDoc = _wsFileCloseHandler as IWSCheckinDocument;
 				checkinType = wsCheckinDoc.FileSaveDisposition;
 				if (getFilePathForCheckin)
 				{
@@ -89,9 +89,9 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 				}
 				this.UpdateGlobalCache(wsCheckinDoc.WSCache);
 				// Only the three disposition types that create a new document or version need a
-				// target path. Any other disposition with no new file continues to the else
-				// branch, which dereferences wsNewFile.
-				if (Cancel || (wsNewFile == null || string.IsNullOrEmpty(wsNewFile.Path)) && (checkinType == EnumCheckinDisposition.wsPlaceholderAsNewDocument || checkinType == EnumCheckinDisposition.wsNewDocument || checkinType == EnumCheckinDisposition.wsNewVersion))
+				// target path. With no new file object at all no target is known for any
+				// disposition, and false is returned without an error.
+				if (Cancel || wsNewFile == null || string.IsNullOrEmpty(wsNewFile.Path) && (checkinType == EnumCheckinDisposition.wsPlaceholderAsNewDocument || checkinType == EnumCheckinDisposition.wsNewDocument || checkinType == EnumCheckinDisposition.wsNewVersion))
 				{
 					getPortableDocSaveOptionBeforeCheckin = false;
 				}
