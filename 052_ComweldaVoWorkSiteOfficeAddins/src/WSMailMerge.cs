@@ -147,7 +147,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 								// RememberWindowPosition. It is applied only when it has exactly
 								// two parts and both are positive; otherwise the dialog is centred
 								// on its parent.
-								SetDesktopLocation(xa - this.Left, ya - this.Top);
+								SetDesktopLocation(xa, ya);
 								bUseDefaultPosition = false;
 							}
 						}
@@ -365,6 +365,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 			object mmWriteAccessDoc = mmDoc.MMReturnFileIsReadOnly;
 			if (sFilename.Length > 0)
 			{
+				activeWin.Activate();
 				try
 				{
 					// Same order as for the data source: the old header name is read first and
@@ -717,7 +718,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 					{
 						int LastBackslash = filename.Substring(0, len - 4).LastIndexOf("\\");
 						filename = filename.Substring(0, LastBackslash - 1);
-						CaptionName = CaptionName + "\\...\\" + wsFile.Name;
+						CaptionName = filename + "\\...\\" + wsFile.Name;
 					}
 				}
 			}
@@ -853,7 +854,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 					{
 						return;
 					}
-					string sFirstOpenedFile = m_wdApp.ActiveDocument.FullName;
+					string sFirstOpenedFile = m_wdApp.Windows.Count > 0 ? m_wdApp.ActiveDocument.FullName : "";
 					bool bAlreadyOpen = false;
 					bool bCancel = false;
 
