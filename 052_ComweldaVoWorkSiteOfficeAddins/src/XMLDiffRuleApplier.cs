@@ -139,9 +139,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 							foreach (XmlNode idAlignmentNode in idAlignmentsElement)
 							{
 								// Non-element children such as comments become null here;
-								// SafeAttributeGet then yields null for both ids, so the first
-								// such child adds a null oldId key, which Dictionary.Add rejects
-								// with an exception.
+								// SafeAttributeGet then yields null for both ids, and entries
+								// without an oldId are skipped.
 								XmlElement idAlignmentElement = idAlignmentNode as XmlElement;
 
 								string oldId = SafeAttributeGet(idAlignmentElement, OLDID_ATTRIBUTENAME);
@@ -149,7 +148,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 
 								// On a duplicate oldId the first mapping wins and later ones are
 								// ignored.
-								if (idAlignments.ContainsKey(oldId) == false)
+								if (oldId != null && idAlignments.ContainsKey(oldId) == false)
 								{
 									idAlignments.Add(oldId, newId);
 								}

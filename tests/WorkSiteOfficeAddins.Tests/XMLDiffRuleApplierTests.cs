@@ -16,12 +16,13 @@ namespace WorkSiteOfficeAddins.Tests
             "<customUI xmlns='http://schemas.microsoft.com/office/2006/01/customui' onLoad='Old'>" +
             "<ribbon><tabs><tab id='oldTab'><group id='g'><button id='a'/><button id='c'/></group></tab></tabs></ribbon></customUI>";
 
-        static XmlDocument Translate(string rules, string fileName = "WordInvolvedMode16UI.xml")
+        static XmlDocument Translate(string rules, string fileName = "WordInvolvedMode16UI.xml",
+            string alignments = "<idAlignment oldId='oldTab' newId='Jaldenex.WorkSiteTab'/>")
         {
             var translations = new XmlDocument();
             translations.LoadXml(
                 "<translations xmlns='urn:t' placeholderXmlNamespaceAlias='p'>" +
-                "<file fileName='WordInvolvedMode16UI.xml'><idAlignments><idAlignment oldId='oldTab' newId='Jaldenex.WorkSiteTab'/></idAlignments>" +
+                "<file fileName='WordInvolvedMode16UI.xml'><idAlignments>" + alignments + "</idAlignments>" +
                 "<rules>" + rules + "</rules></file></translations>");
             Type applierType = typeof(Com.weldaVo.WorkSiteOfficeAddins.Connect).Assembly.GetType("Com.weldaVo.WorkSiteOfficeAddins.XMLDiffRuleApplier", true);
             object applier = Activator.CreateInstance(applierType, translations);
@@ -70,6 +71,14 @@ namespace WorkSiteOfficeAddins.Tests
 
             Assert.Equal("Old", result.DocumentElement.GetAttribute("onLoad"));
             Assert.Equal(1, result.SelectNodes("//c:button[@id]", Ns(result)).Count);
+        }
+
+        [Fact]
+        public void Translate_AlignsIdsWhenTheAlignmentsHoldAComment()
+        {
+            XmlDocument result = Translate("", alignments: "<!-- the tab --><idAlignment oldId='oldTab' newId='Jaldenex.WorkSiteTab'/>");
+
+            Assert.Equal("Jaldenex.WorkSiteTab", ((XmlElement)result.SelectSingleNode("//c:tab", Ns(result))).GetAttribute("id"));
         }
 
         [Fact]
