@@ -111,14 +111,15 @@ namespace WorkSiteExpressSearch.Tests
         // configuration names (DefaultQueryBuilder.xml: author, description, edit date, after the type), and the query
         // box's text area spans the box. A value typed in the author field becomes the query's author: term; when the
         // builder opens again, QueryBuilderParser matches the term's label with the database's caption of the author,
-        // and the field keeps the value the term names (a field without its term in the query is emptied).
+        // and the field keeps the value the term names (a field without its term in the query is emptied), also behind a
+        // scope term.
         [Fact]
         public void QueryBuilderOpensWithTheConfiguredFields()
         {
             using (var dms = new Dms())
             {
                 string[] fields = null;
-                string query = null, author = null;
+                string query = null, author = null, scopedAuthor = null;
                 int textWidth = 0, boxWidth = 0;
                 var timer = new System.Windows.Forms.Timer { Interval = 100 };
                 timer.Tick += (s, e) =>
@@ -143,6 +144,11 @@ namespace WorkSiteExpressSearch.Tests
                     box.SearchText = query + " budget";
                     Field<ToolStripButton>(form, "btnQueryBuilder").PerformClick();
                     author = authorField.Value;
+                    // A scope term before the author term: its removal must not leave the parser on stale positions.
+                    Field<ToolStripButton>(form, "btnQueryBuilder").PerformClick();
+                    box.SearchText = "scope:abc " + query;
+                    Field<ToolStripButton>(form, "btnQueryBuilder").PerformClick();
+                    scopedAuthor = authorField.Value;
                     form.Close();
                 };
                 timer.Start();
@@ -160,6 +166,7 @@ namespace WorkSiteExpressSearch.Tests
                 Assert.True(textWidth > boxWidth / 2, "query text " + textWidth + " of " + boxWidth);
                 Assert.Equal("author:" + dms.Session.UserID, query);
                 Assert.Equal(dms.Session.UserID, author);
+                Assert.Equal(dms.Session.UserID, scopedAuthor);
             }
         }
     }

@@ -384,9 +384,10 @@ namespace Jaldenex.Worksite.Common
                     }
                     else
                     {
-                        // For "scope" only the label and two more characters are removed, and
-                        // false is returned, so the caller keeps scanning without restarting.
-                        strSearchBuild.Remove(i, strKey.Length + 2);
+                        // For "scope" only the label and its colon are removed, and true is
+                        // returned so the caller rescans.
+                        strSearchBuild.Remove(i, index + 1 - i);
+                        blnReturnValue = true;
                     }
 
                 }
@@ -445,7 +446,8 @@ namespace Jaldenex.Worksite.Common
 
                             StringBuilder strTempDate = new StringBuilder();
                             strTempDate.Append(strVal);
-                            while (i < strSearchBuild.Length)
+                            int iValLength = strVal.Length;
+                            while (iTempIndex < strSearchBuild.Length)
                             {
                                 strVal.Insert(nStringBuilderIndex, strSearchBuild[iTempIndex]);
                                 strTempDate.Append(strSearchBuild[iTempIndex]);
@@ -467,6 +469,10 @@ namespace Jaldenex.Worksite.Common
                             if (blnDateAvailble == true)
                             {
                                 i = iTempIndex;
+                            }
+                            else
+                            {
+                                strVal.Length = iValLength;
                             }
 
                         }

@@ -5830,7 +5830,8 @@ namespace Jaldenex.Worksite.Search
                         bool bFound = false;
                         StringBuilder strBuilder = new StringBuilder();
                         strBuilder.Append(tempBuild);
-                        while (iMarker < strSearchBuild.Length)
+                        int iValLength = tempBuild.Length;
+                        while (pos < strSearchBuild.Length)
                         {
                             tempBuild.Insert(width, strSearchBuild[pos]);
                             strBuilder.Append(strSearchBuild[pos]);
@@ -5845,6 +5846,8 @@ namespace Jaldenex.Worksite.Search
                         }
                         if (bFound)
                             iMarker = pos;
+                        else
+                            tempBuild.Length = iValLength;
                     }
                 }
                 // Skip the closing paren of the value
