@@ -521,14 +521,15 @@ namespace Jaldenex.Worksite.Common
 				try
 				{
 					// A missing or failing server caption is not an error here. Only an empty
-					// result sends the lookup to the defaults below.
+					// result, or an email view caption for the id, sends the lookup below.
 					strCaption = lManADef.Caption;
 				}
 				catch
 				{
 				}
 
-				if (!string.IsNullOrEmpty(strCaption))
+				if (!string.IsNullOrEmpty(strCaption) &&
+					!(_viewType == WSCaptions.ViewTypes.EmailView && emailViewFieldMapping.ContainsKey(lProfileExID)))
 				{
 					// On this first pass strAux is still empty, so the data type always comes from
 					// the static table for the id as passed in.
@@ -804,8 +805,7 @@ namespace Jaldenex.Worksite.Common
 
 				try
 				{
-					// If this read fails, strCaption keeps the value from the first read, which
-					// was empty, since a non-empty value would have returned earlier.
+					// If this read fails, strCaption keeps the value from the first read.
 					strCaption = lManADef.Caption;
 				}
 				catch
