@@ -120,13 +120,18 @@ namespace Jaldenex.Worksite.Search
                     if (CanCloseIntegratedApp(stAppHandle) == true)
                     {
 
-                        try
+                        if (stAppHandle.handle != 0)
                         {
+                            try
+                            {
 
-                            Jaldenex.Worksite.Windows.WIN32.CloseHandle(stAppHandle.handle);
+                                Jaldenex.Worksite.Windows.WIN32.CloseHandle(stAppHandle.handle);
+                            }
+                            catch (Exception)
+                            { } // if were unable to close it anyway
+                            stAppHandle.handle = 0;
+                            Common.CommonData.listOpenDocs[ik] = stAppHandle;
                         }
-                        catch (Exception)
-                        { } // if were unable to close it anyway
 
                         if (GetDocumentFromFilename(stAppHandle.strDestFile, ref nrtDocument))
                         {
