@@ -157,18 +157,18 @@ namespace WSExpressSearch
                         byte[] bytesDocid = Encoding.Default.GetBytes(str);
 
                         // Allocate memory for VCString from NRTDocument
-                        stringPtr = Marshal.AllocHGlobal(str.Length);
+                        stringPtr = Marshal.AllocHGlobal(bytesDocid.Length);
 
                         // copy VCString into memory	
-                        Marshal.Copy(bytesDocid, 0, stringPtr, str.Length);
+                        Marshal.Copy(bytesDocid, 0, stringPtr, bytesDocid.Length);
 
                         Shell32.COPYDATASTRUCT copyData = new Shell32.COPYDATASTRUCT();
 
                         // Specify an application-defined value.
                         copyData.dwData = IntPtr.Zero;
 
-                        // specify size of VCString + \0
-                        copyData.cbData = str.Length + 1;
+                        // specify size of the encoded VCString
+                        copyData.cbData = bytesDocid.Length;
 
                         // Point to the array of data.
                         copyData.lpData = stringPtr;

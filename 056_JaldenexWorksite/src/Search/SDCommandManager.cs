@@ -696,9 +696,9 @@ namespace Jaldenex.Worksite.Search
             else
             {
                 // Blocks until the previous command's DoWork has reached its finally block and set
-                // the event. Nothing here resets the event, so once it is set this wait returns at
-                // once.
+                // the event. The event is then reset, so the next command waits for this one.
                 m_mre.WaitOne();
+                m_mre.Reset();
             }
       
             // Raised on the calling thread before the worker starts. EndCommandExecution follows
@@ -708,14 +708,14 @@ namespace Jaldenex.Worksite.Search
                 BeginCommandExecution(this, null);
             }
 
-            if (m_cmdWorker == null)
+            if (m_cmdWorker == null || m_cmdWorker.IsBusy)
             {
                 m_cmdWorker = new System.ComponentModel.BackgroundWorker();
                 m_cmdWorker.DoWork += new System.ComponentModel.DoWorkEventHandler(cmdWorker_DoWork);
                 m_cmdWorker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(cmdWorker_RunWorkerCompleted);
             }
-            // If the worker is still busy, this command is not queued and is simply not run,
-            // although BeginCommandExecution has already been raised for it.
+            // A worker still finishing the previous command is replaced above by a new one, so
+            // this command is run.
             if (!m_cmdWorker.IsBusy)
             {
                 m_cmdWorker.RunWorkerAsync(cmd);
@@ -749,7 +749,7 @@ namespace Jaldenex.Worksite.Search
                     IManWorkspace coll = m_contextItems.Item("SelectedFolderObject") as IManWorkspace;
                     // When the warning is shown, this command is neither recorded nor executed.
                     openRequestPresented = RecentDatabasesNotification(coll);
-                    if (!openRequestPresented)
+                    if (!openRequestPresented && coll != null)
                     {
                         AddToRecentWorkspaces(coll);
                         IManSession spSession = coll.Database.Session;
@@ -927,15 +927,15 @@ namespace Jaldenex.Worksite.Search
 
                         // The message is the command name and the document ObjectID, each ending
                         // in a NUL. For example, name "X" and id "Y" give "X\0Y\0", where
-                        // msg.Length is 4 and cbData is 5.
+                        // the encoded message is 4 bytes and cbData is 4.
                         string msg = cmd.Name + '\0' + iManDoc.ObjectID + '\0';
                         byte[] strMsgAsBytes = System.Text.Encoding.Default.GetBytes(msg);
-                        ptrStrMsg = Marshal.AllocHGlobal(msg.Length);
-                        Marshal.Copy(strMsgAsBytes, 0, ptrStrMsg, msg.Length);
+                        ptrStrMsg = Marshal.AllocHGlobal(strMsgAsBytes.Length);
+                        Marshal.Copy(strMsgAsBytes, 0, ptrStrMsg, strMsgAsBytes.Length);
 
                         WIN32.COPYDATASTRUCT cds = new WIN32.COPYDATASTRUCT();
                         cds.dwData = IntPtr.Zero;
-                        cds.cbData = msg.Length + 1;
+                        cds.cbData = strMsgAsBytes.Length;
                         cds.lpData = ptrStrMsg;
                         ptrCopyDataStruct = Marshal.AllocHGlobal(Marshal.SizeOf(cds));
                         Marshal.StructureToPtr(cds, ptrCopyDataStruct, false);
