@@ -107,6 +107,29 @@ namespace WorkSiteExpressSearch.Tests
             }
         }
 
+        // Job: switching to the full search window: the keeper shuts the express search window down (it closes, and the
+        // client hears of it, as 041 re-registers its hot keys then), then asks for the full search with the typed text.
+        [Fact]
+        public void SwitchToTheFullSearchClosesTheWindowAndCarriesTheText()
+        {
+            using (var dms = new Dms())
+            {
+                var window = new Window(dms);
+                Jaldenex.Worksite.Search.SearchFormKeeper keeper = window.Form.Keeper;
+                string launched = null;
+                bool closed = false;
+                keeper.LaunchMinerSearch += (s, e) => launched = ((Jaldenex.Worksite.Search.SearchKeeperArgs)e).SearchText;
+                keeper.FormClosingEvent += (s, e) => closed = true;
+                window.QueryBox.SearchText = "budget";
+
+                window.Form.SendMessageToKeeper();
+
+                Assert.True(closed);
+                Assert.Equal("budget", launched);
+                Assert.True(window.Form.IsDisposed);
+            }
+        }
+
         // Job: the express search's query builder (the button beside the query box) opens with the fields its
         // configuration names (DefaultQueryBuilder.xml: author, description, edit date, after the type), and the query
         // box's text area spans the box. A value typed in the author field becomes the query's author: term; when the

@@ -108,7 +108,10 @@ namespace Jaldenex.Worksite.Search
                 
                 if (this.m_keptForm != null)
                 {
-                    (this.m_keptForm as Form).Dispose();
+                    // ShutDown closes the form, and FormClosed then clears m_keptForm.
+                    Form keptForm = this.m_keptForm as Form;
+                    if (e_ is SearchKeeperArgs) this.m_keptForm.ShutDown();
+                    keptForm.Dispose();
                 }
 
                 // Without SearchKeeperArgs the form is already disposed, but no new search is
@@ -116,7 +119,6 @@ namespace Jaldenex.Worksite.Search
                 SearchKeeperArgs skea = e_ as SearchKeeperArgs;
                 if (skea != null)
                 {
-                    this.m_keptForm.ShutDown();
                     if (this.LaunchMinerSearch != null)
                     {
                         this.LaunchMinerSearch(this, skea);
@@ -129,7 +131,9 @@ namespace Jaldenex.Worksite.Search
                 
                 if (this.m_keptForm != null)
                 {
-                    (this.m_keptForm as Form).Dispose();
+                    Form keptForm = this.m_keptForm as Form;
+                    if (this.LaunchExpressSearch != null && e_ is SearchKeeperArgs) this.m_keptForm.ShutDown();
+                    keptForm.Dispose();
                 }
 
                 if (this.LaunchExpressSearch != null)
@@ -137,7 +141,6 @@ namespace Jaldenex.Worksite.Search
                     SearchKeeperArgs skea = e_ as SearchKeeperArgs;
                     if (skea != null)
                     {
-                        this.m_keptForm.ShutDown();
                         if (this.LaunchExpressSearch != null)
                         {
                             this.LaunchExpressSearch(this, skea);
