@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Com.Jaldenex.Worksite.iManExt;
 using Com.Jaldenex.WorkSite.weldaVo;
 using Jaldenex.Worksite.Search;
@@ -48,6 +50,25 @@ namespace JaldenexWorksite.Tests
                 // The field clauses go to the server as the full-text criterion of the profile search.
                 IManProfileSearchParameter fullText = parser.ProfileSearchParameters.ItemByAttribute(imProfileAttributeID.imProfileAttributeIDText);
                 Assert.Contains("CLASS:(memo OR letter)", fullText.Value);
+            }
+        }
+
+        // Rule: "=<date>" on a date field limits it to that day, from its first to its last second.
+        [Fact]
+        public void EqualDateLimitsTheFieldToThatDay()
+        {
+            using (var dms = new Dms())
+            {
+                var parser = new WSKeywordParser();
+                parser.Session = dms.Session;
+                parser.DMSObject = dms.DMS;
+                bool emailOnly = false;
+                var day = new DateTime(2024, 1, 2);
+                parser.ParseQuery("edited:=" + day.ToString("d", CultureInfo.CurrentCulture), dms.Session.PreferredDatabase, ref emailOnly, false, string.Empty, false);
+                IManProfileSearchParameter fullText = parser.ProfileSearchParameters.ItemByAttribute(imProfileAttributeID.imProfileAttributeIDText);
+                Assert.NotNull(fullText);
+                Assert.Equal("EDITDATE_GE:(\"" + day.ToString("G", CultureInfo.InvariantCulture) + "\") AND EDITDATE_LT:(\""
+                    + day.AddDays(1).AddSeconds(-1).ToString("G", CultureInfo.InvariantCulture) + "\")", fullText.Value);
             }
         }
     }

@@ -1043,6 +1043,9 @@ namespace Jaldenex.Worksite.Search
                 SearchEmailOnly = false;
                 bEmailOnlySearch = false;
                 m_bImplicitTypeSpecified = false;
+                m_bExplcitTypeSpecified = false;
+                m_bTypeQueryField = false;
+                m_bEmailTypeSpecified = false;
                 m_bExplicitDocumentSearch = false;
                 // Read a new value from Registry.
                 m_bSearchAgainstDescription = IsSearchAgainstDescription();
@@ -1819,14 +1822,21 @@ namespace Jaldenex.Worksite.Search
                             strQueryText += CreateFullText(strExpandableQuery.ToString(), strSearchType);
 
 
-                        // With an anywhere value but no free text, the "(" opened above is not
-                        // closed here.
+                        // With an anywhere value but no free text, the "(" opened above is
+                        // closed in the branch below.
                         strQueryText += ")";
 
                         if (strNonExpandableQuery.ToString().Trim().Length > 0)
                             strQueryText += " AND ";
 
 
+                    }
+                    else if (m_strAnywhereValue.Length > 0)
+                    {
+                        strQueryText += ")";
+
+                        if (strNonExpandableQuery.ToString().Trim().Length > 0)
+                            strQueryText += " AND ";
                     }
                     if (strNonExpandableQuery.ToString().Trim().Length > 0)
                     {
@@ -2576,9 +2586,8 @@ namespace Jaldenex.Worksite.Search
                     }
                     else if (val == "=")
                     {
-                        // Parses the whole original value, including the "=". The catch makes the
-                        // method return false when that fails.
-                        DateTime dtTemp = DateTime.Parse(strValue, System.Globalization.CultureInfo.CurrentCulture);
+                        // Parses the value after the "=".
+                        DateTime dtTemp = DateTime.Parse(strTemp.ToString(), System.Globalization.CultureInfo.CurrentCulture);
                         strQuery.Append(strVivismoValueArray[0]);
                         strQuery.Append(":");
                         strQuery.Append("(\"");
@@ -3614,8 +3623,8 @@ namespace Jaldenex.Worksite.Search
         }
         /// <summary>
         /// Older, simpler entry point. It builds fresh parameters holding only full text, and adds
-        /// the email TALIAS filter when an implicit email type is recorded. It does not reset
-        /// strFullTextString before appending, so text from earlier state is kept in front.
+        /// the email TALIAS filter when an implicit email type is recorded. It replaces
+        /// strFullTextString with the text of this call.
         /// </summary>
         public IManProfileSearchParameters Parse(String strSearchText, out bool bEmailOnlySearch)
         {
@@ -3663,7 +3672,7 @@ namespace Jaldenex.Worksite.Search
                     SearchEmailOnly = true;
                 }
 
-                strFullTextString += strSearchBuild.ToString().Trim();
+                strFullTextString = strSearchBuild.ToString().Trim();
                 strFullTextString += " ";
                 strFullTextString += strQueryText.ToString();
                 if (strFullTextString.Length > 0)
@@ -4605,7 +4614,7 @@ namespace Jaldenex.Worksite.Search
                     }
                     else if (val == "=")
                     {
-                        DateTime dtTemp = DateTime.Parse(strValue, System.Globalization.CultureInfo.CurrentCulture);
+                        DateTime dtTemp = DateTime.Parse(strTemp.ToString(), System.Globalization.CultureInfo.CurrentCulture);
                         strQuery.Append(strVivismoValueArray[0]);
                         strQuery.Append(":");
                         strQuery.Append("(\"");
