@@ -540,6 +540,9 @@ namespace Jaldenex.Worksite.Windows
         {
             // Saving happens only here. Add, remove, move and reset change only the list boxes and
             // the in-memory tables.
+            // Without a connected session nothing was loaded, so the saved file is left as it is.
+            if (this.captions == null)
+                return;
             HandleDocumentTab();
         }
 
@@ -1076,6 +1079,9 @@ namespace Jaldenex.Worksite.Windows
 
         public void ApplyChanges()
         {
+            // Without a connected session nothing was loaded, so the saved file is left as it is.
+            if (this.captions == null)
+                return;
             HandleEmailTab();
         }
 
