@@ -2314,7 +2314,7 @@ namespace Jaldenex.Worksite.Windows
 
                     // The same scope key is looked up in the workspace table, so recent workspace
                     // databases are listed after the recent folders.
-                    strkey = (string)CommonData.WShashAttributeValues[(int)AttributeIDs.attributeScope];
+                    strkey = (string)CommonData.WShashAttributeValues[((int)AttributeIDs.attributeScope).ToString()];
 
                     if (strkey != null)
                     {
@@ -4084,85 +4084,91 @@ namespace Jaldenex.Worksite.Windows
         public void InsertObject(Com.Jaldenex.WorkSite.weldaVo.IManObject imanObject, bool bIncludeCaption)
         {
             m_ignoreTextChange = true;
-            if (bIncludeCaption)
+            try
             {
-                this.queryTextBox.Text += m_strScopeCaption.ToLower() + ":";
-            }
-            this.queryTextBox.SelectionStart += this.queryTextBox.Text.Length;
-            if (imanObject != null)
-            {
-                switch (imanObject.ObjectType.ObjectType)
+                if (bIncludeCaption)
                 {
-                    case Com.Jaldenex.WorkSite.weldaVo.imObjectType.imObjectTypeDatabase:
-                        {
-                            Com.Jaldenex.WorkSite.weldaVo.IManDatabase database = imanObject as Com.Jaldenex.WorkSite.weldaVo.IManDatabase;
-                            if (database != null)
+                    this.queryTextBox.Text += m_strScopeCaption.ToLower() + ":";
+                }
+                this.queryTextBox.SelectionStart += this.queryTextBox.Text.Length;
+                if (imanObject != null)
+                {
+                    switch (imanObject.ObjectType.ObjectType)
+                    {
+                        case Com.Jaldenex.WorkSite.weldaVo.imObjectType.imObjectTypeDatabase:
                             {
-                                this.queryTextBox.InsertObject("QueryBoxdb", database.Name, this.Session.ServerName, true, true, false, false);
-                            }
-                        }
-                        break;
-                    case Com.Jaldenex.WorkSite.weldaVo.imObjectType.imObjectTypeTab:
-                        {
-                            Com.Jaldenex.WorkSite.weldaVo.IManTab tab = imanObject as Com.Jaldenex.WorkSite.weldaVo.IManTab;
-                            if (tab != null)
-                            {
-                                this.queryTextBox.InsertObject("QueryBoxtab", tab.Name, tab.Workspace.Name, true, true, false, false);
-                            }
-                        }
-                        break;
-                    case Com.Jaldenex.WorkSite.weldaVo.imObjectType.imObjectTypeDocFolder:
-                        {
-                            Com.Jaldenex.WorkSite.weldaVo.IManDocumentFolder docFolder = imanObject as Com.Jaldenex.WorkSite.weldaVo.IManDocumentFolder;
-                            if (docFolder != null)
-                            {
-                                this.queryTextBox.InsertObject("QueryBoxDocFolder", docFolder.Name, docFolder.Database.Name, true, true, false, false);
-                            }
-                        }
-                        break;
-                    case Com.Jaldenex.WorkSite.weldaVo.imObjectType.imObjectTypeFolder:
-                        {
-                            Com.Jaldenex.WorkSite.weldaVo.IManFolder folder = imanObject as Com.Jaldenex.WorkSite.weldaVo.IManFolder;
-                            if (folder != null)
-                            {
-                                this.queryTextBox.InsertObject("QueryBoxFolder", folder.Name, folder.Workspace.Name, true, true, false, false);
-                            }
-                        }
-                        break;
-                    case Com.Jaldenex.WorkSite.weldaVo.imObjectType.imObjectTypeWorkspace:
-                        {
-                            Com.Jaldenex.WorkSite.weldaVo.IManWorkspace workspace = imanObject as Com.Jaldenex.WorkSite.weldaVo.IManWorkspace;
-                            if (workspace != null)
-                            {
-                                this.queryTextBox.InsertObject("QueryBoxworkspace", workspace.Name, workspace.Database.Name, true, true, false, false);
-                            }
-                        }
-                        break;
-                    case Com.Jaldenex.WorkSite.weldaVo.imObjectType.imObjectTypeFolderShortcut:
-                        {
-                            Com.Jaldenex.WorkSite.weldaVo.IManFolderShortcut fShortcut = imanObject as Com.Jaldenex.WorkSite.weldaVo.IManFolderShortcut;
-                            if (fShortcut != null)
-                            {
-                                Com.Jaldenex.WorkSite.weldaVo.IManFolder folder1 = fShortcut.Resolve();
-                                if (folder1 != null)
+                                Com.Jaldenex.WorkSite.weldaVo.IManDatabase database = imanObject as Com.Jaldenex.WorkSite.weldaVo.IManDatabase;
+                                if (database != null)
                                 {
-                                    // A folder reached through a shortcut may have no workspace,
-                                    // and then its database name is shown instead.
-                                    if (folder1.Workspace != null)
+                                    this.queryTextBox.InsertObject("QueryBoxdb", database.Name, this.Session.ServerName, true, true, false, false);
+                                }
+                            }
+                            break;
+                        case Com.Jaldenex.WorkSite.weldaVo.imObjectType.imObjectTypeTab:
+                            {
+                                Com.Jaldenex.WorkSite.weldaVo.IManTab tab = imanObject as Com.Jaldenex.WorkSite.weldaVo.IManTab;
+                                if (tab != null)
+                                {
+                                    this.queryTextBox.InsertObject("QueryBoxtab", tab.Name, tab.Workspace.Name, true, true, false, false);
+                                }
+                            }
+                            break;
+                        case Com.Jaldenex.WorkSite.weldaVo.imObjectType.imObjectTypeDocFolder:
+                            {
+                                Com.Jaldenex.WorkSite.weldaVo.IManDocumentFolder docFolder = imanObject as Com.Jaldenex.WorkSite.weldaVo.IManDocumentFolder;
+                                if (docFolder != null)
+                                {
+                                    this.queryTextBox.InsertObject("QueryBoxDocFolder", docFolder.Name, docFolder.Database.Name, true, true, false, false);
+                                }
+                            }
+                            break;
+                        case Com.Jaldenex.WorkSite.weldaVo.imObjectType.imObjectTypeFolder:
+                            {
+                                Com.Jaldenex.WorkSite.weldaVo.IManFolder folder = imanObject as Com.Jaldenex.WorkSite.weldaVo.IManFolder;
+                                if (folder != null)
+                                {
+                                    this.queryTextBox.InsertObject("QueryBoxFolder", folder.Name, folder.Workspace.Name, true, true, false, false);
+                                }
+                            }
+                            break;
+                        case Com.Jaldenex.WorkSite.weldaVo.imObjectType.imObjectTypeWorkspace:
+                            {
+                                Com.Jaldenex.WorkSite.weldaVo.IManWorkspace workspace = imanObject as Com.Jaldenex.WorkSite.weldaVo.IManWorkspace;
+                                if (workspace != null)
+                                {
+                                    this.queryTextBox.InsertObject("QueryBoxworkspace", workspace.Name, workspace.Database.Name, true, true, false, false);
+                                }
+                            }
+                            break;
+                        case Com.Jaldenex.WorkSite.weldaVo.imObjectType.imObjectTypeFolderShortcut:
+                            {
+                                Com.Jaldenex.WorkSite.weldaVo.IManFolderShortcut fShortcut = imanObject as Com.Jaldenex.WorkSite.weldaVo.IManFolderShortcut;
+                                if (fShortcut != null)
+                                {
+                                    Com.Jaldenex.WorkSite.weldaVo.IManFolder folder1 = fShortcut.Resolve();
+                                    if (folder1 != null)
                                     {
-                                        this.queryTextBox.InsertObject("QueryBoxFolder", folder1.Name, folder1.Workspace.Name, true, true, false, false);
-                                    }
-                                    else
-                                    {
-                                        this.queryTextBox.InsertObject("QueryBoxFolder", folder1.Name, folder1.Database.Name, true, true, false, false);
+                                        // A folder reached through a shortcut may have no workspace,
+                                        // and then its database name is shown instead.
+                                        if (folder1.Workspace != null)
+                                        {
+                                            this.queryTextBox.InsertObject("QueryBoxFolder", folder1.Name, folder1.Workspace.Name, true, true, false, false);
+                                        }
+                                        else
+                                        {
+                                            this.queryTextBox.InsertObject("QueryBoxFolder", folder1.Name, folder1.Database.Name, true, true, false, false);
+                                        }
                                     }
                                 }
                             }
-                        }
-                        break;
+                            break;
+                    }
                 }
             }
-            m_ignoreTextChange = false;
+            finally
+            {
+                m_ignoreTextChange = false;
+            }
         }
 
         private void queryTextBox_MouseDown(object sender, MouseEventArgs e)
@@ -4272,6 +4278,7 @@ namespace Jaldenex.Worksite.Windows
             }
             catch
             {
+                m_ignoreTextChange = false;
             }
         }
 
@@ -4460,6 +4467,7 @@ namespace Jaldenex.Worksite.Windows
             }
             catch
             {
+                m_ignoreTextChange = false;
             }
         }
 
