@@ -168,7 +168,7 @@ namespace Jaldenex.Worksite.Windows
                 this.comboBoxDate.Text = value;
                 if (bShowComboBox || bBooleanComboBox)
                 {
-                    this.comboBoxDate.SelectedIndex = -1;
+                    this.comboBoxDate.SelectedIndex = this.comboBoxDate.Items.IndexOf(value);
                 }
             }
         }
