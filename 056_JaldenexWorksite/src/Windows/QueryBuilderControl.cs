@@ -613,6 +613,7 @@ namespace Jaldenex.Worksite.Windows
         {
             try
             {
+                dictRoles.Clear();
                 String currUser = session.UserID;
                 foreach (Com.Jaldenex.WorkSite.weldaVo.IManRoleSearchProfile ra
                     in session.PreferredDatabase.GetUser(currUser).Role.SearchValues)
@@ -622,7 +623,7 @@ namespace Jaldenex.Worksite.Windows
                     sRa.rwFlag = ra.Writeable;
 
                     Com.Jaldenex.WorkSite.weldaVo.IManStrings availValues = ra.LegalValues;
-                    for (int i = 1; i < availValues.Count; i++)
+                    for (int i = 1; i <= availValues.Count; i++)
                     {
                         String value = availValues.ItemByIndex(i);
                         // Legal values for Custom21 through Custom24 are never kept. Those roles
@@ -1456,6 +1457,7 @@ namespace Jaldenex.Worksite.Windows
             }
             catch
             {
+                bHandled = false;
                 bCanShutDown = true;
             }
         }
@@ -2353,6 +2355,7 @@ namespace Jaldenex.Worksite.Windows
             }
             catch
             {
+                bHandled = false;
             }
         }
 
