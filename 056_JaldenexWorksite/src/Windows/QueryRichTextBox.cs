@@ -37,9 +37,10 @@ namespace Jaldenex.Worksite.Windows {
 		///		Default constructor.
 		/// </summary>
 		public QueryRichTextBox()	{
-			// Every new instance replaces the shared static dictionary, so items already inserted
-			// in another box stop resolving through getStoredObject.
-			storedObjects = new Dictionary<uint, StandardRichEditObject>(  );
+			// The shared static dictionary is created only once, so items already inserted
+			// in another box keep resolving through getStoredObject.
+			if (storedObjects == null)
+				storedObjects = new Dictionary<uint, StandardRichEditObject>(  );
 
 			// This call is required by the Windows.Forms Designer.
 			InitializeComponent();
@@ -455,6 +456,7 @@ namespace Jaldenex.Worksite.Windows {
 		}
 
 		void IDisposable.Dispose() {
+			base.Dispose();
 		}
 
 		/// <summary>
