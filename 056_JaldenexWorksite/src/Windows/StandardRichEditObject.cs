@@ -203,8 +203,11 @@ namespace Jaldenex.Worksite.Windows
             this.BackColor = rtb.BackColor;
 			
 			drawBitmap(rtb);
-			this.Size = bitmap.Size;
-			base.Image = bitmap;
+			if (bitmap != null)
+			{
+				this.Size = bitmap.Size;
+				base.Image = bitmap;
+			}
 		}
 
 		private void drawBitmap(RichTextBox rtb)
@@ -215,7 +218,7 @@ namespace Jaldenex.Worksite.Windows
             try
             {
                 // Throws if name or description is null. When both are empty, no bitmap is drawn
-                // and the constructor then throws on a null bitmap.
+                // and the constructor leaves the image unset.
                 int nameSize = description.Length + name.Length;
                 if (nameSize == 0)
                     return;
