@@ -208,6 +208,7 @@ namespace Jaldenex.Worksite.Windows
                     DocumentxmlParser.LoadTablefromNode(DocSellist, out tableDocSelIndexToProperty);
 
                     this.lstDocSelCols.BeginUpdate();
+                    try
                     {
                         WSColumn column;
                         for (int i = 0; i < tableDocSelIndexToProperty.Count; i++)
@@ -229,8 +230,10 @@ namespace Jaldenex.Worksite.Windows
                             }
                         }
                     }
-
-                    this.lstDocSelCols.EndUpdate();
+                    finally
+                    {
+                        this.lstDocSelCols.EndUpdate();
+                    }
                 }
             }
             catch (Exception exp)
@@ -247,6 +250,7 @@ namespace Jaldenex.Worksite.Windows
                     DocumentxmlParser.LoadTablefromNode(DocAvlist, out tableDocAvIndexToProperty);
 
                     this.lstDocAvCols.BeginUpdate();
+                    try
                     {
                         WSColumn column;
                         for (int i = 0; i < tableDocAvIndexToProperty.Count; i++)
@@ -261,8 +265,10 @@ namespace Jaldenex.Worksite.Windows
                             }
                         }
                     }
-
-                    this.lstDocAvCols.EndUpdate ();
+                    finally
+                    {
+                        this.lstDocAvCols.EndUpdate ();
+                    }
                     // The first available column is selected after loading, so Add is usable right
                     // away.
                     if (this.lstDocAvCols.Items.Count >= 0)
@@ -762,6 +768,7 @@ namespace Jaldenex.Worksite.Windows
                 {
                     EmailxmlParser.LoadTablefromNode(EmailSellist, out tableEmailSelIndexToProperty);
                     this.lstEmailSelCols.BeginUpdate();
+                    try
                     {
                         WSColumn column;
                         for (int i = 0; i < tableEmailSelIndexToProperty.Count; i++)
@@ -781,7 +788,10 @@ namespace Jaldenex.Worksite.Windows
                             }
                         }
                     }
-                    this.lstEmailSelCols.EndUpdate();
+                    finally
+                    {
+                        this.lstEmailSelCols.EndUpdate();
+                    }
                 }
             }
             catch(Exception exp)
@@ -798,6 +808,7 @@ namespace Jaldenex.Worksite.Windows
                 {
                     EmailxmlParser.LoadTablefromNode(EmailAvlist, out tableEmailAvIndexToProperty);
                     this.lstEmailAvCols.BeginUpdate();
+                    try
                     {
                         WSColumn column;
                         for (int i = 0 ; i < tableEmailAvIndexToProperty.Count ; i++)
@@ -812,7 +823,10 @@ namespace Jaldenex.Worksite.Windows
                             }
                         }
                     }
-                    this.lstEmailAvCols.EndUpdate();
+                    finally
+                    {
+                        this.lstEmailAvCols.EndUpdate();
+                    }
                     // The first available column is selected after loading.
                     if(this.lstEmailAvCols.Items.Count >= 0)
                         this.lstEmailAvCols.SetSelected(0,true);

@@ -246,6 +246,7 @@ namespace Jaldenex.Worksite.Windows
                     WspacexmlParser.LoadTablefromNode(WspaceSellist, out tableWspaceSelIndexToProperty);
 
                     lstWspaceSelCols.BeginUpdate();
+                    try
                     {
                         #region Add caption to list
                         WSColumn cs;
@@ -276,7 +277,10 @@ namespace Jaldenex.Worksite.Windows
 
                         #endregion Add caption to list
                     }
-                    lstWspaceSelCols.EndUpdate();
+                    finally
+                    {
+                        lstWspaceSelCols.EndUpdate();
+                    }
                 }
             }
             catch (Exception generalException)
@@ -300,6 +304,7 @@ namespace Jaldenex.Worksite.Windows
                     WspacexmlParser.LoadTablefromNode(WspaceAvlist, out tableWspaceAvIndexToProperty);
 
                     lstWspaceAvCols.BeginUpdate();
+                    try
                     {
                         #region Add caption to list
                         WSColumn cs;
@@ -322,7 +327,10 @@ namespace Jaldenex.Worksite.Windows
                         }
                         #endregion Add caption to list
                     }
-                    lstWspaceAvCols.EndUpdate();
+                    finally
+                    {
+                        lstWspaceAvCols.EndUpdate();
+                    }
 
                     //set first item selected
                     if (lstWspaceAvCols.Items.Count > 0) lstWspaceAvCols.SetSelected(0, true);

@@ -319,11 +319,14 @@ namespace Jaldenex.Worksite.Windows
 						tableGrpSelCaptionToProperty.Add(strSelCaption, grpSelProperty);
 					}
 				}
-				lstGrpSelCols.EndUpdate();
 			}
 			catch (Exception ex)
 			{
 				ex.Message.ToString();
+			}
+			finally
+			{
+				lstGrpSelCols.EndUpdate();
 			}
 
 			try
@@ -350,7 +353,6 @@ namespace Jaldenex.Worksite.Windows
 						tableGrpAvCaptionToProperty.Add(strAvCaption, grpAvProperty);
 					}
 				}
-				lstGrpAvCols.EndUpdate();
 				if (lstGrpAvCols.Items.Count >= 0)
 				{
 					lstGrpAvCols.SetSelected(0, true);
@@ -359,6 +361,10 @@ namespace Jaldenex.Worksite.Windows
 			catch (Exception ex)
 			{
 				ex.Message.ToString();
+			}
+			finally
+			{
+				lstGrpAvCols.EndUpdate();
 			}
 		}
 		private void lstDocSelCols_SelectedIndexChanged(object sender, EventArgs e)
