@@ -386,7 +386,7 @@ namespace WorkSiteOfficeAddins.Tests
         }
 
         /// <summary>
-        /// The file operation each command hands the add-in is the one the add-in's dispatch (052 WSCommandManager.4.cs)
+        /// The file operation each command hands the add-in is the one the add-in's dispatch (052 WSCommandManager.FileHandlers.cs)
         /// branches on: Word compare -> compare of the two chosen documents, PowerPoint compare -> merge of the one chosen
         /// presentation, combine -> combine, and the link commands their own branches.
         /// </summary>

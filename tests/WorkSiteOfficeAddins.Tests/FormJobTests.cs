@@ -161,7 +161,7 @@ namespace WorkSiteOfficeAddins.Tests
         }
 
         /// <summary>
-        /// The link commands look for DMS links in the active document before anything else (050 MiscUtil.5.cs
+        /// The link commands look for DMS links in the active document before anything else (050 MiscUtil.SessionsCaptions.cs
         /// weldaVoLinksInDocument: linked OLE objects and LINK/INCLUDETEXT/INCLUDEPICTURE fields) and import needs a
         /// document stored in the DMS: on a plain local document the user is told so and nothing changes.
         /// </summary>

@@ -156,7 +156,7 @@ namespace WorkSiteOfficeAddins.Tests
         /// <summary>
         /// Recording a print (050 WSRecordFilePrint, the command table's WSRecordFilePrint that 052's FilePrintOut hands
         /// the printed file to, its page count as the file type): online, the print goes into the DMS document's history
-        /// with the pages printed (MiscUtil.4.cs RecordAuditTrial). (Through Word's print command it is not reached here:
+        /// with the pages printed (MiscUtil.LinkSelection.cs RecordAuditTrial). (Through Word's print command it is not reached here:
         /// 052 hands prints over only in portable mode, WSCommandManager_0041.cs:558/:641-646, and the command records only
         /// online, WSRecordFilePrint.cs:394; the mode is re-read only for a subscriber of its OnSnapConnect, :383, and 052
         /// does not subscribe the print handler, :520-528.)
@@ -187,7 +187,7 @@ namespace WorkSiteOfficeAddins.Tests
                 var history = new System.Collections.Generic.List<StoreHistory>();
                 for (var entries = ((HistoryListImpl)document.HistoryList).GetEnumerator(); entries.MoveNext(); )
                     history.Add((StoreHistory)entries.Current);
-                // the event the add-in records a print under (MiscUtil.4.cs:110)
+                // the event the add-in records a print under (MiscUtil.LinkSelection.cs:110)
                 StoreHistory printed = Assert.Single(history, h => h.Activity == 10);
                 Assert.Equal(3, printed.PagesPrinted);
                 Assert.Equal("WORD", printed.Application);
@@ -391,7 +391,7 @@ namespace WorkSiteOfficeAddins.Tests
 
         /// <summary>
         /// Excel closes a new workbook with unsaved edits while the DMS client is not connected: the add-in leaves the
-        /// close to Excel (ConnectExcel.3.cs ActiveModeFileCloseHelper), and the workbook closes.
+        /// close to Excel (ConnectExcel.LinksAndBeforeClose.cs ActiveModeFileCloseHelper), and the workbook closes.
         /// </summary>
         [Fact]
         public void Close_InExcel_OfANewEditedWorkbookWhileNotConnected_ClosesIt()

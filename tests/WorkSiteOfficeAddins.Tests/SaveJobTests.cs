@@ -61,7 +61,7 @@ namespace WorkSiteOfficeAddins.Tests
         [Fact]
         public void SaveAsNew_WhoseDmsCheckinFails_ReportsFailure_AndKeepsTheLocalFile()
         {
-            // The check-in object as the command manager hands it a saved document (WSCommandManager.6.cs SaveToWorkSite),
+            // The check-in object as the command manager hands it a saved document (WSCommandManager.SaveToWorkSite.cs SaveToWorkSite),
             // in Word with the add-in connected: here a local file no DMS document owns, so its DMS check-in cannot happen.
             AddinHost.Connect(new Microsoft.Office.Interop.Word.ApplicationClass());
             string dir = Path.Combine(Path.GetTempPath(), "worksiteofficeaddins-tests", Guid.NewGuid().ToString("N"));

@@ -1,4 +1,4 @@
-// WIN32 (the shell's icon lookup) and LogLevel, which 051's WSCommandManager.14.cs uses and neither copy defines.
+// WIN32 (the shell's icon lookup) and LogLevel, which 051's WSCommandManager.BackstageSaveAs.cs uses and neither copy defines.
 using System;
 using System.Runtime.InteropServices;
 using Com.weldaVo.WorkSiteLib;
