@@ -1,4 +1,4 @@
-// The rest of Debug (missing from the first commit): the named levels callers pass to Add (0 is always written).
+// The rest of Debug: the named levels callers pass to Add (0 is always written).
 namespace BulkLoader
 {
     public partial class Debug

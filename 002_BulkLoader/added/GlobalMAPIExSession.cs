@@ -1,4 +1,4 @@
-// BulkLoader's one MAPIEx session over Outlook's profile (missing from the first commit; the Outlook add-in has its
+// BulkLoader's one MAPIEx session over Outlook's profile (the Outlook add-in has its
 // own, internal to it): OutlookSession names the Outlook session to wrap, Instance creates the session once.
 using System;
 using System.Runtime.InteropServices;

@@ -1,4 +1,4 @@
-// The rest of the WSMAPIEx interop types embedded in this assembly (missing from the first commit): the message
+// The rest of the WSMAPIEx interop types embedded in this assembly: the message
 // coclass, the session and the custom-property list that IMAPIExMessage and BulkMailItem name. Only the members
 // BulkLoader calls. WSMAPIEx is the MAPI helper library installed with the product; it is not on this machine, so
 // `new MAPIExMessage()` asks COM for its class and fails here (the callers catch that).

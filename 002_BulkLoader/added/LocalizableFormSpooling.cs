@@ -1,4 +1,4 @@
-// Designer half of FormSpooling (the filing progress dialog), missing from the first commit: its controls and
+// Designer half of FormSpooling (the filing progress dialog): its controls and
 // layout. txtProgress's text is the format FormSpooling fills with the current count ({0}) and the total ({1}).
 using System.Drawing;
 using System.Windows.Forms;

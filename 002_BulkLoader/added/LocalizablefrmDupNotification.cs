@@ -1,4 +1,4 @@
-// Designer half of frmDupNotification (the duplicate warning dialog), missing from the first commit: its
+// Designer half of frmDupNotification (the duplicate warning dialog): its
 // controls and layout. frmDupNotification fills txtMessage and reads chkDontWarn.
 using System.Drawing;
 using System.Windows.Forms;

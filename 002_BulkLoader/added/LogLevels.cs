@@ -1,4 +1,4 @@
-// Log levels the BulkLoader files pass to Debug.Add (missing from the first commit). Debug.Add writes a line when
+// Log levels the BulkLoader files pass to Debug.Add. Debug.Add writes a line when
 // its level is at or below the configured level, so 0 always appears and larger numbers are more detailed.
 namespace BulkLoader
 {

@@ -1,5 +1,5 @@
-// Maps the owner of the Exchange mailbox a mail sits in to a DMS user (missing from the first commit in this
-// assembly): server-side filing files the mail as that user. Every failure is logged and gives an empty result.
+// Maps the owner of the Exchange mailbox a mail sits in to a DMS user (BulkLoader's own copy; EmailFiler has its
+// own): server-side filing files the mail as that user. Every failure is logged and gives an empty result.
 using System.Collections.Generic;
 using Com.Jaldenex.WorkSite.weldaVo;
 using Redemption;

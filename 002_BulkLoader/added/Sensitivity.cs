@@ -1,4 +1,4 @@
-// The message sensitivity values BulkMailItem.Sensitivity reports (PR_SENSITIVITY), missing from the first commit.
+// The message sensitivity values BulkMailItem.Sensitivity reports (PR_SENSITIVITY).
 namespace BulkLoader
 {
     public enum Sensitivity

@@ -1,4 +1,4 @@
-// String helpers BulkMailItem uses (missing from the first commit in this assembly).
+// String helpers BulkMailItem uses (BulkLoader's own copy; EmailFiler has its own).
 namespace BulkLoader
 {
     public static class StringHelper

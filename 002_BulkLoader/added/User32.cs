@@ -1,4 +1,4 @@
-// Win32 user32.dll calls used by the command (missing from the first commit).
+// Win32 user32.dll calls used by the command.
 using System;
 using System.Runtime.InteropServices;
 using System.Text;

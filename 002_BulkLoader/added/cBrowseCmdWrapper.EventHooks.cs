@@ -1,4 +1,4 @@
-// The other half of cBrowseCmdWrapper (missing from the first commit): hooks the browse command's events to the
+// The other half of cBrowseCmdWrapper: hooks the browse command's events to the
 // handlers in CBrowseCmdWrapper.cs.
 using Com.Jaldenex.Worksite.iManExt;
 

@@ -1,4 +1,4 @@
-// The other half of cFileSaveDlgWrapper (missing from the first commit): hooks the file-save dialog's events to
+// The other half of cFileSaveDlgWrapper: hooks the file-save dialog's events to
 // the handlers in cFileSaveDlgWrapper.cs.
 using Com.Jaldenex.Worksite.iManExt2;
 

@@ -1,4 +1,4 @@
-// The client-side import of one message (missing from the first commit): the message is saved to a temporary
+// The client-side import of one message: the message is saved to a temporary
 // file and the host's import command files it into the destination with the profile taken from the message,
 // the options and the template document. Context item names are the ones Constants.cs keeps for it.
 using System;

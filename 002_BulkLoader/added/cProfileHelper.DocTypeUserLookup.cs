@@ -1,4 +1,4 @@
-// The rest of cProfileHelper (missing from the first commit): the document type a filed message gets, and the
+// The rest of cProfileHelper: the document type a filed message gets, and the
 // user lookup by e-mail for the mailbox owner check.
 using Com.Jaldenex.WorkSite.weldaVo;
 
