@@ -1,5 +1,5 @@
-// Designer halves of AbortRetryForm, DupNotificationForm and ProgressBarForm (Forms.cs), missing from the
-// first commit: their controls and layout. The forms wire the buttons and set the texts themselves.
+// Designer halves of AbortRetryForm, DupNotificationForm and ProgressBarForm (Forms.cs): their controls and
+// layout. The forms wire the buttons and set the texts themselves.
 using System.Drawing;
 using System.Windows.Forms;
 

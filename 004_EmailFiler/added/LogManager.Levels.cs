@@ -1,4 +1,4 @@
-// The rest of LogManager (missing from the first commit): the level names the program's files pass to Add.
+// The rest of LogManager: the level names the program's files pass to Add.
 // Add writes a line when its level is at or below the configured LogLevel (default 0), so errors are 0 and
 // always written, and trace lines are 4, the level LogIsObject and LogValue use.
 namespace EmailFiler

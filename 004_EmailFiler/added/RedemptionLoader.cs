@@ -1,4 +1,4 @@
-// EmailFiler's copy of Redemption's loader (missing from the first commit; each product assembly carries its own in
+// EmailFiler's copy of Redemption's loader (each product assembly carries its own in
 // its namespace): creates the Redemption objects without registry activation. Here they come from the Redemption stand-in.
 namespace EmailFiler
 {

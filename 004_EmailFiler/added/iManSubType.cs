@@ -1,4 +1,4 @@
-// Destination sub-type values (missing from the first commit). Destination.DestinationSubType holds the
+// Destination sub-type values. Destination.DestinationSubType holds the
 // imObjectType that GetDestinationSubType found; a folder shortcut is the one BatchManager resolves again.
 using Com.Jaldenex.WorkSite.weldaVo;
 
