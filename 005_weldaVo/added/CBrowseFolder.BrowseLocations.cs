@@ -1,4 +1,4 @@
-// CBrowseFolder.BrowseLocations (missing from the first commit): shows the command host's browse dialog over the
+// CBrowseFolder.BrowseLocations: shows the command host's browse dialog over the
 // connected sessions; the dialog's PostOnOK/OnCancel handlers in CBrowseFolder.cs check the pick and keep it.
 using System;
 using System.Collections.Generic;

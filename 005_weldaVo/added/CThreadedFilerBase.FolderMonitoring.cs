@@ -1,4 +1,4 @@
-// The parts of the threaded filer base missing from the first commit: adding a folder to the watched set (opened
+// This part of the threaded filer base: adding a folder to the watched set (opened
 // through the MAPIEx store, its item-add events wired to MapiExItemAddEventHandler), stopping the worker, and the
 // clean-up when the worker ends.
 using System;

@@ -1,4 +1,4 @@
-// WorkSiteEmailManagement.CandidateList (missing from the first commit): the list of suggestions the shell's
+// WorkSiteEmailManagement.CandidateList: the list of suggestions the shell's
 // autocomplete reads (IEnumString) for the send-and-file dialog's custom-field boxes; the dialog replaces it as the
 // user types.
 using System;

@@ -1,4 +1,4 @@
-// The rest of Connect (missing from the first commit): OnStartupComplete makes the tables of open mails, wires Outlook's
+// The rest of Connect: OnStartupComplete makes the tables of open mails, wires Outlook's
 // explorers, inspectors and ItemSend to the add-in; OnDisconnection undoes it; HookFolderEvents hooks the folder events
 // of the mailbox stores folder linking works on; HookNewFolderAction is the ribbon's New Folder command.
 using System;

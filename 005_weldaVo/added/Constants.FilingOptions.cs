@@ -1,6 +1,5 @@
-// Constants of the filing pane that other files of the add-in name and that are missing from the first commit: the
-// keys of the filing-suggestion database's input parameters (as zalneLio reads them) and the option values the pane
-// keeps in the registry.
+// Constants of the filing pane that other files of the add-in name: the keys of the filing-suggestion database's
+// input parameters (as zalneLio reads them) and the option values the pane keeps in the registry.
 namespace DalvaVel
 {
     partial class Constants

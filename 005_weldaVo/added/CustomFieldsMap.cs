@@ -1,4 +1,4 @@
-// CustomFieldsMap (missing from the first commit): which profile fields of a filed e-mail's document hold its From, To,
+// CustomFieldsMap: which profile fields of a filed e-mail's document hold its From, To,
 // Cc, Bcc, sent and received time. The mapping is set per user under HKCU ...\8.0\EMM\Config\CustomFieldsMap (values From, To, Cc,
 // Bcc, SendTime, ReceivedTime, each a profile attribute ID); a field that is not mapped is -1 and is not filled.
 using Microsoft.Win32;

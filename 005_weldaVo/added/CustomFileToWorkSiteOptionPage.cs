@@ -1,4 +1,4 @@
-// CustomFileToWorkSiteOptionPage (missing from the first commit): the "File to WorkSite" page Connect adds to an Outlook
+// CustomFileToWorkSiteOptionPage: the "File to WorkSite" page Connect adds to an Outlook
 // folder's Properties dialog; it is the FileToWorkSiteTabPage as the add-in installs it.
 using Jaldenex.WorkSite.FileSite.EmailFilingFolders;
 using Outlook = Microsoft.Office.Interop.Outlook;

@@ -1,4 +1,4 @@
-// WorkSiteEmailManagement.DBUpgradeForm (missing from the first commit): the progress window zalneLioWrapper.DoDBUpgrade
+// WorkSiteEmailManagement.DBUpgradeForm: the progress window zalneLioWrapper.DoDBUpgrade
 // shows while it upgrades the local filing-history database, one step per filing location.
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,4 +1,4 @@
-// The lookups of DMS.CustomLookup missing from the first commit: each lists the values of one profile field of the
+// The lookups of DMS.CustomLookup: each lists the values of one profile field of the
 // database (custom fields through the database's custom attributes, children of the parent value for Custom2 and
 // Custom30, the database's users for the author) and lets the user pick one. The pick is returned as
 // { alias, description }; Cancel sets the cancel flag and returns null.

@@ -1,4 +1,4 @@
-// The log levels of the add-in's other logging front ends (missing from the first commit), as the names their
+// The log levels of the add-in's other logging front ends, as the names their
 // callers use: each maps to a LogType of the add-in's Debug log, so Add(int, text, source) files them there.
 namespace weldaVo.Worksite.Common.EmailAssist
 {

@@ -1,4 +1,4 @@
-// DefaultEmailProfile (missing from the first commit): the profile values filed e-mails get by default, as the default
+// DefaultEmailProfile: the profile values filed e-mails get by default, as the default
 // e-mail profile dialog stores them under HKCU ...\8.0\iManExt\DefaultEmailProfile (value names are the dialog's field
 // IDs, as ProfileMetaData reads them).
 using Microsoft.Win32;

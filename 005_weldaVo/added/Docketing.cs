@@ -1,4 +1,4 @@
-// WorkSiteEmailManagement.Docketing (missing from the first commit): the dialog of the "notify the docketing system"
+// WorkSiteEmailManagement.Docketing: the dialog of the "notify the docketing system"
 // filing option: the user confirms and may add comments for the docketing clerk.
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,4 +1,4 @@
-// Window enumeration the add-in uses to find Outlook's and its own native windows (missing from the first commit):
+// Window enumeration the add-in uses to find Outlook's and its own native windows:
 // EnumWindows lists top-level windows or finds one below a parent by class and caption; WindowInfo is what to find.
 using System;
 using System.Collections.Generic;

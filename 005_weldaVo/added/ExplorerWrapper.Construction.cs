@@ -1,4 +1,4 @@
-// The parts of ExplorerWrapper missing from the first commit: its constructor (the explorer's events wired to the
+// This part of ExplorerWrapper: its constructor (the explorer's events wired to the
 // handlers the class has, the explorer counted by the background filers), the disconnection of those events, the
 // Closed notification, the OIM command-bar buttons and the watch on Sent Items for mails to print once sent.
 using System;

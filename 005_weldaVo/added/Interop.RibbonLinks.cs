@@ -1,5 +1,5 @@
-// The add-in's embedded interop types of the ribbon-link objects of the product's Outlook integrations (missing from the
-// first commit): each takes the user to the Outlook folder linked to a DMS folder (GoToLocation). They are installed
+// The add-in's embedded interop types of the ribbon-link objects of the product's Outlook integrations: each takes
+// the user to the Outlook folder linked to a DMS folder (GoToLocation). They are installed
 // with the product and are not on this machine: `new` asks COM for the class and fails here (the callers catch that).
 using System.Runtime.InteropServices;
 

@@ -1,4 +1,4 @@
-// The add-in's embedded interop types of WSMAPIEx (missing from the first commit): the product's MAPI helper library
+// The add-in's embedded interop types of WSMAPIEx: the product's MAPI helper library
 // that the inbox/sent-items filers and the suggestion code use to read and stamp messages. Only the members the
 // add-in calls. WSMAPIEx is installed with the product and is not on this machine: `new MAPIExSession()` asks COM for
 // its class and fails here (the callers catch that and log it).

@@ -1,4 +1,4 @@
-// The designer halves of three small dialogs (missing from the first commit): LocalizableFolderMappingsForm,
+// The designer halves of three small dialogs: LocalizableFolderMappingsForm,
 // LocalizableFormProgress and LocalizableLinkToWorkSite hold the controls their subclasses fill in.
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,4 +1,4 @@
-// MailItemWrapper.Initialize (missing from the first commit): the filing pane of the mail's inspector, and the clean-up
+// MailItemWrapper.Initialize: the filing pane of the mail's inspector, and the clean-up
 // when the inspector closes.
 using Microsoft.Office.Interop.Outlook;
 

@@ -1,4 +1,4 @@
-// The constructor and clean-up of MarkedFolders, missing from the first commit: a marked folder is an Outlook folder
+// The constructor and clean-up of MarkedFolders: a marked folder is an Outlook folder
 // linked to a DMS folder (a folder mapping); new items in it raise a dirty-filing request for the mapping.
 using Com.Jaldenex.WorkSite.weldaVo;
 using Microsoft.Office.Interop.Outlook;

@@ -1,4 +1,4 @@
-// WorkSiteEmailManagement.ModuleState (missing from the first commit): the add-in module's state as the filers and
+// WorkSiteEmailManagement.ModuleState: the add-in module's state as the filers and
 // the filing pane read it: the application mode (online, or portable when the DMS is the off-site copy) and the
 // network status, and an event for mode changes.
 using System.Net.NetworkInformation;

@@ -1,4 +1,4 @@
-// The add-in's copy of Redemption's loader (missing from the first commit; each product assembly carries its own):
+// The add-in's copy of Redemption's loader (each product assembly carries its own):
 // creates the Redemption objects without registry activation. Here they come from the Redemption stand-in.
 namespace EMM
 {

@@ -1,4 +1,4 @@
-// Members of RegistryHandler that callers name and that are missing from the first commit.
+// Members of RegistryHandler that callers name.
 namespace weldaVo.Worksite.Common.EmailAssist
 {
     public partial class RegistryHandler

@@ -1,4 +1,4 @@
-// A member of SendFileDialog that its files call and that is missing from the first commit: the browse for a filing
+// A member of SendFileDialog that its files call: the browse for a filing
 // location (the dialog's browse handlers in
 // SendFileDialog.SendAndLocations.cs check the pick and keep the workspace's default e-mail folder; a folder picked is taken as it
 // is), which is then listed.

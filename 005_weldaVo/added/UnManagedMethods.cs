@@ -1,4 +1,4 @@
-// Win32 declarations the add-in's window code uses (missing from the first commit): UnManagedMethods, RECT and
+// Win32 declarations the add-in's window code uses: UnManagedMethods, RECT and
 // WindowMessages. Outlook's windows are native; under Mono these calls reach no such windows.
 using System;
 using System.Runtime.InteropServices;

@@ -1,4 +1,4 @@
-// Small declarations the add-in's files name and that are missing from the first commit: Win32 message numbers and
+// Small declarations the add-in's files name: Win32 message numbers and
 // shell calls, log-level and option names of other versions of the add-in, and helpers of the filing pane.
 using System;
 using System.Collections;

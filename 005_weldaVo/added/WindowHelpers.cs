@@ -1,4 +1,4 @@
-// Window helpers the add-in's files name (missing from the first commit): WindowWrapper (an HWND as a dialog owner)
+// Window helpers the add-in's files name: WindowWrapper (an HWND as a dialog owner)
 // and Handles.WindowHandling (the active window of this thread).
 using System;
 using System.Runtime.InteropServices;

@@ -1,4 +1,4 @@
-// WorkSiteEmailManagement.CustomizedAdvTree (missing from the first commit): the add-in's tree of filing locations, an
+// WorkSiteEmailManagement.CustomizedAdvTree: the add-in's tree of filing locations, an
 // AdvTree that tells its owner when the keyboard leaves the selectable nodes (Up on the first node, a node that cannot be
 // selected) or a letter is typed, so the owner can move the focus back to its search box; and the node under the mouse.
 using System;

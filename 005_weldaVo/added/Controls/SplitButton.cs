@@ -1,4 +1,4 @@
-// Jaldenex.WorkSite.Controls.SplitButton (missing from the first commit): a button with a drop-down part; a click
+// Jaldenex.WorkSite.Controls.SplitButton: a button with a drop-down part; a click
 // on the arrow part opens SplitMenuStrip, a click elsewhere is an ordinary Click.
 using System.Drawing;
 using System.Windows.Forms;

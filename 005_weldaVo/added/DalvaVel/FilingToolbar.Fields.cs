@@ -1,5 +1,5 @@
-// The fields, constants and small members of FilingToolbar (the filing pane) that are missing from the first commit;
-// the pane's code in FilingToolbar*.cs reads and sets them. Types follow the same fields of FilingTree.
+// The fields, constants and small members of FilingToolbar (the filing pane); the pane's code in FilingToolbar*.cs
+// reads and sets them. Types follow the same fields of FilingTree.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
-// The constructor, InitializeComponent and Initialize of FilingToolbar (the filing pane), missing from the first
-// commit, and the members the explorer and mail wrappers and EMMAutomation call on it. The pane's search box, the
+// The constructor, InitializeComponent and Initialize of FilingToolbar (the filing pane), and the members the
+// explorer and mail wrappers and EMMAutomation call on it. The pane's search box, the
 // File button, the database, search and recent-search buttons and the filing-option panel are made here; the command
 // buttons are added by AddCommandsToFilingToolbar from the command list.
 using System;

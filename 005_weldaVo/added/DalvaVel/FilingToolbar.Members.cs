@@ -1,4 +1,4 @@
-// Members of FilingToolbar missing from the first commit besides its fields: the arguments automation passes to a
+// Members of FilingToolbar besides its fields: the arguments automation passes to a
 // button, the window messages the pane sends to and takes from the filing view, the database list, and the event
 // handlers the pane unhooks when it is released.
 using System;

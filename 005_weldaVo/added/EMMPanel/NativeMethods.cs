@@ -1,4 +1,4 @@
-// EMMPanel.NativeMethods and EMMPanel.Debug (missing from the first commit): the Win32 calls the add-in makes on
+// EMMPanel.NativeMethods and EMMPanel.Debug: the Win32 calls the add-in makes on
 // Outlook's windows, the shell's autocomplete interfaces, and the shared log under the panel's name.
 using System;
 using System.Collections;

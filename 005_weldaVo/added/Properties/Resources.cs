@@ -1,5 +1,5 @@
-// WorkSiteEmailManagement.Properties.Resources (the designer class of the add-in's Resources.resx, missing from the
-// first commit): strings and icons read by name from the manifest resource WorkSiteEmailManagement.Properties.Resources.
+// WorkSiteEmailManagement.Properties.Resources (the designer class of the add-in's Resources.resx): strings and icons
+// read by name from the manifest resource WorkSiteEmailManagement.Properties.Resources.
 // A key absent from the .resx reads as null.
 namespace WorkSiteEmailManagement.Properties
 {

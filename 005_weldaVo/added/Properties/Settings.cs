@@ -1,5 +1,5 @@
-// WorkSiteEmailManagement.Properties.Settings (the designer class of the add-in's Settings.settings, missing from the
-// first commit): user-scoped sizes of the filing pane, kept between sessions by ApplicationSettingsBase.
+// WorkSiteEmailManagement.Properties.Settings (the designer class of the add-in's Settings.settings): user-scoped
+// sizes of the filing pane, kept between sessions by ApplicationSettingsBase.
 namespace WorkSiteEmailManagement.Properties
 {
     using System.Configuration;
