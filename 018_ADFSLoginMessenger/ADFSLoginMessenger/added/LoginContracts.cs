@@ -1,4 +1,4 @@
-// Added (no first-commit file holds them): the COM interface ADFSLoginAuthenticator implements, and the web browser
+// The COM interface ADFSLoginAuthenticator implements, and the web browser
 // with the NavigateError event that ADFSLoginForm listens to.
 using System;
 using System.Runtime.InteropServices;

@@ -1,4 +1,4 @@
-// Added (no first-commit file holds it): the SAML token ADFSLoginAuthenticator keeps between logins, in a file of
+// The SAML token ADFSLoginAuthenticator keeps between logins, in a file of
 // the user's local application data, encrypted for the user.
 using System;
 using System.IO;
