@@ -1,4 +1,4 @@
-// Added to part 019 (no first-commit file holds them): the profile value sets and the synchronisation result that
+// The profile value sets and the synchronisation result that
 // 022's SynchronousChangeApplier and WsConfictUserControl pass around, and that SynchronizationErrorsHandler carries.
 using System;
 using System.Collections;

@@ -1,7 +1,7 @@
 namespace Jaldenex.Worksite.Common
 {
 	/// <summary>
-	/// Option value names under the client's Common options (missing from the first commit; read by the Office
+	/// Option value names under the client's Common options (read by the Office
 	/// add-in's RegMgr and its commands' caption building).
 	/// </summary>
 	public struct iKeyVal
