@@ -1,4 +1,4 @@
-// Added: the designer placeholder control and the SyncDetailsForm designer base, which part 023 lacks
+// The designer placeholder control and the SyncDetailsForm designer base, which part 023 lacks
 // (the controls and names are the ones SyncDetailsForm.cs uses).
 using System.Windows.Forms;
 

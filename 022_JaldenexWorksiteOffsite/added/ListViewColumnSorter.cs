@@ -1,5 +1,4 @@
-// Added: the list-view column sorter WsDocumentsUserControl.cs uses (namespace Jaldenex.Worksite.ListViewSorter);
-// no first-commit file holds it.
+// The list-view column sorter WsDocumentsUserControl.cs uses (namespace Jaldenex.Worksite.ListViewSorter).
 using System.Collections;
 using System.Windows.Forms;
 

@@ -1,4 +1,4 @@
-// Added (no first-commit file holds them): the offline sync contracts 022's SynchronousChangeApplier and
+// The offline sync contracts 022's SynchronousChangeApplier and
 // SynchronizationHandler implement, named by their callers in Com.Jaldenex.MobileMode.Interfaces.
 using System;
 using System.Collections;

@@ -1,4 +1,4 @@
-// Added: the item-selection dialog WsSyncOptionsForm.buttonAdd_Click opens (no first-commit file holds it). It lists
+// The item-selection dialog WsSyncOptionsForm.buttonAdd_Click opens. It lists
 // the session's My Matters and My Favorites with their sub-folders, checked where already included, and returns
 // the folders the user newly checked.
 using System.Collections.Generic;
