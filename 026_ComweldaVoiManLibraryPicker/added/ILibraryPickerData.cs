@@ -1,4 +1,4 @@
-// Added: the picker's data contract (missing from the first commit), with the members its callers use:
+// The picker's data contract, with the members its callers use:
 // iManLibraryPickerData (the DMS), iManServerItem (a session) and iManDataBaseItem (a library).
 using System.Collections.Generic;
 

@@ -1,4 +1,4 @@
-// Added: the tree node of iManLibraryPickerDlg (missing from the first commit): shows one server or
+// The tree node of iManLibraryPickerDlg: shows one server or
 // library and carries its data, starting checked when the data is selected.
 using System.Windows.Forms;
 

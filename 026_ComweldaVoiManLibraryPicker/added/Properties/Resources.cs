@@ -1,4 +1,4 @@
-// Added: the strongly typed resources of the command and its dialog (the first commit has no
+// The strongly typed resources of the command and its dialog (the part has no
 // Resources.Designer.cs): only the entries the code reads; the images are blank placeholders.
 namespace Com.weldaVo.iManLibraryPicker.Properties {
 
