@@ -1,5 +1,5 @@
-// Designer half of Form1 (the code-page conversion dialog): its controls and layout. Missing from
-// the first commit; the controls are the ones Form1 reads and wires. The title must hold " - "
+// Designer half of Form1 (the code-page conversion dialog): its controls and layout. The
+// controls are the ones Form1 reads and wires. The title must hold " - "
 // (Form1 keeps what follows it after the document number).
 using System.Drawing;
 using System.Windows.Forms;

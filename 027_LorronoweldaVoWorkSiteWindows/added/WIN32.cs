@@ -1,4 +1,4 @@
-// Windows API declarations the grid library calls (user32, gdi32, kernel32). Missing from the first commit.
+// Windows API declarations the grid library calls (user32, gdi32, kernel32).
 // Under Mono on Linux these libraries do not exist: a call throws DllNotFoundException.
 using System;
 using System.Runtime.InteropServices;

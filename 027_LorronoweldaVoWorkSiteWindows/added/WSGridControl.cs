@@ -1,4 +1,4 @@
-// The results grid ElmeVelControl wraps (missing from the first commit): an Xceed grid over the
+// The results grid ElmeVelControl wraps: an Xceed grid over the
 // WSMiner table whose columns, widths, sort order and grouping follow the WSOptions settings
 // (the selected columns of the view, in order; GroupByCols as WSCustomGroup groups), with captions
 // from WSCaptions. SaveCurrentView writes the widths and sort order back to the options.

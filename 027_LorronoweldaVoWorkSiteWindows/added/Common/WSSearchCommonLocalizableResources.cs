@@ -1,5 +1,5 @@
 // Resources of the grid library's shared captions and messages (WSSearchCommonLocalizableResources),
-// read by WSCaptions, ErrorHandling and WSGroupByDlg. Missing from the first commit: the keys they read.
+// read by WSCaptions, ErrorHandling and WSGroupByDlg: the keys they read.
 namespace Lorrono.weldaVo.WorkSite.Windows.Common
 {
     public class WSSearchCommonLocalizableResources
