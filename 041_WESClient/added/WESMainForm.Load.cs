@@ -1,4 +1,4 @@
-// Added: the Load handler InitializeComponent names (missing from the first commit): starts the connection manager
+// The Load handler InitializeComponent names: starts the connection manager
 // and the application-mode monitor whose events the form handles, applies the preferences (hotkey, tray icon and
 // menu), then starts the pipe server MessageFromCommand answers on.
 using System;

@@ -1,4 +1,4 @@
-// Added: the strongly typed class of the tray program's strings (missing from the first commit), the members WESMainForm reads.
+// The strongly typed class of the tray program's strings, with the members WESMainForm reads.
 namespace WESClient.Properties {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
