@@ -1,4 +1,4 @@
-// Added: the command that opens the express search window (missing from the first commit), as its caller
+// The command that opens the express search window, as its caller
 // (041 WESMainForm.LaunchExpressSearch / keeper_LaunchExpressSearch) uses it: Initialize with the client's
 // ContextItems (NRTDMS, SelectedNRTSessions, SelectedIManSession, IManExtSearch.SearchString, SelectedIManObject,
 // NewInstance), Update (Status 0 when a session is given), Execute (opens the window through WSQuickSearchFactory

@@ -1,4 +1,4 @@
-// Added: the font of the result grid's rows (missing from the first commit).
+// The font of the result grid's rows.
 using System.Drawing;
 
 namespace WSExpressSearch

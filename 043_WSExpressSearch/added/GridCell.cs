@@ -1,4 +1,4 @@
-// Added: the result grid's text cell (missing from the first commit): one row of the express search results,
+// The result grid's text cell: one row of the express search results,
 // its Tag the object ID, its Value the shown name, its ToolTipText the mini profile.
 namespace WSExpressSearch
 {

@@ -1,4 +1,4 @@
-// Added: the result grid's icon cache (missing from the first commit): one image per document extension
+// The result grid's icon cache: one image per document extension
 // (and per extension with the checked-out overlay), and the overlay drawn over checked-out documents.
 using System.Collections;
 using System.Windows.Forms;

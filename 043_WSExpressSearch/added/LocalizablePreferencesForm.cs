@@ -1,4 +1,4 @@
-// Designer base of PreferencesForm: its controls and layout (missing from the first commit). A General page
+// Designer base of PreferencesForm: its controls and layout. A General page
 // (number of results) and a Query Builder page (fields offered, their order); OK, Cancel.
 namespace WorkSiteExpressSearch
 {

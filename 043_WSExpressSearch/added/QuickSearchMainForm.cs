@@ -1,4 +1,4 @@
-// Added: the express search window (missing from the first commit), written from the members its callers use:
+// The express search window, with the members its callers use:
 // WSQuickSearchFactory (constructor, ShutDown), WSSearchThread (sizes, focus, Actions_DropDownOpening, StopSearchTimer,
 // SendMessageToKeeper), ResultGrid (InsertNoResultsRow, ExpandMainForm, LaunchIUS, SendMessageToKeeper), and the
 // keeper contract (IKeptForm) through which the tray program (041) drives it. A query box (056's QueryBox: keywords,
