@@ -1,4 +1,4 @@
-// Missing from the first commit: the window enumerator GetAppModeEx uses to find the DMS client's offline window
+// The window enumerator GetAppModeEx uses to find the DMS client's offline window
 // (user32 EnumWindows / GetClassName / GetWindowText). Where user32 is absent (Mono on Linux) FindWindow throws,
 // which GetAppModeEx catches.
 using System;
