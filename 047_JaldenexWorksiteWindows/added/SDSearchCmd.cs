@@ -1,4 +1,4 @@
-// Added: the command that opens the Miner search window (missing from the first commit), as its caller
+// The command that opens the Miner search window, as its caller
 // (041 WESMainForm.LaunchMiner / keeper_LaunchMinerSearch) uses it: Initialize with the client's
 // ContextItems (NRTDMS, NRTSession, SelectedNRTSessions, SelectedIManSession, IManExtSearch.WESClient,
 // IManExtSearch.SearchString or SDSearchCmd.ScopeObject, NewInstance), Update (Status 0 when a session is

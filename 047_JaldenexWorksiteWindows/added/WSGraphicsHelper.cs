@@ -1,4 +1,4 @@
-// Painting helpers the Miner window and its search pane call (missing from the first commit):
+// Painting helpers the Miner window and its search pane call:
 // the splitter bar between the grid and the reading pane, and the pane's gradient background.
 using System.Drawing;
 using System.Drawing.Drawing2D;

@@ -1,4 +1,4 @@
-// The Miner window's results grid (missing from the first commit): an Xceed grid over the WSMiner
+// The Miner window's results grid: an Xceed grid over the WSMiner
 // table whose columns, widths, sort order and grouping follow the WSOptions settings of the current
 // view (the selected columns, in order; GroupByCols as WSCustomGroup groups), with captions from
 // WSCaptions. The selected rows go into the host contexts as SelectedIManObjects for the command

@@ -1,4 +1,4 @@
-// The rest of WSMinerForm (missing from the first commit): doSearch, which the search-pane handlers call
+// The rest of WSMinerForm: doSearch, which the search-pane handlers call
 // after they have put the search into the contexts. It runs the search on the background worker (DoWork
 // reads the contexts); a search asked for while one runs is queued: the running one is cancelled and
 // RunWorkerCompleted starts the queued one again (ReSearch).

@@ -1,4 +1,4 @@
-// The Miner grid's data set (missing from the first commit): one table, WSMiner, with a row per DMS
+// The Miner grid's data set: one table, WSMiner, with a row per DMS
 // object. Its columns are what WSDataAdapter writes: "moniker" (the object's ID) and one column per
 // profile attribute, named by the attribute's number. Dates are DateTime and sizes Int64 (the types
 // WSCustomGroup groups by); every other column holds the value as the DMS gives it. The table also
