@@ -1,4 +1,4 @@
-// Missing from the first commit (called before each link import): shows the DMS import-links dialog for the
+// Called before each link import: shows the DMS import-links dialog for the
 // container and one linked file (files[0] the container, files[1] the link) and tells whether the user chose to
 // import. The dialog's OK/Cancel events go to m_objImportLinksDlg_OnOK / _OnCancel, which set m_bBeginImport.
 using Com.Jaldenex.Worksite.iIntegrationDlg;

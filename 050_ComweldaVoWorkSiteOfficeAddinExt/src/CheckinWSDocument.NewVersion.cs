@@ -1,5 +1,5 @@
-// Missing from the first commit (called by SaveVersionWithCommand/SaveVersionWithCommand2, overridden by
-// CheckinWSDocumentDebug): the file is not a DMS document yet, so the user picks the document it becomes a new
+// Called by SaveVersionWithCommand/SaveVersionWithCommand2 and overridden by
+// CheckinWSDocumentDebug: the file is not a DMS document yet, so the user picks the document it becomes a new
 // version of in the DMS browse dialog; browseSearchDlg_OnOK takes the pick (checking it out when needed).
 using Com.Jaldenex.WorkSite.weldaVo;
 using Com.Jaldenex.Worksite.iManExt2;

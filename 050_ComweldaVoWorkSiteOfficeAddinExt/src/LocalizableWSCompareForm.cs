@@ -1,4 +1,4 @@
-// Designer half of WSCompareForm (the Compare Documents dialog), missing from the first commit: its controls and layout. The derived
+// Designer half of WSCompareForm (the Compare Documents dialog): its controls and layout. The derived
 // form wires its own handlers and fills the texts it reads from the resources.
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,4 +1,4 @@
-// Missing from the first commit: closing documents the commands opened behind the user's back. CloseFileInBackground
+// Closing documents the commands opened behind the user's back. CloseFileInBackground
 // closes the open document of that file name (the host's Documents / Workbooks / Presentations) without saving;
 // CloseLinks closes, in the same host, the open documents that the container's links point to.
 using System;

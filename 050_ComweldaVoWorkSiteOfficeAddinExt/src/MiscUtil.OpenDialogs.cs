@@ -1,4 +1,4 @@
-// Missing from the first commit: the classic DMS open dialog (online, called by GetOnlineFiles/GetOnlineFiles2 when
+// The classic DMS open dialog (online, called by GetOnlineFiles/GetOnlineFiles2 when
 // the enhanced open command is off) and the portable-session open dialog (offline/portable modes). Each shows the
 // dialog over the Office window with the caller's command list; its OK/Cancel handlers (objOpenDlg_OnOK,
 // portableOpenDlg_OnOK/_OnCancel) store the chosen command and documents in SelectedCommands / SelDocs.

@@ -1,5 +1,5 @@
-// The Windows API calls the add-in commands make (window handles, shell, COM activation, atoms, locales). Missing
-// from the first commit; 046's NativeMethods is internal to its own assembly.
+// The Windows API calls the add-in commands make (window handles, shell, COM activation, atoms, locales). This
+// assembly has its own because 046's NativeMethods is internal to its own assembly.
 using System;
 using System.Runtime.InteropServices;
 using System.Text;

@@ -1,4 +1,4 @@
-// Missing from the first commit (called by the save-as-new-version path): the file is not a DMS document yet, so
+// Called by the save-as-new-version path: the file is not a DMS document yet, so
 // the user picks the document it becomes a new version of in the DMS browse dialog; browseSearchDlg_OnOK takes the
 // pick (checking it out when needed).
 using Com.Jaldenex.WorkSite.weldaVo;

@@ -1,4 +1,4 @@
-// The file-search calls WSSession uses to size a folder (missing from the first commit): kernel32's
+// The file-search calls WSSession uses to size a folder: kernel32's
 // FindFirstFile/FindNextFile/FindClose with the WIN32_FIND_DATA record they fill.
 using System;
 using System.Runtime.InteropServices;

@@ -1,4 +1,4 @@
-// Missing from the first commit (called by Execute): the two ends of the link update for the document that is
+// Called by Execute: the two ends of the link update for the document that is
 // opened, closed or saved into a new file while other Word documents are open. The source is the link path the
 // other open documents hold now, the target the path they take: on open (or a call with no event) the link copy
 // of the document (the path an export as link gives it) is replaced by the file open in Word; on close and on

@@ -1,4 +1,4 @@
-// The add-in commands' localizable strings (missing from the first commit): a strongly-typed reader over
+// The add-in commands' localizable strings: a strongly-typed reader over
 // Properties/LocalizableResources.resx (only the keys the code reads). The images (logo, link-state icons) are not
 // in the resources: those properties return null.
 using System.Drawing;
