@@ -1,4 +1,4 @@
-// Jaldenex.WorkSite.FullNameBumper, which ConnectExcel's close handling uses and the first commit does not hold: tells
+// Jaldenex.WorkSite.FullNameBumper, which ConnectExcel's close handling uses: tells
 // whether a workbook's FullName can be read (Excel refuses it for a workbook in some states, e.g. while it closes).
 namespace Jaldenex.WorkSite
 {

@@ -1,5 +1,5 @@
-// Designer base of the add-in's form ExcelRepairExtractForm: its controls (the names ExcelRepairExtractForm uses) in a plain layout; missing from the
-// first commit. The form sets the localized texts itself.
+// Designer base of the add-in's form ExcelRepairExtractForm: its controls (the names ExcelRepairExtractForm uses)
+// in a plain layout. The form sets the localized texts itself.
 using System;
 using System.Windows.Forms;
 
