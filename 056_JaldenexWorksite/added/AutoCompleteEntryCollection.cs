@@ -1,4 +1,4 @@
-// The list of autocomplete entries the query box and query builder offer. Missing from the first commit.
+// The list of autocomplete entries the query box and query builder offer.
 using System;
 using System.Collections;
 using System.ComponentModel.Design;

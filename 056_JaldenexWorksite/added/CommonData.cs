@@ -1,5 +1,5 @@
 // State the search windows share across controls (scope, recent searches, default databases, autocomplete tables,
-// documents opened for editing) and the autocomplete history writers. Missing from the first commit.
+// documents opened for editing) and the autocomplete history writers.
 using System;
 using System.Collections;
 using Com.Jaldenex.WorkSite.weldaVo;

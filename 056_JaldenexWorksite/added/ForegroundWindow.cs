@@ -1,4 +1,4 @@
-// The window that owns the search library's message boxes (the active form, or the desktop). Missing from the first commit.
+// The window that owns the search library's message boxes (the active form, or the desktop).
 using System;
 using System.Windows.Forms;
 

@@ -1,5 +1,5 @@
 // "General" page of the preferences: how many recent searches the query box keeps (the
-// RecentSearchItemstoPersist value that QueryBox reads). Missing from the first commit.
+// RecentSearchItemstoPersist value that QueryBox reads).
 using System;
 using System.Windows.Forms;
 using Com.Jaldenex.WorkSite.weldaVo;

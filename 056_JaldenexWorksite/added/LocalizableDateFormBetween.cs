@@ -1,4 +1,4 @@
-// Designer base of DateFormBetween: its controls and layout (missing from the first commit).
+// Designer base of DateFormBetween: its controls and layout.
 namespace Jaldenex.Worksite.Windows
 {
     public class LocalizableDateFormBetween : System.Windows.Forms.Form

@@ -1,4 +1,4 @@
-// Designer base of DateFormOn: its controls and layout (missing from the first commit).
+// Designer base of DateFormOn: its controls and layout.
 namespace Jaldenex.Worksite.Windows
 {
     public class LocalizableDateFormOn : System.Windows.Forms.Form

@@ -1,4 +1,4 @@
-// Designer base of DocUserControl: its controls and layout (missing from the first commit).
+// Designer base of DocUserControl: its controls and layout.
 namespace Jaldenex.Worksite.Windows
 {
     public class LocalizableDocUserControl : System.Windows.Forms.UserControl

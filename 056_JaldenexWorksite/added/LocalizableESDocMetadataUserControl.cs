@@ -1,4 +1,4 @@
-// Designer base of ESDocMetadataUserControl: its controls and layout (missing from the first commit).
+// Designer base of ESDocMetadataUserControl: its controls and layout.
 namespace Jaldenex.Worksite.Windows
 {
     public class LocalizableESDocMetadataUserControl : System.Windows.Forms.UserControl

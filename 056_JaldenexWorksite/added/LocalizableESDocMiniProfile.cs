@@ -1,4 +1,4 @@
-// Designer base of ESDocMiniProfile: its controls and layout (missing from the first commit).
+// Designer base of ESDocMiniProfile: its controls and layout.
 namespace Jaldenex.Worksite.Windows
 {
     public class LocalizableESDocMiniProfile : System.Windows.Forms.UserControl

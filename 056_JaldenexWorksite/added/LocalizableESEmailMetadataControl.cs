@@ -1,4 +1,4 @@
-// Designer base of ESEmailMetadataControl: its controls and layout (missing from the first commit).
+// Designer base of ESEmailMetadataControl: its controls and layout.
 namespace Jaldenex.Worksite.Windows
 {
     public class LocalizableESEmailMetadataControl : System.Windows.Forms.UserControl

@@ -1,4 +1,4 @@
-// Designer base of ESEmailMiniProfile: its controls and layout (missing from the first commit).
+// Designer base of ESEmailMiniProfile: its controls and layout.
 namespace Jaldenex.Worksite.Windows
 {
     public class LocalizableESEmailMiniProfile : System.Windows.Forms.UserControl

@@ -1,4 +1,4 @@
-// Designer base of ESUserControl: its controls and layout (missing from the first commit).
+// Designer base of ESUserControl: its controls and layout.
 namespace Jaldenex.Worksite.Windows
 {
     public class LocalizableESUserControl : System.Windows.Forms.UserControl

@@ -1,4 +1,4 @@
-// Designer base of EmailUserControl: its controls and layout (missing from the first commit).
+// Designer base of EmailUserControl: its controls and layout.
 namespace Jaldenex.Worksite.Windows
 {
     public class LocalizableEmailUserControl : System.Windows.Forms.UserControl

@@ -1,4 +1,4 @@
-// Designer base of QBUserControl: its controls and layout (missing from the first commit).
+// Designer base of QBUserControl: its controls and layout.
 namespace Jaldenex.Worksite.Windows
 {
     public class LocalizableQBUserControl : System.Windows.Forms.UserControl

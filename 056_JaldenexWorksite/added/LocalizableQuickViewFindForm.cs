@@ -1,4 +1,4 @@
-// Designer base of QuickViewFindForm: its controls and layout (missing from the first commit).
+// Designer base of QuickViewFindForm: its controls and layout.
 namespace Jaldenex.Worksite.Windows
 {
     public class LocalizableQuickViewFindForm : System.Windows.Forms.Form

@@ -1,4 +1,4 @@
-// Designer base of WSGroupByDlg: its controls and layout (missing from the first commit).
+// Designer base of WSGroupByDlg: its controls and layout.
 namespace Jaldenex.Worksite.Windows
 {
     public class LocalizableWSGroupByDlg : System.Windows.Forms.Form

@@ -1,4 +1,4 @@
-// Designer base of WspaceUserControl: its controls and layout (missing from the first commit).
+// Designer base of WspaceUserControl: its controls and layout.
 namespace Jaldenex.Worksite.Windows
 {
     public class LocalizableWspaceUserControl : System.Windows.Forms.UserControl

@@ -1,5 +1,5 @@
 // "Search Window" page of the preferences: the search window's settings kept by WSOptions (maximum rows,
-// automatic search after typing, fit columns to the window). Missing from the first commit.
+// automatic search after typing, fit columns to the window).
 using System.Windows.Forms;
 using Com.Jaldenex.WorkSite.weldaVo;
 using Jaldenex.Worksite.Search;

@@ -1,5 +1,5 @@
-// OLE interfaces (IOleClientSite, IStorage) that the rich-edit object code passes around. Missing from
-// the first commit; declared as the system's ole32 defines them, with only the members whose slots the callers reach.
+// OLE interfaces (IOleClientSite, IStorage) that the rich-edit object code passes around, declared as the
+// system's ole32 defines them, with only the members whose slots the callers reach.
 using System;
 using System.Runtime.InteropServices;
 

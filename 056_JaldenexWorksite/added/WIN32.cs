@@ -1,4 +1,4 @@
-// Windows API declarations the search library calls (user32, gdi32, kernel32, ole32). Missing from the first commit.
+// Windows API declarations the search library calls (user32, gdi32, kernel32, ole32).
 // Under Mono on Linux these libraries do not exist: each call throws DllNotFoundException, which the callers catch.
 using System;
 using System.Runtime.InteropServices;

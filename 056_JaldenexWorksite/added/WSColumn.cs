@@ -1,5 +1,5 @@
-// One grid column's display settings, as the column pages of the preferences use it. Missing from the first commit
-// in this assembly (part 027 holds the same class for its own assembly).
+// One grid column's display settings, as the column pages of the preferences use it. This assembly's own copy
+// (part 027 holds the same class for its own assembly).
 using Com.Jaldenex.WorkSite.weldaVo;
 
 namespace Jaldenex.Worksite.Windows
