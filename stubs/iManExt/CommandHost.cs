@@ -1,5 +1,5 @@
 // Stand-in for the DMS desktop client's command-host type library (iManExt): the types the
-// first commit's interop parts (016, 029) and the command plug-ins use but do not define.
+// interop parts (016, 029) and the command plug-ins use but do not define.
 // Compiled into the Com.Jaldenex.Worksite assembly together with 016_ComJaldenexWorksite.
 using System;
 using System.Collections;
