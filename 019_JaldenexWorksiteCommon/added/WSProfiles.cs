@@ -1,5 +1,5 @@
 // The profile value sets and the synchronisation result that
-// 022's SynchronousChangeApplier and WsConfictUserControl pass around, and that SynchronizationErrorsHandler carries.
+// 022's SynchronousChangeApplier and WsConflictUserControl pass around, and that SynchronizationErrorsHandler carries.
 using System;
 using System.Collections;
 using System.Collections.Generic;

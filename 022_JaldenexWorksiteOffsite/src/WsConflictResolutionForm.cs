@@ -44,7 +44,7 @@ namespace Jaldenex.Worksite.Offsite
         /// <summary>
         /// Conflicts user control, replacing the dummy control from the designer
         /// </summary>
-        private WsConfictUserControl wsConfictUserControl1;
+        private WsConflictUserControl wsConflictUserControl1;
 
         /// <summary>
         /// Set IManDMS Object
@@ -101,7 +101,7 @@ namespace Jaldenex.Worksite.Offsite
         public WsConflictResolutionForm()
         {
             // The designer places a placeholder control; it is swapped for the real conflict
-            // control before anything below touches wsConfictUserControl1, so this call must stay
+            // control before anything below touches wsConflictUserControl1, so this call must stay
             // first.
             ReplaceDummyUserControl();
             ReadRegCustomClass readregkey = new ReadRegCustomClass();
@@ -111,9 +111,9 @@ namespace Jaldenex.Worksite.Offsite
             helpProvider1.SetHelpKeyword(this, "/OffSite/Synchronization_Conflicts.htm");
             // Each resolve button in the user control routes here with the chosen option and the
             // selected list items.
-            this.wsConfictUserControl1.ResolveConflict += new WsConfictUserControl.ResolveConflictDocumentDelegate(Resolve);
+            this.wsConflictUserControl1.ResolveConflict += new WsConflictUserControl.ResolveConflictDocumentDelegate(Resolve);
             ResourceManager = ValvoDorource.ResourceManager;
-            this.wsConfictUserControl1.SetCalledForm = this;
+            this.wsConflictUserControl1.SetCalledForm = this;
             
             rm = ValvoDorource.ResourceManager;
 
@@ -127,24 +127,24 @@ namespace Jaldenex.Worksite.Offsite
         /// </summary>
         void ReplaceDummyUserControl()
         {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(LocalizableWsConfictUserControl));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(LocalizableWsConflictUserControl));
 
             this.SuspendLayout();
 
             // The index is read before removal so the new control takes the placeholder's slot in
             // the z-order and docks the same way.
-            int idx = this.Controls.IndexOf(wsConfictUserControl1_dummy); // right place in sequence
-            this.Controls.Remove(wsConfictUserControl1_dummy);
-            wsConfictUserControl1 = new WsConfictUserControl();
-            this.Controls.Add(this.wsConfictUserControl1);
-            this.Controls.SetChildIndex(this.wsConfictUserControl1, idx);
-            this.wsConfictUserControl1.BackColor = System.Drawing.SystemColors.ButtonFace;
+            int idx = this.Controls.IndexOf(wsConflictUserControl1_dummy); // right place in sequence
+            this.Controls.Remove(wsConflictUserControl1_dummy);
+            wsConflictUserControl1 = new WsConflictUserControl();
+            this.Controls.Add(this.wsConflictUserControl1);
+            this.Controls.SetChildIndex(this.wsConflictUserControl1, idx);
+            this.wsConflictUserControl1.BackColor = System.Drawing.SystemColors.ButtonFace;
 
             // Layout resources are applied under the placeholder's resource name, so the new
             // control inherits its size, anchor and position.
-            resources.ApplyResources(this.wsConfictUserControl1, "wsConfictUserControl1_dummy");
-            this.wsConfictUserControl1.ForeColor = System.Drawing.SystemColors.MenuText;
-            this.wsConfictUserControl1.Name = "wsConfictUserControl1";
+            resources.ApplyResources(this.wsConflictUserControl1, "wsConflictUserControl1_dummy");
+            this.wsConflictUserControl1.ForeColor = System.Drawing.SystemColors.MenuText;
+            this.wsConflictUserControl1.Name = "wsConflictUserControl1";
 
             this.ResumeLayout();
         }
@@ -243,7 +243,7 @@ namespace Jaldenex.Worksite.Offsite
         /// </summary>
         /// <param name="Options"></param>
         /// <param name="ConflictItems"></param>
-        private void Resolve(WsConfictUserControl.ResolveOptions Options, System.Windows.Forms.ListView.SelectedListViewItemCollection ConflictItems)
+        private void Resolve(WsConflictUserControl.ResolveOptions Options, System.Windows.Forms.ListView.SelectedListViewItemCollection ConflictItems)
         {
             ResolveConflictsInForm(Options, ConflictItems);
         }
@@ -253,11 +253,11 @@ namespace Jaldenex.Worksite.Offsite
         /// </summary>
         /// <param name="Options"></param>
         /// <param name="ConflictItems"></param>
-        public void ResolveConflictsInForm(WsConfictUserControl.ResolveOptions Options, System.Windows.Forms.ListView.SelectedListViewItemCollection ConflictItems)
+        public void ResolveConflictsInForm(WsConflictUserControl.ResolveOptions Options, System.Windows.Forms.ListView.SelectedListViewItemCollection ConflictItems)
         {
             // Each selected item is resolved in turn; a failure on one item shows a message and
             // moves on to the next without stopping the loop.
-            SynchronousChangeApplier sync = wsConfictUserControl1.GetSyncApplier;
+            SynchronousChangeApplier sync = wsConflictUserControl1.GetSyncApplier;
             foreach (ListViewItem item in ConflictItems)
             {
                 IOSDocument offlinedocument = null;
@@ -268,9 +268,9 @@ namespace Jaldenex.Worksite.Offsite
                     // The wait cursor is reset only in the unknown-option branch; for the other
                     // options it stays until Windows Forms restores it.
                     System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
-                    offlinedocument = wsConfictUserControl1.GetOffSiteDoc(conflict);
-                    onlinedocument = wsConfictUserControl1.GetOnlineDocument(conflict);
-                    if (Options == WsConfictUserControl.ResolveOptions.NewVersion)
+                    offlinedocument = wsConflictUserControl1.GetOffSiteDoc(conflict);
+                    onlinedocument = wsConflictUserControl1.GetOnlineDocument(conflict);
+                    if (Options == WsConflictUserControl.ResolveOptions.NewVersion)
                     {
                         try
                         {
@@ -312,8 +312,8 @@ namespace Jaldenex.Worksite.Offsite
                             // actually created; a failed sync leaves it for another attempt.
                             if (newversion != null)
                             {
-                                wsConfictUserControl1.RemoveItem(conflict, newversion, null, false, this);
-                                wsConfictUserControl1.CloseForm(this);
+                                wsConflictUserControl1.RemoveItem(conflict, newversion, null, false, this);
+                                wsConflictUserControl1.CloseForm(this);
                             }
                         }
                         catch (COMException ce)
@@ -330,11 +330,11 @@ namespace Jaldenex.Worksite.Offsite
                             ErrorHandling.DisplayError(Handle, ValvoDorource.IDS_NEWVERERROR, ex.Message);
                         }
                     }
-                    else if (Options == WsConfictUserControl.ResolveOptions.NewDocument)
+                    else if (Options == WsConflictUserControl.ResolveOptions.NewDocument)
                     {
                         ImportDocument(conflict, onlinedocument, offlinedocument);
                     }
-                    else if (Options == WsConfictUserControl.ResolveOptions.OverwriteOffline)
+                    else if (Options == WsConflictUserControl.ResolveOptions.OverwriteOffline)
                     {
                         // Overwrite offline: the local copy is discarded first, then the server
                         // copy is fetched into the offline database in its place.
@@ -357,8 +357,8 @@ namespace Jaldenex.Worksite.Offsite
                                 if (BringDownOnlineCopy(onlinedocument, offlinedocument))
                                 {
                                     AddToOffSiteWorklist(onlinedocument, offlinedocument);
-                                    wsConfictUserControl1.RemoveItem(conflict, onlinedocument, null, false, this);
-                                    wsConfictUserControl1.CloseForm(this);
+                                    wsConflictUserControl1.RemoveItem(conflict, onlinedocument, null, false, this);
+                                    wsConflictUserControl1.CloseForm(this);
                                 }
                             }
                         }
@@ -367,7 +367,7 @@ namespace Jaldenex.Worksite.Offsite
                             ErrorHandling.DisplayError(Handle, ValvoDorource.IDS_USEONLINEDOCERROR, e.Message);
                         }
                     }
-                    else if (Options == WsConfictUserControl.ResolveOptions.OverwriteOnline)
+                    else if (Options == WsConflictUserControl.ResolveOptions.OverwriteOnline)
                     {
                         try
                         {
@@ -417,8 +417,8 @@ namespace Jaldenex.Worksite.Offsite
                             if (importdoc != null)
                             {
                                 AddToOffSiteWorklist(onlinedocument, offlinedocument);
-                                wsConfictUserControl1.RemoveItem(conflict, importdoc, null, false, this);
-                                wsConfictUserControl1.CloseForm(this);
+                                wsConflictUserControl1.RemoveItem(conflict, importdoc, null, false, this);
+                                wsConflictUserControl1.CloseForm(this);
                             }
                         }
                         catch (COMException ce)
@@ -431,7 +431,7 @@ namespace Jaldenex.Worksite.Offsite
                             Exception exp = ce;
                         }
                     }
-                    else if (Options == WsConfictUserControl.ResolveOptions.LocalCopy)
+                    else if (Options == WsConflictUserControl.ResolveOptions.LocalCopy)
                     {
                         try
                         {
@@ -463,7 +463,7 @@ namespace Jaldenex.Worksite.Offsite
                                 // After the local save the conflict is cleared by replacing the
                                 // offline copy with the server copy, so the user's edits survive
                                 // only in the saved file.
-                                if ( wsConfictUserControl1.RemoveItem(conflict, null, offlinedocument, false, this) == true)
+                                if ( wsConflictUserControl1.RemoveItem(conflict, null, offlinedocument, false, this) == true)
                                 {
                                     if (offlinedocument != null)
                                     {
@@ -483,7 +483,7 @@ namespace Jaldenex.Worksite.Offsite
                                         // The form is asked to close even when fetching the online
                                         // copy fails, since the conflict item has already been
                                         // removed.
-                                        wsConfictUserControl1.CloseForm(this);
+                                        wsConflictUserControl1.CloseForm(this);
                                     }
                                 }
                             }
@@ -519,7 +519,7 @@ namespace Jaldenex.Worksite.Offsite
         /// </returns>
         private bool ImportDocument(IOSDocumentConflict conflict, IManDocument onlinedocument, IOSDocument offlinedocument)
         {
-            SynchronousChangeApplier sync = wsConfictUserControl1.GetSyncApplier;
+            SynchronousChangeApplier sync = wsConflictUserControl1.GetSyncApplier;
             try
             {
                 IManDocument importdoc = null;
@@ -646,8 +646,8 @@ namespace Jaldenex.Worksite.Offsite
                     // After the import the online copy is brought down so the offline store
                     // matches the server again.
                     BringDownOnlineCopy(onlinedocument, offlinedocument);
-                    wsConfictUserControl1.RemoveItem(conflict, importdoc, null, false, this);
-                    wsConfictUserControl1.CloseForm(this);
+                    wsConflictUserControl1.RemoveItem(conflict, importdoc, null, false, this);
+                    wsConflictUserControl1.CloseForm(this);
                 }
             }
             catch (COMException ce)
@@ -811,17 +811,17 @@ namespace Jaldenex.Worksite.Offsite
                 // The objects set on this form are passed to the user control only once the form
                 // is shown, so the setters must be called before Show.
                 if (_Sync != null)
-                    wsConfictUserControl1.SetSync = _Sync;
+                    wsConflictUserControl1.SetSync = _Sync;
 
                 if (_dms != null)
-                    wsConfictUserControl1.SetIManDMS = _dms;
+                    wsConflictUserControl1.SetIManDMS = _dms;
 
                 if (_osdms != null)
-                    wsConfictUserControl1.SetOffSiteDMS = _osdms;
+                    wsConflictUserControl1.SetOffSiteDMS = _osdms;
 
                 // The conflict list is loaded only after the control has its sync, DMS and offline
                 // DMS objects.
-                wsConfictUserControl1.InitDocList();
+                wsConflictUserControl1.InitDocList();
                 this.Icon = ValvoDorource.IDI_M_CONFLICT;
 
             }
@@ -833,7 +833,7 @@ namespace Jaldenex.Worksite.Offsite
 
         public void RefreshConflicts()
         {
-            wsConfictUserControl1.RefreshList();
+            wsConflictUserControl1.RefreshList();
         }
 
         /// <summary>
@@ -852,7 +852,7 @@ namespace Jaldenex.Worksite.Offsite
             // 
             // helpProvider1
             // 
-            this.helpProvider1.SetShowHelp(wsConfictUserControl1_dummy, true);
+            this.helpProvider1.SetShowHelp(wsConflictUserControl1_dummy, true);
             this.helpProvider1.SetShowHelp(this.btnClose, true);
             this.helpProvider1.SetShowHelp(this.btnHelp, true);
             // 

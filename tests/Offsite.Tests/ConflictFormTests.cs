@@ -77,7 +77,7 @@ namespace Offsite.Tests
                 form.Show();
                 Application.DoEvents();
 
-                WsConfictUserControl control = Field<WsConfictUserControl>(form, "wsConfictUserControl1");
+                WsConflictUserControl control = Field<WsConflictUserControl>(form, "wsConflictUserControl1");
                 ListView list = Field<ListView>(Field<WsDocumentsUserControl>(control, "wsDocumentsUserControl1"), "lstConflicts");
                 Assert.Equal(new[] { onlineDoc.Number.ToString() }, list.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
 

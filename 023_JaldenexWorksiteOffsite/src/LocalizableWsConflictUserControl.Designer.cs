@@ -2,7 +2,7 @@ namespace Jaldenex.Worksite.Offsite
 {
   using System.Windows.Forms;
 
-  public class LocalizableWsConfictUserControl : UserControl
+  public class LocalizableWsConflictUserControl : UserControl
   {
     private System.ComponentModel.IContainer components;
 
@@ -27,7 +27,7 @@ namespace Jaldenex.Worksite.Offsite
     protected System.Windows.Forms.Label OnlineModified;
     protected System.Windows.Forms.TextBox reason;
 
-    public LocalizableWsConfictUserControl()
+    public LocalizableWsConflictUserControl()
     {
       InitializeComponent();
     }
@@ -51,7 +51,7 @@ namespace Jaldenex.Worksite.Offsite
     /// the contents of this method with the code editor.
     /// </summary>
     private void InitializeComponent() {
-      System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(LocalizableWsConfictUserControl));
+      System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(LocalizableWsConflictUserControl));
       rdAsLocalCopy = new System.Windows.Forms.RadioButton();
       rdOverwriteOffline = new System.Windows.Forms.RadioButton();
       rdOverwriteOnline = new System.Windows.Forms.RadioButton();
@@ -215,7 +215,7 @@ namespace Jaldenex.Worksite.Offsite
       resources.ApplyResources(wsDocumentsUserControl1_dummy, "wsDocumentsUserControl1_dummy");
       wsDocumentsUserControl1_dummy.Name = "wsDocumentsUserControl1_dummy";
       // 
-      // LocalizableWsConfictUserControl
+      // LocalizableWsConflictUserControl
       // 
       resources.ApplyResources(this, "$this");
       AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
@@ -223,7 +223,7 @@ namespace Jaldenex.Worksite.Offsite
       Controls.Add(groupBox2);
       Controls.Add(wsDocumentsUserControl1_dummy);
       Controls.Add(groupBox1);
-      Name = "LocalizableWsConfictUserControl";
+      Name = "LocalizableWsConflictUserControl";
       groupBox1.ResumeLayout(false);
       groupBox1.PerformLayout();
       ((System.ComponentModel.ISupportInitialize)(pictureBox1)).EndInit();
@@ -242,7 +242,7 @@ namespace Jaldenex.Worksite.Offsite
     protected System.Windows.Forms.Button btnClose;
     protected System.Windows.Forms.Button btnHelp;
     protected System.Windows.Forms.HelpProvider helpProvider1;
-    protected DummyUserControl wsConfictUserControl1_dummy;
+    protected DummyUserControl wsConflictUserControl1_dummy;
 
     public LocalizableWsConflictResolutionForm( )
     {
@@ -272,7 +272,7 @@ namespace Jaldenex.Worksite.Offsite
       btnClose = new System.Windows.Forms.Button();
       btnHelp = new System.Windows.Forms.Button();
       helpProvider1 = new System.Windows.Forms.HelpProvider();
-      wsConfictUserControl1_dummy = new DummyUserControl();
+      wsConflictUserControl1_dummy = new DummyUserControl();
       SuspendLayout();
       // 
       // btnClose
@@ -289,13 +289,13 @@ namespace Jaldenex.Worksite.Offsite
       helpProvider1.SetShowHelp(btnHelp, (bool)(resources.GetObject("btnHelp.ShowHelp")));
       btnHelp.UseVisualStyleBackColor = true;
       // 
-      // wsConfictUserControl1_dummy
+      // wsConflictUserControl1_dummy
       // 
-      wsConfictUserControl1_dummy.BackColor = System.Drawing.SystemColors.ButtonFace;
-      resources.ApplyResources(wsConfictUserControl1_dummy, "wsConfictUserControl1_dummy");
-      wsConfictUserControl1_dummy.ForeColor = System.Drawing.SystemColors.MenuText;
-      wsConfictUserControl1_dummy.Name = "wsConfictUserControl1_dummy";
-      helpProvider1.SetShowHelp(wsConfictUserControl1_dummy, (bool)(resources.GetObject("wsConfictUserControl1_dummy.ShowHelp")));
+      wsConflictUserControl1_dummy.BackColor = System.Drawing.SystemColors.ButtonFace;
+      resources.ApplyResources(wsConflictUserControl1_dummy, "wsConflictUserControl1_dummy");
+      wsConflictUserControl1_dummy.ForeColor = System.Drawing.SystemColors.MenuText;
+      wsConflictUserControl1_dummy.Name = "wsConflictUserControl1_dummy";
+      helpProvider1.SetShowHelp(wsConflictUserControl1_dummy, (bool)(resources.GetObject("wsConflictUserControl1_dummy.ShowHelp")));
       // 
       // LocalizableWsConflictResolutionForm
       // 
@@ -303,7 +303,7 @@ namespace Jaldenex.Worksite.Offsite
       AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
       Controls.Add(btnHelp);
       Controls.Add(btnClose);
-      Controls.Add(wsConfictUserControl1_dummy);
+      Controls.Add(wsConflictUserControl1_dummy);
       FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
       MaximizeBox = false;
       MinimizeBox = false;

@@ -19,7 +19,7 @@ namespace Jaldenex.Worksite.Offsite
 	/// <summary>
 	/// Provides for viewing and managing local document conflicts
 	/// </summary>
-	public partial class WsConfictUserControl : LocalizableWsConfictUserControl
+	public partial class WsConflictUserControl : LocalizableWsConflictUserControl
 	{
         private System.Resources.ResourceManager rm;
 
@@ -143,7 +143,7 @@ namespace Jaldenex.Worksite.Offsite
 		/// <summary>
 		/// Default constructor
 		/// </summary>
-		public WsConfictUserControl()
+		public WsConflictUserControl()
 		{
             ReplaceDummyUserControl();
 
@@ -160,7 +160,7 @@ namespace Jaldenex.Worksite.Offsite
 			this.btnOnlineViewProfile.Click += new EventHandler(btnOnlineViewProfile_Click);
 			this.btnOnlineViewDoc.Click += new EventHandler(btnOnlineViewDoc_Click);
 			this.btnResolve.Click += new EventHandler(btnResolve_Click);
-            Load += new EventHandler(WsConfictUserControl_Load);
+            Load += new EventHandler(WsConflictUserControl_Load);
 		}
 
         /// <summary>
@@ -171,7 +171,7 @@ namespace Jaldenex.Worksite.Offsite
         private void ReplaceDummyUserControl()
         {
             // Replace the _dummy user control now, suspend layout to not mess up the layout
-            System.ComponentModel.ComponentResourceManager d = new ComponentResourceManager(typeof(LocalizableWsConfictUserControl));
+            System.ComponentModel.ComponentResourceManager d = new ComponentResourceManager(typeof(LocalizableWsConflictUserControl));
             this.SuspendLayout();
             // The index has to be read before the Remove call. After Remove, IndexOf returns -1
             // for the placeholder.
@@ -181,7 +181,7 @@ namespace Jaldenex.Worksite.Offsite
             this.Controls.Add(wsDocumentsUserControl1);
             this.Controls.SetChildIndex(wsDocumentsUserControl1, origPosition);
             // The resource key is the placeholder's name, because the localized resources are
-            // stored under that name in LocalizableWsConfictUserControl. The Name is set on the
+            // stored under that name in LocalizableWsConflictUserControl. The Name is set on the
             // next line, after ApplyResources, so the resources cannot overwrite it.
             d.ApplyResources(wsDocumentsUserControl1, "wsDocumentsUserControl1_dummy");
             wsDocumentsUserControl1.Name = "wsDocumentsUserControl1";
@@ -477,7 +477,7 @@ namespace Jaldenex.Worksite.Offsite
 
         #region Private Methods
 
-		private void WsConfictUserControl_Load(object sender, EventArgs e)
+		private void WsConflictUserControl_Load(object sender, EventArgs e)
 		{
             pictureBox1.Image = GetLargeBitmapFromResource(ValvoDorource.IDI_M_RESOLED_CONFLICT);
             rdAsNewVer.TextImageRelation = TextImageRelation.Overlay;
@@ -1783,11 +1783,11 @@ namespace Jaldenex.Worksite.Offsite
             this.wsDocumentsUserControl1_dummy.Location = new System.Drawing.Point(0, 0);
             this.wsDocumentsUserControl1_dummy.Size = new System.Drawing.Size(522, 149);
             // 
-            // WsConfictUserControl
+            // WsConflictUserControl
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
-            this.Name = "WsConfictUserControl";
+            this.Name = "WsConflictUserControl";
             this.groupBox1.ResumeLayout(false);
             this.groupBox1.PerformLayout();
             this.groupBox2.ResumeLayout(false);

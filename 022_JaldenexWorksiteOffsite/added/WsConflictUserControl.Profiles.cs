@@ -1,4 +1,4 @@
-// Added: the other half of the partial class WsConfictUserControl (part 022 holds only the first); the two profile
+// Added: the other half of the partial class WsConflictUserControl (part 022 holds only the first); the two profile
 // dialogs btnOfflineViewProfile_Click opens for the offline copy.
 using System.Windows.Forms;
 using Com.Jaldenex.WorkSite.weldaVo;
@@ -7,7 +7,7 @@ using Jaldenex.Worksite.Common;
 
 namespace Jaldenex.Worksite.Offsite
 {
-	public partial class WsConfictUserControl
+	public partial class WsConflictUserControl
 	{
 		/// <summary>
 		/// Shows the client's new-profile dialog filled with the offline copy's profile (a document created
