@@ -50,9 +50,9 @@ namespace weldaVo.Worksite.Common.EmailAssist
             // those the settings do not disable (DisableInboxFiler, DisableSentFiler).
             if (explorer != null)
             {
-                if (!registry.GetInboxFilerStatus())
+                if (!registry.IsInboxFilerDisabled())
                     WorkSiteEmailManagement.CInboxFiler.Instance.Start(ref applicationObject, this, ref registry);
-                if (!registry.GetSentFilerStatus())
+                if (!registry.IsSentFilerDisabled())
                     WorkSiteEmailManagement.CSentItemsFiler.Instance.Start(ref applicationObject, this, ref registry);
             }
         }

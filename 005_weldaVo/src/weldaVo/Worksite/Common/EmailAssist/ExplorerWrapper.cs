@@ -3127,7 +3127,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
                                 // Move-after-send here applies only to the sent-filer mode.
                                 // DeletePermanently sets delete-after-submit. Otherwise the sent
                                 // copy goes to Deleted Items.
-                                if (registry.GetSentFilerStatus())
+                                if (registry.IsSentFilerDisabled())
                                 {
                                     if (registry.DeletePermanently == 1)
                                     {
@@ -3992,7 +3992,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
                                 // When not in sent-filer mode, a custom sent-items folder is added
                                 // to the CSentItemsFiler monitor, unless it is a default or mapped
                                 // folder.
-                                if (!registry.GetSentFilerStatus()) //False - use Filer
+                                if (!registry.IsSentFilerDisabled()) //False - use Filer
                                 {
                                     Log.Add((int)LogType.Verbose, "Call DefaultFolders.Initialize", "ExplorerWrapper");
 

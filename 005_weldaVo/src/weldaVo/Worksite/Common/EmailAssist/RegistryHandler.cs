@@ -1643,7 +1643,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
 
 
 
-        internal bool GetInboxFilerStatus()
+        internal bool IsInboxFilerDisabled()
         {
             // Returns true when the inbox filer is disabled. A missing value counts as "True", so
             // the filer is off unless DisableInboxFiler is set to something other than true (any
@@ -1692,9 +1692,9 @@ namespace weldaVo.Worksite.Common.EmailAssist
             return nDelay;
         }
 
-        internal bool GetSentFilerStatus()
+        internal bool IsSentFilerDisabled()
         {
-            // Same convention as GetInboxFilerStatus: true means disabled, and a missing value
+            // Same convention as IsInboxFilerDisabled: true means disabled, and a missing value
             // disables the Sent Items filer.
             string sEnable = config.GetValue(@"DisableSentFiler") == null ? "True" : (string)config.GetValue(@"DisableSentFiler");
             sEnable.ToUpper();
