@@ -1648,10 +1648,10 @@ namespace weldaVo.Worksite.Common.EmailAssist
             // Returns true when the inbox filer is disabled. A missing value counts as "True", so
             // the filer is off unless DisableInboxFiler is set to something other than true (any
             // case).
-            string sEnable = config.GetValue(@"DisableInboxFiler") == null ? "True" : (string)config.GetValue(@"DisableInboxFiler");
-            sEnable.ToUpper();
-            Log.Add(LogType.Debug, "Registry Value: " + "DisableInboxFiler" + " - " + sEnable, "RegistryHandler");
-            return (sEnable.ToUpper() == "TRUE") ? true : false;
+            string sDisable = config.GetValue(@"DisableInboxFiler") == null ? "True" : (string)config.GetValue(@"DisableInboxFiler");
+            sDisable.ToUpper();
+            Log.Add(LogType.Debug, "Registry Value: " + "DisableInboxFiler" + " - " + sDisable, "RegistryHandler");
+            return (sDisable.ToUpper() == "TRUE") ? true : false;
         }
 
         internal int GetInboxFilerImportDelay()
@@ -1696,10 +1696,10 @@ namespace weldaVo.Worksite.Common.EmailAssist
         {
             // Same convention as IsInboxFilerDisabled: true means disabled, and a missing value
             // disables the Sent Items filer.
-            string sEnable = config.GetValue(@"DisableSentFiler") == null ? "True" : (string)config.GetValue(@"DisableSentFiler");
-            sEnable.ToUpper();
-            Log.Add(LogType.Debug, "Registry Value: " + "DisableSentFiler" + " - " + sEnable, "RegistryHandler");
-            return (sEnable.ToUpper() == "TRUE") ? true : false;
+            string sDisable = config.GetValue(@"DisableSentFiler") == null ? "True" : (string)config.GetValue(@"DisableSentFiler");
+            sDisable.ToUpper();
+            Log.Add(LogType.Debug, "Registry Value: " + "DisableSentFiler" + " - " + sDisable, "RegistryHandler");
+            return (sDisable.ToUpper() == "TRUE") ? true : false;
         }
 
         public static bool InboxFilerImport()
