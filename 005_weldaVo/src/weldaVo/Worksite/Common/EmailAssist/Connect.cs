@@ -1179,7 +1179,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
             }
         }
 
-        internal static string IsOpenedFromWorkSite(Outlook.MailItem olMailItem) {
+        internal static string GetOpenedFromWorkSiteMoniker(Outlook.MailItem olMailItem) {
             string rslt = string.Empty;
             try {
                 MailHandler mMail = new MailHandler(false, EMMPanel.Debug.Log, olMailItem);
@@ -1213,7 +1213,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
                 }
             }
             catch (Exception ex) {
-                EMMPanel.Debug.Log.Add(LogType.Error, "Exception: " + ex.Message + ex.StackTrace, "Connect.IsOpenedFromWorkSite");
+                EMMPanel.Debug.Log.Add(LogType.Error, "Exception: " + ex.Message + ex.StackTrace, "Connect.GetOpenedFromWorkSiteMoniker");
             }
             return rslt;
         }

@@ -991,7 +991,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
                             // or received ones use the folder they were opened from.
                             Isnotsend = oMail.MailItem.Sent;
                             if (!Isnotsend)
-                                sLocationMoniker = Connect.IsOpenedFromWorkSite(oMail.MailItem);
+                                sLocationMoniker = Connect.GetOpenedFromWorkSiteMoniker(oMail.MailItem);
                             else
                                 sLocationMoniker = oMail.OpenedFromWorkSiteFolder;
 
