@@ -734,7 +734,7 @@ namespace WorkSiteEmailManagement
         /// Returns the last listed domain that the address ends with, trimmed, or empty when none
         /// match. The match is case-sensitive.
         /// </summary>
-        public static string IsSubDomainEmailAddress(string sEmailAddress, ref List<string> SubDomains)
+        public static string FindMatchingSubDomain(string sEmailAddress, ref List<string> SubDomains)
         {
             string retVal = string.Empty;
 

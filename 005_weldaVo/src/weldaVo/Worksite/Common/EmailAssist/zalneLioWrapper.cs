@@ -475,7 +475,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
                                     continue;
                                 }
                                 //Support subdomain.abc.com recognized as example.abc.com
-                                if (string.Empty != Utilities.IsSubDomainEmailAddress(recipientAddress, ref RegisteredDomains))
+                                if (string.Empty != Utilities.FindMatchingSubDomain(recipientAddress, ref RegisteredDomains))
                                 {
                                     continue;
                                 }
@@ -548,7 +548,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
                             continue;
                         }
                         //Support subdomain.abc.com recognized as example.abc.com
-                        if (string.Empty != Utilities.IsSubDomainEmailAddress(recipientAddress, ref RegisteredDomains))
+                        if (string.Empty != Utilities.FindMatchingSubDomain(recipientAddress, ref RegisteredDomains))
                         {
                             continue;                            
                         }
