@@ -2570,7 +2570,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
                 return true;
             }
         }
-        private void IsOutlookOnlineModeEx()
+        private void UpdateOutlookOnlineMode()
         {
             try
             {
