@@ -1354,23 +1354,23 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
         /// in the Application
         /// </summary>
         /// <returns>File Name of the open and active document in the Application</returns>
-        internal virtual string IsAnyOpenedWorkSiteDocuments()
+        internal virtual string GetFirstOpenWorkSiteDocumentName()
         {
             // Stays null, not "", when no connector is set.
             string FileName = null;
 
             if (_ConnectWord != null)
             {
-                // IsAnyOpenedWorkSiteDocuments must be checked 1st (Common User Interface Guidelines prompt upon SendTo)
-                FileName = _ConnectWord.IsAnyOpenedWorkSiteDocuments();
+                // GetFirstOpenWorkSiteDocumentName must be checked 1st (Common User Interface Guidelines prompt upon SendTo)
+                FileName = _ConnectWord.GetFirstOpenWorkSiteDocumentName();
             }
             else if (_ConnectExcel != null)
             {
-                FileName = _ConnectExcel.IsAnyOpenedWorkSiteWorkbooks();
+                FileName = _ConnectExcel.GetFirstOpenWorkSiteWorkbookName();
             }
             else if (_ConnectPowerPoint != null)
             {
-                FileName = _ConnectPowerPoint.IsAnyOpenedWorkSitePresentations();
+                FileName = _ConnectPowerPoint.GetFirstOpenWorkSitePresentationName();
             }
 
             return FileName;

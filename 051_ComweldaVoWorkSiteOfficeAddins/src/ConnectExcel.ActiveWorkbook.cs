@@ -408,7 +408,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             return strFileName;
         }
         
-        string IsAnyOpenedWorkSiteWorkbooks()
+        string GetFirstOpenWorkSiteWorkbookName()
         {
             try
             {

@@ -2222,7 +2222,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
         /// <summary>
         ///     Get the path of the first opened WorkSite presentation.  </summary>
         ///--------------------------------------------------------------------------------
-        internal virtual string IsAnyOpenedWorkSitePresentations()
+        internal virtual string GetFirstOpenWorkSitePresentationName()
         {
             try
             {

@@ -1380,23 +1380,23 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
         /// <summary>
         /// Null, not an empty string, is returned when no connector is present.
         /// </summary>
-        internal virtual string IsAnyOpenedWorkSiteDocuments()
+        internal virtual string GetFirstOpenWorkSiteDocumentName()
         {
             if (_ConnectWord != null)
             {
-                return (_ConnectWord.IsAnyOpenedWorkSiteDocuments());
+                return (_ConnectWord.GetFirstOpenWorkSiteDocumentName());
             }
             if (_ConnectExcel != null)
             {
-                return (_ConnectExcel.IsAnyOpenedWorkSiteWorkbooks());
+                return (_ConnectExcel.GetFirstOpenWorkSiteWorkbookName());
             }
             if (_ConnectPowerPoint != null)
             {
-                return (_ConnectPowerPoint.IsAnyOpenedWorkSitePresentations());
+                return (_ConnectPowerPoint.GetFirstOpenWorkSitePresentationName());
             }
             if (_ConnectVisio != null)
             {
-                return (_ConnectVisio.IsAnyOpenedWorkSiteDocuments());
+                return (_ConnectVisio.GetFirstOpenWorkSiteDocumentName());
             }
             return (null);
         }

@@ -538,11 +538,11 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             LogHelper.TraceExit(String.Format("return: {0}, ref pagePrinted: {1}, ref CancelDefault: {2}", bRes, pagePrinted, CancelDefault));
             return bRes;
         }
-        internal override string IsAnyOpenedWorkSiteDocuments()
+        internal override string GetFirstOpenWorkSiteDocumentName()
         {
             LogHelper.TraceEnter();
             // A null result logs as "return: " with nothing following it.
-            string sRes=base.IsAnyOpenedWorkSiteDocuments();
+            string sRes=base.GetFirstOpenWorkSiteDocumentName();
             LogHelper.TraceExit(String.Format("return: {0}", sRes));
             return sRes;
         }

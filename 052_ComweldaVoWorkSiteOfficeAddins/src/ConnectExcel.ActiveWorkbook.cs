@@ -399,7 +399,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 		/// repository document. It returns null when there is none or when enumeration fails; the
 		/// failure is also shown to the user.
 		/// </summary>
-		internal virtual string IsAnyOpenedWorkSiteWorkbooks()
+		internal virtual string GetFirstOpenWorkSiteWorkbookName()
 		{
 			try
 			{

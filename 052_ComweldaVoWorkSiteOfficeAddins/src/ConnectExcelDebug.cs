@@ -808,10 +808,10 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 			return result;
 		}
 
-		internal override string IsAnyOpenedWorkSiteWorkbooks()
+		internal override string GetFirstOpenWorkSiteWorkbookName()
 		{
 			LogHelper.TraceEnter();
-			string result = base.IsAnyOpenedWorkSiteWorkbooks();
+			string result = base.GetFirstOpenWorkSiteWorkbookName();
 			LogHelper.TraceExit(string.Format("return: {0}", result));
 			return result;
 		}

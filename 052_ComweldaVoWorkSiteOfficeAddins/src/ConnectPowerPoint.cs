@@ -2101,7 +2101,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             return strName;
         }
 
-        internal virtual string IsAnyOpenedWorkSitePresentations()
+        internal virtual string GetFirstOpenWorkSitePresentationName()
         {
             try
             {

@@ -517,10 +517,10 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             return sReturn;
         }
 
-        internal override string IsAnyOpenedWorkSitePresentations()
+        internal override string GetFirstOpenWorkSitePresentationName()
         {
             LogHelper.TraceEnter();
-            string sReturn = base.IsAnyOpenedWorkSitePresentations();
+            string sReturn = base.GetFirstOpenWorkSitePresentationName();
             LogHelper.TraceExit(String.Format("return: {0}", sReturn));
             return sReturn;
         }

@@ -725,7 +725,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             return objDocActive.FullName;
         }
 
-        internal virtual string IsAnyOpenedWorkSiteDocuments()
+        internal virtual string GetFirstOpenWorkSiteDocumentName()
         {
             try
             {

@@ -250,10 +250,10 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             return result;
         }
 
-        internal override string IsAnyOpenedWorkSiteDocuments()
+        internal override string GetFirstOpenWorkSiteDocumentName()
         {
             LogHelper.TraceEnter();
-            string result = base.IsAnyOpenedWorkSiteDocuments();
+            string result = base.GetFirstOpenWorkSiteDocumentName();
             LogHelper.TraceExit(string.Format("return: {0}", result));
             return result;
         }

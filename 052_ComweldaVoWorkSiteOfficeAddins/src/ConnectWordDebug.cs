@@ -947,10 +947,10 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             return res;
         }
 
-        internal override string IsAnyOpenedWorkSiteDocuments()
+        internal override string GetFirstOpenWorkSiteDocumentName()
         {
             LogHelper.TraceEnter();
-            string res = base.IsAnyOpenedWorkSiteDocuments();
+            string res = base.GetFirstOpenWorkSiteDocumentName();
             LogHelper.TraceExit(String.Format("return: {0}", res));
             return res;
         }

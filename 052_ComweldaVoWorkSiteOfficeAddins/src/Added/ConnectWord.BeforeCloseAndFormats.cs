@@ -209,7 +209,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
         }
 
         /// <summary>The full name of the first open document that is a WorkSite document, or null.</summary>
-        internal virtual string IsAnyOpenedWorkSiteDocuments()
+        internal virtual string GetFirstOpenWorkSiteDocumentName()
         {
             try
             {
