@@ -3124,7 +3124,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
 
                             if (sendForm.MoveEmail)
                             {
-                                // Move-after-send here applies only to the sent-filer mode.
+                                // Move-after-send here applies only while the Sent Items filer is disabled.
                                 // DeletePermanently sets delete-after-submit. Otherwise the sent
                                 // copy goes to Deleted Items.
                                 if (registry.IsSentFilerDisabled())
