@@ -28,10 +28,10 @@ namespace Jaldenex.Worksite.Search
         // This is the data member which holds the list of properties whose value
         // has to be a descriptive word like YERSTERDAY,LAST MONTH.Or the value of the property
         // should be one of the predefined values like document,email,work space.
-        NameValueCollection dictVisimoProperty = new NameValueCollection();
-        // This is similar to the dictVisimoProperty. The only difference is that
+        NameValueCollection dictVivisimoProperty = new NameValueCollection();
+        // This is similar to the dictVivisimoProperty. The only difference is that
         // this will have the map of properties for the "find in this folder option"
-        NameValueCollection dictWSVisimoProperty = new NameValueCollection();
+        NameValueCollection dictWSVivisimoProperty = new NameValueCollection();
 
         // This holds the list of valid keyword that can be used for the search
         ArrayList listAllowedWSProperty = new ArrayList();
@@ -148,9 +148,9 @@ namespace Jaldenex.Worksite.Search
             // keywords before any other field is parsed.
             InitializeFirstPassArray();
 
-            // Initialize the Visimo Property after loading the doc and email captions
+            // Initialize the Vivisimo Property after loading the doc and email captions
             // so as to clear the duplicate captions.
-            InitializeVivismoDictionary();
+            InitializeVivisimoDictionary();
             // Fixed list of attributes that may be used as field keywords in a workspace search.
             InitilializeAllowedWSProperties();
             InitializeTypeValues();
@@ -172,7 +172,7 @@ namespace Jaldenex.Worksite.Search
 
 
             // Initialize Vivimso Dictionary(Workspace) Captions
-            InitializeWSVivismoDictionary();
+            InitializeWSVivisimoDictionary();
 
         }
         /// <summary>
@@ -197,10 +197,10 @@ namespace Jaldenex.Worksite.Search
 
         /// <summary>
         /// Loads the workspace field mapping (attribute id to index field name) into
-        /// dictWSVisimoProperty. The custom copy wins over the default. If neither file exists, the
+        /// dictWSVivisimoProperty. The custom copy wins over the default. If neither file exists, the
         /// dictionary stays empty.
         /// </summary>
-        private void InitializeWSVivismoDictionary()
+        private void InitializeWSVivisimoDictionary()
         {
             try
             {
@@ -243,7 +243,7 @@ namespace Jaldenex.Worksite.Search
                     String value = node.InnerText;
                     // NameValueCollection joins repeated keys with commas, so a duplicate
                     // attributeId yields "a,b" rather than replacing the first value.
-                    dictWSVisimoProperty.Add(schemaID, value);
+                    dictWSVivisimoProperty.Add(schemaID, value);
                 }
 
                 // Close the Reader
@@ -852,7 +852,7 @@ namespace Jaldenex.Worksite.Search
         /// Loads the document field mapping (attribute id to index field names). Many entries hold
         /// several comma-separated names, for example the start and end fields of a range.
         /// </summary>
-        void InitializeVivismoDictionary()
+        void InitializeVivisimoDictionary()
         {
             try
             {
@@ -892,7 +892,7 @@ namespace Jaldenex.Worksite.Search
                     else
                     {
                         String value = node.InnerText;
-                        dictVisimoProperty.Add(schemaID, value);
+                        dictVivisimoProperty.Add(schemaID, value);
                     }
                 }
 
@@ -1097,7 +1097,7 @@ namespace Jaldenex.Worksite.Search
                             strFullTextString = CreateFullText(strFullTextString.Trim(), strSearchType);
                             // Workspace full text is sent as "<field for 2011>:<text>", using the
                             // workspace field mapping.
-                            String schemaId = dictWSVisimoProperty["2011"];
+                            String schemaId = dictWSVivisimoProperty["2011"];
                             schemaId += ":";
                             String value = strFullTextString.Trim();
                             schemaId += value;
@@ -1122,7 +1122,7 @@ namespace Jaldenex.Worksite.Search
                             // search.
                             if ((strSearchType.Length == 0) && (m_bSearchAgainstDescription))
                             {
-                                ftSearch = dictVisimoProperty["3"];
+                                ftSearch = dictVivisimoProperty["3"];
                                 ftSearch += ":";
                                 ftSearch += strFullTextString;
                             }
@@ -1180,7 +1180,7 @@ namespace Jaldenex.Worksite.Search
                                 String ftSearch = strFullTextString;
                                 if ((strSearchType.Length == 0) && (m_bSearchAgainstDescription))
                                 {
-                                    ftSearch = dictVisimoProperty["3"];
+                                    ftSearch = dictVivisimoProperty["3"];
                                     ftSearch += ":";
                                     ftSearch += strFullTextString;
                                 }
@@ -1210,8 +1210,8 @@ namespace Jaldenex.Worksite.Search
                 // This condition will become true only if the search term is action:<command>
                 if (_isActionCommand)
                 {
-                    string strVivismoAction = GetFullTextForActionCommand();
-                    imanSearchProfileParameters.AddFullTextSearch(strVivismoAction, imFullTextSearchLocation.imFullTextSearchLocationAny);
+                    string strVivisimoAction = GetFullTextForActionCommand();
+                    imanSearchProfileParameters.AddFullTextSearch(strVivisimoAction, imFullTextSearchLocation.imFullTextSearchLocationAny);
                 }
 
                 // For the second pass of the search do not continue as we need to filter the documents
@@ -1708,7 +1708,7 @@ namespace Jaldenex.Worksite.Search
                 if (strExpandableQuery.Length > 0)
                 {
                     strFullTextString = CreateFullText(strExpandableQuery.ToString(), strSearchType);
-                    strQueryText = dictWSVisimoProperty["2011"];
+                    strQueryText = dictWSVivisimoProperty["2011"];
                     strQueryText += ":";
                     String value = strFullTextString.ToString().Trim();
                     strQueryText += value;
@@ -1757,7 +1757,7 @@ namespace Jaldenex.Worksite.Search
                             if (strQueryText.Length > 0)
                                 strQueryText += " AND ";
 
-                            String ftSearch = dictVisimoProperty["3"];
+                            String ftSearch = dictVivisimoProperty["3"];
                             strQueryText += ftSearch;
                             strQueryText += ":";
                         }
@@ -1859,7 +1859,7 @@ namespace Jaldenex.Worksite.Search
             string strTemp = string.Empty;
             try
             {
-                string[] arrValues = dictVisimoProperty["1"].Split(',');
+                string[] arrValues = dictVivisimoProperty["1"].Split(',');
                 strTemp += "(";
                 strTemp += arrValues[0];
                 strTemp += ":";
@@ -1879,7 +1879,7 @@ namespace Jaldenex.Worksite.Search
                 {
 
                     _isActionCommandOnLatestVersion = false;
-                    arrValues = dictVisimoProperty["2"].Split(',');
+                    arrValues = dictVivisimoProperty["2"].Split(',');
                     strTemp += "  AND(";
                     strTemp += arrValues[0];
                     strTemp += ":";
@@ -1944,8 +1944,8 @@ namespace Jaldenex.Worksite.Search
             String strQueryText = strFullTextString;
             try
             {
-                String strComment = dictVisimoProperty["24"];
-                String strDescription = dictVisimoProperty["3"];
+                String strComment = dictVivisimoProperty["24"];
+                String strDescription = dictVivisimoProperty["3"];
 
                 if (strSearchType.Length == 0)
                 {
@@ -2210,7 +2210,7 @@ namespace Jaldenex.Worksite.Search
                 imProfileAttributeID attrID = (imProfileAttributeID)Convert.ToInt32(strProperty);
                 if (attrID == imProfileAttributeID.imProfileName)
                 {
-                    String strSchemaId = dictWSVisimoProperty[strProperty];
+                    String strSchemaId = dictWSVivisimoProperty[strProperty];
                     strQuery.Append(strSchemaId);
                     strQuery.Append(":");
                     strQuery.Append("(");
@@ -2239,7 +2239,7 @@ namespace Jaldenex.Worksite.Search
                     else
                         strCorrectSearchString = strValue;
 
-                    String strSchemaId = dictWSVisimoProperty[strProperty];
+                    String strSchemaId = dictWSVivisimoProperty[strProperty];
                     strQuery.Append(strSchemaId);
                     strQuery.Append(":");
                     strQuery.Append("(");
@@ -2261,7 +2261,7 @@ namespace Jaldenex.Worksite.Search
                             strCorrectQueryString += " OR ";
                     }
 
-                    String strSchemaId = dictWSVisimoProperty[strProperty];
+                    String strSchemaId = dictWSVivisimoProperty[strProperty];
                     strQuery.Append(strSchemaId);
                     strQuery.Append(":");
                     strQuery.Append("(");
@@ -2314,7 +2314,7 @@ namespace Jaldenex.Worksite.Search
                 int iFalseIndex = listFalseValues.IndexOf(strValue.ToLower().Trim());
                 if (iTrueIndex != -1)
                 {
-                    String strSchemaId = dictWSVisimoProperty[strProperty];
+                    String strSchemaId = dictWSVivisimoProperty[strProperty];
                     strQuery.Append(strSchemaId);
                     strQuery.Append(":");
                     strQuery.Append("(");
@@ -2324,7 +2324,7 @@ namespace Jaldenex.Worksite.Search
                 }
                 else if (iFalseIndex != -1)
                 {
-                    String strSchemaId = dictWSVisimoProperty[strProperty];
+                    String strSchemaId = dictWSVivisimoProperty[strProperty];
                     strQuery.Append(strSchemaId);
                     strQuery.Append(":");
                     strQuery.Append("(");
@@ -2354,7 +2354,7 @@ namespace Jaldenex.Worksite.Search
                 imProfileAttributeID attrId = (imProfileAttributeID)Convert.ToInt32(strProperty);
                 // The mapping for this attribute must have at least two comma-separated names, or
                 // the bound index throws and nothing is returned.
-                String[] strVivismoValueArray = dictVisimoProperty[strProperty].Split(',');
+                String[] strVivisimoValueArray = dictVivisimoProperty[strProperty].Split(',');
                 String strVal = strValue.Trim();
                 if (strVal.Contains("-"))
                 {
@@ -2363,7 +2363,7 @@ namespace Jaldenex.Worksite.Search
                         bReturnValue = false;
                     else
                     {
-                        strQuery.Append(strVivismoValueArray[0]);
+                        strQuery.Append(strVivisimoValueArray[0]);
                         strQuery.Append(":");
                         strQuery.Append("(");
                         if ((attrId == imProfileAttributeID.imProfileCustom17) ||
@@ -2376,7 +2376,7 @@ namespace Jaldenex.Worksite.Search
                         strQuery.Append(tempArry[0]);
                         strQuery.Append(")");
                         strQuery.Append(" AND ");
-                        strQuery.Append(strVivismoValueArray[1]);
+                        strQuery.Append(strVivisimoValueArray[1]);
                         strQuery.Append(":");
                         strQuery.Append("(");
                         if ((attrId == imProfileAttributeID.imProfileCustom17) ||
@@ -2406,7 +2406,7 @@ namespace Jaldenex.Worksite.Search
                     // The "<" result is the decremented number. The GetDoubleValue result above is
                     // replaced.
                     strValueTemp = dbValue.ToString();
-                    strQuery.Append(strVivismoValueArray[1]);
+                    strQuery.Append(strVivisimoValueArray[1]);
                     strQuery.Append(":");
                     strQuery.Append("(");
                     strQuery.Append(strValueTemp);
@@ -2426,7 +2426,7 @@ namespace Jaldenex.Worksite.Search
                     {
                         strValueTemp = GetDoubleValue(strValueTemp);
                     }
-                    strQuery.Append(strVivismoValueArray[0]);
+                    strQuery.Append(strVivisimoValueArray[0]);
                     strQuery.Append(":");
                     strQuery.Append("(");
                     strQuery.Append(strValueTemp);
@@ -2443,13 +2443,13 @@ namespace Jaldenex.Worksite.Search
                     {
                         strValueTemp = GetDoubleValue(strVal.Substring(1));
                     }
-                    strQuery.Append(strVivismoValueArray[0]);
+                    strQuery.Append(strVivisimoValueArray[0]);
                     strQuery.Append(":");
                     strQuery.Append("(");
                     strQuery.Append(strValueTemp);
                     strQuery.Append(")");
                     strQuery.Append(" AND ");
-                    strQuery.Append(strVivismoValueArray[1]);
+                    strQuery.Append(strVivisimoValueArray[1]);
                     strQuery.Append(":(");
                     strQuery.Append(strValueTemp);
                     strQuery.Append(")");
@@ -2465,13 +2465,13 @@ namespace Jaldenex.Worksite.Search
                     {
                         strValueTemp = GetDoubleValue(strVal);
                     }
-                    strQuery.Append(strVivismoValueArray[0]);
+                    strQuery.Append(strVivisimoValueArray[0]);
                     strQuery.Append(":");
                     strQuery.Append("(");
                     strQuery.Append(strValueTemp);
                     strQuery.Append(")");
                     strQuery.Append(" AND ");
-                    strQuery.Append(strVivismoValueArray[1]);
+                    strQuery.Append(strVivisimoValueArray[1]);
                     strQuery.Append(":(");
                     strQuery.Append(strValueTemp);
                     strQuery.Append(")");
@@ -2497,7 +2497,7 @@ namespace Jaldenex.Worksite.Search
             {
                 bool bUTC = IsUTCSupported();
                 String strVal = strValue.Trim();
-                String[] strVivismoValueArray = dictVisimoProperty[strProperty].Split(',');
+                String[] strVivisimoValueArray = dictVivisimoProperty[strProperty].Split(',');
                 if (listOperators.Contains(strVal[0].ToString()))
                 {
                     int index = listOperators.IndexOf(strVal[0].ToString());
@@ -2518,7 +2518,7 @@ namespace Jaldenex.Worksite.Search
                             str = strTemp.ToString().Trim().Substring(1, strTemp.Length - 1);
                         }
                         DateTime dt = DateTime.Parse(str, System.Globalization.CultureInfo.CurrentCulture);
-                        strQuery.Append(strVivismoValueArray[0]);
+                        strQuery.Append(strVivisimoValueArray[0]);
                         strQuery.Append(":");
                         strQuery.Append("(\"");
                         String strToken = String.Empty;
@@ -2555,7 +2555,7 @@ namespace Jaldenex.Worksite.Search
                             str = strTemp.ToString().Trim().Substring(1, strTemp.Length - 1);
                         }
                         DateTime dt = DateTime.Parse(str, System.Globalization.CultureInfo.CurrentCulture);
-                        strQuery.Append(strVivismoValueArray[1]);
+                        strQuery.Append(strVivisimoValueArray[1]);
                         strQuery.Append(":");
                         strQuery.Append("(\"");
                         String strToken = String.Empty;
@@ -2588,7 +2588,7 @@ namespace Jaldenex.Worksite.Search
                     {
                         // Parses the value after the "=".
                         DateTime dtTemp = DateTime.Parse(strTemp.ToString(), System.Globalization.CultureInfo.CurrentCulture);
-                        strQuery.Append(strVivismoValueArray[0]);
+                        strQuery.Append(strVivisimoValueArray[0]);
                         strQuery.Append(":");
                         strQuery.Append("(\"");
                         DateTime dt = new DateTime(dtTemp.Year, dtTemp.Month, dtTemp.Day, 0, 0, 0);
@@ -2606,7 +2606,7 @@ namespace Jaldenex.Worksite.Search
                         strQuery.Append(strToken);
                         strQuery.Append("\")");
                         strQuery.Append(" AND ");
-                        strQuery.Append(strVivismoValueArray[1]);
+                        strQuery.Append(strVivisimoValueArray[1]);
                         strQuery.Append(":");
                         strQuery.Append("(\"");
                         DateTime dt1 = new DateTime(dtTemp.Year, dtTemp.Month, dtTemp.Day, 23, 59, 59);
@@ -2635,7 +2635,7 @@ namespace Jaldenex.Worksite.Search
                         return bReturnValue;
                     DateTime srcDate = DateTime.Parse(arr[0], System.Globalization.CultureInfo.CurrentCulture);
                     DateTime desDate = DateTime.Parse(arr[1], System.Globalization.CultureInfo.CurrentCulture);
-                    strQuery.Append(strVivismoValueArray[0]);
+                    strQuery.Append(strVivisimoValueArray[0]);
                     strQuery.Append(":");
                     strQuery.Append("(\"");
                     String strToken = String.Empty;
@@ -2652,7 +2652,7 @@ namespace Jaldenex.Worksite.Search
                     strQuery.Append(strToken);
                     strQuery.Append("\")");
                     strQuery.Append(" AND ");
-                    strQuery.Append(strVivismoValueArray[1]);
+                    strQuery.Append(strVivisimoValueArray[1]);
                     strQuery.Append(":");
                     strQuery.Append("(\"");
                     DateTime dt1 = new DateTime(desDate.Year, desDate.Month, desDate.Day, 23, 59, 59);
@@ -2669,14 +2669,14 @@ namespace Jaldenex.Worksite.Search
                     strQuery.Append("\")");
                     bReturnValue = true;
                 }
-                else if (HandleSpecialDateValues(strQuery, strProperty, strValue, strVivismoValueArray, bUTC))
+                else if (HandleSpecialDateValues(strQuery, strProperty, strValue, strVivisimoValueArray, bUTC))
                 {
                     bReturnValue = true;
                 }
                 else
                 {
                     DateTime dt = DateTime.Parse(strValue, System.Globalization.CultureInfo.CurrentCulture);
-                    strQuery.Append(strVivismoValueArray[0]);
+                    strQuery.Append(strVivisimoValueArray[0]);
                     strQuery.Append(":");
                     strQuery.Append("(\"");
                     DateTime dtTemp = new DateTime(dt.Year, dt.Month, dt.Day, 0, 0, 0);
@@ -2693,7 +2693,7 @@ namespace Jaldenex.Worksite.Search
                     strQuery.Append(strToken);
                     strQuery.Append("\")");
                     strQuery.Append(" AND ");
-                    strQuery.Append(strVivismoValueArray[1]);
+                    strQuery.Append(strVivisimoValueArray[1]);
                     strQuery.Append(":");
                     strQuery.Append("(\"");
                     DateTime dt1 = new DateTime(dt.Year, dt.Month, dt.Day, 23, 59, 59);
@@ -2906,7 +2906,7 @@ namespace Jaldenex.Worksite.Search
                 }
                 else
                     strCorrectValue = strValue;
-                String strSchemaId = dictWSVisimoProperty[strProperty];
+                String strSchemaId = dictWSVivisimoProperty[strProperty];
                 strQuery.Append(strSchemaId);
                 strQuery.Append(":");
                 strQuery.Append("(");
@@ -3966,7 +3966,7 @@ namespace Jaldenex.Worksite.Search
                         }
                         else
                             strCorrectSearchString = strValue;
-                        String strSchemaId = dictVisimoProperty[strProperty];
+                        String strSchemaId = dictVivisimoProperty[strProperty];
 
                         strQuery.Append(strSchemaId);
                         strQuery.Append(":");
@@ -4136,7 +4136,7 @@ namespace Jaldenex.Worksite.Search
                 int iFalseIndex = listFalseValues.IndexOf(strValue.ToLower().Trim());
                 if (iTrueIndex != -1)
                 {
-                    String strSchemaId = dictVisimoProperty[strProperty];
+                    String strSchemaId = dictVivisimoProperty[strProperty];
                     strQuery.Append(strSchemaId);
                     strQuery.Append(":");
                     strQuery.Append("(");
@@ -4146,7 +4146,7 @@ namespace Jaldenex.Worksite.Search
                 }
                 else if (iFalseIndex != -1)
                 {
-                    String strSchemaId = dictVisimoProperty[strProperty];
+                    String strSchemaId = dictVivisimoProperty[strProperty];
                     strQuery.Append(strSchemaId);
                     strQuery.Append(":");
                     strQuery.Append("(");
@@ -4172,10 +4172,10 @@ namespace Jaldenex.Worksite.Search
             bool bReturnValue = false;
             try
             {
-                String[] strVivismoValueArray = dictVisimoProperty[strProperty].Split(',');
+                String[] strVivisimoValueArray = dictVivisimoProperty[strProperty].Split(',');
                 imProfileAttributeID prop = (imProfileAttributeID)Convert.ToInt32(strProperty);
                 if (prop == imProfileAttributeID.imProfileSize)
-                    bReturnValue = HandleSizeValue(strProperty, strValue, strVivismoValueArray, strQuery);
+                    bReturnValue = HandleSizeValue(strProperty, strValue, strVivisimoValueArray, strQuery);
                 else
                 {
 
@@ -4187,7 +4187,7 @@ namespace Jaldenex.Worksite.Search
                             bReturnValue = false;
                         else
                         {
-                            strQuery.Append(strVivismoValueArray[0]);
+                            strQuery.Append(strVivisimoValueArray[0]);
                             strQuery.Append(":");
                             strQuery.Append("(");
                             if ((prop == imProfileAttributeID.imProfileCustom17) ||
@@ -4200,7 +4200,7 @@ namespace Jaldenex.Worksite.Search
                             strQuery.Append(tempArry[0]);
                             strQuery.Append(")");
                             strQuery.Append(" AND ");
-                            strQuery.Append(strVivismoValueArray[1]);
+                            strQuery.Append(strVivisimoValueArray[1]);
                             strQuery.Append(":");
                             strQuery.Append("(");
 
@@ -4231,7 +4231,7 @@ namespace Jaldenex.Worksite.Search
                         // The "<" result is the decremented number. The GetDoubleValue result
                         // above is replaced, so custom float fields get no ".0" here.
                         strValueTemp = dbValue.ToString();
-                        strQuery.Append(strVivismoValueArray[1]);
+                        strQuery.Append(strVivisimoValueArray[1]);
                         strQuery.Append(":");
                         strQuery.Append("(");
                         strQuery.Append(strValueTemp);
@@ -4251,7 +4251,7 @@ namespace Jaldenex.Worksite.Search
                         {
                             strValueTemp = GetDoubleValue(strValueTemp);
                         }
-                        strQuery.Append(strVivismoValueArray[0]);
+                        strQuery.Append(strVivisimoValueArray[0]);
                         strQuery.Append(":");
                         strQuery.Append("(");
                         strQuery.Append(strValueTemp);
@@ -4268,13 +4268,13 @@ namespace Jaldenex.Worksite.Search
                         {
                             strValueTemp = GetDoubleValue(strVal.Substring(1));
                         }
-                        strQuery.Append(strVivismoValueArray[0]);
+                        strQuery.Append(strVivisimoValueArray[0]);
                         strQuery.Append(":");
                         strQuery.Append("(");
                         strQuery.Append(strValueTemp);
                         strQuery.Append(")");
                         strQuery.Append(" AND ");
-                        strQuery.Append(strVivismoValueArray[1]);
+                        strQuery.Append(strVivisimoValueArray[1]);
                         strQuery.Append(":(");
                         strQuery.Append(strValueTemp);
                         strQuery.Append(")");
@@ -4291,13 +4291,13 @@ namespace Jaldenex.Worksite.Search
                             strValueTemp = GetDoubleValue(strVal);
                         }
                         strQuery.Append("(");
-                        strQuery.Append(strVivismoValueArray[0]);
+                        strQuery.Append(strVivisimoValueArray[0]);
                         strQuery.Append(":");
                         strQuery.Append("(");
                         strQuery.Append(strValueTemp);
                         strQuery.Append(")");
                         strQuery.Append(" AND ");
-                        strQuery.Append(strVivismoValueArray[1]);
+                        strQuery.Append(strVivisimoValueArray[1]);
                         strQuery.Append(":(");
                         strQuery.Append(strValueTemp);
                         strQuery.Append(")");
@@ -4340,7 +4340,7 @@ namespace Jaldenex.Worksite.Search
         /// bare n sets both bounds, and "&gt;n" or "&lt;n" are moved by one to make the bound
         /// exclusive.
         /// </summary>
-        bool HandleSizeValue(String strProperty, String strValue, String[] strVivismoValueArray, StringBuilder strQuery)
+        bool HandleSizeValue(String strProperty, String strValue, String[] strVivisimoValueArray, StringBuilder strQuery)
         {
             bool bReturnValue = false;
             try
@@ -4363,13 +4363,13 @@ namespace Jaldenex.Worksite.Search
                     /* find value along with units */
                     if (!FindUnits(strTempVal2, out dbVal2, IntegerOperator.EQUAL))
                         return bReturnValue;
-                    strQuery.Append(strVivismoValueArray[0]);
+                    strQuery.Append(strVivisimoValueArray[0]);
                     strQuery.Append(":");
                     strQuery.Append("(");
                     strQuery.Append(dbVal1.ToString(CultureInfo.InvariantCulture));
                     strQuery.Append(")");
                     strQuery.Append(" AND ");
-                    strQuery.Append(strVivismoValueArray[1]);
+                    strQuery.Append(strVivisimoValueArray[1]);
                     strQuery.Append(":");
                     strQuery.Append("(");
                     strQuery.Append(dbVal2.ToString(CultureInfo.InvariantCulture));
@@ -4383,7 +4383,7 @@ namespace Jaldenex.Worksite.Search
                     /* find value along with units */
                     if (!FindUnits(strVal1, out dbVal, IntegerOperator.GREATER_THAN))
                         return bReturnValue;
-                    strQuery.Append(strVivismoValueArray[0]);
+                    strQuery.Append(strVivisimoValueArray[0]);
                     strQuery.Append(":");
                     strQuery.Append("(");
                     strQuery.Append(dbVal.ToString(CultureInfo.InvariantCulture));
@@ -4397,7 +4397,7 @@ namespace Jaldenex.Worksite.Search
                     /* find value along with units */
                     if (!FindUnits(strVal1, out dbVal, IntegerOperator.LESS_THAN))
                         return bReturnValue;
-                    strQuery.Append(strVivismoValueArray[1]);
+                    strQuery.Append(strVivisimoValueArray[1]);
                     strQuery.Append(":");
                     strQuery.Append("(");
                     strQuery.Append(dbVal.ToString(CultureInfo.InvariantCulture));
@@ -4411,13 +4411,13 @@ namespace Jaldenex.Worksite.Search
                     /* find value along with units */
                     if (!FindUnits(strVal1, out dbVal, IntegerOperator.EQUAL))
                         return bReturnValue;
-                    strQuery.Append(strVivismoValueArray[0]);
+                    strQuery.Append(strVivisimoValueArray[0]);
                     strQuery.Append(":");
                     strQuery.Append("(");
                     strQuery.Append(dbVal.ToString(CultureInfo.InvariantCulture));
                     strQuery.Append(")");
                     strQuery.Append(" AND ");
-                    strQuery.Append(strVivismoValueArray[1]);
+                    strQuery.Append(strVivisimoValueArray[1]);
                     strQuery.Append(":(");
                     strQuery.Append(dbVal.ToString(CultureInfo.InvariantCulture));
                     strQuery.Append(")");
@@ -4430,13 +4430,13 @@ namespace Jaldenex.Worksite.Search
                     /* find value along with units */
                     if (!FindUnits(strVal1, out dbVal, IntegerOperator.EQUAL))
                         return bReturnValue;
-                    strQuery.Append(strVivismoValueArray[0]);
+                    strQuery.Append(strVivisimoValueArray[0]);
                     strQuery.Append(":");
                     strQuery.Append("(");
                     strQuery.Append(dbVal.ToString(CultureInfo.InvariantCulture));
                     strQuery.Append(")");
                     strQuery.Append(" AND ");
-                    strQuery.Append(strVivismoValueArray[1]);
+                    strQuery.Append(strVivisimoValueArray[1]);
                     strQuery.Append(":(");
                     strQuery.Append(dbVal.ToString(CultureInfo.InvariantCulture));
                     strQuery.Append(")");
@@ -4517,7 +4517,7 @@ namespace Jaldenex.Worksite.Search
             {
                 bool bUTC = IsUTCSupported();
                 String strVal = strValue.Trim();
-                String[] strVivismoValueArray = dictVisimoProperty[strProperty].Split(',');
+                String[] strVivisimoValueArray = dictVivisimoProperty[strProperty].Split(',');
                 imProfileAttributeID prop = (imProfileAttributeID)Convert.ToInt32(strProperty, 10);
                 if (!bUseSystemFileDates)
                 {
@@ -4526,9 +4526,9 @@ namespace Jaldenex.Worksite.Search
                     {
                         // The mapping for create and edit dates must hold six names when system
                         // dates are off, or this throws and no clause is returned.
-                        strVivismoValueArray[0] = strVivismoValueArray[3];
-                        strVivismoValueArray[1] = strVivismoValueArray[4];
-                        strVivismoValueArray[2] = strVivismoValueArray[5];
+                        strVivisimoValueArray[0] = strVivisimoValueArray[3];
+                        strVivisimoValueArray[1] = strVivisimoValueArray[4];
+                        strVivisimoValueArray[2] = strVivisimoValueArray[5];
                     }
                 }
                 if (listOperators.Contains(strVal[0].ToString()))
@@ -4550,7 +4550,7 @@ namespace Jaldenex.Worksite.Search
                             str = strTemp.ToString().Trim().Substring(1, strTemp.Length - 1);
                         }
                         DateTime dt = DateTime.Parse(str, System.Globalization.CultureInfo.CurrentCulture);
-                        strQuery.Append(strVivismoValueArray[0]);
+                        strQuery.Append(strVivisimoValueArray[0]);
                         strQuery.Append(":");
                         strQuery.Append("(\"");
                         String strToken = String.Empty;
@@ -4586,7 +4586,7 @@ namespace Jaldenex.Worksite.Search
                             str = strTemp.ToString().Trim().Substring(1, strTemp.Length - 1);
                         }
                         DateTime dt = DateTime.Parse(str, System.Globalization.CultureInfo.CurrentCulture);
-                        strQuery.Append(strVivismoValueArray[1]);
+                        strQuery.Append(strVivisimoValueArray[1]);
                         strQuery.Append(":");
                         strQuery.Append("(\"");
                         String strToken = String.Empty;
@@ -4615,7 +4615,7 @@ namespace Jaldenex.Worksite.Search
                     else if (val == "=")
                     {
                         DateTime dtTemp = DateTime.Parse(strTemp.ToString(), System.Globalization.CultureInfo.CurrentCulture);
-                        strQuery.Append(strVivismoValueArray[0]);
+                        strQuery.Append(strVivisimoValueArray[0]);
                         strQuery.Append(":");
                         strQuery.Append("(\"");
                         DateTime dt = new DateTime(dtTemp.Year, dtTemp.Month, dtTemp.Day, 0, 0, 0);
@@ -4633,7 +4633,7 @@ namespace Jaldenex.Worksite.Search
                         strQuery.Append(strToken);
                         strQuery.Append("\")");
                         strQuery.Append(" AND ");
-                        strQuery.Append(strVivismoValueArray[1]);
+                        strQuery.Append(strVivisimoValueArray[1]);
                         strQuery.Append(":");
                         strQuery.Append("(\"");
                         DateTime dt1 = new DateTime(dtTemp.Year, dtTemp.Month, dtTemp.Day, 23, 59, 59);
@@ -4660,7 +4660,7 @@ namespace Jaldenex.Worksite.Search
                         return bReturnValue;
                     DateTime srcDate = DateTime.Parse(arr[0], System.Globalization.CultureInfo.CurrentCulture);
                     DateTime desDate = DateTime.Parse(arr[1], System.Globalization.CultureInfo.CurrentCulture);
-                    strQuery.Append(strVivismoValueArray[0]);
+                    strQuery.Append(strVivisimoValueArray[0]);
                     strQuery.Append(":");
                     strQuery.Append("(\"");
                     String strToken = String.Empty;
@@ -4677,7 +4677,7 @@ namespace Jaldenex.Worksite.Search
                     strQuery.Append(strToken);
                     strQuery.Append("\")");
                     strQuery.Append(" AND ");
-                    strQuery.Append(strVivismoValueArray[1]);
+                    strQuery.Append(strVivisimoValueArray[1]);
                     strQuery.Append(":");
                     strQuery.Append("(\"");
                     DateTime dt1 = new DateTime(desDate.Year, desDate.Month, desDate.Day, 23, 59, 59);
@@ -4694,14 +4694,14 @@ namespace Jaldenex.Worksite.Search
                     strQuery.Append("\")");
                     bReturnValue = true;
                 }
-                else if (HandleSpecialDateValues(strQuery, strProperty, strValue, strVivismoValueArray, bUTC))
+                else if (HandleSpecialDateValues(strQuery, strProperty, strValue, strVivisimoValueArray, bUTC))
                 {
                     bReturnValue = true;
                 }
                 else
                 {
                     DateTime dt = DateTime.Parse(strValue, System.Globalization.CultureInfo.CurrentCulture);
-                    strQuery.Append(strVivismoValueArray[0]);
+                    strQuery.Append(strVivisimoValueArray[0]);
                     strQuery.Append(":");
                     strQuery.Append("(\"");
                     DateTime dtTemp = new DateTime(dt.Year, dt.Month, dt.Day, 0, 0, 0);
@@ -4718,7 +4718,7 @@ namespace Jaldenex.Worksite.Search
                     strQuery.Append(strToken);
                     strQuery.Append("\")");
                     strQuery.Append(" AND ");
-                    strQuery.Append(strVivismoValueArray[1]);
+                    strQuery.Append(strVivisimoValueArray[1]);
                     strQuery.Append(":");
                     strQuery.Append("(\"");
                     DateTime dt1 = new DateTime(dt.Year, dt.Month, dt.Day, 23, 59, 59);
@@ -4751,7 +4751,7 @@ namespace Jaldenex.Worksite.Search
         /// Returns false for a word that is not listed.
         /// </summary>
         bool HandleSpecialDateValues(StringBuilder strQuery, String strProperty,
-            String strValue, String[] strVivismoValueArray, bool bUTC)
+            String strValue, String[] strVivisimoValueArray, bool bUTC)
         {
             bool bReturnValue = false;
             try
@@ -4761,7 +4761,7 @@ namespace Jaldenex.Worksite.Search
                     return false;
                 if (strIndex.Trim().ToLower() == "1") // Today
                 {
-                    strQuery.Append(strVivismoValueArray[0]);
+                    strQuery.Append(strVivisimoValueArray[0]);
                     strQuery.Append(":");
                     strQuery.Append("(\"");
                     DateTime dtTemp = new DateTime(System.DateTime.Today.Year, System.DateTime.Today.Month, System.DateTime.Today.Day, 0, 0, 0);
@@ -4778,7 +4778,7 @@ namespace Jaldenex.Worksite.Search
                     strQuery.Append(strToken);
                     strQuery.Append("\")");
                     strQuery.Append(" AND ");
-                    strQuery.Append(strVivismoValueArray[1]);
+                    strQuery.Append(strVivisimoValueArray[1]);
                     strQuery.Append(":");
                     strQuery.Append("(\"");
                     DateTime dt = new DateTime(System.DateTime.Today.Year, System.DateTime.Today.Month,
@@ -4798,7 +4798,7 @@ namespace Jaldenex.Worksite.Search
                 }
                 else if (strIndex.Trim().ToLower() == "2")
                 {
-                    strQuery.Append(strVivismoValueArray[0]);
+                    strQuery.Append(strVivisimoValueArray[0]);
                     strQuery.Append(":");
                     strQuery.Append("(\"");
                     DateTime yesterDay = System.DateTime.Today.AddDays(-1);
@@ -4816,7 +4816,7 @@ namespace Jaldenex.Worksite.Search
                     strQuery.Append(strToken);
                     strQuery.Append("\")");
                     strQuery.Append(" AND ");
-                    strQuery.Append(strVivismoValueArray[1]);
+                    strQuery.Append(strVivisimoValueArray[1]);
                     strQuery.Append(":");
                     strQuery.Append("(\"");
                     DateTime dt = new DateTime(yesterDay.Year, yesterDay.Month, yesterDay.Day, 23, 59, 59);
@@ -4835,7 +4835,7 @@ namespace Jaldenex.Worksite.Search
                 }
                 else if (strIndex.Trim().ToLower() == "3")
                 {
-                    strQuery.Append(strVivismoValueArray[0]);
+                    strQuery.Append(strVivisimoValueArray[0]);
                     strQuery.Append(":");
                     DateTime startDate = DateTime.Today;
                     DateTime endDate = DateTime.Today;
@@ -4854,7 +4854,7 @@ namespace Jaldenex.Worksite.Search
                     strQuery.Append(strToken);
                     strQuery.Append("\")");
                     strQuery.Append("  AND ");
-                    strQuery.Append(strVivismoValueArray[1]);
+                    strQuery.Append(strVivisimoValueArray[1]);
                     strQuery.Append(":");
                     strQuery.Append("(\"");
                     if (bUTC == false)
@@ -4872,7 +4872,7 @@ namespace Jaldenex.Worksite.Search
                 }
                 else if (strIndex.Trim().ToLower() == "4")
                 {
-                    strQuery.Append(strVivismoValueArray[0]);
+                    strQuery.Append(strVivisimoValueArray[0]);
                     strQuery.Append(":");
                     DateTime startDate = DateTime.Today;
                     DateTime endDate = DateTime.Today;
@@ -4891,7 +4891,7 @@ namespace Jaldenex.Worksite.Search
                     strQuery.Append(strToken);
                     strQuery.Append("\")");
                     strQuery.Append(" AND ");
-                    strQuery.Append(strVivismoValueArray[1]);
+                    strQuery.Append(strVivisimoValueArray[1]);
                     strQuery.Append(":");
                     strQuery.Append("(\"");
                     if (bUTC == false)
@@ -4909,7 +4909,7 @@ namespace Jaldenex.Worksite.Search
                 }
                 else if (strIndex.Trim().ToLower() == "5")
                 {
-                    strQuery.Append(strVivismoValueArray[0]);
+                    strQuery.Append(strVivisimoValueArray[0]);
                     strQuery.Append(":");
                     DateTime startDate = DateTime.Today;
                     DateTime endDate = DateTime.Today;
@@ -4928,7 +4928,7 @@ namespace Jaldenex.Worksite.Search
                     strQuery.Append(strToken);
                     strQuery.Append("\")");
                     strQuery.Append(" AND ");
-                    strQuery.Append(strVivismoValueArray[1]);
+                    strQuery.Append(strVivisimoValueArray[1]);
                     strQuery.Append(":");
                     strQuery.Append("(\"");
                     if (bUTC == false)
@@ -4946,7 +4946,7 @@ namespace Jaldenex.Worksite.Search
                 }
                 else if (strIndex.Trim().ToLower() == "6")
                 {
-                    strQuery.Append(strVivismoValueArray[0]);
+                    strQuery.Append(strVivisimoValueArray[0]);
                     strQuery.Append(":");
                     DateTime startDate = DateTime.Today;
                     DateTime endDate = DateTime.Today;
@@ -4965,7 +4965,7 @@ namespace Jaldenex.Worksite.Search
                     strQuery.Append(strToken);
                     strQuery.Append("\")");
                     strQuery.Append(" AND ");
-                    strQuery.Append(strVivismoValueArray[1]);
+                    strQuery.Append(strVivisimoValueArray[1]);
                     strQuery.Append(":");
                     strQuery.Append("(\"");
                     if (bUTC == false)
@@ -4983,7 +4983,7 @@ namespace Jaldenex.Worksite.Search
                 }
                 else if (strIndex.Trim().ToLower() == "7")
                 {
-                    strQuery.Append(strVivismoValueArray[0]);
+                    strQuery.Append(strVivisimoValueArray[0]);
                     strQuery.Append(":");
                     DateTime startDate = DateTime.Today;
                     DateTime endDate = DateTime.Today;
@@ -5002,7 +5002,7 @@ namespace Jaldenex.Worksite.Search
                     strQuery.Append(strToken);
                     strQuery.Append("\")");
                     strQuery.Append(" AND ");
-                    strQuery.Append(strVivismoValueArray[1]);
+                    strQuery.Append(strVivisimoValueArray[1]);
                     strQuery.Append(":");
                     strQuery.Append("(\"");
                     if (bUTC == false)
@@ -5020,7 +5020,7 @@ namespace Jaldenex.Worksite.Search
                 }
                 else if (strIndex.Trim().ToLower() == "8")
                 {
-                    strQuery.Append(strVivismoValueArray[0]);
+                    strQuery.Append(strVivisimoValueArray[0]);
                     strQuery.Append(":");
                     DateTime startDate = DateTime.Today;
                     DateTime endDate = DateTime.Today;
@@ -5039,7 +5039,7 @@ namespace Jaldenex.Worksite.Search
                     strQuery.Append(strToken);
                     strQuery.Append("\")");
                     strQuery.Append(" AND ");
-                    strQuery.Append(strVivismoValueArray[1]);
+                    strQuery.Append(strVivisimoValueArray[1]);
                     strQuery.Append(":");
                     strQuery.Append("(\"");
                     if (bUTC == false)
@@ -5261,8 +5261,8 @@ namespace Jaldenex.Worksite.Search
             try
             {
                 imProfileAttributeID eProp = (imProfileAttributeID)Convert.ToInt32(strProperty, 10);
-                String[] strVivismoValueArray = dictVisimoProperty[strProperty].Split(',');
-                if (strVivismoValueArray.GetLength(0) == 0)
+                String[] strVivisimoValueArray = dictVivisimoProperty[strProperty].Split(',');
+                if (strVivisimoValueArray.GetLength(0) == 0)
                     return bReturnValue;
                 if ((eProp == imProfileAttributeID.imProfileCustom13) ||
                    (eProp == imProfileAttributeID.imProfileCustom14) ||
@@ -5270,14 +5270,14 @@ namespace Jaldenex.Worksite.Search
                      (eProp == imProfileAttributeID.imProfileCustom16))
                 {
                     SetDocumentType(strCaption);
-                    strQuery.Append(strVivismoValueArray[0]);
+                    strQuery.Append(strVivisimoValueArray[0]);
                     strQuery.Append(":");
                     strQuery.Append("(");
                     strQuery.Append(strValue);
                     strQuery.Append(")");
                     return true;
                 }
-                strQuery.Append(strVivismoValueArray[0]);
+                strQuery.Append(strVivisimoValueArray[0]);
                 strQuery.Append(":");
                 // Check whether the particular attribute supports multiple value.
                 if (listMultipleValues.Contains(eProp))
