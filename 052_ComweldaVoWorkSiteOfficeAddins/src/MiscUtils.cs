@@ -1397,11 +1397,11 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
         /// </summary>
         internal string GetAcrobatApplicationPath()
         {
-            IList<string> acroborVersionList = new List<string>() { "5.0", "6.0", "7.0", "8.0", "9.0", "10.0", "DC" };
+            IList<string> acrobatVersionList = new List<string>() { "5.0", "6.0", "7.0", "8.0", "9.0", "10.0", "DC" };
             // Acrobat Key.
             string acrobatPath = "";
             RegistryKey rkHKLM = Microsoft.Win32.RegistryKey .OpenBaseKey(Microsoft.Win32.RegistryHive.LocalMachine, Microsoft.Win32.RegistryView.Registry32);
-            foreach(string version in acroborVersionList)
+            foreach(string version in acrobatVersionList)
             {
                 string acrobatkey = ADOBEACROBATPATH;
                 acrobatkey = acrobatkey + @"\" + version + @"\" + INSTALLPATHKEY;
@@ -1414,7 +1414,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                 acrobatPath = acrobatPath + @"\" + "Acrobat.exe";
                 return acrobatPath;
             }
-            foreach (string version in acroborVersionList)
+            foreach (string version in acrobatVersionList)
             {
                     // Acrobat Reader key.
                     string acrobatReaderKey = ADOBEREADERPATH;
