@@ -1370,7 +1370,7 @@ namespace zalneLio
                             }
                             LuggageTag = string.Format("'{0}'", LuggageTag.Replace("'", "''"));
 
-                            // So the contents of the SQL query (LuggadeTag) is 'LUGGATAG'.
+                            // So the contents of the SQL query (LuggageTag) is 'LUGGATAG'.
                             // If it has a dot (.) in it then it is not a valid LuggageTag.
                             int index = LuggageTag.IndexOf('.');
                             if (-1 == index)
@@ -2049,7 +2049,7 @@ namespace zalneLio
                                         Subject = Subject.Substring(0, Subject.Length - LuggageTag.Length).Trim();
                                     }
                                     LuggageTag.Trim();
-                                    // So the contents of the retrieved LuggadeTag is 'LUGGATAG'.
+                                    // So the contents of the retrieved LuggageTag is 'LUGGATAG'.
                                     // If it has a dot (.) in it then it is not a valid LuggageTag.
                                     int index = LuggageTag.IndexOf('.');
                                     if (-1 == index)
@@ -2416,7 +2416,7 @@ namespace zalneLio
                                 Subject = Subject.Substring(0, Subject.Length - LuggageTag.Length).Trim();
                             }
                             LuggageTag.Trim();
-                            // So the contents of the retrieved LuggadeTag is 'LUGGATAG'.
+                            // So the contents of the retrieved LuggageTag is 'LUGGATAG'.
                             // If it has a dot (.) in it then it is not a valid LuggageTag.
                             int index = LuggageTag.IndexOf('.');
                             if (-1 == index)
