@@ -121,7 +121,7 @@ namespace BulkLoader
     public HDITEM pItem;
   }
 
-  public enum CtrlTyle : int
+  public enum CtrlType : int
   {
     nrtText = 0,
     nrtLong = 1,
@@ -144,7 +144,7 @@ namespace BulkLoader
     public long ctrlID;
     public Com.Jaldenex.WorkSite.weldaVo.AttributeID attrID;
     public long ctrlRelated;
-    public CtrlTyle ctrlType;
+    public CtrlType ctrlType;
     public Boolean enableFlag;
   }
 

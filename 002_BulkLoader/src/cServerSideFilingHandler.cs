@@ -46,45 +46,45 @@ namespace BulkLoader
         /// </summary>
         private XItem[] nID =
         {
-        new XItem() {ctrlID = DlgResources.CDATABASE, attrID = AttributeID.nrDatabase, ctrlRelated = 0L, ctrlType = CtrlTyle.nrtCombo, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.CDOCNAME, attrID = AttributeID.nrDescription, ctrlRelated = 0L, ctrlType = CtrlTyle.nrtText, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.CALIAS, attrID = AttributeID.nrName, ctrlRelated = 0L, ctrlType = CtrlTyle.nrtText, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.CAUTHOR, attrID = AttributeID.nrAuthor, ctrlRelated = DlgResources.NEWDOC_AUTHOR_DESCRPT, ctrlType = CtrlTyle.nrtText, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.COP, attrID = AttributeID.nrOperator, ctrlRelated = DlgResources.NEWDOC_OP_DESCRPT, ctrlType = CtrlTyle.nrtText, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.CDOCTYPE, attrID = AttributeID.nrType, ctrlRelated = DlgResources.NEWDOC_TYPE_DESCRPT, ctrlType = CtrlTyle.nrtText, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.CCLASS, attrID = AttributeID.nrClass, ctrlRelated = DlgResources.NEWDOC_CLASS_DESCRPT, ctrlType = CtrlTyle.nrtText, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.SUBCLASS, attrID = AttributeID.nrSubClass, ctrlRelated = DlgResources.SUBCLASS_DESCRIPTION, ctrlType = CtrlTyle.nrtText, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.CCUSTOM1, attrID = AttributeID.nrCustom1, ctrlRelated = DlgResources.NEWDOC_CLIENT_DESCRPT, ctrlType = CtrlTyle.nrtText, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.CCUSTOM2, attrID = AttributeID.nrCustom2, ctrlRelated = DlgResources.NEWDOC_MATTER_DESCRPT, ctrlType = CtrlTyle.nrtText, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.CCUSTOM3, attrID = AttributeID.nrCustom3, ctrlRelated = DlgResources.NEWDOC_CUSTOM3_DESCRPT, ctrlType = CtrlTyle.nrtText, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.CCUSTOM4, attrID = AttributeID.nrCustom4, ctrlRelated = DlgResources.NEWDOC_CUSTOM4_DESCRPT, ctrlType = CtrlTyle.nrtText, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.EC5, attrID = AttributeID.nrCustom5, ctrlRelated = DlgResources.NEWDOC_CUSTOM5_DESCRPT, ctrlType = CtrlTyle.nrtText, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.EC6, attrID = AttributeID.nrCustom6, ctrlRelated = DlgResources.NEWDOC_CUSTOM6_DESCRPT, ctrlType = CtrlTyle.nrtText, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.EC7, attrID = AttributeID.nrCustom7, ctrlRelated = DlgResources.NEWDOC_CUSTOM7_DESCRPT, ctrlType = CtrlTyle.nrtText, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.EC8, attrID = AttributeID.nrCustom8, ctrlRelated = DlgResources.NEWDOC_CUSTOM8_DESCRPT, ctrlType = CtrlTyle.nrtText, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.EC9, attrID = AttributeID.nrCustom9, ctrlRelated = DlgResources.NEWDOC_CUSTOM9_DESCRPT, ctrlType = CtrlTyle.nrtText, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.EC10, attrID = AttributeID.nrCustom10, ctrlRelated = DlgResources.NEWDOC_CUSTOM10_DESCRPT, ctrlType = CtrlTyle.nrtText, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.EC11, attrID = AttributeID.nrCustom11, ctrlRelated = DlgResources.NEWDOC_CUSTOM11_DESCRPT, ctrlType = CtrlTyle.nrtText, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.EC12, attrID = AttributeID.nrCustom12, ctrlRelated = DlgResources.NEWDOC_CUSTOM12_DESCRPT, ctrlType = CtrlTyle.nrtText, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.EC13, attrID = AttributeID.nrCustom13, ctrlRelated = 0L, ctrlType = CtrlTyle.nrtText, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.EC14, attrID = AttributeID.nrCustom14, ctrlRelated = 0L, ctrlType = CtrlTyle.nrtText, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.EC15, attrID = AttributeID.nrCustom15, ctrlRelated = 0L, ctrlType = CtrlTyle.nrtText, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.EC16, attrID = AttributeID.nrCustom16, ctrlRelated = 0L, ctrlType = CtrlTyle.nrtText, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.PRACTICE, attrID = AttributeID.nrCustom29, ctrlRelated = DlgResources.PRACTICE_DESCRIPTION, ctrlType = CtrlTyle.nrtText, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.SUBPRACTICE, attrID = AttributeID.nrCustom30, ctrlRelated = DlgResources.SUBPRACTICE_DESCRIPTION, ctrlType = CtrlTyle.nrtText, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.EDEFAULTSECURITY, attrID = AttributeID.nrDefaultSecurity, ctrlRelated = 0L, ctrlType = CtrlTyle.nrtCombo, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.EC17, attrID = AttributeID.nrCustom17, ctrlRelated = 0L, ctrlType = CtrlTyle.nrtLong, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.EC18, attrID = AttributeID.nrCustom18, ctrlRelated = 0L, ctrlType = CtrlTyle.nrtLong, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.EC19, attrID = AttributeID.nrCustom19, ctrlRelated = 0L, ctrlType = CtrlTyle.nrtLong, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.EC20, attrID = AttributeID.nrCustom20, ctrlRelated = 0L, ctrlType = CtrlTyle.nrtLong, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.EC25, attrID = AttributeID.nrCustom25, ctrlRelated = 0L, ctrlType = CtrlTyle.nrtBool, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.EC26, attrID = AttributeID.nrCustom26, ctrlRelated = 0L, ctrlType = CtrlTyle.nrtBool, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.EC27, attrID = AttributeID.nrCustom27, ctrlRelated = 0L, ctrlType = CtrlTyle.nrtBool, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.EC28, attrID = AttributeID.nrCustom28, ctrlRelated = 0L, ctrlType = CtrlTyle.nrtBool, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.QCFR21, attrID = AttributeID.nrCustom21, ctrlRelated = 0L, ctrlType = CtrlTyle.nrtDate, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.QCTO21, attrID = AttributeID.nrCustom22, ctrlRelated = 0L, ctrlType = CtrlTyle.nrtDate, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.QCFR22, attrID = AttributeID.nrCustom23, ctrlRelated = 0L, ctrlType = CtrlTyle.nrtDate, enableFlag = true},
-        new XItem() {ctrlID = DlgResources.QCTO22, attrID = AttributeID.nrCustom24, ctrlRelated = 0L, ctrlType = CtrlTyle.nrtDate, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.CDATABASE, attrID = AttributeID.nrDatabase, ctrlRelated = 0L, ctrlType = CtrlType.nrtCombo, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.CDOCNAME, attrID = AttributeID.nrDescription, ctrlRelated = 0L, ctrlType = CtrlType.nrtText, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.CALIAS, attrID = AttributeID.nrName, ctrlRelated = 0L, ctrlType = CtrlType.nrtText, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.CAUTHOR, attrID = AttributeID.nrAuthor, ctrlRelated = DlgResources.NEWDOC_AUTHOR_DESCRPT, ctrlType = CtrlType.nrtText, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.COP, attrID = AttributeID.nrOperator, ctrlRelated = DlgResources.NEWDOC_OP_DESCRPT, ctrlType = CtrlType.nrtText, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.CDOCTYPE, attrID = AttributeID.nrType, ctrlRelated = DlgResources.NEWDOC_TYPE_DESCRPT, ctrlType = CtrlType.nrtText, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.CCLASS, attrID = AttributeID.nrClass, ctrlRelated = DlgResources.NEWDOC_CLASS_DESCRPT, ctrlType = CtrlType.nrtText, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.SUBCLASS, attrID = AttributeID.nrSubClass, ctrlRelated = DlgResources.SUBCLASS_DESCRIPTION, ctrlType = CtrlType.nrtText, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.CCUSTOM1, attrID = AttributeID.nrCustom1, ctrlRelated = DlgResources.NEWDOC_CLIENT_DESCRPT, ctrlType = CtrlType.nrtText, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.CCUSTOM2, attrID = AttributeID.nrCustom2, ctrlRelated = DlgResources.NEWDOC_MATTER_DESCRPT, ctrlType = CtrlType.nrtText, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.CCUSTOM3, attrID = AttributeID.nrCustom3, ctrlRelated = DlgResources.NEWDOC_CUSTOM3_DESCRPT, ctrlType = CtrlType.nrtText, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.CCUSTOM4, attrID = AttributeID.nrCustom4, ctrlRelated = DlgResources.NEWDOC_CUSTOM4_DESCRPT, ctrlType = CtrlType.nrtText, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.EC5, attrID = AttributeID.nrCustom5, ctrlRelated = DlgResources.NEWDOC_CUSTOM5_DESCRPT, ctrlType = CtrlType.nrtText, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.EC6, attrID = AttributeID.nrCustom6, ctrlRelated = DlgResources.NEWDOC_CUSTOM6_DESCRPT, ctrlType = CtrlType.nrtText, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.EC7, attrID = AttributeID.nrCustom7, ctrlRelated = DlgResources.NEWDOC_CUSTOM7_DESCRPT, ctrlType = CtrlType.nrtText, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.EC8, attrID = AttributeID.nrCustom8, ctrlRelated = DlgResources.NEWDOC_CUSTOM8_DESCRPT, ctrlType = CtrlType.nrtText, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.EC9, attrID = AttributeID.nrCustom9, ctrlRelated = DlgResources.NEWDOC_CUSTOM9_DESCRPT, ctrlType = CtrlType.nrtText, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.EC10, attrID = AttributeID.nrCustom10, ctrlRelated = DlgResources.NEWDOC_CUSTOM10_DESCRPT, ctrlType = CtrlType.nrtText, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.EC11, attrID = AttributeID.nrCustom11, ctrlRelated = DlgResources.NEWDOC_CUSTOM11_DESCRPT, ctrlType = CtrlType.nrtText, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.EC12, attrID = AttributeID.nrCustom12, ctrlRelated = DlgResources.NEWDOC_CUSTOM12_DESCRPT, ctrlType = CtrlType.nrtText, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.EC13, attrID = AttributeID.nrCustom13, ctrlRelated = 0L, ctrlType = CtrlType.nrtText, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.EC14, attrID = AttributeID.nrCustom14, ctrlRelated = 0L, ctrlType = CtrlType.nrtText, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.EC15, attrID = AttributeID.nrCustom15, ctrlRelated = 0L, ctrlType = CtrlType.nrtText, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.EC16, attrID = AttributeID.nrCustom16, ctrlRelated = 0L, ctrlType = CtrlType.nrtText, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.PRACTICE, attrID = AttributeID.nrCustom29, ctrlRelated = DlgResources.PRACTICE_DESCRIPTION, ctrlType = CtrlType.nrtText, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.SUBPRACTICE, attrID = AttributeID.nrCustom30, ctrlRelated = DlgResources.SUBPRACTICE_DESCRIPTION, ctrlType = CtrlType.nrtText, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.EDEFAULTSECURITY, attrID = AttributeID.nrDefaultSecurity, ctrlRelated = 0L, ctrlType = CtrlType.nrtCombo, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.EC17, attrID = AttributeID.nrCustom17, ctrlRelated = 0L, ctrlType = CtrlType.nrtLong, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.EC18, attrID = AttributeID.nrCustom18, ctrlRelated = 0L, ctrlType = CtrlType.nrtLong, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.EC19, attrID = AttributeID.nrCustom19, ctrlRelated = 0L, ctrlType = CtrlType.nrtLong, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.EC20, attrID = AttributeID.nrCustom20, ctrlRelated = 0L, ctrlType = CtrlType.nrtLong, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.EC25, attrID = AttributeID.nrCustom25, ctrlRelated = 0L, ctrlType = CtrlType.nrtBool, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.EC26, attrID = AttributeID.nrCustom26, ctrlRelated = 0L, ctrlType = CtrlType.nrtBool, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.EC27, attrID = AttributeID.nrCustom27, ctrlRelated = 0L, ctrlType = CtrlType.nrtBool, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.EC28, attrID = AttributeID.nrCustom28, ctrlRelated = 0L, ctrlType = CtrlType.nrtBool, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.QCFR21, attrID = AttributeID.nrCustom21, ctrlRelated = 0L, ctrlType = CtrlType.nrtDate, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.QCTO21, attrID = AttributeID.nrCustom22, ctrlRelated = 0L, ctrlType = CtrlType.nrtDate, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.QCFR22, attrID = AttributeID.nrCustom23, ctrlRelated = 0L, ctrlType = CtrlType.nrtDate, enableFlag = true},
+        new XItem() {ctrlID = DlgResources.QCTO22, attrID = AttributeID.nrCustom24, ctrlRelated = 0L, ctrlType = CtrlType.nrtDate, enableFlag = true},
         };
 
         /// <summary>
@@ -456,14 +456,14 @@ namespace BulkLoader
                 // anyway by the type check.
                 for (int i = 1; i < itemCount; i++)
                 {
-                    if ((nID[i].ctrlType == CtrlTyle.nrtText) || (nID[i].ctrlType == CtrlTyle.nrtLong) || (nID[i].ctrlType == CtrlTyle.nrtDate)
-                        || (nID[i].ctrlType == CtrlTyle.nrtBool))
+                    if ((nID[i].ctrlType == CtrlType.nrtText) || (nID[i].ctrlType == CtrlType.nrtLong) || (nID[i].ctrlType == CtrlType.nrtDate)
+                        || (nID[i].ctrlType == CtrlType.nrtBool))
                     {
                         string sCtl = nID[i].ctrlID.ToString();
                         string svalue = oOptions.QueryDefaultEmailProp(sCtl);
                         if (svalue.Length > 0)
                         {
-                            if (nID[i].ctrlType == CtrlTyle.nrtDate)
+                            if (nID[i].ctrlType == CtrlType.nrtDate)
                             {
                                 // DateTime.Parse uses the current culture and throws on bad input,
                                 // which aborts the remaining defaults and makes the method return
@@ -471,9 +471,9 @@ namespace BulkLoader
                                 DateTime d = DateTime.Parse(svalue);
                                 SetProfileAttribute(ref oFilingRequest, (imProfileAttributeID)nID[i].attrID, d);
                             }
-                            else if (nID[i].ctrlType == CtrlTyle.nrtBool)
+                            else if (nID[i].ctrlType == CtrlType.nrtBool)
                                 SetProfileAttribute(ref oFilingRequest, (imProfileAttributeID)nID[i].attrID, ConvertStringToBool(svalue));
-                            else if (nID[i].ctrlType == CtrlTyle.nrtLong)
+                            else if (nID[i].ctrlType == CtrlType.nrtLong)
                                 SetProfileAttribute(ref oFilingRequest, (imProfileAttributeID)nID[i].attrID, ConvertStringToInt(svalue));
                             else if (nID[i].attrID != AttributeID.nrAuthor)
                                 SetProfileAttribute(ref oFilingRequest, (imProfileAttributeID)nID[i].attrID, svalue);

@@ -39,25 +39,25 @@ namespace weldaVo.Worksite.Common.EmailAssist
         private static XItem[] ProfileFields()
         {
             System.Collections.Generic.List<XItem> items = new System.Collections.Generic.List<XItem>();
-            items.Add(Item(0, imProfileAttributeID.imProfileDescription, CtrlTyle.nrtText));
-            items.Add(Item(DlgResources.IDDESCRIPT_CAPTION, imProfileAttributeID.imProfileDescription, CtrlTyle.nrtText));
-            items.Add(Item(DlgResources.IDAUTHOR_CAPTION, imProfileAttributeID.imProfileAuthor, CtrlTyle.nrtText));
-            items.Add(Item(DlgResources.IDOPERATOR_CAPTION, imProfileAttributeID.imProfileOperator, CtrlTyle.nrtText));
-            items.Add(Item(DlgResources.IDCLASS_CAPTION, imProfileAttributeID.imProfileClass, CtrlTyle.nrtText));
+            items.Add(Item(0, imProfileAttributeID.imProfileDescription, CtrlType.nrtText));
+            items.Add(Item(DlgResources.IDDESCRIPT_CAPTION, imProfileAttributeID.imProfileDescription, CtrlType.nrtText));
+            items.Add(Item(DlgResources.IDAUTHOR_CAPTION, imProfileAttributeID.imProfileAuthor, CtrlType.nrtText));
+            items.Add(Item(DlgResources.IDOPERATOR_CAPTION, imProfileAttributeID.imProfileOperator, CtrlType.nrtText));
+            items.Add(Item(DlgResources.IDCLASS_CAPTION, imProfileAttributeID.imProfileClass, CtrlType.nrtText));
             for (int i = 1; i <= 30; i++)
             {
                 // custom 1-16 and 29-30 hold text, 17-20 numbers, 21-24 dates, 25-28 yes/no
-                CtrlTyle kind = (i >= 17 && i <= 20) ? CtrlTyle.nrtLong
-                    : (i >= 21 && i <= 24) ? CtrlTyle.nrtDate
-                    : (i >= 25 && i <= 28) ? CtrlTyle.nrtBool
-                    : CtrlTyle.nrtText;
+                CtrlType kind = (i >= 17 && i <= 20) ? CtrlType.nrtLong
+                    : (i >= 21 && i <= 24) ? CtrlType.nrtDate
+                    : (i >= 25 && i <= 28) ? CtrlType.nrtBool
+                    : CtrlType.nrtText;
                 imProfileAttributeID attr = (imProfileAttributeID)((int)imProfileAttributeID.imProfileCustom1 + i - 1);
                 items.Add(Item(DlgResources.ID_CUS1CAP + i - 1, attr, kind));
             }
             return items.ToArray();
         }
 
-        private static XItem Item(long ctrlID, imProfileAttributeID attrID, CtrlTyle kind)
+        private static XItem Item(long ctrlID, imProfileAttributeID attrID, CtrlType kind)
         {
             XItem item = new XItem();
             item.ctrlID = ctrlID;

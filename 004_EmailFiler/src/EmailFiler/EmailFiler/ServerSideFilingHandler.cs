@@ -32,7 +32,7 @@ namespace EmailFiler.EmailFiler
         /// Kind of value a profile field holds; SetProfile uses it to pick how a registry string is
         /// converted.
         /// </summary>
-        public enum CtrlTyle
+        public enum CtrlType
         {
             nrtText = 0,
             nrtLong,
@@ -50,7 +50,7 @@ namespace EmailFiler.EmailFiler
             public long ctrlID;
             public weldaVo.AttributeID attrID;
             public long ctrlRelated;
-            public CtrlTyle ctrlType;
+            public CtrlType ctrlType;
             public Boolean enableFlag;
         };
 
@@ -59,65 +59,65 @@ namespace EmailFiler.EmailFiler
         /// are also passed over, so only text, long, bool and date rows take registry defaults.
         /// </summary>
         private XItem[] nID = new XItem[]{
-        new XItem(){ctrlID =DlgResources.CDATABASE ,attrID =weldaVo.AttributeID.imProfileDatabase ,ctrlRelated=0,ctrlType =CtrlTyle.nrtCombo,enableFlag =true },
-        new XItem(){ctrlID =DlgResources.CDOCNAME ,attrID =weldaVo.AttributeID.imProfileDescription ,ctrlRelated=0,ctrlType =CtrlTyle.nrtText,enableFlag =true },
-        new XItem(){ctrlID =DlgResources.CALIAS ,attrID =weldaVo.AttributeID.imProfileName ,ctrlRelated=0,ctrlType =CtrlTyle.nrtText,enableFlag =true },
+        new XItem(){ctrlID =DlgResources.CDATABASE ,attrID =weldaVo.AttributeID.imProfileDatabase ,ctrlRelated=0,ctrlType =CtrlType.nrtCombo,enableFlag =true },
+        new XItem(){ctrlID =DlgResources.CDOCNAME ,attrID =weldaVo.AttributeID.imProfileDescription ,ctrlRelated=0,ctrlType =CtrlType.nrtText,enableFlag =true },
+        new XItem(){ctrlID =DlgResources.CALIAS ,attrID =weldaVo.AttributeID.imProfileName ,ctrlRelated=0,ctrlType =CtrlType.nrtText,enableFlag =true },
         new XItem(){ctrlID =DlgResources.CAUTHOR ,attrID =weldaVo.AttributeID.imProfileAuthor ,ctrlRelated=DlgResources.NEWDOC_AUTHOR_DESCRPT,ctrlType =
-        CtrlTyle.nrtText,enableFlag =true },
-        new XItem(){ctrlID =DlgResources.COP ,attrID =weldaVo.AttributeID.imProfileOperator ,ctrlRelated=DlgResources.NEWDOC_OP_DESCRPT,ctrlType =CtrlTyle.
+        CtrlType.nrtText,enableFlag =true },
+        new XItem(){ctrlID =DlgResources.COP ,attrID =weldaVo.AttributeID.imProfileOperator ,ctrlRelated=DlgResources.NEWDOC_OP_DESCRPT,ctrlType =CtrlType.
         nrtText,enableFlag =true },
-        new XItem(){ctrlID =DlgResources.CDOCTYPE,attrID =weldaVo.AttributeID.imProfileType,ctrlRelated=DlgResources.NEWDOC_TYPE_DESCRPT ,ctrlType =CtrlTyle.
+        new XItem(){ctrlID =DlgResources.CDOCTYPE,attrID =weldaVo.AttributeID.imProfileType,ctrlRelated=DlgResources.NEWDOC_TYPE_DESCRPT ,ctrlType =CtrlType.
         nrtText,enableFlag =true },
         new XItem(){ctrlID =DlgResources.CCLASS ,attrID =weldaVo.AttributeID.imProfileClass ,ctrlRelated=DlgResources.NEWDOC_CLASS_DESCRPT,ctrlType =
-        CtrlTyle.nrtText,enableFlag =true },
+        CtrlType.nrtText,enableFlag =true },
         new XItem(){ctrlID =DlgResources.SUBCLASS ,attrID =weldaVo.AttributeID.imProfileSubclass ,ctrlRelated=DlgResources.SUBCLASS_DESCRIPTION,ctrlType =
-        CtrlTyle.nrtText,enableFlag =true },
-        new XItem(){ctrlID =DlgResources.CCUSTOM1 ,attrID =weldaVo.AttributeID.imProfileCustom1 ,ctrlRelated=DlgResources.NEWDOC_CLIENT_DESCRPT ,ctrlType =CtrlTyle.
+        CtrlType.nrtText,enableFlag =true },
+        new XItem(){ctrlID =DlgResources.CCUSTOM1 ,attrID =weldaVo.AttributeID.imProfileCustom1 ,ctrlRelated=DlgResources.NEWDOC_CLIENT_DESCRPT ,ctrlType =CtrlType.
         nrtText,enableFlag =true },
-        new XItem(){ctrlID =DlgResources.CCUSTOM2 ,attrID =weldaVo.AttributeID.imProfileCustom2 ,ctrlRelated=DlgResources.NEWDOC_MATTER_DESCRPT ,ctrlType =CtrlTyle.
+        new XItem(){ctrlID =DlgResources.CCUSTOM2 ,attrID =weldaVo.AttributeID.imProfileCustom2 ,ctrlRelated=DlgResources.NEWDOC_MATTER_DESCRPT ,ctrlType =CtrlType.
         nrtText,enableFlag =true},
         new XItem(){ctrlID =DlgResources.CCUSTOM3 ,attrID =weldaVo.AttributeID.imProfileCustom3 ,ctrlRelated=DlgResources.NEWDOC_CUSTOM3_DESCRPT,ctrlType =
-        CtrlTyle.nrtText,enableFlag =true},
+        CtrlType.nrtText,enableFlag =true},
         new XItem(){ctrlID =DlgResources.CCUSTOM4 ,attrID =weldaVo.AttributeID.imProfileCustom4 ,ctrlRelated=DlgResources.NEWDOC_CUSTOM4_DESCRPT,ctrlType =
-        CtrlTyle.nrtText,enableFlag =true},
-        new XItem(){ctrlID =DlgResources.EC5 ,attrID =weldaVo.AttributeID.imProfileCustom5 ,ctrlRelated=DlgResources.NEWDOC_CUSTOM5_DESCRPT ,ctrlType =CtrlTyle.
+        CtrlType.nrtText,enableFlag =true},
+        new XItem(){ctrlID =DlgResources.EC5 ,attrID =weldaVo.AttributeID.imProfileCustom5 ,ctrlRelated=DlgResources.NEWDOC_CUSTOM5_DESCRPT ,ctrlType =CtrlType.
         nrtText,enableFlag =true},
-        new XItem(){ctrlID =DlgResources.EC6 ,attrID =weldaVo.AttributeID.imProfileCustom6 ,ctrlRelated=DlgResources.NEWDOC_CUSTOM6_DESCRPT ,ctrlType =CtrlTyle.
+        new XItem(){ctrlID =DlgResources.EC6 ,attrID =weldaVo.AttributeID.imProfileCustom6 ,ctrlRelated=DlgResources.NEWDOC_CUSTOM6_DESCRPT ,ctrlType =CtrlType.
         nrtText,enableFlag =true},
-        new XItem(){ctrlID =DlgResources.EC7 ,attrID =weldaVo.AttributeID.imProfileCustom7 ,ctrlRelated=DlgResources.NEWDOC_CUSTOM7_DESCRPT ,ctrlType =CtrlTyle.
+        new XItem(){ctrlID =DlgResources.EC7 ,attrID =weldaVo.AttributeID.imProfileCustom7 ,ctrlRelated=DlgResources.NEWDOC_CUSTOM7_DESCRPT ,ctrlType =CtrlType.
         nrtText,enableFlag =true},
-        new XItem(){ctrlID =DlgResources.EC8 ,attrID =weldaVo.AttributeID.imProfileCustom8 ,ctrlRelated=DlgResources.NEWDOC_CUSTOM8_DESCRPT ,ctrlType =CtrlTyle.
+        new XItem(){ctrlID =DlgResources.EC8 ,attrID =weldaVo.AttributeID.imProfileCustom8 ,ctrlRelated=DlgResources.NEWDOC_CUSTOM8_DESCRPT ,ctrlType =CtrlType.
         nrtText,enableFlag =true},
-        new XItem(){ctrlID =DlgResources.EC9 ,attrID =weldaVo.AttributeID.imProfileCustom9 ,ctrlRelated=DlgResources.NEWDOC_CUSTOM9_DESCRPT ,ctrlType =CtrlTyle.
+        new XItem(){ctrlID =DlgResources.EC9 ,attrID =weldaVo.AttributeID.imProfileCustom9 ,ctrlRelated=DlgResources.NEWDOC_CUSTOM9_DESCRPT ,ctrlType =CtrlType.
         nrtText,enableFlag =true},
         new XItem(){ctrlID =DlgResources.EC10 ,attrID =weldaVo.AttributeID.imProfileCustom10 ,ctrlRelated=DlgResources.NEWDOC_CUSTOM10_DESCRPT,ctrlType =
-        CtrlTyle.nrtText,enableFlag =true},
+        CtrlType.nrtText,enableFlag =true},
         new XItem(){ctrlID =DlgResources.EC11 ,attrID =weldaVo.AttributeID.imProfileCustom11 ,ctrlRelated=DlgResources.NEWDOC_CUSTOM11_DESCRPT,ctrlType =
-        CtrlTyle.nrtText,enableFlag =true},
+        CtrlType.nrtText,enableFlag =true},
         new XItem(){ctrlID =DlgResources.EC12 ,attrID =weldaVo.AttributeID.imProfileCustom12 ,ctrlRelated=DlgResources.NEWDOC_CUSTOM12_DESCRPT,ctrlType =
-        CtrlTyle.nrtText,enableFlag =true},
-        new XItem(){ctrlID =DlgResources.EC13 ,attrID =weldaVo.AttributeID.imProfileCustom13 ,ctrlRelated=0 ,ctrlType =CtrlTyle.nrtText,enableFlag =true},
-        new XItem(){ctrlID =DlgResources.EC14 ,attrID =weldaVo.AttributeID.imProfileCustom14 ,ctrlRelated=0 ,ctrlType =CtrlTyle.nrtText,enableFlag =true},
-        new XItem(){ctrlID =DlgResources.EC15 ,attrID =weldaVo.AttributeID.imProfileCustom15 ,ctrlRelated=0 ,ctrlType =CtrlTyle.nrtText,enableFlag =true},
-        new XItem(){ctrlID =DlgResources.EC16 ,attrID =weldaVo.AttributeID.imProfileCustom16 ,ctrlRelated=0 ,ctrlType =CtrlTyle.nrtText,enableFlag =true},
+        CtrlType.nrtText,enableFlag =true},
+        new XItem(){ctrlID =DlgResources.EC13 ,attrID =weldaVo.AttributeID.imProfileCustom13 ,ctrlRelated=0 ,ctrlType =CtrlType.nrtText,enableFlag =true},
+        new XItem(){ctrlID =DlgResources.EC14 ,attrID =weldaVo.AttributeID.imProfileCustom14 ,ctrlRelated=0 ,ctrlType =CtrlType.nrtText,enableFlag =true},
+        new XItem(){ctrlID =DlgResources.EC15 ,attrID =weldaVo.AttributeID.imProfileCustom15 ,ctrlRelated=0 ,ctrlType =CtrlType.nrtText,enableFlag =true},
+        new XItem(){ctrlID =DlgResources.EC16 ,attrID =weldaVo.AttributeID.imProfileCustom16 ,ctrlRelated=0 ,ctrlType =CtrlType.nrtText,enableFlag =true},
         new XItem(){ctrlID =DlgResources.PRACTICE ,attrID =weldaVo.AttributeID.imProfileCustom29 ,ctrlRelated=DlgResources.PRACTICE_DESCRIPTION,ctrlType =
-        CtrlTyle.nrtText,enableFlag =true },
+        CtrlType.nrtText,enableFlag =true },
         new XItem(){ctrlID =DlgResources.SUBPRACTICE ,attrID =weldaVo.AttributeID.imProfileCustom30 ,ctrlRelated=DlgResources.SUBPRACTICE_DESCRIPTION,ctrlType =
-        CtrlTyle.nrtText,enableFlag =true},
-        new XItem(){ctrlID =DlgResources.EDEFAULTSECURITY ,attrID =weldaVo.AttributeID.imProfileDefaultSecurity,ctrlRelated=0 ,ctrlType =CtrlTyle.nrtCombo,
+        CtrlType.nrtText,enableFlag =true},
+        new XItem(){ctrlID =DlgResources.EDEFAULTSECURITY ,attrID =weldaVo.AttributeID.imProfileDefaultSecurity,ctrlRelated=0 ,ctrlType =CtrlType.nrtCombo,
             enableFlag =true},
-        new XItem(){ctrlID =DlgResources.EC17 ,attrID =weldaVo.AttributeID.imProfileCustom17 ,ctrlRelated=0 ,ctrlType =CtrlTyle.nrtLong,enableFlag =true},
-        new XItem(){ctrlID =DlgResources.EC18 ,attrID =weldaVo.AttributeID.imProfileCustom18 ,ctrlRelated=0 ,ctrlType =CtrlTyle.nrtLong,enableFlag =true},
-        new XItem(){ctrlID =DlgResources.EC19 ,attrID =weldaVo.AttributeID.imProfileCustom19 ,ctrlRelated=0 ,ctrlType =CtrlTyle.nrtLong,enableFlag =true},
-        new XItem(){ctrlID =DlgResources.EC20 ,attrID =weldaVo.AttributeID.imProfileCustom20 ,ctrlRelated=0 ,ctrlType =CtrlTyle.nrtLong,enableFlag =true},
-        new XItem(){ctrlID =DlgResources.EC25 ,attrID =weldaVo.AttributeID.imProfileCustom25 ,ctrlRelated=0 ,ctrlType =CtrlTyle.nrtBool,enableFlag =true},
-        new XItem(){ctrlID =DlgResources.EC26 ,attrID =weldaVo.AttributeID.imProfileCustom26 ,ctrlRelated=0 ,ctrlType =CtrlTyle.nrtBool,enableFlag =true},
-        new XItem(){ctrlID =DlgResources.EC27 ,attrID =weldaVo.AttributeID.imProfileCustom27 ,ctrlRelated=0 ,ctrlType =CtrlTyle.nrtBool,enableFlag =true},
-        new XItem(){ctrlID =DlgResources.EC28 ,attrID =weldaVo.AttributeID.imProfileCustom28 ,ctrlRelated=0 ,ctrlType =CtrlTyle.nrtBool,enableFlag =true},
-        new XItem(){ctrlID =DlgResources.QCFR21 ,attrID =weldaVo.AttributeID.imProfileCustom21 ,ctrlRelated=0 ,ctrlType =CtrlTyle.nrtDate,enableFlag =true},
-        new XItem(){ctrlID =DlgResources.QCTO21 ,attrID =weldaVo.AttributeID.imProfileCustom22 ,ctrlRelated=0 ,ctrlType =CtrlTyle.nrtDate,enableFlag =true},
-        new XItem(){ctrlID =DlgResources.QCFR22 ,attrID =weldaVo.AttributeID.imProfileCustom23 ,ctrlRelated=0 ,ctrlType =CtrlTyle.nrtDate,enableFlag =true},
-        new XItem(){ctrlID =DlgResources.QCTO22,attrID =weldaVo.AttributeID.imProfileCustom24 ,ctrlRelated=0 ,ctrlType =CtrlTyle.nrtDate,enableFlag =true}};
+        new XItem(){ctrlID =DlgResources.EC17 ,attrID =weldaVo.AttributeID.imProfileCustom17 ,ctrlRelated=0 ,ctrlType =CtrlType.nrtLong,enableFlag =true},
+        new XItem(){ctrlID =DlgResources.EC18 ,attrID =weldaVo.AttributeID.imProfileCustom18 ,ctrlRelated=0 ,ctrlType =CtrlType.nrtLong,enableFlag =true},
+        new XItem(){ctrlID =DlgResources.EC19 ,attrID =weldaVo.AttributeID.imProfileCustom19 ,ctrlRelated=0 ,ctrlType =CtrlType.nrtLong,enableFlag =true},
+        new XItem(){ctrlID =DlgResources.EC20 ,attrID =weldaVo.AttributeID.imProfileCustom20 ,ctrlRelated=0 ,ctrlType =CtrlType.nrtLong,enableFlag =true},
+        new XItem(){ctrlID =DlgResources.EC25 ,attrID =weldaVo.AttributeID.imProfileCustom25 ,ctrlRelated=0 ,ctrlType =CtrlType.nrtBool,enableFlag =true},
+        new XItem(){ctrlID =DlgResources.EC26 ,attrID =weldaVo.AttributeID.imProfileCustom26 ,ctrlRelated=0 ,ctrlType =CtrlType.nrtBool,enableFlag =true},
+        new XItem(){ctrlID =DlgResources.EC27 ,attrID =weldaVo.AttributeID.imProfileCustom27 ,ctrlRelated=0 ,ctrlType =CtrlType.nrtBool,enableFlag =true},
+        new XItem(){ctrlID =DlgResources.EC28 ,attrID =weldaVo.AttributeID.imProfileCustom28 ,ctrlRelated=0 ,ctrlType =CtrlType.nrtBool,enableFlag =true},
+        new XItem(){ctrlID =DlgResources.QCFR21 ,attrID =weldaVo.AttributeID.imProfileCustom21 ,ctrlRelated=0 ,ctrlType =CtrlType.nrtDate,enableFlag =true},
+        new XItem(){ctrlID =DlgResources.QCTO21 ,attrID =weldaVo.AttributeID.imProfileCustom22 ,ctrlRelated=0 ,ctrlType =CtrlType.nrtDate,enableFlag =true},
+        new XItem(){ctrlID =DlgResources.QCFR22 ,attrID =weldaVo.AttributeID.imProfileCustom23 ,ctrlRelated=0 ,ctrlType =CtrlType.nrtDate,enableFlag =true},
+        new XItem(){ctrlID =DlgResources.QCTO22,attrID =weldaVo.AttributeID.imProfileCustom24 ,ctrlRelated=0 ,ctrlType =CtrlType.nrtDate,enableFlag =true}};
 
         #endregion
 
@@ -295,10 +295,10 @@ namespace EmailFiler.EmailFiler
 
                 for (int i = 1; i < iSize; i++)
                 {
-                    if ((nID[i].ctrlType == CtrlTyle.nrtText)
-                        || (nID[i].ctrlType == CtrlTyle.nrtDate)
-                        || (nID[i].ctrlType == CtrlTyle.nrtLong)
-                        || (nID[i].ctrlType == CtrlTyle.nrtBool))
+                    if ((nID[i].ctrlType == CtrlType.nrtText)
+                        || (nID[i].ctrlType == CtrlType.nrtDate)
+                        || (nID[i].ctrlType == CtrlType.nrtLong)
+                        || (nID[i].ctrlType == CtrlType.nrtBool))
                     {
 
                         string sName = nID[i].ctrlID.ToString();
@@ -309,18 +309,18 @@ namespace EmailFiler.EmailFiler
                         // applies.
                         if (sValue.Length > 0)
                         {
-                            if (nID[i].ctrlType == CtrlTyle.nrtDate)
+                            if (nID[i].ctrlType == CtrlType.nrtDate)
                             {
                                 // A date that does not parse throws here and ends the whole loop,
                                 // so any later fields are left unset.
                                 DateTime dt = DateTime.Parse(sValue);
                                 SetProfileAttribute(ref oFilingRequest, (weldaVo.imProfileAttributeID)nID[i].attrID, (object)dt);
                             }
-                            else if (nID[i].ctrlType == CtrlTyle.nrtBool)
+                            else if (nID[i].ctrlType == CtrlType.nrtBool)
                             {
                                 SetProfileAttribute(ref oFilingRequest, (weldaVo.imProfileAttributeID)nID[i].attrID, (object)ConvertStringToBool(sValue));
                             }
-                            else if (nID[i].ctrlType == CtrlTyle.nrtLong)
+                            else if (nID[i].ctrlType == CtrlType.nrtLong)
                             {
                                 SetProfileAttribute(ref oFilingRequest, (weldaVo.imProfileAttributeID)nID[i].attrID, (object)ConvertStringToInt(sValue));
                             }

@@ -209,10 +209,10 @@ namespace weldaVo.Worksite.Common.EmailAssist
                 // Starts at index 1, so the entry at index 0 is never copied.
                 for (int i = 1; i < j; i++)
                 {
-                    if ((int)nID[i].ctrlType == (int)CtrlTyle.nrtText ||
-                        nID[i].ctrlType == CtrlTyle.nrtLong ||
-                        nID[i].ctrlType == CtrlTyle.nrtDate ||
-                        nID[i].ctrlType == CtrlTyle.nrtBool)
+                    if ((int)nID[i].ctrlType == (int)CtrlType.nrtText ||
+                        nID[i].ctrlType == CtrlType.nrtLong ||
+                        nID[i].ctrlType == CtrlType.nrtDate ||
+                        nID[i].ctrlType == CtrlType.nrtBool)
                     {
                         string sCtrl = nID[i].ctrlID.ToString();
                         string sText = "";
@@ -236,18 +236,18 @@ namespace weldaVo.Worksite.Common.EmailAssist
                         if (sText.Length > 0)
                         {
                             // handle by attribute type  0 = attribute text 1 = long 2 = bool 3 = date
-                            if (nID[i].ctrlType == CtrlTyle.nrtDate)
+                            if (nID[i].ctrlType == CtrlType.nrtDate)
                             {
                                 // A date that does not parse throws into the outer catch and ends
                                 // the copy for the remaining entries.
                                 DateTime oDate = DateTime.Parse(sText);
                                 SetProfileAttribute(ref oFilingRequest, nID[i].attrID, oDate);
                             }
-                            else if (nID[i].ctrlType == CtrlTyle.nrtBool)
+                            else if (nID[i].ctrlType == CtrlType.nrtBool)
                             {
                                 SetProfileAttribute(ref oFilingRequest, nID[i].attrID, ConvertStringToBool(sText));
                             }
-                            else if (nID[i].ctrlType == CtrlTyle.nrtLong)
+                            else if (nID[i].ctrlType == CtrlType.nrtLong)
                             {
                                 SetProfileAttribute(ref oFilingRequest, nID[i].attrID, ConvertStringToInt(sText));
                             }
@@ -322,7 +322,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
         /// <summary>
         /// Picks the conversion used in LoadFolderMapProfile. Combo entries are never copied.
         /// </summary>
-        public enum CtrlTyle
+        public enum CtrlType
         {
             nrtText = 0,			// others
             nrtLong = 1,			// int
@@ -340,7 +340,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
             public long ctrlID;
             public imProfileAttributeID attrID;
             public long ctrlRelated;
-            public CtrlTyle ctrlType;
+            public CtrlType ctrlType;
             public bool enableFlag;
         };
 
