@@ -155,7 +155,7 @@ namespace LNDParser
         private bool IsValidDxl(string dxlPath,ref string tempDxlPath)
         {
             bool rslt = false;
-            string zisstype = string.Empty;
+            string documentNamespace = string.Empty;
             if (System.IO.File.Exists(dxlPath))
             {
                 string tempPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "imanem");
@@ -182,11 +182,11 @@ namespace LNDParser
                         {
                             if (node.Attributes["xmlns"] != null)
                             {
-                                zisstype = node.Attributes["xmlns"].Value;
+                                documentNamespace = node.Attributes["xmlns"].Value;
                             }
                         }
                     }
-                    if (0 == string.Compare(zisstype, NAME_SPACE, true))
+                    if (0 == string.Compare(documentNamespace, NAME_SPACE, true))
                     {
                         rslt = true;
                     }
@@ -377,7 +377,7 @@ namespace LNDParser
                         xmlDom.Load(filename);
                         _filename = filename;
                         XmlNodeList vNodeList = xmlDom.GetElementsByTagName("document");
-                        string zisstype = string.Empty;
+                        string documentNamespace = string.Empty;
                         if (vNodeList.Count > 0)
                         {
                             XmlNode node = vNodeList[0];
@@ -385,11 +385,11 @@ namespace LNDParser
                             {
                                 if (node.Attributes["xmlns"] != null)
                                 {
-                                    zisstype = node.Attributes["xmlns"].Value;
+                                    documentNamespace = node.Attributes["xmlns"].Value;
                                 }
                             }
                         }
-                        if (0 != string.Compare(zisstype, NAME_SPACE, true))
+                        if (0 != string.Compare(documentNamespace, NAME_SPACE, true))
                         {
                             return -1;
                         }
