@@ -1436,19 +1436,19 @@ namespace zalneLio
                 else if ("Subject" == strName)
                 {
                     object tempvar = htInputParams["Subject"];
-                    string strSujnect = "";
+                    string strSubject = "";
                     if (null != tempvar)
                     {
-                        strSujnect = tempvar.ToString();
+                        strSubject = tempvar.ToString();
                     }
                     else
                     {
                         _dbAccessLog.WriteLog(4, "Subject came null.");
                     }
-                    strSujnect = strSujnect.ToLower();
-                    strSujnect = strSujnect.Trim();
-                    _dbAccessLog.WriteLog(4, "Subject : " + strSujnect);
-                    if (3 < strSujnect.Length)
+                    strSubject = strSubject.ToLower();
+                    strSubject = strSubject.Trim();
+                    _dbAccessLog.WriteLog(4, "Subject : " + strSubject);
+                    if (3 < strSubject.Length)
                     {
                         string prefixes = "re:;fw:";
                         RegistryKey keyEfs = Registry.CurrentUser.OpenSubKey("Software\\Jaldenex\\WorkSite\\8.0\\EMM\\Config");
@@ -1466,25 +1466,25 @@ namespace zalneLio
                             {
                                 string strReTail = pref[i];
                                 string strReNonEnglish = pref[i + 1];
-                                string strRemove = strSujnect.Substring(0, strReTail.Length);
+                                string strRemove = strSubject.Substring(0, strReTail.Length);
                                 while (strRemove == strReTail || strRemove == strReNonEnglish) // Assume the prefix is removed from left to right
                                 {
-                                    strSujnect = strSujnect.Substring(strReTail.Length);
-                                    strSujnect = strSujnect.Trim();
-                                    if (strReTail.Length > strSujnect.Length)
+                                    strSubject = strSubject.Substring(strReTail.Length);
+                                    strSubject = strSubject.Trim();
+                                    if (strReTail.Length > strSubject.Length)
                                     {
                                         break;
                                     }
-                                    strRemove = strSujnect.Substring(0, strReTail.Length);
+                                    strRemove = strSubject.Substring(0, strReTail.Length);
                                 }
                             }
                         }
                     }
-                    if (256 < strSujnect.Length)
+                    if (256 < strSubject.Length)
                     {
-                        strSujnect = strSujnect.Substring(0, 256);
+                        strSubject = strSubject.Substring(0, 256);
                     }
-                    strRetVal = strSujnect;
+                    strRetVal = strSubject;
                 }
                 else if ("ConversationThread" == strName)
                 {
