@@ -297,15 +297,15 @@ namespace weldaVo.iwObjects
 		{
 			get
 			{
-				string seltedServerUrl;
-				if (!IsSelectedUrlValid(out seltedServerUrl))
+				string selectedServerUrl;
+				if (!IsSelectedUrlValid(out selectedServerUrl))
 				{
 					return false;
 				}
 
-				if ((ConnectionStatus as ServerConnectionStatus).Url != seltedServerUrl)
+				if ((ConnectionStatus as ServerConnectionStatus).Url != selectedServerUrl)
 				{
-					(ConnectionStatus as ServerConnectionStatus).Url = seltedServerUrl;
+					(ConnectionStatus as ServerConnectionStatus).Url = selectedServerUrl;
 				}
 				return (ConnectionStatus as ServerConnectionStatus).IsServerReachable();
 			}
@@ -315,14 +315,14 @@ namespace weldaVo.iwObjects
 		{
 			get
 			{
-				if (!IsSelectedUrlValid(out var seltedServerUrl))
+				if (!IsSelectedUrlValid(out var selectedServerUrl))
 				{
 					return 0;
 				}
 
-				if ((ConnectionStatus as ServerConnectionStatus).Url != seltedServerUrl)
+				if ((ConnectionStatus as ServerConnectionStatus).Url != selectedServerUrl)
 				{
-					(ConnectionStatus as ServerConnectionStatus).Url = seltedServerUrl;
+					(ConnectionStatus as ServerConnectionStatus).Url = selectedServerUrl;
 				}
 				return (ConnectionStatus as ServerConnectionStatus).LastReachableStatus;
 			}
@@ -1175,41 +1175,41 @@ namespace weldaVo.iwObjects
 		/// <summary>
 		/// Check if  Url is valid or not, otherwise, try get valid url
 		/// </summary>
-		/// <param name="seltedServerUrl"></param>
-		bool IsSelectedUrlValid(out string seltedServerUrl)
+		/// <param name="selectedServerUrl"></param>
+		bool IsSelectedUrlValid(out string selectedServerUrl)
 		{
 			//simply set selted server
-			seltedServerUrl = Url;
-			if (string.IsNullOrEmpty(seltedServerUrl))
+			selectedServerUrl = Url;
+			if (string.IsNullOrEmpty(selectedServerUrl))
 			{
-				seltedServerUrl = RestUrl;
-				if (string.IsNullOrEmpty(seltedServerUrl))
+				selectedServerUrl = RestUrl;
+				if (string.IsNullOrEmpty(selectedServerUrl))
 				{
 					return false;
 				}
 				// With no Url, RestUrl is used and also assigned to Url, which runs the Url setter
 				// and can reset cached state.
-				Url = seltedServerUrl;
+				Url = selectedServerUrl;
 			}
 
 			//update port
 			if (_port == 0)
 			{
 				_port = 443;
-				int nIndex = seltedServerUrl.LastIndexOf(":");
+				int nIndex = selectedServerUrl.LastIndexOf(":");
 				if (nIndex > 0)
 				{
-					var s = seltedServerUrl.Substring(nIndex + 1);
+					var s = selectedServerUrl.Substring(nIndex + 1);
 					if (FileUtil.IsNumeric(s))
 					{
 						_port = (int)Convert.ChangeType(s, typeof(int));
-						seltedServerUrl = seltedServerUrl.Substring(0, nIndex);
+						selectedServerUrl = selectedServerUrl.Substring(0, nIndex);
 						(ConnectionStatus as ServerConnectionStatus).Port = _port;
 					}
 				}
 			}
 
-			if (!UrlUtil.IsValidURL(seltedServerUrl))
+			if (!UrlUtil.IsValidURL(selectedServerUrl))
 			{
 				return false;
 			}
