@@ -1280,16 +1280,16 @@ namespace Jaldenex.Worksite.Offsite
 						ErrorHandling.DisplayError(this.Handle, ValvoDorource.IDS_FAILEDTOGETOFFLINEDB, exp.Message);
 					}
 
-					IManDatabase imdandatabase = imandbase as IManDatabase;
+					IManDatabase imanDatabase = imandbase as IManDatabase;
 
 					try
 					{
 						// Open the document
-						if (imdandatabase != null)
+						if (imanDatabase != null)
 						{
 							// The cast to IOSDocument yields null when the returned document is
 							// not an offline document.
-							offlinedoc = imdandatabase.GetDocument((int)conflict.DocNum, conflict.Version) as IOSDocument;
+							offlinedoc = imanDatabase.GetDocument((int)conflict.DocNum, conflict.Version) as IOSDocument;
 						}
 					}
 					catch (System.Exception exp)
