@@ -351,7 +351,7 @@ namespace Com.Jaldenex.MobileMode.Ops
             // DateTime.Now is only a starting ceiling. Any stored time before now replaces it
             // during the scan.
             DateTime? oldestTime = DateTime.Now;
-            int oldestNumebr = 0;
+            int oldestNumber = 0;
             int oldestVersion = 0;
 
             if (theList.Count > 0)
@@ -360,7 +360,7 @@ namespace Com.Jaldenex.MobileMode.Ops
                 // seed stays at the current time with number and version 0.
                 Document oldestDoc = (Document)theList.ItemByIndex(1);
                 oldestTime = oldestDoc.WorkListEntryTime;
-                oldestNumebr = oldestDoc.Number;
+                oldestNumber = oldestDoc.Number;
                 oldestVersion = oldestDoc.Version;
             }
             bool docExists = false;
@@ -388,7 +388,7 @@ namespace Com.Jaldenex.MobileMode.Ops
                     if (oldestTime > curDoc.WorkListEntryTime)
                     {
                         oldestTime = curDoc.WorkListEntryTime;
-                        oldestNumebr = curDoc.Number;
+                        oldestNumber = curDoc.Number;
                         oldestVersion = curDoc.Version;
                     }
                 }
@@ -408,7 +408,7 @@ namespace Com.Jaldenex.MobileMode.Ops
                 // this database is dropped before the new one is added.
                 if (theList.Count > 60)
                 {
-                    ImanDbUtils.removeFromWorklist(db.Name, userid, oldestNumebr, oldestVersion);
+                    ImanDbUtils.removeFromWorklist(db.Name, userid, oldestNumber, oldestVersion);
                 }
 
                 ImanDbUtils.addToWorklist(db.Name, userid, docToAdd.Number, docToAdd.Version, docToAdd.InternalProfile.InternalOffsiteDocument.MODIFIED_OFFLINE);
