@@ -2249,15 +2249,15 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                 // Adds a history entry to the active file's document after every path that reaches
                 // this point.
                 Com.Jaldenex.WorkSite.weldaVo.IManDocument docInfo = MiscUtil.GetDocumentFromFilename(m_wsFile.FullName) as Com.Jaldenex.WorkSite.weldaVo.IManDocument;
-                Com.Jaldenex.WorkSite.weldaVo.IManHistoryList histoty = docInfo != null ? docInfo.HistoryList : null;
-                if (histoty != null)
+                Com.Jaldenex.WorkSite.weldaVo.IManHistoryList history = docInfo != null ? docInfo.HistoryList : null;
+                if (history != null)
                 {
                     string sHisComment = "Convert to PDF "
                                          + docInfo.Name + " "
                                          + docInfo.Version + " "
                                          + docInfo.Database.Name;
 
-                    histoty.Add(Com.Jaldenex.WorkSite.weldaVo.imHistEvent.imHevtSelect,
+                    history.Add(Com.Jaldenex.WorkSite.weldaVo.imHistEvent.imHevtSelect,
                                        0,
                                        0,
                                        "MS Word",
