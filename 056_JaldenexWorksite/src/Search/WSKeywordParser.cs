@@ -152,7 +152,7 @@ namespace Jaldenex.Worksite.Search
             // so as to clear the duplicate captions.
             InitializeVivisimoDictionary();
             // Fixed list of attributes that may be used as field keywords in a workspace search.
-            InitilializeAllowedWSProperties();
+            InitializeAllowedWSProperties();
             InitializeTypeValues();
 
             // Intialize the DateValues(Today,Yesterday etc)
@@ -800,7 +800,7 @@ namespace Jaldenex.Worksite.Search
         /// Only these attributes are accepted as keywords in a workspace search. Other captions
         /// found in ExtractWSKeywordValue are not matched.
         /// </summary>
-        void InitilializeAllowedWSProperties()
+        void InitializeAllowedWSProperties()
         {
             try
             {
@@ -1043,7 +1043,7 @@ namespace Jaldenex.Worksite.Search
                 SearchEmailOnly = false;
                 bEmailOnlySearch = false;
                 m_bImplicitTypeSpecified = false;
-                m_bExplcitTypeSpecified = false;
+                m_bExplicitTypeSpecified = false;
                 m_bTypeQueryField = false;
                 m_bEmailTypeSpecified = false;
                 m_bExplicitDocumentSearch = false;
@@ -1320,7 +1320,7 @@ namespace Jaldenex.Worksite.Search
 
                 // With a server-side email-types setting, an explicit email type is applied as the
                 // SearchEmail filter instead of the TALIAS list built in ExtractValuesForType.
-                if (!m_bExplicitDocumentSearch && bEmailOnlySearch && m_bExplcitTypeSpecified && !String.IsNullOrWhiteSpace(strEmailTypesValue))
+                if (!m_bExplicitDocumentSearch && bEmailOnlySearch && m_bExplicitTypeSpecified && !String.IsNullOrWhiteSpace(strEmailTypesValue))
                 {
                     if (imanSearchProfileParameters != null)
                         imanSearchProfileParameters.SearchEmail = imSearchEmail.imSearchEmailOnlyEmail;
@@ -1725,7 +1725,7 @@ namespace Jaldenex.Worksite.Search
                 // When no explicit type was given, or for an email search, the email TALIAS filter
                 // may be added here, but only once. The flag toggles so that a second call in the
                 // same parse, such as the workspace call, does not add it again.
-                if (((m_bExplcitTypeSpecified == false) || (querySearchType == ParserSearchType.imSearchTypeEmail)) &&
+                if (((m_bExplicitTypeSpecified == false) || (querySearchType == ParserSearchType.imSearchTypeEmail)) &&
                     (!m_bEmailTypeSpecified))
                 {
                     SetImplicitDocumentType(strNonExpandableQuery, ref bEmailOnlySearch);
@@ -3477,7 +3477,7 @@ namespace Jaldenex.Worksite.Search
                             if ((!bEmailOnlySearch) && (!m_bWorkspaceSearch))
                                 m_bExplicitDocumentSearch = true;
                             bReturnValue = true;
-                            m_bExplcitTypeSpecified = true;
+                            m_bExplicitTypeSpecified = true;
                             bParenFnd = true;
                             bType = false;
                         }
@@ -3509,7 +3509,7 @@ namespace Jaldenex.Worksite.Search
                                 }
                             }
                             bReturnValue = true;
-                            m_bExplcitTypeSpecified = true;
+                            m_bExplicitTypeSpecified = true;
                         }
 
                         else if (strTstType == "workspace")
@@ -3519,7 +3519,7 @@ namespace Jaldenex.Worksite.Search
                                 if ((!m_bExplicitDocumentSearch) && (!bEmailOnlySearch))
                                     m_bWorkspaceSearch = true;
                                 bReturnValue = true;
-                                m_bExplcitTypeSpecified = true;
+                                m_bExplicitTypeSpecified = true;
                             }
                             else
                                 bReturnValue = true;
@@ -3572,7 +3572,7 @@ namespace Jaldenex.Worksite.Search
                             strQuery.Append(typeValue);
                             bReturnValue = true;
                         }
-                        m_bExplcitTypeSpecified = true;
+                        m_bExplicitTypeSpecified = true;
                         m_bTypeQueryField = true;
                     }
                     iCnt++;
@@ -3664,7 +3664,7 @@ namespace Jaldenex.Worksite.Search
                     }
                 }
 
-                if ((!m_bExplcitTypeSpecified && ((strImplicitDocumentType.Length > 0) && (strImplicitDocumentType == "email"))))
+                if ((!m_bExplicitTypeSpecified && ((strImplicitDocumentType.Length > 0) && (strImplicitDocumentType == "email"))))
                 {
                     if (strQueryText.Length > 0)
                         strQueryText.Append(" AND ");
@@ -5996,7 +5996,7 @@ namespace Jaldenex.Worksite.Search
         // Profile attribute used to restrict the search to a folder
         const imProfileAttributeID ProfileAttributeFolderId = (imProfileAttributeID)89;
 
-        bool m_bExplcitTypeSpecified = false;
+        bool m_bExplicitTypeSpecified = false;
         bool m_bImplicitTypeSpecified = false;
 
         IManDMS iManDmsObject = null;
