@@ -1937,12 +1937,12 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
             Com.Jaldenex.WorkSite.weldaVo.CheckinDisposition checkinOption,
             string matchedApplicationType)
         {
-            string exisitingCheckOutPath = "";
+            string existingCheckOutPath = "";
             try
             {
                 // Portable projects do nothing here.
                 if (_appMode == EnumApplicationMode.ProjectMode)
-                    return exisitingCheckOutPath;
+                    return existingCheckOutPath;
 
                 Com.Jaldenex.WorkSite.weldaVo.NRTDocument oDocument = MiscUtil.GetDocumentFromFilename(fileName);
 
@@ -2014,16 +2014,16 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                         {
                             if (bRefresh.Value)
                             {
-                                exisitingCheckOutPath = oldCheckOutPath;
+                                existingCheckOutPath = oldCheckOutPath;
                             }
                             else
                             {
-                                exisitingCheckOutPath = "";
+                                existingCheckOutPath = "";
                             }
                         }
                         else
                         {
-                            exisitingCheckOutPath = "";
+                            existingCheckOutPath = "";
                         }
 
                     }
@@ -2087,16 +2087,16 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                         {
                             if (bRefresh.Value)
                             {
-                                exisitingCheckOutPath = oldCheckOutPath;
+                                existingCheckOutPath = oldCheckOutPath;
                             }
                             else
                             {
-                                exisitingCheckOutPath = "";
+                                existingCheckOutPath = "";
                             }
                         }
                         else
                         {
-                            exisitingCheckOutPath = "";
+                            existingCheckOutPath = "";
                         }
                     }
                 }
@@ -2116,7 +2116,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                         if (oDocument.CheckedOut)
                         {
                             MiscUtil.AddWorkSiteNRLtoRecentFiles(m_ActiveOfficeDocObject, (object)oDocument as Com.Jaldenex.WorkSite.weldaVo.IManDocument);
-                            exisitingCheckOutPath = fileName;
+                            existingCheckOutPath = fileName;
                         }
                     }
                 }
@@ -2128,7 +2128,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                 _logEvent.LogErrorEvent(ex.ToString());
             }
 
-            return exisitingCheckOutPath;
+            return existingCheckOutPath;
         }
 
         /// <summary>
