@@ -184,7 +184,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                         bPassiveMode = true;
                 }
                 else
-                    if (_IngegrationMode == EnumIntegrationMode.wsPassiveMode)
+                    if (_IntegrationMode == EnumIntegrationMode.wsPassiveMode)
                         bPassiveMode = true;
             }
 
@@ -262,7 +262,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 
         internal void SetIntegrationMode(EnumIntegrationMode ingMode)
         {
-            _IngegrationMode = ingMode;
+            _IntegrationMode = ingMode;
         }
 
         /// <summary>
@@ -2585,7 +2585,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 
         LogEvent _logEvent = null;
         FileUtil _fileUtil = null;
-        EnumIntegrationMode _IngegrationMode;
+        EnumIntegrationMode _IntegrationMode;
         private COSTRE2KLib.CostRecovery m_CostRecovery;
 
         private const string EXPROFILE_DOCPROF = "DOCPROF";
