@@ -228,11 +228,11 @@ namespace BulkLoader
                         m_oItemsToProcess[i].GUID.ToString().ToUpper(), "ServerSideFilingHander.SubmitFilingRequest");
                     oOtherProperties.Add("PR_X-AUTN-GUID=" + m_oItemsToProcess[i].GUID.ToString().ToUpper());
 
-                    object oComents = null;
-                    if (oContextHelper.GetValue(Constants.COMMENTS, ref oComents))
+                    object oComments = null;
+                    if (oContextHelper.GetValue(Constants.COMMENTS, ref oComments))
                     {
-                        m_log.Add(4, "Adding Comments to document profile = " + oComents.ToString(), "ServerSideFilingHander.SubmitFilingRequest");
-                        SetProfileAttribute(ref oFilingRequest, imProfileAttributeID.imProfileComment, oComents);
+                        m_log.Add(4, "Adding Comments to document profile = " + oComments.ToString(), "ServerSideFilingHander.SubmitFilingRequest");
+                        SetProfileAttribute(ref oFilingRequest, imProfileAttributeID.imProfileComment, oComments);
                     }
 
                     object oCustom25 = null;
