@@ -2172,21 +2172,21 @@ namespace zalneLio
                     {
                         rec_query += " UNION ";
                     }
-                    string stradditinalLine = string.Empty;
+                    string strAdditionalLine = string.Empty;
                     string[] senders = Recipient.Split("*".ToCharArray());
                     if (2 == senders.Length && senders[0].Length != 0 && senders[1].Length != 0)
                     {
-                        stradditinalLine = string.Format("SENDER LIKE '%{0}%' OR SENDER LIKE '%{1}%'",
+                        strAdditionalLine = string.Format("SENDER LIKE '%{0}%' OR SENDER LIKE '%{1}%'",
                                                 GetNormalizedString(senders[0]).Replace("'", "''"), GetNormalizedString(senders[1]).Replace("'", "''"));
                     }
                     else if (1 == senders.Length && senders[0].Length != 0)
                     {
-                        stradditinalLine = string.Format("SENDER LIKE '%{0}%'", GetNormalizedString(senders[0]).Replace("'", "''"));
+                        strAdditionalLine = string.Format("SENDER LIKE '%{0}%'", GetNormalizedString(senders[0]).Replace("'", "''"));
                     }
                     int iRecipientOrderPosition = recipient_index;
                     if (ArrangeByRecipientOrder == false)
                         iRecipientOrderPosition = 1;
-                    rec_query += string.Format("SELECT '{0}' AS RECIPIENT_ORDER, EMAIL_METADATA.Sender AS Clue_Value, EMAIL_METADATA.WSLoc_ID, COUNT(EMAIL_METADATA.WSLoc_ID) AS Count, 'Sender' AS Clue_Type, WS_LOCATION.LUTime, WS_LOCATION.FolderPath,WS_LOCATION.FolderName, WS_LOCATION.WSName, WS_LOCATION.Client, WS_LOCATION.DBName, WS_LOCATION.Matter, WS_LOCATION.Moniker FROM EMAIL_METADATA INNER JOIN WS_LOCATION ON EMAIL_METADATA.WSLoc_ID = WS_LOCATION.WSLoc_ID WHERE {1} GROUP BY EMAIL_METADATA.Sender, EMAIL_METADATA.WSLoc_ID, WS_LOCATION.LUTime,WS_LOCATION.FolderPath, WS_LOCATION.FolderName, WS_LOCATION.WSName, WS_LOCATION.Client, WS_LOCATION.DBName, WS_LOCATION.Matter, WS_LOCATION.Moniker", iRecipientOrderPosition, stradditinalLine);
+                    rec_query += string.Format("SELECT '{0}' AS RECIPIENT_ORDER, EMAIL_METADATA.Sender AS Clue_Value, EMAIL_METADATA.WSLoc_ID, COUNT(EMAIL_METADATA.WSLoc_ID) AS Count, 'Sender' AS Clue_Type, WS_LOCATION.LUTime, WS_LOCATION.FolderPath,WS_LOCATION.FolderName, WS_LOCATION.WSName, WS_LOCATION.Client, WS_LOCATION.DBName, WS_LOCATION.Matter, WS_LOCATION.Moniker FROM EMAIL_METADATA INNER JOIN WS_LOCATION ON EMAIL_METADATA.WSLoc_ID = WS_LOCATION.WSLoc_ID WHERE {1} GROUP BY EMAIL_METADATA.Sender, EMAIL_METADATA.WSLoc_ID, WS_LOCATION.LUTime,WS_LOCATION.FolderPath, WS_LOCATION.FolderName, WS_LOCATION.WSName, WS_LOCATION.Client, WS_LOCATION.DBName, WS_LOCATION.Matter, WS_LOCATION.Moniker", iRecipientOrderPosition, strAdditionalLine);
                     recipient_index++;
                 }
                 rec_query += " ORDER BY ";
