@@ -540,9 +540,9 @@ namespace WorkSiteEmailManagement
                                 continue;
                             }
 
-                            // Reads a string MAPI property by its raw tag. The result is not used
+                            // Reads a string MAPI property by its tag. The result is not used
                             // in the code shown.
-                            string strSubjectPrefix = mxMessage.GetStringProp(0x003D001Fu);
+                            string strSubjectPrefix = mxMessage.GetStringProp(MAPIProperties.PR_SUBJECT_PREFIX_W);
 
                             string strDocNum = " ";
 
