@@ -544,7 +544,7 @@ namespace DalvaVel
 
                         try
                         {
-                            strTempFileName = (string)sFileName;
+                            strTempFileName = sFileName;
                             // Downloads by attachment number rather than by name, because the user
                             // may have renamed the file in the dialog. The ref argument comes back
                             // as the local path.

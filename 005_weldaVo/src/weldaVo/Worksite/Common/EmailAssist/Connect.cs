@@ -4039,7 +4039,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
                                 Outlook.Explorer outlookExplorer = null;
                                 outlookExplorer = applicationObject.ActiveExplorer();
 
-                                explorerOrInspectorHashCode = (int)outlookExplorer.GetHashCode();
+                                explorerOrInspectorHashCode = outlookExplorer.GetHashCode();
                                 eItem = (ExplorerWrapper)activeExplorers.getExplorer(explorerOrInspectorHashCode);
                                 if (null != eItem) {
                                     EMMPanel.Debug.Log.Add(LogType.Verbose, "Call Explorer2 CreateTaskPane", "Connect.EnableEMToolbar");

@@ -236,7 +236,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
             {
                 // A registry value of 0 turns the whole update off. m_bCanRepyForward must also be
                 // set before anything is read or written.
-                if (registry.GetUpdateFlag() == (int)0)
+                if (registry.GetUpdateFlag() == 0)
                 {
                     return;
                 }
@@ -371,7 +371,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
                 // Connect, but CreateTaskPane is not called, so no pane is created or shown.
                 if (!mailItem.Sent)
                 {
-                    if (registry.GetShowEMToolbarOnNewEMail() == (int)0)
+                    if (registry.GetShowEMToolbarOnNewEMail() == 0)
                     {
                         Connect.Instance.AddTaskPanes(mailItem, ref m_oCTP);
                         Log.Add(LogType.Error, "EM Toolbar is Hidden for NewEmail Window", "MailItemWrapper::AddTaskPanes");
@@ -380,7 +380,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
                 }
                 else
                 {
-                    if (registry.GetShowEMToolbarOnReadEMail() == (int)0)
+                    if (registry.GetShowEMToolbarOnReadEMail() == 0)
                     {
                         Connect.Instance.AddTaskPanes(mailItem, ref m_oCTP);
                         Log.Add(LogType.Error, "EM Toolbar is Hidden for Read EMail Window", "MailItemWrapper::AddTaskPanes");
