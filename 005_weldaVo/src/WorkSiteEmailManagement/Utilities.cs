@@ -725,8 +725,7 @@ namespace WorkSiteEmailManagement
         public static DateTime UnixTimeToDateTime(double UnixTime)
         {
             DateTime FirstPossibleDate = new DateTime(1970, 01, 01, 0, 0, 0, 0);
-            DateTime ConvertedDate = FirstPossibleDate.AddMilliseconds(UnixTime);
-            return ConvertedDate;
+            return FirstPossibleDate.AddMilliseconds(UnixTime);
         }
         
 

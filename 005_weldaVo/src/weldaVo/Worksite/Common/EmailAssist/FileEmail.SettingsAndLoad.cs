@@ -204,8 +204,7 @@ private void btItem_CheckedChanged(object sender, System.EventArgs e)
     }  
   private string[] GetRecentSearches()
   {
-    string[] recentSearches = RegistryHandler.ReadRecentSearches("");
-    return recentSearches;
+    return RegistryHandler.ReadRecentSearches("");
   }
 
   public void Fire_Events()

@@ -758,8 +758,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
         {
             get
             {
-                string strFilingStatus = Resources.Filed;
-                return strFilingStatus;
+                return Resources.Filed;
             }
         }
 

@@ -884,8 +884,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
 
             }
 
-            string[] recentSearches = RegistryHandler.ReadRecentSearches(strSearchLocation);
-            return recentSearches;
+            return RegistryHandler.ReadRecentSearches(strSearchLocation);
         }
 
         //*****************************************************************************
