@@ -675,7 +675,7 @@ namespace zalneLio
                 SqlCeParameter version_date_param = VersionUpdateCmdObject.Parameters.Add("version_date", SqlDbType.DateTime);
                 if (null != version_date_param)
                 {
-                    version_date_param.Value = (DateTime)DateTime.Now.ToUniversalTime();
+                    version_date_param.Value = DateTime.Now.ToUniversalTime();
                 }
                 VersionUpdateCmdObject.Connection = _sqlceConnectionObject;
                 VersionUpdateCmdObject.Transaction = oTransaction;
@@ -896,7 +896,7 @@ namespace zalneLio
                     // Assumes the Database is at version 1.5
                     createTableCommand.CommandText = string.Format("INSERT INTO DATABASE_VERSION(Version, VersionDate, ChangePackage) VALUES ('1.5', @VersionDateParams, '{0}')", sChangePackage);
                     SqlCeParameter version_date_param = createTableCommand.Parameters.Add("VersionDateParams", SqlDbType.DateTime);
-                    version_date_param.Value = (DateTime)DateTime.Now.ToUniversalTime();
+                    version_date_param.Value = DateTime.Now.ToUniversalTime();
                     createTableCommand.ExecuteNonQuery();
                 }
             }
@@ -1438,7 +1438,7 @@ namespace zalneLio
                 SqlCeParameter ws_loc_id_param = (SqlCeParameter)(insertCommand.Parameters.Add("WSLocIDParams", SqlDbType.BigInt));
                 ws_loc_id_param.Value = Convert.ToInt64(LocationID);
                 SqlCeParameter filed_time_param = (SqlCeParameter)(insertCommand.Parameters.Add("FiledTimeParams", SqlDbType.DateTime));
-                filed_time_param.Value = (DateTime)DateTime.Now.ToUniversalTime();
+                filed_time_param.Value = DateTime.Now.ToUniversalTime();
                 // insert the row in the email_metadata table.
                 returnvalue = insertCommand.ExecuteNonQuery();
             }
