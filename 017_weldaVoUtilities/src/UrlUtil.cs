@@ -24,8 +24,7 @@ namespace weldaVo.Utilities
 
             // Validate the Uri is absolute and its scheme is HTTP or HTTPS
             Uri uriResult;
-            bool result = Uri.TryCreate(name.Trim(), UriKind.Absolute, out uriResult) && (uriResult.Scheme == Uri.UriSchemeHttp || uriResult.Scheme == Uri.UriSchemeHttps);
-            return result;
+            return Uri.TryCreate(name.Trim(), UriKind.Absolute, out uriResult) && (uriResult.Scheme == Uri.UriSchemeHttp || uriResult.Scheme == Uri.UriSchemeHttps);
         }
 
         /// <summary>
