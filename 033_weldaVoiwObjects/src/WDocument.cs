@@ -1838,7 +1838,7 @@ namespace weldaVo.iwObjects
             {
                 value = document["access"];
                 if (value !=null && value.Type == JTokenType.String)
-                    this.EffectiveRights = (WSAccessRights)Enum.Parse(typeof(WSAccessRights), ((string)value?.ToString()));
+                    this.EffectiveRights = (WSAccessRights)Enum.Parse(typeof(WSAccessRights), value?.ToString());
             }
 
 
