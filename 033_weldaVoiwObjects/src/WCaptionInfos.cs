@@ -134,8 +134,7 @@ namespace weldaVo.iwObjects
         public IWCaptionInfo ItemByID(IWEnumCaptionID enumId)
         {
             string id = WCaptionInfo.GetIDByEnumID(enumId);
-            IWCaptionInfo capInfo = ItemByID(id);
-            return capInfo;
+            return ItemByID(id);
         }
     }
 }
