@@ -113,17 +113,17 @@ namespace Com.Jaldenex.MobileMode
         }
         internal static object CustomAttributeHandler(object thisobj, string RemainingMoniker, string[] values)
         {
-            CustomAttribute ctattr = CustomAttribute.GetFor((Database)thisobj, (imProfileAttributeID)Convert.ToInt32(values[0]), (string)values[1]);
+            CustomAttribute ctattr = CustomAttribute.GetFor((Database)thisobj, (imProfileAttributeID)Convert.ToInt32(values[0]), values[1]);
             if (RemainingMoniker.Length == 0) return ctattr; else return ctattr.ParseRemainingMoniker(RemainingMoniker);
         }
         internal static object DocClassHandler(object thisobj, string RemainingMoniker, string[] values)
         {
-            DocumentClass docclass = DocumentClass.GetFor((Database)thisobj, (string)values[0]);
+            DocumentClass docclass = DocumentClass.GetFor((Database)thisobj, values[0]);
             if (RemainingMoniker.Length == 0) return docclass; else return docclass.ParseRemainingMoniker(RemainingMoniker);
         }
         internal static object DocTypeHandler(object thisobj, string RemainingMoniker, string[] values)
         {
-            DocumentType doctype = DocumentType.GetFor((Database)thisobj, (string)values[0]);
+            DocumentType doctype = DocumentType.GetFor((Database)thisobj, values[0]);
             if (RemainingMoniker.Length == 0) return doctype; else return doctype.ParseRemainingMoniker(RemainingMoniker);
         }
         internal static object FormHandler(object thisobj, string RemainingMoniker, string[] values)
@@ -138,7 +138,7 @@ namespace Com.Jaldenex.MobileMode
         }
         internal static object UserHandler(object thisobj, string RemainingMoniker, string[] values)
         {
-            User user = User.GetFor((Database)thisobj, (string)values[0]);
+            User user = User.GetFor((Database)thisobj, values[0]);
             if (RemainingMoniker.Length == 0) return user; else return user.ParseRemainingMoniker(RemainingMoniker);
         }
         internal static object WorkspaceHandler(object thisobj, string RemainingMoniker, string[] values)
