@@ -329,8 +329,7 @@ namespace Com.Jaldenex.MobileMode
 		{
 			string mk = GetMonikerForDocuments (folder);
 			// Returns null when nothing is cached under the moniker; nothing is created here.
-			Documents documents = (Documents)folder.Databased.Session.InternalDMS.Cache.Request(mk);
-			return documents;
+			return (Documents)folder.Databased.Session.InternalDMS.Cache.Request(mk);
 		}
 
 		static internal ContentsBase GetFor (OSFolder f)

@@ -29,8 +29,7 @@ namespace Com.Jaldenex.MobileMode
 		
 		public static RelativeDate GetFor(DMS dms)
 		{
-			RelativeDate dtRet = new RelativeDate(dms);
-            return dtRet;
+			return new RelativeDate(dms);
 		}
 
 		#region Interface - IManRelativeDate
