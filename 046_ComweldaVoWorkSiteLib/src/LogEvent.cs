@@ -17,7 +17,7 @@ namespace Com.weldaVo.WorkSiteLib
 
 		public  LogEvent()
 		{
-			_logLevel = (int)0;
+			_logLevel = 0;
 			_logName = "WorkSite";
 			// Assembly.GetCallingAssembly names the assembly that called this constructor, so the
 			// event source differs per calling assembly.
@@ -75,7 +75,7 @@ namespace Com.weldaVo.WorkSiteLib
 		{
 			// Warnings are written at log level 0 or 1; information events only at level 0, and
 			// errors at every level.
-			if(_logLevel <= (int)1)
+			if(_logLevel <= 1)
 			{
 				LoggingEvent(log,EventLogEntryType.Warning);
 			}
@@ -83,7 +83,7 @@ namespace Com.weldaVo.WorkSiteLib
 		}
 		public void LogInformationEvent(string log)
 		{
-			if(_logLevel < (int)1)
+			if(_logLevel < 1)
 			{
 				LoggingEvent(log,EventLogEntryType.Information);
 			}
