@@ -1310,7 +1310,7 @@ namespace Jaldenex.Worksite.Windows
 				foreach(KeyValuePair<Com.Jaldenex.WorkSite.weldaVo.imProfileAttributeID, object>  filter in e.Filters)
 				{
 					Com.Jaldenex.WorkSite.weldaVo.IManObject scopeObject 
-						= _wsContexts.GetIManDMS().GetObjectBySID((string)filter.Value.ToString()) as Com.Jaldenex.WorkSite.weldaVo.IManObject; 
+						= _wsContexts.GetIManDMS().GetObjectBySID(filter.Value.ToString()) as Com.Jaldenex.WorkSite.weldaVo.IManObject; 
 					// Only the first filter is used as the scope; the loop breaks after it.
 					wsSearchPane.SearchWithinScope(scopeObject, ""); 
 					System.Runtime.InteropServices.Marshal.ReleaseComObject(scopeObject);
