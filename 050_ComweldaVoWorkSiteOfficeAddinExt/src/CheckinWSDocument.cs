@@ -2045,7 +2045,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                         {
                             if (nIsRefresh.Value)
                             {
-                                retString = (string)tempCheckOutPath;
+                                retString = tempCheckOutPath;
 
                                 MiscUtil.AddWorkSiteNRLtoRecentFiles(m_applicationObject, oNRTDocument as IManDocument);
                             }

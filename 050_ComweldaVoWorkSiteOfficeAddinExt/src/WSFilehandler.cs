@@ -97,7 +97,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
 		public WSFilehandler()
 		{
 			m_bEnabled = true;
-			m_hParentWnd = (Int32) (0);
+			m_hParentWnd = 0;
 			m_bVisible = false;
 			m_sCaption = null;
 			m_sImage = null;
