@@ -504,8 +504,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
 
             if (FileSaveDisposition == EnumCheckinDisposition.FileSaveAs)
             {
-                bool b = GetNewDocumentSaveLocation(ref Cancel);
-                return b;
+                return GetNewDocumentSaveLocation(ref Cancel);
             }
             else if (_appMode == EnumApplicationMode.OfflineMode && FileSaveDisposition == EnumCheckinDisposition.FileSaveAsNewVesion)
             {
