@@ -1332,8 +1332,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                             // command, so the newly opened file is what the user sees.
                             foreach (Microsoft.Office.Interop.PowerPoint.ProtectedViewWindow vw in m_pptApp.ProtectedViewWindows)
                             {
-                                // WM_SYSCOMMAND, SC_CLOSE
-                                NativeMethods.SendMessage(vw.HWND, 274u, 61536, 0);
+                                NativeMethods.SendMessage(vw.HWND, NativeMethods.WM_SYSCOMMAND, NativeMethods.SC_CLOSE, 0);
                             }
 
                             // On PowerPoint 2010 or later the user may clear the "marked as final"
