@@ -110,9 +110,9 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 					// A base name longer than 220 characters is cut to its first 219. Example: a
 					// 250-character base with ".pdf" becomes 219 characters plus ".pdf", 223 in
 					// all.
-					if (fullName.Length > 220)
+					if (fullName.Length > WSMPEXT_MAX_FILEPATH)
 					{
-						string str2 = fullName.Substring(0, 219);
+						string str2 = fullName.Substring(0, WSMPEXT_MAX_FILEPATH - 1);
 						if (str2 != null && str2.Length > 0)
 						{
 							wsNewFile.FullName = string.Concat(str2, str1);
