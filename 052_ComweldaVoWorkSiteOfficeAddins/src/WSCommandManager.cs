@@ -582,8 +582,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 
         public virtual string GetRefreshWindowName()
         {
-            string strName = "WeldaVoWndClass" + _applicationHelper.GetRefreshWindowName();
-            return strName;
+            return "WeldaVoWndClass" + _applicationHelper.GetRefreshWindowName();
         }
 
         internal virtual void WorkSiteFileNew()

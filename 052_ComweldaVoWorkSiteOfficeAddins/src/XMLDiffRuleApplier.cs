@@ -171,8 +171,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 			XmlNodeList rules = GetRules(translationDocument, inputDocumentFileName);
 			// Rules are applied to the same instance the ids were aligned in; the returned
 			// document is inputDocument, not a copy.
-			XmlDocument translatedXML = ApplyRules(inputDocument, rules);
-			return translatedXML;
+			return ApplyRules(inputDocument, rules);
 		}
 
 		private XmlDocument AlignIds(XmlDocument documentToAlign, string documentToAlignFileName, string attributeToAlign)
