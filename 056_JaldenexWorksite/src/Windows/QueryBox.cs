@@ -1976,8 +1976,8 @@ namespace Jaldenex.Worksite.Windows
                 // not show up in the taskbar or in Alt+Tab.
                 uint style = WIN32.GetWindowLong(autoCompletePopup.Handle, WIN32.GWL_EXSTYLE);
                 // Remove WS_EX_APPWINDOW and add WS_EX_TOOLWINDOW
-                style &= 0xfffbffff;
-                style |= 0x00000080;
+                style &= ~WIN32.WS_EX_APPWINDOW;
+                style |= WIN32.WS_EX_TOOLWINDOW;
                 WIN32.SetWindowLong(autoCompletePopup.Handle, WIN32.GWL_EXSTYLE, style);
                 Focus();
             }

@@ -3587,14 +3587,14 @@ namespace Jaldenex.Worksite.Windows
                 // The popup is hidden on load, before its window styles are changed.
                 autoCompletePopup.Hide();
 
-                // The popup's app-window extended style is cleared and the 0x80 extended style bit
-                // is set, so the borderless popup does not appear as a separate application
+                // The popup's app-window extended style is cleared and the tool-window extended
+                // style is set, so the borderless popup does not appear as a separate application
                 // window.
                 uint WS_EX_APPWINDOW = 0x00040000;
                 uint nFlags = Jaldenex.Worksite.Windows.WIN32.GetWindowLong(autoCompletePopup.Handle, Jaldenex.Worksite.Windows.WIN32.GWL_EXSTYLE);
 
                 nFlags = nFlags & ~(WS_EX_APPWINDOW);
-                nFlags |= 0x00000080;
+                nFlags |= Jaldenex.Worksite.Windows.WIN32.WS_EX_TOOLWINDOW;
 
                 Jaldenex.Worksite.Windows.WIN32.SetWindowLong(autoCompletePopup.Handle, Jaldenex.Worksite.Windows.WIN32.GWL_EXSTYLE, nFlags);
 
