@@ -1098,9 +1098,9 @@ namespace Jaldenex.Worksite.Search
                                 {
                                     string temp = tmpDigits[jk];
                                     if (jk == 0)
-                                        nrDocNum = (int)System.Convert.ToInt32(temp, 10);
+                                        nrDocNum = System.Convert.ToInt32(temp, 10);
                                     else
-                                        nrVers = (int)System.Convert.ToInt32(temp, 10);
+                                        nrVers = System.Convert.ToInt32(temp, 10);
                                 }
                             }
                             else
@@ -1110,14 +1110,14 @@ namespace Jaldenex.Worksite.Search
                                 {
                                     string temp = tmpDigits[jk];
                                     if (jk == 0)
-                                        nrDocNum = (int)System.Convert.ToInt32(temp, 10);
+                                        nrDocNum = System.Convert.ToInt32(temp, 10);
                                     else
-                                        nrVers = (int)System.Convert.ToInt32(temp, 10);
+                                        nrVers = System.Convert.ToInt32(temp, 10);
                                 }
                                 if (nrVers != 0)
                                 {
                                     int dot = strFileName.IndexOf('.');
-                                    nrVers = (int)System.Convert.ToInt32(strFileName.Substring(strFileName.Length - (dot + 1)), 10);
+                                    nrVers = System.Convert.ToInt32(strFileName.Substring(strFileName.Length - (dot + 1)), 10);
                                 }
                             }
                             // A zero number or version (for example a name with no '_') skips the

@@ -524,7 +524,7 @@ namespace Jaldenex.Worksite.Windows
 
                 int selIndex = lstDocSelCols.SelectedIndex;
                 string first = (string)lstDocSelCols.SelectedItem;
-                string second = (string)lstDocSelCols.Items[selIndex + 1].ToString();
+                string second = lstDocSelCols.Items[selIndex + 1].ToString();
 
                 lstDocSelCols.Items[selIndex + 1] = first;
                 lstDocSelCols.Items[selIndex] = second;
@@ -550,7 +550,7 @@ namespace Jaldenex.Worksite.Windows
                     return;
                 int selIndex = lstDocSelCols.SelectedIndex;
                 string first = (string)lstDocSelCols.SelectedItem;
-                string second = (string)lstDocSelCols.Items[selIndex - 1].ToString();
+                string second = lstDocSelCols.Items[selIndex - 1].ToString();
 
                 lstDocSelCols.Items[selIndex - 1] = first;
                 lstDocSelCols.Items[selIndex] = second;

@@ -393,7 +393,7 @@ namespace Jaldenex.Worksite.Windows
                 // Whitespace text nodes are dropped, so the section nodes contain only property
                 // elements.
                 settings.IgnoreWhitespace = true;
-                XmlReader xmlReader = XmlReader.Create((string)strXmlToread, settings);
+                XmlReader xmlReader = XmlReader.Create(strXmlToread, settings);
 
                 if (xmlReader == null)
                     return;
