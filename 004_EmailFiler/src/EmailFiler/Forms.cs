@@ -43,7 +43,7 @@ namespace EmailFiler
             // A close not flagged as expected is reported to listeners as Cancel, so closing from
             // the title bar counts as Cancel.
             if (!m_bUnloadExpected && ButtonClickedEvent is object)
-                ButtonClickedEvent((DlgButton)DlgButton.dbButtonCancel);
+                ButtonClickedEvent(DlgButton.dbButtonCancel);
             // The close is never vetoed; the incoming Cancel value is written back unchanged.
             eventArgs.Cancel = Cancel;
         }
@@ -54,13 +54,13 @@ namespace EmailFiler
         private void btnRetry_Click(object eventSender, EventArgs eventArgs)
         {
             if (ButtonClickedEvent is object)
-                ButtonClickedEvent((DlgButton)DlgButton.dbButtonRetry);
+                ButtonClickedEvent(DlgButton.dbButtonRetry);
         }
 
         private void btnSkip_Click(object eventSender, EventArgs eventArgs)
         {
             if (ButtonClickedEvent is object)
-                ButtonClickedEvent((DlgButton)DlgButton.dbButtonSkip);
+                ButtonClickedEvent(DlgButton.dbButtonSkip);
 
             // Listeners are notified before the form closes, so they still see it open.
             m_bUnloadExpected = true;
@@ -70,7 +70,7 @@ namespace EmailFiler
         private void btnCancel_Click(object eventSender, EventArgs eventArgs)
         {
             if (ButtonClickedEvent is object)
-                ButtonClickedEvent((DlgButton)DlgButton.dbButtonCancel);
+                ButtonClickedEvent(DlgButton.dbButtonCancel);
 
             m_bUnloadExpected = true;
             Close();
