@@ -217,8 +217,7 @@ namespace EmailFiler
         {
             try
             {
-                var obj = new efsBusinessObject();
-                return obj;
+                return new efsBusinessObject();
             }
             catch( System.Exception ex )
             {

@@ -317,8 +317,7 @@ namespace EmailFiler
         {
             // Throws on a null folder, unlike Destination.FolderId, which returns 0 for
             // non-folders.
-            int nFolderId = iManDestination.FolderID;
-            return nFolderId;
+            return iManDestination.FolderID;
         }
 
         /// <summary>
