@@ -383,8 +383,8 @@ namespace DalvaVel {
         #region Send Message to File
 
         private void SendMessageToFile(int nMsg,
-            int folderID = (int)0,
-            int database = (int)0)
+            int folderID = 0,
+            int database = 0)
         {
             try
             {

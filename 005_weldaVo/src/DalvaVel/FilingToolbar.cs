@@ -169,19 +169,19 @@ namespace DalvaVel
                                                     Bitmap bmp = System.Drawing.Bitmap.FromHbitmap(imgPtr);
                                                     if (bmp == null)
                                                     {
-                                                        oButtonItem.Image = ((Bitmap)MakeTransparentBitmap(WorkSiteEmailManagement.Properties.Resources.Worksite.ToBitmap(), Color.Magenta));
+                                                        oButtonItem.Image = MakeTransparentBitmap(WorkSiteEmailManagement.Properties.Resources.Worksite.ToBitmap(), Color.Magenta);
                                                     }
                                                     else
                                                         oButtonItem.Image = bmp;
                                                 }
                                                 else
                                                 {
-                                                    oButtonItem.Image = ((Bitmap)MakeTransparentBitmap(WorkSiteEmailManagement.Properties.Resources.Worksite.ToBitmap(), Color.Magenta));
+                                                    oButtonItem.Image = MakeTransparentBitmap(WorkSiteEmailManagement.Properties.Resources.Worksite.ToBitmap(), Color.Magenta);
                                                 }
                                             }
                                             else
                                             {
-                                                oButtonItem.Image = ((Bitmap)MakeTransparentBitmap(WorkSiteEmailManagement.Properties.Resources.Worksite.ToBitmap(), Color.Magenta));
+                                                oButtonItem.Image = MakeTransparentBitmap(WorkSiteEmailManagement.Properties.Resources.Worksite.ToBitmap(), Color.Magenta);
                                             }
                                         }
                                     }
@@ -481,19 +481,19 @@ namespace DalvaVel
                                     Bitmap bmp = System.Drawing.Bitmap.FromHbitmap(imgPtr);
                                     if (bmp == null)
                                     {
-                                        oButton.Image = ((Bitmap) MakeTransparentBitmap(WorkSiteEmailManagement.Properties.Resources.Worksite.ToBitmap(), Color.Magenta));
+                                        oButton.Image = MakeTransparentBitmap(WorkSiteEmailManagement.Properties.Resources.Worksite.ToBitmap(), Color.Magenta);
                                     }
                                     else
                                         oButton.Image = bmp;
                                 }
                                 else
                                 {
-                                    oButton.Image = ((Bitmap) MakeTransparentBitmap(WorkSiteEmailManagement.Properties.Resources.Worksite.ToBitmap(), Color.Magenta));
+                                    oButton.Image = MakeTransparentBitmap(WorkSiteEmailManagement.Properties.Resources.Worksite.ToBitmap(), Color.Magenta);
                                 }
                             }
                             else
                             {
-                                oButton.Image = ((Bitmap) MakeTransparentBitmap(WorkSiteEmailManagement.Properties.Resources.Worksite.ToBitmap(), Color.Magenta));
+                                oButton.Image = MakeTransparentBitmap(WorkSiteEmailManagement.Properties.Resources.Worksite.ToBitmap(), Color.Magenta);
                             }
                         }
                     }

@@ -3379,7 +3379,7 @@ namespace DalvaVel
             {
                 string strMsg = WorkSiteEmailManagement.Properties.Resources.NetworkErrorMsg;
 
-                IntPtr phWindow = (IntPtr)WindowHandling.GetActiveWindow();
+                IntPtr phWindow = WindowHandling.GetActiveWindow();
                 System.Windows.Forms.MessageBox.Show(new WindowWrapper(phWindow), strMsg, WorkSiteEmailManagement.Properties.Resources.WorkSite_SubMenu_Caption,
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                 dtLastMesageShown = DateTime.Now;
@@ -4012,7 +4012,7 @@ namespace DalvaVel
                     nWidth += 12;
                     // The marker is placed left of the two custom button images plus 12 pixels. If
                     // the picture box has zero width, the image width is used instead.
-                    nLeft = m_oTextBoxX1.Right - nWidth - (int)(m_oFilingToolbar.m_picSuggestion.Width != 0 ? m_oFilingToolbar.m_picSuggestion.Width : m_oFilingToolbar.m_picSuggestion.Image.Width);
+                    nLeft = m_oTextBoxX1.Right - nWidth - (m_oFilingToolbar.m_picSuggestion.Width != 0 ? m_oFilingToolbar.m_picSuggestion.Width : m_oFilingToolbar.m_picSuggestion.Image.Width);
                     this.m_oFilingToolbar.m_picSuggestion.Location =
                         new System.Drawing.Point(nLeft, this.m_oFilingToolbar.m_oTextBoxX1.Top + 2);
                     m_oFilingToolbar.m_oclearbutton.Visible = false;
@@ -4273,7 +4273,7 @@ namespace DalvaVel
                         Menu.Name = strMenuText;
                         Menu.Text = strMenuText;
                         Menu.Tag = oSubCmd;
-                        Menu.Image = (Bitmap)GetFileActionImage(oSubCmd);
+                        Menu.Image = GetFileActionImage(oSubCmd);
                         Menu.Click += new EventHandler(TreeContextMenu_Click);
                         m_oCMAdvTree.Items.Add(Menu);
                     }

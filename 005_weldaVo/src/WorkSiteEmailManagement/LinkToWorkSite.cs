@@ -28,7 +28,7 @@ namespace WorkSiteEmailManagement
         {
             this.labelWarningMessage.Text = strMessage;            
             this.Text = WorkSiteEmailManagement.Properties.Resources.WorkSite_SubMenu_Caption;
-            pictureBoxICON.Image = (Bitmap)WorkSiteEmailManagement.Properties.Resources.question2_32.ToBitmap();
+            pictureBoxICON.Image = WorkSiteEmailManagement.Properties.Resources.question2_32.ToBitmap();
             buttonYes.Text = WorkSiteEmailManagement.Properties.Resources.buttonYes;
             buttonNo.Text = WorkSiteEmailManagement.Properties.Resources.buttonNo;
         }

@@ -73,7 +73,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
         void HideTitlebar()
         {
             // hide the caption bar
-            int windowStyle = (int)UnManagedMethods.GetWindowLong(Handle, GWL_STYLE);
+            int windowStyle = UnManagedMethods.GetWindowLong(Handle, GWL_STYLE);
             UnManagedMethods.SetWindowLong(Handle, GWL_STYLE, windowStyle & (~WS_CAPTION));
         }
 

@@ -93,7 +93,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
             string installLanguage = GetInstallLanguage();
 
             // 1033 is the LCID for US English, used when no install language is recorded.
-            CultureInfo culture = new CultureInfo((int)1033);
+            CultureInfo culture = new CultureInfo(1033);
             if (!string.IsNullOrWhiteSpace(installLanguage))
             {
                 // An unrecognised locale name makes the call return 0, in which case the US English

@@ -252,7 +252,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
                     // match index i in the other. Both entries are removed together at that index,
                     // which means a reply or forward action is used up by the first window that
                     // claims it.
-                    if (Connect.s_arrEntryIDs.Count > (int)0 && Connect.s_arrActions.Count > (int)0)
+                    if (Connect.s_arrEntryIDs.Count > 0 && Connect.s_arrActions.Count > 0)
                     {
                         for (i = 0; i < Connect.s_arrEntryIDs.Count; i++)
                         {
@@ -575,7 +575,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
             }
 
             //get handle of active window
-            hInsWin = (IntPtr)WindowHandling.GetActiveWindow();
+            hInsWin = WindowHandling.GetActiveWindow();
             if (IntPtr.Zero != hInsWin)
             {
                 StringBuilder wndText = new StringBuilder(5 * 1024);
@@ -740,7 +740,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
             {
                 // The registry value 2 switches off automatic suggestions. A forced request
                 // ignores it.
-                if (!bForce && RegistryHandler.DisableDefaultSuggestion() == (int)2)
+                if (!bForce && RegistryHandler.DisableDefaultSuggestion() == 2)
                 {
                     return filingCol;
                 }

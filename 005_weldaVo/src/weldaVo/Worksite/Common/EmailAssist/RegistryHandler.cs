@@ -1849,7 +1849,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
                     object isDoSendkeyOnFiling = doSendkeyOnFiling.GetValue("DoSendkeyOnFiling");
                     // Only an explicit DoSendkeyOnFiling other than 1 turns the behaviour off. A
                     // missing value keeps the default of true.
-                    if ((isDoSendkeyOnFiling != null) && ((int)1 != (int)isDoSendkeyOnFiling))
+                    if ((isDoSendkeyOnFiling != null) && (1 != (int)isDoSendkeyOnFiling))
                     {
                         this.DoSendKeyOnFiling = false;
                     }
