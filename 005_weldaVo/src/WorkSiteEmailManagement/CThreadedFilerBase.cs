@@ -646,8 +646,7 @@ namespace WorkSiteEmailManagement
                 bPrepareWorkSiteMessageClassListSuccess = true;
             }
 
-            bool bSuccess = bPrepareDoNotMarkAsFiledMessageClassListSuccess && bPrepareAllowedMessageClassListSuccess && bPrepareWorkSiteMessageClassListSuccess;
-            return bSuccess;
+            return bPrepareDoNotMarkAsFiledMessageClassListSuccess && bPrepareAllowedMessageClassListSuccess && bPrepareWorkSiteMessageClassListSuccess;
         }
 
 

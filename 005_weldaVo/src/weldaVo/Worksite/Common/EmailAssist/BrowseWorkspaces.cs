@@ -452,8 +452,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
                 //Get FolderID portion from the selected workspace path
                 string sFolderID = (string)array[array.Count - 1];
                 //Get the FolderID
-                int nFolderID = int.Parse(sFolderID.Substring(sFolderID.IndexOf(",") + 1));
-                return nFolderID;
+                return int.Parse(sFolderID.Substring(sFolderID.IndexOf(",") + 1));
             }
             catch (Exception ex)
             {

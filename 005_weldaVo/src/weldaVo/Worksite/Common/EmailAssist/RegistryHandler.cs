@@ -2933,26 +2933,22 @@ namespace weldaVo.Worksite.Common.EmailAssist
         /// </summary>
         public int GetWorkAroundForDeleteKey()
         {
-            int nValue = ReadDWORDValue(Registry.CurrentUser, @"Software\Jaldenex\WorkSite\8.0\EMM\FilingToolbar", "FixForDeleteKey", 0);
-            return nValue;
+            return ReadDWORDValue(Registry.CurrentUser, @"Software\Jaldenex\WorkSite\8.0\EMM\FilingToolbar", "FixForDeleteKey", 0);
         }
 
         public int GetShowEMToolbarOnExplorer()
         {
-            int nValue = ReadDWORDValue(Registry.CurrentUser, @"Software\Jaldenex\WorkSite\8.0\EMM\FilingToolbar", "ShowEMToolbarOnExplorer", 1);
-            return nValue;
+            return ReadDWORDValue(Registry.CurrentUser, @"Software\Jaldenex\WorkSite\8.0\EMM\FilingToolbar", "ShowEMToolbarOnExplorer", 1);
         }
 
         public int GetShowEMToolbarOnNewEMail()
         {
-            int nValue = ReadDWORDValue(Registry.CurrentUser, @"Software\Jaldenex\WorkSite\8.0\EMM\FilingToolbar", "ShowEMToolbarOnNewEMail", 1);
-            return nValue;
+            return ReadDWORDValue(Registry.CurrentUser, @"Software\Jaldenex\WorkSite\8.0\EMM\FilingToolbar", "ShowEMToolbarOnNewEMail", 1);
         }
 
         public int GetShowEMToolbarOnReadEMail()
         {
-            int nValue = ReadDWORDValue(Registry.CurrentUser, @"Software\Jaldenex\WorkSite\8.0\EMM\FilingToolbar", "ShowEMToolbarOnReadEMail", 1);
-            return nValue;
+            return ReadDWORDValue(Registry.CurrentUser, @"Software\Jaldenex\WorkSite\8.0\EMM\FilingToolbar", "ShowEMToolbarOnReadEMail", 1);
         }
 
         public int GetEnableToggleExplorer()
@@ -4701,8 +4697,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
             {
                 if (!string.IsNullOrEmpty(searchParams))
                 {
-                    string[] split = searchParams.Split(',');
-                    return split;
+                    return searchParams.Split(',');
                 }
             }
 

@@ -963,8 +963,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
             try
             {
                 // An attribute with no mapped ProgID is logged and yields an empty string.
-                string value = customAttributesMap[attrID];
-                return value;
+                return customAttributesMap[attrID];
             }
             catch
             {
