@@ -47,15 +47,15 @@ namespace zalneLio
             RegistryKey oResKey = Registry.CurrentUser.OpenSubKey(@"Software\Jaldenex\WorkSite\8.0\EMM\Config");
             if (oResKey != null)
             {
-                _UseExtendedSuggestionLogic = (bool)Convert.ToBoolean(oResKey.GetValue("UseExtendedSuggestionLogic", bool.FalseString));
+                _UseExtendedSuggestionLogic = Convert.ToBoolean(oResKey.GetValue("UseExtendedSuggestionLogic", bool.FalseString));
             }
 
             //Retrieve the setting for ArrangeByRecipientOrder & IncludeSubjectForSuggestion from the registry.
             RegistryKey oResKeyEFS = Registry.LocalMachine.OpenSubKey(EFSRegKey);
             if (oResKeyEFS != null)
             {
-                ArrangeByRecipientOrder = (bool)Convert.ToBoolean(oResKeyEFS.GetValue("ArrangeByRecipientOrder", 1));
-                IncludeSubjectForSuggestion = (bool)Convert.ToBoolean(oResKeyEFS.GetValue("IncludeSubjectForSuggestion", 0));
+                ArrangeByRecipientOrder = Convert.ToBoolean(oResKeyEFS.GetValue("ArrangeByRecipientOrder", 1));
+                IncludeSubjectForSuggestion = Convert.ToBoolean(oResKeyEFS.GetValue("IncludeSubjectForSuggestion", 0));
             }
 
             _QueryStrings.Add(QueryContext.Luggage_Tag,
@@ -549,8 +549,8 @@ namespace zalneLio
                     {
                         throw new Exception("EMAIL_METADATA.FILEDTIME is null");
                     }
-                    emm_meta_data_id_param.Value = (int)Convert.ToInt32(MetadataRdrObj["EMMETADATA_ID"]);
-                    new_filed_time_param.Value = (DateTime)Convert.ToDateTime(MetadataRdrObj["FILEDTIME"]).ToUniversalTime();
+                    emm_meta_data_id_param.Value = Convert.ToInt32(MetadataRdrObj["EMMETADATA_ID"]);
+                    new_filed_time_param.Value = Convert.ToDateTime(MetadataRdrObj["FILEDTIME"]).ToUniversalTime();
                     _dbAccessLog.WriteLog(DbAccessLog.LogSeverityLevel.Error, "EMMETADATA_ID: " + emm_meta_data_id_param.Value
                                         + ", FILEDTIME: " + new_filed_time_param.Value);
                     MetadataUpdateCmdObject.ExecuteNonQuery();
@@ -601,9 +601,9 @@ namespace zalneLio
                     {
                         throw new Exception("WSLOC_ID or FUTIME or LUTIME is empty");
                     }
-                    ws_loc_id_param.Value = (int)Convert.ToInt32(LocRdrObj["WSLOC_ID"]);
-                    new_fu_time_param.Value = (DateTime)Convert.ToDateTime(LocRdrObj["FUTIME"]).ToUniversalTime();
-                    new_lu_time_param.Value = (DateTime)Convert.ToDateTime(LocRdrObj["LUTIME"]).ToUniversalTime();
+                    ws_loc_id_param.Value = Convert.ToInt32(LocRdrObj["WSLOC_ID"]);
+                    new_fu_time_param.Value = Convert.ToDateTime(LocRdrObj["FUTIME"]).ToUniversalTime();
+                    new_lu_time_param.Value = Convert.ToDateTime(LocRdrObj["LUTIME"]).ToUniversalTime();
                     _dbAccessLog.WriteLog(DbAccessLog.LogSeverityLevel.Error, "WSLOC_ID: " + ws_loc_id_param.Value
                                         + ", FUTIME: " + new_fu_time_param.Value
                                         + ", LUTIME: " + new_lu_time_param.Value);
@@ -654,8 +654,8 @@ namespace zalneLio
                     {
                         throw new Exception("WSLOC_ID or LATIME is empty");
                     }
-                    ws_loc_id_freq_param.Value = (int)Convert.ToInt32(FreqRdrObj["WSLOC_ID"]);
-                    new_la_time_param.Value = (DateTime)Convert.ToDateTime(FreqRdrObj["LATIME"]).ToUniversalTime();
+                    ws_loc_id_freq_param.Value = Convert.ToInt32(FreqRdrObj["WSLOC_ID"]);
+                    new_la_time_param.Value = Convert.ToDateTime(FreqRdrObj["LATIME"]).ToUniversalTime();
                     _dbAccessLog.WriteLog(DbAccessLog.LogSeverityLevel.Error, "WSLOC_ID: " + ws_loc_id_freq_param.Value
                                         + ", LATIME: " + new_la_time_param.Value);
                     FreqUpdateCmdObject.ExecuteNonQuery();
@@ -1521,9 +1521,9 @@ namespace zalneLio
                     oSelCmd.Transaction = _sqlceConnectionObject.BeginTransaction(System.Data.IsolationLevel.Serializable);
                     bTransaction = true;
                     SqlCeParameter FuTimeParam = (SqlCeParameter)(oSelCmd.Parameters.Add("FUTimeParams", SqlDbType.DateTime));
-                    FuTimeParam.Value = (DateTime)System.DateTime.Now.ToUniversalTime();
+                    FuTimeParam.Value = System.DateTime.Now.ToUniversalTime();
                     SqlCeParameter LuTimeParam = (SqlCeParameter)(oSelCmd.Parameters.Add("LUTimeParams", SqlDbType.DateTime));
-                    LuTimeParam.Value = (DateTime)System.DateTime.Now.ToUniversalTime();
+                    LuTimeParam.Value = System.DateTime.Now.ToUniversalTime();
                     errorcode = oSelCmd.ExecuteNonQuery();
                     if (0 == errorcode)
                     {
@@ -1552,9 +1552,9 @@ namespace zalneLio
                     oSelCmd.Transaction = _sqlceConnectionObject.BeginTransaction(System.Data.IsolationLevel.Serializable);
                     bTransaction = true;
                     SqlCeParameter FreqParam = (SqlCeParameter)(oSelCmd.Parameters.Add("FreqParams", SqlDbType.Int));
-                    FreqParam.Value = (int)frequency;
+                    FreqParam.Value = frequency;
                     SqlCeParameter LuTimeParam = (SqlCeParameter)(oSelCmd.Parameters.Add("LUTimeParams", SqlDbType.DateTime));
-                    LuTimeParam.Value = (DateTime)System.DateTime.Now.ToUniversalTime();
+                    LuTimeParam.Value = System.DateTime.Now.ToUniversalTime();
 
                     _dbAccessLog.WriteLog(DbAccessLog.LogSeverityLevel.Error, "*********UPDATE SQL QUERY********");
                     _dbAccessLog.WriteLog(DbAccessLog.LogSeverityLevel.Error, oSelCmd.CommandText);
