@@ -67,8 +67,8 @@ namespace obdaDex
                 long ulParentWindowHandle = (long)GetContextValue(contextItems, "ParentWindow", (Int64)0);
                 bool bEnableNewVersion = true;
                 bool bEnableNewDocument = true;
-                bEnableNewVersion = (bool)GetContextValue(contextItems, WSContextItems.g_bstrCheckInEnableNewVersion, (bool)true);
-                bEnableNewDocument = (bool)GetContextValue(contextItems, WSContextItems.g_bstrCheckInEnableNewDocument, (bool)true);
+                bEnableNewVersion = (bool)GetContextValue(contextItems, WSContextItems.g_bstrCheckInEnableNewVersion, true);
+                bEnableNewDocument = (bool)GetContextValue(contextItems, WSContextItems.g_bstrCheckInEnableNewDocument, true);
                 string strTitle = "";
                 strTitle = (string)GetContextValue(contextItems, "iManExt.SetWindowTitle", "");
                 ExportApplicationType applicationName = (ExportApplicationType)GetContextValue(contextItems, "ApplicationName", (ExportApplicationType)ExportApplicationType.enUNDEFINED);
