@@ -379,7 +379,7 @@ namespace Lorrono.weldaVo.WorkSite.Windows
 					WSColumn selColClass = new WSColumn ();
 					selColClass = tableSelectedColClass[i];
 					XmlAttribute attributeObj = doc.CreateAttribute(this._strAttrid);
-					imProfileAttributeID attrID = (imProfileAttributeID)selColClass.AttrId;
+					imProfileAttributeID attrID = selColClass.AttrId;
 					int iValue = (int)attrID;
 					string strAttrValue = iValue.ToString();
 					attributeObj.Value = strAttrValue;
@@ -462,7 +462,7 @@ namespace Lorrono.weldaVo.WorkSite.Windows
                     // missing key gives null and throws on the next line.
                     selColClass = (WSColumn)tableSelectedColClass[i];
                     XmlAttribute attributeObj = doc.CreateAttribute(this._strAttrid);
-                    imProfileAttributeID attrID = (imProfileAttributeID)selColClass.AttrId;
+                    imProfileAttributeID attrID = selColClass.AttrId;
                     int iValue = (int)attrID;
                     string strAttrValue = iValue.ToString();
                     attributeObj.Value = strAttrValue;
