@@ -760,7 +760,7 @@ namespace Lorrono.API.Export
 									Int64 longData = Marshal.ReadInt64(metaElement.data);
 									// The 64-bit value is taken as a Windows FILETIME, in 100-ns
 									// ticks since 1601 UTC, and converted to local time.
-									dateTimeData = DateTime.FromFileTime((Int64)longData);
+									dateTimeData = DateTime.FromFileTime(longData);
 									// The en-US culture and fixed pattern keep the text form the
 									// same on every host, for example "Mon Jan 05 14:03:09 2015".
 									strData = dateTimeData.ToString("ddd MMM dd HH:mm:ss yyyy", System.Globalization.CultureInfo.CreateSpecificCulture("en-US"));
