@@ -422,7 +422,7 @@ namespace Com.Jaldenex.MobileMode
 						DateTime dtLeft  = new DateTime();
 						// Parsing uses the DMS locale with date-only flags, so the same text can
 						// give different dates under different locales.
-						VarDate.VarDateFromStr(strLeft , (int)this.m_DMS.DMS.InternalLocaleID, (uint)WindowsAPIComponent.LocaleConstants.VAR_DATEVALUEONLY, ref dtLeft);
+						VarDate.VarDateFromStr(strLeft , this.m_DMS.DMS.InternalLocaleID, WindowsAPIComponent.LocaleConstants.VAR_DATEVALUEONLY, ref dtLeft);
 
 						m_AbsoluteStartDate.Value = dtLeft  ;
 						m_AbsoluteStartDate.InternalIsSet = true ;
@@ -447,7 +447,7 @@ namespace Com.Jaldenex.MobileMode
 					if( strRight.Length > 0 )
 					{
 						DateTime dtRight  = new DateTime();
-						VarDate.VarDateFromStr(strRight, (int)this.m_DMS.DMS.InternalLocaleID, (uint)WindowsAPIComponent.LocaleConstants.VAR_DATEVALUEONLY, ref dtRight);
+						VarDate.VarDateFromStr(strRight, this.m_DMS.DMS.InternalLocaleID, WindowsAPIComponent.LocaleConstants.VAR_DATEVALUEONLY, ref dtRight);
 
 						m_AbsoluteEndDate.Value = dtRight  ;
 						m_AbsoluteEndDate.InternalIsSet = true ;

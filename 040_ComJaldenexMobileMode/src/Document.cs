@@ -1000,7 +1000,7 @@ namespace Com.Jaldenex.MobileMode
                     }
                     else
                     {
-                        return (DateTime)m_Profile.InternalCheckoutInfo.CHECKOUTWHEN.Value;
+                        return m_Profile.InternalCheckoutInfo.CHECKOUTWHEN.Value;
                     }
                 }
                 return new DateTime();

@@ -407,7 +407,7 @@ namespace Com.Jaldenex.MobileMode
                             !(SyncTaskUtils.WriteTaskInMemory(new Tasks
                                                                   {
                                                                       Item_db = name,
-                                                                      Task_type = (int) TaskType.SyncRecentDocs,
+                                                                      Task_type = TaskType.SyncRecentDocs,
                                                                       Latest_version_only = "Y",
                                                                       Doc_saved_search_id = -1,
                                                                       Should_recurse = "Y",
@@ -696,7 +696,7 @@ namespace Com.Jaldenex.MobileMode
                                            TaskDesc = new Tasks
                                                           {
                                                               Item_db = db,
-                                                              Task_type = (int) TaskType.RefreshConflict,
+                                                              Task_type = TaskType.RefreshConflict,
                                                           }
                                        };
 

@@ -594,7 +594,7 @@ namespace Com.Jaldenex.MobileMode
                 return false;
             // The casts to int truncate the stored double DOCNUM and the stored VERSION. The row
             // read back is the one saved for that document and version.
-            DORVIZO_DOCMASTER diskProfile = ImanDbUtils.getProfile(m_Databased.Database.Name, (int)m_OffsiteDocument.DOCNUM, (int)m_OffsiteDocument.VERSION);
+            DORVIZO_DOCMASTER diskProfile = ImanDbUtils.getProfile(m_Databased.Database.Name, (int)m_OffsiteDocument.DOCNUM, m_OffsiteDocument.VERSION);
             // A null row on disk counts as a change, so a profile never saved locally is reported
             // as needing upload.
             return areProfilesSubstantiallyDifferent(m_OffsiteDocument, diskProfile);
@@ -720,7 +720,7 @@ namespace Com.Jaldenex.MobileMode
             }
             m_OffsiteDocument.MSG_ID = StringifyString(InternalGetValueByID(imProfileAttributeID.imPAMessageID));
             m_OffsiteDocument.IGNORE_DURING_SYNC = "N";
-            setCheckoutInfo(m_CheckoutInfo, m_OffsiteDocument.DOCNUM, (int)m_OffsiteDocument.VERSION, StringifyString(InternalGetValueByID(imProfileAttributeID.imPADefaultPath)));
+            setCheckoutInfo(m_CheckoutInfo, m_OffsiteDocument.DOCNUM, m_OffsiteDocument.VERSION, StringifyString(InternalGetValueByID(imProfileAttributeID.imPADefaultPath)));
         }
         /// <summary>
         /// Null or false become "N" and true becomes "Y". Any non-bool value throws on the cast.

@@ -91,7 +91,7 @@ namespace Com.Jaldenex.MobileMode.Ops
             int i;
             for (i = 0; i < delimitedString.Length; i++)
             {
-                char currentChar = (char)delimitedString[i];
+                char currentChar = delimitedString[i];
                 if (currentChar == delimiter)
                 {
                     tempArrayList.Add(tempString);
