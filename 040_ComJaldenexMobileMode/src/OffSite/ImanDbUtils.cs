@@ -260,8 +260,7 @@ namespace Com.Jaldenex.MobileMode.OffSite
 
             // Gives null both when no folder has this ID and when its DOC_SAVED_SEARCH column is
             // null.
-            int? bIsSavedSearch = DBManager.GetDatum(strDatabaseName_, db => db.ExecuteQuery<int?>("SELECT DOC_SAVED_SEARCH FROM DORVIZO_PROJECTS WHERE PRJ_ID = {0}", folderid_).FirstOrDefault());
-            return bIsSavedSearch;
+            return DBManager.GetDatum(strDatabaseName_, db => db.ExecuteQuery<int?>("SELECT DOC_SAVED_SEARCH FROM DORVIZO_PROJECTS WHERE PRJ_ID = {0}", folderid_).FirstOrDefault());
         }
         /// <summary>
         /// Result is keyed database, then DOCNUM, then VERSION. Only documents flagged CHECKEDOUT =
