@@ -603,7 +603,7 @@ namespace WESClient
 				{
 					if (strCharacter.Length > 0)
 					{
-						nCode = (int)(char)(strCharacter[0]);
+						nCode = (int)(strCharacter[0]);
 					}
 				}
 
