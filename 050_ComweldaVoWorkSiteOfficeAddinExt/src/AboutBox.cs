@@ -283,7 +283,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
             var size = SystemInformation.IconSize;
             var systemSize = 100;
             // Retrieve the DPI and cast it into an int
-            var currentDPI = (int)((size.Height * systemSize) / 32);
+            var currentDPI = (size.Height * systemSize) / 32;
             if (currentDPI < 112)
             {
                 return 96;

@@ -74,7 +74,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                 objExProf.LoadFromFile(strFile, false);
                 // The count starts at -1 as a sentinel. If the profile has no link count, it stays
                 // -1 and strArray is left as the caller passed it.
-                object objLinksCount = (int)-1;
+                object objLinksCount = -1;
                 objExProf.GetAdditionalProp(EXPROFILE_LINKSCOUNT, ref objLinksCount, EXPROFILE_LINKS);
                 int iLinksCount = (int)objLinksCount;
                 if (iLinksCount == -1)
