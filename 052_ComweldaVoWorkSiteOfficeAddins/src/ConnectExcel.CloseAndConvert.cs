@@ -75,7 +75,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             bool bReturn = false;
             Object saveAsAccessMode = (object)false;
             Object saveFileName = NewFileName;
-            Object xlWorkbookType = (int)fileFormat;
+            Object xlWorkbookType = fileFormat;
             try
             {
                 // The old path is kept so we can check afterwards whether Excel still holds the
