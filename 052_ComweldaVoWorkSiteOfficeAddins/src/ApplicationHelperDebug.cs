@@ -263,14 +263,12 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
         internal override bool GetDocumentCopy(Object file, string strFileName)
         {
            // Forwards to the base and returns its result unchanged. No trace entry is written.
-           bool bRes= base.GetDocumentCopy(file, strFileName);
-            return bRes;
+           return base.GetDocumentCopy(file, strFileName);
         }
 
         internal override bool GetActiveDocumentCopyAndFullName(ref WSFile wsFile)
         {
-            bool bRes=base.GetActiveDocumentCopyAndFullName(ref wsFile);
-            return bRes;
+            return base.GetActiveDocumentCopyAndFullName(ref wsFile);
         }
        
         /// <summary>

@@ -1115,8 +1115,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 		/// </summary>
 		internal override IntPtr CustomWndProcOverridable(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam)
 		{
-			IntPtr intPtr = base.CustomWndProcOverridable(hWnd, msg, wParam, lParam);
-			return intPtr;
+			return base.CustomWndProcOverridable(hWnd, msg, wParam, lParam);
 		}
 
 
