@@ -610,7 +610,7 @@ namespace Jaldenex.Worksite.Search
                 }
                 // The read-only attribute is cleared first, because File.Delete fails on a
                 // read-only file.
-                System.IO.File.SetAttributes((string)strTmpFile.ToString(),System.IO.FileAttributes.Normal);
+                System.IO.File.SetAttributes(strTmpFile.ToString(),System.IO.FileAttributes.Normal);
 
 
                 fil = new FileInfo(strTmpFile.ToString());
@@ -804,7 +804,7 @@ namespace Jaldenex.Worksite.Search
                 RenreDex.ReadRegCustomClass readRegCustom = new RenreDex.ReadRegCustomClass();
                 if (readRegCustom != null)
                 {
-                    String retVal = (String)readRegCustom.QueryStringValue("Common\\General\\Portable\\PORTABLE_DIRECTORY", "");
+                    String retVal = readRegCustom.QueryStringValue("Common\\General\\Portable\\PORTABLE_DIRECTORY", "");
                     if (retVal != null)
                     {
                         strPath = retVal;

@@ -1956,7 +1956,7 @@ namespace Jaldenex.Worksite.Windows
                     icon = (Bitmap)imgObj;
                 }
             }
-            return (Bitmap)icon;
+            return icon;
         }
 
         /// <summary>

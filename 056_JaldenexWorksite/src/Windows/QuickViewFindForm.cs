@@ -48,31 +48,31 @@ namespace Jaldenex.Worksite.Windows
                     // search backward or forward
                     if (chFindBackward.Checked == false)
                     {
-                        optionKey.SetValue("FindBackWard", (int)0);
+                        optionKey.SetValue("FindBackWard", 0);
                     }
                     else
                     {
-                        optionKey.SetValue("FindBackWard", (int)1);
+                        optionKey.SetValue("FindBackWard", 1);
                     }
 
                     // match case or not
                     if (chMatchCase.Checked == true)
                     {
-                        optionKey.SetValue("MatchCase", (int)1);
+                        optionKey.SetValue("MatchCase", 1);
                     }
                     else
                     {
-                        optionKey.SetValue("MatchCase", (int)0);
+                        optionKey.SetValue("MatchCase", 0);
                     }
 
                     // search origin
                     if (rdEntireScope.Checked == true)
                     {
-                        optionKey.SetValue("SearchOrigin", (int)1);
+                        optionKey.SetValue("SearchOrigin", 1);
                     }
                     else if (rdFromCursor.Checked == true)
                     {
-                        optionKey.SetValue("SearchOrigin", (int)0);
+                        optionKey.SetValue("SearchOrigin", 0);
                     }
 
                     // save the search word to the registry key

@@ -319,7 +319,7 @@ namespace Jaldenex.Worksite.Windows
                             // This is the number of zigzag vertices. For example, with a width of
                             // 50, right is 51 and count is (51+1)/2+1 = 27. x stops at right so
                             // the last points do not pass it.
-                            count = (int)((right - left + THREAD_DIST - 1) / THREAD_DIST + 1);
+                            count = (right - left + THREAD_DIST - 1) / THREAD_DIST + 1;
                             pts = new Point[count];
 
                             int x = left;
