@@ -1011,7 +1011,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                 bIsWSOpenFiles = true;
                 //in portable disconnected state with integrated mode the open is cancelled
                 if (_enumApplicationMode == EnumApplicationMode.PORTABLE_DISCONNECTED_STATE &&
-                    g_IngegrationMode == EnumIntegrationMode.INTEGRATED)
+                    g_IntegrationMode == EnumIntegrationMode.INTEGRATED)
                 {
                     // Cancel stops the store open, while CancelDefault stays false so the office
                     // program's own handler is not suppressed.

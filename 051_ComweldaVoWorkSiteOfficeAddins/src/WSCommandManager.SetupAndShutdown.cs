@@ -468,11 +468,11 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                 {
                     if (this._miscUtils.IsPassiveMode())
                     {
-                        g_IngegrationMode = EnumIntegrationMode.wsPassiveMode;
+                        g_IntegrationMode = EnumIntegrationMode.wsPassiveMode;
                     }
                     else
                     {
-                        g_IngegrationMode = EnumIntegrationMode.wsActiveMode;
+                        g_IntegrationMode = EnumIntegrationMode.wsActiveMode;
                     }
 
                     String strInstallDir = _miscUtils.GetInstallPath();
@@ -533,7 +533,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                             else
                                 strConfigFileName = "";
                         }
-                        else if (g_IngegrationMode == EnumIntegrationMode.wsPassiveMode &&
+                        else if (g_IntegrationMode == EnumIntegrationMode.wsPassiveMode &&
                                  File.Exists(strConfigFileKey.ToString() + @"config\WSOfficeAddinsConfig-PassiveMode.xml"))
                         {
                             strConfigFileName = strConfigFileKey + @"config\WSOfficeAddinsConfig-PassiveMode.xml";
@@ -590,7 +590,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                         }
                         else
                         {
-                            if (g_IngegrationMode == EnumIntegrationMode.wsPassiveMode)
+                            if (g_IntegrationMode == EnumIntegrationMode.wsPassiveMode)
                             {
                                 strmReader = Assembly.GetExecutingAssembly().
                                     GetManifestResourceStream("Com.weldaVo.WorkSiteOfficeAddins.Configs.WSOfficeAddinsConfig-PassiveMode.xml");
@@ -632,7 +632,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                 }
                 // Everything from here on is shared with WSMiscUtils and the extensibility object,
                 // and must run after options and events are final.
-                this._miscUtils.SetIntegrationMode(g_IngegrationMode);
+                this._miscUtils.SetIntegrationMode(g_IntegrationMode);
 
                 // Set WORKSITEOPTIONS object to WSMiscUtils so as to make it globally available
                 if (this._wsOptions != null)

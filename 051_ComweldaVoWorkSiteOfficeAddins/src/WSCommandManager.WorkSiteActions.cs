@@ -377,7 +377,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             }
 
             if (_enumApplicationMode == EnumApplicationMode.EnumApplicationStandalone &&
-                (g_IngegrationMode == EnumIntegrationMode.EnumIntegrationLocal))
+                (g_IntegrationMode == EnumIntegrationMode.EnumIntegrationLocal))
             {
                 return;
             }
@@ -454,7 +454,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             }
 
             if (_enumApplicationMode == EnumApplicationMode.EnumApplicationStandalone &&
-                 (g_IngegrationMode == EnumIntegrationMode.EnumIntegrationLocal))
+                 (g_IntegrationMode == EnumIntegrationMode.EnumIntegrationLocal))
             {
                 LogHelper.Debug("Local Mode");
                 return;

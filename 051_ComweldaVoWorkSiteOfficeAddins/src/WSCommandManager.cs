@@ -70,7 +70,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
         const string CUSTOMIZABLE_CONFIG_PASSIVEMODE_FILE = "WSOfficeAddinsConfig-PassiveMode.xml";
         const string CUSTOMIZABLE_2007_CONFIG_FILE = "WSOfficeAddinsConfig.xml";
 
-        EnumIntegrationMode g_IngegrationMode = EnumIntegrationMode.wsActiveMode;
+        EnumIntegrationMode g_IntegrationMode = EnumIntegrationMode.wsActiveMode;
 
         private string KEY_GLOBAL_CACHE = "8CDDAABB-2E71-4ccf-B947-960E4E054CA8";
         private string KEY_WORKSITE_EXTENSIBILITY = "13A9DBEB-2164-4527-9704-2C2DECE8B011";
@@ -294,7 +294,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             _wsFileCloseHandler = null;
             g_objWSExtensibility = null;
 
-            g_IngegrationMode = EnumIntegrationMode.wsActiveMode;
+            g_IntegrationMode = EnumIntegrationMode.wsActiveMode;
 
             _wsRibbon = null;
             wordApplication = null;

@@ -822,7 +822,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins {
                 // While unable to connect in ActiveDoc mode, the WorkSite open is cancelled but
                 // Office's default open still runs.
                 if (_enumApplicationMode == EnumApplicationMode.IM_APP_MODE_UNABLE_TO_CONNECT &&
-                    g_IngegrationMode == EnumIntegrationMode.IM_ACTIVEDOC_MODE)
+                    g_IntegrationMode == EnumIntegrationMode.IM_ACTIVEDOC_MODE)
                 {
                     CancelDefault = false;
                     Cancel = true;

@@ -473,9 +473,9 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                     // The integration mode decides which config file, or which embedded resource,
                     // is chosen below.
                     if (_miscUtils.IsPassiveMode())
-                        g_IngegrationMode = EnumIntegrationMode.wsPassiveMode;
+                        g_IntegrationMode = EnumIntegrationMode.wsPassiveMode;
                     else
-                        g_IngegrationMode = EnumIntegrationMode.wsActiveMode;
+                        g_IntegrationMode = EnumIntegrationMode.wsActiveMode;
 
                     String strConfigDir = _miscUtils.GetInstallPath();
                     if (strConfigDir != null && strConfigDir.Length > 0)
@@ -524,7 +524,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                                 if (File.Exists(strOfficeAddinsPath.ToString() + "config\\WSOfficeAddinsConfig.xml"))
                                     strConfigXML = strOfficeAddinsPath.ToString() + "config\\WSOfficeAddinsConfig.xml";
                             }
-                            else if (g_IngegrationMode == EnumIntegrationMode.wsPassiveMode && File.Exists(strOfficeAddinsPath.ToString() + "config\\WSOfficeAddinsConfig-PassiveMode.xml"))
+                            else if (g_IntegrationMode == EnumIntegrationMode.wsPassiveMode && File.Exists(strOfficeAddinsPath.ToString() + "config\\WSOfficeAddinsConfig-PassiveMode.xml"))
                                 strConfigXML = strOfficeAddinsPath + "config\\WSOfficeAddinsConfig-PassiveMode.xml";
                             //Check for existing file in update 1
                             else if (File.Exists(strOfficeAddinsPath.ToString() + "config\\WSOfficeAddinsConfig-ActiveMode.xml"))
@@ -571,7 +571,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                         if (_applicationHelper.IsRibbonControl())
                             streamXml = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("Com.weldaVo.WorkSiteOfficeAddins.Configs.WSOfficeAddinsConfig.xml");
                         else
-                            streamXml = g_IngegrationMode == EnumIntegrationMode.wsPassiveMode
+                            streamXml = g_IntegrationMode == EnumIntegrationMode.wsPassiveMode
                                 ? System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("Com.weldaVo.WorkSiteOfficeAddins.Configs.WSOfficeAddinsConfig-PassiveMode.xml")
                                 : System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("Com.weldaVo.WorkSiteOfficeAddins.Configs.WSOfficeAddinsConfig-ActiveMode.xml");
 
@@ -602,7 +602,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 
                 // This runs whichever source was used, so the helpers see the final mode, options
                 // and events.
-                _miscUtils.SetIntegrationMode(g_IngegrationMode);
+                _miscUtils.SetIntegrationMode(g_IntegrationMode);
 
                 if (_wsOptions != null)
                     _miscUtils.SetWSOptions(_wsOptions);

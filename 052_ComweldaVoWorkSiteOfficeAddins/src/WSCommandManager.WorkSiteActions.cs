@@ -344,7 +344,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 
             // Menu/toolbar mode with no integration is local mode, where printing is never taken
             // over.
-            if (this._enumApplicationMode == EnumApplicationMode.modeMenuToolbar && this.g_IngegrationMode == EnumIntegrationMode.INTEGRATE_NONE)
+            if (this._enumApplicationMode == EnumApplicationMode.modeMenuToolbar && this.g_IntegrationMode == EnumIntegrationMode.INTEGRATE_NONE)
             {
                 return;
             }
@@ -414,7 +414,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                 return;
             }
 
-            if (this._enumApplicationMode == EnumApplicationMode.modeMenuToolbar && this.g_IngegrationMode == EnumIntegrationMode.INTEGRATE_NONE)
+            if (this._enumApplicationMode == EnumApplicationMode.modeMenuToolbar && this.g_IntegrationMode == EnumIntegrationMode.INTEGRATE_NONE)
             {
                 LogHelper.Debug("Local Mode");
                 return;

@@ -40,7 +40,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
         private const string CUSTOMIZABLE_CONFIG_PASSIVEMODE_FILE = "WSOfficeAddinsConfig-PassiveMode.xml";
         private const string CUSTOMIZABLE_2007_CONFIG_FILE = "WSOfficeAddinsConfig.xml";
 
-        private EnumIntegrationMode g_IngegrationMode;
+        private EnumIntegrationMode g_IntegrationMode;
 
         private WSCommandGroups _wsCombarGroups;
         private WSCommandButtons m_wsCombarButtons;
@@ -205,7 +205,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             _wsCombarGroups = null;
             _wsFileCloseHandler = null;
             g_objWSExtensibility = null;
-            g_IngegrationMode = EnumIntegrationMode.wsActiveMode;
+            g_IntegrationMode = EnumIntegrationMode.wsActiveMode;
             _wsRibbon = null;
             this.wordApplication = null;
             this.excelApplication = null;
