@@ -49,7 +49,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
         protected string[] m_saveAsTypeExtensions;
 
         protected bool m_checkDocumentVersionControlInfo;
-        protected bool m_checkInNeccessary;
+        protected bool m_checkInNecessary;
         protected NRTDocument m_selectedDocumentForNewVersion;
         protected bool m_bNoCmdUI;
         protected string[] m_ExportFixedFormats;
@@ -1527,7 +1527,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                     }
 
                     //if virtual document and CheckinNewVersion then need to save newVersionDocument off to check in
-                    if (bNoZeroByteCreation && m_checkInNeccessary)
+                    if (bNoZeroByteCreation && m_checkInNecessary)
                     {
                         // The old document's checkout is kept so CheckinNewVersion can release it
                         // after the virtual version is committed.
@@ -1540,10 +1540,10 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                 }
 
                 // Release 'new version' when failed to check in new version.
-                if (m_virtualDocument == null && m_checkInNeccessary)
+                if (m_virtualDocument == null && m_checkInNecessary)
                 {
                     FileClose(((NRTDocument)oNRTDocument).CheckoutPath, true, true/*newVersionOrDocument*/);
-                    m_checkInNeccessary = false;
+                    m_checkInNecessary = false;
 
                     if (!bNoZeroByteCreation)
                         return retValue;
@@ -1589,18 +1589,18 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                     {
                         // Marks that this code took the checkout, so it releases the checkout when
                         // it is done.
-                        m_checkInNeccessary = true;
+                        m_checkInNecessary = true;
                     }
                     else
                     {
-                        m_checkInNeccessary = false;
+                        m_checkInNecessary = false;
                         m_selectedDocumentForNewVersion = null;
                         pManBrowseDlg3.CloseOnOK = false;
                     }
                 }
                 else
                 {
-                    m_checkInNeccessary = false;
+                    m_checkInNecessary = false;
                 }
             }
             catch (Exception exc)
@@ -3281,10 +3281,10 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
 
                 if (newVersionDocument == null)
                 {
-                    if(m_checkInNeccessary)
+                    if(m_checkInNecessary)
                     {
                         FileClose(((NRTDocument)oNRTDocument).CheckoutPath, true, true/*newVersionOrDocument*/);
-                        m_checkInNeccessary = false;
+                        m_checkInNecessary = false;
                     }
 
                     Cancel = true;
@@ -3325,7 +3325,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                 }
 
                 //if virtual document and CheckinNewVersion then need to save newVersionDocument off to check in
-                if (m_checkInNeccessary & bNoZeroByteCreation)
+                if (m_checkInNecessary & bNoZeroByteCreation)
                 {
                     m_docToReleaseAfterCreateNewVersion = ((NRTDocument)oNRTDocument).CheckoutPath;
                 }
@@ -3425,11 +3425,11 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                     }
                 }
 
-                if (m_checkInNeccessary)
+                if (m_checkInNecessary)
                 {
                     FileClose(m_docToReleaseAfterCreateNewVersion, true, true/*newVersionOrDocument*/);
                     m_docToReleaseAfterCreateNewVersion = string.Empty;
-                    m_checkInNeccessary = false;
+                    m_checkInNecessary = false;
                 }
 
                 // Rename checkout path back to original file name

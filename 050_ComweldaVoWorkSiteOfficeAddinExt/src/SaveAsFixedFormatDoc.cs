@@ -37,7 +37,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
         private string[] m_saveAsTypes;
         private string[] m_saveAsTypeExtensions;
         private bool m_checkDocumentVersionControlInfo = false;
-        private bool m_checkInNeccessary = false;
+        private bool m_checkInNecessary = false;
         /// <summary>
         /// Set by the browse dialog handlers. Null means no document was accepted for a new
         /// version.
@@ -1516,18 +1516,18 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                     if (_miscUtil.CheckedOutToCurrentUser(m_selectedDocumentForNewVersion))
                     {
                         // Our own checkout, so a later check-in is needed to release it.
-                        m_checkInNeccessary = true;
+                        m_checkInNecessary = true;
                     }
                     else
                     {
-                        m_checkInNeccessary = false;
+                        m_checkInNecessary = false;
                         m_selectedDocumentForNewVersion = null;
                         myDlg.CloseOnOK = false;
                     }
                 }
                 else
                 {
-                    m_checkInNeccessary = false;
+                    m_checkInNecessary = false;
                 }
             }
             catch (Exception ex)

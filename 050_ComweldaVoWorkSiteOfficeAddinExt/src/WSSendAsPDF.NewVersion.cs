@@ -11,7 +11,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
         private NRTDocument CreateNewVersionFromNewDocument(out bool checkInNecessary)
         {
             m_selectedDocumentForNewVersion = null;
-            m_checkInNeccessary = false;
+            m_checkInNecessary = false;
 
             ManBrowseDlgClass browseDlg = new ManBrowseDlgClass();
             IDialogEventSource events = (IDialogEventSource)browseDlg;
@@ -27,7 +27,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                 events.OnCancel -= new Com.Jaldenex.Worksite.iManExt._IDialogEvents_OnCancelEventHandler(browseSearchDlg_OnCancel);
             }
 
-            checkInNecessary = m_checkInNeccessary;
+            checkInNecessary = m_checkInNecessary;
             return m_selectedDocumentForNewVersion;
         }
     }

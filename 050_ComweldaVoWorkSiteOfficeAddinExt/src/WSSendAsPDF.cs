@@ -1029,18 +1029,18 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                     this.CheckOutForNewVersion(this.m_selectedDocumentForNewVersion);
                     if (this._miscUtil.CheckedOutToCurrentUser(this.m_selectedDocumentForNewVersion))
                     {
-                        this.m_checkInNeccessary = true;
+                        this.m_checkInNecessary = true;
                     }
                     else
                     {
-                        this.m_checkInNeccessary = false;
+                        this.m_checkInNecessary = false;
                         this.m_selectedDocumentForNewVersion = null;
                         pInterface.CloseOnOK = false;
                     }
                 }
                 else
                 {
-                    this.m_checkInNeccessary = false;
+                    this.m_checkInNecessary = false;
                 }
             }
             catch (System.Exception ex)
@@ -1492,7 +1492,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
         private string m_sScreentip;
         private string m_sSupertip;
         private AddinInterfaces.IWSFile m_wsNewFile;
-        private bool m_checkInNeccessary;
+        private bool m_checkInNecessary;
         private weldaVoLib.NRTDocument m_selectedDocumentForNewVersion;
 
         #endregion
