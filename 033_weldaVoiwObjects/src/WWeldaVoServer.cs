@@ -463,7 +463,7 @@ namespace weldaVo.iwObjects
 		{
             get
 			{
-				GetConfugurations();
+				GetConfigurations();
 				return _sysConfig;
 			}
 		}
@@ -475,17 +475,17 @@ namespace weldaVo.iwObjects
         {
             get
             {
-                GetTypeMappiing();
+                GetTypeMapping();
 				return _appTypesEx;
             }
         }
 
-        private void GetConfugurations()
+        private void GetConfigurations()
         {
             GetConfigurationFromCache(EnumConfigType.CONFIG_SYSTGEM, ref _sysConfigCache);
         }
 
-        private void GetTypeMappiing()
+        private void GetTypeMapping()
         {
             GetConfigurationFromCache(EnumConfigType.CONFIG_TYPEMAPPING, ref m_typeMappingCache);
         }
