@@ -31,7 +31,7 @@ namespace BulkLoader
         /// <returns>Did we succeed in telling EFS</returns>
         public bool AddToFilingSuggestions(ref BulkMailItem oItem, 
                                            ref cDestination oDestination,
-                                           ref cContextHelper oContextelper)
+                                           ref cContextHelper oContextHelper)
         {
             m_log.Add((int)trace_level.DEBUG3, "AddToFilingSuggestions begins @@@@@", "cZalneLioWrapper");
             bool bSucceeded = false;
@@ -77,9 +77,9 @@ namespace BulkLoader
                 // n: VERSION 6 and later - add recipient data
                 // ----------------------------------------
 
-                oDomains = oContextelper.EMailDomains();
+                oDomains = oContextHelper.EMailDomains();
                 string sRecipients = oItem.GetRecipientsLists(ref oDomains);
-                string sExcludedAddress = oContextelper.IgnoreEmailAddress;
+                string sExcludedAddress = oContextHelper.IgnoreEmailAddress;
                 // Removes the ignored address from the recipient list; this throws if
                 // IgnoreEmailAddress is null, and the catch then returns false.
                 if (sExcludedAddress.Length > 0)
@@ -139,7 +139,7 @@ namespace BulkLoader
                 // v6 implementation means the FolderID destination always include luggage tags this way,
                 // will be unnecessary starting with v7 and beyond
                 sLuggageTag = string.Format("[{0}-{1}", RegistryHelper.FirmID(), oDestination.TargetDatabase.Name);
-                if (oContextelper.FileAsPrivate)
+                if (oContextHelper.FileAsPrivate)
                 {
                     sLuggageTag += ".FIDX" + oDestination.FolderID;
                 }

@@ -362,7 +362,7 @@ namespace BulkLoader
         }
 
         private bool FinalizeItem(BulkMailItem oMailItem, cZalneLioWrapper oZalneLio, RegistryHelper oOptions,
-            cDestination oDestination, ref cContextHelper oContextelper)
+            cDestination oDestination, ref cContextHelper oContextHelper)
         {
             bool bResult = true;
             // In log-only mode nothing is validated or queued and the item counts as finalized.
@@ -383,7 +383,7 @@ namespace BulkLoader
                     bResult = oMailItem.MarkItemAsQueued(oOptions.QueuedStatusTag);
                     // The filing suggestion is added even when marking as queued fails; only the
                     // return value reflects that failure.
-                    oZalneLio.AddToFilingSuggestions(ref oMailItem, ref oDestination, ref oContextelper);
+                    oZalneLio.AddToFilingSuggestions(ref oMailItem, ref oDestination, ref oContextHelper);
                 }                
             }
 
