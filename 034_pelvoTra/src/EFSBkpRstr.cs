@@ -230,15 +230,15 @@ namespace pelvoTra
                     DateTime now = DateTime.Now;
                     Console.WriteLine("Backup ends at " + now.Hour.ToString() + ":" + now.Minute.ToString() + ":" + now.Second.ToString() + ":" + now.Millisecond.ToString());
                 }
-                string encrypedFile = orgTempFile;
+                string encryptedFile = orgTempFile;
                 //encrypt the backup file
                 if (IsEncrypted)
                 {
-                    encrypedFile = EncryptFile(orgTempFile);
+                    encryptedFile = EncryptFile(orgTempFile);
                 }
-                if (encrypedFile.Length > 0)
+                if (encryptedFile.Length > 0)
                 {
-                    CompressDatabseFile(encrypedFile, BackupPath);
+                    CompressDatabaseFile(encryptedFile, BackupPath);
                 }
                 if (IsVerbose)
                 {
@@ -249,9 +249,9 @@ namespace pelvoTra
                 {
                     File.Delete(orgTempFile);
                 }
-                if (File.Exists(encrypedFile))
+                if (File.Exists(encryptedFile))
                 {
-                    File.Delete(encrypedFile);
+                    File.Delete(encryptedFile);
                 }
             }
         }
@@ -839,7 +839,7 @@ namespace pelvoTra
 
 
         #region ZipDatabseFile
-        private void CompressDatabseFile(string srcPath, string destPath)
+        private void CompressDatabaseFile(string srcPath, string destPath)
         {
             FileStream sourceFile = null;
             FileStream destinationFile = null;
