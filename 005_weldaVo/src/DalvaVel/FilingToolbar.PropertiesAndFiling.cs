@@ -266,7 +266,7 @@ namespace DalvaVel {
 
                 if (null != oMailItem)
                 {
-                    string sDatabse = "";
+                    string sDatabase = "";
                     string sWorkspace = "";
                     string sFolder = "";
                     string sFolderId = "";
@@ -277,13 +277,13 @@ namespace DalvaVel {
                     if (iManLocation != null)
                     {
                         m_oLog.Add((int)weldaVo.Worksite.Common.EmailAssist.Debug.enumLogMessageTypes.Trace, "Found valid folder object", "FilingToolbar.RemoveSuggestion");
-                        sDatabse = (null != iManLocation.Database) ? iManLocation.Database.Name : "";
+                        sDatabase = (null != iManLocation.Database) ? iManLocation.Database.Name : "";
                         sWorkspace = (null != iManLocation.Workspace) ? iManLocation.Workspace.Name : "";
                         sFolder = (null != iManLocation) ? iManLocation.Name : "";
                         sFolderId = iManLocation.FolderID.ToString();
                         sLog = string.Format("Removing suggestion [{0}] for e-mail with subject [{1}]. Folder moniker = {2}", iManLocation.Name, oMailItem.Subject, iManLocation.ObjectID);
                         m_oLog.Add((int)weldaVo.Worksite.Common.EmailAssist.Debug.enumLogMessageTypes.Trace, sLog, "FilingToolbar.RemoveSuggestion");
-                        nRetValue = m_oEfsWrapper.RemoveSuggestion(ref oMailItem, iManLocation.ObjectID, sDatabse,
+                        nRetValue = m_oEfsWrapper.RemoveSuggestion(ref oMailItem, iManLocation.ObjectID, sDatabase,
                                     sWorkspace, sFolder, sFolderId, ref voidThisArg);
                         bHideControl = true;
                     }
@@ -299,7 +299,7 @@ namespace DalvaVel {
                             if (hshNode != null)
                             {
                                 m_oLog.Add((int)weldaVo.Worksite.Common.EmailAssist.Debug.enumLogMessageTypes.Trace, "Found valid node from selected node...", "FilingToolbar.RemoveSuggestion");
-                                sDatabse = hshNode[Constants.DATABSE].ToString();
+                                sDatabase = hshNode[Constants.DATABSE].ToString();
                                 sWorkspace = hshNode[Constants.WORKSPACE_NAME].ToString();
                                 sFolder = hshNode[Constants.FOLDER_NAME].ToString();
                                 string strFolderMoniker = hshNode[Constants.MONIKER].ToString();
@@ -314,7 +314,7 @@ namespace DalvaVel {
                                 }
                                 sLog = string.Format("Removing suggestion [{0}]\\...\\[{1}] for e-mail with subject [{2}]. Folder moniker = {3}", sWorkspace, sFolder, oMailItem.Subject, sFolderId);
                                 m_oLog.Add((int)weldaVo.Worksite.Common.EmailAssist.Debug.enumLogMessageTypes.Trace, sLog, "FilingToolbar.RemoveSuggestion");
-                                nRetValue = m_oEfsWrapper.RemoveSuggestion(ref oMailItem, strFolderMoniker, sDatabse, 
+                                nRetValue = m_oEfsWrapper.RemoveSuggestion(ref oMailItem, strFolderMoniker, sDatabase, 
                                        sWorkspace, sFolder, sFolderId, ref voidThisArg);
                                 bHideControl = true;
                             }
@@ -326,7 +326,7 @@ namespace DalvaVel {
                         if (null != m_oSelNode)
                         {
                             m_oLog.Add((int)weldaVo.Worksite.Common.EmailAssist.Debug.enumLogMessageTypes.Trace, "Found valid node...", "FilingToolbar.RemoveSuggestion");
-                            sDatabse = m_oSelNode[Constants.DATABSE].ToString();
+                            sDatabase = m_oSelNode[Constants.DATABSE].ToString();
                             sWorkspace = m_oSelNode[Constants.WORKSPACE_NAME].ToString();
                             sFolder = m_oSelNode[Constants.FOLDER_NAME].ToString();
                             string strFolderMoniker = m_oSelNode[Constants.MONIKER].ToString();
@@ -340,7 +340,7 @@ namespace DalvaVel {
                             }
                             sLog = string.Format("Removing suggestion [{0}]\\...\\[{1}] for e-mail with subject [{2}]. Folder moniker = {3}", sWorkspace, sFolder, oMailItem.Subject, sFolderId);
                             m_oLog.Add((int)weldaVo.Worksite.Common.EmailAssist.Debug.enumLogMessageTypes.Trace, sLog, "FilingToolbar.RemoveSuggestion");
-                            nRetValue = m_oEfsWrapper.RemoveSuggestion(ref oMailItem, strFolderMoniker, sDatabse,
+                            nRetValue = m_oEfsWrapper.RemoveSuggestion(ref oMailItem, strFolderMoniker, sDatabase,
                                         sWorkspace, sFolder, sFolderId, ref voidThisArg);
                             bHideControl = true;
                         }

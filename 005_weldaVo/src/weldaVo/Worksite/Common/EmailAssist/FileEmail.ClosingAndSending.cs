@@ -53,14 +53,14 @@ namespace weldaVo.Worksite.Common.EmailAssist
                     if (item != null && item.Checked == true)
                     {
                         string databaseName = item.Text;
-                        string databseNameToTrim = databaseName;
+                        string databaseNameToTrim = databaseName;
                         // Names are trimmed before the duplicate check, so the same database
                         // listed with and without surrounding spaces is stored only once.
-                        databseNameToTrim = databseNameToTrim.Trim();
+                        databaseNameToTrim = databaseNameToTrim.Trim();
 
-                        if (!selectedDBs.Contains(databseNameToTrim))
+                        if (!selectedDBs.Contains(databaseNameToTrim))
                         {
-                            selectedDBs.Add(databseNameToTrim);
+                            selectedDBs.Add(databaseNameToTrim);
                         }
 
                     }
