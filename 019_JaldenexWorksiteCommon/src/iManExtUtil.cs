@@ -11,8 +11,8 @@ namespace Jaldenex.Worksite.Common
           string strNrlFileFormat = GetNrlFileFormat();
           if (!string.IsNullOrEmpty(strNrlFileFormat))
           {
-              string[] seperator = { "_", " " };
-              string[] strArray = strNrlFileFormat.Split(seperator, StringSplitOptions.RemoveEmptyEntries);
+              string[] separator = { "_", " " };
+              string[] strArray = strNrlFileFormat.Split(separator, StringSplitOptions.RemoveEmptyEntries);
 
               for (int i = 0; i < strArray.Length; i++)
               {

@@ -1072,8 +1072,8 @@ namespace Jaldenex.Worksite.Windows
                     _commandMgr.Update();
                     if (this.wsGridControl.View == Jaldenex.Worksite.Common.WSCaptions.ViewTypes.WorkspaceView)
                         this.wsGridControl.AppendSearchWithinMenuItem(ref menu);
-                    ToolStripSeparator resultOptionsExportResultsSeperator = new ToolStripSeparator();
-                    menu.Items.Add(resultOptionsExportResultsSeperator);
+                    ToolStripSeparator resultOptionsExportResultsSeparator = new ToolStripSeparator();
+                    menu.Items.Add(resultOptionsExportResultsSeparator);
                     ToolStripItem exportResults = new ToolStripMenuItem(MinerLocalizableResources.IDS_EXPORT_RESULTS);
 
                     // Export is disabled when the grid is empty.

@@ -569,8 +569,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                                     string strDocName = string.Empty;
                                     // Only paths with more than four separator-delimited parts are
                                     // treated as carrying a portable file name as their last part.
-                                    char[] chSeperators = { '/', '\\' };
-                                    string[] arrDocPathParts = sDocPath.Split(chSeperators);
+                                    char[] chSeparators = { '/', '\\' };
+                                    string[] arrDocPathParts = sDocPath.Split(chSeparators);
                                     if (arrDocPathParts.Length > 4)
                                     {
                                         strDocName = arrDocPathParts[arrDocPathParts.GetUpperBound(0)];

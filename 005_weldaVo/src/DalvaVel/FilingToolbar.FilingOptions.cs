@@ -620,7 +620,7 @@ namespace DalvaVel
 				idFile.Visible = false;
 
 				int n = 1;
-				bool bSeperator = false;
+				bool bSeparator = false;
                 string strMenuText = "";
 
 				while (oEnum.MoveNext())
@@ -637,7 +637,7 @@ namespace DalvaVel
 
                     if (strMenuText == null || strMenuText == "-")
 					{
-						bSeperator = true;
+						bSeparator = true;
 					}
 					else if ((n == 1) && (oCmd != null) && (oCmd.Name == "5001"))
 					{
@@ -678,7 +678,7 @@ namespace DalvaVel
 					{
 						// A separator flag set earlier is passed once to the next real command. It
 						// is never reset here, so every later button also starts a group.
-						nLeft = AddFilingOptions(nLeft, strMenuText, bSeperator, ref oCmd);
+						nLeft = AddFilingOptions(nLeft, strMenuText, bSeparator, ref oCmd);
 						n = n + 1;
 					}
 				}
@@ -710,7 +710,7 @@ namespace DalvaVel
 			return nLeft;
 		}
 
-		private int AddFilingOptions(int nLeft, string strAction, bool bSeperator, ref Com.Jaldenex.Worksite.iManExt.ICommand oCmd)
+		private int AddFilingOptions(int nLeft, string strAction, bool bSeparator, ref Com.Jaldenex.Worksite.iManExt.ICommand oCmd)
 		{
 			ButtonItem oButton;
 
@@ -791,9 +791,9 @@ namespace DalvaVel
 					oButton.Tooltip = "Approve";
 				}
 
-				if (bSeperator)
+				if (bSeparator)
 				{
-					bSeperator = false;
+					bSeparator = false;
 					oButton.BeginGroup = true;
 				}
 

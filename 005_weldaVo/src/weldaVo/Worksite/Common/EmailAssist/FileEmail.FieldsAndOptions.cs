@@ -653,7 +653,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
         private void AddFilingOptions(enumFilingOptions filingOption, string menuText)
         {
             ButtonItem newButton;
-            bool MSG_SEPERATOR = false;
+            bool MSG_SEPARATOR = false;
             try
             {
                 /* Bug#81647 : Currently hide options except Delete, Print ,fileAsPrivate , Docket and SendFileApprove
@@ -803,8 +803,8 @@ namespace weldaVo.Worksite.Common.EmailAssist
                             break;
                     }
 
-                    // MSG_SEPERATOR is never set to true here, so this branch always runs.
-                    if (!MSG_SEPERATOR)
+                    // MSG_SEPARATOR is never set to true here, so this branch always runs.
+                    if (!MSG_SEPARATOR)
                     {
                         if (registry.getEnableFilingOption())
                         {
