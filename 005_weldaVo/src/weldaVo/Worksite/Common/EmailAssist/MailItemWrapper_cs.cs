@@ -1428,14 +1428,14 @@ namespace weldaVo.Worksite.Common.EmailAssist
         /// <summary>
         /// Gets the attachment names associated to this MailItem
         /// </summary>
-        /// <param name="DiplayNameAttachmentMap">Information about the MailItem Attachments</param>
-        public bool Attachments(ref Hashtable DiplayNameAttachmentMap)
+        /// <param name="DisplayNameAttachmentMap">Information about the MailItem Attachments</param>
+        public bool Attachments(ref Hashtable DisplayNameAttachmentMap)
         {
             bool bRet = false;
             try
             {
                 Attachments attachments = mailItem.Attachments;
-                if (attachments != null && 0 < attachments.Count && DiplayNameAttachmentMap != null)
+                if (attachments != null && 0 < attachments.Count && DisplayNameAttachmentMap != null)
                 {
                     for (int i = 1; i <= attachments.Count; ++i)
                     {
@@ -1447,7 +1447,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
                         //   - thus the exclusion of .nrl extensions.
                         if (ext != ".nrl") // don't insert those strange BrivaVo parts (.nrl = "BrivaVo link" if any)
                         {
-                            if (DiplayNameAttachmentMap.Contains(attachmentName))
+                            if (DisplayNameAttachmentMap.Contains(attachmentName))
                             {
                                 String name = attachmentName;
                                 if (ext.Length > 0)
@@ -1462,7 +1462,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
                             }
                             // The indexer replaces any entry with the same key. A renamed
                             // "a_3.pdf" can still overwrite a real attachment with that name.
-                            DiplayNameAttachmentMap[attachmentName] = attachments[(object)i];
+                            DisplayNameAttachmentMap[attachmentName] = attachments[(object)i];
                         }
                     }
                     bRet = true;
