@@ -101,7 +101,7 @@ namespace LNDParser
 
         const string footer = "</body></html>";
 
-        const string attchmentTableStyle = "<style type=\"text/css\" encoding=\"UTF-8\">table.attStyle {border-width: 0px;border-spacing: ;border-style: outset;border-color: gray;border-collapse: collapse;background-color: #B0C8E0;}" +
+        const string attachmentTableStyle = "<style type=\"text/css\" encoding=\"UTF-8\">table.attStyle {border-width: 0px;border-spacing: ;border-style: outset;border-color: gray;border-collapse: collapse;background-color: #B0C8E0;}" +
          "table.attStyle th {border-width: 1px;padding: 0px;border-style: inset;border-color: black;-moz-border-radius: ;}" +
          "table.attStyle td {border-width: 1px;padding: 0px;border-style: inset;border-color: black;-moz-border-radius: ;}" +
          "font.wrap {border: 0px solid #000000;white-space: nowrap;width: 80%;overflow:hidden;text-overflow: ellipsis;}" +
@@ -128,7 +128,7 @@ namespace LNDParser
                            "</SCRIPT>";
 
         const string header = "<html><head>";
-        const string header1 = attchmentTableStyle + "</head><body style=\"margin:1\">" + javascript;
+        const string header1 = attachmentTableStyle + "</head><body style=\"margin:1\">" + javascript;
 
         private string _baseHref = "";
 
