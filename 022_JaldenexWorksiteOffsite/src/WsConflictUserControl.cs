@@ -571,7 +571,7 @@ namespace Jaldenex.Worksite.Offsite
             }
             else
                 _conflictDoc = null;
-            EnableDisbleControlsFromConflictType(SelectedItems);
+            EnableDisableControlsFromConflictType(SelectedItems);
         }
 
         /// <summary>
@@ -924,7 +924,7 @@ namespace Jaldenex.Worksite.Offsite
         /// Will enable or disable the radio buttons for the given conflicts
         /// </summary>
         /// <param name="conflicts"></param>
-        private void EnableDisbleControlsFromConflictType(ListView.SelectedListViewItemCollection conflicts)
+        private void EnableDisableControlsFromConflictType(ListView.SelectedListViewItemCollection conflicts)
         {
             try
             {
@@ -1093,7 +1093,7 @@ namespace Jaldenex.Worksite.Offsite
 		/// (giving 0x15). NEW_DOC and ON_OVERWRITE are then set or cleared from each item's sync
 		/// actions. Later items can overwrite the bits set by earlier ones.
 		/// </summary>
-		private void EnableDisbleControls(ListView.SelectedListViewItemCollection conflicts)
+		private void EnableDisableControls(ListView.SelectedListViewItemCollection conflicts)
 		{
 			// init the current item to local copy
 			byte syncoptions = (byte)SYNC_OPTIONS.OFF_LOCAL;
