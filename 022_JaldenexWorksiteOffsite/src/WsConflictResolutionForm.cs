@@ -600,7 +600,7 @@ namespace Jaldenex.Worksite.Offsite
                     // the user picks a folder and that choice replaces the whole list.
                     if (access != AccessRight.alterAccess && access != AccessRight.fullControl)
                     {
-                        editablefolder = GetFolerFromBrowseDialog(database);
+                        editablefolder = GetFolderFromBrowseDialog(database);
                         if (editablefolder != null)
                         {
                             folderIds.Clear();
@@ -612,7 +612,7 @@ namespace Jaldenex.Worksite.Offsite
                 //Check that for non folder databases, do we have any editable target without document folder
                 if ((folderIds.Count == 0) && (!istargeteddatabasefoldercontained))
                 {
-                    editablefolder = GetFolerFromBrowseDialog(database);
+                    editablefolder = GetFolderFromBrowseDialog(database);
                     if (editablefolder != null)
                     {
                         folderIds.Add(editablefolder.FolderID);
@@ -675,7 +675,7 @@ namespace Jaldenex.Worksite.Offsite
         /// <returns>
         /// Pointer to ImanFolder Object
         /// </returns>
-        private IManFolder GetFolerFromBrowseDialog(IManDatabase database)
+        private IManFolder GetFolderFromBrowseDialog(IManDatabase database)
         {
             if (database == null)
                 return null;
