@@ -53,7 +53,7 @@ namespace EmailFiler
 		private NameValueCollection m_htPropBag;
 		private MailItem m_objMailItem;
 		private Destination m_objDestination;
-		private FolderMove m_FolerMove;
+		private FolderMove m_FolderMove;
 		private WeldaVoHelper m_WeldaVoHelper;
 		private RegistryManager m_RegistryManager;
 		private LogManager m_LogManager;
@@ -79,7 +79,7 @@ namespace EmailFiler
                 m_htPropBag = new NameValueCollection();
                 m_objMailItem = new MailItem();
                 m_objDestination = new Destination();
-                m_FolerMove = new FolderMove();
+                m_FolderMove = new FolderMove();
                 m_WeldaVoHelper = new WeldaVoHelper();
                 m_RegistryManager = RegistryManager.GetInstance();
                 m_LogManager = LogManager.GetInstance();				
@@ -212,7 +212,7 @@ namespace EmailFiler
 					}
 					else
 					{
-						sMsgID = m_FolerMove.MessageID;
+						sMsgID = m_FolderMove.MessageID;
 					}
 
 				return sMsgID;
@@ -343,7 +343,7 @@ namespace EmailFiler
                 {
                     // The folder walk moves forward here. A failure counts as an error, and enough
                     // of them stop the batch.
-                    if (m_FolerMove.NextMessage() == false)
+                    if (m_FolderMove.NextMessage() == false)
                     {
                         m_LogManager.Add(LogManager.Level.FatalLevel, "Unable to retrieve content from Outlook", "BatchManager");
                         RaiseError("Unable to retrieve content from Outlook");
@@ -865,7 +865,7 @@ namespace EmailFiler
                 }
                 else
                 {
-                    bUploadDone = m_FolerMove.IsDone;
+                    bUploadDone = m_FolderMove.IsDone;
                 }
 
                 return bUploadDone;
@@ -1067,7 +1067,7 @@ namespace EmailFiler
                 }
                 else
                 {
-                    nItemCount = m_FolerMove.ItemCount;
+                    nItemCount = m_FolderMove.ItemCount;
                 }
 
                 return nItemCount;
@@ -1126,19 +1126,19 @@ namespace EmailFiler
         //====================================================================================
         public FolderMove FolderMoveObject
         {
-            get { return m_FolerMove; }
+            get { return m_FolderMove; }
             set
             {
                 if (m_WeldaVoHelper != null)
                 {
-                    m_FolerMove.ChangeDestination -= new FolderMove.ChangeDestinationEventHandler(this.FolderMove_ChangeDestination);                    
+                    m_FolderMove.ChangeDestination -= new FolderMove.ChangeDestinationEventHandler(this.FolderMove_ChangeDestination);                    
                 }
 
-                m_FolerMove = value;
+                m_FolderMove = value;
 
                 if (m_WeldaVoHelper != null)
                 {
-                    m_FolerMove.ChangeDestination += new FolderMove.ChangeDestinationEventHandler(this.FolderMove_ChangeDestination);                    
+                    m_FolderMove.ChangeDestination += new FolderMove.ChangeDestinationEventHandler(this.FolderMove_ChangeDestination);                    
                 }
                 
             }
