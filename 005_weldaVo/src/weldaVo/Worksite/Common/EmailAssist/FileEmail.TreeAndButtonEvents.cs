@@ -747,7 +747,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
             {
                 try
                 {
-                    IManCustomAttribute sellectedAttribute = null;
+                    IManCustomAttribute selectedAttribute = null;
                     string sCustomAttributeName = textBoxClient.Text;
                     sCustomAttributeName = sCustomAttributeName.Trim();
 
@@ -775,10 +775,10 @@ namespace weldaVo.Worksite.Common.EmailAssist
                                 {
                                     for (int i = 1; i <= iManCustomAttributes.Count; i++)
                                     {
-                                        sellectedAttribute = iManCustomAttributes.ItemByIndex(i);
-                                        if (sellectedAttribute != null)
+                                        selectedAttribute = iManCustomAttributes.ItemByIndex(i);
+                                        if (selectedAttribute != null)
                                         {
-                                            string theText = string.Format("{0} <{1}>", sellectedAttribute.Name, sellectedAttribute.Description);
+                                            string theText = string.Format("{0} <{1}>", selectedAttribute.Name, selectedAttribute.Description);
                                             // An exact case-insensitive match with "name
                                             // <description>" keeps the user's text. A partial
                                             // match is case-sensitive, rewrites the box to the
@@ -786,13 +786,13 @@ namespace weldaVo.Worksite.Common.EmailAssist
                                             // order.
                                             if (String.Compare(theText, textBoxClient.Text.Trim(), StringComparison.OrdinalIgnoreCase) == 0)
                                             {
-                                                textBoxClient.Tag = sellectedAttribute;
+                                                textBoxClient.Tag = selectedAttribute;
                                                 break;
                                             }
                                             if (theText.IndexOf(textBoxClient.Text.Trim()) >= 0)
                                             {
                                                 textBoxClient.Text = theText;
-                                                textBoxClient.Tag = sellectedAttribute;
+                                                textBoxClient.Tag = selectedAttribute;
                                                 break;
                                             }                                            
                                         }
@@ -857,19 +857,19 @@ namespace weldaVo.Worksite.Common.EmailAssist
                                     {
                                         for (int i = 1; i <= iManCustomAttributes.Count; i++)
                                         {
-                                            IManCustomAttribute sellectedAttribute = iManCustomAttributes.ItemByIndex(i);
-                                            if (sellectedAttribute != null)
+                                            IManCustomAttribute selectedAttribute = iManCustomAttributes.ItemByIndex(i);
+                                            if (selectedAttribute != null)
                                             {
-                                                string theText = string.Format("{0} <{1}>", sellectedAttribute.Name, sellectedAttribute.Description);
+                                                string theText = string.Format("{0} <{1}>", selectedAttribute.Name, selectedAttribute.Description);
                                                 if (String.Compare(theText, textBoxMatter.Text.Trim(), StringComparison.OrdinalIgnoreCase) == 0)
                                                 {
-                                                    textBoxMatter.Tag = sellectedAttribute;
+                                                    textBoxMatter.Tag = selectedAttribute;
                                                     break;
                                                 }
                                                 if (theText.IndexOf(textBoxMatter.Text.Trim()) >= 0)
                                                 {
                                                     textBoxMatter.Text = theText;
-                                                    textBoxMatter.Tag = sellectedAttribute;
+                                                    textBoxMatter.Tag = selectedAttribute;
                                                     break;
                                                 }
                                             }
@@ -884,19 +884,19 @@ namespace weldaVo.Worksite.Common.EmailAssist
                                         int i = 1;
                                         for (i = 1; i <= iManCustomAttributes.Count; i++)
                                         {
-                                            IManCustomAttribute sellectedAttribute = iManCustomAttributes.ItemByIndex(i);
-                                            if (sellectedAttribute != null)
+                                            IManCustomAttribute selectedAttribute = iManCustomAttributes.ItemByIndex(i);
+                                            if (selectedAttribute != null)
                                             {
-                                                string theText = string.Format("{0} <{1}>", sellectedAttribute.Name, sellectedAttribute.Description);
+                                                string theText = string.Format("{0} <{1}>", selectedAttribute.Name, selectedAttribute.Description);
                                                 if (String.Compare(theText, textBoxMatter.Text.Trim(), StringComparison.OrdinalIgnoreCase) == 0)
                                                 {
-                                                    textBoxMatter.Tag = sellectedAttribute;
+                                                    textBoxMatter.Tag = selectedAttribute;
                                                     break;
                                                 }
                                                 if (theText.IndexOf(textBoxMatter.Text.Trim()) >= 0)
                                                 {
                                                     textBoxMatter.Text = theText;
-                                                    textBoxMatter.Tag = sellectedAttribute;
+                                                    textBoxMatter.Tag = selectedAttribute;
                                                     break;
                                                 }
                                             }
@@ -907,18 +907,18 @@ namespace weldaVo.Worksite.Common.EmailAssist
                                         // the end, i is Count + 1.
                                         if (registry.getChildLookupWithNoParent())
                                         {
-                                            IManCustomAttribute sellectedAttribute = iManCustomAttributes.ItemByIndex(i);
-                                            if ((sellectedAttribute != null) && (sellectedAttribute.Parent != null))
+                                            IManCustomAttribute selectedAttribute = iManCustomAttributes.ItemByIndex(i);
+                                            if ((selectedAttribute != null) && (selectedAttribute.Parent != null))
                                             {
-                                                string theText = string.Format("{0} <{1}>", sellectedAttribute.Parent.Name, sellectedAttribute.Parent.Description);
+                                                string theText = string.Format("{0} <{1}>", selectedAttribute.Parent.Name, selectedAttribute.Parent.Description);
                                                 if (String.Compare(theText, textBoxClient.Text.Trim(), StringComparison.OrdinalIgnoreCase) == 0)
                                                 {
-                                                    textBoxClient.Tag = sellectedAttribute.Parent;
+                                                    textBoxClient.Tag = selectedAttribute.Parent;
                                                 }
                                                 else if (theText.IndexOf(textBoxClient.Text.Trim()) >= 0)
                                                 {
                                                     textBoxClient.Text = theText;
-                                                    textBoxClient.Tag = sellectedAttribute.Parent;
+                                                    textBoxClient.Tag = selectedAttribute.Parent;
                                                 }
                                             }
                                         }
