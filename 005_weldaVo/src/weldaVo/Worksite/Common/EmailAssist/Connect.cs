@@ -377,12 +377,12 @@ namespace weldaVo.Worksite.Common.EmailAssist
                     Cursor.Current = Cursors.WaitCursor;
                     string sDatabaseName = "";
 
-                    GetMarkedFolderRetCode eCode = GetIManFolderForOutlookFolder(ref oCurrentConextFolder, ref sDatabaseName,
+                    GetMarkedFolderRetCode eCode = GetIManFolderForOutlookFolder(ref oCurrentContextFolder, ref sDatabaseName,
                         ref pIManFolder);
                     if (null == pIManFolder) {
                         EMMPanel.Debug.Log.Add(LogType.Verbose, "Failed to get iManFolder for this Outlook folder",
                             "Connect.OnShowFolderContentsClick");
-                        ProcessMarkedFolderReturnCode(eCode, ref oCurrentConextFolder);
+                        ProcessMarkedFolderReturnCode(eCode, ref oCurrentContextFolder);
                     }
                     else {
                         string sMoniker = pIManFolder.ObjectID;
@@ -424,9 +424,9 @@ namespace weldaVo.Worksite.Common.EmailAssist
             }
             finally {
                 try {
-                    if ((object)oCurrentConextFolder != null) {
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(oCurrentConextFolder);
-                        oCurrentConextFolder = null;
+                    if ((object)oCurrentContextFolder != null) {
+                        System.Runtime.InteropServices.Marshal.ReleaseComObject(oCurrentContextFolder);
+                        oCurrentContextFolder = null;
                     }
                     Cursor.Current = Cursors.Default;
                     dtShowFolderContents = DateTime.Now;
@@ -449,7 +449,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
 
                     string sDatabaseName = "";
 
-                        GetMarkedFolderRetCode eCode = GetIManFolderForOutlookFolder(ref oCurrentConextFolder, ref sDatabaseName,
+                        GetMarkedFolderRetCode eCode = GetIManFolderForOutlookFolder(ref oCurrentContextFolder, ref sDatabaseName,
                             ref pIManFolder);
                         if (null != pIManFolder) {
                             EMMPanel.Debug.Log.Add(LogType.Verbose, "Found linked folder - " + pIManFolder.Name, "Connect.OnGoToFolderClick");
@@ -490,7 +490,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
                         }
                         else {
                             EMMPanel.Debug.Log.Add(LogType.Verbose, "Run ProcessMarkedFolderReturnCode", "Connect.OnGoToFolderClick");
-                            ProcessMarkedFolderReturnCode(eCode, ref oCurrentConextFolder);
+                            ProcessMarkedFolderReturnCode(eCode, ref oCurrentContextFolder);
                         } //end of if (null != pIManfolder)
                 }
             }
@@ -2523,7 +2523,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
         
         string m_strInstallPath = "";
 
-        private Outlook.MAPIFolder oCurrentConextFolder;
+        private Outlook.MAPIFolder oCurrentContextFolder;
         public ICTPFactory m_ctpFactory;
         private List<MarkedFolders> _markedFolders = new List<MarkedFolders>();
         private bool bGetDMSFirstTime = true;
@@ -3533,7 +3533,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
         {
             IManFolder pIManFolder = null;
             if (control.Context is Microsoft.Office.Interop.Outlook.Folder) {
-                oCurrentConextFolder = control.Context as Outlook.MAPIFolder;
+                oCurrentContextFolder = control.Context as Outlook.MAPIFolder;
 
                 try {
                     if (dtShowFolderContents.AddMilliseconds(100) < DateTime.Now) {
@@ -3541,12 +3541,12 @@ namespace weldaVo.Worksite.Common.EmailAssist
                         string sDatabaseName = "";
 
 
-                        GetMarkedFolderRetCode eCode = GetIManFolderForOutlookFolder(ref oCurrentConextFolder, ref sDatabaseName,
+                        GetMarkedFolderRetCode eCode = GetIManFolderForOutlookFolder(ref oCurrentContextFolder, ref sDatabaseName,
                             ref pIManFolder);
                         if (null == pIManFolder) {
                             EMMPanel.Debug.Log.Add(LogType.Verbose, "Failed to get iManFolder for this Outlook folder",
                                 "Connect.OnShowFolderContentsClick");
-                            ProcessMarkedFolderReturnCode(eCode, ref oCurrentConextFolder);
+                            ProcessMarkedFolderReturnCode(eCode, ref oCurrentContextFolder);
                         }
                         else {
                             string sMoniker = pIManFolder.ObjectID;
@@ -3582,9 +3582,9 @@ namespace weldaVo.Worksite.Common.EmailAssist
                 }
                 finally {
                     try {
-                        if ((object)oCurrentConextFolder != null) {
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(oCurrentConextFolder);
-                            oCurrentConextFolder = null;
+                        if ((object)oCurrentContextFolder != null) {
+                            System.Runtime.InteropServices.Marshal.ReleaseComObject(oCurrentContextFolder);
+                            oCurrentContextFolder = null;
                         }
                         Cursor.Current = Cursors.Default;
                         dtShowFolderContents = DateTime.Now;
@@ -3598,7 +3598,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
         public void OnActionGoToButtonClicked(IRibbonControl control)
         {
             if (control.Context is Microsoft.Office.Interop.Outlook.Folder) {
-                oCurrentConextFolder = control.Context as Outlook.MAPIFolder;
+                oCurrentContextFolder = control.Context as Outlook.MAPIFolder;
                 IManFolder pIManFolder = null;
                 try {
                     EMMPanel.Debug.Log.Add(LogType.Error, "###Begin OnActionGoToButtonClicked()", "OnActionGoToButtonClicked");
@@ -3608,7 +3608,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
 
                         string sDatabaseName = "";
                         
-                        GetMarkedFolderRetCode eCode = GetIManFolderForOutlookFolder(ref oCurrentConextFolder, ref sDatabaseName,
+                        GetMarkedFolderRetCode eCode = GetIManFolderForOutlookFolder(ref oCurrentContextFolder, ref sDatabaseName,
                             ref pIManFolder);
                         if (null != pIManFolder) {
                             EMMPanel.Debug.Log.Add(LogType.Verbose, "Found link folder..." + pIManFolder.Name, "OnActionGoToButtonClicked");
@@ -3652,7 +3652,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
                         }
                         else {
                             EMMPanel.Debug.Log.Add(LogType.Verbose, "Run ProcessMarkedFolderReturnCode", "OnActionGoToButtonClicked");
-                            ProcessMarkedFolderReturnCode(eCode, ref oCurrentConextFolder);
+                            ProcessMarkedFolderReturnCode(eCode, ref oCurrentContextFolder);
                         } //end of if (null != pIManfolder)
                     }
                 }
