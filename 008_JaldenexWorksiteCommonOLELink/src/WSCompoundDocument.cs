@@ -434,9 +434,9 @@ namespace Jaldenex.Worksite.Common.OLELink
 			foreach(IWSLink l in _links)
 			{
 				// For example, Location "A", ID "12" and Version true give <link location='A'
-				// id='12' version='Y'/>. Values are inserted as they are, inside single-quoted
-				// attributes.
-				s += string.Format(format, l.Location, l.ID, l.Version ? "Y" : "N");
+				// id='12' version='Y'/>. Values are escaped, so a quote, '&' or '<' in a path
+				// still reads back.
+				s += string.Format(format, System.Security.SecurityElement.Escape(l.Location), System.Security.SecurityElement.Escape(l.ID), l.Version ? "Y" : "N");
 			}
 
 			return s;

@@ -88,6 +88,18 @@ namespace OLELink.Tests
             Assert.Equal("C:\\other.xlsx", second.Location);
             Assert.False(second.Version);
         }
+
+        [Fact]
+        public void Link_to_a_path_with_an_apostrophe_and_ampersand_is_read_back()
+        {
+            string path = MakeDocx();
+            Write(path, "s", "C:\\Q1 & Q2\\O'Brien.xlsx", "14", "Y");
+
+            var doc = Read(path);
+
+            Assert.Equal("s", doc.Stream);
+            Assert.Equal("C:\\Q1 & Q2\\O'Brien.xlsx", doc.WorkSiteLinks.ItemByIndex(0).Location);
+        }
     
 
         [Theory]
