@@ -811,7 +811,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
         {
             if (this.advTreeWorkSpaceLocations != null)
             {
-                this.advTreeWorkSpaceLocations.EndUpdate();
+                this.advTreeWorkSpaceLocations.BeginUpdate();
             }
         }
 
@@ -819,7 +819,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
         {
             if (this.advTreeWorkSpaceLocations != null)
             {
-                this.advTreeWorkSpaceLocations.BeginUpdate();
+                this.advTreeWorkSpaceLocations.EndUpdate();
             }
         }
 

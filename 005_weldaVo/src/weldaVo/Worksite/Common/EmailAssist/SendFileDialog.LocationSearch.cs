@@ -862,7 +862,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
         {
             if (advTreeWorkSpaceLocations != null)
             {
-                advTreeWorkSpaceLocations.EndUpdate();
+                advTreeWorkSpaceLocations.BeginUpdate();
             }
         }
 
@@ -870,7 +870,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
         {
             if (advTreeWorkSpaceLocations != null)
             {
-                advTreeWorkSpaceLocations.BeginUpdate();
+                advTreeWorkSpaceLocations.EndUpdate();
             }
         }
 
