@@ -200,10 +200,11 @@ namespace Com.Jaldenex.MobileMode
 							break;
 
 						case imSearchAttributeType.imContains:
-						// Starts-with is served by the same substring test as contains. For
-						// example, "EMO" matches both "EMO" and "MEMO".
-						case imSearchAttributeType.imStartsWith:
 							foundMatch = (mfolder.T_ALIAS.ToUpper().IndexOf(SearchCriteria.ToUpper()) != -1);
+							break;
+
+						case imSearchAttributeType.imStartsWith:
+							foundMatch = (mfolder.T_ALIAS.ToUpper().IndexOf(SearchCriteria.ToUpper()) == 0);
 							break;
 
 						case imSearchAttributeType.imStringVersusReference:

@@ -156,6 +156,24 @@ namespace MobileMode.Tests
         }
 
         [Fact]
+        public void ADocumentTypeSearchByStartFindsOnlyTheTypesThatBeginWithTheText()
+        {
+            Seed();
+            Assert.True(DBManager.RunTrans(DbName, db =>
+            {
+                db.ExecuteCommand("DELETE FROM DORVIZO_DOCTYPES WHERE T_ALIAS IN ('WORD', 'MSWORD')");
+                db.DORVIZO_DOCTYPES.InsertOnSubmit(new DORVIZO_DOCTYPES { T_ALIAS = "WORD", INDEXABLE = "Y" });
+                db.DORVIZO_DOCTYPES.InsertOnSubmit(new DORVIZO_DOCTYPES { T_ALIAS = "MSWORD", INDEXABLE = "Y" });
+                return true;
+            }));
+            IManDatabase database = Session(CreateDms()).Databases.ItemByName(DbName);
+
+            IManDocumentTypes found = database.SearchDocumentTypes("wor", imSearchAttributeType.imStartsWith, true);
+
+            Assert.Equal(new[] { "WORD" }, found.Cast<IManDocumentType>().Select(t => t.Name).ToArray());
+        }
+
+        [Fact]
         public void TheCheckedOutListHoldsTheDocumentsCheckedOutToTheUser()
         {
             Seed();
