@@ -156,6 +156,31 @@ namespace MobileMode.Tests
         }
 
         [Fact]
+        public void AWorkspaceSearchOnTheDocumentTypeFindsThePagesOfThatType()
+        {
+            Seed();
+            Assert.True(DBManager.RunTrans(DbName, db =>
+            {
+                db.ExecuteCommand("DELETE FROM DORVIZO_DOCMASTER WHERE DOCNUM = 20");
+                db.ExecuteCommand("DELETE FROM DORVIZO_PROJECTS WHERE PRJ_ID = 20");
+                DORVIZO_DOCMASTER page = Doc(20, "Smith matter", "N", null, "N", DateTime.Now);
+                page.TYPE = "P";
+                db.DORVIZO_DOCMASTER.InsertOnSubmit(page);
+                db.DORVIZO_PROJECTS.InsertOnSubmit(new DORVIZO_PROJECTS { PRJ_ID = 20, PRJ_PID = 0, DOCNUM = 20, TYPE = 1, SUBTYPE = "work", PRJ_NAME = "Smith matter", PRJ_OWNER = User, PRJ_DESCRIPT = "", IS_HIDDEN = "N", INHERITS_SECURITY = "N", EDITWHEN = DateTime.Now, DEFAULT_SECURITY = "P", MODIFIED_OFFLINE = "N", IGNORE_DURING_SYNC = "N", SELECTION_STATE = "N" });
+                return true;
+            }));
+            IManDMS dms = CreateDms();
+            IManProfileSearchParameters parameters = dms.CreateProfileSearchParameters();
+            parameters.Add((imProfileAttributeID)AttributeID.cDocType, "WORD");
+            var dbs = new Com.Jaldenex.MobileMode.Strings();
+            dbs.Add(DbName);
+
+            IManFolders found = Session(dms).SearchWorkspaces(dbs, parameters, null);
+
+            Assert.Equal(new[] { "Smith matter" }, found.Cast<IManFolder>().Select(f => f.Name).ToArray());
+        }
+
+        [Fact]
         public void ADocumentTypeSearchByStartFindsOnlyTheTypesThatBeginWithTheText()
         {
             Seed();

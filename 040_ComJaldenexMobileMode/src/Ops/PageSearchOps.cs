@@ -134,7 +134,7 @@ namespace Com.Jaldenex.MobileMode.Ops
                     return NRSearchItemType.cSI_CUSTOM2;
 
                 case AttributeID.cDocType:
-                    return NRSearchItemType.cSI_TYPIST;
+                    return NRSearchItemType.cSI_FILE_TYPE;
 
                 case AttributeID.cDocTypist:
                     return NRSearchItemType.cSI_TYPIST;
