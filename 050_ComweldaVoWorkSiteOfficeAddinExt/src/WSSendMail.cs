@@ -313,9 +313,6 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                 contextItemsWrapper.Remove("IManExt3.SendThisVersion");
                 contextItemsWrapper.Remove("IManExt.CalledFromIntegration");
                 MiscUtil.EndWaitCursor();
-
-                return true;
-
             }
             catch (Exception ex)
             {
@@ -334,8 +331,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                 MiscUtil.EndWaitCursor();
             }
 
-            // Reached only after the catch block, since every return inside the try leaves first.
-            // Its result, not false, becomes the return value after an exception.
+            // Reached after a completed send and after the catch block; its result, not false,
+            // becomes the return value in both cases.
             return MiscUtil.RecordAuditTrialStatic(m_oWSCache, m_applicationObject, m_sApplicationName, _wsFile.FullName, m_enumAttFileOps, "");
         }
 

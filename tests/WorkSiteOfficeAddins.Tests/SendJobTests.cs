@@ -41,6 +41,23 @@ namespace WorkSiteOfficeAddins.Tests
             });
         }
 
+        /// <summary>A copy mailed online goes into the DMS document's history (050 WSSendMail's audit trail, MiscUtil.LinkSelection.cs RecordAuditTrialStatic).</summary>
+        [Fact]
+        public void SendWorkSiteMail_PutsTheSendInTheDmsDocumentsHistory()
+        {
+            WithDmsDocumentAndOutbox("Tender", (word, connect, document, outbox) =>
+            {
+                connect.OnWorkSiteAction(new RibbonControl("Jaldenex.FileSendAsAttachment", null, word.ActiveWindow));
+
+                document = document.Database.GetDocument(document.Number, document.Version);
+                // the event the add-in records a send under (MiscUtil.LinkSelection.cs:40)
+                var history = new System.Collections.Generic.List<StoreHistory>();
+                for (var entries = ((HistoryListImpl)document.HistoryList).GetEnumerator(); entries.MoveNext(); )
+                    history.Add((StoreHistory)entries.Current);
+                Assert.Single(history, h => h.Activity == 11);
+            });
+        }
+
         /// <summary>Office's own Send as Attachment, which the ribbon XML hands to the add-in: it mails the DMS copy instead.</summary>
         [Fact]
         public void OfficeSendAsAttachment_IsTakenOverAndMailsACopyOfTheOpenDmsDocument()
