@@ -77,7 +77,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
 
         /// <summary>
         /// Tries the remembered mode silently first and falls back to the mode dialog only when
-        /// that leaves the status unchanged. Returns whether a mode was actually entered.
+        /// that leaves the status unchanged and NoUI is false. Returns whether a mode was actually
+        /// entered.
         /// </summary>
         public bool ConnectServer(bool NoUI, ref bool Cancel)
         {
@@ -93,7 +94,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                 enumAppMode iAppMode = WSApp.QueryAppMode();
 
                 // With prompting turned off, the last recorded mode is reused without asking; any
-                // failure here drops through to the dialog below.
+                // failure here drops through to the dialog below, unless NoUI is set.
                 if (!_miscUtil.PromptConnectMode)
                 {
                     if (iAppMode == enumAppMode.emOnline || iAppMode == enumAppMode.emOnlineVDisabled)
@@ -150,7 +151,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                     }
                 }
 
-                if (m_bStatusChanged == false)
+                if (m_bStatusChanged == false && !NoUI)
                 {
                     bool bAllowLocalOffice = _miscUtil.CanWeShowThisMenuItem("LOCALOPEN") && _miscUtil.CanWeShowThisMenuItem("LOCALSAVEAS");
 

@@ -48,6 +48,30 @@ namespace WorkSiteOfficeAddins.Tests
             connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, word.ActiveWindow));
         }
 
+        /// <summary>
+        /// The add-in's snap connect asks WSSession to connect without UI (052 WSCommandManager.FileHandlers.cs SnapConnect):
+        /// with no mode to take silently (none remembered yet), no mode dialog comes up and nothing connects.
+        /// </summary>
+        [Fact]
+        public void ConnectServer_WithoutUI_ShowsNoModeDialogWhenNoModeCanBeTakenSilently()
+        {
+            var word = AddinHost.InstalledWord();
+            var connect = AddinHost.Connect(word);
+            AddinHost.StartupComplete(connect);
+            var session = new Com.weldaVo.WorkSiteOfficeAddinExt.WSSession { ApplicationObject = word, WSCache = new Com.weldaVo.WorkSiteAddinInterfaces.WSCache() };
+            bool cancel = false;
+            try
+            {
+                Assert.False(session.ConnectServer(true, ref cancel));
+                Assert.False(WSApplication.GetWSApplication().Connected);
+            }
+            finally
+            {
+                if (WSApplication.GetWSApplication().Connected)
+                    connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, word.ActiveWindow));
+            }
+        }
+
         [Fact]
         public void RegisterServers_WhileOnline_RegistersAndLogsInTheServersTheUserPicks()
         {
