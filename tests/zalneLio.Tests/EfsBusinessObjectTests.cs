@@ -31,6 +31,35 @@ namespace zalneLio.Tests
             };
         }
 
+        // DbAccess, the older suggestion store, is internal: the cases reach it through reflection.
+        private static object NewDbAccessOverTempDatabase()
+        {
+            NewObjectOverTempDatabase();
+            return Activator.CreateInstance(typeof(efsBusinessObject).Assembly.GetType("zalneLio.DbAccess"), true);
+        }
+
+        private static object Call(object target, string method, params object[] args)
+        {
+            return target.GetType().GetMethod(method).Invoke(target, args);
+        }
+
+        private static void FileWithDbAccess(object db, Hashtable mail)
+        {
+            mail["LocationId"] = Call(db, "InsertIntoLocationsTable", mail, 0);
+            Call(db, "InsertIntoEmailMetadataTable", mail);
+        }
+
+        [Fact]
+        public void DbAccessPlainSearchReturnsTheFiledFolder()
+        {
+            object db = NewDbAccessOverTempDatabase();
+            FileWithDbAccess(db, Mail("91", "Invoices", "LT-91", "conv-91", ""));
+
+            var found = (Hashtable[])Call(db, "GetLocationsBasedonEmailMetaDataSearch_1", new Hashtable { { "ConversationThread", "conv-91" } });
+
+            Assert.Equal("Invoices", found[0]["FolderName"]);
+        }
+
         [Fact]
         public void CachedMailIsSuggestedByConversationAndSender()
         {
