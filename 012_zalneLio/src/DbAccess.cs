@@ -1898,10 +1898,12 @@ namespace zalneLio
         private bool GetQueryString(int Index, 
                                     ref object InputValues,
                                     bool SortByAccessTime,
-                                    ref string QueryString)
+                                    ref string QueryString,
+                                    SqlCeParameterCollection QueryParams)
         {
             bool bRes = false;
             QueryString = String.Empty;
+            QueryParams.Clear();
             try
             {
                 if (null != InputValues)
@@ -1924,13 +1926,12 @@ namespace zalneLio
                             if (QueryContext.Sender == (QueryContext)_QueryOrder[Index])
                             {
                                 string[] sCombinate = htInputParams[_QueryOrder[Index]].ToString().Split("*".ToCharArray());
-                                if (1 == sCombinate.Length)
+                                // Each part of the sender is matched anywhere in the stored sender, as a parameter.
+                                sFragment = String.Empty;
+                                for (int i = 0; i < sCombinate.Length; i++)
                                 {
-                                    sFragment = string.Format("EMAIL_METADATA.Sender LIKE '%{0}%'", sCombinate[0]);
-                                }
-                                else if (2 == sCombinate.Length)
-                                {
-                                    sFragment = string.Format("EMAIL_METADATA.Sender LIKE '%{0}%' OR EMAIL_METADATA.Sender LIKE '%{1}%'", sCombinate[0], sCombinate[1]);
+                                    sFragment += string.Format("{0}EMAIL_METADATA.Sender LIKE @Sender{1}", (0 == i) ? String.Empty : " OR ", i);
+                                    QueryParams.Add("Sender" + i, SqlDbType.NVarChar).Value = "%" + sCombinate[i] + "%";
                                 }
                             }
                             QueryString = String.Format(_QueryStrings[_QueryOrder[Index]].ToString(), sFragment);
@@ -2087,7 +2088,7 @@ namespace zalneLio
                     Sender = Sender.Trim();
                     if (String.Empty != Sender)
                     {
-                        ParsedInputs.Add(QueryContext.Sender, Sender.Replace("'", "''"));
+                        ParsedInputs.Add(QueryContext.Sender, Sender);
                     }
                     try
                     {
@@ -2306,7 +2307,7 @@ namespace zalneLio
 
                         _dbAccessLog.WriteLog(DbAccessLog.LogSeverityLevel.Logging, "Query Item = " + ((QueryContext)_QueryOrder[i]).ToString());
                         _dbAccessLog.WriteLog(DbAccessLog.LogSeverityLevel.Logging, "SortResults = " + SortResults.ToString());
-                        if (GetQueryString(i, ref InputParams, SortResults, ref QueryString))
+                        if (GetQueryString(i, ref InputParams, SortResults, ref QueryString, selectCommand.Parameters))
                         {
                             _dbAccessLog.WriteLog(DbAccessLog.LogSeverityLevel.Logging, "sQueryString = " + QueryString);
 

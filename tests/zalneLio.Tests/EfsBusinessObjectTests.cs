@@ -61,6 +61,19 @@ namespace zalneLio.Tests
         }
 
         [Fact]
+        public void DbAccessSuggestsBySenderWithSeveralParts()
+        {
+            object db = NewDbAccessOverTempDatabase();
+            Hashtable mail = Mail("92", "Orders", "LT-92", "conv-92", "");
+            mail["Sender"] = "Sales*North*sales@example.com";
+            FileWithDbAccess(db, mail);
+
+            var found = (Hashtable[])Call(db, "GetLocationsBasedonEmailMetaDataSearch_2", new Hashtable { { "Sender", "Sales*North*sales@example.com" } });
+
+            Assert.Equal("Orders", found[0]["FolderName"]);
+        }
+
+        [Fact]
         public void CachedMailIsSuggestedByConversationAndSender()
         {
             efsBusinessObject bo = NewObjectOverTempDatabase();
