@@ -1662,7 +1662,6 @@ namespace zalneLio
 
                 // Now open another transaction since the update depends on WSLoc_ID of the
                 // newly inserted LOCATIONS table
-                txnInsertData = _sqlceConnectionObject.BeginTransaction(IsolationLevel.Serializable);
                 orCmd = _sqlceConnectionObject.CreateCommand();
 
                 // BEGIN TRANSACTION
@@ -1693,7 +1692,6 @@ namespace zalneLio
                 // END TRANSACTION
 
                 // BEGIN TRANSACTION
-                txnInsertData = _sqlceConnectionObject.BeginTransaction(IsolationLevel.Serializable);
                 orCmd = _sqlceConnectionObject.CreateCommand();
 
                 // BEGIN TRANSACTION
@@ -1741,7 +1739,6 @@ namespace zalneLio
                 string[] values = strSender.Split(chSeparator, StringSplitOptions.RemoveEmptyEntries);
                 for (int i = 0; i < values.Length; i++)
                 {
-                    txnInsertData = _sqlceConnectionObject.BeginTransaction(IsolationLevel.Serializable);
                     string temp = values[i];
                     temp.Trim();
                     if (string.IsNullOrEmpty(temp))
@@ -1818,7 +1815,6 @@ namespace zalneLio
                 
                 foreach (string strtemp in values)
                 {
-                    txnInsertData = _sqlceConnectionObject.BeginTransaction(IsolationLevel.Serializable);
                     orCmd = _sqlceConnectionObject.CreateCommand();
                     txnInsertData = _sqlceConnectionObject.BeginTransaction(IsolationLevel.Serializable);
                     orCmd.Connection = _sqlceConnectionObject;
