@@ -310,7 +310,10 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                         if (_miscUtils.IsNewVersionFlagOff(wsCurrentFile.FullName))
                         {
                             //need to create an old version automatically before save as new version 
-                            if (!SaveWorkSiteReplaceOriginal(document, false, wsCheckinDoc, ref CancelDefault, ref handled))
+                            // The single-argument entry point hands no checkin object yet, so it is
+                            // set up here as for replacing the original.
+                            if ((wsCheckinDoc == null && _wsCmdMgr.GetDocumentReplaceOriginalOption(wsCurrentFile, ref wsCheckinDoc) != WSAddinInterfaces.EnumCheckinDisposition.CHECKIN_REPLACE)
+                                || !SaveWorkSiteReplaceOriginal(document, false, wsCheckinDoc, ref CancelDefault, ref handled))
                             { return false; }
                         }
                     }

@@ -366,6 +366,58 @@ namespace WorkSiteOfficeAddins.Tests
         }
 
         /// <summary>
+        /// Saving a DMS workbook as a new version through the add-in's new-version save (ConnectExcel.SaveWorkSiteAsNewVersion,
+        /// the entry point without a check-in object) where the client keeps old versions (the option PreserveOldVersion 1
+        /// among the add-in's options) and the workbook's copy, saved with edits, has automatic new versions turned off (its
+        /// profile's AUTONEWVERSION N): the saved edits are first checked in over the original, then the new version is made.
+        /// </summary>
+        [Fact]
+        public void SaveAsNewVersion_InExcel_OfAnEditedCopyWithNewVersionsOff_ChecksTheEditsInOverTheOriginalFirst()
+        {
+            AddinHost.InstalledWord();  // the DMS client installed (its install root, automatic login), as for Word
+            const string ClientOptions = @"Software\Jaldenex\WorkSite\8.0\Integration\Options";
+            using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(ClientOptions))
+                key.SetValue("EnhancedApplicationIntegrationSave", 1);
+            var excel = new Excel.ApplicationClass();
+            var connect = AddinHost.Connect(excel);
+            AddinHost.StartupComplete(connect);
+            object connectExcel = Field<object>(Field<object>(AddinHost.CommandManager(connect), "_applicationHelper"), "_ConnectExcel");
+            var keep = new Com.weldaVo.WorkSiteAddinInterfaces.WSOption { Name = "Common" };
+            keep.OptionNameValueCollection.Add(new Com.weldaVo.WorkSiteAddinInterfaces.WSItem { Name = "PreserveOldVersion", Object = "1" });
+            Field<Com.weldaVo.WorkSiteAddinInterfaces.WSOptions>(Field<object>(connectExcel, "_miscUtils"), "_wsOptions").Add(keep);
+            connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, excel.ActiveWindow));
+            try
+            {
+                IManDocument document = StoredDocument("figures", ".xlsx");
+                HostSettings.Values["FileOpenDlg.Documents"] = document.Number.ToString();
+                connect.OnWorkSiteAction(new RibbonControl("Jaldenex.WorkSiteOpen2", null, excel.ActiveWindow));
+                Excel.Workbook book = excel.ActiveWorkbook;
+                ((Excel.WorkbookClass)book).Content_Bytes = System.Text.Encoding.UTF8.GetBytes("figures, checked");
+                book.Save();
+                var profile = new Com.Jaldenex.Worksite.IManExProfile.ExProfileClass();
+                profile.LoadFromFile(StandInFile.ToLocal(book.FullName), false);
+                profile.SetAdditionalProp("AUTONEWVERSION", "N", "DOCPROF");
+                profile.Save(false);
+                MethodInfo save = connectExcel.GetType().GetMethod("SaveWorkSiteAsNewVersion", BindingFlags.NonPublic | BindingFlags.Instance, null,
+                    new[] { typeof(Excel.Workbook), typeof(bool).MakeByRefType(), typeof(bool).MakeByRefType() }, null);
+
+                Assert.True((bool)save.Invoke(connectExcel, new object[] { book, false, false }));
+
+                string copy = Path.Combine(Path.GetTempPath(), "worksiteofficeaddins-tests", Guid.NewGuid().ToString("N") + ".xlsx");
+                document.Database.GetDocument(document.Number, 1).GetCopy(copy, imGetCopyOptions.imNativeFormat);
+                Assert.Equal("figures, checked", File.ReadAllText(copy));
+                File.Delete(copy);
+                Assert.NotNull(document.Database.GetDocument(document.Number, 2));
+            }
+            finally
+            {
+                HostSettings.Values.Remove("FileOpenDlg.Documents");
+                connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, excel.ActiveWindow));
+                Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(ClientOptions, false);
+            }
+        }
+
+        /// <summary>
         /// PowerPoint closes an edited presentation that has a file: the add-in offers to save a presentation into the DMS on
         /// close only where it was never saved (or is read-only), so it asks nothing here (PowerPoint asks itself).
         /// </summary>
