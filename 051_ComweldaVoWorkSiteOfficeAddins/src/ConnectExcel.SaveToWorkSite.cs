@@ -324,12 +324,14 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                 // A new version is being taken from a modified file whose new-version flag is off,
                 // so the pending changes are first checked in over the original. bSaveDoc is false
                 // because the workbook is about to be saved to a new path anyway; if that replace
-                // fails, no new version is created.
+                // fails, no new version is created. The entry point without a checkin object gets
+                // one set up here as for replacing the original.
                 if (_miscUtils.GetPreserveOldVersionInfo() == 1
                     && _fileUtil.IsWorkSiteFileModified(wsCurrentFile.FullName) == 1
                     && _miscUtils.IsNewVersionFlagOff(wsCurrentFile.FullName))
                 {
-                    if (SaveWorkSiteReplaceOriginal(document, false, wsCheckinDoc, ref CancelDefault, ref handled) == false)
+                    if ((wsCheckinDoc == null && _wsCmdMgr.GetDocumentReplaceOriginalOption(wsCurrentFile, ref wsCheckinDoc) != EnumCheckinDisposition.EnumCheckinDisposition_REPLACE)
+                        || SaveWorkSiteReplaceOriginal(document, false, wsCheckinDoc, ref CancelDefault, ref handled) == false)
                     {
                         return false;
                     }

@@ -3341,12 +3341,14 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             {
                 // With preserve-old-version 1, a modified file and the new-version flag off, the
                 // current content first replaces the original on the server. If that fails, no
-                // version is created.
+                // version is created. The entry point without a checkin object gets one set up
+                // here as for replacing the original.
                 if (_miscUtils.GetPreserveOldVersionInfo() == 1
                     && _fileUtil.IsWorkSiteFileModified(wsCurrentFile.FullName) == 1
                     && _miscUtils.IsNewVersionFlagOff(wsCurrentFile.FullName)
-                    && !SaveWorkSiteReplaceOriginal(document, false, wsCheckinDoc,
-                        ref CancelDefault, ref handled))
+                    && ((wsCheckinDoc == null && _wsCmdMgr.GetDocumentReplaceOriginalOption(wsCurrentFile, ref wsCheckinDoc) != EnumCheckinDisposition.eReplaceOriginal)
+                        || !SaveWorkSiteReplaceOriginal(document, false, wsCheckinDoc,
+                        ref CancelDefault, ref handled)))
                     return false;
 
                 WSFile wsNewFile = new WSFile();

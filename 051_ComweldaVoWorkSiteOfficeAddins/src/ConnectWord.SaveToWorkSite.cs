@@ -567,8 +567,10 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                     _miscUtils.IsNewVersionFlagOff(wsCurrentFile.FullName))
                 {
                     // bSaveDoc is false here because the document is about to be written again by
-                    // SaveDocumentAs under the new version's path.
-                    if (!SaveWorkSiteReplaceOriginal(document, false, wsCheckinDoc, ref CancelDefault, ref handled))
+                    // SaveDocumentAs under the new version's path. The entry point without a
+                    // checkin object gets one set up here as for replacing the original.
+                    if ((wsCheckinDoc == null && _wsCmdMgr.GetDocumentReplaceOriginalOption(wsCurrentFile, ref wsCheckinDoc) != EnumCheckinDisposition.EnumCheckinDispositionReplaceOriginal)
+                        || !SaveWorkSiteReplaceOriginal(document, false, wsCheckinDoc, ref CancelDefault, ref handled))
                     {
                         return false;
                     }

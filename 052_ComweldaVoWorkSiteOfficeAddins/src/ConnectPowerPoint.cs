@@ -3128,10 +3128,13 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             {
                 // With setting 1, a modified file whose new-version flag is off is first checked
                 // in over the original (keeping the lock), and only then saved as a new version.
+                // The entry point without a checkin object gets one set up here as for replacing
+                // the original.
                 if (_miscUtils.GetPreserveOldVersionInfo() == 1 &&
                     _fileUtil.IsWorkSiteFileModified(wsCurrentFile.FullName) == 1 && _miscUtils.IsNewVersionFlagOff(wsCurrentFile.FullName))
                 {
-                    if (!SaveWorkSiteReplaceOriginal(document, false, wsCheckinDoc, ref CancelDefault, ref handled))
+                    if ((wsCheckinDoc == null && _wsCmdMgr.GetDocumentReplaceOriginalOption(wsCurrentFile, ref wsCheckinDoc) != EnumCheckinDisposition.SaveCheckinNoNewVersion)
+                        || !SaveWorkSiteReplaceOriginal(document, false, wsCheckinDoc, ref CancelDefault, ref handled))
                         return false;
                 }
 

@@ -196,11 +196,13 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             {
                 // When the option is new version, the local file differs from the stored one, and
                 // the new-version flag is off, the original is first replaced without saving again
-                // (bSaveDoc false); if that replace fails, no new version is made.
+                // (bSaveDoc false); if that replace fails, no new version is made. The entry point
+                // without a checkin object gets one set up here as for replacing the original.
                 if (_miscUtils.GetPreserveOldVersionInfo() == (int)CheckinOption.CHECKIN_OPTION_AS_NEW_VERSION &&
                     _fileUtil.IsWorkSiteFileModified(wsCurrentFile.FullName) == (int)FileVersionModified.EXISTING_WORKSITE_DOCUMENT_MODIFIED &&
                     _miscUtils.IsNewVersionFlagOff(wsCurrentFile.FullName) &&
-                    (!SaveWorkSiteReplaceOriginal(document, false, wsCheckinDoc, ref CancelDefault, ref handled)))
+                    ((wsCheckinDoc == null && _wsCmdMgr.GetDocumentReplaceOriginalOption(wsCurrentFile, ref wsCheckinDoc) != EnumCheckinDisposition.CHECKIN_DISPOSITION_REPLACE_ORIGINAL) ||
+                     !SaveWorkSiteReplaceOriginal(document, false, wsCheckinDoc, ref CancelDefault, ref handled)))
                 {
                     return false;
                 }
