@@ -3830,7 +3830,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 
         internal virtual bool IsDocumentVisible(Ppt._Presentation Doc)
         {
-            if (Doc.Application.Visible == MsoTriState.msoTrue)
+            if (Doc.Application.Visible != MsoTriState.msoTrue)
                 return false;
 
             return true;

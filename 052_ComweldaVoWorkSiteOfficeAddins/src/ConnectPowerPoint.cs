@@ -3571,8 +3571,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                     return;
                 }
 
-                // IsDocumentVisible returns true only when the application is not visible, so
-                // close handling below runs only for a hidden PowerPoint.
+                // A hidden PowerPoint gets no close handling below.
                 if (!IsDocumentVisible(Doc))
                 {
                     return;
@@ -3600,7 +3599,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 
         internal virtual bool IsDocumentVisible(Microsoft.Office.Interop.PowerPoint._Presentation Doc)
         {
-            if (Doc.Application.Visible == MsoTriState.msoTrue)
+            if (Doc.Application.Visible != MsoTriState.msoTrue)
             {
                 return false;
             }

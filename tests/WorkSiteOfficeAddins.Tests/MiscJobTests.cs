@@ -442,6 +442,39 @@ namespace WorkSiteOfficeAddins.Tests
         }
 
         /// <summary>
+        /// The add-in's close handler for PowerPoint (ConnectPowerPoint.OnCloseDocument) on an edited read-only presentation
+        /// in a visible PowerPoint, connected to the DMS: the add-in offers to save it into the DMS.
+        /// </summary>
+        [Fact]
+        public void CloseHandler_InAVisiblePowerPoint_OfAnEditedReadOnlyPresentation_OffersToSaveItIntoTheDms()
+        {
+            AddinHost.InstalledWord();  // the DMS client installed (its install root, automatic login), as for Word
+            string file = Path.Combine(Path.GetTempPath(), "worksiteofficeaddins-tests", "install", "handout.pptx");
+            File.WriteAllText(file, "slides");
+            var powerPoint = new PowerPoint.ApplicationClass();
+            powerPoint.Presentations.Open(file, MsoTriState.msoTrue);
+            var connect = AddinHost.Connect(powerPoint);
+            AddinHost.StartupComplete(connect);
+            connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, powerPoint.ActiveWindow));
+            try
+            {
+                var deck = (PowerPoint.PresentationClass)powerPoint.ActivePresentation;
+                deck.Content_Bytes = System.Text.Encoding.UTF8.GetBytes("slides, edited");
+                object connectPowerPoint = Field<object>(Field<object>(AddinHost.CommandManager(connect), "_applicationHelper"), "_ConnectPowerPoint");
+                object[] arguments = { deck, false, false };
+
+                using (User())
+                    connectPowerPoint.GetType().GetMethod("OnCloseDocument", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(connectPowerPoint, arguments);
+
+                Assert.Contains("handout.pptx", Assert.Single(Messages));
+            }
+            finally
+            {
+                connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, powerPoint.ActiveWindow));
+            }
+        }
+
+        /// <summary>
         /// Excel closes a new workbook with unsaved edits while the DMS client is not connected: the add-in leaves the
         /// close to Excel (ConnectExcel.LinksAndBeforeClose.cs ActiveModeFileCloseHelper), and the workbook closes.
         /// </summary>
