@@ -549,6 +549,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                     string[] strConvertedTypes = _applicationHelper.GetDocumentSaveAsTypes(strDocName, ref strDocumentProxy, ref DocSaveIndex, ref bIsFormatSupported);
 
                     ExProfile.File = strProfileFolder + strDocumentProxy[DocSaveIndex];
+                    ExProfile.Save(false);
                 }
             }
             return;
