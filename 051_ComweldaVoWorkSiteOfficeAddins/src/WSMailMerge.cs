@@ -153,11 +153,10 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                             int top = (int)Convert.ChangeType(sa[1], typeof(int));
                             if (left > 0 && top > 0)
                             {
-                                // Moves the form by the saved coordinates minus its current
-                                // Left/Top, so the result depends on where the form already is
-                                // when this runs. The saved pair is used only when both parts are
-                                // positive; otherwise the form is centred on its parent.
-                                this.SetDesktopLocation(left - this.Left, top - this.Top);
+                                // Places the form at the saved coordinates. The saved pair is
+                                // used only when both parts are positive; otherwise the form is
+                                // centred on its parent.
+                                this.SetDesktopLocation(left, top);
                                 bCenter = false;
                             }
                         }
