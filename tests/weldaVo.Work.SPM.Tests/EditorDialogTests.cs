@@ -7,6 +7,14 @@ namespace weldaVo.Work.SPM.Tests
 {
     public class EditorDialogTests
     {
+        // Under Mono, disposing or finalizing any WebBrowser shuts the browser engine down for all of them, so a
+        // dialog made before an earlier test's undisposed one is finalized could not navigate. Finalize those first.
+        public EditorDialogTests()
+        {
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+        }
+
         private static ContextItems Context(params string[] items)
         {
             ContextItems context = new ContextItemsClass();

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -6,6 +7,14 @@ namespace weldaVo.Work.SPM.Tests
 {
     public class SPMCommandTests
     {
+        // Under Mono, disposing or finalizing any WebBrowser shuts the browser engine down for all of them, so a
+        // dialog made before an earlier test's undisposed one is finalized could not navigate. Finalize those first.
+        public SPMCommandTests()
+        {
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+        }
+
         private const string Page = "IManSPMCommand.HostURL=http://127.0.0.1:8765/spm/editor.html";
 
         private static string RunCommand(params string[] items)
