@@ -60,8 +60,25 @@ static int socket_path(const char *name, char *path, size_t size)
     return 1;
 }
 
-/* A file opened by Mono's own MonoIO.Open (so Mono's FileStream accepts the handle); -1 on failure. */
+static intptr_t mono_open_file_unsafe(const char *file);
+
+/* A file opened by Mono's own MonoIO.Open (so Mono's FileStream accepts the handle); -1 on failure. A P/Invoke runs
+ * in a GC-safe region, where the runtime may not be called, so the calls run in a GC-unsafe region of their own. */
 static intptr_t mono_open_file(const char *file)
+{
+    void *(*enter_unsafe)(void **) = dlsym(RTLD_DEFAULT, "mono_threads_enter_gc_unsafe_region");
+    void (*exit_unsafe)(void *, void **) = dlsym(RTLD_DEFAULT, "mono_threads_exit_gc_unsafe_region");
+    void *stackdata, *cookie;
+    intptr_t h;
+
+    if (!enter_unsafe || !exit_unsafe) { errno = ENOSYS; return -1; }
+    cookie = enter_unsafe(&stackdata);
+    h = mono_open_file_unsafe(file);
+    exit_unsafe(cookie, &stackdata);
+    return h;
+}
+
+static intptr_t mono_open_file_unsafe(const char *file)
 {
     void *(*domain_get)(void) = dlsym(RTLD_DEFAULT, "mono_domain_get");
     void *(*get_corlib)(void) = dlsym(RTLD_DEFAULT, "mono_get_corlib");
