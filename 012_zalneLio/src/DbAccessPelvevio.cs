@@ -400,6 +400,7 @@ namespace zalneLio
                     else
                     {
                         _dbAccessLog.WriteLog(1, "*** InitializeDb failed - Unable to create the database ***");
+                        return false;
                     }
                 }
 
@@ -410,6 +411,7 @@ namespace zalneLio
                 {
                     _dbAccessLog.WriteLog(1, "InitializeDb exception - " + exp.Message + exp.StackTrace + " Inner Exception: " +(exp.InnerException!=null?exp.InnerException.Message:"" ));
                 }
+                return false;
             }
             return true;
 

@@ -74,6 +74,16 @@ namespace zalneLio.Tests
         }
 
         [Fact]
+        public void CachingStoresNothingWhenTheDatabaseCannotBeCreated()
+        {
+            efsBusinessObject bo = NewObjectOverTempDatabase();
+            // a folder stands where the database file would be created
+            Directory.CreateDirectory(Path.Combine(Environment.GetEnvironmentVariable("XDG_CONFIG_HOME"), "Jaldenex", "WorkSite", "pelvevioEFSDB.sdf"));
+
+            Assert.Equal(0, bo.CacheEmailMetaData(new[] { Mail("13", "Misc", "LT-13", "conv-13", "l@example.com") }));
+        }
+
+        [Fact]
         public void CachedMailIsSuggestedByConversationAndSender()
         {
             efsBusinessObject bo = NewObjectOverTempDatabase();
