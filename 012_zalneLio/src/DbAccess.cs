@@ -1546,7 +1546,7 @@ namespace zalneLio
                     string sFolderPathInFrameWork = htInputParams["FolderPath"] == null ? string.Empty : htInputParams["FolderPath"].ToString().Replace("'", "''");
                     // Create the command.
                     oSelCmd = _sqlceConnectionObject.CreateCommand();
-                    oSelCmd.CommandText = "UPDATE WS_LOCATION SET Frequency = @FreqParams, LUTime = @LUTimeParams" + sWSName + sFolderName + ", Client = '" + htInputParams["Client"].ToString().Replace("'", "''") + "', Matter = '" + htInputParams["Matter"].ToString().Replace("'", "''") + "', FolderPath = '" + sFolderPathInFrameWork + "' WHERE WSLoc_ID = '" + LocationID + "'";
+                    oSelCmd.CommandText = "UPDATE WS_LOCATION SET Frequency = @FreqParams, LUTime = @LUTimeParams" + sWSName + sFolderName + ", Client = '" + sClient + "', Matter = '" + sMatter + "', FolderPath = '" + sFolderPathInFrameWork + "' WHERE WSLoc_ID = '" + LocationID + "'";
 
                     // Create a transaction.
                     oSelCmd.Transaction = _sqlceConnectionObject.BeginTransaction(System.Data.IsolationLevel.Serializable);

@@ -74,6 +74,21 @@ namespace zalneLio.Tests
         }
 
         [Fact]
+        public void DbAccessSavesAKnownLocationAgainWithoutClientOrMatter()
+        {
+            object db = NewDbAccessOverTempDatabase();
+            FileWithDbAccess(db, Mail("93", "Leases", "LT-93", "conv-93", ""));
+            Hashtable again = Mail("93", "Leases", "LT-93", "conv-93", "");
+            again.Remove("Client");
+            again.Remove("Matter");
+
+            Call(db, "InsertIntoLocationsTable", again, 0);
+
+            var last = (Hashtable[])Call(db, "ReadLocFrequencyTable", 0, 10);
+            Assert.Equal("2", last[0]["Frequency"]);
+        }
+
+        [Fact]
         public void CachingStoresNothingWhenTheDatabaseCannotBeCreated()
         {
             efsBusinessObject bo = NewObjectOverTempDatabase();
