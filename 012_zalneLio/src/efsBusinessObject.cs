@@ -88,9 +88,9 @@ namespace zalneLio
         /// </summary>
         public Hashtable[] GetHistoricalSuggestions(Hashtable htEmailMetadata)
         {
-                        // Values are decoded into a new table when the flag is clear. Either way
-                        // the flag is cleared before the search.
-                        if (!_metaDataEncoded)
+                        // Values are decoded into a new table when the flag is set, as in
+                        // CacheEmailMetaData. Either way the flag is cleared before the search.
+                        if (_metaDataEncoded)
                         {
             
                                 Hashtable htEmailMetadataConv = new Hashtable();

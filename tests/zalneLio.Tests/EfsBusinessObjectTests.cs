@@ -89,6 +89,17 @@ namespace zalneLio.Tests
         }
 
         [Fact]
+        public void SearchFindsAConversationAsItWasCached()
+        {
+            efsBusinessObject bo = NewObjectOverTempDatabase();
+            bo.CacheEmailMetaData(new[] { Mail("12", "Research", "LT-12", "R&amp;D", "k@example.com") });
+
+            Hashtable[] found = bo.GetHistoricalSuggestions(new Hashtable { { "ConversationThread", "R&amp;D" } });
+
+            Assert.Equal("Research", found[0]["FolderName"]);
+        }
+
+        [Fact]
         public void CachingStoresNothingWhenTheDatabaseCannotBeCreated()
         {
             efsBusinessObject bo = NewObjectOverTempDatabase();
