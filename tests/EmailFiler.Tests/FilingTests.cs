@@ -68,6 +68,29 @@ namespace EmailFiler.Tests
         }
 
         [Fact]
+        public void ABatchQueuedDaysAgoIsLeftUnfiled()
+        {
+            // BulkLoader queued the mails in the running Outlook three days before EmailFiler starts.
+            Assert.Equal(0, HostExample.Program.Run(new[] { "command", typeof(BulkLoader.cmdBulkLoader).Assembly.Location,
+                typeof(BulkLoader.cmdBulkLoader).FullName, "dest=" + destination.FolderID, "mails=11" }, new StringWriter()));
+            string batch = Directory.GetFiles(Client.WatchFolder).Single();
+            File.SetLastWriteTime(batch, DateTime.Now.AddDays(-3));
+            try
+            {
+                Assert.Equal(0, HostExample.Program.Run(new[] { "run", typeof(MainApp).Assembly.Location }, new StringWriter()));
+            }
+            finally
+            {
+                Client.EmailFilerEnded();
+                Microsoft.Office.Interop.Outlook.ApplicationClass.Running = null;
+            }
+
+            // Only the mail BulkLoader imported itself is filed; the old batch stays in the watch folder.
+            Assert.Equal(new[] { "Mail 11" }, Filed());
+            Assert.Equal(new[] { batch }, Directory.GetFiles(Client.WatchFolder));
+        }
+
+        [Fact]
         public void MailsFiledTwiceBeforeTheFilerRanAreReportedAsDuplicatesAndFiledOnce()
         {
             var shown = new List<string>();

@@ -874,7 +874,7 @@ namespace EmailFiler
             {
                 // The age is measured from midnight today, not from now, and compared with the
                 // configured threshold.
-                if( (DateTime.Today - File.GetLastWriteTime( strFileName )).Seconds > m_RegistryManager.FileAgeThreshold )
+                if( (DateTime.Today - File.GetLastWriteTime( strFileName )).TotalSeconds > m_RegistryManager.FileAgeThreshold )
                     bReturnValue = true;
                 return bReturnValue;
             }
