@@ -314,8 +314,8 @@ namespace dortaLia
         }//End of comboBoxPublishWhat_SelectedIndexChanged method...
 
         /// <summary>
-        /// The handout layout is recorded here as the user picks it; updateParams does not set
-        /// OutputType for handouts and relies on this handler.
+        /// The handout layout is recorded here as the user picks it; updateParams sets OutputType
+        /// for handouts only when no value was picked.
         /// </summary>
         private void comboBoxSlidesPerPage_SelectedIndexChanged(object sender, System.EventArgs e)
         {
@@ -404,8 +404,13 @@ namespace dortaLia
             }
             else if (string.Compare(this.comboBoxPublishWhat.Text, dortaLiaLocalizableResources.PP_PUBLISH_HANDOUTS) == 0)
             {
-                // For handouts only the order is set here; the slides-per-page OutputType was
-                // already set by comboBoxSlidesPerPage_SelectedIndexChanged.
+                // The slides-per-page OutputType was already set by
+                // comboBoxSlidesPerPage_SelectedIndexChanged; with no value picked there, six
+                // slides a page are exported.
+                if (this.comboBoxSlidesPerPage.SelectedIndex < 0)
+                {
+                    this.m_exportParameters.OutputType = PpPrintOutputType.ppPrintOutputSixSlideHandouts;
+                }
                 if (radioButtonHorizontal.Checked)
                 {
                     this.m_exportParameters.HandoutOrder = PpPrintHandoutOrder.ppPrintHandoutHorizontalFirst;

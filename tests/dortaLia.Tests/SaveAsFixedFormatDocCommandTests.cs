@@ -42,7 +42,36 @@ namespace dortaLia.Tests
             }
         }
 
-        private static T Field<T>(Form form, string name) where T : class
+        [Fact]
+        public void HandoutsChosenInThePowerPointOptionsAreExportedAsHandouts()
+        {
+            using (var dms = new Dms())
+            {
+                IManDocument doc = dms.CheckIn("Sales deck");
+                PPOptionsForm options = null;
+                // The user picks Handouts in the PowerPoint options, leaves slides per page as shown and presses OK.
+                using (var user = new Timer { Interval = 100 })
+                {
+                    user.Tick += (sender, e) =>
+                    {
+                        Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f is obdaDex.SaveAsPortableDocForm);
+                        if (dialog == null)
+                            return;
+                        user.Stop();
+                        options = dialog.Controls.OfType<PPOptionsForm>().Single();
+                        Field<ComboBox>(options, "comboBoxPublishWhat").SelectedItem = "Handouts";
+                        Field<Button>(dialog, "btnnOk").PerformClick();
+                    };
+                    user.Start();
+                    Assert.Equal(0, HostExample.Program.Run(new[] { "command", typeof(obdaDex.SaveAsFixedFormatDocCommand).Assembly.Location,
+                        "obdaDex.SaveAsFixedFormatDocCommand", "doc=" + doc.Number, "ApplicationName=" + (int)ExportApplicationType.enPOWERPOINT }, new StringWriter()));
+                }
+
+                Assert.Equal(Microsoft.Office.Interop.PowerPoint.PpPrintOutputType.ppPrintOutputSixSlideHandouts, options.ExportParams.OutputType);
+            }
+        }
+
+        private static T Field<T>(Control form, string name) where T : class
         {
             for (System.Type type = form.GetType(); type != null; type = type.BaseType)
             {
