@@ -355,8 +355,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             return strDisableOnNewDoc;
         }
         /// <summary>
-        /// bIsHklm is never cleared, so a machine value always overwrites the current user's value
-        /// whenever the machine key exists. The method returns "" when neither key exists. The
+        /// bIsHklm is cleared when the current user's key holds the value, so the machine value is
+        /// only a fallback. The method returns "" when neither key exists. The
         /// result is the raw string, not a Y/N check.
         /// </summary>
         protected virtual string GetDisableSavePromptOnCloseExt()
@@ -369,6 +369,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                 if (rk != null)
                 {
                     strDisablePromptOnClose = rk.GetValue("DisableSavePromptOnCloseExt", "N") as string;
+                    bIsHklm = rk.GetValue("DisableSavePromptOnCloseExt") == null;
                 }
             }
             if (bIsHklm)
