@@ -946,6 +946,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             }
 
             Ppt.Presentation Pres = ProtViewWindow.Presentation;
+            WSApplication wsApp = null;
             try
             {
                 // Editing is routed through the repository only when connected or connectable and
@@ -955,7 +956,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                     && _wsCmdMgr.GetConnectionMode() != EnumApplicationMode.eServerConnectionFailed
                     && _fileUtil.IsWorkSiteDocument(Pres.FullName))
                 {
-                    WSApplication wsApp = WSApplication.GetWSApplication();
+                    wsApp = WSApplication.GetWSApplication();
                     wsApp.SuspendSwitchManager();
 
                     _wsCmdMgr.SnapConnect();
@@ -991,8 +992,6 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                         if (!string.IsNullOrEmpty(strCaption))
                             ProtViewWindow.Application.Caption = strCaption;
                     }
-
-                    wsApp.ResumeSwitchManager();
                 }
             }
             catch (COMException comE)
@@ -1016,6 +1015,10 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                         ExceptionHelper.GetCompleteStackTrace(e));
                 }
             }
+
+            // Resumed after the catches, so a failed connect or edit does not leave it suspended.
+            if (wsApp != null)
+                wsApp.ResumeSwitchManager();
 
             ComRelease(Pres);
             ComRelease(ProtViewWindow);
