@@ -946,9 +946,13 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                 // Shortens long paths to at most 36 leading characters, up to the last backslash,
                 // followed by "\...\" and the file name. For a 60-character path whose last
                 // backslash within 36 characters is at 30, the result is the first 30 characters
-                // plus "\...\name". If there is no backslash in that range, LastIndexOf returns -1
-                // and Substring throws.
+                // plus "\...\name". If there is no backslash in that range, the name is returned
+                // unchanged.
                 int nFileNamePos = strDocName.Substring(0, nMaxLength - 4).LastIndexOf("\\");
+                if (nFileNamePos < 0)
+                {
+                    return strDocName;
+                }
                 strDocName = strDocName.Substring(0, nFileNamePos);
                 winTitle = strDocName + "\\...\\" + objFile.Name;
             }
