@@ -406,9 +406,14 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                         boolReturn = true;
 
                     }
-                    catch
+                    catch (System.Exception ex)
                     {
-
+                        // Inline links deleted above are not added back, so the error is reported.
+                        LogHelper.PublishException(ExceptionType.kInternal, ex, string.Empty);
+                        using (new EnableThemingInScope(true))
+                        {
+                            WSMessageBox.Show(LocalizableResources.ERROR_UPDATELINKS.Replace("%1", objContainerDocument.FullName) + Environment.NewLine, ex.GetType() + Environment.NewLine + ex.Message, ExceptionHelper.GetCompleteStackTrace(ex));
+                        }
                     }
                     finally
                     {

@@ -401,5 +401,32 @@ namespace WorkSiteOfficeAddins.Tests
             Assert.Equal(EnumAttemptFileOperation.EnumAttemptFileOperationImportLinks, new WSEditImportLinks().AttemptFileOperation);
             Assert.Equal(EnumAttemptFileOperation.EnumAttemptFileOperationReplaceLinks, new WSEditReplaceLinks().AttemptFileOperation);
         }
+
+        /// <summary>Relinking Word's inline link to a source Word cannot link loses the link (050 MiscUtilC.cs): the error is shown.</summary>
+        [Fact]
+        public void ChangeWordLinkSource_ToASourceWordCannotLink_TellsTheUser()
+        {
+            var word = AddinHost.InstalledWord();
+            AddinHost.Connect(word);
+            File.WriteAllText(Path.Combine(Dir, "figures.docx"), "figures");
+            object classType = "Word.Document.12", fileName = Path.Combine(Dir, "figures.docx"), link = true, icon = false, missing = Type.Missing;
+            word.ActiveDocument.InlineShapes.AddOLEObject(ref classType, ref fileName, ref link, ref icon, ref missing, ref missing, ref missing, ref missing);
+
+            const string Options = @"Software\Jaldenex\WorkSite\8.0\Integration\Options";
+            using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(Options))
+                key.SetValue("ShowExceptionMessageBox", 1);  // the client's option to show the add-in's errors
+            try
+            {
+                using (User())
+                    Assert.False(new MiscUtil().ChangeWordLinkSource(LinkSource(word.ActiveDocument), Path.Combine(Dir, "missing.docx"), word.ActiveDocument));
+            }
+            finally
+            {
+                using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(Options))
+                    key.DeleteValue("ShowExceptionMessageBox", false);
+            }
+
+            Assert.Single(Messages);
+        }
     }
 }
