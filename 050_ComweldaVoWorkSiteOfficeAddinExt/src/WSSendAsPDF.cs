@@ -1406,8 +1406,9 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
             {
                 iManExtInterfaces.IExportAsFixedFormatParams exportParam = oParams as iManExtInterfaces.IExportAsFixedFormatParams;
                 exportParam.OutputFileName = oOutputFileName;
-                // Only a Word active document is returned. For any other host this returns false
-                // before exporting, and the cached params stay in place.
+                // The active Word document, Excel workbook or PowerPoint presentation is exported.
+                // For any other host this returns false before exporting, and the cached params
+                // stay in place.
                 object activeDoc = this.GetActiveFile();
                 if (activeDoc == null)
                 {
@@ -1449,6 +1450,16 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
             if (objWordApplication != null)
             {
                 return objWordApplication.ActiveDocument;
+            }
+            Microsoft.Office.Interop.Excel.Application objExcelApplication = this.m_applicationObject as Microsoft.Office.Interop.Excel.Application;
+            if (objExcelApplication != null)
+            {
+                return objExcelApplication.ActiveWorkbook;
+            }
+            PowerPoint.Application objPowerPointApplication = this.m_applicationObject as PowerPoint.Application;
+            if (objPowerPointApplication != null)
+            {
+                return objPowerPointApplication.ActivePresentation;
             }
 
             return null;

@@ -145,7 +145,6 @@ namespace Microsoft.Office.Interop.Excel
         public void ChangeLink(string Name, string NewName, XlLinkType Type = XlLinkType.xlLinkTypeExcelLinks) { }
         public object ActiveSheet { get => Get<object>("ActiveSheet"); }
         public void PrintOut(object From = null, object To = null, object Copies = null, object Preview = null, object ActivePrinter = null, object PrintToFile = null, object Collate = null, object PrToFileName = null) { }
-        public void ExportAsFixedFormat(XlFixedFormatType Type, object Filename = null, object Quality = null, object IncludeDocProperties = null, object IgnorePrintAreas = null, object From = null, object To = null, object OpenAfterPublish = null, object FixedFormatExtClassPtr = null) { }
     }
 
     public partial class WorkbooksClass : StandInObject, Workbooks
@@ -161,7 +160,6 @@ namespace Microsoft.Office.Interop.Excel
         public Range UsedRange { get => Get<Range>("UsedRange"); }
         public void Paste(object Destination = null, object Link = null) { }
         public void Select(object Replace = null) { }
-        public void ExportAsFixedFormat(XlFixedFormatType Type, object Filename = null, object Quality = null, object IncludeDocProperties = null, object IgnorePrintAreas = null, object From = null, object To = null, object OpenAfterPublish = null, object FixedFormatExtClassPtr = null) { }
     }
 
     public partial class SheetsClass : StandInObject, Sheets

@@ -193,6 +193,12 @@ namespace Microsoft.Office.Interop.Excel
             app?.RaiseWorkbookAfterSave(this, true);
         }
 
+        /// <summary>Writes the workbook to Filename as a one-page PDF holding its text (StandInFile.WritePdf); no XPS is written.</summary>
+        public void ExportAsFixedFormat(XlFixedFormatType Type, object Filename = null, object Quality = null, object IncludeDocProperties = null, object IgnorePrintAreas = null, object From = null, object To = null, object OpenAfterPublish = null, object FixedFormatExtClassPtr = null)
+        {
+            if (Type == XlFixedFormatType.xlTypePDF) StandInFile.WritePdf(Filename as string, file.Content);
+        }
+
         /// <summary>Raises WorkbookBeforeClose; unless cancelled, saves first when SaveChanges is true and the workbook has
         /// changes, then closes it.</summary>
         public void Close(object SaveChanges = null, object Filename = null, object RouteWorkbook = null)

@@ -48,6 +48,15 @@ namespace Microsoft.Office.Interop.Excel
         }
     }
 
+    public partial class WorksheetClass
+    {
+        /// <summary>Exports the sheet as its workbook does: the stand-in keeps the workbook's text, not a sheet's.</summary>
+        public void ExportAsFixedFormat(XlFixedFormatType Type, object Filename = null, object Quality = null, object IncludeDocProperties = null, object IgnorePrintAreas = null, object From = null, object To = null, object OpenAfterPublish = null, object FixedFormatExtClassPtr = null)
+        {
+            ((WorkbookClass)Parent).ExportAsFixedFormat(Type, Filename);
+        }
+    }
+
     public partial class WorkbookClass
     {
         /// <summary>The parts of a workbook the stand-in models (called from the constructor).</summary>

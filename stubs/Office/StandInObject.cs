@@ -173,6 +173,30 @@ namespace OfficeStandIn
             Saved = true;
         }
 
+        /// <summary>Writes a one-page PDF holding a file's text (its bytes read as UTF-8) to a file name handed in; the stand-in
+        /// does no layout.</summary>
+        public static void WritePdf(string outputFileName, byte[] content)
+        {
+            string text = System.Text.Encoding.UTF8.GetString(content ?? new byte[0]);
+            var sb = new System.Text.StringBuilder();
+            foreach (char c in text) sb.Append(c == '(' || c == ')' || c == '\\' ? "\\" + c : c < ' ' || c > '~' ? " " : c.ToString());
+            string stream = "BT /F1 12 Tf 72 720 Td (" + sb + ") Tj ET";
+            string[] objs = {
+                "<< /Type /Catalog /Pages 2 0 R >>",
+                "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 612 792] /Resources << /Font << /F1 4 0 R >> >> /Contents 5 0 R >>",
+                "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>",
+                "<< /Length " + stream.Length + " >>\nstream\n" + stream + "\nendstream" };
+            var pdf = new System.Text.StringBuilder("%PDF-1.4\n");
+            var offsets = new int[objs.Length];
+            for (int i = 0; i < objs.Length; i++) { offsets[i] = pdf.Length; pdf.Append(i + 1).Append(" 0 obj\n").Append(objs[i]).Append("\nendobj\n"); }
+            int xref = pdf.Length;
+            pdf.Append("xref\n0 ").Append(objs.Length + 1).Append("\n0000000000 65535 f \n");
+            foreach (int o in offsets) pdf.Append(o.ToString("D10")).Append(" 00000 n \n");
+            pdf.Append("trailer\n<< /Size ").Append(objs.Length + 1).Append(" /Root 1 0 R >>\nstartxref\n").Append(xref).Append("\n%%EOF\n");
+            System.IO.File.WriteAllText(ToLocal(outputFileName), pdf.ToString(), System.Text.Encoding.ASCII);
+        }
+
         public static bool IsTrue(object value) => value is bool b ? b : value is int i ? i != 0 : value != null && value != Type.Missing && !(value is System.Reflection.Missing) && Convert.ToInt32(value) != 0;
     }
 }

@@ -154,6 +154,12 @@ namespace Microsoft.Office.Interop.PowerPoint
             app?.Sinks.Fire("PresentationSave", this);
         }
 
+        /// <summary>Writes the presentation to Path as a one-page PDF holding its text (StandInFile.WritePdf); no XPS is written.</summary>
+        public void ExportAsFixedFormat(string Path, PpFixedFormatType FixedFormatType, PpFixedFormatIntent Intent = PpFixedFormatIntent.ppFixedFormatIntentScreen, MsoTriState FrameSlides = MsoTriState.msoFalse, PpPrintHandoutOrder HandoutOrder = PpPrintHandoutOrder.ppPrintHandoutVerticalFirst, PpPrintOutputType OutputType = PpPrintOutputType.ppPrintOutputSlides, MsoTriState PrintHiddenSlides = MsoTriState.msoFalse, PrintRange PrintRange = null, PpPrintRangeType RangeType = PpPrintRangeType.ppPrintAll, string SlideShowName = "", bool IncludeDocProperties = false, bool KeepIRMSettings = true, bool DocStructureTags = true, bool BitmapMissingFonts = true, bool UseISO19005_1 = false, object ExternalExporter = null)
+        {
+            if (FixedFormatType == PpFixedFormatType.ppFixedFormatTypePDF) StandInFile.WritePdf(Path, file.Content);
+        }
+
         bool BeforeSave() => app != null && (bool)app.Sinks.Fire("PresentationBeforeSave", this, false)[1];
 
         /// <summary>Raises PresentationBeforeClose; unless cancelled, raises PresentationClose, closes the presentation

@@ -350,25 +350,8 @@ namespace Microsoft.Office.Interop.Word
         /// text (or, for XPS, a blank page); the stand-in does no layout.</summary>
         public void ExportAsFixedFormat(string OutputFileName, WdExportFormat ExportFormat, bool OpenAfterExport, WdExportOptimizeFor OptimizeFor, WdExportRange Range, int From, int To, WdExportItem Item, bool IncludeDocProps, bool KeepIRM, WdExportCreateBookmarks CreateBookmarks, bool DocStructureTags, bool BitmapMissingFonts, bool UseISO19005_1, ref object FixedFormatExtClassPtr)
         {
-            string text = global::System.Text.Encoding.UTF8.GetString(content ?? new byte[0]);
             if (ExportFormat == WdExportFormat.wdExportFormatXPS) { WriteXps(StandInFile.ToLocal(OutputFileName)); return; }
-            var sb = new global::System.Text.StringBuilder();
-            foreach (char c in text) sb.Append(c == '(' || c == ')' || c == '\\' ? "\\" + c : c < ' ' || c > '~' ? " " : c.ToString());
-            string stream = "BT /F1 12 Tf 72 720 Td (" + sb + ") Tj ET";
-            string[] objs = {
-                "<< /Type /Catalog /Pages 2 0 R >>",
-                "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
-                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 612 792] /Resources << /Font << /F1 4 0 R >> >> /Contents 5 0 R >>",
-                "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>",
-                "<< /Length " + stream.Length + " >>\nstream\n" + stream + "\nendstream" };
-            var pdf = new global::System.Text.StringBuilder("%PDF-1.4\n");
-            var offsets = new int[objs.Length];
-            for (int i = 0; i < objs.Length; i++) { offsets[i] = pdf.Length; pdf.Append(i + 1).Append(" 0 obj\n").Append(objs[i]).Append("\nendobj\n"); }
-            int xref = pdf.Length;
-            pdf.Append("xref\n0 ").Append(objs.Length + 1).Append("\n0000000000 65535 f \n");
-            foreach (int o in offsets) pdf.Append(o.ToString("D10")).Append(" 00000 n \n");
-            pdf.Append("trailer\n<< /Size ").Append(objs.Length + 1).Append(" /Root 1 0 R >>\nstartxref\n").Append(xref).Append("\n%%EOF\n");
-            File.WriteAllText(StandInFile.ToLocal(OutputFileName), pdf.ToString(), global::System.Text.Encoding.ASCII);
+            StandInFile.WritePdf(OutputFileName, content);
         }
 
         /// <summary>A minimal valid XPS package: one blank letter-size page (XPS text needs an embedded font; the stand-in has none).</summary>

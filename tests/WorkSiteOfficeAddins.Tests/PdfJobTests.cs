@@ -84,11 +84,10 @@ namespace WorkSiteOfficeAddins.Tests
         }
 
         /// <summary>
-        /// Send as PDF in Excel: the options dialog and the new version as in Word, but the export reads only Word's document
-        /// (050 WSSendAsPDF.GetActiveFile), so the new version holds no PDF and no link to it is mailed.
+        /// Send as PDF in Excel: the options dialog, the new version holding the workbook's PDF and the mailed link, as in Word.
         /// </summary>
         [Fact]
-        public void SendAsPdf_InExcel_MailsNoLinkToAVersionWithoutThePdf()
+        public void SendAsPdf_InExcel_MailsALinkToTheNewVersionHoldingThePdf()
         {
             string outbox = Path.Combine(Path.GetTempPath(), "worksiteofficeaddins-tests", Guid.NewGuid().ToString("N"));
             ComActivation.HostSettings.Values["MailOutbox"] = outbox;
@@ -113,8 +112,8 @@ namespace WorkSiteOfficeAddins.Tests
                 List<Form> shown = ClickAndPress(connect, excel.ActiveWindow, "Jaldenex.SendAsPDF", "OK");
 
                 Assert.Single(shown, f => f is obdaDex.SaveAsPortableDocForm);
-                bool mailed = Directory.Exists(outbox) && Directory.GetDirectories(outbox).Length > 0;
-                Assert.False(mailed && !Content(document.Database.GetDocument(document.Number, 2), outbox).StartsWith("%PDF"));
+                Assert.NotEmpty(Directory.GetDirectories(outbox));
+                Assert.StartsWith("%PDF", Content(document.Database.GetDocument(document.Number, 2), outbox));
             }
             finally
             {
