@@ -2372,7 +2372,7 @@ namespace weldaVo.Worksite.Common.EmailAssist
 
         /// <summary>
         /// Looks up the MailItemWrapper in Connect.ActiveItems that belongs to this send. A wrapper
-        /// matches on conversation index, subject or COM hash code, but is accepted only when a
+        /// matches on conversation index or COM hash code, but is accepted only when a
         /// folder was selected on it or on the message. Returns null when nothing matches.
         /// </summary>
         private MailItemWrapper GetWrapper(ref MailHandler SendMail)
@@ -2382,13 +2382,11 @@ namespace weldaVo.Worksite.Common.EmailAssist
             try
             {
                 int nHashcode = -1;
-                string strSubject = "";
                 string strConversationIndex = "";
 
                 try
                 {
                     strConversationIndex = SendMail.FullConversationalIndex;
-                    strSubject = SendMail.Subject;
                     nHashcode = SendMail.MailItem.GetHashCode();
                 }
                 catch (Exception e)
@@ -2416,12 +2414,11 @@ namespace weldaVo.Worksite.Common.EmailAssist
 
                             try
                             {
-                                string subject = item.MailItem.Subject;
                                 string itemConversationIndex = item.FullConversationIndex;
 
-                                // Any one of the three keys is enough, so two open drafts with the
-                                // same subject can match each other.
-                                if (itemConversationIndex == strConversationIndex || subject == strSubject || hashCode == nHashcode)
+                                // The conversation index or the COM hash code identifies the mail;
+                                // a subject alone is shared by other open drafts.
+                                if (itemConversationIndex == strConversationIndex || hashCode == nHashcode)
                                 {
                                     if (item.SelectedFolder != null || sSelected != "")
                                     {
