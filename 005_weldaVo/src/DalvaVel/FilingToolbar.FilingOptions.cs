@@ -899,12 +899,14 @@ namespace DalvaVel
 			    bool bAllowConfigChange = true;
 			    bool bStateUpdated = false;
 
+			    // The state this click gave the button, for this button alone.
+			    previousState = oButton.Checked;
+
 			    // Firing events to Existing ProgIds
                 Fire_OnFilingOptionsProgId(ref bDelete, ref bPrint, ref bFileAsPrivate, ref bApprove, ref strMessage, ref bStateUpdated, ref bAllowConfigChange);
 			
 			    // A listener that updated the state itself forces the button unchecked. Otherwise
-			    // the button is re-checked if the last processed click left one checked and config
-			    // changes are allowed.
+			    // the button is re-checked if this click checked it and config changes are allowed.
 			    if (bStateUpdated)
 			    {
 				    // Changes to the UI are not allowed
@@ -918,8 +920,6 @@ namespace DalvaVel
 					    oButton.Checked = true;
 				    }
 			    }
-			    // previousState carries over between different buttons; it is not kept per option.
-			    previousState = oButton.Checked;
             }
 		}
 		// Filing Actions

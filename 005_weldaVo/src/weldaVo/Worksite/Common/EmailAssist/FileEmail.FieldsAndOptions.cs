@@ -881,8 +881,8 @@ namespace weldaVo.Worksite.Common.EmailAssist
                 bool OnFilingState = true;
                 bool _abortFilingOperation = false;
                 // The handlers may change the flags by ref or ask to abort; abort unchecks the
-                // button, otherwise it is kept checked when both the handler and the previous
-                // state say so.
+                // button, otherwise it is kept checked when both the handler and this click say so.
+                previousState = item.Checked;
                 this.Fire_OnFilingOptionsProgId(ref deleteEmailorDocument, ref bPrint, ref fileAsPrivate, ref bCustom, ref _filingOptions, ref _abortFilingOperation, ref OnFilingState);
                 if (_abortFilingOperation)
                 {
@@ -892,8 +892,6 @@ namespace weldaVo.Worksite.Common.EmailAssist
                 {
                     item.Checked = true;
                 }
-                // Remembered for the next click so the check state can be restored.
-                previousState = item.Checked;
             }
         }
         #region menu item events of applying file  option

@@ -465,9 +465,12 @@ namespace weldaVo.Worksite.Common.EmailAssist
                 }
 
                 // The handlers of the event may change every ref argument. A cancel unchecks the
-                // item. Success re-checks it only if it was checked after the previous click.
+                // item. Success re-checks it only if this click checked it.
                 bool success = true;
                 bool bCancel = false;
+
+                // The state this click gave the item, for this item alone.
+                this.previousState = btItem.Checked;
 
                 Fire_OnFilingOptionsProgId(ref delete, ref print, ref fileAsPrivate, ref custom, ref btItemFilingOption, ref bCancel, ref success);
 
@@ -480,9 +483,6 @@ namespace weldaVo.Worksite.Common.EmailAssist
                 {
                     btItem.Checked = true;
                 }
-
-                // This records the item's final checked state for use on the next click.
-                this.previousState = btItem.Checked;
             }
         }
 
