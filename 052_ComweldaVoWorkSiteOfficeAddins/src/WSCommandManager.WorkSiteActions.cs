@@ -501,6 +501,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                 // index is assumed to be set by GetDocumentSaveAsTypes to a valid position in
                 // displayNames.
                 profile.File = name + displayNames[index];
+                profile.Save(false);
             }
         }
 
