@@ -1186,8 +1186,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                     return 1;
                 }
 
-                // The Pres argument is not used; the active presentation is saved.
-                activeDoc = m_pptApp.ActivePresentation;
+                activeDoc = Pres;
                 if (activeDoc.Path == "" || activeDoc.ReadOnly == MsoTriState.msoTrue)
                 {
                     return 0;

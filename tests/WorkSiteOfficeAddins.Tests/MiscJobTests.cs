@@ -475,6 +475,48 @@ namespace WorkSiteOfficeAddins.Tests
         }
 
         /// <summary>
+        /// PowerPoint closes an edited read-only presentation that is not the active one, and the user saves it into the
+        /// DMS (ConnectPowerPoint.FileSaveOnClose): the close-time save takes that presentation, and the active
+        /// presentation's edits are not saved behind the user's back.
+        /// </summary>
+        [Fact]
+        public void Close_InPowerPoint_OfAnEditedReadOnlyPresentationNotActive_LeavesTheActiveOneUnsaved()
+        {
+            AddinHost.InstalledWord();  // the DMS client installed (its install root, automatic login), as for Word
+            string dir = Path.Combine(Path.GetTempPath(), "worksiteofficeaddins-tests", "install");
+            string copy = Path.Combine(dir, "copy.pptx");  // a read-only file, opened read-only
+            File.WriteAllText(copy, "slides");
+            File.SetAttributes(copy, FileAttributes.ReadOnly);
+            File.WriteAllText(Path.Combine(dir, "deck.pptx"), "slides");
+            var powerPoint = new PowerPoint.ApplicationClass();
+            var readOnly = (PowerPoint.PresentationClass)powerPoint.Presentations.Open(copy, MsoTriState.msoTrue);
+            var deck = (PowerPoint.PresentationClass)powerPoint.Presentations.Open(Path.Combine(dir, "deck.pptx"));
+            var connect = AddinHost.Connect(powerPoint);
+            AddinHost.StartupComplete(connect);
+            connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, powerPoint.ActiveWindow));
+            readOnly.Content_Bytes = System.Text.Encoding.UTF8.GetBytes("slides, edited");
+            deck.Content_Bytes = System.Text.Encoding.UTF8.GetBytes("slides, edited");
+            // The user answers Yes to saving the presentation into the DMS (the host example's answering of message boxes).
+            Type answers = typeof(HostExample.Program).Assembly.GetType("HostExample.MessageBoxes");
+            HostSettings.Values["MessageBox"] = "Yes";
+            answers.GetMethod("Answer").Invoke(null, new object[] { TextWriter.Null });
+            try
+            {
+                readOnly.Close();
+            }
+            finally
+            {
+                answers.GetMethod("Stop").Invoke(null, null);
+                HostSettings.Values.Remove("MessageBox");
+                connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, powerPoint.ActiveWindow));
+                File.SetAttributes(copy, FileAttributes.Normal);
+            }
+
+            Assert.Equal(MsoTriState.msoFalse, deck.Saved);
+            Assert.Equal("slides", File.ReadAllText(Path.Combine(dir, "deck.pptx")));
+        }
+
+        /// <summary>
         /// Excel closes a new workbook with unsaved edits while the DMS client is not connected: the add-in leaves the
         /// close to Excel (ConnectExcel.LinksAndBeforeClose.cs ActiveModeFileCloseHelper), and the workbook closes.
         /// </summary>
