@@ -832,6 +832,8 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 			catch (Exception ex)
 			{
 				LogHelper.PublishException(ExceptionType.iManException, ex, string.Empty);
+				MessageBox.Show("Document cannot be saved to WorkSite this time. If problem persists, please report the issue to helpdesk.", Com.weldaVo.WorkSiteOfficeAddins.Properties.LocalizableResources.CAPTION_WORKSITE_OFFICE_INTEGRATION,
+				System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
 			}
 
 			return false;

@@ -2870,6 +2870,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             catch (Exception ex)
             {
                 LogHelper.PublishException(ExceptionType.Fatal, ex);
+                MessageBox.Show("Document cannot be saved to WorkSite this time. If problem persists, please report the issue to helpdesk.", LocalizableResources.CAPTION_WORKSITE_OFFICE_INTEGRATION, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
             return false;

@@ -971,6 +971,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 			catch (Exception exception)
 			{
 				LogHelper.PublishException(ExceptionType.Error, exception, string.Empty);
+				MessageBox.Show("Document cannot be saved to WorkSite this time. If problem persists, please report the issue to helpdesk.", Properties.LocalizableResources.CAPTION_WORKSITE_OFFICE_INTEGRATION, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 
 			return false;
