@@ -276,7 +276,7 @@ namespace ComActivation
         /// <summary>The document's profile, saved beside its local copy at path (the .prf file the client reads).</summary>
         public static void SaveProfile(IManDocument document, string path, object echo = null)
         {
-            var profile = new ExProfileClass { File = Path.ChangeExtension(path, ".prf") };
+            var profile = new ExProfileClass { ProfilePath = Path.ChangeExtension(path, ".prf") };
             profile.LoadProfile(document, 0);
             profile.Save(echo);
         }

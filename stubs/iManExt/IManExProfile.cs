@@ -153,10 +153,17 @@ namespace Com.Jaldenex.Worksite.IManExProfile
         }
 
         /// <summary>The profile file; naming another makes Save write there.</summary>
-        public string File
+        public string ProfilePath
         {
             get { return _prf; }
             set { _prf = value; }
+        }
+
+        /// <summary>The document's file name (DOCPROF FILE); Save writes it to the profile.</summary>
+        public string File
+        {
+            get { return Field("FILE"); }
+            set { Group(ProfileGroup)["FILE"] = value; }
         }
 
         // Members no caller of the project uses.

@@ -287,7 +287,7 @@ namespace WorkSiteOfficeAddins.Tests
             Directory.CreateDirectory(dir);
             string local = Path.Combine(dir, doc.Number + "_" + doc.Version + ".docx");
             ((DocumentImpl)doc).CheckOut(local, default(imCheckOutOptions), DateTime.MaxValue, null);
-            var prf = new Com.Jaldenex.Worksite.IManExProfile.ExProfileClass { File = Path.ChangeExtension(local, ".prf") };
+            var prf = new Com.Jaldenex.Worksite.IManExProfile.ExProfileClass { ProfilePath = Path.ChangeExtension(local, ".prf") };
             prf.LoadProfile(doc, 0);
             prf.Save(null);
             object name = local;
