@@ -1438,7 +1438,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
 
                 // The converter's output path is passed as the temp file, so the check-in takes
                 // its content from the exported file and not from the profile's checkout path.
-                this.CheckinAsReplaceOriginal(ref this.m_wsNewFile, fileName);
+                return this.CheckinAsReplaceOriginal(ref this.m_wsNewFile, fileName);
             }
 
             return true;
