@@ -460,8 +460,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
             strOldLinkFileName = JustFileOfLink(strOldLinkSource);
             if ((strOldLinkFileName.Equals(strNewLinkSourceFilename, StringComparison.OrdinalIgnoreCase) != true))
             {
-                // The new source is flagged here as in the Word path, but is not unflagged in this
-                // method.
+                // The new source is flagged here and unflagged after the relink, as in the Word path.
                 _fileUtil.SetShouldNotBeCheckedIn(strNewLinkSourceFilename);
                 objsrcvals = objContainerWorkbook.LinkSources(Microsoft.Office.Interop.Excel.XlLink.xlExcelLinks);
                 if (objsrcvals != null)
@@ -526,6 +525,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                     }
                 }
 
+                _fileUtil.UnsetShouldNotBeCheckedIn(strNewLinkSourceFilename);
                 boolReturn = true;
             }
             else
@@ -620,6 +620,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                     }
                 }
 
+                _fileUtil.UnsetShouldNotBeCheckedIn(strNewLinkSourceFilename);
                 boolReturn = true;
             }
             else
