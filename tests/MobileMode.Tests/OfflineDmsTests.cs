@@ -216,6 +216,24 @@ namespace MobileMode.Tests
             Assert.Equal(new[] { 1 }, list.Cast<IManDocument>().Select(d => d.Number).ToArray());
         }
 
+        /// <summary>Removing a worklist entry by its index takes it out of the local database as well.</summary>
+        [Fact]
+        public void RemovingAWorklistEntryByIndexTakesItOutOfTheLocalDatabase()
+        {
+            Seed();
+            Assert.True(DBManager.RunTrans(DbName, db =>
+            {
+                db.ExecuteCommand("DELETE FROM DORVIZO_QUICK_RETRIEVE WHERE DOCNUM = 3");
+                db.DORVIZO_QUICK_RETRIEVE.InsertOnSubmit(new DORVIZO_QUICK_RETRIEVE { DOCNUM = 3, VERSION = 1, USERID = User, ENTRYTIME = DateTime.Now, TYPE = 0, ITEM_ID = 3, MODIFIED_OFFLINE = "N" });
+                return true;
+            }));
+            var list = (Com.Jaldenex.MobileMode.WorkAreaWorklistContents)Session(CreateDms()).WorkArea.Worklist;
+
+            list.RemoveByIndex(list.Cast<IManDocument>().Select(d => d.Number).ToList().IndexOf(3) + 1);
+
+            Assert.Equal(new[] { 1 }, Session(CreateDms()).WorkArea.Worklist.Cast<IManDocument>().Select(d => d.Number).ToArray());
+        }
+
         /// <summary>An offline check-in stores the file as the document's content and ends after telling the client's windows (user32).</summary>
         [Fact]
         public void AnOfflineCheckInStoresTheFileAsTheDocumentsContent()

@@ -327,8 +327,7 @@ namespace Com.Jaldenex.MobileMode.Ops
 
         public override void Remove(int OneBasedIndexToRemove)
         {
-            InternalContents.InternalRemove(OneBasedIndexToRemove);
-            throw new NotSupportedException();
+            Remove((Content)InternalContents.InternalItemByIndex(OneBasedIndexToRemove));
         }
 
         public override bool IsOperationAllowed(imContentsOp rt)
