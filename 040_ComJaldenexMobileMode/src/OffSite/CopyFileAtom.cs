@@ -263,7 +263,7 @@ namespace Com.Jaldenex.MobileMode.OffSite
 
             try
             {
-                System.Text.ASCIIEncoding encoder = new System.Text.ASCIIEncoding();
+                System.Text.UTF8Encoding encoder = new System.Text.UTF8Encoding();
                 byte[] bArr = encoder.GetBytes(strWrite);
                 fileTransactionStream_.Write(bArr, 0, bArr.Length);
                 iBytesWritten = bArr.Length;

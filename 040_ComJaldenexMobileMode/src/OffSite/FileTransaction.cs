@@ -914,6 +914,8 @@ namespace Com.Jaldenex.MobileMode.OffSite
             bool bMoreToRead = true;
 
             string strLogContents = "";
+            // One decoder for all reads, so a character whose bytes span two reads is kept whole.
+            System.Text.Decoder decoder = System.Text.Encoding.UTF8.GetDecoder();
 
             while (bMoreToRead)
             {
@@ -943,7 +945,9 @@ namespace Com.Jaldenex.MobileMode.OffSite
                 }
                 else
                 {
-                    strLogContents += System.Text.Encoding.UTF8.GetString(aData, 0, iBytesRead);
+                    char[] aChars = new char[decoder.GetCharCount(aData, 0, iBytesRead)];
+                    decoder.GetChars(aData, 0, iBytesRead, aChars, 0);
+                    strLogContents += new string(aChars);
                 }
             }
         

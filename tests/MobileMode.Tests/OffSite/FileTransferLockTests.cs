@@ -43,5 +43,24 @@ namespace MobileMode.Tests.OffSite
             Assert.Equal("old", File.ReadAllText(target));
             Assert.Equal("new", File.ReadAllText(incoming));
         }
+
+        /// <summary>A journal read back after a crash names the same files: committing it removes the file set aside,
+        /// also where its name is not plain ASCII.</summary>
+        [Fact]
+        public void AJournalReadBackCommitsTheDeletionOfTheFileItNames()
+        {
+            string dir = TestRepository.Use();
+            string target = dir + @"\résumé.txt", aside = dir + @"\résumé.tmp";
+            File.WriteAllText(target, "old");
+            Directory.CreateDirectory(OffSiteDirectories.subDB(OffSiteDirectories.Trans, "REPLAYDB"));
+
+            var trans = new FileTransaction();
+            trans.begin("delete", "REPLAYDB", "6", "1", "2024-05-06T07:08:09", "ft");
+            trans.deleteFile(target, aside);
+            trans.getTransLogFile().Close();   // as a crash leaves the journal
+            FileTransaction.makeFileTransaction(trans.getTransLogFileName(), null).commit();
+
+            Assert.False(File.Exists(aside));
+        }
     }
 }
