@@ -34,6 +34,30 @@ namespace JaldenexWorksite.Tests
             }
         }
 
+        // Job: a profile search on a field alone (no full-text criterion), as the Miner's search pane hands it over.
+        [Fact]
+        public void FieldProfileSearchFindsTheStoredDocument()
+        {
+            using (var dms = new Dms())
+            {
+                dms.CheckIn("budget report", "JSMITH");
+                dms.CheckIn("lunch menu", "MARY");
+                ContextItems items = new ContextItemsClass();
+                items.Add("NRTDMS", dms.DMS);
+                items.Add("NRTSession", dms.Session);
+                IManProfileSearchParameters parameters = dms.DMS.CreateProfileSearchParameters();
+                parameters.Add(imProfileAttributeID.imProfileAuthor, "JSMITH");
+
+                IManContents found = new SDSearchHelper(items).DoSearch(parameters);
+
+                Assert.NotNull(found);
+                var descriptions = new List<string>();
+                foreach (IManDocument doc in found)
+                    descriptions.Add(doc.Description);
+                Assert.Equal(new[] { "budget report" }, descriptions);
+            }
+        }
+
         // Rule: several values of a multi-value field are OR-ed inside one field clause. (The class field: the parser
         // types a field through WSCaptions' numbered table, so this also checks the stand-in numbers class as that table does.)
         [Fact]

@@ -151,7 +151,7 @@ namespace Jaldenex.Worksite.Search
                 // goes to the parser.
                 if (searchString_ != "")
                 {
-                    // If parsing fails, parameters is null. ProfileSearch then throws on Contains,
+                    // If parsing fails, parameters is null. ProfileSearch then throws on Count,
                     // and that error is reported there.
                     parameters = ParseSearchParameters(dms, searchString_, out emailOnly_);
                     contents = ProfileSearch(null, m_contexts, parameters);
@@ -332,9 +332,9 @@ namespace Jaldenex.Worksite.Search
                 if (bCanSearch == true)
                 {
                     int tmpMaxRows = session.MaxRowsForSearch;
-                    // Searches without a full-text attribute return null silently. Only text
+                    // Searches without any criterion return null silently; field and text
                     // searches are sent to the server.
-                    if (profileSearchParameters.Contains(imProfileAttributeID.imProfileAttributeIDText) == false)
+                    if (profileSearchParameters.Count == 0)
                     {
                         return result;
                     }
@@ -362,7 +362,7 @@ namespace Jaldenex.Worksite.Search
         }
 
         /// <summary>
-        /// Mirrors ProfileSearch, including the all-or-nothing rights check and the text-attribute
+        /// Mirrors ProfileSearch, including the all-or-nothing rights check and the criterion
         /// requirement. It returns workspaces and does not touch the OCR filter.
         /// </summary>
         private IManFolders WorkspaceSearch(IManStrings databases, ContextItems contexts,
@@ -400,7 +400,7 @@ namespace Jaldenex.Worksite.Search
                 if (bCanSearch == true)
                 {
                     int tmpMaxRows = session.MaxRowsForSearch;
-                    if (profileSearchParameters_.Contains(imProfileAttributeID.imProfileAttributeIDText) == false)
+                    if (profileSearchParameters_.Count == 0)
                     {
                         return result;
                     }
