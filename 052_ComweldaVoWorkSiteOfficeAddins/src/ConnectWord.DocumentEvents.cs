@@ -359,11 +359,11 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                 if (key != null)
                 {
                     DisableSavePromptOnCloseExtKeyValue = key.GetValue("DisableSavePromptOnCloseExt", "N") as String;
+                    Current_User = key.GetValue("DisableSavePromptOnCloseExt") == null;
                 }
             }
 
-            // Current_User is never set to false here. So when the machine key exists, its value
-            // always replaces the current-user value.
+            // The machine key is read only when the current-user key does not hold the value.
             if (Current_User)
             {
                 using (RegistryKey key = Registry.LocalMachine.OpenSubKey("Software\\Jaldenex\\WorkSite\\8.0\\Integration\\", false))

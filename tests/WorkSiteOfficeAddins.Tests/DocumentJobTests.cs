@@ -173,6 +173,37 @@ namespace WorkSiteOfficeAddins.Tests
         }
 
         /// <summary>
+        /// Word's open (ConnectWord.DocumentOpen) marks a document saved where its extension is in the extensions list
+        /// DisableSavePromptOnCloseExt under ...\Integration (ConnectWord.IsSavePormptDisabled): the user's list wins, the
+        /// machine's serves only where the user has none.
+        /// </summary>
+        [Fact]
+        public void SavePromptExtensions_OfTheUser_WinOverTheMachines()
+        {
+            const string Integration = @"Software\Jaldenex\WorkSite\8.0\Integration";
+            using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(Integration))
+                key.SetValue("DisableSavePromptOnCloseExt", "docx");
+            using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(Integration))
+                key.SetValue("DisableSavePromptOnCloseExt", "xlsx");
+            try
+            {
+                var connect = AddinHost.Connect(AddinHost.InstalledWord());
+                const BindingFlags Own = BindingFlags.NonPublic | BindingFlags.Instance;
+                Type addin = typeof(Com.weldaVo.WorkSiteOfficeAddins.WSCommandManager);
+                object helper = addin.GetField("_applicationHelper", Own).GetValue(AddinHost.CommandManager(connect));
+                object connectWord = addin.Assembly.GetType("Com.weldaVo.WorkSiteOfficeAddins.ApplicationHelper").GetField("_ConnectWord", Own).GetValue(helper);
+
+                Assert.True((bool)typeof(Com.weldaVo.WorkSiteOfficeAddins.ConnectWord).GetMethod("IsSavePormptDisabled", Own).Invoke(connectWord, new object[] { ".docx" }));
+            }
+            finally
+            {
+                foreach (Microsoft.Win32.RegistryKey hive in new[] { Microsoft.Win32.Registry.CurrentUser, Microsoft.Win32.Registry.LocalMachine })
+                    using (Microsoft.Win32.RegistryKey key = hive.OpenSubKey(Integration, true))
+                        key.DeleteValue("DisableSavePromptOnCloseExt");
+            }
+        }
+
+        /// <summary>
         /// Delete (ribbon Jaldenex.DeleteDocument -> 050 WSDeleteDoc) releases the open document's checkout and deletes it
         /// from the DMS, with its local copy; from the ribbon only an empty document (the command's zero-byte condition).
         /// </summary>
