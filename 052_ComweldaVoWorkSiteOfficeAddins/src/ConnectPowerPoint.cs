@@ -933,6 +933,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
             }
 
             Microsoft.Office.Interop.PowerPoint.Presentation pres = ProtViewWindow.Presentation;
+            global::Jaldenex.Worksite.Common.WSApplication wsApp = null;
             try
             {
                 // Editing from protected view is handled only in online-style modes, not in
@@ -941,7 +942,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                 {
                     if (_fileUtil.IsWorkSiteDocument(pres.FullName))
                     {
-                        global::Jaldenex.Worksite.Common.WSApplication wsApp = global::Jaldenex.Worksite.Common.WSApplication.GetWSApplication();
+                        wsApp = global::Jaldenex.Worksite.Common.WSApplication.GetWSApplication();
                         wsApp.SuspendSwitchManager();
 
                         _wsCmdMgr.SnapConnect();
@@ -981,9 +982,6 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                                 ProtViewWindow.Application.Caption = worksiteCaption;
                             }
                         }
-                        // Not reached when an exception is thrown above, so switching remains
-                        // suspended in that case.
-                        wsApp.ResumeSwitchManager();
                     }
                 }
             }
@@ -1005,6 +1003,10 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
                     WSMessageBox.Show(e.GetType().ToString(), e.Message, ExceptionHelper.GetCompleteStackTrace(e));
                 }
             }
+
+            // Resumed after the catches, so a failed connect or edit does not leave it suspended.
+            if (wsApp != null)
+                wsApp.ResumeSwitchManager();
 
             ComRelease(pres);
 
