@@ -717,7 +717,12 @@ namespace Com.weldaVo.WorkSiteOfficeAddins
 					else
 					{
 						int LastBackslash = filename.Substring(0, len - 4).LastIndexOf("\\");
-						filename = filename.Substring(0, LastBackslash - 1);
+						// With no backslash in the leading characters the name is shown whole.
+						if (LastBackslash < 0)
+						{
+							return filename;
+						}
+						filename = filename.Substring(0, LastBackslash);
 						CaptionName = filename + "\\...\\" + wsFile.Name;
 					}
 				}

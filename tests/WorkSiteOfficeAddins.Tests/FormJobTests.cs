@@ -125,6 +125,35 @@ namespace WorkSiteOfficeAddins.Tests
                 connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, word.ActiveWindow));
             }
         }
+
+        /// <summary>
+        /// The mail-merge window names a main document of 40 characters or more by its leading part up to the last backslash
+        /// in its first 36 characters, then "\...\" and the file name.
+        /// </summary>
+        [Fact]
+        public void MailMerge_ShowsALongMainDocumentNameUpToAFolderAndTheFileName()
+        {
+            var word = AddinHost.InstalledWord();
+            Word.Document letter = Open(word, "letter.docx", "Dear customer");
+            letter.MailMerge.MainDocumentType = Word.WdMailMergeMainDocType.wdFormLetters;
+            var connect = AddinHost.Connect(word);
+            AddinHost.StartupComplete(connect);
+            connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, word.ActiveWindow));
+            try
+            {
+                connect.OnWorkSiteAction(new RibbonControl("Jaldenex.WorkSiteMailMerge", null, word.ActiveWindow));
+                Form mailMerge = Shown("WSMailMerge");
+
+                // \tmp\worksiteofficeaddins-tests\install\letter.docx: its first 36 characters end in ...-tests\inst.
+                string folder = Path.Combine(Path.GetTempPath(), "worksiteofficeaddins-tests").Replace('/', '\\');
+                Assert.Equal(folder + "\\...\\letter.docx", Field<Label>(mailMerge, "lblMainDoc").Text);
+                mailMerge.Close();
+            }
+            finally
+            {
+                connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, word.ActiveWindow));
+            }
+        }
     
         /// <summary>
         /// Word 2007: Edit Profile shows the profile in a task pane above the document (Connect.ShowWorksiteProperties) instead
