@@ -18,19 +18,10 @@ namespace JaldenexWorksite.Tests
             {
                 dms.CheckIn("budget report", "JSMITH");
                 dms.CheckIn("lunch menu", "MARY");
-                // What the client (041 WESMainForm) hands the search: the DMS and its logged-in session.
-                ContextItems items = new ContextItemsClass();
-                items.Add("NRTDMS", dms.DMS);
-                items.Add("NRTSession", dms.Session);
-                var helper = new SDSearchHelper(items);
-
                 bool emailOnly;
-                IManContents found = helper.DoSearch("author: jsmith", out emailOnly);
+                IManContents found = Helper(dms).DoSearch("author: jsmith", out emailOnly);
 
-                var descriptions = new List<string>();
-                foreach (IManDocument doc in found)
-                    descriptions.Add(doc.Description);
-                Assert.Equal(new[] { "budget report" }, descriptions);
+                Assert.Equal(new[] { "budget report" }, Descriptions(found));
             }
         }
 
@@ -42,20 +33,31 @@ namespace JaldenexWorksite.Tests
             {
                 dms.CheckIn("budget report", "JSMITH");
                 dms.CheckIn("lunch menu", "MARY");
-                ContextItems items = new ContextItemsClass();
-                items.Add("NRTDMS", dms.DMS);
-                items.Add("NRTSession", dms.Session);
                 IManProfileSearchParameters parameters = dms.DMS.CreateProfileSearchParameters();
                 parameters.Add(imProfileAttributeID.imProfileAuthor, "JSMITH");
 
-                IManContents found = new SDSearchHelper(items).DoSearch(parameters);
+                IManContents found = Helper(dms).DoSearch(parameters);
 
                 Assert.NotNull(found);
-                var descriptions = new List<string>();
-                foreach (IManDocument doc in found)
-                    descriptions.Add(doc.Description);
-                Assert.Equal(new[] { "budget report" }, descriptions);
+                Assert.Equal(new[] { "budget report" }, Descriptions(found));
             }
+        }
+
+        // What the client (041 WESMainForm) hands the search: the DMS and its logged-in session.
+        static SDSearchHelper Helper(Dms dms)
+        {
+            ContextItems items = new ContextItemsClass();
+            items.Add("NRTDMS", dms.DMS);
+            items.Add("NRTSession", dms.Session);
+            return new SDSearchHelper(items);
+        }
+
+        static List<string> Descriptions(IManContents found)
+        {
+            var descriptions = new List<string>();
+            foreach (IManDocument doc in found)
+                descriptions.Add(doc.Description);
+            return descriptions;
         }
 
         // Rule: several values of a multi-value field are OR-ed inside one field clause. (The class field: the parser
