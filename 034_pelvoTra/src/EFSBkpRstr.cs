@@ -99,7 +99,16 @@ namespace pelvoTra
                 }
                 else if (IsRestore)
                 {
-                    DoRestore();
+                    bool bRestored = DoRestore();
+                    _sqlceConnectionObject.Close();
+                    if (!bRestored && File.Exists(DBFilePath + ".old"))
+                    {
+                        File.Copy(DBFilePath + ".old", DBFilePath, true);
+                    }
+                    if (File.Exists(DBFilePath + ".old"))
+                    {
+                        File.Delete(DBFilePath + ".old");
+                    }
                 }
             }
             else
@@ -723,6 +732,7 @@ namespace pelvoTra
                 if (File.Exists(DBFilePath))
                 {
                     _appLog.WriteLog(string.Format("Deleting the file {0}", DBFilePath));
+                    File.Copy(DBFilePath, DBFilePath + ".old", true);
                     File.Delete(DBFilePath);
                 }
                 SqlCeEngine eng = new SqlCeEngine("Data Source=" + DBFilePath + ";encryption mode=platform default;Password=" + DBpassword);

@@ -101,6 +101,9 @@ namespace pelvoTra.Tests
             Assert.Equal(Expected, ReadBackup(plain));
 
             Assert.Contains("Operation failed", Run(enc, "/R"));
+            string after = Path.Combine(_dir, "after.bkp");
+            Assert.Contains("Operation completed succesfully", Run(after, "/B"));
+            Assert.Equal(Expected, ReadBackup(after));
         }
 
         [Fact]
