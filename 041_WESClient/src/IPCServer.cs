@@ -36,6 +36,9 @@ namespace WESClient
         [DllImport("kernel32.dll", SetLastError = true)]
         static extern bool DisconnectNamedPipe(SafeFileHandle hNamedPipe);
 
+        [DllImport("kernel32.dll", SetLastError = true)]
+        static extern bool GetOverlappedResult(SafeFileHandle hFile, IntPtr lpOverlapped, out uint lpNumberOfBytesTransferred, bool bWait);
+
         private string pipeName;
         public string PipeName
         {
@@ -45,6 +48,8 @@ namespace WESClient
 
         public const uint DUPLEX = 0x00000003;
         public const uint FILE_FLAG_OVERLAPPED = 0x40000000;
+        public const int ERROR_PIPE_CONNECTED = 535;
+        public const int ERROR_IO_PENDING = 997;
 
         public const int BUFFER_SIZE = 4096;
 
@@ -103,13 +108,31 @@ namespace WESClient
                 int result = 0;
                 try
                 {
-                    result = ConnectNamedPipe(clientHandle, IntPtr.Zero);
+                    // The instance is overlapped, so the connect takes an OVERLAPPED whose event is set when it completes.
+                    ManualResetEvent connected = new ManualResetEvent(false);
+                    NativeOverlapped native = new NativeOverlapped();
+                    native.EventHandle = connected.SafeWaitHandle.DangerousGetHandle();
+                    IntPtr overlapped = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(NativeOverlapped)));
+                    Marshal.StructureToPtr(native, overlapped, false);
+                    result = ConnectNamedPipe(clientHandle, overlapped);
+                    if (result == 0)
+                    {
+                        int error = Marshal.GetLastWin32Error();
+                        uint bytes;
+                        if (error == ERROR_PIPE_CONNECTED
+                            || (error == ERROR_IO_PENDING && connected.WaitOne() && GetOverlappedResult(clientHandle, overlapped, out bytes, false)))
+                            result = 1;
+                    }
+                    // Freed only once the connect has completed: when Stop aborts this thread in the wait, its
+                    // DisconnectNamedPipe still writes the OVERLAPPED and sets the event, so those are left then.
+                    Marshal.FreeHGlobal(overlapped);
+                    connected.Close();
                 }
                 catch
                 {
                 }
 
-                // ConnectNamedPipe returns 0 on failure; the listener then closes this instance
+                // result is 0 when the connect failed; the listener then closes this instance
                 // and stops accepting.
                 if (result == 0)
                 {
