@@ -2540,8 +2540,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
         }
 
         /// <summary>
-        /// Loads the profile file and assigns the mapped type. Nothing is saved back to the file
-        /// here.
+        /// Loads the profile file, assigns the mapped type and saves the profile back to the file.
         /// </summary>
         protected virtual void PortableUpdateDocumentType(string fileName)
         {
@@ -2559,6 +2558,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
 
                     string oldAppType = exProfile.Type;
                     exProfile.Type = strAppType;
+                    exProfile.Save(false);
                 }
             }
         }

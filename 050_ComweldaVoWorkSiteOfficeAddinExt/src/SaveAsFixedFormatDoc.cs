@@ -2327,6 +2327,7 @@ namespace Com.weldaVo.WorkSiteOfficeAddinExt
                 docInfo.LoadFromFile(fileName, false);
                 object docType = (object)docInfo.Type;
                 docInfo.Type = matchedApplicationType;
+                docInfo.Save(false);
             }
 
         }

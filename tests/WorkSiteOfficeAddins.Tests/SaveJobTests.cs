@@ -85,5 +85,40 @@ namespace WorkSiteOfficeAddins.Tests
                 Directory.Delete(dir, true);
             }
         }
+
+        [Fact]
+        public void PortableReplaceOriginal_OfADocumentSavedAsDocx_StoresTheNewTypeInItsProfile()
+        {
+            // The check-in object as the command manager hands it a portable document to replace (WSCommandManager.FileClose.cs
+            // GetPortableDocSaveOptionBeforeCheckin): a Word 97-2003 document whose profile says WORD, saved again as .docx.
+            var word = AddinHost.InstalledWord();
+            var connect = AddinHost.Connect(word);
+            AddinHost.StartupComplete(connect);
+            connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, word.ActiveWindow));
+            string dir = Path.Combine(Path.GetTempPath(), "worksiteofficeaddins-tests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string file = Path.Combine(dir, "memo.docx");
+            File.WriteAllText(file, "memo");
+            File.WriteAllText(Path.Combine(dir, "memo.prf"), "[DOCPROF]\r\nTYPE=WORD\r\n");
+            try
+            {
+                Com.weldaVo.WorkSiteAddinInterfaces.IWSCheckinDocument checkin = new Com.weldaVo.WorkSiteOfficeAddinExt.CheckinWSDocument();
+                checkin.ActiveFile = new Com.weldaVo.WorkSiteAddinInterfaces.WSFile { FullName = file };
+                checkin.FileSaveDisposition = Com.weldaVo.WorkSiteAddinInterfaces.EnumCheckinDisposition.imEnumCheckinReplaceOriginal;
+                checkin.ApplicationMode = Com.weldaVo.WorkSiteAddinInterfaces.EnumApplicationMode.imPortable;
+                checkin.IsOperatingInOffice2007OrLater = true;
+                checkin.NativeSaveAsTypeExtensions = new[] { "docx" };
+                checkin.NativeSaveAsTypeIndex = 0;
+                bool cancel = false;
+
+                Assert.True(checkin.Execute(ref cancel));
+                Assert.Contains("TYPE=WORDX", File.ReadAllLines(Path.Combine(dir, "memo.prf")));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+                connect.OnWorkSiteAction(new RibbonControl("Jaldenex.LoginWorkSite", null, word.ActiveWindow));
+            }
+        }
     }
 }
