@@ -1337,7 +1337,9 @@ namespace zalneLio
                         for (int iPrefixOffset = 0; iPrefixOffset < sPrefixLst.Length; iPrefixOffset += 2)
                         {
                             string sPrefix = sPrefixLst[iPrefixOffset];
-                            string sPrefix2 = sPrefixLst[iPrefixOffset + 1];
+                            string sPrefix2 = (iPrefixOffset + 1 < sPrefixLst.Length) ? sPrefixLst[iPrefixOffset + 1] : sPrefix;
+                            if ((0 == sPrefix.Length) || (sPrefix.Length > Subject.Length))
+                                continue;
                             string sTemp = Subject.Substring(0, sPrefix.Length);
                             while ((sTemp == sPrefix) || (sTemp == sPrefix2))
                             {

@@ -1467,7 +1467,11 @@ namespace zalneLio
                             for (int i = 0; i < pref.Length; i += 2)
                             {
                                 string strReTail = pref[i];
-                                string strReNonEnglish = pref[i + 1];
+                                string strReNonEnglish = (i + 1 < pref.Length) ? pref[i + 1] : strReTail;
+                                if (0 == strReTail.Length || strReTail.Length > strSubject.Length)
+                                {
+                                    continue;
+                                }
                                 string strRemove = strSubject.Substring(0, strReTail.Length);
                                 while (strRemove == strReTail || strRemove == strReNonEnglish) // Assume the prefix is removed from left to right
                                 {

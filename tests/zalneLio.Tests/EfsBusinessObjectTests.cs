@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
+using System.Data.SqlServerCe;
 using System.IO;
+using Microsoft.Win32;
 using Xunit;
 using zalneLio;
 
@@ -49,6 +51,38 @@ namespace zalneLio.Tests
             Call(db, "InsertIntoEmailMetadataTable", mail);
         }
 
+        // Runs the action with HKCU ...\EMM\Config EmailPrefix set to the given list, then puts back
+        // the value that was there, or removes the keys this created.
+        private static void WithEmailPrefix(string prefixes, Action action)
+        {
+            const string configPath = @"Software\Jaldenex\WorkSite\8.0\EMM\Config";
+            string[] parts = configPath.Split('\\');
+            string created = null;
+            for (int i = 1; i <= parts.Length && created == null; i++)
+            {
+                using (RegistryKey k = Registry.CurrentUser.OpenSubKey(string.Join("\\", parts, 0, i)))
+                    if (k == null) created = string.Join("\\", parts, 0, i);
+            }
+            object before;
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(configPath))
+            {
+                before = key.GetValue("EmailPrefix");
+                key.SetValue("EmailPrefix", prefixes);
+            }
+            try
+            {
+                action();
+            }
+            finally
+            {
+                if (created != null)
+                    Registry.CurrentUser.DeleteSubKeyTree(created);
+                else
+                    using (RegistryKey key = Registry.CurrentUser.OpenSubKey(configPath, true))
+                        if (before == null) key.DeleteValue("EmailPrefix", false); else key.SetValue("EmailPrefix", before);
+            }
+        }
+
         [Fact]
         public void DbAccessPlainSearchReturnsTheFiledFolder()
         {
@@ -86,6 +120,35 @@ namespace zalneLio.Tests
 
             var last = (Hashtable[])Call(db, "ReadLocFrequencyTable", 0, 10);
             Assert.Equal("2", last[0]["Frequency"]);
+        }
+
+        [Fact]
+        public void AnOddCountOfSubjectPrefixesStillStripsThePrefix()
+        {
+            WithEmailPrefix("re:;fw:;fwd:", () =>
+            {
+                efsBusinessObject bo = NewObjectOverTempDatabase();
+                string sdf = Path.Combine(Environment.GetEnvironmentVariable("XDG_CONFIG_HOME"), "Jaldenex", "WorkSite", "pelvevioEFSDB.sdf");
+                Hashtable mail = Mail("14", "Reports", "LT-14", "conv-14", "m@example.com");
+                mail["Subject"] = "Fwd: Quarterly report";
+                bo.CacheEmailMetaData(new[] { mail });
+
+                using (var conn = new SqlCeConnection("Data Source=" + sdf))
+                {
+                    conn.Open();
+                    SqlCeCommand cmd = conn.CreateCommand();
+                    cmd.CommandText = "SELECT Subject FROM CONVERSATIONS";
+                    Assert.Equal("quarterly report", cmd.ExecuteScalar());
+                }
+
+                // the older store loses the whole metadata row on the same list
+                object db = NewDbAccessOverTempDatabase();
+                Hashtable old = Mail("15", "Reports", "LT-15", "conv-15", "");
+                old["Subject"] = "Fwd: Quarterly report";
+                FileWithDbAccess(db, old);
+                var found = (Hashtable[])Call(db, "GetLocationsBasedonEmailMetaDataSearch_1", new Hashtable { { "ConversationThread", "conv-15" } });
+                Assert.Equal("Reports", found[0]["FolderName"]);
+            });
         }
 
         [Fact]
