@@ -1158,10 +1158,10 @@ namespace zalneLio
                 byncmd.CommandText = string.Format("DELETE FROM LOCATIONS WHERE FolderName = '{0}' AND WSName = '{1}' and DBName = '{2}'", folderName, workSpaceName, databaseName);
                 byncmd.ExecuteNonQuery();
 
-                byncmd.CommandText = "DELETE FROM EMAIL_METADATA WHERE WSLoc_ID NOT IN (SELECT WSLoc_ID FROM WS_LOCATION)";
+                byncmd.CommandText = "DELETE FROM CONVERSATIONS_LOCATIONS WHERE LocationId NOT IN (SELECT SID FROM LOCATIONS)";
                 byncmd.ExecuteNonQuery();
 
-                byncmd.CommandText = "DELETE FROM LOC_FREQUENCY WHERE WSLoc_ID NOT IN (SELECT WSLoc_ID FROM WS_LOCATION)";
+                byncmd.CommandText = "DELETE FROM ACTORS_LOCATIONS WHERE LocationId NOT IN (SELECT SID FROM LOCATIONS)";
                 byncmd.ExecuteNonQuery();
             }
             catch (SqlCeException sce)
@@ -1377,15 +1377,15 @@ namespace zalneLio
                 // Fire off the Delete query
                 SqlCeCommand byndatecmd = _sqlceConnectionObject.CreateCommand();
                 DbParameter prmDate = byndatecmd.Parameters.Add("DateParam", SqlDbType.DateTime);
-                byndatecmd.CommandText = "DELETE FROM WS_LOCATION WHERE LUTime  < @DateParam";
+                byndatecmd.CommandText = "DELETE FROM LOCATIONS WHERE FiledTime < @DateParam";
                 prmDate.Value = dtDateParam;
                 nDeleteStatus += byndatecmd.ExecuteNonQuery();
 
-                byndatecmd.CommandText = "DELETE FROM EMAIL_METADATA WHERE FiledTime < @DateParam OR WSLoc_ID NOT IN (SELECT WSLoc_ID FROM WS_LOCATION)";
+                byndatecmd.CommandText = "DELETE FROM CONVERSATIONS_LOCATIONS WHERE LocationId NOT IN (SELECT SID FROM LOCATIONS)";
                 prmDate.Value = dtDateParam;
                 nDeleteStatus = byndatecmd.ExecuteNonQuery();
 
-                byndatecmd.CommandText = "DELETE FROM LOC_FREQUENCY WHERE WSLoc_ID NOT IN (SELECT WSLoc_ID FROM WS_LOCATION)";
+                byndatecmd.CommandText = "DELETE FROM ACTORS_LOCATIONS WHERE LocationId NOT IN (SELECT SID FROM LOCATIONS)";
                 nDeleteStatus += byndatecmd.ExecuteNonQuery();
             }
             catch (SqlCeException sce)

@@ -251,7 +251,7 @@ namespace zalneLio.Tests
             bo.CacheEmailMetaData(new[] { Mail("61", "Archive", "LT-61", "conv-6", "f@example.com") });
             bo.CacheEmailMetaData(new[] { Mail("62", "Keep", "LT-62", "conv-7", "g@example.com") });
 
-            bo.DeleteLocation("Archive", "Workspace 61", "DB1");
+            Assert.Equal(0, bo.DeleteLocation("Archive", "Workspace 61", "DB1"));
 
             Hashtable[] left = bo.GetLastFrequentLocations(10);
             Assert.Single(left);
@@ -279,6 +279,19 @@ namespace zalneLio.Tests
 
             bo.ResetFullHistory();
 
+            Assert.Null(bo.GetLastFrequentLocations(10));
+        }
+
+        [Fact]
+        public void ResetHistoryDropsOnlyWhatWasFiledBeforeTheDate()
+        {
+            efsBusinessObject bo = NewObjectOverTempDatabase();
+            bo.CacheEmailMetaData(new[] { Mail("73", "Misc", "LT-73", "conv-73", "p@example.com") });
+
+            bo.ResetHistory(DateTime.Now.AddDays(-1));
+            Assert.Single(bo.GetLastFrequentLocations(10));
+
+            bo.ResetHistory(DateTime.Now.AddDays(1));
             Assert.Null(bo.GetLastFrequentLocations(10));
         }
     }
