@@ -2086,7 +2086,7 @@ namespace zalneLio
                 }
 
                 SqlCeCommand selectCmd = _sqlceConnectionObject.CreateCommand();
-                selectCmd.CommandText = "SELECT WS_LOCATION.FolderPath,WS_LOCATION.FolderName, WS_LOCATION.WSName, WS_LOCATION.Client, WS_LOCATION.Matter, WS_LOCATION.DBName, WS_LOCATION.Moniker, LOC_FREQUENCY.Frequency, LOC_FREQUENCY.WeightageFactor FROM LOC_FREQUENCY, WS_LOCATION WHERE (WS_LOCATION.FolderPath IS NULL OR WS_LOCATION.FolderPath = '') AND LOC_FREQUENCY.WSLoc_ID = WS_LOCATION.WSLoc_ID ORDER BY LATime DESC";
+                selectCmd.CommandText = "SELECT LOCATIONS.FolderPath,LOCATIONS.FolderName, LOCATIONS.WSName, LOCATIONS.Client, LOCATIONS.Matter, LOCATIONS.DBName, LOCATIONS.Moniker, LOCATIONS.ACCESSED as Frequency FROM LOCATIONS WHERE (LOCATIONS.FolderPath IS NULL OR LOCATIONS.FolderPath = '') ORDER BY FILEDTIME DESC";
                 SqlCeDataAdapter sqlAdapt = new SqlCeDataAdapter(selectCmd);
                 DataSet ds = new DataSet();
                 sqlAdapt.Fill(ds);

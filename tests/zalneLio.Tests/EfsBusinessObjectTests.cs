@@ -260,6 +260,20 @@ namespace zalneLio.Tests
         }
 
         [Fact]
+        public void GetLocationsReturnsTheLocationsStoredWithoutAFolderPath()
+        {
+            efsBusinessObject bo = NewObjectOverTempDatabase();
+            Hashtable mail = Mail("63", "Inbox", "LT-63", "conv-63", "n@example.com");
+            mail["FolderPath"] = "";
+            bo.CacheEmailMetaData(new[] { mail, Mail("64", "Filed", "LT-64", "conv-64", "o@example.com") });
+
+            Hashtable[] found = bo.GetLocations();
+
+            Assert.Single(found);
+            Assert.Equal("Inbox", found[0]["FolderName"]);
+        }
+
+        [Fact]
         public void XmlLocationsKeepAFolderNameWithAnAmpersand()
         {
             efsBusinessObject bo = NewObjectOverTempDatabase();
